@@ -1,0 +1,3 @@
+namespace AutoScale.Business.Common.SystemClass
+{
+}
