@@ -6,9 +6,13 @@ using System.Data;
 using System.ComponentModel;
 using System.Threading;
 
+#if DEVICESERVICE // waits for the DeviceService API (FatekProtocol, CommandCode): its own issue
 using DeviceService;
+#endif
+#if DEVICESERVICEEX // waits for DeviceServiceEx (IOPCServer, Channel, Group, Item): its own issue
 using DeviceServiceEx;
 using DeviceServiceEx.Device;
+#endif
 
 using ModbusTCP.DTC;
 
@@ -21,7 +25,9 @@ namespace ModbusInterface
     {
         private DeviceServiceModel dsm;     //連結參數物件
         private IOModel iom;                //點參數物件
+#if DEVICESERVICE // waits for the DeviceService API (FatekProtocol, CommandCode): its own issue
         private FatekProtocol fpScan;       //Fatek UDP/TCP 掃瞄方式
+#endif
         private Thread ScanThread;          //SampTCP/UDP掃瞄方式   
 
         private string xmlFilePath = string.Empty;
@@ -31,8 +37,10 @@ namespace ModbusInterface
         private mbtServer ms;               //Modbus monitor
         
         //DeviceServiceEx
+#if DEVICESERVICEEX // waits for DeviceServiceEx (IOPCServer, Channel, Group, Item): its own issue
         private IOPCServer IOPCServer;
         private Channel<Group<Item>> IDeviceChannel;
+#endif
         private List<DeviceModel> ltDM;
         
         //是否在執行
@@ -148,6 +156,7 @@ namespace ModbusInterface
             }
         }
      
+#if DEVICESERVICEEX // waits for DeviceServiceEx (IOPCServer, Channel, Group, Item): its own issue
         /// <summary>
         /// DeviceServiceEx回傳的即時值事件
         /// </summary>
@@ -226,7 +235,9 @@ namespace ModbusInterface
                 Log.GetIns().WriteErrorLog(ex, Log.LogType.Message);
             }
         }
+#endif
 
+#if DEVICESERVICE // waits for the DeviceService API (FatekProtocol, CommandCode): its own issue
         #region PLC即時值讀取掃瞄常式-IOType=M或IOType=D Scan
         /// <summary>
         /// The loop only starts a cycle when iFlag is 0. The completion handler then chains the
@@ -372,6 +383,7 @@ namespace ModbusInterface
         }
 
         #endregion PLC即時值讀取常式
+#endif
 
         /// <summary>
         /// 讀取料桶數量事件
@@ -407,8 +419,10 @@ namespace ModbusInterface
                     isRun = false;
                     if (ms != null)
                         ms.Dispose();
+#if DEVICESERVICE // waits for the DeviceService API (FatekProtocol, CommandCode): its own issue
                     if (fpScan != null)
                         fpScan.Dispose();
+#endif
                     if (ScanThread != null)
                         ScanThread.Abort();
                 }

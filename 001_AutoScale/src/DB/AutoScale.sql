@@ -12,3 +12,22 @@ CREATE TABLE [t_SYS_UserGroup] (
     [IsValid] BIT NULL,
     [IsDefault] BIT NOT NULL DEFAULT 0
 );
+
+-- The program's start and the Modbus TCP interface (App.xaml.cs, Business.ModbusServer):
+-- program parameters: AutoScale.BLL.Forms.B_AppConfig.GetAppConfigList
+CREATE TABLE [t_AppConfig] (
+    [ConfigKey] NVARCHAR(50) NOT NULL PRIMARY KEY,
+    [ConfigValue] NVARCHAR(200) NULL,
+    [Notes] NVARCHAR(200) NULL
+);
+-- bucket stock ("NO.01"...): AutoScale.BLL.Forms.B_MaterialAndBucket.GetBucketsQty
+CREATE TABLE [t_Bucket] (
+    [BucketNo] NVARCHAR(20) NOT NULL PRIMARY KEY,
+    [Qty] DECIMAL(18,3) NOT NULL DEFAULT 0
+);
+-- work orders: AutoScale.BLL.Forms.B_WorkOrder.GetWorkOrderInfoForModbus
+CREATE TABLE [t_WorkOrder] (
+    [WorkOrderNo] NVARCHAR(50) NOT NULL PRIMARY KEY,
+    [FormulaCode] NVARCHAR(50) NULL,
+    [TargetBatchNum] INT NULL
+);
