@@ -365,9 +365,9 @@ namespace Common
                 builder.AppendLine("----------------------------------");
                 builder.AppendLine(time + " Error Msg：" + ex.GetBaseException().Message);
                 builder.AppendLine(time + " Stack：" + ex.GetBaseException().StackTrace);
-                builder.AppendLine(time + " " + ex.Message);
-                builder.AppendLine(time + " " + ex.Source);
-                builder.AppendLine(time + " " + ex.StackTrace);
+                builder.AppendLine(time + ex.Message);
+                builder.AppendLine(time + ex.Source);
+                builder.AppendLine(time + ex.StackTrace);
                 WriteLog(builder.ToString(), logType, fileName);
             }
             catch (Exception)
@@ -394,7 +394,7 @@ namespace Common
                 StringBuilder builder = new StringBuilder();
                 foreach (object msg in arrMsg)
                 {
-                    builder.AppendLine(time + " " + msg);
+                    builder.AppendLine(time + msg);
                 }
                 WriteLog(builder.ToString(), logType, fileName);
             }
