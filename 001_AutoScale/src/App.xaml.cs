@@ -57,7 +57,7 @@ namespace AutoScale
                     Common.Mtd.ISOpenCHM = ConfigurationManager.AppSettings["ISOpenCHM"].ToString() == "Y" ? true : false;
                     // This is the only setting that tolerates both a missing key and a blank value
                     // before it falls back to its default path.
-                    Common.Mtd.ImportPath = (ConfigurationManager.AppSettings["ImportPath"] != null && !string.IsNullOrWhiteSpace(ConfigurationManager.AppSettings["ImportPath"].ToString())) ? ConfigurationManager.AppSettings["ImportPath"].ToString().Trim() : @"D\File";
+                    Common.Mtd.ImportPath = (ConfigurationManager.AppSettings["ImportPath"] != null && !string.IsNullOrWhiteSpace(ConfigurationManager.AppSettings["ImportPath"].ToString())) ? ConfigurationManager.AppSettings["ImportPath"].ToString().Trim() : @"D:\File";
                     Common.Mtd.IntegratedDbMode = ConfigurationManager.AppSettings["IntegratedDbMode"].ToString() == "Y" ? true : false;
                     Common.Mtd.EmptyBucketCheckScaleMode = ConfigurationManager.AppSettings["EmptyBucketCheckScaleMode"].ToString();
                     Common.Mtd.ManualScaleConfig = ConfigurationManager.AppSettings["ManualScaleConfig"].ToString();
