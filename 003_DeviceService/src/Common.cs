@@ -9,6 +9,7 @@ using System.Linq;
 using System.Runtime.Remoting.Messaging;
 using System.Linq.Expressions;
 using System.Collections.Concurrent;
+using Log = NorteFen.Log;
 
 namespace DeviceService
 {

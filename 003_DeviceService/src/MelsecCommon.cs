@@ -4,7 +4,7 @@ using System.Text;
 using System.Management;
 using System.Net.Sockets;
 using System.Security.Cryptography;
-using DeviceService.Log;
+using Log = NorteFen.Log;
 using System.Collections;
 
 namespace DeviceService

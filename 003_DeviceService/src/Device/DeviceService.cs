@@ -1,0 +1,76 @@
+using System.Collections.Generic;
+
+namespace DeviceService.Device
+{
+    /// <summary>
+    /// 设备服务: 一台 PLC 的连线设定与其分群(DeviceSettings.xml 的 DeviceService 节点)
+    /// </summary>
+    public class DeviceService
+    {
+        public string IP { get; set; }
+
+        public int Port { get; set; }
+
+        public string StationNo { get; set; }
+
+        public string Name { get; set; }
+
+        /// <summary>
+        /// 产线编号
+        /// </summary>
+        public string LineNo { get; set; }
+
+        public List<Group> listGroups { get; set; }
+    }
+
+    /// <summary>
+    /// 分群: 一组点位
+    /// </summary>
+    public class Group
+    {
+        public string Name { get; set; }
+
+        public string Sort { get; set; }
+
+        public List<Device> listDevices { get; set; }
+    }
+
+    /// <summary>
+    /// 点位: 地址、长度、数据格式与读回的值
+    /// </summary>
+    public class Device
+    {
+        public string IO_Address { get; set; }
+
+        public int Length { get; set; }
+
+        public string Title { get; set; }
+
+        /// <summary>
+        /// 分群标识
+        /// </summary>
+        public int Step { get; set; }
+
+        /// <summary>
+        /// 小数位数
+        /// </summary>
+        public int DecimalDigit { get; set; }
+
+        public int DataType { get; set; }
+
+        public int Byte { get; set; }
+
+        public int ClientHandle { get; set; }
+
+        public string Type { get; set; }
+
+        public string LanguageCode { get; set; }
+
+        /// <summary>
+        /// 读回的 地址 → 值
+        /// </summary>
+        public Dictionary<string, string> AddressValue { get; set; }
+
+        public bool IsComplete { get; set; }
+    }
+}
