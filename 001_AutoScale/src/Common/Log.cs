@@ -376,6 +376,14 @@ namespace Common
         }
 
         /// <summary>
+        /// 记录日志(ReadmeLog)
+        /// </summary>
+        public void WriteReadmeLog(ArrayList arrMsg)
+        {
+            WriteReadmeLog(arrMsg, LogType.ReadmeLog, null);
+        }
+
+        /// <summary>
         /// 记录日志
         /// </summary>
         public void WriteReadmeLog(ArrayList arrMsg, LogType logType)

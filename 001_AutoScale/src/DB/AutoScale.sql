@@ -12,3 +12,18 @@ CREATE TABLE [t_SYS_UserGroup] (
     [IsValid] BIT NULL,
     [IsDefault] BIT NOT NULL DEFAULT 0
 );
+
+-- Word codes and their groups (control name -> word code per screen): AutoScale.BLL.B_WordBank,
+-- read by LoadDeviceXml at start (PLC access layer)
+CREATE TABLE [t_SYS_WordCode] (
+    [Code] NVARCHAR(50) NOT NULL,
+    [LanguageCode] NVARCHAR(20) NOT NULL,
+    [LanguageText] NVARCHAR(500) NULL,
+    PRIMARY KEY ([Code], [LanguageCode])
+);
+CREATE TABLE [t_SYS_WordCodeGroup] (
+    [GroupName] NVARCHAR(100) NOT NULL,
+    [ControlName] NVARCHAR(100) NOT NULL,
+    [Code] NVARCHAR(50) NOT NULL,
+    PRIMARY KEY ([GroupName], [ControlName])
+);

@@ -66,6 +66,15 @@ namespace DeviceService.Device
 
         public string LanguageCode { get; set; }
 
+        public string Description { get; set; }
+
+        /// <summary>
+        /// 监控项目编号
+        /// </summary>
+        public string MonitoringItems { get; set; }
+
+        public int DeviceDataType { get; set; }
+
         /// <summary>
         /// 读回的 地址 → 值
         /// </summary>

@@ -1,0 +1,47 @@
+using System.Collections.Generic;
+using System.Data;
+using AutoScale.Model.XML;
+using UserAuthority.dbHelper;
+
+namespace AutoScale.BLL
+{
+    /// <summary>
+    /// 字库: 字码与字码群组(t_SYS_WordCode, t_SYS_WordCodeGroup)
+    /// </summary>
+    public partial class B_WordBank
+    {
+        /// <summary>
+        /// 所有字码, 每种语言一笔
+        /// </summary>
+        public List<WordCodeModel> GetWordCodeDetail()
+        {
+            List<WordCodeModel> list = new List<WordCodeModel>();
+            DataTable dt = new DB().ExecuteDataTable("SELECT [Code], [LanguageCode], [LanguageText] FROM [t_SYS_WordCode] ORDER BY [Code], [LanguageCode]");
+            foreach (DataRow dr in dt.Rows)
+            {
+                list.Add(new WordCodeModel() { Code = dr["Code"].ToString(), LanguageCode = dr["LanguageCode"].ToString(), LanguageText = dr["LanguageText"].ToString() });
+            }
+            return list;
+        }
+
+        /// <summary>
+        /// 各群组的 控件 → 字码
+        /// </summary>
+        public List<WordCodeGroupModel> GetWordCodeGroupDetail()
+        {
+            List<WordCodeGroupModel> list = new List<WordCodeGroupModel>();
+            DataTable dt = new DB().ExecuteDataTable("SELECT [GroupName], [ControlName], [Code] FROM [t_SYS_WordCodeGroup] ORDER BY [GroupName], [ControlName]");
+            WordCodeGroupModel group = null;
+            foreach (DataRow dr in dt.Rows)
+            {
+                if (group == null || group.GroupName != dr["GroupName"].ToString())
+                {
+                    group = new WordCodeGroupModel() { GroupName = dr["GroupName"].ToString(), ListWordCodeModels = new List<WordCodeModel>() };
+                    list.Add(group);
+                }
+                group.ListWordCodeModels.Add(new WordCodeModel() { Code = dr["Code"].ToString(), ControlName = dr["ControlName"].ToString() });
+            }
+            return list;
+        }
+    }
+}
