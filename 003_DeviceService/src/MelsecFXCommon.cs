@@ -71,7 +71,7 @@ namespace DeviceService
                                     {
                                         for (int i = 0; i < length; i++)
                                         {
-                                            if (strValue.Length >= 22 + ((i + 1) * 8))
+                                            if (strValue.Length >= 23 + ((i + 1) * 8))
                                             {
                                                 // Values here are 8 characters taken in received
                                                 // order with no word swap, unlike the other helpers.
@@ -86,11 +86,8 @@ namespace DeviceService
                                     {
                                         for (int i = 0; i < length; i++)
                                         {
-                                            // The bound checks 22 + n*4 while the read starts at
-                                            // 23, so a short reply throws. The exception is then
-                                            // logged, and only the entries added before it are
-                                            // returned.
-                                            if (strValue.Length >= 22 + ((i + 1) * 4))
+                                            // The bound matches the read, which starts at 23.
+                                            if (strValue.Length >= 23 + ((i + 1) * 4))
                                             {
                                                 dicRes.Add(startPoint.Substring(0, 2) + string.Format("{0:000000}",
                                                   (int.Parse(startPoint.Substring(2, startPoint.Length - 2)) + i)),
@@ -152,13 +149,12 @@ namespace DeviceService
             try
             {
                 string strValue = Encoding.Default.GetString(recdata);
-                if (strValue.Length >= 22 + startPoint.Length + 4)
+                if (strValue.Length >= 23 + startPoint.Length + 4)
                 {
                     if (strValue.Substring(18, 4) == "0000")
                     {
-                        // The echo is read from index 26 here, even though state data in this
-                        // class starts at 23.
-                        strRes = strValue.Substring(26, startPoint.Length);
+                        // Data in this class starts at 23; the echo follows its 4-character count.
+                        strRes = strValue.Substring(27, startPoint.Length);
                     }
                     else
                     {
