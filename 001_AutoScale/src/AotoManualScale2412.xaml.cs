@@ -32,7 +32,7 @@ namespace AutoScale
         private MicroScale_2412PCMS microScalePCMS;
         private ManualScalePCMS manualScalePCMS;
         B_MaterialAndBucket bmb = new B_MaterialAndBucket();
-        DeviceService ds = LoadDeviceXml.listDeviceServices.Where(g => g.Name == "MMicroScale2412").FirstOrDefault();
+        Business.Common.SystemClass.DeviceService ds = LoadDeviceXml.listDeviceServices.Where(g => g.Name == "MMicroScale2412").FirstOrDefault();
         private UserAuthority.BLL.B_Api bu = new UserAuthority.BLL.B_Api();
         public AotoManualScale2412()
         {

@@ -39,7 +39,7 @@ namespace AutoScale
         }
 
         private AutoScale.BLL.Forms.B_MaterialAndBucket bmb = new AutoScale.BLL.Forms.B_MaterialAndBucket();
-        DeviceService ds = LoadDeviceXml.listDeviceServices.Where(g => g.Name == "MMicroScale01").FirstOrDefault();
+        Business.Common.SystemClass.DeviceService ds = LoadDeviceXml.listDeviceServices.Where(g => g.Name == "MMicroScale01").FirstOrDefault();
         /// <summary>
         /// Sets up the static looks, starts the clock and the first data load, and creates the
         /// MicroScale control. Any exception here is only logged, so a failure part way through

@@ -24,7 +24,7 @@ namespace DeviceService
         /// <summary>
         /// 连线与等待回覆的时间(毫秒)
         /// </summary>
-        public static int TimeOut = 3000;
+        const int TimeOut = 3000;
 
         /// <summary>
         /// 每个 IP:Port 一条连线

@@ -22,6 +22,8 @@ namespace Stubs.Fatek
         /// </summary>
         Dictionary<string, string> store = new Dictionary<string, string>();
 
+        List<TcpClient> clients = new List<TcpClient>();
+
         /// <summary>
         /// Listens on 127.0.0.1; port 0 takes a free one (see Port).
         /// </summary>
@@ -73,6 +75,7 @@ namespace Stubs.Fatek
                 while (true)
                 {
                     TcpClient client = listener.AcceptTcpClient();
+                    lock (clients) { clients.Add(client); }
                     new Thread(() => Serve(client)) { IsBackground = true }.Start();
                 }
             }
@@ -191,9 +194,13 @@ namespace Stubs.Fatek
             return body + Sum(body) + "\u0003";
         }
 
+        /// <summary>
+        /// Stops listening and drops the open connections, as a PLC that goes away.
+        /// </summary>
         public void Dispose()
         {
             listener.Stop();
+            lock (clients) { clients.ForEach(c => c.Close()); }
         }
     }
 }

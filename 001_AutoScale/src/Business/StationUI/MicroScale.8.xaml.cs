@@ -16,8 +16,6 @@ namespace AutoScale.Business.StationUI
   {
     #region 字段属性
 
-    private DeviceService deviceService;
-
     public static event QueueChangeEventArgs QueueChange;
 
     public static event BatchCompleteEventArgs BatchComplete;
