@@ -71,7 +71,7 @@ namespace DeviceService
                                     {
                                         for (int i = 0; i < length; i++)
                                         {
-                                            if (strValue.Length >= 23 + ((i + 1) * 8))
+                                            if (strValue.Length >= 22 + ((i + 1) * 8))
                                             {
                                                 // Values here are 8 characters taken in received
                                                 // order with no word swap, unlike the other helpers.
@@ -86,8 +86,11 @@ namespace DeviceService
                                     {
                                         for (int i = 0; i < length; i++)
                                         {
-                                            // The bound matches the read, which starts at 23.
-                                            if (strValue.Length >= 23 + ((i + 1) * 4))
+                                            // The bound checks 22 + n*4 while the read starts at
+                                            // 23, so a short reply throws. The exception is then
+                                            // logged, and only the entries added before it are
+                                            // returned.
+                                            if (strValue.Length >= 22 + ((i + 1) * 4))
                                             {
                                                 dicRes.Add(startPoint.Substring(0, 2) + string.Format("{0:000000}",
                                                   (int.Parse(startPoint.Substring(2, startPoint.Length - 2)) + i)),

@@ -192,6 +192,14 @@ namespace AutoScale.Tests
                 CommandCode.MultiPointBufferStateReading, "D*000100", 2));
         }
 
+        [Fact]
+        public void MelsecFXCommonLoopBackReadsTheEchoAfterItsCount()
+        {
+            // This class reads its data from index 23; a loop-back answer is a 4-character count, then the echo.
+            byte[] reply = Encoding.ASCII.GetBytes("D00000FF03FF00000C" + "0000" + "0" + "0003" + "ABC");
+            Assert.Equal("ABC", new MelsecFXCommon().LoopBack(reply, "ABC"));
+        }
+
         /// <summary>
         /// Bytes of today's DeviceService System log (NorteFen.Log), wherever the path separators put it.
         /// </summary>
