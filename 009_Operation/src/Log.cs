@@ -17,6 +17,7 @@ namespace Operation
         {
             System = 0,
             Error = 10,
+            EX = 30, READ = 40, Info = 50,
             SqlError = 20
         }
         private Object lockHelper = new Object();

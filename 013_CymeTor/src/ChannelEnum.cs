@@ -11,5 +11,6 @@ namespace CymeTor
         IpcChannel = 0,
         TcpChannel = 1,
         HttpChannel = 2,
+        Ipc = IpcChannel, Tcp = TcpChannel, Http = HttpChannel
     }
 }

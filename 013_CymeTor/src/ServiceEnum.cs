@@ -7,6 +7,7 @@ namespace CymeTor
         /// </summary>
         Service_Client = 0,
         Service = 1,
+        Local = Service,
         Client = 2
     }
 }

@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using DriverServiceEx;
+using Device = DriverServiceEx.Device;
+using ReceiveEvent = DriverServiceEx.ReceiveEvent;
 using System.Timers;
 using NorteFen.Log;
 

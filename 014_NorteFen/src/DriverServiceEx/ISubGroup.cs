@@ -1,0 +1,18 @@
+using DriverServiceEx.Device;
+using DriverServiceEx.ReceiveEvent;
+namespace DriverServiceEx
+{
+    /// <summary>
+    /// 子组:非同步读写和资料异动
+    /// </summary>
+    public interface ISubGroup
+    {
+        event AsyncReadCompleteEventHandler AsyncReadComplete;
+        event AsyncWriteCompleteEventHandler AsyncWriteComplete;
+        event DataChangedEventHandler DataChanged;
+        Group<Item> DeviceGroup { get; set; }
+        void AsyncRead(Item[] ItemValues, object requestHandle);
+        void AsyncWrite(Item[] ItemValues, object requestHandle);
+        bool ResetDeviceGroupValue();
+    }
+}
