@@ -34,7 +34,7 @@ namespace DriverObject
         public object ReadValue { get; set; }
         public object WriteValue { get; set; }
         public bool BooleanValue { get; set; }
-        public decimal DecimalValue { get; set; }
+        public long DecimalValue { get; set; }
         public byte[] ByteValue { get; set; }
         public override object InitializeLifetimeService()
         {

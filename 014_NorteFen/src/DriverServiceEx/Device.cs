@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 namespace DriverServiceEx.Device
 {
     /// <summary>
@@ -21,12 +22,16 @@ namespace DriverServiceEx.Device
         public List<T> ListItems { get; set; }
         public string Name { get; set; }
         public string LineNo { get; set; }
+        /// <summary>
+        /// 启用;设定文件不给出时为 true(VanScale 取第一个启用的通道)
+        /// </summary>
+        public bool Enabled { get; set; } = true;
     }
 
     /// <summary>
     /// 项目组
     /// </summary>
-    public class Group<T>
+    public class Group<T> where T : Item
     {
         public List<T> ListItems { get; set; }
         public string Name { get; set; }
@@ -40,6 +45,14 @@ namespace DriverServiceEx.Device
         public int TransactionID { get; set; }
         public string SubscriptionHandle { get; set; }
         public bool SystemFlag { get; set; }
+
+        /// <summary>
+        /// 按名称查找组中的项目
+        /// </summary>
+        public List<T> SeekItems(string Name)
+        {
+            return ListItems.Where(v => v.Name == Name).ToList();
+        }
     }
 
     /// <summary>
@@ -47,6 +60,17 @@ namespace DriverServiceEx.Device
     /// </summary>
     public class Item
     {
+        public Item()
+        {
+        }
+
+        public Item(int ClientHandle, int ServerHandle, object Value)
+        {
+            this.ClientHandle = ClientHandle;
+            this.ServerHandle = ServerHandle;
+            this.Value = Value;
+        }
+
         public string Path { get; set; }
         public string Name { get; set; }
         public string Address { get; set; }
@@ -58,12 +82,17 @@ namespace DriverServiceEx.Device
         public int ItemType { get; set; }
         public string DataType { get; set; }
         public string Description { get; set; }
+        /// <summary>
+        /// 设定文件中的类型,如 GET
+        /// </summary>
+        public string Type { get; set; }
         public int ClientHandle { get; set; }
+        public int ServerHandle { get; set; }
         public int DecimalDigit { get; set; }
         public object Value { get; set; }
         public object OldValue { get; set; }
         public bool BooleanValue { get; set; }
-        public decimal DecimalValue { get; set; }
+        public long DecimalValue { get; set; }
         public byte[] ByteValue { get; set; }
         public byte[] BinaryValue { get; set; }
         public bool ReadFlag { get; set; }

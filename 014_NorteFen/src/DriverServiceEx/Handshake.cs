@@ -34,7 +34,6 @@ namespace DriverServiceEx.Handshake
         void ReceiveON();
         void ReceiveOFF();
         void GetRequestOFF();
-        void GetStartOFF();
         void Refresh();
     }
 }

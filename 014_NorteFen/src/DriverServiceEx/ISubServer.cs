@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using DriverServiceEx.Device;
 using DriverServiceEx.Handshake;
 namespace DriverServiceEx
@@ -8,7 +7,6 @@ namespace DriverServiceEx
     /// </summary>
     public interface ISubServer
     {
-        List<Device<Group<Item>>> Devices { get; set; }
         bool Connect(string RemoteAddress = "127.0.0.1");
         ISubGroup CreateGroup(Group<Item> Group);
         ISubGroup CreateGroup(Channel<Group<Item>> Channel, string GroupName);
