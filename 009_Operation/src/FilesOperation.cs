@@ -40,6 +40,7 @@ namespace Operation
                                 sw.Write(content);
                             }
                         }
+                        bSave = true;
                     }
                     catch { }
                     finally { }

@@ -1169,9 +1169,9 @@ namespace VanFxView
                     if (StartItem.AddressNumber <= 7999)
                     {
                         // Ordinary D registers stop at 7999, so a block near the top is cut to end
-                        // at 7999; from 7935 upward the length becomes 8000 minus the start, so
+                        // at 7999; from 7936 upward the length becomes 8000 minus the start, so
                         // D7950 reads 50 words.
-                        if ((StartItem.AddressNumber + 64) >= 7999)
+                        if ((StartItem.AddressNumber + 64) >= 8000)
                         {
                             StartItem.OperationLength = 8000 - StartItem.AddressNumber;
                         }
@@ -1201,7 +1201,7 @@ namespace VanFxView
                 {
                     // R reads end at 32767; near that top the length becomes 32768 minus the
                     // start.
-                    if (StartItem.AddressNumber + 64 >= 32767)
+                    if (StartItem.AddressNumber + 64 >= 32768)
                     {
                         StartItem.OperationLength = 32768 - StartItem.AddressNumber;
                     }

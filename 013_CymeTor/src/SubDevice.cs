@@ -22,6 +22,7 @@ namespace CymeTor
                 {
                     if (move.Metadata.Symbol.Equals(Symbol))
                     {
+                        move.Value.OperationComplete -= new Action<bool, List<SubItem>>(this.Value_OperationComplete);
                         move.Value.OperationComplete += new Action<bool, List<SubItem>>(this.Value_OperationComplete);
                         move.Value.Connect(ServerItem);
                     }

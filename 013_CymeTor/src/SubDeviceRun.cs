@@ -27,8 +27,9 @@ namespace CymeTor
                 var catalog = new AggregateCatalog();
 
                 // Parts come from this assembly and from every assembly in the Device folder
-                // beside the program.
-                catalog.Catalogs.Add(new AssemblyCatalog(typeof(SubDeviceRun).Assembly));
+                // beside the program. This assembly is the WPF program, so its parts are named
+                // (scanning all its types fails where WPF is absent).
+                catalog.Catalogs.Add(new TypeCatalog(typeof(SubDevice), typeof(VanFxView.OperationFx3uPlugin)));
                 catalog.Catalogs.Add(new DirectoryCatalog(AppDomain.CurrentDomain.BaseDirectory + "\\Device"));//扩展类型库
 
                 this._container = new CompositionContainer(catalog);

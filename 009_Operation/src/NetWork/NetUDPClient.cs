@@ -51,10 +51,6 @@ namespace Operation.NetWork
                          udpClient.UdpClient.Connect(netServer.RemoteIP, netServer.RemotePort);
                          udpClient.ipLocalEndPoint = (IPEndPoint)udpClient.UdpClient.Client.LocalEndPoint;
                          udpClient.Name = string.Concat(udpClient.ipLocalEndPoint.Port, "->", udpClient.UdpClient.Client.RemoteEndPoint.ToString());
-                         // The callback state carries this UDPClient so the reply is read from the
-                         // same socket.
-                         netCallback.UdpClient = udpClient;
-                         udpClient.UdpClient.BeginReceive(new AsyncCallback(this.ReceiveCallback), netCallback);
                      }
                      else
                      {
@@ -71,6 +67,10 @@ namespace Operation.NetWork
                          }
                          SendCount++;
                      }
+                     // The callback state carries this UDPClient so the reply is read from the
+                     // same socket.
+                     netCallback.UdpClient = udpClient;
+                     udpClient.UdpClient.BeginReceive(new AsyncCallback(this.ReceiveCallback), netCallback);
                      udpClient.UdpClient.Send(data, data.Length);
                  }
                  catch (Exception ex)
