@@ -205,7 +205,7 @@ namespace AutoScale.Tests
         /// </summary>
         static long DeviceServiceLogLength()
         {
-            return Directory.GetFiles(AppDomain.CurrentDomain.BaseDirectory, "*" + DateTime.Now.ToString("yyyy-MM-dd") + ".log", SearchOption.AllDirectories)
+            return Directory.GetFiles(Path.GetDirectoryName(AppDomain.CurrentDomain.BaseDirectory.TrimEnd('/')), "*" + DateTime.Now.ToString("yyyy-MM-dd") + ".log", SearchOption.AllDirectories)
                 .Where(f => f.Replace('\\', '/').Contains("DeviceService/Log/System/"))
                 .Sum(f => new FileInfo(f).Length);
         }
