@@ -6,9 +6,8 @@ using System.Data;
 using System.ComponentModel;
 using System.Threading;
 
-#if DEVICESERVICE // waits for the DeviceService API (FatekProtocol, CommandCode): its own issue
 using DeviceService;
-#endif
+using Common;
 #if DEVICESERVICEEX // waits for DeviceServiceEx (IOPCServer, Channel, Group, Item): its own issue
 using DeviceServiceEx;
 using DeviceServiceEx.Device;
@@ -25,9 +24,7 @@ namespace ModbusInterface
     {
         private DeviceServiceModel dsm;     //連結參數物件
         private IOModel iom;                //點參數物件
-#if DEVICESERVICE // waits for the DeviceService API (FatekProtocol, CommandCode): its own issue
         private FatekProtocol fpScan;       //Fatek UDP/TCP 掃瞄方式
-#endif
         private Thread ScanThread;          //SampTCP/UDP掃瞄方式   
 
         private string xmlFilePath = string.Empty;
@@ -237,7 +234,6 @@ namespace ModbusInterface
         }
 #endif
 
-#if DEVICESERVICE // waits for the DeviceService API (FatekProtocol, CommandCode): its own issue
         #region PLC即時值讀取掃瞄常式-IOType=M或IOType=D Scan
         /// <summary>
         /// The loop only starts a cycle when iFlag is 0. The completion handler then chains the
@@ -383,7 +379,6 @@ namespace ModbusInterface
         }
 
         #endregion PLC即時值讀取常式
-#endif
 
         /// <summary>
         /// 讀取料桶數量事件
@@ -419,10 +414,8 @@ namespace ModbusInterface
                     isRun = false;
                     if (ms != null)
                         ms.Dispose();
-#if DEVICESERVICE // waits for the DeviceService API (FatekProtocol, CommandCode): its own issue
                     if (fpScan != null)
                         fpScan.Dispose();
-#endif
                     if (ScanThread != null)
                         ScanThread.Abort();
                 }
