@@ -12,3 +12,300 @@ CREATE TABLE [t_SYS_UserGroup] (
     [IsValid] BIT NULL,
     [IsDefault] BIT NOT NULL DEFAULT 0
 );
+
+-- Users, groups, rights, menus and word bank: UserAuthority (part 017, D_User and the B_ classes).
+-- Users; the sa group's user (UserName LanteBex) is the super user.
+CREATE TABLE [t_SYS_User] (
+    [id] INT NULL,
+    [UserNo] NVARCHAR(50) NULL,
+    [UserName] NVARCHAR(50) NOT NULL PRIMARY KEY,
+    [Password] NVARCHAR(100) NULL,
+    [UserNickName] NVARCHAR(100) NULL,
+    [UserGroupNo] NVARCHAR(50) NULL,
+    [CardNo] NVARCHAR(50) NULL,
+    [Notes] NVARCHAR(200) NULL,
+    [CreateTime] DATETIME NULL,
+    [UpdateTime] DATETIME NULL,
+    [IsValid] BIT NULL
+);
+-- The groups a user holds rights through.
+CREATE TABLE [t_SYS_UserGroupMapping] (
+    [id] INT NULL,
+    [UserName] NVARCHAR(50) NOT NULL,
+    [UserGroupNo] NVARCHAR(50) NOT NULL,
+    [CreateTime] DATETIME NULL,
+    [UpdateTime] DATETIME NULL,
+    PRIMARY KEY ([UserName], [UserGroupNo])
+);
+-- Menus. IsDefaultEnable 0: open to everyone, logged in or not (the rights editor shows it grey
+-- and only grants it); 1: open to the groups that hold it.
+CREATE TABLE [t_SYS_Menu] (
+    [MenuNo] NVARCHAR(50) NOT NULL PRIMARY KEY,
+    [ParentMenuNo] NVARCHAR(50) NOT NULL,
+    [MenuText] NVARCHAR(100) NULL,
+    [SortNo] INT NULL,
+    [IsDefaultEnable] INT NOT NULL DEFAULT 1
+);
+-- Rights items: functions of a menu (AuthType 0), users (1) and groups (2) a group may manage.
+CREATE TABLE [t_SYS_UserAuthority] (
+    [id] INT NULL,
+    [AuthNo] NVARCHAR(50) NOT NULL,
+    [Notes] NVARCHAR(200) NULL,
+    [WordCode] NVARCHAR(50) NULL,
+    [AuthType] INT NOT NULL,
+    [CreateTime] DATETIME NULL,
+    [UpdateTime] DATETIME NULL
+);
+-- The rights items of each menu, as a tree under ParentAuthNo ('0' is the top).
+CREATE TABLE [t_SYS_MenuAuthority] (
+    [id] INT NULL,
+    [MenuNo] NVARCHAR(50) NOT NULL,
+    [AuthNo] NVARCHAR(50) NOT NULL,
+    [ParentAuthNo] NVARCHAR(50) NOT NULL DEFAULT '0',
+    [AuthType] INT NOT NULL,
+    [CreateTime] DATETIME NULL
+);
+-- What each group holds: AuthNo '0' is the menu itself, other rows are rights items of the menu.
+CREATE TABLE [t_SYS_UserGroupAuthority] (
+    [id] INT NULL,
+    [UserGroupNo] NVARCHAR(50) NOT NULL,
+    [MenuNo] NVARCHAR(50) NOT NULL,
+    [AuthNo] NVARCHAR(50) NOT NULL,
+    [ParentAuthNo] NVARCHAR(50) NOT NULL DEFAULT '0',
+    [AuthType] INT NOT NULL,
+    [Notes] NVARCHAR(200) NULL,
+    [CreateTime] DATETIME NULL
+);
+-- Enrolled fingerprints; id numbers the rows.
+CREATE SEQUENCE [seq_SYS_UserFinger] START WITH 1 INCREMENT BY 1;
+CREATE TABLE [t_SYS_UserFinger] (
+    [id] INT NOT NULL DEFAULT (NEXT VALUE FOR [seq_SYS_UserFinger]) PRIMARY KEY,
+    [UserNo] NVARCHAR(50) NULL,
+    [FingerFPID] INT NOT NULL,
+    [FingerTemplate] NVARCHAR(4000) NULL,
+    [Notes] NVARCHAR(200) NULL,
+    [CreateTime] DATETIME NULL
+);
+-- Word bank: texts per language; a menu's WordCode is its MenuNo.
+CREATE TABLE [t_SYS_WordBank] (
+    [WordCode] NVARCHAR(50) NOT NULL,
+    [LanguageCode] NVARCHAR(20) NOT NULL,
+    [LanguageText] NVARCHAR(400) NULL,
+    PRIMARY KEY ([WordCode], [LanguageCode])
+);
+-- The word each form control (or message code) shows.
+CREATE TABLE [t_SYS_FormWordMapping] (
+    [FormName] NVARCHAR(100) NOT NULL,
+    [ControlName] NVARCHAR(100) NOT NULL,
+    [WordCode] NVARCHAR(50) NOT NULL,
+    PRIMARY KEY ([FormName], [ControlName])
+);
+
+-- A fresh installation: the sa group (the default group) and its super user (password 123456,
+-- changed through M022), the menus, the main screen's function rights, sa holding every right.
+INSERT INTO [t_SYS_UserGroup] ([UserGroupNo], [UserGroupName], [UserGroupNameText], [Notes], [CreateTime], [UpdateTime], [IsValid], [IsDefault])
+VALUES ('sa', 'sa', N'超级管理员', NULL, getdate(), getdate(), 1, 1);
+INSERT INTO [t_SYS_User] ([UserNo], [UserName], [Password], [UserNickName], [UserGroupNo], [CreateTime], [UpdateTime], [IsValid])
+VALUES ('sa', 'LanteBex', '123456', 'sa', 'sa', getdate(), getdate(), 1);
+INSERT INTO [t_SYS_UserGroupMapping] ([UserName], [UserGroupNo], [CreateTime], [UpdateTime]) VALUES ('LanteBex', 'sa', getdate(), getdate());
+INSERT INTO [t_SYS_Menu] ([MenuNo], [ParentMenuNo], [MenuText], [SortNo], [IsDefaultEnable]) VALUES
+('M001', '0', N'基础数据', 1, 0),
+('M003', 'M001', N'物料及桶号', 2, 1),
+('M046', 'M001', N'物料管理', 3, 1),
+('M004', 'M001', N'配方维护', 4, 1),
+('M043', 'M001', N'配方组维护', 5, 1),
+('M051', 'M001', N'班组管理', 6, 1),
+('M052', 'M001', N'班次管理', 7, 1),
+('M005', 'M001', N'退出系统', 8, 0),
+('M021', '0', N'条码工具', 9, 1),
+('M006', 'M021', N'条码复称', 10, 1),
+('M007', 'M021', N'物料条码对照', 11, 1),
+('M008', 'M021', N'库存调整', 12, 1),
+('M041', 'M021', N'储罐入库', 13, 1),
+('M056', 'M021', N'条码打印', 14, 1),
+('M023', '0', N'生产作业', 15, 1),
+('M010', 'M023', N'工单安排', 16, 1),
+('M011', 'M023', N'完成工单', 17, 1),
+('M009', 'M023', N'清除桶内', 18, 1),
+('M060', 'M023', N'机台参数', 19, 1),
+('M068', 'M023', N'流量监控', 20, 1),
+('M037', 'M023', N'主画面按钮', 21, 1),
+('M033', '0', N'报表统计', 22, 1),
+('M012', 'M033', N'消耗统计报表', 23, 1),
+('M013', 'M033', N'称量记录查询', 24, 1),
+('M014', 'M033', N'称量条码查询', 25, 1),
+('M015', 'M033', N'报警日志查询', 26, 1),
+('M016', 'M033', N'库存调整查询', 27, 1),
+('M017', 'M033', N'工单成本分析', 28, 1),
+('M018', 'M033', N'原料条码入桶查询', 29, 1),
+('M019', 'M033', N'物料消耗查询', 30, 1),
+('M020', 'M033', N'手工称料查询', 31, 1),
+('M040', 'M033', N'批报表', 32, 1),
+('M047', 'M033', N'资料分析', 33, 1),
+('M054', 'M033', N'空桶校秤记录', 34, 1),
+('M058', 'M033', N'自动校秤记录', 35, 1),
+('M055', 'M033', N'报表查看', 36, 1),
+('M071', 'M033', N'生产统计', 37, 1),
+('M072', 'M033', N'操作日志', 38, 1),
+('M044', 'M033', N'MES接口记录', 39, 1),
+('M036', '0', N'系统维护', 40, 0),
+('M022', 'M036', N'修改操作员密码', 41, 1),
+('M024', 'M036', N'简体中文', 42, 0),
+('M025', 'M036', N'繁體中文', 43, 0),
+('M026', 'M036', N'English', 44, 0),
+('M027', 'M036', N'Bahasa Indonesia', 45, 0),
+('M028', 'M036', N'Tiếng Việt', 46, 0),
+('M053', 'M036', N'ภาษาไทย', 47, 0),
+('M061', 'M036', N'한국어', 48, 0),
+('M062', 'M036', N'Español', 49, 0),
+('M029', 'M036', N'系统共用参数配置', 50, 1),
+('M030', 'M036', N'工厂参数及通讯配置', 51, 1),
+('M032', 'M036', N'登录', 52, 0),
+('M031', 'M036', N'注销', 53, 0),
+('M034', 'M036', N'用户组', 54, 1),
+('M035', 'M036', N'用户组权限', 55, 1),
+('M038', 'M036', N'用户资料', 56, 1),
+('M039', 'M036', N'用户组指派', 57, 1),
+('M069', 'M036', N'用户指纹', 58, 1),
+('M042', 'M036', N'权限管理初始化', 59, 1),
+('M045', 'M036', N'数据备份还原', 60, 1),
+('M050', 'M036', N'数据清除', 61, 1),
+('M063', 'M036', N'远程协助', 62, 1),
+('M064', 'M036', N'打开文件', 63, 1),
+('M065', 'M036', N'网络连接', 64, 1),
+('M066', 'M036', N'开始菜单', 65, 1),
+('M067', 'M036', N'注销Windows', 66, 1);
+INSERT INTO [t_SYS_UserAuthority] ([AuthNo], [Notes], [WordCode], [AuthType], [CreateTime]) VALUES
+('Reset', N'复位', NULL, 0, getdate()), ('Switch', N'跳单', NULL, 0, getdate()), ('Finish', N'结束工单', NULL, 0, getdate()),
+('AM', N'自动/手动', NULL, 0, getdate()), ('WMonit', N'液位监控', NULL, 0, getdate()), ('FMonit', N'流量监控', NULL, 0, getdate()),
+('FD', N'配方明细', NULL, 0, getdate());
+INSERT INTO [t_SYS_MenuAuthority] ([MenuNo], [AuthNo], [ParentAuthNo], [AuthType], [CreateTime]) VALUES
+('M037', 'Reset', '0', 0, getdate()), ('M037', 'Switch', '0', 0, getdate()), ('M037', 'Finish', '0', 0, getdate()),
+('M037', 'AM', '0', 0, getdate()), ('M037', 'WMonit', '0', 0, getdate()), ('M037', 'FMonit', '0', 0, getdate()),
+('M010', 'FD', '0', 0, getdate());
+INSERT INTO [t_SYS_UserGroupAuthority] ([UserGroupNo], [MenuNo], [AuthNo], [ParentAuthNo], [AuthType], [CreateTime])
+SELECT 'sa', [MenuNo], '0', '0', 0, getdate() FROM [t_SYS_Menu]
+UNION ALL SELECT 'sa', [MenuNo], [AuthNo], [ParentAuthNo], [AuthType], getdate() FROM [t_SYS_MenuAuthority];
+INSERT INTO [t_SYS_WordBank] ([WordCode], [LanguageCode], [LanguageText]) VALUES
+('M001', 'en-US', N'Basic Data'),
+('M003', 'en-US', N'Materials and Buckets'),
+('M046', 'en-US', N'Materials'),
+('M004', 'en-US', N'Formulas'),
+('M043', 'en-US', N'Formula Groups'),
+('M051', 'en-US', N'Teams'),
+('M052', 'en-US', N'Shifts'),
+('M005', 'en-US', N'Exit'),
+('M021', 'en-US', N'Barcode Tools'),
+('M006', 'en-US', N'Barcode Re-weighing'),
+('M007', 'en-US', N'Material Barcodes'),
+('M008', 'en-US', N'Stock Adjustment'),
+('M041', 'en-US', N'Tank Stock-in'),
+('M056', 'en-US', N'Barcode Printing'),
+('M023', 'en-US', N'Production'),
+('M010', 'en-US', N'Work Orders'),
+('M011', 'en-US', N'Finished Work Orders'),
+('M009', 'en-US', N'Clear Buckets'),
+('M060', 'en-US', N'Machine Parameters'),
+('M068', 'en-US', N'Flow Monitor'),
+('M037', 'en-US', N'Main Screen Buttons'),
+('M033', 'en-US', N'Reports'),
+('M012', 'en-US', N'Consumption Statistics'),
+('M013', 'en-US', N'Weighing Records'),
+('M014', 'en-US', N'Weighing Barcodes'),
+('M015', 'en-US', N'Alarm Log'),
+('M016', 'en-US', N'Stock Adjustments'),
+('M017', 'en-US', N'Work Order Cost Analysis'),
+('M018', 'en-US', N'Barcode Bucket-in Records'),
+('M019', 'en-US', N'Material Consumption'),
+('M020', 'en-US', N'Manual Weighing Records'),
+('M040', 'en-US', N'Batch Report'),
+('M047', 'en-US', N'Data Analysis'),
+('M054', 'en-US', N'Empty Bucket Scale Checks'),
+('M058', 'en-US', N'Automatic Scale Checks'),
+('M055', 'en-US', N'Report Viewer'),
+('M071', 'en-US', N'Production Statistics'),
+('M072', 'en-US', N'Operation Log'),
+('M044', 'en-US', N'MES Interface Log'),
+('M036', 'en-US', N'System'),
+('M022', 'en-US', N'Change Password'),
+('M029', 'en-US', N'System Parameters'),
+('M030', 'en-US', N'Factory Parameters'),
+('M032', 'en-US', N'Log In'),
+('M031', 'en-US', N'Log Out'),
+('M034', 'en-US', N'User Groups'),
+('M035', 'en-US', N'Group Rights'),
+('M038', 'en-US', N'Users'),
+('M039', 'en-US', N'User Group Assignment'),
+('M069', 'en-US', N'User Fingerprints'),
+('M042', 'en-US', N'Rights Initialisation'),
+('M045', 'en-US', N'Backup and Restore'),
+('M050', 'en-US', N'Data Clearing'),
+('M063', 'en-US', N'Remote Assistance'),
+('M064', 'en-US', N'Open File'),
+('M065', 'en-US', N'Network Connections'),
+('M066', 'en-US', N'Start Menu'),
+('M067', 'en-US', N'Windows Log Off'),
+('W0237', 'zh-CN', N'确定删除?'),
+('W0237', 'en-US', N'Delete?'),
+('W1173', 'zh-CN', N'指纹设备连接成功'),
+('W1173', 'en-US', N'Fingerprint reader connected'),
+('W1174', 'zh-CN', N'指纹设备连接失败'),
+('W1174', 'en-US', N'Fingerprint reader not connected'),
+('W1176', 'zh-CN', N'当前指纹质量不合格'),
+('W1176', 'en-US', N'Poor fingerprint quality'),
+('W1182', 'zh-CN', N'指纹登记开始,请按压{0}次指纹'),
+('W1182', 'en-US', N'Enrolment started, press the finger {0} times'),
+('W1183', 'zh-CN', N'已登记{1}次,需再按指纹{2}次'),
+('W1183', 'en-US', N'{2} presses done, {1} more needed'),
+('W1184', 'zh-CN', N'登记失败,{0}次登记的指纹不一致'),
+('W1184', 'en-US', N'Enrolment failed, the {0} presses do not match'),
+('W1185', 'zh-CN', N'登记成功'),
+('W1185', 'en-US', N'Enrolled'),
+('W1186', 'zh-CN', N'登记失败'),
+('W1186', 'en-US', N'Enrolment failed'),
+('W1187', 'zh-CN', N'当前指纹已登记,用户编号[{0}],指纹编号[{1}]'),
+('W1187', 'en-US', N'This fingerprint is already enrolled, user [{0}], fingerprint [{1}]'),
+('W1188', 'zh-CN', N'登记失败,指纹模板为空'),
+('W1188', 'en-US', N'Enrolment failed, empty template'),
+('W2001', 'zh-CN', N'请输入编号'),
+('W2001', 'en-US', N'Please enter the number'),
+('W2002', 'zh-CN', N'编号已存在'),
+('W2002', 'en-US', N'The number already exists'),
+('W2003', 'zh-CN', N'保存失败'),
+('W2003', 'en-US', N'Save failed'),
+('W2004', 'zh-CN', N'两次输入的新密码不一致'),
+('W2004', 'en-US', N'The new passwords do not match'),
+('W2005', 'zh-CN', N'请先登录'),
+('W2005', 'en-US', N'Please log in first'),
+('W2006', 'zh-CN', N'密码修改成功'),
+('W2006', 'en-US', N'Password changed'),
+('W2007', 'zh-CN', N'原密码错误'),
+('W2007', 'en-US', N'Wrong old password'),
+('W2008', 'zh-CN', N'用户名或密码错误'),
+('W2008', 'en-US', N'Wrong user name or password');
+INSERT INTO [t_SYS_FormWordMapping] ([FormName], [ControlName], [WordCode]) VALUES
+('frm_FingerRegister', 'W1173', 'W1173'),
+('frm_FingerRegister', 'W1174', 'W1174'),
+('frm_FingerRegister', 'W1176', 'W1176'),
+('frm_FingerRegister', 'W1182', 'W1182'),
+('frm_FingerRegister', 'W1183', 'W1183'),
+('frm_FingerRegister', 'W1184', 'W1184'),
+('frm_FingerRegister', 'W1185', 'W1185'),
+('frm_FingerRegister', 'W1186', 'W1186'),
+('frm_FingerRegister', 'W1187', 'W1187'),
+('frm_FingerRegister', 'W1188', 'W1188'),
+('frm_UserFingerManage', 'W0237', 'W0237'),
+('frm_UserGroup', 'W0237', 'W0237'),
+('frm_UserGroup', 'W2001', 'W2001'),
+('frm_UserGroup', 'W2002', 'W2002'),
+('frm_UserGroup', 'W2003', 'W2003'),
+('frm_User', 'W0237', 'W0237'),
+('frm_User', 'W2001', 'W2001'),
+('frm_User', 'W2002', 'W2002'),
+('frm_User', 'W2003', 'W2003'),
+('frm_UserGroupMapping', 'W0237', 'W0237'),
+('frm_UserChangePassword', 'W2004', 'W2004'),
+('frm_UserChangePassword', 'W2005', 'W2005'),
+('frm_UserChangePassword', 'W2006', 'W2006'),
+('frm_UserChangePassword', 'W2007', 'W2007'),
+('frm_Login', 'W2008', 'W2008');

@@ -28,7 +28,8 @@ namespace UserAuthority.dbHelper
         private static DbCommand CreateCommand(DbConnection conn, string sql, DbParameter[] parameters)
         {
             DbCommand cmd = conn.CreateCommand();
-            cmd.CommandText = sql;
+            // The MariaDB stand-in (provider MySqlConnector) gets the T-SQL adapted by stubs/mariadb/TSql.cs
+            cmd.CommandText = ConfigurationManager.ConnectionStrings["ConnectionString"].ProviderName == "MySqlConnector" ? MariaDbStandIn.TSql.ToMariaDb(sql) : sql;
             if (parameters != null)
             {
                 cmd.Parameters.AddRange(parameters);
