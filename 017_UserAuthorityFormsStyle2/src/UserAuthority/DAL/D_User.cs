@@ -213,7 +213,7 @@ and t1.MenuNo='{1}'
                     UserAuthority.Common.Mtd.dtMenuAuth.Rows.Add(new object[] { "M034", pUgm.GroupNo, 2 });
                     UserAuthority.Common.Mtd.dtMenuAuth.Rows.Add(new object[] { "M035", pUgm.GroupNo, 2 });
 
-                    UserAuthority.Common.Mtd.dtMenuAuth.Rows.Add(new object[] { "M034", pUgm.GroupNo, 0 });
+                    UserAuthority.Common.Mtd.dtMenuAuth.Rows.Add(new object[] { "M035", pUgm.GroupNo, 0 });
                     _SaveDtToXml(UserAuthority.Common.Mtd.xmlFilePathMenuAuth, UserAuthority.Common.Mtd.dtMenuAuth);
                 }
                 else
