@@ -4,7 +4,7 @@ using System.Text;
 using System.Management;
 using System.Net.Sockets;
 using System.Security.Cryptography;
-using DeviceService.Log;
+using Log = NorteFen.Log;
 
 namespace DeviceService
 {
@@ -152,13 +152,12 @@ namespace DeviceService
             try
             {
                 string strValue = Encoding.Default.GetString(recdata);
-                if (strValue.Length >= 22 + startPoint.Length + 4)
+                if (strValue.Length >= 23 + startPoint.Length + 4)
                 {
                     if (strValue.Substring(18, 4) == "0000")
                     {
-                        // The echo is read from index 26 here, even though state data in this
-                        // class starts at 23.
-                        strRes = strValue.Substring(26, startPoint.Length);
+                        // Data in this class starts at 23; the echo follows its 4-character count.
+                        strRes = strValue.Substring(27, startPoint.Length);
                     }
                     else
                     {

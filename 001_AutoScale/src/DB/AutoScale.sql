@@ -13,7 +13,41 @@ CREATE TABLE [t_SYS_UserGroup] (
     [IsDefault] BIT NOT NULL DEFAULT 0
 );
 
--- Users, groups, rights, menus and word bank: UserAuthority (part 017, D_User and the B_ classes).
+-- The program's start and the Modbus TCP interface (App.xaml.cs, Business.ModbusServer):
+-- program parameters: AutoScale.BLL.Forms.B_AppConfig.GetAppConfigList
+CREATE TABLE [t_AppConfig] (
+    [ConfigKey] NVARCHAR(50) NOT NULL PRIMARY KEY,
+    [ConfigValue] NVARCHAR(200) NULL,
+    [Notes] NVARCHAR(200) NULL
+);
+-- bucket stock ("NO.01"...): AutoScale.BLL.Forms.B_MaterialAndBucket.GetBucketsQty
+CREATE TABLE [t_Bucket] (
+    [BucketNo] NVARCHAR(20) NOT NULL PRIMARY KEY,
+    [Qty] DECIMAL(18,3) NOT NULL DEFAULT 0
+);
+-- work orders: AutoScale.BLL.Forms.B_WorkOrder.GetWorkOrderInfoForModbus
+CREATE TABLE [t_WorkOrder] (
+    [WorkOrderNo] NVARCHAR(50) NOT NULL PRIMARY KEY,
+    [FormulaCode] NVARCHAR(50) NULL,
+    [TargetBatchNum] INT NULL
+);
+
+-- Word codes and their groups (control name -> word code per screen): AutoScale.BLL.B_WordBank,
+-- read by LoadDeviceXml at start (PLC access layer)
+CREATE TABLE [t_SYS_WordCode] (
+    [Code] NVARCHAR(50) NOT NULL,
+    [LanguageCode] NVARCHAR(20) NOT NULL,
+    [LanguageText] NVARCHAR(500) NULL,
+    PRIMARY KEY ([Code], [LanguageCode])
+);
+CREATE TABLE [t_SYS_WordCodeGroup] (
+    [GroupName] NVARCHAR(100) NOT NULL,
+    [ControlName] NVARCHAR(100) NOT NULL,
+    [Code] NVARCHAR(50) NOT NULL,
+    PRIMARY KEY ([GroupName], [ControlName])
+);
+
+-- Users, groups, rights, menus and words: UserAuthority (part 017, D_User and the B_ classes).
 -- Users; the sa group's user (UserName LanteBex) is the super user.
 CREATE TABLE [t_SYS_User] (
     [id] INT NULL,
@@ -86,21 +120,6 @@ CREATE TABLE [t_SYS_UserFinger] (
     [Notes] NVARCHAR(200) NULL,
     [CreateTime] DATETIME NULL
 );
--- Word bank: texts per language; a menu's WordCode is its MenuNo.
-CREATE TABLE [t_SYS_WordBank] (
-    [WordCode] NVARCHAR(50) NOT NULL,
-    [LanguageCode] NVARCHAR(20) NOT NULL,
-    [LanguageText] NVARCHAR(400) NULL,
-    PRIMARY KEY ([WordCode], [LanguageCode])
-);
--- The word each form control (or message code) shows.
-CREATE TABLE [t_SYS_FormWordMapping] (
-    [FormName] NVARCHAR(100) NOT NULL,
-    [ControlName] NVARCHAR(100) NOT NULL,
-    [WordCode] NVARCHAR(50) NOT NULL,
-    PRIMARY KEY ([FormName], [ControlName])
-);
-
 -- A fresh installation: the sa group (the default group) and its super user (password 123456,
 -- changed through M022), the menus, the main screen's function rights, sa holding every right.
 INSERT INTO [t_SYS_UserGroup] ([UserGroupNo], [UserGroupName], [UserGroupNameText], [Notes], [CreateTime], [UpdateTime], [IsValid], [IsDefault])
@@ -186,7 +205,8 @@ INSERT INTO [t_SYS_MenuAuthority] ([MenuNo], [AuthNo], [ParentAuthNo], [AuthType
 INSERT INTO [t_SYS_UserGroupAuthority] ([UserGroupNo], [MenuNo], [AuthNo], [ParentAuthNo], [AuthType], [CreateTime])
 SELECT 'sa', [MenuNo], '0', '0', 0, getdate() FROM [t_SYS_Menu]
 UNION ALL SELECT 'sa', [MenuNo], [AuthNo], [ParentAuthNo], [AuthType], getdate() FROM [t_SYS_MenuAuthority];
-INSERT INTO [t_SYS_WordBank] ([WordCode], [LanguageCode], [LanguageText]) VALUES
+-- Word codes: a menu's code is its MenuNo; messages the forms read by ControlName (group = form name).
+INSERT INTO [t_SYS_WordCode] ([Code], [LanguageCode], [LanguageText]) VALUES
 ('M001', 'en-US', N'Basic Data'),
 ('M003', 'en-US', N'Materials and Buckets'),
 ('M046', 'en-US', N'Materials'),
@@ -283,7 +303,7 @@ INSERT INTO [t_SYS_WordBank] ([WordCode], [LanguageCode], [LanguageText]) VALUES
 ('W2007', 'en-US', N'Wrong old password'),
 ('W2008', 'zh-CN', N'用户名或密码错误'),
 ('W2008', 'en-US', N'Wrong user name or password');
-INSERT INTO [t_SYS_FormWordMapping] ([FormName], [ControlName], [WordCode]) VALUES
+INSERT INTO [t_SYS_WordCodeGroup] ([GroupName], [ControlName], [Code]) VALUES
 ('frm_FingerRegister', 'W1173', 'W1173'),
 ('frm_FingerRegister', 'W1174', 'W1174'),
 ('frm_FingerRegister', 'W1176', 'W1176'),

@@ -44,7 +44,7 @@ namespace UserAuthority.DAL
                 db.CreateParameter("@user", pUserName), db.CreateParameter("@pwd", pPassword));
         }
 
-        #region 菜单、功能权限项与词库
+        #region 菜单、功能权限项与字库(t_SYS_WordCode, t_SYS_WordCodeGroup)
         public DataTable GetMenu()
         {
             return db.ExecuteDataTable("select * from [t_SYS_Menu] order by [SortNo]");
@@ -66,17 +66,17 @@ namespace UserAuthority.DAL
 
         public DataTable GetWordBank()
         {
-            return db.ExecuteDataTable("select [WordCode], [LanguageCode], [LanguageText] from [t_SYS_WordBank]");
+            return db.ExecuteDataTable("select [Code] as [WordCode], [LanguageCode], [LanguageText] from [t_SYS_WordCode]");
         }
 
         /// <summary>
-        /// 窗体各控件在指定语言下的文字: ControlName, ControlText
+        /// 窗体(字码群组名为窗体名)各控件在指定语言下的文字: ControlName, ControlText
         /// </summary>
         public DataTable GetFormWords(string pFormName, string pLanguage)
         {
-            return db.ExecuteDataTable(@"select m.[ControlName], w.[LanguageText] as [ControlText] from [t_SYS_FormWordMapping] m
- join [t_SYS_WordBank] w on m.[WordCode] = w.[WordCode]
- where m.[FormName] = @form and w.[LanguageCode] = @lang",
+            return db.ExecuteDataTable(@"select g.[ControlName], w.[LanguageText] as [ControlText] from [t_SYS_WordCodeGroup] g
+ join [t_SYS_WordCode] w on g.[Code] = w.[Code]
+ where g.[GroupName] = @form and w.[LanguageCode] = @lang",
                 db.CreateParameter("@form", pFormName), db.CreateParameter("@lang", pLanguage));
         }
         #endregion
