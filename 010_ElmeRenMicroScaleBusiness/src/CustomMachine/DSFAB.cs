@@ -16,6 +16,7 @@ using System.Linq;
 using System.Windows;
 using System.Threading.Tasks;
 using System.Reflection;
+using SystemEnum = ElmeRen.MicroScale.Business.Common.SystemManage.SystemEnum;
 
 namespace ElmeRen.MicroScale.Business.CustomMachine
 {

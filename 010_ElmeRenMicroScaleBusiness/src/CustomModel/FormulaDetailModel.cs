@@ -1,6 +1,5 @@
 using System;
 using ElmeRen.MicroScale.Business.Common.SystemManage.SystemEnum;
-using AutoScale.Model.ManualPC;
 
 
 namespace ElmeRen.MicroScale.Business.CustomModel

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using ElmeRen.MicroScale.Business.Common.SystemManage;
 using System.ComponentModel;
+using SystemEnum = ElmeRen.MicroScale.Business.Common.SystemManage.SystemEnum;
 
 namespace ElmeRen.MicroScale.Business.CustomModel
 {

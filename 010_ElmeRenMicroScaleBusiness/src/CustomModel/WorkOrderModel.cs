@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using ElmeRen.MicroScale.Business.Common.SystemManage;
+using SystemEnum = ElmeRen.MicroScale.Business.Common.SystemManage.SystemEnum;
 
 namespace ElmeRen.MicroScale.Business.CustomModel
 {

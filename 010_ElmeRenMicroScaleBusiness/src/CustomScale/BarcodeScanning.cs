@@ -8,6 +8,7 @@ using ElmeRen.MicroScale.Business.Common.SystemManage;
 using NetRsDevice;
 using AutoScale.Model;
 using System.ComponentModel;
+using SystemEnum = ElmeRen.MicroScale.Business.Common.SystemManage.SystemEnum;
 
 
 namespace ElmeRen.MicroScale.Business.CustomScale

@@ -8,6 +8,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using System.Threading.Tasks;
+using SystemEnum = ElmeRen.MicroScale.Business.Common.SystemManage.SystemEnum;
 
 namespace ElmeRen.MicroScale.Business.CustomScale
 {

@@ -27,6 +27,7 @@ using ElmeRen.MicroScale.Business.Common.DataManage;
 using ElmeRen.Common.Communication;
 using ElmeRen.MicroScale.Common;
 using System.Data;
+using SystemEnum = ElmeRen.MicroScale.Business.Common.SystemManage.SystemEnum;
 
 namespace ElmeRen.MicroScale.Business.CustomScale
 {

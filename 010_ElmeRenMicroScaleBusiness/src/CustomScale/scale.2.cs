@@ -7,6 +7,7 @@ using ElmeRen.MicroScale.Business.Common.SystemManage.SystemClass;
 using Common;
 using DeviceService.Handshake;
 using DeviceService.Device;
+using SystemEnum = ElmeRen.MicroScale.Business.Common.SystemManage.SystemEnum;
 
 namespace ElmeRen.MicroScale.Business.CustomScale
 {

@@ -2,7 +2,6 @@ using Common;
 using DriverServiceEx;
 using DriverServiceEx.Device;
 using DriverServiceEx.ReceiveEvent;
-using Melvirix.MicroScale.Business.Common.SystemManage.SystemClass;
 using Melvirix.MicroScale.Business.CustomModel;
 using Melvirix.MicroScale.Business.CustomScale.component;
 using System;
@@ -11,6 +10,9 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Forms;
+using SystemEnum = Melvirix.MicroScale.Business.Common.SystemManage.SystemEnum;
+using FormulaDetailModel = ElmeRen.MicroScale.Business.CustomModel.FormulaDetailModel;
+using FormulaSetCompleteModel = ElmeRen.MicroScale.Business.CustomModel.FormulaSetCompleteModel;
 
 namespace Melvirix.MicroScale.Business.CustomScale
 {
@@ -60,7 +62,7 @@ namespace Melvirix.MicroScale.Business.CustomScale
         /// 构造方法
         /// </summary>
         /// <param name="IDeviceChannel">通道服务实体</param>
-        public Scale(Business.Common.SystemManage.SystemClass.SystemSetting systemSetting, DriverServiceEx.Device.Channel<DriverServiceEx.Device.Group<DriverServiceEx.Device.Item>> IDeviceChannel)
+        public Scale(ElmeRen.MicroScale.Business.Common.SystemManage.SystemClass.SystemSetting systemSetting, DriverServiceEx.Device.Channel<DriverServiceEx.Device.Group<DriverServiceEx.Device.Item>> IDeviceChannel)
         {
             // Each step in the constructor depends on the one before it. If an exception is
             // raised, it is logged, and the fields after the failing step stay unset without the

@@ -17,20 +17,12 @@ using DriverServiceEx;
 using DriverServiceEx.Device;
 using System.Threading.Tasks;
 using Melvirix.MicroScale.Business.Common.SystemManage;
-using Melvirix.MicroScale.Business.SystemDataService;
-using Melvirix.MicroScale.Business.SystemManage;
-using Melvirix.MicroScale.Business.SystemViewService;
 using CustomControl;
-using Model;
-using DriverService;
-using Melvirix.MicroScale.Business.SystemDataService.SaveData;
-using OPCDeviceService;
-using DeviceServiceEx;
 using DriverServiceEx.ReceiveEvent;
 using DriverServiceEx.Handshake;
 using OPCScale = DriverServiceEx.ISubServer;
-using Common.OtherClass;
-using SubVanEx;
+using SystemEnum = Melvirix.MicroScale.Business.Common.SystemManage.SystemEnum;
+using FormulaDetailModel = ElmeRen.MicroScale.Business.CustomModel.FormulaDetailModel;
 #endregion
 
 

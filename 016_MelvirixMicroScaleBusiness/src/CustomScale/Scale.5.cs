@@ -8,6 +8,7 @@ namespace Melvirix.MicroScale.Business.CustomScale
     using System.ComponentModel;
     using System.Linq;
     using System.Threading.Tasks;
+    using SystemEnum = Melvirix.MicroScale.Business.Common.SystemManage.SystemEnum;
 
     internal partial class Scale
     {

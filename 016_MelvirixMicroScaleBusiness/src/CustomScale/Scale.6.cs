@@ -9,6 +9,7 @@ using DriverServiceEx;
 using DriverServiceEx.Device;
 using Melvirix.MicroScale.Business.Common.SystemManage;
 using Melvirix.MicroScale.Business.PropertyUI;
+using SystemEnum = Melvirix.MicroScale.Business.Common.SystemManage.SystemEnum;
 
 namespace Melvirix.MicroScale.Business.CustomScale
 {

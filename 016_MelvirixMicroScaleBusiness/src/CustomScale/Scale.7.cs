@@ -1,11 +1,8 @@
-using AutoScale.Common;
 using Common;
 using DriverServiceEx;
 using Melvirix.MicroScale.Business.Common.SystemManage;
 using Melvirix.MicroScale.Business.Common.SystemManage.SystemEnum;
 using Melvirix.MicroScale.Business.CustomModel;
-using Melvirix.MicroScale.Business.CustomOpc;
-using Melvirix.MicroScale.Business.WAControl;
 using System;
 using System.Collections;
 using System.Linq;

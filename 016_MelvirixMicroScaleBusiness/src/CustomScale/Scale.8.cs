@@ -5,9 +5,9 @@ namespace Melvirix.MicroScale.Business.CustomScale
     using Melvirix.MicroScale.Business.CustomScale.component;
     using Melvirix.MicroScale.Business.Common;
     using Melvirix.MicroScale.Business.Common.SystemManage;
-    using Melvirix.MicroScale.Business.PropertyUI;
     using System.Collections.Generic;
     using System.Windows.Threading;
+    using SystemEnum = Melvirix.MicroScale.Business.Common.SystemManage.SystemEnum;
 
     internal partial class Scale
     {

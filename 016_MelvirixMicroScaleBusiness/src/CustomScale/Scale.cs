@@ -1,9 +1,11 @@
 using DriverServiceEx;
 using DriverServiceEx.Device;
 using DriverServiceEx.Handshake;
-using Melvirix.MicroScale.Business.Common.SystemManage.SystemClass;
 using Melvirix.MicroScale.Business.CustomModel;
 using System.Collections.Generic;
+using SystemSetting = ElmeRen.MicroScale.Business.Common.SystemManage.SystemClass.SystemSetting;
+using FormulaDetailModel = ElmeRen.MicroScale.Business.CustomModel.FormulaDetailModel;
+using FormulaSetCompleteModel = ElmeRen.MicroScale.Business.CustomModel.FormulaSetCompleteModel;
 namespace Melvirix.MicroScale.Business.CustomScale
 {
 	internal partial class Scale

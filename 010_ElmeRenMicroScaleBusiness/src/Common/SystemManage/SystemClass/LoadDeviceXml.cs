@@ -9,7 +9,6 @@ using Common;
 using System.Windows;
 using System.Drawing.Printing;
 using AutoScale.Model.XML;
-using AutoScale.BarcodePrint;
 using ElmeRen.MicroScale.Business.Common.SystemManage.SystemClass;
 
 namespace ElmeRen.MicroScale.Business.Common.SystemManage.SystemClass
