@@ -1,5 +1,4 @@
 using ElmeRen.MicroScale.Business.Common.SystemManage;
-using ElmeRen.MicroScale.Business.Common.SystemManage.PrintBarcode;
 using ElmeRen.MicroScale.Business.Common.SystemManage.SystemClass;
 using ElmeRen.MicroScale.Business.Common.SystemManage.SystemConfparam;
 using ElmeRen.MicroScale.Business.Common.SystemManage.SystemEnum;

@@ -391,7 +391,7 @@ namespace ElmeRen.MicroScale.Business.CustomMachine
         /// <summary>
         /// 手工磅批次计量结束
         /// </summary>
-        protected override void MSScaleBatchComplete(WorkOrderModel wom)
+        protected override void MSScaleBatchComplete(AutoScale.Model.ManualPC.WorkOrderModel wom)
         {
             try
             {

@@ -113,9 +113,10 @@ namespace ElmeRen.MicroScale.Business.CustomScale
         {
             try
             {
-                // Only isBucketWeighingRead is reset here; isCheckScaleNo is not touched in this
-                // handler.
+                // Both flags are reset so that the MGetCheckScaleNo call below passes its
+                // in-flight guard and sends a new read.
                 isBucketWeighingRead = true;
+                isCheckScaleNo = true;
                 arrLog = new ArrayList();
                 arrLog.Add("获取校准工位号,超时");
                 Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.Task, LogTypeName);
@@ -478,7 +479,7 @@ namespace ElmeRen.MicroScale.Business.CustomScale
             {
                 // Only the first tank with this bucket number is flagged; an unknown TankNo does
                 // nothing.
-                TankVibrate t = TBibrate.Where(p => p._bucketNo == TankNo).FirstOrDefault();
+                TankVibrate t = TBibrate.Where(p => p.TankNo == TankNo).FirstOrDefault();
                 if (t != null)
                 {
                     t.VibrateFlagWrite(true);

@@ -132,7 +132,6 @@ namespace ElmeRen.MicroScale.Business.CustomScale
                 }
 
                 //清除超時計時器
-                ScanTimeOutTimer.Close();
                 // The timeout timer is restarted after any write that did not throw, so the scan
                 // timeout counts from this call.
                 ScanTimeOutTimer.Stop();
@@ -339,7 +338,7 @@ namespace ElmeRen.MicroScale.Business.CustomScale
                 Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.Scale, LogTypeName);
 
                 // If no entry matches TankNo, tn is null and the first property read throws.
-                var tn = TankVibrateLsit.Where(tn => tn.TankNo == TankNo).FirstOrDefault();
+                var tn = TankVibrateLsit.Where(t => t.TankNo == TankNo).FirstOrDefault();
 
                 var PCSelectVibrate = InteractionGroup.listDevices.Where(d => d.Title == "PCSelectVibrate").FirstOrDefault();
                 var PCSelectTank = InteractionGroup.listDevices.Where(d => d.Title == "PCSelectTank").FirstOrDefault();
@@ -386,7 +385,7 @@ namespace ElmeRen.MicroScale.Business.CustomScale
             }
             catch (Exception ex)
             {
-                isPCAlarm = true;
+                isTankVibrate = true;
                 Log.GetIns().WriteErrorLog(ex, Log.LogType.Exception);
             }
         }

@@ -366,9 +366,7 @@ namespace ElmeRen.MicroScale.Business.CustomScale
         {
             try
             {
-                // The guard checks H_DownLoadFormula while the call goes to H_DataUpLoad, so
-                // H_DataUpLoad must already be initialised when the formula handshake exists.
-                if (this.H_DownLoadFormula != null)
+                if (this.H_DataUpLoad != null)
                 {
                     arrLog = new ArrayList();
                     arrLog.Add("开始获取PLC 数据上传 Requst OFF");

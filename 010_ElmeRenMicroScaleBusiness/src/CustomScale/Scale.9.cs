@@ -32,7 +32,7 @@ namespace ElmeRen.MicroScale.Business.CustomScale
             {
                 // Clearing the timeout first keeps ScanTimeOutTimer_Elapsed from firing for a scan
                 // that has already completed.
-                isBarcodeCodeScanning = true; ScanTimeOutTimer.Close();
+                isBarcodeCodeScanning = true;
                 ScanTimeOutTimer.Stop();
                 arrLog = new ArrayList();
                 // 写入成功
@@ -66,7 +66,6 @@ namespace ElmeRen.MicroScale.Business.CustomScale
                 Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.readme, TypeHelper.GetIns().GetDescription(std.LogTypeEnum.Barcode) + LogTypeName);
                 // Stopping before Start makes a repeated call restart the full interval instead of
                 // keeping the earlier deadline.
-                ScanBarcodeOKTimer.Close();
                 ScanBarcodeOKTimer.Stop();
                 ScanBarcodeOKTimer.Start();
             }
@@ -83,7 +82,6 @@ namespace ElmeRen.MicroScale.Business.CustomScale
             try
             {
 
-                ScanBarcodeOKTimer.Close();
                 ScanBarcodeOKTimer.Stop();
                 arrLog = new ArrayList();
                 arrLog.Add("扫描旗标倒计时结束 Scan 复位==================================");
@@ -121,7 +119,6 @@ namespace ElmeRen.MicroScale.Business.CustomScale
                 arrLog = new ArrayList();
                 arrLog.Add("扫描桶号倒计时开始 Bucket");
                 Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.readme, TypeHelper.GetIns().GetDescription(std.LogTypeEnum.Barcode) + LogTypeName);
-                BucketNOTimer.Close();
                 BucketNOTimer.Stop();
                 BucketNOTimer.Start();
             }
@@ -137,7 +134,6 @@ namespace ElmeRen.MicroScale.Business.CustomScale
         {
             try
             {
-                BucketNOTimer.Close();
                 BucketNOTimer.Stop();
                 arrLog = new ArrayList();
                 arrLog.Add("扫描桶号倒计时结束 Bucket 复位==================================");

@@ -31,7 +31,7 @@ namespace ElmeRen.MicroScale.Business.SystemConfig
         }
 
         public static readonly DependencyProperty ListScaleRealWeightNotifyProperty =
-        DependencyProperty.Register("ListScaleRealWeightNotify", typeof(ObservableCollection<ScaleRealWeightNotify>), typeof(ManualMode),
+        DependencyProperty.Register("ListScaleRealWeightNotify", typeof(ObservableCollection<ScaleRealWeightNotify>), typeof(MMEmptyBucketCheck),
         new PropertyMetadata(new ObservableCollection<ScaleRealWeightNotify>()));
 
         public MMEmptyBucketCheck()
