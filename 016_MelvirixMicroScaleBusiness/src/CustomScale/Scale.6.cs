@@ -8,7 +8,7 @@ using Common;
 using DriverServiceEx;
 using DriverServiceEx.Device;
 using Melvirix.MicroScale.Business.Common.SystemManage;
-using Melvirix.MicroScale.Business.PropertyUI;
+using DProperty = ElmeRen.MicroScale.Business.PropertyUI.DProperty;
 using SystemEnum = Melvirix.MicroScale.Business.Common.SystemManage.SystemEnum;
 
 namespace Melvirix.MicroScale.Business.CustomScale
