@@ -1,7 +1,6 @@
 using ElmeRen.MicroScale.Business.Common.SystemManage;
 using ElmeRen.MicroScale.Business.Common.SystemManage.SystemClass;
 using ElmeRen.MicroScale.Business.CustomModel;
-using ElmeRen.MicroScale.Business.CustomPLC;
 using ElmeRen.MicroScale.Business.CustomScale;
 using ElmeRen.MicroScale.Business.PropertyUI.DProperty;
 using AutoScale.Model;

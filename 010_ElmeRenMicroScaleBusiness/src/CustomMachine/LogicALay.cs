@@ -1,6 +1,5 @@
 using ElmeRen.MicroScale.Business.Common.SystemManage;
 using ElmeRen.MicroScale.Business.Common.SystemManage.SystemClass;
-using ElmeRen.MicroScale.Business.Common.SystemManage.SystemConfparam;
 using ElmeRen.MicroScale.Business.Common.SystemManage.SystemEnum;
 using ElmeRen.MicroScale.Business.CustomModel;
 using ElmeRen.MicroScale.Business.PropertyUI.DProperty;
@@ -10,9 +9,6 @@ using AutoScale.Common.Enum.MessageEnum;
 using AutoScale.Model;
 using Common;
 using DeviceService;
-using DeviceService.HNC;
-using DeviceService.SharedMemory;
-using DeviceService.Welong;
 using DeviceServiceEx.ModbusSlaver;
 using NetRsDevice.Model;
 using System;

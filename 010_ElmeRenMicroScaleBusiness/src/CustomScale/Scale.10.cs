@@ -1,6 +1,5 @@
 using ElmeRen.MicroScale.Business.CustomModel;
 using ElmeRen.MicroScale.Business.CustomScale.component;
-using ElmeRen.MicroScale.Business.ModelSchema;
 using AutoScale.Model.CustomModel;
 using ElmeRen.MicroScale.Business.Common.SystemManage;
 using BarcodePrint;
@@ -22,10 +21,7 @@ using System.Threading.Tasks;
 using System.Windows;
 using UIControl;
 using System.Net.Sockets;
-using ElmeRen.MicroScale.Business.CustomModel.YHModel;
 using ElmeRen.MicroScale.Business.Common;
-using ElmeRen.MicroScale.Business.SqlManage;
-using ElmeRen.MicroScale.Business.CustomModel.YHInterfacesModel;
 using System.Windows.Threading;
 using DeviceManagement.Control;
 

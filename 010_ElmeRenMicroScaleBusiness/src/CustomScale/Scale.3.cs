@@ -1,5 +1,4 @@
 using ElmeRen.MicroScale.Business.CustomModel;
-using ElmeRen.MicroScale.Business.Model;
 using Common;
 using DeviceService;
 using DeviceService.Device;

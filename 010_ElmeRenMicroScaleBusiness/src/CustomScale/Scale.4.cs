@@ -10,7 +10,6 @@ using DeviceService;
 using DeviceService.Device;
 using static Common.Log;
 using static ElmeRen.MicroScale.Business.Common.CustomEnum.CommonEnum;
-using ElmeRen.MicroScale.Model;
 using System.Threading;
 
 

@@ -1,6 +1,5 @@
 using ElmeRen.MicroScale.Business.Common.SystemManage;
 using ElmeRen.MicroScale.Business.CustomModel;
-using ElmeRen.MicroScale.Business.CustomModel.ScaleModel;
 using Common;
 using System;
 using System.Collections;

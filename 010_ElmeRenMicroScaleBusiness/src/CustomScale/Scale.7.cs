@@ -17,15 +17,6 @@ using DeviceService.Device;
 using DeviceService.NetWork.ReceiveEvent;
 using DeviceService.Handshake;
 using ElmeRen.MicroScale.Business.Common.SystemManage;
-using ElmeRen.MicroScale.Business.DeviceManage;
-using ElmeRen.MicroScale.Business.DataManage;
-using ElmeRen.MicroScale.Business.BarCodeManage;
-using ElmeRen.MicroScale.Business.BarCodeManage.BarCode;
-using ElmeRen.MicroScale.Business.Common.BarcodeManage;
-using ElmeRen.MicroScale.Business.Common.BarcodeManage.ConfigBarcodeManage;
-using ElmeRen.MicroScale.Business.Common.DataManage;
-using ElmeRen.Common.Communication;
-using ElmeRen.MicroScale.Common;
 using System.Data;
 using SystemEnum = ElmeRen.MicroScale.Business.Common.SystemManage.SystemEnum;
 

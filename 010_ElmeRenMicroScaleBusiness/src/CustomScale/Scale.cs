@@ -7,13 +7,11 @@ using DeviceService.Handshake;
 using DeviceService;
 using System.ComponentModel;
 using ElmeRen.MicroScale.Business.Common.SystemManage.SystemClass;
-using ElmeRen.MicroScale.EnumDefine;
 using System.Windows.Forms;
 using DeviceServiceEx;
 using System.Threading;
 using DeviceServiceEx.DataType;
 using ElmeRen.MicroScale.Business.CustomModel;
-using ElmeRen.MicroScale.Business.CustomCommand;
 
 namespace ElmeRen.MicroScale.Business.CustomScale
 {

@@ -8,7 +8,6 @@ using DriverServiceEx.Device;
 using Melvirix.MicroScale.Business.CustomModel;
 using Melvirix.MicroScale.Business.CustomScale;
 using Melvirix.MicroScale.Business.Common.SystemManage.SystemEnum;
-using Melvirix.MicroScale.Business.Remote;
 using Melvirix.MicroScale.Business.SystemConfig;
 using Melvirix.MicroScale.Business.PropertyUI;
 using Melvirix.MicroScale.Business.PropertyUI.DProperty;

@@ -1,8 +1,6 @@
 using Common;
-using Melvirix.MicroScale.Business.Common.PlcAddressManage.Devices;
 using Melvirix.MicroScale.Business.Common.SystemManage.SystemEnum;
 using Melvirix.MicroScale.Business.CustomModel;
-using Melvirix.MicroScale.Business.DataInterface;
 using Melvirix.MicroScale.Business.PropertyUI;
 using Melvirix.MicroScale.Business.PropertyUI.DProperty;
 using System;
@@ -16,7 +14,6 @@ using System.Threading;
 using System.Windows;
 using AutoScale.Model;
 using Melvirix.MicroScale.Business.Common.SystemManage.SystemClass;
-using Melvirix.MicroScale.Business.Common.SystemManage.PrintBarcode;
 using Melvirix.MicroScale.Business.Common.SystemManage.SystemEnum;
 
 
