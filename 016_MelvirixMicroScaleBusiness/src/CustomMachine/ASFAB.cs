@@ -26,6 +26,15 @@ using AutoScale.Model.XML;
 using System.Collections.Concurrent;
 using Common;
 using System.Threading.Tasks;
+using ConduitModel = ElmeRen.MicroScale.Business.CustomModel.ConduitModel;
+using FormulaDetailModel = ElmeRen.MicroScale.Business.CustomModel.FormulaDetailModel;
+using GetDataCompleteModel = ElmeRen.MicroScale.Business.CustomModel.GetDataCompleteModel;
+using SystemSetting = ElmeRen.MicroScale.Business.Common.SystemManage.SystemClass.SystemSetting;
+using SystemSettingGroup = ElmeRen.MicroScale.Business.CustomModel.SystemSettingGroup;
+using SystemSettingItem = ElmeRen.MicroScale.Business.CustomModel.SystemSettingItem;
+using TankNotify = ElmeRen.MicroScale.Business.PropertyUI.DProperty.TankNotify;
+using WoBatchNotify = ElmeRen.MicroScale.Business.PropertyUI.DProperty.WoBatchNotify;
+using WorkBatch = ElmeRen.MicroScale.Business.CustomModel.WorkBatch;
 
 namespace Melvirix.MicroScale.Business.CustomMachine
 {

@@ -15,6 +15,14 @@ using System.Windows;
 using AutoScale.Model;
 using Melvirix.MicroScale.Business.Common.SystemManage.SystemClass;
 using Melvirix.MicroScale.Business.Common.SystemManage.SystemEnum;
+using BarcodeNotify = ElmeRen.MicroScale.Business.PropertyUI.BarcodeNotify;
+using FormulaDetailModel = ElmeRen.MicroScale.Business.CustomModel.FormulaDetailModel;
+using PrintBarcode = ElmeRen.MicroScale.Business.Common.SystemManage.PrintBarcode;
+using SystemSetting = ElmeRen.MicroScale.Business.Common.SystemManage.SystemClass.SystemSetting;
+using SystemSettingGroup = ElmeRen.MicroScale.Business.CustomModel.SystemSettingGroup;
+using TankNotify = ElmeRen.MicroScale.Business.PropertyUI.DProperty.TankNotify;
+using WoBatchNotify = ElmeRen.MicroScale.Business.PropertyUI.DProperty.WoBatchNotify;
+using WorkBatch = ElmeRen.MicroScale.Business.CustomModel.WorkBatch;
 
 
 namespace Melvirix.MicroScale.Business.CustomMachine

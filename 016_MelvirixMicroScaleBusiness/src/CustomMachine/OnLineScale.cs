@@ -19,6 +19,11 @@ using Melvirix.MicroScale.Business.Common.SystemManage.SystemClass;
 using Melvirix.MicroScale.Business.PropertyUI;
 using AutoScale.Model.ManualPC;
 using ManualPC = AutoScale.Model.ManualPC;
+using FormulaDetailModel = ElmeRen.MicroScale.Business.CustomModel.FormulaDetailModel;
+using MS_WorkOrderNotify = ElmeRen.MicroScale.Business.PropertyUI.MS_WorkOrderNotify;
+using PrintBarcode = ElmeRen.MicroScale.Business.Common.SystemManage.PrintBarcode;
+using SystemSetting = ElmeRen.MicroScale.Business.Common.SystemManage.SystemClass.SystemSetting;
+using WorkBatch = ElmeRen.MicroScale.Business.CustomModel.WorkBatch;
 
 namespace Melvirix.MicroScale.Business.CustomMachine
 {

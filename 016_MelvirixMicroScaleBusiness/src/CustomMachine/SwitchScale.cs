@@ -20,6 +20,22 @@ using System.Reflection;
 using System.Windows;
 using System.Windows.Controls;
 using Application = System.Windows.Application;
+using BarcodeNotify = ElmeRen.MicroScale.Business.PropertyUI.BarcodeNotify;
+using BarcodeScanning = ElmeRen.MicroScale.Business.CustomScale.BarcodeScanning;
+using ConduitModel = ElmeRen.MicroScale.Business.CustomModel.ConduitModel;
+using FormulaDetailModel = ElmeRen.MicroScale.Business.CustomModel.FormulaDetailModel;
+using GetDataCompleteModel = ElmeRen.MicroScale.Business.CustomModel.GetDataCompleteModel;
+using MS_WorkOrderNotify = ElmeRen.MicroScale.Business.PropertyUI.MS_WorkOrderNotify;
+using MachineNotify = ElmeRen.MicroScale.Business.PropertyUI.DProperty.MachineNotify;
+using PrintBarcode = ElmeRen.MicroScale.Business.Common.SystemManage.PrintBarcode;
+using SystemSetting = ElmeRen.MicroScale.Business.Common.SystemManage.SystemClass.SystemSetting;
+using TankNotify = ElmeRen.MicroScale.Business.PropertyUI.DProperty.TankNotify;
+using TanksNotify = ElmeRen.MicroScale.Business.PropertyUI.DProperty.TanksNotify;
+using WoBatchsNotify = ElmeRen.MicroScale.Business.PropertyUI.DProperty.WoBatchsNotify;
+using WorkBatch = ElmeRen.MicroScale.Business.CustomModel.WorkBatch;
+using WorkOrderModel = ElmeRen.MicroScale.Business.CustomModel.WorkOrderModel;
+using AlarmNotify = Melvirix.MicroScale.Business.PropertyUI.DProperty.AlarmNotify;
+using AutoScale.Business.PropertyUI;
 
 namespace Melvirix.MicroScale.Business.CustomMachine
 {

@@ -7,6 +7,7 @@ using System.Xml;
 using System.IO;
 using AutoScale.BLL;
 using OPCDeviceService.Device;
+using PrintBarcode = ElmeRen.MicroScale.Business.Common.SystemManage.PrintBarcode;
 
 namespace Melvirix.MicroScale.Business.Common.SystemManage.SystemClass
 {
