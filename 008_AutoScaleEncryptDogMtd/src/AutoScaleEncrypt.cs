@@ -50,10 +50,10 @@ namespace AutoScaleEncryptDogMtd
             try
             {
 
-                EncryptDogStatus encryDogStatus = EncryptDogStatus.EncryptDogStatus_Ok;
+                EncryptDogStatus encryDogStatus = EncryptDogStatus.StatusOK;
                 // Feature 1 and data file 1 are the ones used for the encryption round trip.
                 encryDogStatus = EncryptDogCheck(1, 1);
-                if (encryDogStatus != EncryptDogStatus.EncryptDogStatus_Ok)
+                if (encryDogStatus != EncryptDogStatus.StatusOK)
                 {
                     if (DogLoginFailEvent != null)
                     {
@@ -91,7 +91,7 @@ namespace AutoScaleEncryptDogMtd
                         // Ok status, the check still passes.
                         int Expday = int.MaxValue;
                         encryDogStatus = GetExpDateDays(2, ref Expday);
-                        if (encryDogStatus != EncryptDogStatus.EncryptDogStatus_Ok)
+                        if (encryDogStatus != EncryptDogStatus.StatusOK)
                         {
                             if (ExpDateCheckFailEvent != null)
                             {
@@ -130,7 +130,7 @@ namespace AutoScaleEncryptDogMtd
         /// <returns></returns>
         public EncryptDogStatus EncryptDogCheck(int FeatureID, int DataFileID)
         {
-            EncryptDogStatus ret = EncryptDogStatus.EncryptDogStatus_Ok;
+            EncryptDogStatus ret = EncryptDogStatus.StatusOK;
             try
             {
                 string encryptTestString = "pzyJnDox4r665MVNI8ZTdg==";
@@ -138,18 +138,18 @@ namespace AutoScaleEncryptDogMtd
                 string encryptReStr = string.Empty;
                 string readStr = string.Empty;
                 dogAPI.EncryptDog = dogAPI.Login(FeatureID);
-                if (dogAPI.EncryptDogStatus == EncryptDogStatus.EncryptDogStatus_Ok && dogAPI.EncryptDog != null && dogAPI.EncryptDog.IsLoggedIn())
+                if (dogAPI.EncryptDogStatus == EncryptDogStatus.StatusOK && dogAPI.EncryptDog != null && dogAPI.EncryptDog.IsLoggedIn())
                 {
                     encryptReStr = dogAPI.DecryptData(dogAPI.EncryptDog, encryptTestString);
                     readStr = dogAPI.ReadDataFile(dogAPI.EncryptDog, DataFileID);
-                    if (dogAPI.EncryptDogStatus == EncryptDogStatus.EncryptDogStatus_Ok && !string.IsNullOrWhiteSpace(readStr))
+                    if (dogAPI.EncryptDogStatus == EncryptDogStatus.StatusOK && !string.IsNullOrWhiteSpace(readStr))
                         encryptStr = dogAPI.EncryptData(dogAPI.EncryptDog, readStr);
                     // Both halves of the round trip must match. Decrypting the fixed string must
                     // equal the data file's contents, and encrypting those contents must give the
                     // fixed string back. An empty file leaves encryptStr empty, so it also fails
                     // here.
                     if (!encryptStr.Equals(encryptTestString) || !readStr.Equals(encryptReStr))
-                        dogAPI.EncryptDogStatus = EncryptDogStatus.EncryptDogStatus_OtherError;
+                        dogAPI.EncryptDogStatus = EncryptDogStatus.UnknownStatus;
                 }
                 ret = dogAPI.EncryptDogStatus;
                 // Logout runs on both success and failure paths so the dongle session is not left
@@ -161,7 +161,7 @@ namespace AutoScaleEncryptDogMtd
             {
                 if (dogAPI.EncryptDog != null)
                     dogAPI.Logout(dogAPI.EncryptDog);
-                ret = EncryptDogStatus.EncryptDogStatus_OtherError;
+                ret = EncryptDogStatus.UnknownStatus;
             }
             return ret;
         }
@@ -172,7 +172,7 @@ namespace AutoScaleEncryptDogMtd
         /// </summary>
         public static EncryptDogStatus GetExpDateDays(int FeatureID, ref int expDay)
         {
-            EncryptDogStatus ret = EncryptDogStatus.EncryptDogStatus_Ok;
+            EncryptDogStatus ret = EncryptDogStatus.StatusOK;
             EncryptDogAPI dogObj = new EncryptDogAPI();
             try
             {
@@ -184,7 +184,7 @@ namespace AutoScaleEncryptDogMtd
                     if (!string.IsNullOrWhiteSpace(ExpDate))
                     {
                         string DogTime = dogObj.GetDogTime(dogObj.EncryptDog);
-                        if (dogObj.EncryptDogStatus == EncryptDogStatus.EncryptDogStatus_Ok && !string.IsNullOrWhiteSpace(DogTime))
+                        if (dogObj.EncryptDogStatus == EncryptDogStatus.StatusOK && !string.IsNullOrWhiteSpace(DogTime))
                         {
                             DateTime dt_ExpDate = Convert.ToDateTime(ExpDate);
                             // The dongle time is cut to its date through a "yyyy-MM-dd" round
@@ -208,7 +208,7 @@ namespace AutoScaleEncryptDogMtd
             {
                 if (dogObj.EncryptDog != null)
                     dogObj.Logout(dogObj.EncryptDog);
-                ret = EncryptDogStatus.EncryptDogStatus_OtherError;
+                ret = EncryptDogStatus.UnknownStatus;
             }
             return ret;
         }
@@ -225,10 +225,10 @@ namespace AutoScaleEncryptDogMtd
             {
                 EncryptDogAPI dogObj = new EncryptDogAPI();
                 dogObj.EncryptDog = dogObj.Login(1);
-                if (dogObj.EncryptDogStatus == EncryptDogStatus.EncryptDogStatus_Ok && dogObj.EncryptDog != null && dogObj.EncryptDog.IsLoggedIn())
+                if (dogObj.EncryptDogStatus == EncryptDogStatus.StatusOK && dogObj.EncryptDog != null && dogObj.EncryptDog.IsLoggedIn())
                 {
                     string readStr = dogObj.ReadDataFile(dogObj.EncryptDog, 2);
-                    if (dogObj.EncryptDogStatus == EncryptDogStatus.EncryptDogStatus_Ok && !string.IsNullOrWhiteSpace(readStr))
+                    if (dogObj.EncryptDogStatus == EncryptDogStatus.StatusOK && !string.IsNullOrWhiteSpace(readStr))
                     {
                         // Only an exact "Y" marks factory-test mode; any other content, case
                         // included, means normal mode.

@@ -121,8 +121,8 @@ namespace DogUpgradeTool
                 StreamReader sr = new StreamReader(InFile);
                 long fl = InFile.Length;
                 char[] licLine = new char[fl];
-                sr.Read(licLine, 0, licLine.Length);
-                licInfo = new string(licLine);
+                int n = sr.Read(licLine, 0, licLine.Length);
+                licInfo = new string(licLine, 0, n);
                 sr.Close();
                 InFile.Close();
 
@@ -135,8 +135,7 @@ namespace DogUpgradeTool
                 dr = dtLang.Select("ControlName='W0953'");
                 msg = dr.Length > 0 ? dr[0]["ControlText"].ToString() : "应用许可升级文件";
                 txtUpgradeMsg.Text = txtUpgradeMsg.Text + "\r\n" + msg + "  " + dlg.FileName;
-                // Every non-OK status gives the same two generic lines. The status value itself is
-                // not shown.
+                // Every non-OK status gives the same two generic lines, then the status text.
                 if (status != WinSoftEncrypt.EncryptDogStatus.StatusOK)
                 {
                     dr = dtLang.Select("ControlName='W0954'");
@@ -145,6 +144,7 @@ namespace DogUpgradeTool
                     dr = dtLang.Select("ControlName='W0955'");
                     msg = dr.Length > 0 ? dr[0]["ControlText"].ToString() : "此升级文件已经使用或升级文件有异常";
                     txtUpgradeMsg.Text = txtUpgradeMsg.Text + "\r\n" + msg;
+                    txtUpgradeMsg.Text = txtUpgradeMsg.Text + "\r\n" + WinSoftEncrypt.EncryptDogMessage.GetLanguageMessageText(status.ToString());
                 }
                 else
                 {

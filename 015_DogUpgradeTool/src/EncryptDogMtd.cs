@@ -7,7 +7,7 @@ namespace DogUpgradeTool
         /// <summary>
         /// Returns false when use must be blocked, with msg set. Returns true otherwise, sometimes
         /// with a warning in msg. Checks run in order: feature 1 with data file 1, then the expiry
-        /// of feature 2. Results: 0 days blocks; 1–10 days always warns; 11–30 warns only when
+        /// of feature 2. Results: 0 days or fewer blocks; 1–10 days always warns; 11–30 warns only when
         /// isSysRunCheck is set; any other value passes with msg left unchanged.
         /// </summary>
         public static bool EncryptDogCheck(bool isSysRunCheck, ref string msg)
@@ -46,7 +46,7 @@ namespace DogUpgradeTool
                     return false;
                 }
 
-                if (expDay == 0)
+                if (expDay <= 0)
                 {
                     msg = "系统已过期，请与我司售服联系处理";
                     return false;
