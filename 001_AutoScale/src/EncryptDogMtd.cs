@@ -1,16 +1,14 @@
-using AutoScaleEncryptDog;
 
 using System;
 using System.Windows;
 using System.Collections;
-using AutoScale.Business.Common.SystemClass.RealTimeSoftDogValue;
+using static AutoScale.Business.Common.SystemClass.RealTimeSoftDogValue;
 
 using System.Threading.Tasks;
 using AutoScale.Business.Common.SystemClass;
 
 using Common;
 using System.Linq;
-using AutoScale.Business.BLL;
 using System.ServiceProcess;
 using AutoScale.Model;
 
