@@ -1,8 +1,6 @@
 using ElmeRen.MicroScale.Business.CustomModel;
 using ElmeRen.MicroScale.Business.CustomScale.component;
-using AutoScale.Model.CustomModel;
 using ElmeRen.MicroScale.Business.Common.SystemManage;
-using BarcodePrint;
 using Common;
 using DeviceService;
 using DeviceService.Device;
@@ -10,20 +8,15 @@ using DeviceService.Handshake;
 using DeviceService.NetWork.ReceiveEvent;
 using DeviceServiceEx;
 using DeviceServiceEx.NetWork.ReceiveEvent;
-using NetRsDevice;
-using NetRsDevice.ReceiveEvent;
-using NetRsDevice.Yama;
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows;
-using UIControl;
 using System.Net.Sockets;
 using ElmeRen.MicroScale.Business.Common;
 using System.Windows.Threading;
-using DeviceManagement.Control;
 
 namespace ElmeRen.MicroScale.Business.CustomScale
 {

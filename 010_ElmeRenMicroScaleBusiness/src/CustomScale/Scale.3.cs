@@ -2,7 +2,6 @@ using ElmeRen.MicroScale.Business.CustomModel;
 using Common;
 using DeviceService;
 using DeviceService.Device;
-using DeviceService.DeviceFatek;
 using DeviceService.Handshake;
 using DeviceService.NetWork.ReceiveEvent;
 using DeviceServiceEx;

@@ -9,7 +9,6 @@ using ElmeRen.MicroScale.Business.Common.SystemManage.SystemEnum;
 using DeviceService;
 using DeviceService.Device;
 using static Common.Log;
-using static ElmeRen.MicroScale.Business.Common.CustomEnum.CommonEnum;
 using System.Threading;
 
 

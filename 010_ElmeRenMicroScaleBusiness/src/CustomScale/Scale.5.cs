@@ -55,7 +55,7 @@ namespace ElmeRen.MicroScale.Business.CustomScale
             {
                 // The reply is matched to a pending formula entry by the first key of the reply
                 // dictionary only. An empty reply gives a null key and matches no entry.
-                FormulaSetCompleteModel formulaCompleteItem = listSetFormula.Where(w => w.AddressColume == pointValue.FirstOrDefault().Key).FirstOrDefault();
+                FormulaSetCompleteModel formulaCompleteItem = listSetFormula.Where(w => w.IO_Address == pointValue.FirstOrDefault().Key).FirstOrDefault();
                 if (formulaCompleteItem != null)
                 {
                     formulaCompleteItem.isSetComplete = true;

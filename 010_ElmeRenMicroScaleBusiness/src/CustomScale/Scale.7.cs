@@ -11,7 +11,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Controls;
 using System.Windows.Input;
-using DeviceService.DeviceManger;
 using DeviceService;
 using DeviceService.Device;
 using DeviceService.NetWork.ReceiveEvent;
@@ -77,9 +76,9 @@ namespace ElmeRen.MicroScale.Business.CustomScale
                 // sends false on the same key for a link that is up.
                 Dictionary<int, bool> dicBool = new Dictionary<int, bool>();
                 dicBool.Add(1, true);
-                if (RealTimeStatusMessageYHEventArgs != null)
+                if (te != null)
                 {
-                    RealTimeStatusMessageYHEventArgs(SystemEnum.RealTimeFlagEnum.PLCConnection, dicBool);
+                    te(SystemEnum.RealTimeFlagEnum.PLCConnection, dicBool);
                 }
             }
             catch (Exception ex)
@@ -103,9 +102,9 @@ namespace ElmeRen.MicroScale.Business.CustomScale
                     isState = true;
                     Dictionary<int, bool> dicBool = new Dictionary<int, bool>();
                     dicBool.Add(1, false);
-                    if (RealTimeStatusMessageYHEventArgs != null)
+                    if (te != null)
                     {
-                        RealTimeStatusMessageYHEventArgs(SystemEnum.RealTimeFlagEnum.PLCConnection, dicBool);
+                        te(SystemEnum.RealTimeFlagEnum.PLCConnection, dicBool);
                     }
                 }
             }
@@ -137,9 +136,9 @@ namespace ElmeRen.MicroScale.Business.CustomScale
                 // This announces that the scale has finished initialising. It is raised at the end
                 // of the reset setup, so anything that needs FpSystemReset or H_SystemRestart can
                 // rely on them existing.
-                if (ScaleManageInitComplete != null)
+                if (uf != null)
                 {
-                    ScaleManageInitComplete();
+                    uf();
                 }
             }
             catch (Exception ex)
@@ -226,9 +225,9 @@ namespace ElmeRen.MicroScale.Business.CustomScale
                 arrLog = new ArrayList();
                 arrLog.Add("PC复归初始化所有点位 成功");
                 Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.ScaleReadme, LogTypeName);
-                if (InitializationAllPointComplete != null)
+                if (tp != null)
                 {
-                    InitializationAllPointComplete();
+                    tp();
                 }
             }
             catch (Exception ex)
@@ -289,9 +288,9 @@ namespace ElmeRen.MicroScale.Business.CustomScale
                 arrLog = new ArrayList();
                 arrLog.Add("PC 复归完成 Complete");
                 Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.ScaleReadme, LogTypeName);
-                if (SystemRestartComplete != null)
+                if (tq != null)
                 {
-                    SystemRestartComplete();
+                    tq();
                 }
             }
             catch (Exception ex)

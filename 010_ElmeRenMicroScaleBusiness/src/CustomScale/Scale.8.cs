@@ -5,7 +5,6 @@ using ElmeRen.MicroScale.Business.Common;
 using System.Collections.Generic;
 using DeviceService.Device;
 using DeviceServiceEx.NetWork.ReceiveEvent;
-using CommonService.Model;
 using System.Linq;
 using AutoScale.Model;
 using System.Data;
@@ -20,7 +19,6 @@ using System.Threading;
 using DeviceServiceEx;
 using System.Threading.Tasks;
 using ElmeRen.MicroScale.Business.Common.SystemManage.SystemEnum;
-using AutoScale.Common;
 using Common;
 
 namespace ElmeRen.MicroScale.Business.CustomScale

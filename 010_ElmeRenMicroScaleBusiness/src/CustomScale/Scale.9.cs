@@ -7,7 +7,6 @@ using DeviceService.Handshake;
 using DeviceService.NetWork.ReceiveEvent;
 using DeviceServiceEx;
 using Microsoft.Win32;
-using Model;
 using System;
 using System.Collections;
 using System.Collections.Generic;

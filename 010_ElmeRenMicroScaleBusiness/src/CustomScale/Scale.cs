@@ -10,8 +10,8 @@ using ElmeRen.MicroScale.Business.Common.SystemManage.SystemClass;
 using System.Windows.Forms;
 using DeviceServiceEx;
 using System.Threading;
-using DeviceServiceEx.DataType;
 using ElmeRen.MicroScale.Business.CustomModel;
+using SystemEnum = ElmeRen.MicroScale.Business.Common.SystemManage.SystemEnum;
 
 namespace ElmeRen.MicroScale.Business.CustomScale
 {
@@ -27,35 +27,35 @@ namespace ElmeRen.MicroScale.Business.CustomScale
         private IOPCServer IOPCServer;
 
         //成套地仓连接
-        private Channel<DeviceServiceEx.Device.Group<DeviceServiceEx.Device.Item>> IDeviceChannel;
+        private DeviceServiceEx.Device.Channel<DeviceServiceEx.Device.Group<DeviceServiceEx.Device.Item>> IDeviceChannel;
         #endregion
         /// <summary>
         /// An event with no subscriber is null, so each raise of these events must check for null
         /// first. A handler may also be removed between the check and the call, so copy the event
         /// to a local variable before checking and invoking it.
         /// </summary>
-        public event RealTimeValueEventArgs EConnectionRealTime;
+        public event RealTimeValueEventArgs EConnectionRealTime { add { te += value; } remove { te -= value; } }
 
-        public event RealTimeValueEventArgs EMeasuringSignalsRealTime;
+        public event RealTimeValueEventArgs EMeasuringSignalsRealTime { add { tf += value; } remove { tf -= value; } }
 
 
-        public event RealTimeValueEventArgs EAlarmRealTime;
+        public event RealTimeValueEventArgs EAlarmRealTime { add { tg += value; } remove { tg -= value; } }
 
         /// <summary>
         /// The tank and bucket completion events carry a dictionary of values rather than a single
         /// number, so one raise can report several items at once.
         /// </summary>
-        public event DicDoubleEventArgs ETankMeasuringComplete;
+        public event DicDoubleEventArgs ETankMeasuringComplete { add { th += value; } remove { th -= value; } }
 
-        public event DicBucketDoubleEventArgs ETankInchComplete;
+        public event DicBucketDoubleEventArgs ETankInchComplete { add { ti += value; } remove { ti -= value; } }
 
-        public event DicDoubleEventArgs EScaleRealValue;
+        public event DicDoubleEventArgs EScaleRealValue { add { tj += value; } remove { tj -= value; } }
 
-        public event DicDoubleEventArgs ESpeedRealValue;
+        public event DicDoubleEventArgs ESpeedRealValue { add { tk += value; } remove { tk -= value; } }
 
-        public event RealTimeValueEventArgs EControlRealValue;
+        public event RealTimeValueEventArgs EControlRealValue { add { tm += value; } remove { tm -= value; } }
 
-        public event DeviceActionEventArgs ESystemRunCompete;
+        public event DeviceActionEventArgs ESystemRunCompete { add { to += value; } remove { to -= value; } }
 
         SystemSetting systemSetting;
 
@@ -544,7 +544,7 @@ namespace ElmeRen.MicroScale.Business.CustomScale
         /// Scale.RealTimeValueEventArgs and so on. The events declared above use these nested
         /// types.
         /// </summary>
-        public delegate void RealTimeValueEventArgs(RealTimeValueEventArgs e);
+        public delegate void RealTimeValueEventArgs(SystemEnum.RealTimeFlagEnum RealTimeFlag, Dictionary<int, bool> dicValue);
 
 
 
@@ -553,10 +553,10 @@ namespace ElmeRen.MicroScale.Business.CustomScale
         /// The dictionary-carrying delegate is shared by the tank completion, scale value and speed
         /// events. A handler written for one of these can be attached to any of them.
         /// </summary>
-        public delegate void DicDoubleEventArgs(DicDoubleEventArgs e);
+        public delegate void DicDoubleEventArgs(SystemEnum.DicDoubleFlagEnum DicDoubleFlag, Dictionary<int, double> dicValue);
 
-        public delegate void DicBucketDoubleEventArgs(DicBucketDoubleEventArgs e);
-        public delegate void DeviceActionEventArgs(DeviceActionEventArgs e);
+        public delegate void DicBucketDoubleEventArgs(int bucket, Dictionary<int, double> dicValue);
+        public delegate void DeviceActionEventArgs();
 
         /// <summary>
         /// The action delegates with int and parameter payloads are declared here alongside the
@@ -564,18 +564,12 @@ namespace ElmeRen.MicroScale.Business.CustomScale
         /// </summary>
         public delegate void DeviceActionIntEventArgs(DeviceActionIntEventArgs e);
 
-        public delegate void DeviceActionParamEventArgs(DeviceActionParamEventArgs e);
+        public delegate void DeviceActionParamEventArgs(int Flag);
 
 
-        public delegate void CheckScaleEventArgs(CheckScaleEventArgs e);
+        public delegate void CheckScaleEventArgs(int ScaleNo, double Weight);
 
-        public delegate void SaveParameterActionEventArgs(SaveParameterActionEventArgs e);
-
-        public delegate void GetDoubleValueEventArgs(GetDoubleValueEventArgs e);
-
-        public delegate void GetBoolenValueEventArgs(GetBoolenValueEventArgs e);
-
-        public delegate void ManualSignalEventArgs(ManualSignalEventArgs e);
+        public delegate void ManualSignalEventArgs(bool WB, int[] ClientHandle);
 
       
         #endregion

@@ -44,6 +44,20 @@ namespace ElmeRen.MicroScale.Business.CustomScale
         public event ManualSignalEventArgs EManualSignalComplete { add { uj += value; } remove { uj -= value; } }
         #endregion
 
+        #region 事件委托字段
+        // Scale.cs 与本文件的事件都存放在以下字段,类内以字段名触发
+        private RealTimeValueEventArgs te, tf, tg, tm;
+        private DicDoubleEventArgs th, tj, tk, tw;
+        private DicBucketDoubleEventArgs ti;
+        private DeviceActionEventArgs to, tp, tq, tr, ts, tu, tv, tx, ty, ua, ub, ue, uf;
+        private DeviceActionParamEventArgs tt;
+        private CheckScaleEventArgs tz, uc, ud;
+        private SaveParameterActionEventArgs ug;
+        private GetDoubleValueEventArgs uh;
+        private GetBoolenValueEventArgs ui;
+        private ManualSignalEventArgs uj;
+        #endregion
+
         #region 私有变量
         /// <summary>
         /// Line number taken from the constructor argument and passed to
