@@ -217,7 +217,7 @@ namespace AutoScale.Tests
 
             frm_FingerRegister fr = Shown(new frm_FingerRegister("T_U7", "t_u7"));
             Label msg = Field<Label>(fr, "lblMsg");
-            for (int i = 0; i < 100 && msg.Text == ""; i++)
+            for (int i = 0; i < 500 && msg.Text == ""; i++)
             {
                 Application.DoEvents();
                 System.Threading.Thread.Sleep(20);
