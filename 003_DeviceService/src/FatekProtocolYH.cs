@@ -167,6 +167,34 @@ namespace DeviceService
         }
 
         /// <summary>
+        /// ConnectPLC 的写法: SetM 继电器(M)置 ON, SetR 寄存器(D)写值
+        /// </summary>
+        public enum WriteTypeEnum
+        {
+            SetM,
+            SetR
+        }
+
+        /// <summary>
+        /// 写入 Synchronou 这台 PLC. SetM: 从 M{Address} 起 Length 个继电器置 ON(WriteSeriesDataComplete).
+        /// SetR: PointValue[Address] 写入 D{DeviceType}, Devices 里每个编号 n 的 PointValue[n] 写入 D{n},
+        /// 值为十六进位, 补足 4 位(WriteMixedDataComplete)
+        /// </summary>
+        public void ConnectPLC(Device.DeviceService Synchronou, WriteTypeEnum WriteType, int DeviceType, string Address, object[] Devices, int Length, Dictionary<string, string> PointValue)
+        {
+            if (WriteType == WriteTypeEnum.SetM)
+            {
+                WriteSeriesData(Synchronou.IP, Synchronou.Port, Synchronou.StationNo, CommandCode.WriteM, "M" + int.Parse(Address).ToString("0000"), Enumerable.Repeat("1", Length).ToArray());
+            }
+            else
+            {
+                string[] keys = new[] { Address }.Concat(Devices.Select(n => n.ToString())).ToArray();
+                string[] registers = new[] { DeviceType }.Concat(Devices.Select(n => Convert.ToInt32(n))).Select(n => "D" + n.ToString("00000")).ToArray();
+                WriteMixedData(Synchronou.IP, Synchronou.Port, Synchronou.StationNo, CommandCode.WriteMixed, registers, keys.Select(k => PointValue[k].PadLeft(4, '0')).ToArray());
+            }
+        }
+
+        /// <summary>
         /// 第 index 个点的名称, 与 Common 解析回覆时的命名相同; 32 位寄存器每点占两个地址
         /// </summary>
         static string PointName(string StartPoint, int index)

@@ -21,6 +21,27 @@ namespace DeviceService.Device
         public string LineNo { get; set; }
 
         public List<Group> listGroups { get; set; }
+
+        /// <summary>
+        /// 输出点: 名称 → 地址
+        /// </summary>
+        public Dictionary<string, DO> DICDO { get; set; }
+
+        /// <summary>
+        /// 这台 PLC 的连线(IP, Port, StationNo), 交给 FatekProtocol.ConnectPLC
+        /// </summary>
+        public DeviceService Synchronou
+        {
+            get { return this; }
+        }
+    }
+
+    /// <summary>
+    /// 输出点
+    /// </summary>
+    public class DO
+    {
+        public string Address { get; set; }
     }
 
     /// <summary>

@@ -5,7 +5,7 @@ using ElmeRen.MicroScale.Business.PropertyUI.DProperty;
 using ElmeRen.MicroScale.Business.Common.SystemManage.SystemClass;
 using System.IO.Ports;
 using ElmeRen.MicroScale.Business.Common.SystemManage;
-using NetRsDevice;
+using DeviceService;
 using AutoScale.Model;
 using System.ComponentModel;
 
@@ -60,7 +60,7 @@ namespace ElmeRen.MicroScale.Business.CustomScale
                 if (strBarcode.Count() == 5)
                 {
                     netBarcode = new NetRs232(strBarcode[0], int.Parse(strBarcode[1]), (Parity)int.Parse(strBarcode[2]), int.Parse(strBarcode[3]), (StopBits)int.Parse(strBarcode[4]));
-                    netBarcode.DataReceived += new NetRsDevice.NetWork.ReceiveEvent.StringDataReceivedHandler(netBarcode_DataReceived);
+                    netBarcode.DataReceived += new DeviceService.NetWork.ReceiveEvent.StringDataReceivedHandler(netBarcode_DataReceived);
                     netBarcode.Open();
                 }
             }

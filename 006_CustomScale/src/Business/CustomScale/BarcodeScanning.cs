@@ -6,7 +6,7 @@ using System.Windows.Threading;
 using System.Timers;
 using AutoScale.BLL;
 using AutoScale.Model;
-using NetRsDevice;
+using DeviceService;
 using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
@@ -90,7 +90,7 @@ namespace CustomScale.Business.CustomScale
                 if (strAll.Count() == 5)
                 {
                     netBarcode = new NetRs232(strAll[0], int.Parse(strAll[1]),(Parity) int.Parse(strAll[2]), int.Parse(strAll[3]), (StopBits)int.Parse(strAll[4]));
-                    netBarcode.DataReceived += new NetRsDevice.NetWork.ReceiveEvent.StringDataReceivedHandler(netBarcode_DataReceived);
+                    netBarcode.DataReceived += new DeviceService.NetWork.ReceiveEvent.StringDataReceivedHandler(netBarcode_DataReceived);
                     netBarcode.Open();
                   
                 }
