@@ -8,10 +8,8 @@ using System.Threading;
 
 using DeviceService;
 using Common;
-#if DEVICESERVICEEX // waits for DeviceServiceEx (IOPCServer, Channel, Group, Item): its own issue
 using DeviceServiceEx;
 using DeviceServiceEx.Device;
-#endif
 
 using ModbusTCP.DTC;
 
@@ -34,10 +32,8 @@ namespace ModbusInterface
         private mbtServer ms;               //Modbus monitor
         
         //DeviceServiceEx
-#if DEVICESERVICEEX // waits for DeviceServiceEx (IOPCServer, Channel, Group, Item): its own issue
         private IOPCServer IOPCServer;
         private Channel<Group<Item>> IDeviceChannel;
-#endif
         private List<DeviceModel> ltDM;
         
         //是否在執行
@@ -153,7 +149,6 @@ namespace ModbusInterface
             }
         }
      
-#if DEVICESERVICEEX // waits for DeviceServiceEx (IOPCServer, Channel, Group, Item): its own issue
         /// <summary>
         /// DeviceServiceEx回傳的即時值事件
         /// </summary>
@@ -232,7 +227,6 @@ namespace ModbusInterface
                 Log.GetIns().WriteErrorLog(ex, Log.LogType.Message);
             }
         }
-#endif
 
         #region PLC即時值讀取掃瞄常式-IOType=M或IOType=D Scan
         /// <summary>
