@@ -9,6 +9,7 @@ using DeviceService;
 using AutoScale.Model;
 using System.ComponentModel;
 using SystemEnum = ElmeRen.MicroScale.Business.Common.SystemManage.SystemEnum;
+using WMsgBox = AutoScale.WMsgBox;
 
 
 namespace ElmeRen.MicroScale.Business.CustomScale
