@@ -9,8 +9,6 @@ using AutoScale.Common.Enum.MessageEnum;
 using AutoScale.Model;
 using Common;
 using DeviceService;
-using DeviceServiceEx.ModbusSlaver;
-using NetRsDevice.Model;
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -1,5 +1,4 @@
 using ElmeRen.MicroScale.Business.Common.SystemManage.SystemClass;
-using AutoScale.Common;
 using AutoScale.Model;
 using ElmeRen.MicroScale.Business.PropertyUI;
 using Common;
