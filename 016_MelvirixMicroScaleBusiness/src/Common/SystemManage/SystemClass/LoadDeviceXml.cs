@@ -188,7 +188,7 @@ namespace Melvirix.MicroScale.Business.Common.SystemManage.SystemClass
                         // to it afterwards still appear through the same reference.
                         listOPCDeviceServices.Add(opcServer);//上位机连接OPCDAserver的信息与新版保持一致
                     }
-                    else if (item.Attributes["ChannelName"].Value == "")
+                    else if (item.Attributes["ChannelName"] != null && item.Attributes["ChannelName"].Value == "")
                     {
                         opcServerEx = new DeviceServiceEx.Device.Server<DeviceServiceEx.Device.Channel<DeviceServiceEx.Device.Group<DeviceServiceEx.Device.Item>>>();
                         opcServerEx.ListItems = new List<DeviceServiceEx.Device.Channel<DeviceServiceEx.Device.Group<DeviceServiceEx.Device.Item>>>();
