@@ -218,7 +218,7 @@ namespace AutoScale
                     // its polling loop uses fpBarcodeRead1/2 at once.
                     scan();
                 }
-                if (Common.Veltevex.MESExist)
+                if (Common.Mtd.MESExist)
                 {
                     // Each completed batch builds a new Class1 to report to MES; no state is kept
                     // between reports.

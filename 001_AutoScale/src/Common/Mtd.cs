@@ -39,6 +39,10 @@ namespace Common
         public static bool IsCE;
         public static bool DatabaseConnectionOK;
         public static string UserName;
+        /// <summary>
+        /// 工厂代码为此值且生成条码时, 打印二维码
+        /// </summary>
+        public const string FactoryCode2DBarcode = "LANTEBEX";
         #endregion
 
         #region 手动秤配置(ManualScaleConfig: 料桶-料桶数-卸料锁-进料锁-秤类型-通讯方式)

@@ -142,7 +142,7 @@ namespace AutoScale.Business.StationUI
                 this.deviceService = LoadDeviceXml.listDeviceServices.Where(N => N.Name == StationName).FirstOrDefault();
                 this.printService = LoadDeviceXml.printBarcodes.Where(sn => sn.StationName == StationName).FirstOrDefault();
                 this.printErrorService = LoadDeviceXml.printBarcodes.Where(sn => sn.StationName == StationName + "Error").FirstOrDefault();
-                if (SysteSetting.CreateBarcode && SysteSetting.FactoryCode.ToUpper() == Veltevex.FactoryCode2DBarcode)
+                if (SysteSetting.CreateBarcode && SysteSetting.FactoryCode.ToUpper() == Mtd.FactoryCode2DBarcode)
                     this.barcodePrinter = new Printer(StationName + "2DBarcode");
                 else
                     this.barcodePrinter = new Printer(StationName);

@@ -93,7 +93,7 @@ namespace AutoScale.Business.StationUI.Manual
 
                 // When barcode creation is on and the factory code matches, a fixed printer name
                 // is used; otherwise the station name is.
-                if (AutoScale.Business.Common.SystemClass.SysteSetting.CreateBarcode && AutoScale.Business.Common.SystemClass.SysteSetting.FactoryCode.ToUpper() == global::Common.Veltevex.FactoryCode2DBarcode)
+                if (AutoScale.Business.Common.SystemClass.SysteSetting.CreateBarcode && AutoScale.Business.Common.SystemClass.SysteSetting.FactoryCode.ToUpper() == global::Common.Mtd.FactoryCode2DBarcode)
                 {
                     barcodePrinter = new Printer("MMicroScale012DBarcode");
                 }
@@ -134,7 +134,7 @@ namespace AutoScale.Business.StationUI.Manual
                     SystemReset();//系统复位
                     InInitializeWorkState();//工控机启动时初始化工单状态
                     RefreshWorkOrderSchedule();//工控机启动时获取工单排程
-                    if (global::Common.Veltevex.MSCommunicationType == 1) ReadWeightData();//串口通讯循环读取重量
+                    if (global::Common.Mtd.MSCommunicationType == 1) ReadWeightData();//串口通讯循环读取重量
                 });
                 t.Start();
             }
@@ -534,11 +534,11 @@ namespace AutoScale.Business.StationUI.Manual
                 // With communication type 0 the scale is not tared between materials, so
                 // PreSumWeight adds up each material's net weight unless manual tare is set. With
                 // type 1 a tare is sent per material, so the sum goes back to 0.
-                if (global::Common.Veltevex.MSCommunicationType == 0)
+                if (global::Common.Mtd.MSCommunicationType == 0)
                 {
                     PreSumWeight = Settings.Default.IsManualTare ? 0 : PreSumWeight + weight;
                 }
-                else if (global::Common.Veltevex.MSCommunicationType == 1)
+                else if (global::Common.Mtd.MSCommunicationType == 1)
                 {
                     PreSumWeight = 0;
                 }
@@ -554,7 +554,7 @@ namespace AutoScale.Business.StationUI.Manual
                         fDetail.WeighingValue = weight;
                         fDetail.MaterialMeteringState = MaterialMeteringStateEnum.Measured;
                         #region 上传下料口
-                        if (global::Common.Veltevex.MSBucket)
+                        if (global::Common.Mtd.MSBucket)
                         {
                             WorkOrderModel worderModel = new WorkOrderModel();
                             worderModel.WorkOrderNo = CurrentWorkOrder.WorkOrderNo;
@@ -836,7 +836,7 @@ namespace AutoScale.Business.StationUI.Manual
                 Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.ReadmeLOg, StationName);
                 // Over the serial link a tare is sent before each material, so every material
                 // starts from zero instead of adding to a running sum.
-                if (global::Common.Veltevex.MSCommunicationType == 1 && !Settings.Default.IsManualTare)//串口通讯，采集到重量后立刻清零
+                if (global::Common.Mtd.MSCommunicationType == 1 && !Settings.Default.IsManualTare)//串口通讯，采集到重量后立刻清零
                 {
                     WriteT();
                 }

@@ -69,7 +69,7 @@ namespace AutoScale.Business.StationUI.Manual
                 // The 2D-barcode printer profile is used only when barcodes are generated and the
                 // factory code matches Veltevex.FactoryCode2DBarcode, compared in upper case.
                 // Otherwise the printer is looked up by station name.
-                if (SystemClass.SysteSetting.CreateBarcode && SystemClass.SysteSetting.FactoryCode.ToUpper() == Veltevex.FactoryCode2DBarcode)
+                if (SystemClass.SysteSetting.CreateBarcode && SystemClass.SysteSetting.FactoryCode.ToUpper() == Mtd.FactoryCode2DBarcode)
                     barcodePrinter = new Printer("MMicroScale012DBarcode");
                 else
                     barcodePrinter = new Printer(StationName);
@@ -525,11 +525,11 @@ namespace AutoScale.Business.StationUI.Manual
                 // next one is measured from there. For example, 5.0 plus 2.5 gives 7.5.
                 PreSumWeight = Properties.Settings.Default.IsManualTare ? 0 : PreSumWeight + weight;
 
-                if (Veltevex.MSCommunicationType == 0)
+                if (Mtd.MSCommunicationType == 0)
                 {
                     PreSumWeight = Properties.Settings.Default.IsManualTare ? 0 : PreSumWeight + weight;
                 }
-                else if (Veltevex.MSCommunicationType == 1)
+                else if (Mtd.MSCommunicationType == 1)
                 {
                     // With communication type 1, the next ingredient is always measured from 0.
                     PreSumWeight = 0;
