@@ -3,7 +3,7 @@ using AutoScale.Model;
 using CustomScale.Business.CustomModel;
 using CustomScale.Business.Common;
 using CustomScale.Business.Common.PuginForm;
-using CustomScale.Business.Common.SystemManage;
+using SystemEnum = CustomScale.Business.Common.SystemManage.SystemEnum;
 using CustomScale.Business.Common.SystemManage.SystemClass;
 using CustomScale.Business.CustomScale;
 using CustomScale.Business.CustomScale.DeviceDLL;

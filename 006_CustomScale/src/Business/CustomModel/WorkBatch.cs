@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using CustomScale.Business.Common.SystemManage;
+using SystemEnum = CustomScale.Business.Common.SystemManage.SystemEnum;
 
 namespace CustomScale.Business.CustomModel
 {

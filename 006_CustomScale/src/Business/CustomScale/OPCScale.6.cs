@@ -1,6 +1,6 @@
 using CustomScale.Business.CustomModel;
 using CustomScale.Business.Routine;
-using CustomScale.Business.Common.SystemManage;
+using SystemEnum = CustomScale.Business.Common.SystemManage.SystemEnum;
 using DeviceDataService.Reader;
 using DeviceServiceEx;
 using DeviceServiceEx.Device;

@@ -8,7 +8,7 @@ using Common;
 using DriverServiceEx;
 using DriverServiceEx.Device;
 using DriverServiceEx.Handshake;
-using CustomScale.Business.Common.SystemManage;
+using SystemEnum = CustomScale.Business.Common.SystemManage.SystemEnum;
 using AutoScale.Model.Entity;
 
 namespace CustomScale.Business.CustomScale

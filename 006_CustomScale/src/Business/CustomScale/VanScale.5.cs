@@ -8,7 +8,7 @@ using DriverServiceEx;
 using DriverServiceEx.Device;
 using DriverServiceEx.ReceiveEvent;
 using SubVanEx;
-using CustomScale.Business.Common.SystemManage;
+using SystemEnum = CustomScale.Business.Common.SystemManage.SystemEnum;
 
 namespace CustomScale.Business.CustomScale
 {

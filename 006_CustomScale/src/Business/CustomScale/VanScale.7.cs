@@ -1,5 +1,5 @@
 using CustomScale.Business.Common;
-using CustomScale.Business.Common.SystemManage;
+using SystemEnum = CustomScale.Business.Common.SystemManage.SystemEnum;
 using CustomScale.Business.Dao;
 using CustomScale.Model;
 using CustomScale.Model.Model;

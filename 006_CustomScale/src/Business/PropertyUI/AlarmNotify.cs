@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using Common;
 using System.Windows;
-using CustomScale.Business.Common.SystemManage;
+using SystemEnum = CustomScale.Business.Common.SystemManage.SystemEnum;
 
 namespace CustomScale.Business.PropertyUI
 {

@@ -1,8 +1,5 @@
 using AutoScale.BLL;
-using AutoScale.Common;
 using AutoScale.Model;
-using CustomScale.Common;
-using DeviceService.Message;
 using System.ComponentModel;
 using System.IO.Ports;
 

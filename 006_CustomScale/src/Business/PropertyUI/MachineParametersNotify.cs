@@ -1,6 +1,6 @@
 using System;
 using System.ComponentModel;
-using CustomScale.Business.Common.SystemManage;
+using SystemEnum = CustomScale.Business.Common.SystemManage.SystemEnum;
 using System.Windows.Media.Imaging;
 using System.Windows.Media;
 

@@ -1,4 +1,4 @@
-using CustomScale.Business.Common.SystemManage;
+using SystemEnum = CustomScale.Business.Common.SystemManage.SystemEnum;
 
 namespace CustomScale.Business.PropertyUI
 {

@@ -3,7 +3,6 @@ using CustomScale.Business.Common.SystemManage;
 using CustomScale.Business.Common.SystemManage.SystemClass;
 using CustomScale.Business.Common.SystemManage.SystemEnum;
 using CustomScale.Business.CustomModel;
-using CustomScale.Business.LanguageBLL;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -4,7 +4,6 @@ using System.Data;
 using AutoScale.BLL;
 using AutoScale.Model;
 using CustomScale.Business.CustomModel;
-using CustomScale.Business.Common.LanguageManage;
 using System.Windows.Forms;
 using AutoScale.BLL.Forms;
 using Common;
