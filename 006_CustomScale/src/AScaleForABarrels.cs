@@ -1,14 +1,10 @@
 using AutoScale.BLL;
-using AutoScale.BLL.Sys;
 using AutoScale.Model;
 using AutoScale.BLL.Forms;
-using CustomScale.Business.BLL.ControlOPC;
 using CustomScale.Business.Common;
-using CustomScale.Business.Common.SignalR;
 using CustomScale.Business.Common.SystemManage;
 using CustomScale.Business.Common.SystemManage.SystemClass;
 using CustomScale.Business.Common.SystemManage.SystemEnum;
-using CustomScale.Business.CustomBLL;
 using CustomScale.Business.CustomModel;
 using System;
 using System.Collections.Generic;
@@ -18,9 +14,6 @@ using System.Reflection;
 using System.Windows;
 using System.Windows.Controls;
 using Common;
-using Common.MControl.MOpcHelper;
-using Common.ExcelHelper;
-using CustomScale.Business.Common.Print;
 using CustomScale.Business.PropertyUI;
 
 namespace CustomScale

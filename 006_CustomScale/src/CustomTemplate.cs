@@ -300,7 +300,7 @@ namespace CustomScale
 
         protected FactoryConfigBase factoryConfigBase;
         protected SystemConfigBase systemConfigBase;
-        ConvertHelper<FormulaDetailModel> chFormulaDetailModel = new ConvertHelper<FormulaDetailModel>();
+        AutoScale.Business.PropertyUI.ConvertHelper<FormulaDetailModel> chFormulaDetailModel = new AutoScale.Business.PropertyUI.ConvertHelper<FormulaDetailModel>();
         protected B_WorkOrder b_WorkOrder = new B_WorkOrder();
         protected B_WeighingRecord b_WeighingRecord = new B_WeighingRecord();
         B_MaterialAndBucket bmb = new B_MaterialAndBucket();

@@ -12,15 +12,12 @@ using DeviceService.Device;
 using OPCDeviceService.Device;
 using AutoScale.Model;
 using Common;
-using AutoScale.Common;
-using Common.SystemManage.SystemEnum;
 using CustomScale.Business.CustomModel;
 using CustomScale.Business.CustomScale;
 using CustomScale.Business.SystemConfig;
 using CustomScale.Business.PropertyUI;
 using SubVanEx.Vanstone.AddressControl;
 using CustomScale.Business.Common.SystemManage.SystemEnum;
-using Common.SystemManage.FormulaEnum;
 
 namespace CustomScale
 {

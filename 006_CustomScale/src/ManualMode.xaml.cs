@@ -19,8 +19,6 @@ using CustomScale.Business.Common.SystemManage.SystemClass;
 using System.Text.RegularExpressions;
 using CustomScale.Business.CustomModel;
 using System.Windows.Markup;
-using AutoScale.BLL.SystemSetting;
-using Common.GlobalStaticConstant;
 using System.Reflection;
 using System.Collections.ObjectModel;
 

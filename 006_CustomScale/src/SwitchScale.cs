@@ -11,11 +11,9 @@ using Common;
 using DeviceService.Device;
 using System.ComponentModel;
 using OPCDeviceService.Device;
-using CustomScale.Business.Common.DataBaseManage;
 using CustomScale.Business.Common;
 using System.Collections;
 using DriverServiceEx.Device;
-using CustomScale.Business.Common.CommManage;
 using AutoScale.Model;
 namespace CustomScale
 {
