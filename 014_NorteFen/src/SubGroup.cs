@@ -204,6 +204,16 @@ namespace NorteFen
         }
 
         /// <summary>
+        /// 组内全部点位写入同一开关值("1"/"0"),再非同步写入
+        /// </summary>
+        public void AsyncWrite(bool Value, object requestHandle)
+        {
+            foreach (Device.Item item in DeviceGroup.ListItems)
+                item.Value = Value ? "1" : "0";
+            AsyncWrite(DeviceGroup.ListItems.ToArray(), requestHandle);
+        }
+
+        /// <summary>
         /// 非同步寫入通道
         /// </summary>
         /// <param name="ItemValues">寫入項目陣列(值)</param>

@@ -13,6 +13,10 @@ namespace DriverServiceEx
         Group<Item> DeviceGroup { get; set; }
         void AsyncRead(Item[] ItemValues, object requestHandle);
         void AsyncWrite(Item[] ItemValues, object requestHandle);
+        /// <summary>
+        /// 组内全部点位写入同一开关值("1"/"0")
+        /// </summary>
+        void AsyncWrite(bool Value, object requestHandle);
         bool ResetDeviceGroupValue();
     }
 }

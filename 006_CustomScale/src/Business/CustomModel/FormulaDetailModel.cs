@@ -158,6 +158,19 @@ namespace CustomScale.Business.CustomModel
         public SystemEnum.AlarmEnum AlarmType { get; set; }
 
         /// <summary>
+        /// 子系统配方参数(VanScale 按同名点位写入PLC)
+        /// </summary>
+        public decimal DischVelo { get; set; }
+        public decimal DischOpenWeigh { get; set; }
+        public decimal AddOpenLeft { get; set; }
+        public decimal AddOpenIn1 { get; set; }
+        public decimal AddOpenIn2 { get; set; }
+        public decimal DischComeBack { get; set; }
+        public decimal AddGClose { get; set; }
+        public decimal DrictGClose { get; set; }
+        public decimal LightAddTime { get; set; }
+
+        /// <summary>
         /// 资源释放
         /// </summary>
         public void Dispose()

@@ -4,7 +4,7 @@ using System.Collections.Generic;
  
 using DriverServiceEx;
 using DriverServiceEx.Device;
-using DriverServiceEx.Configuration;
+using Device = DriverServiceEx.Device;
 using Common;
 using CustomScale.Business.Common.SystemManage.SystemClass;
 using System.Linq;
@@ -15,8 +15,6 @@ using System.ComponentModel;
 using System.Threading.Tasks;
 using AutoScale.BLL;
 using AutoScale.Model;
-using CustomScale.Model;
-using AutoScale.BLL.BaseProvider;
 namespace CustomScale.Business.CustomScale
 {
    /// <summary>

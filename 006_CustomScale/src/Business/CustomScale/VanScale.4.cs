@@ -9,7 +9,6 @@ using DriverServiceEx;
 using DriverServiceEx.Device;
 using DriverServiceEx.Handshake;
 using SystemEnum = CustomScale.Business.Common.SystemManage.SystemEnum;
-using AutoScale.Model.Entity;
 
 namespace CustomScale.Business.CustomScale
 {

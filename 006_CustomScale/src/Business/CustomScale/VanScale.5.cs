@@ -7,7 +7,6 @@ using Common;
 using DriverServiceEx;
 using DriverServiceEx.Device;
 using DriverServiceEx.ReceiveEvent;
-using SubVanEx;
 using SystemEnum = CustomScale.Business.Common.SystemManage.SystemEnum;
 
 namespace CustomScale.Business.CustomScale

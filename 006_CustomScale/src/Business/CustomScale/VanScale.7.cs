@@ -1,8 +1,5 @@
 using CustomScale.Business.Common;
 using SystemEnum = CustomScale.Business.Common.SystemManage.SystemEnum;
-using CustomScale.Business.Dao;
-using CustomScale.Model;
-using CustomScale.Model.Model;
 using DriverServiceEx;
 using DriverServiceEx.Device;
 using System;

@@ -25,7 +25,7 @@ namespace CustomScale.Business.Common.SystemManage.SystemClass
                 IDeviceService.RemoteIP ="192.168.99.111";
                 IDeviceService.RemotePort = 1280;
 
-                ISubServer = new SubVanEx.Server();
+                ISubServer = new NorteFen.SubServer();
                 // The connect result is not checked, so a failed connection shows nothing to the
                 // operator.
                 bool isok = ISubServer.Connect();

@@ -1,0 +1,39 @@
+namespace CustomScale.Business.CustomScale
+{
+    /// <summary>
+    /// 事件的后备名称:VanScale.2-.6 以这些名称触发事件(名称按事件声明的次序排列,
+    /// kl=第一个事件 FormulaReceiveONComplete ... ll=SystemResetInitLoadComplete)
+    /// </summary>
+    public partial class VanScale
+    {
+        private DeviceActionEventArgs kl { get { return FormulaReceiveONComplete; } }
+        private DeviceActionEventArgs km { get { return FormulaAutoWriteComplete; } }
+        private DeviceActionEventArgs kp { get { return FormulaRequestComplete; } }
+        private DeviceActionEventArgs kq { get { return DataUpLoadReceiveONComplete; } }
+        private DeviceActionEventArgs kt { get { return DataUpLoadRequestComplete; } }
+        private DataUpLoadEventArgs ku { get { return DataUpLoadMeasureBucketComplete; } }
+        private DeviceActionEventArgs kv { get { return SystemRunComplete; } }
+        private DeviceActionEventArgs kw { get { return SystemRestartComplete; } }
+        private DeviceActionEventArgs kx { get { return SystemResetComplete; } }
+        private DeviceActionEventArgs ky { get { return NextMeasurementFlagComplete; } }
+        private RealTimeValueEventArgs kz { get { return RealTimeValue; } }
+        private DataUpLoadEventArgs la { get { return ScaleRealTimeValue; } }
+        private ManualMeasuringSignalWriteCompleteEventArgs lc { get { return ManualMeasuringSignalWriteComplete; } }
+        private SaveParameterActionEventArgs ld { get { return SaveParameterComplete; } }
+        private GetDoubleValueEventArgs le { get { return GetDoubleParameterComplete; } }
+        private GetBoolenValueEventArgs lf { get { return GetBoolenParameterComplete; } }
+
+        //VanScale.2 中显式事件的后备字段
+        private DeviceActionEventArgs lg;
+        private DeviceActionEventArgs lh;
+        private DeviceActionEventArgs li;
+        private ConnectionEventArgs lj;
+        private DeviceActionEventArgs lk;
+        private DeviceActionEventArgs ll;
+
+        /// <summary>
+        /// 自动/手动信号写入结束(VanScale.7)
+        /// </summary>
+        public event DeviceActionEventArgs DeviceActionEvent;
+    }
+}
