@@ -15,6 +15,7 @@ using System.Windows;
 using System.Reflection;
 using AutoScale.BLL.Forms;
 using AutoScale.Model;
+using WorkOrderModel = CustomScale.Business.CustomModel.WorkOrderModel;
 using CustomScale.Business.SystemConfig;
 using System.Reflection.Emit;
 using System.Data;

@@ -1,6 +1,5 @@
 using CustomScale.Business.Common.SystemManage.SystemClass;
 using CustomScale.Business.CustomModel;
-using CustomScale.Business.CustomScale.PLC_Point_Value;
 using Common;
 using DeviceServiceEx;
 using DeviceServiceEx.Device;

@@ -8,8 +8,6 @@ using Common;
 using PLCLog = Common.Log;
 using LogType = Common.Log.LogType;
 
-using AutoScale.Base.Model.Interface;
-using AutoScale.Base.Model.Series;
 
 using DeviceServiceEx;
 using DeviceServiceEx.Device;

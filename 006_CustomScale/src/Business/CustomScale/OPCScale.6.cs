@@ -1,13 +1,7 @@
 using CustomScale.Business.CustomModel;
-using CustomScale.Business.Routine;
 using SystemEnum = CustomScale.Business.Common.SystemManage.SystemEnum;
-using DeviceDataService.Reader;
 using DeviceServiceEx;
 using DeviceServiceEx.Device;
-using Driver.Basic;
-using Driver.OPC;
-using NetRsDevice.AutoScale;
-using Wma.Exceptions;
 using Common;
 using System;
 using System.Collections;
@@ -15,10 +9,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using System.ComponentModel;
-using PropertyChanging = DeviceDataService.Reader.PropertyChanging;
-using PropertyChangedEventArgs = DeviceDataService.Reader.PropertyChangedEventArgs;
-using PropertyChangingEventArgs = DeviceDataService.Reader.PropertyChangingEventArgs;
-using CustomScale.Business.Common.Helper;
 
 namespace CustomScale.Business.CustomScale
 {

@@ -5,8 +5,6 @@ using System.Linq;
 using System.ComponentModel;
 
 using CustomScale.Business.Common.SystemManage;
-using CustomScale.Business.CustomScale.OPC;
-using CustomScale.Model;
 
 using Common;
 using CustomScale.Business.CustomModel;

@@ -1,7 +1,4 @@
 using CustomScale.Business.Common;
-using CustomScale.Model;
-using CustomScale.Model.DB;
-using CustomScale.Model.UI.MsgAlarm;
 using System;
 using System.Threading;
 using System.Threading.Tasks;
