@@ -173,6 +173,21 @@ namespace AutoScale.Tests
         }
 
         [Fact]
+        public void SubGroupWritesOneSwitchValueToEveryPoint()
+        {
+            // VanScale's pause, PC alarm and auto/manual signals are written as one bool for the group.
+            DriverServiceEx.Device.Group<DItem> g = Group("Data", "Run");
+            g.Name = "Switch";
+            ISubGroup group = f.Server.CreateGroup(g);
+            int done = 0;
+            group.AsyncWriteComplete += (items, handle) => { if (Array.TrueForAll(items, i => i.ResultID)) done++; };
+            group.AsyncWrite(true, 1);
+            Assert.True(DriverTests.Wait(() => done == 1 && f.Plc.Get(DriverTests.M, 100) == 1));
+            group.AsyncWrite(false, 1);
+            Assert.True(DriverTests.Wait(() => done == 2 && f.Plc.Get(DriverTests.M, 100) == 0));
+        }
+
+        [Fact]
         public void PCRequestHandshakeCompletesAgainstThePlcFlags()
         {
             int m = DriverTests.M;
