@@ -1,4 +1,8 @@
 using System.Collections.Generic;
+using CustomScale.Business.Common.SystemManage.SystemClass;
+using CustomScale.Business.Common.SystemManage.SystemEnum;
+using CustomScale.Business.CustomModel;
+using CustomScale.Business.SystemConfig;
 using DeviceService;
 using Stubs.Fatek;
 using Xunit;
@@ -33,6 +37,30 @@ namespace AutoScale.Tests
                 Assert.True(result[1].IsComplete);
                 reader.Dispose();
                 Assert.Null(blocks[0].AddressValue);
+            }
+        }
+
+        class SystemDialog : SystemConfigBase
+        {
+            public SystemDialog(List<SystemSettingGroup> groups, SystemSetting setting) : base(groups, "zh-CN", setting) { }
+            public void Save(string tab) { SaveParameter(tab); }
+        }
+
+        [Fact]
+        public void SystemParameterDialogSavesWhatItReadForEachBucket()
+        {
+            // One row per bucket (ScaleNum x EachScaleBucketNum); the PLC values read back are saved as shown.
+            List<SystemSettingItem> items = new List<SystemSettingItem>();
+            for (int i = 1; i <= 3; i++) items.Add(new SystemSettingItem { ClientHandle = i, Name = "B" + i });
+            List<SystemSettingGroup> groups = new List<SystemSettingGroup> { new SystemSettingGroup { Name = "VibrationOpen", LineNo = 1, ListItems = items } };
+            using (SystemDialog dialog = new SystemDialog(groups, new SystemSetting { ScaleNum = 1, EachScaleBucketNum = 2 }))
+            {
+                dialog.Show();
+                Dictionary<int, double> saved = null;
+                dialog.SaveDoubleValue += (line, type, values) => { if (type == SystemSettingTypeEnum.VibrationOpen) saved = values; };
+                dialog.RefreshDoubleValue(1, SystemSettingTypeEnum.VibrationOpen, new Dictionary<int, double> { { 1, 1.5 }, { 2, 2.5 }, { 3, 9 } });
+                dialog.Save("tabVibrationOpen");
+                Assert.Equal(new Dictionary<int, double> { { 1, 1.5 }, { 2, 2.5 } }, saved);
             }
         }
     }
