@@ -119,7 +119,7 @@ namespace CustomScale.Business.CustomScale
                         // The delegate is copied to a local before the null check so that an
                         // unsubscribe on another thread between the check and the call cannot
                         // cause a null invocation.
-                        DataUpLoadEventArgs args = this.ku;
+                        DataUpLoadEventArgs args = this.kr;
 
                         if (args != null)
                         {

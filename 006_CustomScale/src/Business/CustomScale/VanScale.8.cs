@@ -10,6 +10,7 @@ namespace CustomScale.Business.CustomScale
         private DeviceActionEventArgs km { get { return FormulaAutoWriteComplete; } }
         private DeviceActionEventArgs kp { get { return FormulaRequestComplete; } }
         private DeviceActionEventArgs kq { get { return DataUpLoadReceiveONComplete; } }
+        private DataUpLoadEventArgs kr { get { return DataUpLoadBucketComplete; } }
         private DeviceActionEventArgs kt { get { return DataUpLoadRequestComplete; } }
         private DataUpLoadEventArgs ku { get { return DataUpLoadMeasureBucketComplete; } }
         private DeviceActionEventArgs kv { get { return SystemRunComplete; } }
