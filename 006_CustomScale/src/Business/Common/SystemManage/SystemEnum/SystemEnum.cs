@@ -27,19 +27,12 @@ namespace CustomScale.Business.Common.SystemManage.SystemEnum
     public enum SystemSettingTypeEnum
     {
         defualt,
-        [Description("机型")]
         MachineType,
-        [Description("下料方式")]
         BucketType,
-        [Description("空机")]
         EmptyMachine,
-        [Description("振动开")]
         VibrationOpen,
-        [Description("振动关")]
         VibrationClose,
-        [Description("计量超时")]
         MeasuringTimeout,
-        [Description("其他系统参数")]
         OtherSystemParameter
     }
 
