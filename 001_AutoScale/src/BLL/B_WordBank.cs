@@ -43,5 +43,15 @@ namespace AutoScale.BLL
             }
             return list;
         }
+
+        /// <summary>
+        /// 一个画面(群组)的控件文字, 取当前语言: ControlName, Code, ControlText
+        /// </summary>
+        public DataTable GetMultiLanguageWords(string GroupName)
+        {
+            DB db = new DB();
+            return db.ExecuteDataTable("SELECT g.[ControlName], g.[Code], w.[LanguageText] AS [ControlText] FROM [t_SYS_WordCodeGroup] g INNER JOIN [t_SYS_WordCode] w ON w.[Code] = g.[Code] WHERE g.[GroupName] = @GroupName AND w.[LanguageCode] = @LanguageCode",
+                db.CreateParameter("@GroupName", GroupName), db.CreateParameter("@LanguageCode", UserAuthority.Common.Mtd.Language));
+        }
     }
 }

@@ -329,3 +329,16 @@ INSERT INTO [t_SYS_WordCodeGroup] ([GroupName], [ControlName], [Code]) VALUES
 ('frm_UserChangePassword', 'W2006', 'W2006'),
 ('frm_UserChangePassword', 'W2007', 'W2007'),
 ('frm_Login', 'W2008', 'W2008');
+
+-- Operation log of the forms (who changed which field of what, old and new value):
+-- AutoScale.BLL.Forms.B_OperationLog; form/type/field hold word codes (e.g. W0098)
+CREATE TABLE [t_OperationLog] (
+    [Operator] NVARCHAR(100) NULL,
+    [OperatingForm] NVARCHAR(50) NULL,
+    [OperatingType] NVARCHAR(50) NULL,
+    [OperatingObject] NVARCHAR(200) NULL,
+    [OperatingTime] DATETIME NULL,
+    [Field] NVARCHAR(200) NULL,
+    [OldValue] NVARCHAR(500) NULL,
+    [NewValue] NVARCHAR(500) NULL
+);
