@@ -374,3 +374,9 @@ CREATE TABLE [t_MachineVATParameters] (
     [InchingInertia] DECIMAL(18,4) NULL,
     PRIMARY KEY ([MachineID], [ChannelNo])
 );
+
+-- Shift groups (crews): AutoScale.BLL.Forms.B_Groups (frm_GroupsAdd; the shift forms pick from them)
+CREATE TABLE [t_Groups] (
+    [GroupNo] NVARCHAR(50) NOT NULL PRIMARY KEY,
+    [Notes] NVARCHAR(200) NULL
+);
