@@ -343,13 +343,14 @@ CREATE TABLE [t_OperationLog] (
     [NewValue] NVARCHAR(500) NULL
 );
 
--- Bin feeding (inverter/angle) parameters, one row per machine and channel:
--- AutoScale.BLL.Forms.B_MachineVATParameters (frm_MachineVATparametersEdit, frm_updateMachineVATparameters)
+-- Bin feeding (inverter/angle) parameters, one row per channel, and the factory values the
+-- reset puts back: AutoScale.BLL.Forms.B_MachineVATParameters (frm_MachineVATFrequencyparametersEdit,
+-- frm_MachineVATparametersEdit, frm_updateMachineVATparameters)
 CREATE TABLE [t_MachineVATParameters] (
     [Corp] NVARCHAR(50) NULL,
-    [MachineID] INT NOT NULL,
+    [MachineID] INT NULL,
     [MachineCode] INT NULL,
-    [ChannelNo] NVARCHAR(20) NOT NULL,
+    [ChannelNo] NVARCHAR(20) NOT NULL PRIMARY KEY,
     [BigMotorRPM] INT NULL,
     [BigMotorHighFreouency] INT NULL,
     [BigMotorLowFreouency] INT NULL,
@@ -371,8 +372,35 @@ CREATE TABLE [t_MachineVATParameters] (
     [FirstInertia] DECIMAL(18,4) NULL,
     [SecondInertia] DECIMAL(18,4) NULL,
     [ThirdInertia] DECIMAL(18,4) NULL,
-    [InchingInertia] DECIMAL(18,4) NULL,
-    PRIMARY KEY ([MachineID], [ChannelNo])
+    [InchingInertia] DECIMAL(18,4) NULL
+);
+CREATE TABLE [t_MachineVATParametersDefault] (
+    [Corp] NVARCHAR(50) NULL,
+    [MachineID] INT NULL,
+    [MachineCode] INT NULL,
+    [ChannelNo] NVARCHAR(20) NOT NULL PRIMARY KEY,
+    [BigMotorRPM] INT NULL,
+    [BigMotorHighFreouency] INT NULL,
+    [BigMotorLowFreouency] INT NULL,
+    [BigMotorReductionRatio] INT NULL,
+    [BigMotorAngle] DECIMAL(18,4) NULL,
+    [SmallMotorRPM] INT NULL,
+    [SmallMotorFreouency] INT NULL,
+    [SmallMotorReductionRatio] INT NULL,
+    [FirstSpeed] DECIMAL(18,4) NULL,
+    [SecondSpeed] DECIMAL(18,4) NULL,
+    [ThirdSpeed] DECIMAL(18,4) NULL,
+    [InchingSpeed] DECIMAL(18,4) NULL,
+    [FirstAngle] DECIMAL(18,4) NULL,
+    [SecondAngle] DECIMAL(18,4) NULL,
+    [ThirdAngle] DECIMAL(18,4) NULL,
+    [SecondTime] DECIMAL(18,4) NULL,
+    [ThirdTime] DECIMAL(18,4) NULL,
+    [InchingTime] DECIMAL(18,4) NULL,
+    [FirstInertia] DECIMAL(18,4) NULL,
+    [SecondInertia] DECIMAL(18,4) NULL,
+    [ThirdInertia] DECIMAL(18,4) NULL,
+    [InchingInertia] DECIMAL(18,4) NULL
 );
 
 -- Shift groups (crews): AutoScale.BLL.Forms.B_Groups (frm_GroupsAdd; the shift forms pick from them)

@@ -1,10 +1,11 @@
+using System.Data;
 using AutoScale.Model;
 using UserAuthority.dbHelper;
 
 namespace AutoScale.BLL.Forms
 {
     /// <summary>
-    /// 料仓下料(变频/角度)参数(表 t_MachineVATParameters, 一机台一通道一笔)
+    /// 料仓下料(变频/角度)参数(表 t_MachineVATParameters, 一通道一笔; 出厂值在 t_MachineVATParametersDefault)
     /// </summary>
     public class B_MachineVATParameters
     {
@@ -16,17 +17,16 @@ namespace AutoScale.BLL.Forms
             DB db = new DB();
             if (FrequencyOnly)
             {
-                db.ExecuteNonQuery("update [t_MachineVATParameters] set [BigMotorHighFreouency]=@High,[BigMotorLowFreouency]=@Low where [MachineID]=@MachineID and [ChannelNo]=@ChannelNo",
-                    db.CreateParameter("@High", m.BigMotorHighFreouency), db.CreateParameter("@Low", m.BigMotorLowFreouency),
-                    db.CreateParameter("@MachineID", m.MachineID), db.CreateParameter("@ChannelNo", m.ChannelNo));
+                db.ExecuteNonQuery("update [t_MachineVATParameters] set [BigMotorHighFreouency]=@High,[BigMotorLowFreouency]=@Low where [ChannelNo]=@ChannelNo",
+                    db.CreateParameter("@High", m.BigMotorHighFreouency), db.CreateParameter("@Low", m.BigMotorLowFreouency), db.CreateParameter("@ChannelNo", m.ChannelNo));
                 return;
             }
-            db.ExecuteNonQuery("update [t_MachineVATParameters] set [Corp]=@Corp,[MachineCode]=@MachineCode,[BigMotorRPM]=@BigMotorRPM,[BigMotorHighFreouency]=@BigMotorHighFreouency,"
+            db.ExecuteNonQuery("update [t_MachineVATParameters] set [Corp]=@Corp,[MachineID]=@MachineID,[MachineCode]=@MachineCode,[BigMotorRPM]=@BigMotorRPM,[BigMotorHighFreouency]=@BigMotorHighFreouency,"
                 + "[BigMotorLowFreouency]=@BigMotorLowFreouency,[BigMotorReductionRatio]=@BigMotorReductionRatio,[BigMotorAngle]=@BigMotorAngle,[SmallMotorRPM]=@SmallMotorRPM,"
                 + "[SmallMotorFreouency]=@SmallMotorFreouency,[SmallMotorReductionRatio]=@SmallMotorReductionRatio,[FirstSpeed]=@FirstSpeed,[SecondSpeed]=@SecondSpeed,[ThirdSpeed]=@ThirdSpeed,"
                 + "[InchingSpeed]=@InchingSpeed,[FirstAngle]=@FirstAngle,[SecondAngle]=@SecondAngle,[ThirdAngle]=@ThirdAngle,[SecondTime]=@SecondTime,[ThirdTime]=@ThirdTime,"
                 + "[InchingTime]=@InchingTime,[FirstInertia]=@FirstInertia,[SecondInertia]=@SecondInertia,[ThirdInertia]=@ThirdInertia,[InchingInertia]=@InchingInertia "
-                + "where [MachineID]=@MachineID and [ChannelNo]=@ChannelNo",
+                + "where [ChannelNo]=@ChannelNo",
                 db.CreateParameter("@Corp", m.Corp), db.CreateParameter("@MachineCode", m.MachineCode),
                 db.CreateParameter("@BigMotorRPM", m.BigMotorRPM), db.CreateParameter("@BigMotorHighFreouency", m.BigMotorHighFreouency),
                 db.CreateParameter("@BigMotorLowFreouency", m.BigMotorLowFreouency), db.CreateParameter("@BigMotorReductionRatio", m.BigMotorReductionRatio),
@@ -40,6 +40,21 @@ namespace AutoScale.BLL.Forms
                 db.CreateParameter("@FirstInertia", m.FirstInertia), db.CreateParameter("@SecondInertia", m.SecondInertia),
                 db.CreateParameter("@ThirdInertia", m.ThirdInertia), db.CreateParameter("@InchingInertia", m.InchingInertia),
                 db.CreateParameter("@MachineID", m.MachineID), db.CreateParameter("@ChannelNo", m.ChannelNo));
+        }
+
+        /// <summary>
+        /// 通道参数回到出厂值: 出厂值写回 t_MachineVATParameters 并返回(无出厂值时返回空表, 不改)
+        /// </summary>
+        public DataTable ResetVATParameters(MachineVATParametersModel m)
+        {
+            DB db = new DB();
+            DataTable dt = db.ExecuteDataTable("select * from [t_MachineVATParametersDefault] where [ChannelNo]=@ChannelNo", db.CreateParameter("@ChannelNo", m.ChannelNo));
+            if (dt.Rows.Count > 0)
+            {
+                db.ExecuteNonQuery("delete from [t_MachineVATParameters] where [ChannelNo]=@ChannelNo", db.CreateParameter("@ChannelNo", m.ChannelNo));
+                db.ExecuteNonQuery("insert into [t_MachineVATParameters] select * from [t_MachineVATParametersDefault] where [ChannelNo]=@ChannelNo", db.CreateParameter("@ChannelNo", m.ChannelNo));
+            }
+            return dt;
         }
     }
 }
