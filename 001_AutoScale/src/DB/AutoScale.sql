@@ -408,3 +408,15 @@ CREATE TABLE [t_Groups] (
     [GroupNo] NVARCHAR(50) NOT NULL PRIMARY KEY,
     [Notes] NVARCHAR(200) NULL
 );
+
+-- Machine IO/parameter settings, one PLC address a row, in groups (INCH_ON_T, INCH_OFF_T, S_OV_T,
+-- OTHER...): AutoScale.BLL.Forms.B_SystemConfig (frm_SystemConfig)
+CREATE TABLE [t_IO_Config] (
+    [id] INT NOT NULL PRIMARY KEY,
+    [MachineCode] NVARCHAR(20) NULL,
+    [IOGroup] NVARCHAR(50) NULL,
+    [IOName] NVARCHAR(100) NULL,
+    [IOAddress] NVARCHAR(20) NULL,
+    [IOValue] NVARCHAR(50) NULL,
+    [UpdateTime] DATETIME NULL
+);

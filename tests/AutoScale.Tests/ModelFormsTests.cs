@@ -1,0 +1,130 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using AutoScale.Forms;
+using AutoScale.Model;
+using UserAuthority.dbHelper;
+using Xunit;
+
+namespace AutoScale.Tests
+{
+    /// <summary>
+    /// Forms on the AutoScale.Model types under Mono + Xvfb: the FrmTemp base (words of the
+    /// language, operation log), the group form and the bin inverter parameter form.
+    /// </summary>
+    public class ModelFormsTests : IDisposable
+    {
+        // Answers each message box the code under test shows and keeps its text.
+        readonly List<string> boxes = new List<string>();
+        readonly Timer timer = new Timer();
+        readonly DB db = new DB();
+
+        public ModelFormsTests()
+        {
+            timer.Interval = 100;
+            timer.Tick += delegate
+            {
+                foreach (Form f in Application.OpenForms)
+                {
+                    if (f.GetType().Name != "MessageBoxForm") continue;
+                    boxes.Add((string)f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(f));
+                    f.DialogResult = DialogResult.OK;
+                    break;
+                }
+            };
+            timer.Start();
+            UserAuthority.Common.Mtd.Language = "zh-CN";
+        }
+
+        public void Dispose()
+        {
+            timer.Dispose();
+            foreach (Form f in Application.OpenForms.Cast<Form>().ToList()) f.Close();
+        }
+
+        static T Field<T>(object form, string name)
+        {
+            return (T)form.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+        }
+
+        void Word(string group, string control, string code, string text)
+        {
+            db.ExecuteNonQuery("delete from [t_SYS_WordCodeGroup] where [GroupName]=@g and [ControlName]=@c", db.CreateParameter("@g", group), db.CreateParameter("@c", control));
+            db.ExecuteNonQuery("delete from [t_SYS_WordCode] where [Code]=@c", db.CreateParameter("@c", code));
+            db.ExecuteNonQuery("insert into [t_SYS_WordCodeGroup]([GroupName],[ControlName],[Code]) values(@g,@c,@w)", db.CreateParameter("@g", group), db.CreateParameter("@c", control), db.CreateParameter("@w", code));
+            db.ExecuteNonQuery("insert into [t_SYS_WordCode]([Code],[LanguageCode],[LanguageText]) values(@w,'zh-CN',@t)", db.CreateParameter("@w", code), db.CreateParameter("@t", text));
+            db.ExecuteNonQuery("insert into [t_SYS_WordCode]([Code],[LanguageCode],[LanguageText]) values(@w,'en-US','other language')", db.CreateParameter("@w", code));
+        }
+
+        [Fact]
+        public void GroupAddedInTheFormIsStoredAndLoggedAndTheSameNumberIsRefusedInTheWordsOfTheLanguage()
+        {
+            db.ExecuteNonQuery("delete from [t_Groups] where [GroupNo]='T_GA1'");
+            db.ExecuteNonQuery("delete from [t_OperationLog] where [OperatingForm]='W0911'");
+            Word("frm_GroupsAdd", "lblGroupNo", "T_W01", "班组号");
+            Word("frm_GroupsAdd", "W0802", "T_W02", "{0}已有");
+
+            frm_GroupsAdd f = new frm_GroupsAdd();
+            f.Show();
+            Application.DoEvents();
+            Assert.Equal("班组号", Field<Label>(f, "lblGroupNo").Text);
+            string added = null;
+            f.EndAddGroup += g => added = g;
+            Field<CheckBox>(f, "cbClose").Checked = false;
+            Field<TextBox>(f, "txtGroupNo").Text = " T_GA1 ";
+            Field<TextBox>(f, "txtNotes").Text = "night";
+            Field<Button>(f, "btnSave").PerformClick();
+
+            Assert.Equal("T_GA1", added);
+            Assert.Equal("night", db.ExecuteScalar("select [Notes] from [t_Groups] where [GroupNo]='T_GA1'"));
+            DataTable log = db.ExecuteDataTable("select [OperatingType],[Field],[NewValue] from [t_OperationLog] where [OperatingForm]='W0911'");
+            Assert.Equal(new[] { "W1189", "W0912", "T_GA1" }, log.Rows.Cast<DataRow>().Single().ItemArray.Select(v => v.ToString()));
+
+            Field<TextBox>(f, "txtGroupNo").Text = "T_GA1";
+            Field<Button>(f, "btnSave").PerformClick();
+            Assert.Equal(new[] { "班组号已有" }, boxes);
+            Assert.Equal(1, Convert.ToInt32(db.ExecuteScalar("select count(*) from [t_Groups] where [GroupNo]='T_GA1'")));
+        }
+
+        void Bin(string table, int high, int low, decimal firstSpeed)
+        {
+            db.ExecuteNonQuery("delete from [" + table + "] where [ChannelNo]='T.01'");
+            db.ExecuteNonQuery("insert into [" + table + "]([ChannelNo],[BigMotorRPM],[BigMotorHighFreouency],[BigMotorLowFreouency],[BigMotorReductionRatio],[SmallMotorRPM],[SmallMotorFreouency],[SmallMotorReductionRatio],"
+                + "[FirstSpeed],[SecondSpeed],[ThirdSpeed],[InchingSpeed],[FirstAngle],[SecondAngle],[ThirdAngle],[SecondTime],[ThirdTime],[InchingTime]) values('T.01',1400,@h,@l,20,1400,50,10,@s,1,1,1,30,20,10,2,2,1)",
+                db.CreateParameter("@h", high), db.CreateParameter("@l", low), db.CreateParameter("@s", firstSpeed));
+        }
+
+        [Fact]
+        public void FrequencyFormSavesOnlyTheTwoFrequenciesAndTheResetPutsBackTheFactoryValues()
+        {
+            Bin("t_MachineVATParameters", 50, 10, 3.5m);
+            Bin("t_MachineVATParametersDefault", 45, 5, 2m);
+            db.ExecuteNonQuery("delete from [t_OperationLog] where [OperatingForm]='W1090'");
+            MachineVATParametersModel m = new MachineVATParametersModel() { ChannelNo = "T.01", BigMotorHighFreouency = 50, BigMotorLowFreouency = 10, FirstSpeed = 9m };
+
+            frm_MachineVATFrequencyparametersEdit f = new frm_MachineVATFrequencyparametersEdit(m);
+            f.Show();
+            Application.DoEvents();
+            Field<TextBox>(f, "txtBigMotorHighFreouency").Text = "60";
+            Field<Button>(f, "button1").PerformClick();
+            DataTable row = db.ExecuteDataTable("select [BigMotorHighFreouency],[BigMotorLowFreouency],[FirstSpeed] from [t_MachineVATParameters] where [ChannelNo]='T.01'");
+            Assert.Equal(60, Convert.ToInt32(row.Rows[0][0]));
+            Assert.Equal(10, Convert.ToInt32(row.Rows[0][1]));
+            Assert.Equal(3.5m, Convert.ToDecimal(row.Rows[0][2]));
+            Assert.Equal(new[] { "W0206:T.01:", "W1091:60:50" }, db.ExecuteDataTable("select [Field],[NewValue],[OldValue] from [t_OperationLog] where [OperatingForm]='W1090' order by [Field]")
+                .Rows.Cast<DataRow>().Select(r => r[0] + ":" + r[1] + ":" + r[2]));
+
+            f = new frm_MachineVATFrequencyparametersEdit(m);
+            f.Show();
+            Application.DoEvents();
+            Field<Button>(f, "btnInit").PerformClick();
+            Assert.Equal(45, m.BigMotorHighFreouency);
+            Assert.Equal(2m, m.FirstSpeed);
+            Assert.Equal(2m, Convert.ToDecimal(db.ExecuteScalar("select [FirstSpeed] from [t_MachineVATParameters] where [ChannelNo]='T.01'")));
+            Assert.Empty(boxes);
+        }
+    }
+}
