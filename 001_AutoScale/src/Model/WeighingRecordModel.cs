@@ -56,6 +56,7 @@ namespace AutoScale.Model
         public string WorkOrderNo { get; set; }
         public string ProductNo { get; set; }
         public int Batch { get; set; }
+        public int CurrentBatch { get; set; }
         public int FinishBatch { get; set; }
         public string Barcode { get; set; }
         public string BarcodeNo { get; set; }
