@@ -4,7 +4,9 @@ using System.Data;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
+using AutoScale.Business.Common.SystemClass;
 using AutoScale.Forms;
+using Stubs.Fatek;
 using AutoScale.Model;
 using UserAuthority.dbHelper;
 using Xunit;
@@ -125,6 +127,55 @@ namespace AutoScale.Tests
             Assert.Equal(2m, m.FirstSpeed);
             Assert.Equal(2m, Convert.ToDecimal(db.ExecuteScalar("select [FirstSpeed] from [t_MachineVATParameters] where [ChannelNo]='T.01'")));
             Assert.Empty(boxes);
+        }
+
+        [Fact]
+        public void SystemConfigShowsTheIoSettingsOfTheDatabaseWithTheirPlcValuesInTenths()
+        {
+            db.ExecuteNonQuery("delete from [t_IO_Config] where [id] between 9001 and 9004");
+            string[] groups = { "INCH_ON_T", "INCH_OFF_T", "S_OV_T", "OTHER" };
+            for (int i = 0; i < 4; i++)
+            {
+                db.ExecuteNonQuery("insert into [t_IO_Config]([id],[MachineCode],[IOGroup],[IOName],[IOAddress]) values(@id,'1',@g,@n,@a)",
+                    db.CreateParameter("@id", 9001 + i), db.CreateParameter("@g", groups[i]), db.CreateParameter("@n", "T" + i), db.CreateParameter("@a", "D0010" + i));
+            }
+            global::Common.Mtd.FunctionType = 0;
+            global::Common.Mtd.MachineType = 0;
+            global::Common.Mtd.OnLineManualScaleType = 0;
+            global::AutoScale.Business.Common.SystemClass.DeviceService ds = LoadDeviceXml.listDeviceServices.First(d => d.Name == "MMicroScale01");
+            string port = ds.Port;
+            using (FatekPlc plc = new FatekPlc(0))
+            {
+                ds.Port = plc.Port.ToString();
+                plc.Set("D00100", "0064");
+                plc.Set("D00101", "0005");
+                try
+                {
+                    frm_SystemConfig f = new frm_SystemConfig();
+                    f.Show();
+                    DataGridView inchOn = Field<DataGridView>(f, "dgvInchOn");
+                    DataGridView inchOff = Field<DataGridView>(f, "dgvInchOff");
+                    DateTime until = DateTime.Now.AddSeconds(10);
+                    while (DateTime.Now < until && (Value(inchOn) != "10" || Value(inchOff) != "0.5"))
+                    {
+                        Application.DoEvents();
+                        System.Threading.Thread.Sleep(50);
+                    }
+                    Assert.Equal("T0", inchOn.Rows[0].Cells[1].Value.ToString());
+                    Assert.Equal("10", Value(inchOn));
+                    Assert.Equal("0.5", Value(inchOff));
+                    Assert.Empty(boxes);
+                }
+                finally
+                {
+                    ds.Port = port;
+                }
+            }
+        }
+
+        static string Value(DataGridView grid)
+        {
+            return grid.Rows.Count == 0 || grid.Rows[0].Cells[2].Value == null ? null : Convert.ToDecimal(grid.Rows[0].Cells[2].Value).ToString("0.##");
         }
     }
 }
