@@ -46,6 +46,34 @@ namespace AutoScale.Model
         public DateTime WorkOrderEndTime { get; set; }
         public DateTime BatchStartTime { get; set; }
         public DateTime BatchEndTime { get; set; }
+
+        // 实时称量记录(CustomScale 模板): 配料批次, 标签与各阶段时间
+        public string FormulaNo { get; set; }
+        public int CurrentBatch { get; set; }
+        public int BatchOut { get; set; }
+        public string UnitNo { get; set; }
+        public string MarkCode { get; set; }
+        public int MarkCodeNullity { get; set; }
+        public int SerialNumber { get; set; }
+        public string TypeSignCode { get; set; }
+        public int BarcodeType { get; set; }
+        public int BarcodeTypeOperate { get; set; }
+        public string ModifiedManualBarcode { get; set; }
+        public decimal Gross { get; set; }
+        public decimal Net { get; set; }
+        public int IsManualBarcode { get; set; }
+        public int IsManualWeigh { get; set; }
+        public int IsManualOperate { get; set; }
+        public int IsArtificialCancel { get; set; }
+        public DateTime WeighingTime { get; set; }
+        public DateTime BatchCompleteTime { get; set; }
+        public DateTime ArtificialTime { get; set; }
+        public DateTime AddMaterialTime { get; set; }
+        public DateTime PickMaterialTime { get; set; }
+        public DateTime AddMaterialOKTime { get; set; }
+        public DateTime ManualOperateTime { get; set; }
+        public DateTime SmallMaterialTime { get; set; }
+        public DateTime ArtificialCancelTime { get; set; }
     }
 
     /// <summary>
@@ -77,6 +105,11 @@ namespace AutoScale.Model
         public DateTime MixtureTime { get; set; }
         public DateTime BatchStartTime { get; set; }
         public DateTime WorkOrderStartTime { get; set; }
+        /// <summary>
+        /// 标签流水号与标签码(CustomScale 模板)
+        /// </summary>
+        public int SerialNumber { get; set; }
+        public string MarkCode { get; set; }
         /// <summary>
         /// 秤的称量记录
         /// </summary>
