@@ -130,6 +130,27 @@ namespace AutoScale.Tests
         }
 
         [Fact]
+        public void MaterialAddedInTheFormGetsTheFixedDefaultsAndADuplicateCodeIsRefused()
+        {
+            db.ExecuteNonQuery("delete from [t_Parts] where [PartNo]='T-P1'");
+            frm_Material_Add f = new frm_Material_Add();
+            f.Show();
+            Application.DoEvents();
+            Field<CheckBox>(f, "cbClose").Checked = false;
+            Field<TextBox>(f, "txtPartNo").Text = "T-P1";
+            Field<TextBox>(f, "txtPartName").Text = "Salt";
+            Field<Button>(f, "btnSave").PerformClick();
+            DataTable row = db.ExecuteDataTable("select [PartName],[PartClass],[Units],[UsefulLife] from [t_Parts] where [PartNo]='T-P1'");
+            Assert.Equal(new[] { "Salt", "5", "kg", "0" }, row.Rows.Cast<DataRow>().Single().ItemArray.Select(v => v.ToString()));
+
+            Field<TextBox>(f, "txtPartNo").Text = "T-P1";
+            Field<TextBox>(f, "txtPartName").Text = "Sugar";
+            Field<Button>(f, "btnSave").PerformClick();
+            Assert.Equal(new[] { "该物料编号已存在,无法重复增加!" }, boxes);
+            Assert.Equal("Salt", db.ExecuteScalar("select [PartName] from [t_Parts] where [PartNo]='T-P1'"));
+        }
+
+        [Fact]
         public void SystemConfigShowsTheIoSettingsOfTheDatabaseWithTheirPlcValuesInTenths()
         {
             db.ExecuteNonQuery("delete from [t_IO_Config] where [id] between 9001 and 9004");

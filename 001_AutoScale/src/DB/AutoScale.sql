@@ -420,3 +420,16 @@ CREATE TABLE [t_IO_Config] (
     [IOValue] NVARCHAR(50) NULL,
     [UpdateTime] DATETIME NULL
 );
+
+-- Materials (parts): AutoScale.BLL.Forms.B_MaterialAndBucket (frm_Material_Add)
+CREATE TABLE [t_Parts] (
+    [PartNo] NVARCHAR(50) NOT NULL PRIMARY KEY,
+    [PartName] NVARCHAR(100) NULL,
+    [PartClass] NVARCHAR(20) NULL,
+    [Units] NVARCHAR(20) NULL,
+    [BarcodeFormat] NVARCHAR(100) NULL,
+    [UnitBagWeight] DECIMAL(18,4) NULL,
+    [UnitBarcodeWeight] DECIMAL(18,4) NULL,
+    [UsefulLife] INT NULL,
+    [Notes] NVARCHAR(200) NULL
+);

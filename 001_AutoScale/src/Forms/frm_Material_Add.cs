@@ -4,7 +4,6 @@ using System.Linq;
 using System.Windows.Forms;
 using AutoScale.Forms.frmTemplates;
 using AutoScale.Model;
-using AutoScale.Public;
 using AutoScale.BLL.Forms;
 
 namespace AutoScale.Forms
