@@ -329,3 +329,107 @@ INSERT INTO [t_SYS_WordCodeGroup] ([GroupName], [ControlName], [Code]) VALUES
 ('frm_UserChangePassword', 'W2006', 'W2006'),
 ('frm_UserChangePassword', 'W2007', 'W2007'),
 ('frm_Login', 'W2008', 'W2008');
+
+-- Operation log of the forms (who changed which field of what, old and new value):
+-- AutoScale.BLL.Forms.B_OperationLog; form/type/field hold word codes (e.g. W0098)
+CREATE TABLE [t_OperationLog] (
+    [Operator] NVARCHAR(100) NULL,
+    [OperatingForm] NVARCHAR(50) NULL,
+    [OperatingType] NVARCHAR(50) NULL,
+    [OperatingObject] NVARCHAR(200) NULL,
+    [OperatingTime] DATETIME NULL,
+    [Field] NVARCHAR(200) NULL,
+    [OldValue] NVARCHAR(500) NULL,
+    [NewValue] NVARCHAR(500) NULL
+);
+
+-- Bin feeding (inverter/angle) parameters, one row per channel, and the factory values the
+-- reset puts back: AutoScale.BLL.Forms.B_MachineVATParameters (frm_MachineVATFrequencyparametersEdit,
+-- frm_MachineVATparametersEdit, frm_updateMachineVATparameters)
+CREATE TABLE [t_MachineVATParameters] (
+    [Corp] NVARCHAR(50) NULL,
+    [MachineID] INT NULL,
+    [MachineCode] INT NULL,
+    [ChannelNo] NVARCHAR(20) NOT NULL PRIMARY KEY,
+    [BigMotorRPM] INT NULL,
+    [BigMotorHighFreouency] INT NULL,
+    [BigMotorLowFreouency] INT NULL,
+    [BigMotorReductionRatio] INT NULL,
+    [BigMotorAngle] DECIMAL(18,4) NULL,
+    [SmallMotorRPM] INT NULL,
+    [SmallMotorFreouency] INT NULL,
+    [SmallMotorReductionRatio] INT NULL,
+    [FirstSpeed] DECIMAL(18,4) NULL,
+    [SecondSpeed] DECIMAL(18,4) NULL,
+    [ThirdSpeed] DECIMAL(18,4) NULL,
+    [InchingSpeed] DECIMAL(18,4) NULL,
+    [FirstAngle] DECIMAL(18,4) NULL,
+    [SecondAngle] DECIMAL(18,4) NULL,
+    [ThirdAngle] DECIMAL(18,4) NULL,
+    [SecondTime] DECIMAL(18,4) NULL,
+    [ThirdTime] DECIMAL(18,4) NULL,
+    [InchingTime] DECIMAL(18,4) NULL,
+    [FirstInertia] DECIMAL(18,4) NULL,
+    [SecondInertia] DECIMAL(18,4) NULL,
+    [ThirdInertia] DECIMAL(18,4) NULL,
+    [InchingInertia] DECIMAL(18,4) NULL
+);
+CREATE TABLE [t_MachineVATParametersDefault] (
+    [Corp] NVARCHAR(50) NULL,
+    [MachineID] INT NULL,
+    [MachineCode] INT NULL,
+    [ChannelNo] NVARCHAR(20) NOT NULL PRIMARY KEY,
+    [BigMotorRPM] INT NULL,
+    [BigMotorHighFreouency] INT NULL,
+    [BigMotorLowFreouency] INT NULL,
+    [BigMotorReductionRatio] INT NULL,
+    [BigMotorAngle] DECIMAL(18,4) NULL,
+    [SmallMotorRPM] INT NULL,
+    [SmallMotorFreouency] INT NULL,
+    [SmallMotorReductionRatio] INT NULL,
+    [FirstSpeed] DECIMAL(18,4) NULL,
+    [SecondSpeed] DECIMAL(18,4) NULL,
+    [ThirdSpeed] DECIMAL(18,4) NULL,
+    [InchingSpeed] DECIMAL(18,4) NULL,
+    [FirstAngle] DECIMAL(18,4) NULL,
+    [SecondAngle] DECIMAL(18,4) NULL,
+    [ThirdAngle] DECIMAL(18,4) NULL,
+    [SecondTime] DECIMAL(18,4) NULL,
+    [ThirdTime] DECIMAL(18,4) NULL,
+    [InchingTime] DECIMAL(18,4) NULL,
+    [FirstInertia] DECIMAL(18,4) NULL,
+    [SecondInertia] DECIMAL(18,4) NULL,
+    [ThirdInertia] DECIMAL(18,4) NULL,
+    [InchingInertia] DECIMAL(18,4) NULL
+);
+
+-- Shift groups (crews): AutoScale.BLL.Forms.B_Groups (frm_GroupsAdd; the shift forms pick from them)
+CREATE TABLE [t_Groups] (
+    [GroupNo] NVARCHAR(50) NOT NULL PRIMARY KEY,
+    [Notes] NVARCHAR(200) NULL
+);
+
+-- Machine IO/parameter settings, one PLC address a row, in groups (INCH_ON_T, INCH_OFF_T, S_OV_T,
+-- OTHER...): AutoScale.BLL.Forms.B_SystemConfig (frm_SystemConfig)
+CREATE TABLE [t_IO_Config] (
+    [id] INT NOT NULL PRIMARY KEY,
+    [MachineCode] NVARCHAR(20) NULL,
+    [IOGroup] NVARCHAR(50) NULL,
+    [IOName] NVARCHAR(100) NULL,
+    [IOAddress] NVARCHAR(20) NULL,
+    [IOValue] NVARCHAR(50) NULL,
+    [UpdateTime] DATETIME NULL
+);
+
+-- Materials (parts): AutoScale.BLL.Forms.B_MaterialAndBucket (frm_Material_Add)
+CREATE TABLE [t_Parts] (
+    [PartNo] NVARCHAR(50) NOT NULL PRIMARY KEY,
+    [PartName] NVARCHAR(100) NULL,
+    [PartClass] NVARCHAR(20) NULL,
+    [Units] NVARCHAR(20) NULL,
+    [BarcodeFormat] NVARCHAR(100) NULL,
+    [UnitBagWeight] DECIMAL(18,4) NULL,
+    [UnitBarcodeWeight] DECIMAL(18,4) NULL,
+    [UsefulLife] INT NULL,
+    [Notes] NVARCHAR(200) NULL
+);
