@@ -1,5 +1,5 @@
 using System;
-using CustomScale.Business.Common.SystemManage;
+using SystemEnum = CustomScale.Business.Common.SystemManage.SystemEnum;
 
 namespace CustomScale.Business.CustomModel
 {
@@ -156,6 +156,19 @@ namespace CustomScale.Business.CustomModel
         /// 报警类型
         /// </summary>
         public SystemEnum.AlarmEnum AlarmType { get; set; }
+
+        /// <summary>
+        /// 子系统配方参数(VanScale 按同名点位写入PLC)
+        /// </summary>
+        public decimal DischVelo { get; set; }
+        public decimal DischOpenWeigh { get; set; }
+        public decimal AddOpenLeft { get; set; }
+        public decimal AddOpenIn1 { get; set; }
+        public decimal AddOpenIn2 { get; set; }
+        public decimal DischComeBack { get; set; }
+        public decimal AddGClose { get; set; }
+        public decimal DrictGClose { get; set; }
+        public decimal LightAddTime { get; set; }
 
         /// <summary>
         /// 资源释放

@@ -8,8 +8,7 @@ using Common;
 using DriverServiceEx;
 using DriverServiceEx.Device;
 using DriverServiceEx.Handshake;
-using CustomScale.Business.Common.SystemManage;
-using AutoScale.Model.Entity;
+using SystemEnum = CustomScale.Business.Common.SystemManage.SystemEnum;
 
 namespace CustomScale.Business.CustomScale
 {

@@ -1,8 +1,5 @@
 using CustomScale.Business.Common;
-using CustomScale.Business.Common.SystemManage;
-using CustomScale.Business.Dao;
-using CustomScale.Model;
-using CustomScale.Model.Model;
+using SystemEnum = CustomScale.Business.Common.SystemManage.SystemEnum;
 using DriverServiceEx;
 using DriverServiceEx.Device;
 using System;
