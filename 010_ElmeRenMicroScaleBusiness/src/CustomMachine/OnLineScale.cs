@@ -15,6 +15,7 @@ using Common;
 using ElmeRen.MicroScale.Business.Common.SystemManage;
 using ElmeRen.MicroScale.Business.CustomScale;
 using AutoScale.BLL.Forms;
+using WorkOrderModel = AutoScale.Model.ManualPC.WorkOrderModel;
 
 namespace ElmeRen.MicroScale.Business.CustomMachine
 {
