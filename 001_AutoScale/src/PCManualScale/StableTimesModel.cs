@@ -1,0 +1,14 @@
+namespace PCManualScale
+{
+    /// <summary>
+    /// 稳定时间参数: 重量在上下限内(或 StableTimesFlag 为 true)持续 StableTimes 毫秒即为稳定
+    /// </summary>
+    public class StableTimesModel
+    {
+        public decimal RealWeight { get; set; }//当前重量
+        public decimal WeightLowerLimit { get; set; }//重量下限
+        public decimal WeightUpperLimit { get; set; }//重量上限
+        public int StableTimes { get; set; }//稳定时间(毫秒)
+        public bool StableTimesFlag { get; set; }//条件满足标志(调用方按每次读数设定)
+    }
+}
