@@ -73,6 +73,7 @@ namespace PCManualScale
                 {
                     break;
                 }
+                if (c < 0) break;//对端已关闭
                 if (c != '\r' && c != '\n')
                 {
                     line.Append((char)c);

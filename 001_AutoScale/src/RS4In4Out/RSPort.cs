@@ -83,9 +83,10 @@ namespace RS4In4Out
                 {
                     serialPort.DiscardInBuffer();
                     serialPort.Write(send, 0, send.Length);
-                    for (int n = 0; n < replyLength; ) n += serialPort.Read(reply, n, replyLength - n);
+                    for (int n = 0, r; n < replyLength; n += r)
+                        if ((r = serialPort.Read(reply, n, replyLength - n)) == 0) throw new TimeoutException();//对端已关闭
                 }
-                catch (TimeoutException)
+                catch (Exception)
                 {
                     OnLine = false;
                     return null;

@@ -1,0 +1,45 @@
+// Stand-in for the PC manual scale's weighing indicator on a serial line (the other end of the
+// port ScalePort opens): R is answered with the net weight it holds as one line "+ 012.345kg"
+// (sign, space, seven characters, unit: the frame ManualScalePCBig reads); T and Z (tare, zero)
+// make the load now on it count as zero.
+using System;
+using System.Globalization;
+using System.IO.Ports;
+using System.Threading;
+
+namespace Stubs.Serial
+{
+    public class ScaleStandIn : IDisposable
+    {
+        public decimal Load;//秤上的毛重
+        decimal zero;
+        SerialPort port;
+
+        public ScaleStandIn(string portName)
+        {
+            port = new SerialPort(portName, 9600, Parity.None, 8, StopBits.One);
+            port.ReadTimeout = 100;
+            port.Open();
+            new Thread(Answer) { IsBackground = true }.Start();
+        }
+
+        void Answer()
+        {
+            while (port.IsOpen)
+            {
+                int c;
+                try { c = port.ReadByte(); }
+                catch (TimeoutException) { continue; }
+                catch (Exception) { return; }
+                decimal net = Load - zero;
+                if (c == 'R') port.Write((net < 0 ? "-" : "+") + " " + Math.Abs(net).ToString("000.000", CultureInfo.InvariantCulture) + "kg\r\n");
+                if (c == 'T' || c == 'Z') zero = Load;
+            }
+        }
+
+        public void Dispose()
+        {
+            port.Close();
+        }
+    }
+}
