@@ -1,6 +1,7 @@
 using AutoScale.BarcodePrint;
 using AutoScale.BLL.ManualPC;
 using AutoScale.Business.Common.SystemClass;
+using AutoScale.Business.PropertyUI;
 using AutoScale.Model.ManualPC;
 using Common;
 using RS4In4Out;

@@ -1,16 +1,9 @@
-using ConstDefine.EventParameterDefine;
 using System;
 using System.Linq;
 using System.Windows;
-using ConstDefine;
-using ConstDefine.EventParameterDefine.ModelNotifyArgs;
-using TcpTxRx;
 using DeviceService;
-using ConstDefine.WorkOrder;
-using AutoScale.Model.Container;
 using System.Collections.Concurrent;
 using CustomControl;
-using ConstDefine.WorkOrder.CertOfD;
 using AutoScale.BLL;
 using Common;
 using RS4In4Out;

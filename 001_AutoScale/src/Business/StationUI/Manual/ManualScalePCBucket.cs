@@ -10,7 +10,6 @@ using System.Threading.Tasks;
 using Common;
 using AutoScale.Business.Common.SystemClass;
 using Common;
-using MEGAMESAPI;
 using DeviceService;
 
 

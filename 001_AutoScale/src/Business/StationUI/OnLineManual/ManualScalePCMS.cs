@@ -1,5 +1,6 @@
 using AutoScale.BLL.ManualPC;
 using AutoScale.Business.Common.SystemClass;
+using AutoScale.Business.PropertyUI;
 using AutoScale.Model.ManualPC;
 using Common;
 using DeviceService;
