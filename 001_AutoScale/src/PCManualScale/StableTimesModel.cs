@@ -1,7 +1,7 @@
 namespace PCManualScale
 {
     /// <summary>
-    /// 稳定时间参数: 重量在上下限内(或 StableTimesFlag 为 true)持续 StableTimes 毫秒即为稳定
+    /// 稳定时间参数: 调用方按每次读数是否在上下限内设定 StableTimesFlag, 持续 StableTimes 毫秒即为稳定
     /// </summary>
     public class StableTimesModel
     {
