@@ -20,16 +20,37 @@ CREATE TABLE [t_AppConfig] (
     [ConfigValue] NVARCHAR(200) NULL,
     [Notes] NVARCHAR(200) NULL
 );
--- bucket stock ("NO.01"...): AutoScale.BLL.Forms.B_MaterialAndBucket.GetBucketsQty
+-- bucket stock ("NO.01"..., Qty in kg) and the material a bucket holds: AutoScale.BLL.Forms.B_MaterialAndBucket,
+-- B_BucketStockAdjust
 CREATE TABLE [t_Bucket] (
     [BucketNo] NVARCHAR(20) NOT NULL PRIMARY KEY,
-    [Qty] DECIMAL(18,3) NOT NULL DEFAULT 0
+    [Qty] DECIMAL(18,3) NOT NULL DEFAULT 0,
+    [PartNo] NVARCHAR(50) NULL,
+    [EditTime] DATETIME NULL
 );
--- work orders: AutoScale.BLL.Forms.B_WorkOrder.GetWorkOrderInfoForModbus
+-- work orders: AutoScale.BLL.Forms.B_WorkOrder (OrderState 0 new, 1 running, 2 started, 3 finished;
+-- weights in kg; BucketStockState: the stock stage B_WorkOrder.BucketStockWorkOrder records)
 CREATE TABLE [t_WorkOrder] (
+    [id] INT NULL,
     [WorkOrderNo] NVARCHAR(50) NOT NULL PRIMARY KEY,
     [FormulaCode] NVARCHAR(50) NULL,
-    [TargetBatchNum] INT NULL
+    [TargetBatchNum] INT NULL,
+    [FormDate] DATETIME NULL,
+    [ProductNo] NVARCHAR(50) NULL,
+    [FormulaGUID] NVARCHAR(50) NULL,
+    [OrderBatchNum] INT NULL,
+    [FinishBatchNum] INT NOT NULL DEFAULT 0,
+    [OrderWeight] DECIMAL(18,4) NULL,
+    [FinishWeight] DECIMAL(18,4) NOT NULL DEFAULT 0,
+    [RejectsWeight] DECIMAL(18,4) NOT NULL DEFAULT 0,
+    [MachineID] INT NULL,
+    [MachineCode] INT NULL,
+    [OrderState] INT NOT NULL DEFAULT 0,
+    [BucketStockState] INT NULL,
+    [StartTime] DATETIME NULL,
+    [FinishTime] DATETIME NULL,
+    [CreateTime] DATETIME NULL,
+    [UpdateTime] DATETIME NULL
 );
 
 -- Word codes and their groups (control name -> word code per screen): AutoScale.BLL.B_WordBank,
@@ -432,4 +453,27 @@ CREATE TABLE [t_Parts] (
     [UnitBarcodeWeight] DECIMAL(18,4) NULL,
     [UsefulLife] INT NULL,
     [Notes] NVARCHAR(200) NULL
+);
+
+-- Business layer of the forms (AutoScale.BLL.Forms): stock adjustments of the buckets (B_BucketStockAdjust,
+-- Qty in kg, AdjustFlag -1 down 1 up) and the weighing parameters of a work order per chute (B_ModifyParameter, kg)
+CREATE TABLE [t_BucketStockAdjust] (
+    [BucketNo] NVARCHAR(20) NULL,
+    [PartNo] NVARCHAR(50) NULL,
+    [Qty] DECIMAL(18,4) NULL,
+    [AdjustFlag] INT NULL,
+    [Operator] NVARCHAR(100) NULL,
+    [AdjustTime] DATETIME NULL
+);
+CREATE TABLE [t_WorkOrderParameter] (
+    [WorkOrderNo] NVARCHAR(50) NOT NULL,
+    [ChannelNo] INT NOT NULL,
+    [MaterialNo] NVARCHAR(50) NULL,
+    [MaterialWeight] DECIMAL(18,4) NULL,
+    [Speed2] DECIMAL(18,4) NULL,
+    [Speed3] DECIMAL(18,4) NULL,
+    [Inching] DECIMAL(18,4) NULL,
+    [DropDiff] DECIMAL(18,4) NULL,
+    [Tolerance] DECIMAL(18,4) NULL,
+    PRIMARY KEY ([WorkOrderNo], [ChannelNo])
 );
