@@ -45,6 +45,17 @@ namespace AutoScale.BLL
         }
 
         /// <summary>
+        /// 一类词条(如 Units, DateRange)的当前语言文字: WordCode, WordName(按 SortNo); WordCode 不为空时只取这一笔
+        /// </summary>
+        public DataTable GetWords(string WordType, int WordClass, string WordCode = null)
+        {
+            DB db = new DB();
+            return db.ExecuteDataTable("SELECT [WordCode], [WordName] FROM [t_Words] WHERE [WordType] = @WordType AND [WordClass] = @WordClass AND [LanguageCode] = @LanguageCode AND (@WordCode IS NULL OR [WordCode] = @WordCode) ORDER BY [SortNo]",
+                db.CreateParameter("@WordType", WordType), db.CreateParameter("@WordClass", WordClass),
+                db.CreateParameter("@LanguageCode", UserAuthority.Common.Mtd.Language), db.CreateParameter("@WordCode", WordCode));
+        }
+
+        /// <summary>
         /// 一个画面(群组)的控件文字, 取当前语言: ControlName, Code, ControlText
         /// </summary>
         public DataTable GetMultiLanguageWords(string GroupName)

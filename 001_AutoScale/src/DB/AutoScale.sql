@@ -452,7 +452,9 @@ CREATE TABLE [t_Parts] (
     [UnitBagWeight] DECIMAL(18,4) NULL,
     [UnitBarcodeWeight] DECIMAL(18,4) NULL,
     [UsefulLife] INT NULL,
-    [Notes] NVARCHAR(200) NULL
+    [Notes] NVARCHAR(200) NULL,
+    [id] INT NULL,
+    [ValidFlag] BIT NOT NULL DEFAULT 1
 );
 
 -- Business layer of the forms (AutoScale.BLL.Forms): stock adjustments of the buckets (B_BucketStockAdjust,
@@ -477,3 +479,54 @@ CREATE TABLE [t_WorkOrderParameter] (
     [Tolerance] DECIMAL(18,4) NULL,
     PRIMARY KEY ([WorkOrderNo], [ChannelNo])
 );
+-- Formulas (recipes): AutoScale.BLL.Forms.B_Formula, B_WorkOrder. Header (ReviewState 1 = verified,
+-- MaterialTotalWeight in g), materials with their weighing parameters (g; BucketNo empty = weighed by hand), groups
+CREATE TABLE [t_FormulaGroup] (
+    [id] INT NULL,
+    [GroupNo] NVARCHAR(50) NOT NULL PRIMARY KEY,
+    [CreateTime] DATETIME NULL,
+    [UpdateTime] DATETIME NULL
+);
+CREATE TABLE [t_Formula] (
+    [id] INT NULL,
+    [GUID] NVARCHAR(50) NOT NULL PRIMARY KEY,
+    [FormulaCode] NVARCHAR(50) NOT NULL,
+    [FormulaName] NVARCHAR(100) NULL,
+    [FormulaGroupNo] NVARCHAR(50) NULL,
+    [FormulaVersion] NVARCHAR(20) NULL,
+    [MaterialTotalWeight] DECIMAL(18,4) NULL,
+    [MachineCode] NVARCHAR(20) NULL,
+    [ReviewState] INT NOT NULL DEFAULT 0,
+    [ReviewTime] DATETIME NULL,
+    [CreateTime] DATETIME NULL,
+    [UpdateTime] DATETIME NULL
+);
+CREATE TABLE [t_FormulaEntry] (
+    [EntryID] INT NOT NULL PRIMARY KEY,
+    [ParamID] INT NULL,
+    [MFormulaGUID] NVARCHAR(50) NOT NULL,
+    [MachineCode] INT NULL,
+    [BucketNo] NVARCHAR(20) NULL,
+    [MaterialNo] NVARCHAR(50) NULL,
+    [MaterialWeight] DECIMAL(18,4) NULL,
+    [Speed2] DECIMAL(18,4) NULL,
+    [Speed3] DECIMAL(18,4) NULL,
+    [Inching] DECIMAL(18,4) NULL,
+    [DropDiff] DECIMAL(18,4) NULL,
+    [Tolerance] DECIMAL(18,4) NULL,
+    [CreateTime] DATETIME NULL,
+    [UpdateTime] DATETIME NULL
+);
+-- Word lists of the combo boxes (units, date ranges) per language: AutoScale.BLL.B_WordBank.GetWords
+CREATE TABLE [t_Words] (
+    [WordType] NVARCHAR(50) NOT NULL,
+    [WordClass] INT NOT NULL,
+    [WordCode] NVARCHAR(50) NOT NULL,
+    [LanguageCode] NVARCHAR(20) NOT NULL,
+    [WordName] NVARCHAR(100) NULL,
+    [SortNo] INT NULL,
+    PRIMARY KEY ([WordType], [WordClass], [WordCode], [LanguageCode])
+);
+INSERT INTO [t_Words] ([WordType], [WordClass], [WordCode], [LanguageCode], [WordName], [SortNo]) VALUES
+('Units', 3, 'kg', 'zh-CN', N'kg', 1), ('Units', 3, 'g', 'zh-CN', N'g', 2),
+('Units', 3, 'kg', 'en-US', N'kg', 1), ('Units', 3, 'g', 'en-US', N'g', 2);

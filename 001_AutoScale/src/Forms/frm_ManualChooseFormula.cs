@@ -6,7 +6,6 @@ using System.Text;
 using System.Windows.Forms;
 
 using AutoScale.BLL.Forms;
-using AutoScale.Common;
 using AutoScale.Model;
 
 namespace AutoScale.Forms

@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using AutoScale.Forms.frmTemplates;
 using Parts = AutoScale.BLL.Forms.B_MaterialAndBucket;
 using WordBank = AutoScale.BLL.B_WordBank;
-using AutoScale.Public;
 using AutoScale.Model;
 
 namespace AutoScale.Forms
