@@ -530,3 +530,26 @@ CREATE TABLE [t_Words] (
 INSERT INTO [t_Words] ([WordType], [WordClass], [WordCode], [LanguageCode], [WordName], [SortNo]) VALUES
 ('Units', 3, 'kg', 'zh-CN', N'kg', 1), ('Units', 3, 'g', 'zh-CN', N'g', 2),
 ('Units', 3, 'kg', 'en-US', N'kg', 1), ('Units', 3, 'g', 'en-US', N'g', 2);
+-- Shifts and their time spans (times "HH:mm" and minutes from 0:00, +1440 on the next day): AutoScale.BLL.Forms.B_Shifts
+CREATE TABLE [t_Shifts] (
+    [Guid] NVARCHAR(50) NOT NULL PRIMARY KEY,
+    [ShiftNo] NVARCHAR(50) NOT NULL,
+    [IsDefault] BIT NOT NULL DEFAULT 0,
+    [IsEffect] BIT NOT NULL DEFAULT 0,
+    [Notes] NVARCHAR(200) NULL,
+    [CreateTime] DATETIME NULL,
+    [UpdateTime] DATETIME NULL
+);
+CREATE TABLE [t_ShiftEntry] (
+    [id] INT NOT NULL PRIMARY KEY,
+    [ShiftGuid] NVARCHAR(50) NOT NULL,
+    [ShiftName] NVARCHAR(50) NULL,
+    [StartTime] NVARCHAR(5) NULL,
+    [EndTime] NVARCHAR(5) NULL,
+    [StartTimeMinutes] INT NOT NULL,
+    [EndTimeMinutes] INT NOT NULL,
+    [IsMorrow] BIT NOT NULL DEFAULT 0,
+    [GroupNo] NVARCHAR(50) NULL,
+    [CreateTime] DATETIME NULL,
+    [UpdateTime] DATETIME NULL
+);

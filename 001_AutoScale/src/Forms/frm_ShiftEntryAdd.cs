@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using System.Windows.Forms;
-using AutoScale.Common;
-using AutoScale.Common.log4netHelper;
 using AutoScale.Forms.frmTemplates;
 using AutoScale.Model;
 using AutoScale.BLL.Forms;

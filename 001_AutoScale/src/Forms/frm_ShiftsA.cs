@@ -9,7 +9,6 @@ using System.Collections.Generic;
 using Common;
 using System.IO.Ports;
 using System.ServiceProcess;
-using Microsoft.Reporting.WinForms;
 namespace AutoScale.Forms
 {
     /// <summary>
