@@ -26,7 +26,9 @@ CREATE TABLE [t_Bucket] (
     [BucketNo] NVARCHAR(20) NOT NULL PRIMARY KEY,
     [Qty] DECIMAL(18,3) NOT NULL DEFAULT 0,
     [PartNo] NVARCHAR(50) NULL,
-    [EditTime] DATETIME NULL
+    [EditTime] DATETIME NULL,
+    [id] INT NULL,
+    [MachineID] NVARCHAR(20) NULL
 );
 -- work orders: AutoScale.BLL.Forms.B_WorkOrder (OrderState 0 new, 1 running, 2 started, 3 finished;
 -- weights in kg; BucketStockState: the stock stage B_WorkOrder.BucketStockWorkOrder records)

@@ -119,7 +119,7 @@ namespace AutoScale.Forms
         /// <param name="e"></param>
         private void tsmAdd_Click(object sender, EventArgs e)
         {
-            frm_MaterialAndBucket_Add frm = new frm_MaterialAndBucket_Add();
+            frm_Material_Add frm = new frm_Material_Add();
             frm.EndAddPart += () =>
             {
                 // After a material is added, every list that depends on materials is reloaded.

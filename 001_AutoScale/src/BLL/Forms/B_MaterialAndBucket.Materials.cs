@@ -35,6 +35,60 @@ namespace AutoScale.BLL.Forms
         public void SaveParts(DataTable dt, DataGridView dgv)
         {
             SaveChanges(dt, dgv, "t_Parts", "PartNo");
+            dt.AcceptChanges();
+        }
+
+        /// <summary>
+        /// 料桶可选的物料: cbPartNo(料号), PartName
+        /// </summary>
+        public DataTable GetPartNoList()
+        {
+            return new DB().ExecuteDataTable("select [PartNo] as [cbPartNo],[PartName] from [t_Parts] order by [PartNo]");
+        }
+
+        /// <summary>
+        /// 一机台的料桶: id, BucketNo, cbPartNo(桶中物料), EditTime
+        /// </summary>
+        public DataTable GetBuckets(string MachineID)
+        {
+            DB db = new DB();
+            return db.ExecuteDataTable("select [id],[BucketNo],[PartNo] as [cbPartNo],[EditTime] from [t_Bucket] where [MachineID]=@MachineID order by [BucketNo]", db.CreateParameter("@MachineID", MachineID));
+        }
+
+        /// <summary>
+        /// 还有存量的料桶: BucketNo, MaterialNo, Qty(kg)
+        /// </summary>
+        public DataTable getBucketStocks()
+        {
+            return new DB().ExecuteDataTable("select [BucketNo],[PartNo] as [MaterialNo],[Qty] from [t_Bucket] where [Qty]>0 and [PartNo] is not null");
+        }
+
+        /// <summary>
+        /// 存料桶的物料指派(cbPartNo 存入 PartNo); 变更留在 dt 中供 uptBucketStocks 使用
+        /// </summary>
+        public void SaveBuckets(DataTable dt, DataGridView dgv)
+        {
+            DB db = new DB();
+            foreach (DataRow dr in dt.Rows)
+            {
+                if (dr.RowState != DataRowState.Modified)
+                    continue;
+                db.ExecuteNonQuery("update [t_Bucket] set [PartNo]=@PartNo,[EditTime]=@EditTime where [BucketNo]=@BucketNo",
+                    db.CreateParameter("@PartNo", dr["cbPartNo"]), db.CreateParameter("@EditTime", dr["EditTime"]), db.CreateParameter("@BucketNo", dr["BucketNo"]));
+            }
+        }
+
+        /// <summary>
+        /// 换了物料的料桶, 原物料的存量清零
+        /// </summary>
+        public void uptBucketStocks(DataTable dt)
+        {
+            DB db = new DB();
+            foreach (DataRow dr in dt.Rows)
+            {
+                if (dr.RowState == DataRowState.Modified && !dr["cbPartNo", DataRowVersion.Original].Equals(dr["cbPartNo"]))
+                    db.ExecuteNonQuery("update [t_Bucket] set [Qty]=0 where [BucketNo]=@BucketNo", db.CreateParameter("@BucketNo", dr["BucketNo"]));
+            }
         }
 
         /// <summary>
@@ -75,7 +129,6 @@ namespace AutoScale.BLL.Forms
                     db.ExecuteNonQuery("update [" + table + "] set " + string.Join(",", sets) + " where [" + key + "]=@key", ps.ToArray());
                 }
             }
-            dt.AcceptChanges();
         }
 
         static string[] Indexes(int n)

@@ -65,7 +65,7 @@ namespace AutoScale.Forms.frmTemplates
         /// 含有一个参数的方法
         /// </summary>
         /// <param name="p">string类型的数组</param>
-        public void DoDelegCommon(string[] p)
+        public void DoDelegCommon(params string[] p)
         {
             try
             {

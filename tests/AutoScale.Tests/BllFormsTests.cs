@@ -1,0 +1,262 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using AutoScale.Forms;
+using AutoScale.Model;
+using UserAuthority.dbHelper;
+using Xunit;
+
+namespace AutoScale.Tests
+{
+    /// <summary>
+    /// Forms on the business layer (AutoScale.BLL.Forms) under Mono + Xvfb: bucket stock, work-order
+    /// parameters, materials, formulas, work orders and shifts.
+    /// </summary>
+    public class BllFormsTests : IDisposable
+    {
+        // Answers each message box the code under test shows and keeps its text.
+        readonly List<string> boxes = new List<string>();
+        readonly Timer timer = new Timer();
+        readonly DB db = new DB();
+
+        public BllFormsTests()
+        {
+            timer.Interval = 100;
+            timer.Tick += delegate
+            {
+                foreach (Form f in Application.OpenForms)
+                {
+                    if (f.GetType().Name != "MessageBoxForm") continue;
+                    boxes.Add((string)f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(f));
+                    f.DialogResult = DialogResult.OK;
+                    break;
+                }
+            };
+            timer.Start();
+            UserAuthority.Common.Mtd.Language = "zh-CN";
+            global::Common.Mtd.FunctionType = 0;
+            global::Common.Mtd.MachineType = 0;
+            global::Common.Mtd.MachineID = "1";
+        }
+
+        public void Dispose()
+        {
+            foreach (Form f in Application.OpenForms.Cast<Form>().ToList()) f.Close();
+            timer.Dispose();
+        }
+
+        static T Field<T>(object form, string name)
+        {
+            return (T)form.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+        }
+
+        static void Call(object form, string name, params object[] args)
+        {
+            form.GetType().GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, args);
+        }
+
+        static T Shown<T>(T f) where T : Form
+        {
+            f.Show();
+            Application.DoEvents();
+            return f;
+        }
+
+        void Word(string group, string control, string code, string text)
+        {
+            db.ExecuteNonQuery("delete from [t_SYS_WordCodeGroup] where [GroupName]=@g and [ControlName]=@c", db.CreateParameter("@g", group), db.CreateParameter("@c", control));
+            db.ExecuteNonQuery("delete from [t_SYS_WordCode] where [Code]=@c", db.CreateParameter("@c", code));
+            db.ExecuteNonQuery("insert into [t_SYS_WordCodeGroup]([GroupName],[ControlName],[Code]) values(@g,@c,@w)", db.CreateParameter("@g", group), db.CreateParameter("@c", control), db.CreateParameter("@w", code));
+            db.ExecuteNonQuery("insert into [t_SYS_WordCode]([Code],[LanguageCode],[LanguageText]) values(@w,'zh-CN',@t)", db.CreateParameter("@w", code), db.CreateParameter("@t", text));
+        }
+
+        static DataGridViewRow Row(DataGridView grid, string column, string value)
+        {
+            return grid.Rows.Cast<DataGridViewRow>().Single(r => r.Cells[column].Value.ToString() == value);
+        }
+
+        [Fact]
+        public void BucketStockCanOnlyBeLoweredAndTheDecreaseIsStoredInKgWithItsAdjustment()
+        {
+            db.ExecuteNonQuery("delete from [t_Bucket] where [BucketNo]='T.01'");
+            db.ExecuteNonQuery("delete from [t_BucketStockAdjust] where [BucketNo]='T.01'");
+            db.ExecuteNonQuery("insert into [t_Bucket]([BucketNo],[Qty],[PartNo]) values('T.01',5,'T-M1')");
+            db.ExecuteNonQuery("delete from [t_OperationLog] where [OperatingForm]='W0093' and [OperatingObject]='T.01'");
+            Word("frm_BucketStockAdjust", "BucketNo", "T_W21", "桶号");
+            Word("frm_BucketStockAdjust", "Qty2", "T_W22", "调整后存量");
+            frm_BucketStockAdjust f = Shown(new frm_BucketStockAdjust());
+            DataGridViewRow row = Row(Field<DataGridView>(f, "dgvStock"), "BucketNo", "T.01");
+            Assert.Equal(5000m, Convert.ToDecimal(row.Cells["Qty"].Value));
+
+            row.Cells["Qty2"].Value = "6000";
+            Field<ToolStripMenuItem>(f, "tsmiSave").PerformClick();
+            Assert.Equal(new[] { "修改后的存量不可大于当前存量" }, boxes);
+            Assert.Equal(5m, Convert.ToDecimal(db.ExecuteScalar("select [Qty] from [t_Bucket] where [BucketNo]='T.01'")));
+
+            row.Cells["Qty2"].Value = "3500";
+            Field<ToolStripMenuItem>(f, "tsmiSave").PerformClick();
+            Assert.Equal(3.5m, Convert.ToDecimal(db.ExecuteScalar("select [Qty] from [t_Bucket] where [BucketNo]='T.01'")));
+            DataRow adj = db.ExecuteDataTable("select [PartNo],[Qty],[AdjustFlag] from [t_BucketStockAdjust] where [BucketNo]='T.01'").Rows.Cast<DataRow>().Single();
+            Assert.Equal("T-M1", adj["PartNo"]);
+            Assert.Equal(1.5m, Convert.ToDecimal(adj["Qty"]));
+            Assert.Equal(-1, Convert.ToInt32(adj["AdjustFlag"]));
+            Assert.Equal(new[] { "桶号::T.01", "调整后存量:5000:3500" }, db.ExecuteDataTable("select [Field],[OldValue],[NewValue] from [t_OperationLog] where [OperatingForm]='W0093' and [OperatingObject]='T.01' order by [Field] desc")
+                .Rows.Cast<DataRow>().Select(r => r[0] + ":" + r[1] + ":" + r[2]));
+            Assert.Single(boxes);
+        }
+
+        [Fact]
+        public void ChuteParametersAreShownInGramsSavedInKgAndAThirdSpeedAboveTheSecondIsRefused()
+        {
+            db.ExecuteNonQuery("delete from [t_WorkOrderParameter] where [WorkOrderNo]='T-WO1'");
+            db.ExecuteNonQuery("insert into [t_WorkOrderParameter]([WorkOrderNo],[ChannelNo],[MaterialNo],[MaterialWeight],[Speed2],[Speed3],[Inching],[DropDiff],[Tolerance]) values('T-WO1',2,'T-M1',0.3,0.03,0.02,0.005,0.01,0.015)");
+            bool updated = false;
+            frm_ModifyParameter f = new frm_ModifyParameter("T-WO1", 2);
+            f.FinishUpdate += () => updated = true;
+            Shown(f);
+            DataGridViewRow row = Field<DataGridView>(f, "dgvPara").Rows[0];
+            Assert.Equal(30m, Convert.ToDecimal(row.Cells["Speed2"].Value));
+
+            row.Cells["Speed3"].Value = 40m;
+            Field<ToolStripMenuItem>(f, "tsmiSave").PerformClick();
+            Assert.Equal(new[] { "三段速不可大于二段速" }, boxes);
+            Assert.False(updated);
+
+            row.Cells["Speed3"].Value = 25m;
+            row.Cells["Tolerance"].Value = 12m;
+            Field<ToolStripMenuItem>(f, "tsmiSave").PerformClick();
+            Assert.True(updated);
+            DataRow saved = db.ExecuteDataTable("select [Speed3],[Tolerance],[MaterialWeight] from [t_WorkOrderParameter] where [WorkOrderNo]='T-WO1'").Rows[0];
+            Assert.Equal(0.025m, Convert.ToDecimal(saved["Speed3"]));
+            Assert.Equal(0.012m, Convert.ToDecimal(saved["Tolerance"]));
+            Assert.Equal(0.3m, Convert.ToDecimal(saved["MaterialWeight"]));
+        }
+
+        [Fact]
+        public void MaterialInABucketCannotBeDeletedAndAnEditedNameIsSaved()
+        {
+            db.ExecuteNonQuery("delete from [t_Parts] where [PartNo] in ('T-MA','T-MB')");
+            db.ExecuteNonQuery("delete from [t_Bucket] where [BucketNo]='T.09'");
+            db.ExecuteNonQuery("insert into [t_Parts]([PartNo],[PartName],[Units]) values('T-MA','Salt','kg'),('T-MB','Sugar','kg')");
+            db.ExecuteNonQuery("insert into [t_Bucket]([BucketNo],[Qty],[PartNo]) values('T.09',1,'T-MA')");
+            frm_Material f = Shown(new frm_Material());
+            DataGridView grid = Field<DataGridView>(f, "dgvPN");
+
+            grid.ClearSelection();
+            Row(grid, "PartNo", "T-MA").Selected = true;
+            Field<ToolStripMenuItem>(f, "tsmDelete").PerformClick();
+            Assert.Equal(new[] { "执行失败!" }, boxes);
+
+            Row(grid, "PartNo", "T-MB").Cells["PartName"].Value = "Brown sugar";
+            Field<ToolStripMenuItem>(f, "tsmSave").PerformClick();
+            Assert.Equal("Brown sugar", db.ExecuteScalar("select [PartName] from [t_Parts] where [PartNo]='T-MB'"));
+            Assert.Equal("Salt", db.ExecuteScalar("select [PartName] from [t_Parts] where [PartNo]='T-MA'"));
+            Assert.Single(boxes);
+        }
+
+        void Formula()
+        {
+            db.ExecuteNonQuery("delete from [t_Formula] where [GUID]='T-G1'");
+            db.ExecuteNonQuery("delete from [t_FormulaEntry] where [MFormulaGUID]='T-G1'");
+            db.ExecuteNonQuery("delete from [t_FormulaGroup] where [GroupNo]='T-GRP'");
+            db.ExecuteNonQuery("insert into [t_FormulaGroup]([GroupNo]) values('T-GRP')");
+            db.ExecuteNonQuery("insert into [t_Formula]([GUID],[FormulaCode],[FormulaName],[FormulaGroupNo],[FormulaVersion],[MaterialTotalWeight],[ReviewState]) values('T-G1','T-F1','Test','T-GRP','1',500,1)");
+            db.ExecuteNonQuery("insert into [t_FormulaEntry]([EntryID],[ParamID],[MFormulaGUID],[MachineCode],[BucketNo],[MaterialNo],[MaterialWeight],[Speed2],[Speed3],[Inching],[DropDiff],[Tolerance]) values"
+                + "(9001,9001,'T-G1',1,'NO.02','T-M1',300,30,20,5,10,15),(9002,9002,'T-G1',1,'','T-M2',200,0,0,0,0,0)");
+        }
+
+        [Fact]
+        public void ChosenFormulaMaterialIsHandedOnWithItsParameters()
+        {
+            Formula();
+            FormulaEntryParamModel chosen = null;
+            frm_ManualChooseFormula f = new frm_ManualChooseFormula();
+            f.FormulaChoosed += fe => chosen = fe;
+            Shown(f);
+            Field<TextBox>(f, "txtFormula").Text = "T-F1";
+            Application.DoEvents();
+            DataGridView entries = Field<DataGridView>(f, "dgvFormulaEntry");
+            Assert.Equal(new[] { "", "NO.02" }, entries.Rows.Cast<DataGridViewRow>().Select(r => r.Cells["BucketNo"].Value.ToString()));
+
+            entries.ClearSelection();
+            entries.Rows[1].Selected = true;
+            Call(f, "dgvFormulaEntry_CellMouseDoubleClick", entries, new DataGridViewCellMouseEventArgs(0, 1, 0, 0, new MouseEventArgs(MouseButtons.Left, 2, 0, 0, 0)));
+            Assert.Equal("T-F1", chosen.FormulaCode);
+            Assert.Equal("T-M1", chosen.MaterialNo);
+            Assert.Equal(300m, chosen.MaterialWeight);
+            Assert.Equal(20m, chosen.Speed3);
+            Assert.Equal(DialogResult.OK, f.DialogResult);
+            Assert.Empty(boxes);
+        }
+
+        [Fact]
+        public void NewWorkOrderGetsTheNextNumberOfItsDateAndTheChuteParametersOfItsFormulaInKg()
+        {
+            Formula();
+            db.ExecuteNonQuery("delete from [t_WorkOrderParameter] where [WorkOrderNo] like '20010203%'");
+            db.ExecuteNonQuery("delete from [t_WorkOrder] where [WorkOrderNo] like '20010203%'");
+            db.ExecuteNonQuery("insert into [t_WorkOrder]([id],[WorkOrderNo]) values(-1,'20010203004')");
+            frm_WorkOrderAdd f = Shown(new frm_WorkOrderAdd());
+            Field<TextBox>(f, "txtFormula").Text = "T-F1";
+            Application.DoEvents();
+            Assert.Equal("T-F1", Field<TextBox>(f, "txtFormulaCode").Text);
+            Field<CheckBox>(f, "cbClose").Checked = false;
+            Field<DateTimePicker>(f, "dtpDate").Value = new DateTime(2001, 2, 3);
+            Field<TextBox>(f, "txtBatch").Text = "3";
+            Field<Button>(f, "btnSave").PerformClick();
+            Assert.Empty(boxes);
+
+            DataRow wo = db.ExecuteDataTable("select [ProductNo],[FormulaGUID],[OrderBatchNum],[TargetBatchNum],[OrderWeight],[OrderState] from [t_WorkOrder] where [WorkOrderNo]='20010203005'").Rows[0];
+            Assert.Equal(new[] { "T-F1", "T-G1", "3", "3", "1.5", "0" }, wo.ItemArray.Select(v => v is decimal ? ((decimal)v).ToString("0.##") : v.ToString()));
+            Assert.Equal("20010203005", db.ExecuteScalar("select [OperatingObject] from [t_OperationLog] where [OperatingForm]='W0098' and [Field]='W0119' and [OperatingObject] like '20010203%'"));
+
+            frm_WorkOrderFormula wf = Shown(new frm_WorkOrderFormula("20010203005"));
+            DataGridViewRow chute = Field<DataGridView>(wf, "dgvWoFormula").Rows.Cast<DataGridViewRow>().Single();
+            Assert.Equal(2, Convert.ToInt32(chute.Cells["ChannelNo"].Value));
+            Assert.Equal(300m, Convert.ToDecimal(chute.Cells["MaterialWeight"].Value));
+            Assert.Equal(0.03m, Convert.ToDecimal(db.ExecuteScalar("select [Speed2] from [t_WorkOrderParameter] where [WorkOrderNo]='20010203005'")));
+        }
+
+        [Fact]
+        public void ShiftWithItsTimeSpanIsAddedAnOverlappingSpanIsRefusedAndTheDefaultIsSet()
+        {
+            DataTable old = db.ExecuteDataTable("select [Guid] from [t_Shifts] where [ShiftNo]='T-S1'");
+            foreach (DataRow dr in old.Rows) db.ExecuteNonQuery("delete from [t_ShiftEntry] where [ShiftGuid]=@g", db.CreateParameter("@g", dr[0]));
+            db.ExecuteNonQuery("delete from [t_Shifts] where [ShiftNo]='T-S1'");
+            db.ExecuteNonQuery("delete from [t_Groups] where [GroupNo]='T-GR1'");
+            db.ExecuteNonQuery("insert into [t_Groups]([GroupNo]) values('T-GR1')");
+
+            frm_ShiftsA a = Shown(new frm_ShiftsA());
+            Field<CheckBox>(a, "cbClose").Checked = false;
+            Field<TextBox>(a, "txtShiftNo").Text = "T-S1";
+            Field<Button>(a, "btnSave").PerformClick();
+            string guid = db.ExecuteScalar("select [Guid] from [t_Shifts] where [ShiftNo]='T-S1'").ToString();
+
+            frm_ShiftEntryAdd e = Shown(new frm_ShiftEntryAdd(new ShiftsModel { GUID = guid, ShiftNo = "T-S1" }));
+            Field<ComboBox>(e, "cmbGroups").SelectedValue = "T-GR1";
+            Field<TextBox>(e, "txtShiftName").Text = "Day";
+            Field<DateTimePicker>(e, "dtpStartTime").Value = new DateTime(2001, 1, 1, 8, 0, 0);
+            Field<DateTimePicker>(e, "dtpEndTime").Value = new DateTime(2001, 1, 1, 16, 0, 0);
+            Field<Button>(e, "btnSave").PerformClick();
+            Field<TextBox>(e, "txtShiftName").Text = "Late";
+            Field<DateTimePicker>(e, "dtpStartTime").Value = new DateTime(2001, 1, 1, 15, 0, 0);
+            Field<DateTimePicker>(e, "dtpEndTime").Value = new DateTime(2001, 1, 1, 20, 0, 0);
+            Field<Button>(e, "btnSave").PerformClick();
+            Assert.Equal(new[] { "班次时间段有重复，请确认" }, boxes);
+            DataRow span = db.ExecuteDataTable("select [ShiftName],[StartTime],[EndTime],[StartTimeMinutes],[EndTimeMinutes],[GroupNo] from [t_ShiftEntry] where [ShiftGuid]=@g", db.CreateParameter("@g", guid)).Rows.Cast<DataRow>().Single();
+            Assert.Equal(new[] { "Day", "08:00", "16:00", "480", "960", "T-GR1" }, span.ItemArray.Select(v => v.ToString()));
+
+            frm_Shifts s = Shown(new frm_Shifts());
+            s.BindShifts("T-S1");
+            Application.DoEvents();
+            Assert.Equal("Day", Field<DataGridView>(s, "dgvShiftEntry").Rows[0].Cells["ShiftName"].Value);
+            Field<ToolStripMenuItem>(s, "tsmiSetDefault").PerformClick();
+            Assert.True(Convert.ToBoolean(db.ExecuteScalar("select [IsDefault] from [t_Shifts] where [ShiftNo]='T-S1'")));
+            Assert.Equal(1, Convert.ToInt32(db.ExecuteScalar("select count(*) from [t_Shifts] where [IsDefault]=1")));
+            Assert.Single(boxes);
+        }
+    }
+}
