@@ -103,8 +103,8 @@ namespace AutoScale.Tests
             Assert.Equal("T-M1", adj["PartNo"]);
             Assert.Equal(1.5m, Convert.ToDecimal(adj["Qty"]));
             Assert.Equal(-1, Convert.ToInt32(adj["AdjustFlag"]));
-            Assert.Equal(new[] { "桶号::T.01", "调整后存量:5000:3500" }, db.ExecuteDataTable("select [Field],[OldValue],[NewValue] from [t_OperationLog] where [OperatingForm]='W0093' and [OperatingObject]='T.01' order by [Field] desc")
-                .Rows.Cast<DataRow>().Select(r => r[0] + ":" + r[1] + ":" + r[2]));
+            Assert.Equal(new[] { "桶号::T.01", "调整后存量:5000:3500" }, db.ExecuteDataTable("select [Field],[OldValue],[NewValue] from [t_OperationLog] where [OperatingForm]='W0093' and [OperatingObject]='T.01'")
+                .Rows.Cast<DataRow>().Select(r => r[0] + ":" + r[1] + ":" + r[2]).OrderBy(x => x, StringComparer.Ordinal));
             Assert.Single(boxes);
         }
 
