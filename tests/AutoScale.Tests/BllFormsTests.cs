@@ -157,6 +157,31 @@ namespace AutoScale.Tests
             Assert.Single(boxes);
         }
 
+        [Fact]
+        public void BucketGivenAnotherMaterialLosesTheStockOfTheOldOneOnlyAfterTheQuestion()
+        {
+            db.ExecuteNonQuery("delete from [t_Parts] where [PartNo] in ('T-MA','T-MB','T-MC')");
+            db.ExecuteNonQuery("delete from [t_Bucket] where [BucketNo] in ('T.21','T.22') or [MachineID]='1'");
+            db.ExecuteNonQuery("insert into [t_Parts]([PartNo],[PartName],[Units]) values('T-MA','Salt','kg'),('T-MB','Sugar','kg'),('T-MC','Pepper','kg')");
+            db.ExecuteNonQuery("insert into [t_Bucket]([BucketNo],[Qty],[PartNo],[MachineID]) values('T.21',2,'T-MA','1'),('T.22',3,'T-MB','1')");
+            Word("frm_MaterialAndBucket", "BucketNo", "T_W23", "桶号");
+            bool changed = false;
+            frm_MaterialAndBucket f = new frm_MaterialAndBucket();
+            f.ModifyBucketConfig += () => changed = true;
+            Shown(f);
+            DataGridView grid = Field<DataGridView>(f, "dgvBucket");
+            DataGridViewRow row = Row(grid, "BucketNo", "T.21");
+            row.Cells["cbPartNo"].Value = "T-MC";
+            // what the form's Validate does on Windows (Mono leaves the row edit open)
+            ((DataRowView)row.DataBoundItem).EndEdit();
+            Field<ToolStripMenuItem>(f, "tsmSaveBucket").PerformClick();
+
+            Assert.Equal(new[] { "料桶[T.21]中料号[T-MA]还有存量，若存档存量将被清零，确认存档？" }, boxes);
+            Assert.True(changed);
+            Assert.Equal(new[] { "T.21:T-MC:0", "T.22:T-MB:3" }, db.ExecuteDataTable("select [BucketNo],[PartNo],[Qty] from [t_Bucket] where [MachineID]='1' order by [BucketNo]")
+                .Rows.Cast<DataRow>().Select(r => r[0] + ":" + r[1] + ":" + Convert.ToDecimal(r[2]).ToString("0.#")));
+        }
+
         void Formula()
         {
             db.ExecuteNonQuery("delete from [t_Formula] where [GUID]='T-G1'");

@@ -47,12 +47,12 @@ namespace AutoScale.BLL.Forms
         }
 
         /// <summary>
-        /// 一机台的料桶: id, BucketNo, cbPartNo(桶中物料), EditTime
+        /// 一机台的料桶: id, MachineID, cbPartNo(桶中物料), BucketNo, EditTime
         /// </summary>
         public DataTable GetBuckets(string MachineID)
         {
             DB db = new DB();
-            return db.ExecuteDataTable("select [id],[BucketNo],[PartNo] as [cbPartNo],[EditTime] from [t_Bucket] where [MachineID]=@MachineID order by [BucketNo]", db.CreateParameter("@MachineID", MachineID));
+            return db.ExecuteDataTable("select [id],[MachineID],[PartNo] as [cbPartNo],[BucketNo],[EditTime] from [t_Bucket] where [MachineID]=@MachineID order by [BucketNo]", db.CreateParameter("@MachineID", MachineID));
         }
 
         /// <summary>
