@@ -182,6 +182,32 @@ namespace AutoScale.Tests
                 .Rows.Cast<DataRow>().Select(r => r[0] + ":" + r[1] + ":" + Convert.ToDecimal(r[2]).ToString("0.#")));
         }
 
+        [Fact]
+        public void FinishedWorkOrderExportsItsWeighingRecordsByBatchScaleFirstToACsv()
+        {
+            db.ExecuteNonQuery("delete from [t_WeighingRecord] where [WorkOrderNo]='T-WO9'");
+            string dir = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "bll-" + Guid.NewGuid().ToString("N"));
+            System.IO.Directory.CreateDirectory(dir);
+            global::AutoScale.Business.Common.SystemClass.SysteSetting.WorkOrderCompletionPath = dir;
+            AutoScale.BLL.Forms.B_WeighingRecord bwr = new AutoScale.BLL.Forms.B_WeighingRecord();
+            foreach (int batch in new[] { 2, 1 })
+            {
+                WorkOrderCompletionBarcodeModel m = new WorkOrderCompletionBarcodeModel { WorkOrderNo = "T-WO9", Batch = batch, Barcode = "B" + batch };
+                m.listWeighingRecordModels = new List<WeighingRecordModel> { new WeighingRecordModel { ChannelNo = "NO.02", ChannelNo_Sort = 2, MaterialNo = "T-M1", WeighingValue = 0.3m } };
+                m.listOutsideWeighingRecordModels = new List<WeighingRecordModel> { new WeighingRecordModel { ChannelNo = "M1", ChannelNo_Sort = 1, MaterialNo = "T-M2", WeighingValue = 0.2m } };
+                Assert.True(bwr.AddWeighingRecord(m, batch == 1));
+            }
+
+            new global::AutoScale.Business.Common.File.FileFunction().SaveWorkOrderDetail(new WorkOrderCompletionBarcodeModel { WorkOrderNo = "T-WO9" });
+            DateTime until = DateTime.Now.AddSeconds(10);
+            while (DateTime.Now < until && System.IO.Directory.GetFiles(dir).Length == 0) System.Threading.Thread.Sleep(50);
+            System.Threading.Thread.Sleep(200);
+            string file = System.IO.Directory.GetFiles(dir).Single();
+            Assert.EndsWith("_T-WO9.csv", file);
+            DataTable csv = new global::Common.CSVFileHelper().OpenCSV(file);
+            Assert.Equal(new[] { "1:T-M1:B1", "1:T-M2:B1", "2:T-M1:B2" }, csv.Rows.Cast<DataRow>().Select(r => r["Batch"] + ":" + r["MaterialNo"] + ":" + r["Barcode"]));
+        }
+
         void Formula()
         {
             db.ExecuteNonQuery("delete from [t_Formula] where [GUID]='T-G1'");

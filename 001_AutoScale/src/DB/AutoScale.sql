@@ -555,3 +555,19 @@ CREATE TABLE [t_ShiftEntry] (
     [CreateTime] DATETIME NULL,
     [UpdateTime] DATETIME NULL
 );
+-- Weighing records, one per work order, batch and channel (kg; IsOutside 1: weighed by hand outside the
+-- buckets): AutoScale.BLL.Forms.B_WeighingRecord (FileFunction exports a finished order's records)
+CREATE TABLE [t_WeighingRecord] (
+    [WorkOrderNo] NVARCHAR(50) NOT NULL,
+    [Batch] INT NOT NULL,
+    [ChannelNo] NVARCHAR(20) NULL,
+    [ChannelNo_Sort] INT NULL,
+    [MaterialNo] NVARCHAR(50) NULL,
+    [MaterialName] NVARCHAR(100) NULL,
+    [SetValue] DECIMAL(18,4) NULL,
+    [WeighingValue] DECIMAL(18,4) NULL,
+    [IsError] INT NULL,
+    [IsOutside] INT NOT NULL DEFAULT 0,
+    [Barcode] NVARCHAR(100) NULL,
+    [WeighingTime] DATETIME NULL
+);
