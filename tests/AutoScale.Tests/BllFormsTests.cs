@@ -208,6 +208,26 @@ namespace AutoScale.Tests
             Assert.Equal(new[] { "1:T-M1:B1", "1:T-M2:B1", "2:T-M1:B2" }, csv.Rows.Cast<DataRow>().Select(r => r["Batch"] + ":" + r["MaterialNo"] + ":" + r["Barcode"]));
         }
 
+        [Fact]
+        public void OutputPerDayAndHourCountsTheRecordsOfEachPeriodAndListsEmptyPeriodsOnlyWhenAsked()
+        {
+            db.ExecuteNonQuery("delete from [t_WeighingRecord] where [WorkOrderNo]='T-WO8' or ([WeighingTime]>=@a and [WeighingTime]<@b)",
+                db.CreateParameter("@a", new DateTime(2001, 3, 4)), db.CreateParameter("@b", new DateTime(2001, 3, 7)));
+            foreach (object[] r in new[] { new object[] { new DateTime(2001, 3, 4, 8, 10, 0), 0.3m }, new object[] { new DateTime(2001, 3, 4, 23, 59, 30), 0.2m }, new object[] { new DateTime(2001, 3, 6, 0, 0, 0), 0.5m } })
+            {
+                db.ExecuteNonQuery("insert into [t_WeighingRecord]([WorkOrderNo],[Batch],[MaterialNo],[WeighingValue],[WeighingTime]) values('T-WO8',1,'T-M1',@w,@t)", db.CreateParameter("@w", r[1]), db.CreateParameter("@t", r[0]));
+            }
+            // The analysis form's charts do not run under Mono (Chart.BeginInit is not implemented there):
+            // its queries are called with the range strings the form builds from the date pickers.
+            AutoScale.BLL.Forms.B_Rpt_DataAnalyse brd = new AutoScale.BLL.Forms.B_Rpt_DataAnalyse();
+            Assert.Equal(new[] { "2001-03-04:0.5", "2001-03-05:0", "2001-03-06:0.5" }, brd.GetDayCrop("2001-03-04 00:00:00", "2001-03-06 23:59:59", true)
+                .Rows.Cast<DataRow>().Select(r => r["Date"] + ":" + Convert.ToDouble(r["Weight"]).ToString("0.##")));
+            Assert.Equal(new[] { "2001-03-04:0.5" }, brd.GetDayCrop("2001-03-04 00:00:00", "2001-03-05 23:59:59", false)
+                .Rows.Cast<DataRow>().Select(r => r["Date"] + ":" + Convert.ToDouble(r["Weight"]).ToString("0.##")));
+            Assert.Equal(new[] { "2001-03-04 08:00:0.3", "2001-03-04 09:00:0" }, brd.GetHourCrop("2001-03-04 08:00:00", "2001-03-04 09:59:59", true)
+                .Rows.Cast<DataRow>().Select(r => r["Date"] + ":" + Convert.ToDouble(r["Weight"]).ToString("0.##")));
+        }
+
         void Formula()
         {
             db.ExecuteNonQuery("delete from [t_Formula] where [GUID]='T-G1'");
