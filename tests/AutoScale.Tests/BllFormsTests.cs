@@ -228,6 +228,34 @@ namespace AutoScale.Tests
                 .Rows.Cast<DataRow>().Select(r => r["Date"] + ":" + Convert.ToDouble(r["Weight"]).ToString("0.##")));
         }
 
+        [Fact]
+        public void FormulaGroupInUseIsKeptAndAnAddedFreeGroupCanBeDeleted()
+        {
+            Formula();
+            db.ExecuteNonQuery("delete from [t_FormulaGroup] where [GroupNo]='T-GRP2'");
+            db.ExecuteNonQuery("delete from [t_OperationLog] where [OperatingForm]='W0796' and [NewValue]='T-GRP2'");
+            bool added = false;
+            frm_FormulaGroupAdd a = new frm_FormulaGroupAdd();
+            a.EndAddFormulaGroup += () => added = true;
+            Shown(a);
+            Field<TextBox>(a, "txtGroupNo").Text = "T-GRP2";
+            Field<Button>(a, "btnSave").PerformClick();
+            Assert.True(added);
+
+            frm_FormulaGroup f = Shown(new frm_FormulaGroup());
+            DataGridView grid = Field<DataGridView>(f, "dgvFormulaGroup");
+            foreach (string group in new[] { "T-GRP", "T-GRP2" })
+            {
+                grid.ClearSelection();
+                Row(grid, "GroupNo", group).Selected = true;
+                Field<ToolStripMenuItem>(f, "tsmiDelete").PerformClick();
+            }
+            Assert.Equal(new[] { "确定删除该配方分组:T-GRP?", "该配方分组已关联配方资料,无法删除!", "确定删除该配方分组:T-GRP2?" }, boxes);
+            Assert.Equal(new[] { "T-GRP" }, db.ExecuteDataTable("select [GroupNo] from [t_FormulaGroup] where [GroupNo] like 'T-GRP%'").Rows.Cast<DataRow>().Select(r => r[0].ToString()));
+            Assert.Equal(new[] { "W1189:T-GRP2", "W1190:T-GRP2" }, db.ExecuteDataTable("select [OperatingType],[NewValue] from [t_OperationLog] where [OperatingForm]='W0796' and [NewValue]='T-GRP2' order by [OperatingType]")
+                .Rows.Cast<DataRow>().Select(r => r[0] + ":" + r[1]));
+        }
+
         void Formula()
         {
             db.ExecuteNonQuery("delete from [t_Formula] where [GUID]='T-G1'");
