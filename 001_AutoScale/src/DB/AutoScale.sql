@@ -571,3 +571,22 @@ CREATE TABLE [t_WeighingRecord] (
     [Barcode] NVARCHAR(100) NULL,
     [WeighingTime] DATETIME NULL
 );
+-- Alarms (AlarmCode: alarm type, AlarmMsg: word code of its text): AutoScale.BLL.Forms.B_Alarm, B_MainForm.AddAlarmLog;
+-- feeding process values per bin and discharge (HGroup = channel-start time) while an order runs: B_Flow
+CREATE TABLE [t_AlarmLog] (
+    [AlarmCode] NVARCHAR(20) NULL,
+    [AlarmMsg] NVARCHAR(50) NULL,
+    [AlarmNote] NVARCHAR(500) NULL,
+    [AlarmGroup] NVARCHAR(20) NULL,
+    [WorkOrderNo] NVARCHAR(50) NULL,
+    [Batch] INT NULL,
+    [AlarmTime] DATETIME NULL
+);
+CREATE TABLE [t_WorkOrderElmeRen] (
+    [HGroup] NVARCHAR(50) NULL,
+    [WorkOrderNo] NVARCHAR(50) NULL,
+    [Batch] INT NULL,
+    [ChannelNo] NVARCHAR(20) NULL,
+    [Speed] INT NULL,
+    [RealTimeValue] DECIMAL(18,4) NULL
+);
