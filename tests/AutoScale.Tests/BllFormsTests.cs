@@ -262,9 +262,9 @@ namespace AutoScale.Tests
             db.ExecuteNonQuery("delete from [t_FormulaEntry] where [MFormulaGUID]='T-G1'");
             db.ExecuteNonQuery("delete from [t_FormulaGroup] where [GroupNo]='T-GRP'");
             db.ExecuteNonQuery("insert into [t_FormulaGroup]([GroupNo]) values('T-GRP')");
-            db.ExecuteNonQuery("insert into [t_Formula]([GUID],[FormulaCode],[FormulaName],[FormulaGroupNo],[FormulaVersion],[MaterialTotalWeight],[ReviewState]) values('T-G1','T-F1','Test','T-GRP','1',500,1)");
+            db.ExecuteNonQuery("insert into [t_Formula]([GUID],[FormulaCode],[FormulaName],[FormulaGroupNo],[FormulaVersion],[MaterialTotalWeight],[ReviewState]) values('T-G1','T-F1','Test','T-GRP','1',0.5,1)");
             db.ExecuteNonQuery("insert into [t_FormulaEntry]([EntryID],[ParamID],[MFormulaGUID],[MachineCode],[BucketNo],[MaterialNo],[MaterialWeight],[Speed2],[Speed3],[Inching],[DropDiff],[Tolerance]) values"
-                + "(9001,9001,'T-G1',1,'NO.02','T-M1',300,30,20,5,10,15),(9002,9002,'T-G1',1,'','T-M2',200,0,0,0,0,0)");
+                + "(9001,9001,'T-G1',1,'NO.02','T-M1',0.3,0.03,0.02,0.005,0.01,0.015),(9002,9002,'T-G1',1,'','T-M2',0.2,0,0,0,0,0)");
         }
 
         [Fact]

@@ -481,8 +481,8 @@ CREATE TABLE [t_WorkOrderParameter] (
     [Tolerance] DECIMAL(18,4) NULL,
     PRIMARY KEY ([WorkOrderNo], [ChannelNo])
 );
--- Formulas (recipes): AutoScale.BLL.Forms.B_Formula, B_WorkOrder. Header (ReviewState 1 = verified,
--- MaterialTotalWeight in g), materials with their weighing parameters (g; BucketNo empty = weighed by hand), groups
+-- Formulas (recipes): AutoScale.BLL.Forms.B_Formula, B_WorkOrder. Header (ReviewState 1 = verified), materials
+-- with their weighing parameters (BucketNo empty = weighed by hand), groups; weights in kg (the forms show g)
 CREATE TABLE [t_FormulaGroup] (
     [id] INT NULL,
     [GroupNo] NVARCHAR(50) NOT NULL PRIMARY KEY,

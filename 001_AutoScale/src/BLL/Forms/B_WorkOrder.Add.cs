@@ -17,7 +17,7 @@ namespace AutoScale.BLL.Forms
         public DataTable GetFormulaEntry(string FormulaGUID)
         {
             DB db = new DB();
-            return db.ExecuteDataTable("select e.[MachineCode],e.[BucketNo],e.[MaterialNo],p.[PartName],e.[MaterialWeight] from [t_FormulaEntry] e left join [t_Parts] p on p.[PartNo]=e.[MaterialNo] "
+            return db.ExecuteDataTable("select e.[MachineCode],e.[BucketNo],e.[MaterialNo],p.[PartName],e.[MaterialWeight]*1000 as [MaterialWeight] from [t_FormulaEntry] e left join [t_Parts] p on p.[PartNo]=e.[MaterialNo] "
                 + "where e.[MFormulaGUID]=@GUID order by e.[BucketNo]", db.CreateParameter("@GUID", FormulaGUID));
         }
 
@@ -33,7 +33,7 @@ namespace AutoScale.BLL.Forms
 
         /// <summary>
         /// 新增工单: 工单号为工单日期 yyyyMMdd 加当日流水号(001... 接当日最大的号), 目标批次=订单批次;
-        /// 配方各料桶的参数(g)以 kg 抄入工单参数(溜槽号取料桶号中的数字)
+        /// 配方各料桶的参数抄入工单参数(溜槽号取料桶号中的数字)
         /// </summary>
         public void AddWorkOrder(WorkOrderModel m)
         {
@@ -55,7 +55,7 @@ namespace AutoScale.BLL.Forms
             foreach (DataRow dr in entries.Rows)
             {
                 db.ExecuteNonQuery("insert into [t_WorkOrderParameter]([WorkOrderNo],[ChannelNo],[MaterialNo],[MaterialWeight],[Speed2],[Speed3],[Inching],[DropDiff],[Tolerance]) "
-                    + "values(@WorkOrderNo,@ChannelNo,@MaterialNo,@MaterialWeight/1000,@Speed2/1000,@Speed3/1000,@Inching/1000,@DropDiff/1000,@Tolerance/1000)",
+                    + "values(@WorkOrderNo,@ChannelNo,@MaterialNo,@MaterialWeight,@Speed2,@Speed3,@Inching,@DropDiff,@Tolerance)",
                     db.CreateParameter("@WorkOrderNo", m.WorkOrderNo), db.CreateParameter("@ChannelNo", int.Parse(new string(dr["BucketNo"].ToString().Where(char.IsDigit).ToArray()))),
                     db.CreateParameter("@MaterialNo", dr["MaterialNo"]), db.CreateParameter("@MaterialWeight", dr["MaterialWeight"]),
                     db.CreateParameter("@Speed2", dr["Speed2"]), db.CreateParameter("@Speed3", dr["Speed3"]), db.CreateParameter("@Inching", dr["Inching"]),
