@@ -320,6 +320,22 @@ namespace AutoScale.Tests
         }
 
         [Fact]
+        public void WorkOrderOfAFormulaWithoutAnyBucketMaterialIsRefused()
+        {
+            Formula();
+            db.ExecuteNonQuery("update [t_FormulaEntry] set [BucketNo]='' where [MFormulaGUID]='T-G1'");
+            db.ExecuteNonQuery("delete from [t_WorkOrder] where [WorkOrderNo] like '20010204%'");
+            frm_WorkOrderAdd f = Shown(new frm_WorkOrderAdd());
+            Field<TextBox>(f, "txtFormula").Text = "T-F1";
+            Application.DoEvents();
+            Field<DateTimePicker>(f, "dtpDate").Value = new DateTime(2001, 2, 4);
+            Field<TextBox>(f, "txtBatch").Text = "2";
+            Field<Button>(f, "btnSave").PerformClick();
+            Assert.Equal(new[] { "配方中至少包含一个微磅原料" }, boxes);
+            Assert.Equal(0, Convert.ToInt32(db.ExecuteScalar("select count(*) from [t_WorkOrder] where [WorkOrderNo] like '20010204%'")));
+        }
+
+        [Fact]
         public void ShiftWithItsTimeSpanIsAddedAnOverlappingSpanIsRefusedAndTheDefaultIsSet()
         {
             DataTable old = db.ExecuteDataTable("select [Guid] from [t_Shifts] where [ShiftNo]='T-S1'");
