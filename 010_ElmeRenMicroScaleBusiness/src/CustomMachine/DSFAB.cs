@@ -1,7 +1,6 @@
 using ElmeRen.MicroScale.Business.Common.SystemManage;
 using ElmeRen.MicroScale.Business.Common.SystemManage.SystemClass;
 using ElmeRen.MicroScale.Business.CustomModel;
-using ElmeRen.MicroScale.Business.CustomPLC;
 using ElmeRen.MicroScale.Business.CustomScale;
 using ElmeRen.MicroScale.Business.PropertyUI.DProperty;
 using AutoScale.Model;
@@ -16,6 +15,7 @@ using System.Linq;
 using System.Windows;
 using System.Threading.Tasks;
 using System.Reflection;
+using SystemEnum = ElmeRen.MicroScale.Business.Common.SystemManage.SystemEnum;
 
 namespace ElmeRen.MicroScale.Business.CustomMachine
 {

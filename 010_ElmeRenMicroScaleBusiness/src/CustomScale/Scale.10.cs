@@ -1,9 +1,6 @@
 using ElmeRen.MicroScale.Business.CustomModel;
 using ElmeRen.MicroScale.Business.CustomScale.component;
-using ElmeRen.MicroScale.Business.ModelSchema;
-using AutoScale.Model.CustomModel;
 using ElmeRen.MicroScale.Business.Common.SystemManage;
-using BarcodePrint;
 using Common;
 using DeviceService;
 using DeviceService.Device;
@@ -11,23 +8,15 @@ using DeviceService.Handshake;
 using DeviceService.NetWork.ReceiveEvent;
 using DeviceServiceEx;
 using DeviceServiceEx.NetWork.ReceiveEvent;
-using NetRsDevice;
-using NetRsDevice.ReceiveEvent;
-using NetRsDevice.Yama;
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows;
-using UIControl;
 using System.Net.Sockets;
-using ElmeRen.MicroScale.Business.CustomModel.YHModel;
 using ElmeRen.MicroScale.Business.Common;
-using ElmeRen.MicroScale.Business.SqlManage;
-using ElmeRen.MicroScale.Business.CustomModel.YHInterfacesModel;
 using System.Windows.Threading;
-using DeviceManagement.Control;
 
 namespace ElmeRen.MicroScale.Business.CustomScale
 {
@@ -113,9 +102,10 @@ namespace ElmeRen.MicroScale.Business.CustomScale
         {
             try
             {
-                // Only isBucketWeighingRead is reset here; isCheckScaleNo is not touched in this
-                // handler.
+                // Both flags are reset so that the MGetCheckScaleNo call below passes its
+                // in-flight guard and sends a new read.
                 isBucketWeighingRead = true;
+                isCheckScaleNo = true;
                 arrLog = new ArrayList();
                 arrLog.Add("获取校准工位号,超时");
                 Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.Task, LogTypeName);
@@ -478,7 +468,7 @@ namespace ElmeRen.MicroScale.Business.CustomScale
             {
                 // Only the first tank with this bucket number is flagged; an unknown TankNo does
                 // nothing.
-                TankVibrate t = TBibrate.Where(p => p._bucketNo == TankNo).FirstOrDefault();
+                TankVibrate t = TBibrate.Where(p => p.TankNo == TankNo).FirstOrDefault();
                 if (t != null)
                 {
                     t.VibrateFlagWrite(true);

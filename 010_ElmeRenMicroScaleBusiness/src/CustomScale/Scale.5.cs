@@ -1,6 +1,5 @@
 using ElmeRen.MicroScale.Business.Common.SystemManage;
 using ElmeRen.MicroScale.Business.CustomModel;
-using ElmeRen.MicroScale.Business.CustomModel.ScaleModel;
 using Common;
 using System;
 using System.Collections;
@@ -8,6 +7,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using System.Threading.Tasks;
+using SystemEnum = ElmeRen.MicroScale.Business.Common.SystemManage.SystemEnum;
 
 namespace ElmeRen.MicroScale.Business.CustomScale
 {
@@ -55,7 +55,7 @@ namespace ElmeRen.MicroScale.Business.CustomScale
             {
                 // The reply is matched to a pending formula entry by the first key of the reply
                 // dictionary only. An empty reply gives a null key and matches no entry.
-                FormulaSetCompleteModel formulaCompleteItem = listSetFormula.Where(w => w.AddressColume == pointValue.FirstOrDefault().Key).FirstOrDefault();
+                FormulaSetCompleteModel formulaCompleteItem = listSetFormula.Where(w => w.IO_Address == pointValue.FirstOrDefault().Key).FirstOrDefault();
                 if (formulaCompleteItem != null)
                 {
                     formulaCompleteItem.isSetComplete = true;
@@ -365,9 +365,7 @@ namespace ElmeRen.MicroScale.Business.CustomScale
         {
             try
             {
-                // The guard checks H_DownLoadFormula while the call goes to H_DataUpLoad, so
-                // H_DataUpLoad must already be initialised when the formula handshake exists.
-                if (this.H_DownLoadFormula != null)
+                if (this.H_DataUpLoad != null)
                 {
                     arrLog = new ArrayList();
                     arrLog.Add("开始获取PLC 数据上传 Requst OFF");

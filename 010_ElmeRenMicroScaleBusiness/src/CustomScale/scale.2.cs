@@ -7,6 +7,7 @@ using ElmeRen.MicroScale.Business.Common.SystemManage.SystemClass;
 using Common;
 using DeviceService.Handshake;
 using DeviceService.Device;
+using SystemEnum = ElmeRen.MicroScale.Business.Common.SystemManage.SystemEnum;
 
 namespace ElmeRen.MicroScale.Business.CustomScale
 {
@@ -41,6 +42,20 @@ namespace ElmeRen.MicroScale.Business.CustomScale
         public event GetDoubleValueEventArgs EGetDoubleParameterComplete { add { uh += value; } remove { uh -= value; } }
         public event GetBoolenValueEventArgs EGetBoolenParameterComplete { add { ui += value; } remove { ui -= value; } }
         public event ManualSignalEventArgs EManualSignalComplete { add { uj += value; } remove { uj -= value; } }
+        #endregion
+
+        #region 事件委托字段
+        // Scale.cs 与本文件的事件都存放在以下字段,类内以字段名触发
+        private RealTimeValueEventArgs te, tf, tg, tm;
+        private DicDoubleEventArgs th, tj, tk, tw;
+        private DicBucketDoubleEventArgs ti;
+        private DeviceActionEventArgs to, tp, tq, tr, ts, tu, tv, tx, ty, ua, ub, ue, uf;
+        private DeviceActionParamEventArgs tt;
+        private CheckScaleEventArgs tz, uc, ud;
+        private SaveParameterActionEventArgs ug;
+        private GetDoubleValueEventArgs uh;
+        private GetBoolenValueEventArgs ui;
+        private ManualSignalEventArgs uj;
         #endregion
 
         #region 私有变量
