@@ -1,9 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
-using Helpers;
-using BLL;
-using Model;
 using Common;
 
 namespace AutoScale.UserControls

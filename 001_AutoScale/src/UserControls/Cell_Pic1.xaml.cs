@@ -2,9 +2,6 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media.Imaging;
-using Helpers;
-using BLL;
-using Model;
 using Common;
 
 namespace AutoScale.UserControls

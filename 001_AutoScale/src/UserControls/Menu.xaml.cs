@@ -1,9 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using Helpers;
-using BLL;
-using Model;
 using Common;
 using AutoScale.Forms;
 

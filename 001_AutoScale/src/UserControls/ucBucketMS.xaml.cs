@@ -3,7 +3,7 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Markup;
-using uc;
+using static AutoScale.UserControls.uc;
 using System.Windows.Media.Imaging;
 
 namespace AutoScale.UserControls

@@ -6,7 +6,7 @@ using System.Windows.Media;
 using System.Windows.Media.Imaging;
 using AutoScale.Business.Common;
 using AutoScale.Forms;
-using uc;
+using static AutoScale.UserControls.uc;
 namespace AutoScale.UserControls
 {
     public partial class ucSBucket : UserControl

@@ -1,7 +1,7 @@
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
-using uc;
+using static AutoScale.UserControls.uc;
 
 namespace AutoScale.UserControls
 {
