@@ -53,7 +53,9 @@ namespace AutoScale.UserControls
             /// <summary>
             /// 裝滿的Bucket在右上跟右下有弧形切為一半
             /// </summary>
-            RightBothCorner
+            RightBothCorner,
+            // styles the dynamically built tiles of FT0CT0MT0, AotoManualScale and ManualScalePC01 name
+            Comm, Left, Right, Num7, Num8, RightCorner, Vertical, VerticalInvert, LeftBothSideWithoutK, RightBothSideWithoutK
 
 
            
