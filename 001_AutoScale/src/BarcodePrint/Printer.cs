@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Runtime.CompilerServices;
 using System.Windows;
 using AutoScale.Business.Common.SystemClass;
 using AutoScale.Model;
@@ -153,7 +154,7 @@ namespace AutoScale.BarcodePrint
                 {
                     string value;
                     // Words whose key has no value this time print nothing.
-                    word.Content = values.TryGetValue(word.Key, out value) ? Title(word.Text) + value : "";
+                    word.Content = values.TryGetValue(word.Key, out value) ? (wpf ? Title(word.Text) : word.Text) + value : "";
                 }
             }
             if (p.printCodes != null)
@@ -161,6 +162,11 @@ namespace AutoScale.BarcodePrint
             p.TSCBarcodePrint();
         }
 
+        // The language resources live in the WPF application; without it (a WinForms host) the
+        // word's Text is printed as it is.
+        private static readonly bool wpf = AppDomain.CurrentDomain.GetAssemblies().Any(a => a.GetName().Name == "PresentationFramework");
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
         private static string Title(string text)
         {
             object res = Application.Current == null || string.IsNullOrEmpty(text) ? null : Application.Current.TryFindResource(text);
