@@ -20,16 +20,39 @@ CREATE TABLE [t_AppConfig] (
     [ConfigValue] NVARCHAR(200) NULL,
     [Notes] NVARCHAR(200) NULL
 );
--- bucket stock ("NO.01"...): AutoScale.BLL.Forms.B_MaterialAndBucket.GetBucketsQty
+-- bucket stock ("NO.01"..., Qty in kg) and the material a bucket holds: AutoScale.BLL.Forms.B_MaterialAndBucket,
+-- B_BucketStockAdjust
 CREATE TABLE [t_Bucket] (
     [BucketNo] NVARCHAR(20) NOT NULL PRIMARY KEY,
-    [Qty] DECIMAL(18,3) NOT NULL DEFAULT 0
+    [Qty] DECIMAL(18,3) NOT NULL DEFAULT 0,
+    [PartNo] NVARCHAR(50) NULL,
+    [EditTime] DATETIME NULL,
+    [id] INT NULL,
+    [MachineID] NVARCHAR(20) NULL
 );
--- work orders: AutoScale.BLL.Forms.B_WorkOrder.GetWorkOrderInfoForModbus
+-- work orders: AutoScale.BLL.Forms.B_WorkOrder (OrderState 0 new, 1 running, 2 started, 3 finished;
+-- weights in kg; BucketStockState: the stock stage B_WorkOrder.BucketStockWorkOrder records)
 CREATE TABLE [t_WorkOrder] (
+    [id] INT NULL,
     [WorkOrderNo] NVARCHAR(50) NOT NULL PRIMARY KEY,
     [FormulaCode] NVARCHAR(50) NULL,
-    [TargetBatchNum] INT NULL
+    [TargetBatchNum] INT NULL,
+    [FormDate] DATETIME NULL,
+    [ProductNo] NVARCHAR(50) NULL,
+    [FormulaGUID] NVARCHAR(50) NULL,
+    [OrderBatchNum] INT NULL,
+    [FinishBatchNum] INT NOT NULL DEFAULT 0,
+    [OrderWeight] DECIMAL(18,4) NULL,
+    [FinishWeight] DECIMAL(18,4) NOT NULL DEFAULT 0,
+    [RejectsWeight] DECIMAL(18,4) NOT NULL DEFAULT 0,
+    [MachineID] INT NULL,
+    [MachineCode] INT NULL,
+    [OrderState] INT NOT NULL DEFAULT 0,
+    [BucketStockState] INT NULL,
+    [StartTime] DATETIME NULL,
+    [FinishTime] DATETIME NULL,
+    [CreateTime] DATETIME NULL,
+    [UpdateTime] DATETIME NULL
 );
 
 -- Word codes and their groups (control name -> word code per screen): AutoScale.BLL.B_WordBank,
@@ -431,5 +454,139 @@ CREATE TABLE [t_Parts] (
     [UnitBagWeight] DECIMAL(18,4) NULL,
     [UnitBarcodeWeight] DECIMAL(18,4) NULL,
     [UsefulLife] INT NULL,
-    [Notes] NVARCHAR(200) NULL
+    [Notes] NVARCHAR(200) NULL,
+    [id] INT NULL,
+    [ValidFlag] BIT NOT NULL DEFAULT 1
+);
+
+-- Business layer of the forms (AutoScale.BLL.Forms): stock adjustments of the buckets (B_BucketStockAdjust,
+-- Qty in kg, AdjustFlag -1 down 1 up) and the weighing parameters of a work order per chute (B_ModifyParameter, kg)
+CREATE TABLE [t_BucketStockAdjust] (
+    [BucketNo] NVARCHAR(20) NULL,
+    [PartNo] NVARCHAR(50) NULL,
+    [Qty] DECIMAL(18,4) NULL,
+    [AdjustFlag] INT NULL,
+    [Operator] NVARCHAR(100) NULL,
+    [AdjustTime] DATETIME NULL
+);
+CREATE TABLE [t_WorkOrderParameter] (
+    [WorkOrderNo] NVARCHAR(50) NOT NULL,
+    [ChannelNo] INT NOT NULL,
+    [MaterialNo] NVARCHAR(50) NULL,
+    [MaterialWeight] DECIMAL(18,4) NULL,
+    [Speed2] DECIMAL(18,4) NULL,
+    [Speed3] DECIMAL(18,4) NULL,
+    [Inching] DECIMAL(18,4) NULL,
+    [DropDiff] DECIMAL(18,4) NULL,
+    [Tolerance] DECIMAL(18,4) NULL,
+    PRIMARY KEY ([WorkOrderNo], [ChannelNo])
+);
+-- Formulas (recipes): AutoScale.BLL.Forms.B_Formula, B_WorkOrder. Header (ReviewState 1 = verified), materials
+-- with their weighing parameters (BucketNo empty = weighed by hand), groups; weights in kg (the forms show g)
+CREATE TABLE [t_FormulaGroup] (
+    [id] INT NULL,
+    [GroupNo] NVARCHAR(50) NOT NULL PRIMARY KEY,
+    [CreateTime] DATETIME NULL,
+    [UpdateTime] DATETIME NULL
+);
+CREATE TABLE [t_Formula] (
+    [id] INT NULL,
+    [GUID] NVARCHAR(50) NOT NULL PRIMARY KEY,
+    [FormulaCode] NVARCHAR(50) NOT NULL,
+    [FormulaName] NVARCHAR(100) NULL,
+    [FormulaGroupNo] NVARCHAR(50) NULL,
+    [FormulaVersion] NVARCHAR(20) NULL,
+    [MaterialTotalWeight] DECIMAL(18,4) NULL,
+    [MachineCode] NVARCHAR(20) NULL,
+    [ReviewState] INT NOT NULL DEFAULT 0,
+    [ReviewTime] DATETIME NULL,
+    [CreateTime] DATETIME NULL,
+    [UpdateTime] DATETIME NULL
+);
+CREATE TABLE [t_FormulaEntry] (
+    [EntryID] INT NOT NULL PRIMARY KEY,
+    [ParamID] INT NULL,
+    [MFormulaGUID] NVARCHAR(50) NOT NULL,
+    [MachineCode] INT NULL,
+    [BucketNo] NVARCHAR(20) NULL,
+    [MaterialNo] NVARCHAR(50) NULL,
+    [MaterialWeight] DECIMAL(18,4) NULL,
+    [Speed2] DECIMAL(18,4) NULL,
+    [Speed3] DECIMAL(18,4) NULL,
+    [Inching] DECIMAL(18,4) NULL,
+    [DropDiff] DECIMAL(18,4) NULL,
+    [Tolerance] DECIMAL(18,4) NULL,
+    [CreateTime] DATETIME NULL,
+    [UpdateTime] DATETIME NULL
+);
+-- Word lists of the combo boxes (units, date ranges) per language: AutoScale.BLL.B_WordBank.GetWords
+CREATE TABLE [t_Words] (
+    [WordType] NVARCHAR(50) NOT NULL,
+    [WordClass] INT NOT NULL,
+    [WordCode] NVARCHAR(50) NOT NULL,
+    [LanguageCode] NVARCHAR(20) NOT NULL,
+    [WordName] NVARCHAR(100) NULL,
+    [SortNo] INT NULL,
+    PRIMARY KEY ([WordType], [WordClass], [WordCode], [LanguageCode])
+);
+INSERT INTO [t_Words] ([WordType], [WordClass], [WordCode], [LanguageCode], [WordName], [SortNo]) VALUES
+('Units', 3, 'kg', 'zh-CN', N'kg', 1), ('Units', 3, 'g', 'zh-CN', N'g', 2),
+('Units', 3, 'kg', 'en-US', N'kg', 1), ('Units', 3, 'g', 'en-US', N'g', 2);
+-- Shifts and their time spans (times "HH:mm" and minutes from 0:00, +1440 on the next day): AutoScale.BLL.Forms.B_Shifts
+CREATE TABLE [t_Shifts] (
+    [Guid] NVARCHAR(50) NOT NULL PRIMARY KEY,
+    [ShiftNo] NVARCHAR(50) NOT NULL,
+    [IsDefault] BIT NOT NULL DEFAULT 0,
+    [IsEffect] BIT NOT NULL DEFAULT 0,
+    [Notes] NVARCHAR(200) NULL,
+    [CreateTime] DATETIME NULL,
+    [UpdateTime] DATETIME NULL
+);
+CREATE TABLE [t_ShiftEntry] (
+    [id] INT NOT NULL PRIMARY KEY,
+    [ShiftGuid] NVARCHAR(50) NOT NULL,
+    [ShiftName] NVARCHAR(50) NULL,
+    [StartTime] NVARCHAR(5) NULL,
+    [EndTime] NVARCHAR(5) NULL,
+    [StartTimeMinutes] INT NOT NULL,
+    [EndTimeMinutes] INT NOT NULL,
+    [IsMorrow] BIT NOT NULL DEFAULT 0,
+    [GroupNo] NVARCHAR(50) NULL,
+    [CreateTime] DATETIME NULL,
+    [UpdateTime] DATETIME NULL
+);
+-- Weighing records, one per work order, batch and channel (kg; IsOutside 1: weighed by hand outside the
+-- buckets): AutoScale.BLL.Forms.B_WeighingRecord (FileFunction exports a finished order's records)
+CREATE TABLE [t_WeighingRecord] (
+    [WorkOrderNo] NVARCHAR(50) NOT NULL,
+    [Batch] INT NOT NULL,
+    [ChannelNo] NVARCHAR(20) NULL,
+    [ChannelNo_Sort] INT NULL,
+    [MaterialNo] NVARCHAR(50) NULL,
+    [MaterialName] NVARCHAR(100) NULL,
+    [SetValue] DECIMAL(18,4) NULL,
+    [WeighingValue] DECIMAL(18,4) NULL,
+    [IsError] INT NULL,
+    [IsOutside] INT NOT NULL DEFAULT 0,
+    [Barcode] NVARCHAR(100) NULL,
+    [WeighingTime] DATETIME NULL
+);
+-- Alarms (AlarmCode: alarm type, AlarmMsg: word code of its text): AutoScale.BLL.Forms.B_Alarm, B_MainForm.AddAlarmLog;
+-- feeding process values per bin and discharge (HGroup = channel-start time) while an order runs: B_Flow
+CREATE TABLE [t_AlarmLog] (
+    [AlarmCode] NVARCHAR(20) NULL,
+    [AlarmMsg] NVARCHAR(50) NULL,
+    [AlarmNote] NVARCHAR(500) NULL,
+    [AlarmGroup] NVARCHAR(20) NULL,
+    [WorkOrderNo] NVARCHAR(50) NULL,
+    [Batch] INT NULL,
+    [AlarmTime] DATETIME NULL
+);
+CREATE TABLE [t_WorkOrderElmeRen] (
+    [HGroup] NVARCHAR(50) NULL,
+    [WorkOrderNo] NVARCHAR(50) NULL,
+    [Batch] INT NULL,
+    [ChannelNo] NVARCHAR(20) NULL,
+    [Speed] INT NULL,
+    [RealTimeValue] DECIMAL(18,4) NULL
 );

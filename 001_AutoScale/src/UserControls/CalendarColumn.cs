@@ -4,39 +4,22 @@ using System.Windows.Forms;
 namespace AutoScale.UserControls
 {
     /// <summary>
-    /// DataGridView column whose cells are edited with a time picker (frm_Shifts: shift start and
-    /// end). The cells hold the time as text "HH:mm", the form frm_ShiftEntryAdd writes and
-    /// ShiftTimeCheck splits on ':'.
+    /// DataGridView 的时间栏(班次开始/结束时间): 值为 "HH:mm" 文字, 编辑时用时间选择框
     /// </summary>
     public class CalendarColumn : DataGridViewColumn
     {
         public CalendarColumn() : base(new CalendarCell())
         {
         }
-
-        public override DataGridViewCell CellTemplate
-        {
-            get { return base.CellTemplate; }
-            set
-            {
-                if (value != null && !value.GetType().IsAssignableFrom(typeof(CalendarCell)))
-                    throw new InvalidCastException("Must be a CalendarCell");
-                base.CellTemplate = value;
-            }
-        }
     }
 
     public class CalendarCell : DataGridViewTextBoxCell
     {
-        public const string TimeFormat = "HH:mm";
-
         public override void InitializeEditingControl(int rowIndex, object initialFormattedValue, DataGridViewCellStyle dataGridViewCellStyle)
         {
             base.InitializeEditingControl(rowIndex, initialFormattedValue, dataGridViewCellStyle);
-            CalendarEditingControl ctl = DataGridView.EditingControl as CalendarEditingControl;
-            DateTime dt;
-            // An empty or unreadable cell starts the picker at the current time.
-            ctl.Value = DateTime.TryParse(Convert.ToString(this.Value), out dt) ? dt : DateTime.Now;
+            CalendarEditingControl ctl = (CalendarEditingControl)DataGridView.EditingControl;
+            ctl.Value = Value == null || Value == DBNull.Value ? DateTime.Now : DateTime.Parse(Value.ToString());
         }
 
         public override Type EditType
@@ -50,24 +33,23 @@ namespace AutoScale.UserControls
         }
     }
 
-    public class CalendarEditingControl : DateTimePicker, IDataGridViewEditingControl
+    class CalendarEditingControl : DateTimePicker, IDataGridViewEditingControl
     {
         public CalendarEditingControl()
         {
-            this.Format = DateTimePickerFormat.Custom;
-            this.CustomFormat = CalendarCell.TimeFormat;
-            this.ShowUpDown = true;
+            Format = DateTimePickerFormat.Custom;
+            CustomFormat = "HH:mm";
+            ShowUpDown = true;
         }
+
+        public DataGridView EditingControlDataGridView { get; set; }
+        public int EditingControlRowIndex { get; set; }
+        public bool EditingControlValueChanged { get; set; }
 
         public object EditingControlFormattedValue
         {
-            get { return this.Value.ToString(CalendarCell.TimeFormat); }
-            set
-            {
-                DateTime dt;
-                if (value is string && DateTime.TryParse((string)value, out dt))
-                    this.Value = dt;
-            }
+            get { return Value.ToString("HH:mm"); }
+            set { Value = DateTime.Parse(value.ToString()); }
         }
 
         public object GetEditingControlFormattedValue(DataGridViewDataErrorContexts context)
@@ -77,29 +59,12 @@ namespace AutoScale.UserControls
 
         public void ApplyCellStyleToEditingControl(DataGridViewCellStyle dataGridViewCellStyle)
         {
-            this.Font = dataGridViewCellStyle.Font;
-            this.CalendarForeColor = dataGridViewCellStyle.ForeColor;
-            this.CalendarMonthBackground = dataGridViewCellStyle.BackColor;
+            Font = dataGridViewCellStyle.Font;
         }
-
-        public int EditingControlRowIndex { get; set; }
 
         public bool EditingControlWantsInputKey(Keys key, bool dataGridViewWantsInputKey)
         {
-            switch (key & Keys.KeyCode)
-            {
-                case Keys.Left:
-                case Keys.Up:
-                case Keys.Down:
-                case Keys.Right:
-                case Keys.Home:
-                case Keys.End:
-                case Keys.PageDown:
-                case Keys.PageUp:
-                    return true;
-                default:
-                    return !dataGridViewWantsInputKey;
-            }
+            return key == Keys.Left || key == Keys.Right || key == Keys.Up || key == Keys.Down || !dataGridViewWantsInputKey;
         }
 
         public void PrepareEditingControlForEdit(bool selectAll)
@@ -111,10 +76,6 @@ namespace AutoScale.UserControls
             get { return false; }
         }
 
-        public DataGridView EditingControlDataGridView { get; set; }
-
-        public bool EditingControlValueChanged { get; set; }
-
         public Cursor EditingPanelCursor
         {
             get { return base.Cursor; }
@@ -122,7 +83,6 @@ namespace AutoScale.UserControls
 
         protected override void OnValueChanged(EventArgs eventargs)
         {
-            // Tell the grid the cell changed, so the new time is committed.
             EditingControlValueChanged = true;
             if (EditingControlDataGridView != null)
                 EditingControlDataGridView.NotifyCurrentCellDirty(true);

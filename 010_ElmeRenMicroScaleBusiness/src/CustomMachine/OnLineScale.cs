@@ -15,6 +15,7 @@ using Common;
 using ElmeRen.MicroScale.Business.Common.SystemManage;
 using ElmeRen.MicroScale.Business.CustomScale;
 using AutoScale.BLL.Forms;
+using WorkOrderModel = AutoScale.Model.ManualPC.WorkOrderModel;
 
 namespace ElmeRen.MicroScale.Business.CustomMachine
 {
@@ -391,7 +392,7 @@ namespace ElmeRen.MicroScale.Business.CustomMachine
         /// <summary>
         /// 手工磅批次计量结束
         /// </summary>
-        protected override void MSScaleBatchComplete(WorkOrderModel wom)
+        protected override void MSScaleBatchComplete(AutoScale.Model.ManualPC.WorkOrderModel wom)
         {
             try
             {

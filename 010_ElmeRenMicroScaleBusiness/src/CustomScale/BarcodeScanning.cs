@@ -8,6 +8,8 @@ using ElmeRen.MicroScale.Business.Common.SystemManage;
 using DeviceService;
 using AutoScale.Model;
 using System.ComponentModel;
+using SystemEnum = ElmeRen.MicroScale.Business.Common.SystemManage.SystemEnum;
+using WMsgBox = AutoScale.WMsgBox;
 
 
 namespace ElmeRen.MicroScale.Business.CustomScale

@@ -1,9 +1,7 @@
 using ElmeRen.MicroScale.Business.CustomModel;
-using ElmeRen.MicroScale.Business.Model;
 using Common;
 using DeviceService;
 using DeviceService.Device;
-using DeviceService.DeviceFatek;
 using DeviceService.Handshake;
 using DeviceService.NetWork.ReceiveEvent;
 using DeviceServiceEx;

@@ -3,20 +3,14 @@ using System.Collections;
 using System.Windows.Markup;
 using ElmeRen.MicroScale.Business.Common;
 using System.Collections.Generic;
-using ElmeRen.MicroScale.Business.Common.HistoryManage;
 using DeviceService.Device;
 using DeviceServiceEx.NetWork.ReceiveEvent;
-using CommonService.Model;
-using ElmeRen.MicroScale.Business.Common.FlowSuspendManage;
-using ElmeRen.MicroScale.Business.Common.AreaManage;
 using System.Linq;
 using AutoScale.Model;
 using System.Data;
-using ElmeRen.MicroScale.Business.LibIF;
 using DeviceService;
 using System.Timers;
 using ElmeRen.MicroScale.Business.Common.SystemManage;
-using ElmeRen.MicroScale.Business.Common.WeightManage;
 using ElmeRen.MicroScale.Business;
 using DeviceService.NetWork.ReceiveEvent;
 using System.Windows.Threading;
@@ -25,9 +19,6 @@ using System.Threading;
 using DeviceServiceEx;
 using System.Threading.Tasks;
 using ElmeRen.MicroScale.Business.Common.SystemManage.SystemEnum;
-using ElmeRen.MicroScale.Business.Common.UserManage;
-using ElmeRen.MicroScale.Business.Common.UnitSettingManage;
-using AutoScale.Common;
 using Common;
 
 namespace ElmeRen.MicroScale.Business.CustomScale
@@ -866,10 +857,6 @@ namespace ElmeRen.MicroScale.Business.CustomScale
                 // Both reset callbacks reopen the scan gate and stop the scan timeout, so any one
                 // completed write lets the next scan through.
                 isBarcodeCodeScanning = true;
-                // Close releases the timer and also disables it, so the Stop that follows has no
-                // further effect. Any later countdown on ScanTimeOutTimer therefore depends on
-                // that code handling a closed timer.
-                ScanTimeOutTimer.Close();
                 ScanTimeOutTimer.Stop();
 
                 arrLog = new ArrayList();
@@ -889,7 +876,6 @@ namespace ElmeRen.MicroScale.Business.CustomScale
             try
             {
                 isBarcodeCodeScanning = true;
-                ScanTimeOutTimer.Close();
                 ScanTimeOutTimer.Stop();
                 arrLog = new ArrayList();
                 arrLog.Add(string.Format("桶号复位成功  Bucket"));
@@ -908,7 +894,6 @@ namespace ElmeRen.MicroScale.Business.CustomScale
             try
             {
                 isBarcodeCodeScanning = true;
-                ScanTimeOutTimer.Close();
                 ScanTimeOutTimer.Stop();
                 arrLog = new ArrayList();
                 arrLog.Add(string.Format("扫描成功，写入桶号和扫描完成旗标成功 Scan Bucket"));

@@ -1,5 +1,4 @@
 using ElmeRen.MicroScale.Business.Common.SystemManage.SystemClass;
-using AutoScale.Common;
 using AutoScale.Model;
 using ElmeRen.MicroScale.Business.PropertyUI;
 using Common;
@@ -31,7 +30,7 @@ namespace ElmeRen.MicroScale.Business.SystemConfig
         }
 
         public static readonly DependencyProperty ListScaleRealWeightNotifyProperty =
-        DependencyProperty.Register("ListScaleRealWeightNotify", typeof(ObservableCollection<ScaleRealWeightNotify>), typeof(ManualMode),
+        DependencyProperty.Register("ListScaleRealWeightNotify", typeof(ObservableCollection<ScaleRealWeightNotify>), typeof(MMEmptyBucketCheck),
         new PropertyMetadata(new ObservableCollection<ScaleRealWeightNotify>()));
 
         public MMEmptyBucketCheck()

@@ -8,7 +8,6 @@ using DriverServiceEx.Device;
 using Melvirix.MicroScale.Business.CustomModel;
 using Melvirix.MicroScale.Business.CustomScale;
 using Melvirix.MicroScale.Business.Common.SystemManage.SystemEnum;
-using Melvirix.MicroScale.Business.Remote;
 using Melvirix.MicroScale.Business.SystemConfig;
 using Melvirix.MicroScale.Business.PropertyUI;
 using Melvirix.MicroScale.Business.PropertyUI.DProperty;
@@ -27,6 +26,15 @@ using AutoScale.Model.XML;
 using System.Collections.Concurrent;
 using Common;
 using System.Threading.Tasks;
+using ConduitModel = ElmeRen.MicroScale.Business.CustomModel.ConduitModel;
+using FormulaDetailModel = ElmeRen.MicroScale.Business.CustomModel.FormulaDetailModel;
+using GetDataCompleteModel = ElmeRen.MicroScale.Business.CustomModel.GetDataCompleteModel;
+using SystemSetting = ElmeRen.MicroScale.Business.Common.SystemManage.SystemClass.SystemSetting;
+using SystemSettingGroup = ElmeRen.MicroScale.Business.CustomModel.SystemSettingGroup;
+using SystemSettingItem = ElmeRen.MicroScale.Business.CustomModel.SystemSettingItem;
+using TankNotify = ElmeRen.MicroScale.Business.PropertyUI.DProperty.TankNotify;
+using WoBatchNotify = ElmeRen.MicroScale.Business.PropertyUI.DProperty.WoBatchNotify;
+using WorkBatch = ElmeRen.MicroScale.Business.CustomModel.WorkBatch;
 
 namespace Melvirix.MicroScale.Business.CustomMachine
 {

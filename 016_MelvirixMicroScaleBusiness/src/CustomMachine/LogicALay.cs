@@ -1,8 +1,6 @@
 using Common;
-using Melvirix.MicroScale.Business.Common.PlcAddressManage.Devices;
 using Melvirix.MicroScale.Business.Common.SystemManage.SystemEnum;
 using Melvirix.MicroScale.Business.CustomModel;
-using Melvirix.MicroScale.Business.DataInterface;
 using Melvirix.MicroScale.Business.PropertyUI;
 using Melvirix.MicroScale.Business.PropertyUI.DProperty;
 using System;
@@ -16,8 +14,15 @@ using System.Threading;
 using System.Windows;
 using AutoScale.Model;
 using Melvirix.MicroScale.Business.Common.SystemManage.SystemClass;
-using Melvirix.MicroScale.Business.Common.SystemManage.PrintBarcode;
 using Melvirix.MicroScale.Business.Common.SystemManage.SystemEnum;
+using BarcodeNotify = ElmeRen.MicroScale.Business.PropertyUI.BarcodeNotify;
+using FormulaDetailModel = ElmeRen.MicroScale.Business.CustomModel.FormulaDetailModel;
+using PrintBarcode = ElmeRen.MicroScale.Business.Common.SystemManage.PrintBarcode;
+using SystemSetting = ElmeRen.MicroScale.Business.Common.SystemManage.SystemClass.SystemSetting;
+using SystemSettingGroup = ElmeRen.MicroScale.Business.CustomModel.SystemSettingGroup;
+using TankNotify = ElmeRen.MicroScale.Business.PropertyUI.DProperty.TankNotify;
+using WoBatchNotify = ElmeRen.MicroScale.Business.PropertyUI.DProperty.WoBatchNotify;
+using WorkBatch = ElmeRen.MicroScale.Business.CustomModel.WorkBatch;
 
 
 namespace Melvirix.MicroScale.Business.CustomMachine

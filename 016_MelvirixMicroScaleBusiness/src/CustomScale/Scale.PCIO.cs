@@ -3,6 +3,7 @@ using Melvirix.MicroScale.Business.Common.SystemManage;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using SystemEnum = Melvirix.MicroScale.Business.Common.SystemManage.SystemEnum;
 
 namespace Melvirix.MicroScale.Business.CustomScale
 {
@@ -797,7 +798,6 @@ namespace Melvirix.MicroScale.Business.CustomScale
                                 if (mValue.Key == "BucketNo")
                                 {
                                     //桶号写入超时定时器
-                                    BucketNOTimer.Close();
                                     BucketNOTimer.Stop();
                                     BucketNOTimer.Start();
 
@@ -925,7 +925,6 @@ namespace Melvirix.MicroScale.Business.CustomScale
                 global::Common.Log.GetIns().WriteReadmeLog(arrLog, global::Common.Log.LogType.Scale, global::Common.TypeHelper.GetIns().GetDescription(SystemEnum.LogTypeEnum.Barcode) + LogTypeName);
                 // Stop followed by Start restarts the 2-second hold, so a repeated scan pushes the
                 // reset further back.
-                ScanBarcodeOKTimer.Close();
                 ScanBarcodeOKTimer.Stop(); ScanBarcodeOKTimer.Start();
             }
             catch (Exception ex)
@@ -944,7 +943,6 @@ namespace Melvirix.MicroScale.Business.CustomScale
             {
                 // The timer is stopped before the reset is written, so the reset request is sent
                 // only once for each countdown.
-                ScanBarcodeOKTimer.Close();
                 ScanBarcodeOKTimer.Stop();
 
                 arrLog = new System.Collections.ArrayList();
