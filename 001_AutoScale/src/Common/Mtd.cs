@@ -26,6 +26,9 @@ namespace Common
         public static int CommType;
         public static int OnLineManualScaleType;
         public static bool ISOpenCHM;
+        // 多语言词库 (alarm help: ucMachineAlarm loads it from the word-bank XML on first use)
+        public static System.Data.DataTable dtMultiLanguageWordBank;
+        public static string filePathWordBank = UserAuthority.Common.Mtd.filePathWordBank;
         public static string ImportPath;
         public static bool IntegratedDbMode;
         public static string EmptyBucketCheckScaleMode;

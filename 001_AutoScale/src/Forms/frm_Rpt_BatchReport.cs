@@ -5,7 +5,6 @@ using System.Linq;
 using System.Windows.Forms;
 using System.Configuration;
 using MyDLL = AutoScale.BarcodePrint.BarcodePrintMtd;
-using MyTake = AutoScale.BarcodePrint.TakeOverMtd;
 using Common;
 using AutoScale.Forms.frmTemplates;
 using AutoScale.Model;
