@@ -58,6 +58,15 @@ namespace AutoScale.BarcodePrint
             return string.Join("", codeLabel.printCodeTypes.Where(c => c.ValidFlag).OrderBy(c => c.Order).Select(c => c.Text));
         }
 
+        /// <summary>
+        /// 手工秤的批次条码: the same parts, batch = the manual-scale order's current batch, weight = its materials.
+        /// </summary>
+        public string GetBarcode(string BU_Code, AutoScale.Model.ManualPC.WorkOrderModel model)
+        {
+            return GetBarcode(BU_Code, new WorkOrderCompletionBarcodeModel() { WorkOrderNo = model.WorkOrderNo, ProductNo = model.ProductNo, Batch = model.CurrentBatch,
+                listWeighingRecordModels = model.listFormulaDetails.Select(f => new WeighingRecordModel() { WeighingValue = f.WeighingValue }).ToList() });
+        }
+
         // Longer values keep their leading characters; shorter ones are padded with zeros on the
         // left when pad is set.
         private static string Fit(string value, int length, bool pad)

@@ -52,7 +52,10 @@ CREATE TABLE [t_WorkOrder] (
     [StartTime] DATETIME NULL,
     [FinishTime] DATETIME NULL,
     [CreateTime] DATETIME NULL,
-    [UpdateTime] DATETIME NULL
+    [UpdateTime] DATETIME NULL,
+    -- schedule of the PC manual scale (AutoScale.BLL.ManualPC): rush orders (IsJump 1) first, then by Sort
+    [IsJump] BIT NOT NULL DEFAULT 0,
+    [Sort] INT NOT NULL DEFAULT 0
 );
 
 -- Word codes and their groups (control name -> word code per screen): AutoScale.BLL.B_WordBank,
