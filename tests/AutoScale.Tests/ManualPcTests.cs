@@ -1,8 +1,12 @@
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Data;
 using System.Linq;
 using AutoScale.BLL.ManualPC;
+using AutoScale.Business.StationUI.Manual;
 using AutoScale.Business.PropertyUI;
+using WeighingRecordModel = AutoScale.Model.WeighingRecordModel;
+using WorkOrderCompletionBarcodeModel = AutoScale.Model.WorkOrderCompletionBarcodeModel;
 using AutoScale.Model.ManualPC;
 using UserAuthority.dbHelper;
 using Xunit;
@@ -25,6 +29,8 @@ namespace AutoScale.Tests
             db.ExecuteNonQuery("delete from [t_Formula] where [GUID]='T-PC-G'");
             db.ExecuteNonQuery("delete from [t_FormulaEntry] where [MFormulaGUID]='T-PC-G'");
             db.ExecuteNonQuery("delete from [t_Parts] where [PartNo] like 'T-PC-%'");
+            db.ExecuteNonQuery("delete from [t_Bucket] where [BucketNo] like 'T-PC.%'");
+            db.ExecuteNonQuery("delete from [t_AppConfig] where [ConfigKey]='AWS_T-PC'");
         }
 
         [Fact]
@@ -58,6 +64,40 @@ namespace AutoScale.Tests
             Assert.Equal("2 2.0700 3", order[0] + " " + order[1] + " " + order[2]);
             Assert.NotEqual(System.DBNull.Value, order[3]);
             Assert.Equal(new[] { "T-PC-2" }, chFormulaDetail.ConvertToList(bWorkOrder.GetWorkOrder("0").Tables[0]).Select(f => f.WorkOrderNo).Distinct());
+            Clean();
+        }
+
+        /// <summary>
+        /// The manual station (ManualScale): its order in metering comes before a waiting one, a batch
+        /// takes its channels' weights out of their buckets and is recorded, then the waiting order follows.
+        /// </summary>
+        [Fact]
+        public void ManualStationFinishesItsOrderInMeteringFirstAndTakesEachBatchOutOfTheChannelBuckets()
+        {
+            Clean();
+            db.ExecuteNonQuery("insert into [t_Parts]([PartNo],[PartName]) values('T-PC-M1','Salt')");
+            db.ExecuteNonQuery("insert into [t_Bucket]([BucketNo],[Qty]) values('T-PC.01',10)");
+            db.ExecuteNonQuery("insert into [t_FormulaEntry]([EntryID],[MFormulaGUID],[BucketNo],[MaterialNo],[MaterialWeight],[Tolerance]) values(9101,'T-PC-G','T-PC.01','T-PC-M1',2,0.1)");
+            db.ExecuteNonQuery("insert into [t_WorkOrder]([WorkOrderNo],[FormulaGUID],[TargetBatchNum],[FinishBatchNum],[OrderState],[MachineID],[Sort]) values"
+                + "('T-PC-3','T-PC-G',1,0,0,97,0),('T-PC-4','T-PC-G',2,1,2,97,5),('T-PC-5','T-PC-G',1,0,2,96,0)");
+            AutoScale.BLL.Manual.B_WorkOrder bWorkOrder = new AutoScale.BLL.Manual.B_WorkOrder();
+            AutoScale.BLL.Manual.B_WeighingRecord bWeighingRecord = new AutoScale.BLL.Manual.B_WeighingRecord();
+            ConvertHelper<WorkOrderFormula> ch = new ConvertHelper<WorkOrderFormula>();
+
+            WorkOrderFormula wof = ch.ConvertToList(bWorkOrder.GetWorkOrder("97").Tables[0]).Single();
+            Assert.Equal("T-PC-4 2/2 T-PC.01 Salt 2.0000", wof.WorkOrderNo + " " + wof.CurrentBatch + "/" + wof.Batch + " " + wof.ChannelNo + " " + wof.MaterialName + " " + wof.SetValue.ToString("0.0000"));
+
+            WorkOrderCompletionBarcodeModel wcbm = new WorkOrderCompletionBarcodeModel() { WorkOrderNo = "T-PC-4", Batch = 2, CurrentBatch = 2 };
+            wcbm.Barcode = new AutoScale.BLL.Forms.B_WeighingRecord().GetBarcode("P", "AWS_T-PC") + new AutoScale.BLL.Forms.B_WeighingRecord().GetBarcode("/", "AWS_T-PC");
+            wcbm.listWeighingRecordModels = new List<WeighingRecordModel>() { new WeighingRecordModel() { ChannelNo = "T-PC.01", MaterialNo = "T-PC-M1", SetValue = 2, WeighingValue = 2.05m } };
+            bWeighingRecord.AddRealTimeWeighingRecord(wcbm.listWeighingRecordModels);
+            bWeighingRecord.AddWeighingRecord(wcbm);
+            bWorkOrder.UpdateWorkOrderState("T-PC-4", (int)AutoScale.Model.Manual.E_OrderState.计量完成);
+
+            Assert.Equal("7.950", db.ExecuteScalar("select [Qty] from [t_Bucket] where [BucketNo]='T-PC.01'").ToString());
+            Assert.Equal("2 2.0500 1 P000001/000002", string.Join(" ", db.ExecuteDataTable("select [Batch],[WeighingValue],[IsOutside],[Barcode] from [t_WeighingRecord] where [WorkOrderNo]='T-PC-4'").Rows[0].ItemArray));
+            wof = ch.ConvertToList(bWorkOrder.GetWorkOrder("97").Tables[0]).Single();
+            Assert.Equal("T-PC-3 1", wof.WorkOrderNo + " " + wof.CurrentBatch);
             Clean();
         }
     }

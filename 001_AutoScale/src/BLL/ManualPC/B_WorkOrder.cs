@@ -45,18 +45,25 @@ namespace AutoScale.BLL.ManualPC
                 + "e.[MaterialNo] as [MaterialNO],p.[PartName] as [MaterialName],e.[BucketNo] as [BucketNO],e.[MaterialWeight] as [SetValue],e.[Tolerance],e.[EntryID] "
                 + "from [t_WorkOrder] w join [t_Formula] f on f.[GUID]=w.[FormulaGUID] join [t_FormulaEntry] e on e.[MFormulaGUID]=f.[GUID] left join [t_Parts] p on p.[PartNo]=e.[MaterialNo] "
                 + "where w.[OrderState]=@OrderState) d where d.[DenseRank]=1 order by d.[EntryID]", db.CreateParameter("@OrderState", int.Parse(OrderState)));
-            // 各列换成 FormulaDetail 属性的类型(两种数据库给出的整数/位类型不同)
+            DataSet ds = new DataSet();
+            ds.Tables.Add(Typed(dt, typeof(FormulaDetail)));
+            return ds;
+        }
+
+        /// <summary>
+        /// 各列换成模型同名属性的类型(两种数据库给出的整数/位类型不同, ConvertHelper 按类型原样赋值)
+        /// </summary>
+        internal static DataTable Typed(DataTable dt, Type model)
+        {
             DataTable typed = new DataTable();
             foreach (DataColumn c in dt.Columns)
             {
-                PropertyInfo p = typeof(FormulaDetail).GetProperty(c.ColumnName);
+                PropertyInfo p = model.GetProperty(c.ColumnName);
                 typed.Columns.Add(c.ColumnName, p != null ? p.PropertyType : c.DataType);
             }
             foreach (DataRow r in dt.Rows)
                 typed.Rows.Add(r.ItemArray);
-            DataSet ds = new DataSet();
-            ds.Tables.Add(typed);
-            return ds;
+            return typed;
         }
     }
 }

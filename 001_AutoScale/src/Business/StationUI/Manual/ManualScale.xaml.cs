@@ -15,6 +15,10 @@ using AutoScale.BLL.Manual;
 using AutoScale.BLL.Forms;
 using System.Data;
 using FatekProtocol = DeviceService.FatekProtocol;
+using AutoScale.Model;
+using AutoScale.Business.PropertyUI;
+using B_WorkOrder = AutoScale.BLL.Manual.B_WorkOrder;
+using PrintBarcode = AutoScale.Business.Common.SystemClass.PrintBarcode;
 
 namespace AutoScale.Business.StationUI.Manual
 {
