@@ -100,5 +100,20 @@ namespace AutoScale.Tests
             Assert.Equal("T-PC-3 1", wof.WorkOrderNo + " " + wof.CurrentBatch);
             Clean();
         }
+
+        /// <summary>
+        /// BarcodeScanSWS: a barcode of the part number alone opens the bucket that holds the part.
+        /// </summary>
+        [Fact]
+        public void PartNumberBarcodeGivesTheNumberOfItsBucketAndUnknownOrDisabledPartsGiveTheirAlarmCodes()
+        {
+            Clean();
+            db.ExecuteNonQuery("insert into [t_Parts]([PartNo],[PartName],[ValidFlag]) values('T-PC-M1','Salt',1),('T-PC-M2','Sugar',0),('T-PC-M3','Flour',1)");
+            db.ExecuteNonQuery("insert into [t_Bucket]([BucketNo],[Qty],[PartNo]) values('T-PC.07',1,'T-PC-M1'),('T-PC.08',1,'T-PC-M2')");
+            AutoScale.BLL.B_MainForm bMainForm = new AutoScale.BLL.B_MainForm();
+
+            Assert.Equal(new[] { 7, 94, 91, 91 }, new[] { "T-PC-M1", "T-PC-M2", "T-PC-M3", "T-PC-M9" }.Select(bMainForm.IsValidBarcodeOnlyPartNo));
+            Clean();
+        }
     }
 }
