@@ -16,7 +16,6 @@ using CustomScale.Business.CustomModel;
 using CustomScale.Business.CustomScale;
 using CustomScale.Business.SystemConfig;
 using CustomScale.Business.PropertyUI;
-using SubVanEx.Vanstone.AddressControl;
 using CustomScale.Business.Common.SystemManage.SystemEnum;
 
 namespace CustomScale

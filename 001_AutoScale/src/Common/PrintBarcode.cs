@@ -22,6 +22,27 @@ namespace Common
         public List<PrintCodeType> printCodeTypes { get; set; }
 
         /// <summary>
+        /// 打印: 把纸张、文字与条码送到 TSC 标签打印机(与 SystemClass.PrintBarcode 同一打印库)
+        /// </summary>
+        public void TSCBarcodePrint()
+        {
+            AutoScale.Business.Common.SystemClass.BaseTSCPrint.openport(PrintName);
+            if (printSetup != null)
+                AutoScale.Business.Common.SystemClass.BaseTSCPrint.setup(printSetup.Width, printSetup.Height, printSetup.Speed, printSetup.Density, printSetup.Sensor, printSetup.Vertical, printSetup.Pchar);
+            else
+                AutoScale.Business.Common.SystemClass.BaseTSCPrint.setup("76", "38", "4", "8", "0", "3", "0");
+            AutoScale.Business.Common.SystemClass.BaseTSCPrint.clearbuffer();
+            if (printWords != null)
+                foreach (PrintWord p in printWords)
+                    AutoScale.Business.Common.SystemClass.BaseTSCPrint.windowsfont(p.X, p.Y, p.FontHeight, p.Rotation, p.FontStype, p.FontUnderLine, p.FaceName, p.Content);
+            if (printCodes != null)
+                foreach (PrintCode p in printCodes)
+                    AutoScale.Business.Common.SystemClass.BaseTSCPrint.barcode(p.X, p.Y, p.CodeType, p.Height, p.Readable, p.Rotation, p.Narrow, p.Wide, p.Code);
+            AutoScale.Business.Common.SystemClass.BaseTSCPrint.printlabel("1", PrintQty.ToString());
+            AutoScale.Business.Common.SystemClass.BaseTSCPrint.closeport();
+        }
+
+        /// <summary>
         /// 纸张设定
         /// </summary>
         public class PrintSetup

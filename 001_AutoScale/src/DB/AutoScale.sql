@@ -590,3 +590,45 @@ CREATE TABLE [t_WorkOrderElmeRen] (
     [Speed] INT NULL,
     [RealTimeValue] DECIMAL(18,4) NULL
 );
+-- Line control of part 006 (CustomScale): real-time weighings per bucket (kg; B_WeighingRecord.AddRealTimeWeighingRecord),
+-- scale checks (B_WeighingRecord.SaveScaleCheckDataToDB), barcode serial numbers per key and day head
+-- (B_WeighingRecord.GetBarcode/GetPrintBarcode), material barcodes scanned into a bucket (B_MainForm.AddBarcodeToBucket)
+CREATE TABLE [t_RealTimeWeighingRecord] (
+    [WorkOrderNo] NVARCHAR(50) NULL,
+    [Batch] INT NULL,
+    [ChannelNo] NVARCHAR(20) NULL,
+    [MaterialNo] NVARCHAR(50) NULL,
+    [WeighingValue] DECIMAL(18,4) NULL,
+    [WeighingTime] DATETIME NULL
+);
+CREATE TABLE [t_ScaleCheck] (
+    [ScaleNo] NVARCHAR(20) NULL,
+    [Tolerance] NVARCHAR(20) NULL,
+    [StandardValue] NVARCHAR(20) NULL,
+    [RealValue] NVARCHAR(20) NULL,
+    [StartTime] DATETIME NULL,
+    [EndTime] DATETIME NULL
+);
+CREATE TABLE [t_BarcodeSerial] (
+    [SerialKey] NVARCHAR(100) NOT NULL,
+    [SerialHead] NVARCHAR(20) NOT NULL,
+    [SerialNo] INT NOT NULL,
+    PRIMARY KEY ([SerialKey], [SerialHead])
+);
+CREATE TABLE [t_BucketBarcode] (
+    [Barcode] NVARCHAR(50) NULL,
+    [BucketNo] NVARCHAR(20) NULL,
+    [Operator] NVARCHAR(100) NULL,
+    [ScanTime] DATETIME NULL
+);
+-- default feeding parameters per channel ("NO.01", kg) of the factory settings: B_SystemConfig.GetMachineDefaultParameter/SaveMachineParameter
+CREATE TABLE [t_MachineParameter] (
+    [pid] INT NOT NULL PRIMARY KEY,
+    [ChannelNo] NVARCHAR(20) NOT NULL,
+    [Speed2] DECIMAL(18,4) NULL,
+    [Speed3] DECIMAL(18,4) NULL,
+    [Inching] DECIMAL(18,4) NULL,
+    [DropDiff] DECIMAL(18,4) NULL,
+    [Tolerance] DECIMAL(18,4) NULL,
+    [UpdateTime] DATETIME NULL
+);

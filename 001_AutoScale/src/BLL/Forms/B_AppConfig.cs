@@ -15,5 +15,16 @@ namespace AutoScale.BLL.Forms
         {
             return new DB().ExecuteDataTable("select [ConfigKey],[ConfigValue],[Notes] from [t_AppConfig] order by [ConfigKey]");
         }
+
+        /// <summary>
+        /// 存程序参数的值(ConfigKey, ConfigValue 两列)
+        /// </summary>
+        public void SaveAppConfig(DataTable dt)
+        {
+            DB db = new DB();
+            foreach (DataRow dr in dt.Rows)
+                db.ExecuteNonQuery("update [t_AppConfig] set [ConfigValue]=@ConfigValue where [ConfigKey]=@ConfigKey",
+                    db.CreateParameter("@ConfigValue", dr["ConfigValue"]), db.CreateParameter("@ConfigKey", dr["ConfigKey"]));
+        }
     }
 }

@@ -1,0 +1,93 @@
+using System;
+using System.Data;
+using AutoScale.Model;
+using UserAuthority.dbHelper;
+
+namespace AutoScale.BLL.Forms
+{
+    /// <summary>
+    /// 称量记录: 计量线(CustomScale 的线控件)的实时记录、校秤记录与条码流水号
+    /// </summary>
+    public partial class B_WeighingRecord
+    {
+        /// <summary>
+        /// 一通道一次计量的实时记录(kg), 并从该料桶(ChannelNo "NO.01")存量中扣除
+        /// </summary>
+        public void AddRealTimeWeighingRecord(WeighingRecordModel model)
+        {
+            DB db = new DB();
+            db.ExecuteNonQuery("insert into [t_RealTimeWeighingRecord]([WorkOrderNo],[Batch],[ChannelNo],[MaterialNo],[WeighingValue],[WeighingTime]) values(@WorkOrderNo,@Batch,@ChannelNo,@MaterialNo,@WeighingValue,@WeighingTime)",
+                db.CreateParameter("@WorkOrderNo", model.WorkOrderNo), db.CreateParameter("@Batch", model.Batch), db.CreateParameter("@ChannelNo", model.ChannelNo),
+                db.CreateParameter("@MaterialNo", model.MaterialNo), db.CreateParameter("@WeighingValue", model.WeighingValue), db.CreateParameter("@WeighingTime", DateTime.Now));
+            db.ExecuteNonQuery("update [t_Bucket] set [Qty]=[Qty]-@WeighingValue,[EditTime]=@Now where [BucketNo]=@BucketNo",
+                db.CreateParameter("@WeighingValue", model.WeighingValue), db.CreateParameter("@Now", DateTime.Now), db.CreateParameter("@BucketNo", model.ChannelNo));
+        }
+
+        /// <summary>
+        /// 校秤记录: IsUpdateEndTime 为 false 时新记一笔, 为 true 时写该秤最近一笔的实重与结束时间(ISCheck 不用)
+        /// </summary>
+        public void SaveScaleCheckDataToDB(ScaleCheckModel scm, bool IsUpdateEndTime, bool ISCheck = false)
+        {
+            DB db = new DB();
+            if (IsUpdateEndTime)
+                db.ExecuteNonQuery("update [t_ScaleCheck] set [RealValue]=@RealValue,[EndTime]=@EndTime where [ScaleNo]=@ScaleNo and [StartTime]=(select max([StartTime]) from (select [StartTime] from [t_ScaleCheck] where [ScaleNo]=@ScaleNo) s)",
+                    db.CreateParameter("@RealValue", scm.RealValue), db.CreateParameter("@EndTime", scm.EndTime), db.CreateParameter("@ScaleNo", scm.ScaleNo));
+            else
+                db.ExecuteNonQuery("insert into [t_ScaleCheck]([ScaleNo],[Tolerance],[StandardValue],[RealValue],[StartTime],[EndTime]) values(@ScaleNo,@Tolerance,@StandardValue,@RealValue,@StartTime,@EndTime)",
+                    db.CreateParameter("@ScaleNo", scm.ScaleNo), db.CreateParameter("@Tolerance", scm.Tolerance), db.CreateParameter("@StandardValue", scm.StandardValue),
+                    db.CreateParameter("@RealValue", scm.RealValue), db.CreateParameter("@StartTime", scm.StartTime), db.CreateParameter("@EndTime", scm.EndTime));
+        }
+
+        /// <summary>
+        /// 批次条码: Head + 当天 yyyyMMdd + 流水号 SerialKey 当天的下一个号(4 位)
+        /// </summary>
+        public string GetBarcode(string Head, string SerialKey)
+        {
+            string day = DateTime.Now.ToString("yyyyMMdd");
+            return Head + day + NextSerial(SerialKey, day).ToString("0000");
+        }
+
+        /// <summary>
+        /// 标签条码的时间段与流水号: 表0 一行, headTime(今天, 按 SQL Server 日期样式 Format, 如 12 为 yyMMdd)
+        /// 与 serialnumber(条码内容 Text 在此时间段的下一个号)
+        /// </summary>
+        public DataSet GetPrintBarcode(string Format, string Text)
+        {
+            string f;
+            switch (Format)
+            {
+                case "11": f = "yy/MM/dd"; break;
+                case "111": f = "yyyy/MM/dd"; break;
+                case "112": f = "yyyyMMdd"; break;
+                case "23": f = "yyyy-MM-dd"; break;
+                default: f = "yyMMdd"; break;
+            }
+            string headTime = DateTime.Now.ToString(f);
+            DataTable dt = new DataTable();
+            dt.Columns.Add("headTime", typeof(string));
+            dt.Columns.Add("serialnumber", typeof(int));
+            dt.Rows.Add(headTime, NextSerial(Text, headTime));
+            DataSet ds = new DataSet();
+            ds.Tables.Add(dt);
+            return ds;
+        }
+
+        /// <summary>
+        /// 流水号表 t_BarcodeSerial: SerialKey 在 SerialHead 下的下一个号, 从 1 起
+        /// </summary>
+        static int NextSerial(string SerialKey, string SerialHead)
+        {
+            DB db = new DB();
+            object last = db.ExecuteScalar("select [SerialNo] from [t_BarcodeSerial] where [SerialKey]=@SerialKey and [SerialHead]=@SerialHead",
+                db.CreateParameter("@SerialKey", SerialKey), db.CreateParameter("@SerialHead", SerialHead));
+            int next = last == null || last == DBNull.Value ? 1 : Convert.ToInt32(last) + 1;
+            if (next == 1)
+                db.ExecuteNonQuery("insert into [t_BarcodeSerial]([SerialKey],[SerialHead],[SerialNo]) values(@SerialKey,@SerialHead,1)",
+                    db.CreateParameter("@SerialKey", SerialKey), db.CreateParameter("@SerialHead", SerialHead));
+            else
+                db.ExecuteNonQuery("update [t_BarcodeSerial] set [SerialNo]=@SerialNo where [SerialKey]=@SerialKey and [SerialHead]=@SerialHead",
+                    db.CreateParameter("@SerialNo", next), db.CreateParameter("@SerialKey", SerialKey), db.CreateParameter("@SerialHead", SerialHead));
+            return next;
+        }
+    }
+}
