@@ -38,6 +38,7 @@ namespace DeviceServiceEx.Device
     public class Group<T> where T : Item
     {
         public List<T> ListItems { get; set; }
+        public List<T> listItems { get { return ListItems; } }
         public string Name { get; set; }
         public bool Read { get; set; }
         public bool Write { get; set; }

@@ -115,6 +115,7 @@ namespace CustomScale.Business.CustomScale
             try
             {
                 this.systemSetting = systemSetting;
+                isFormulaWrite = isBucketWeighingRead = isPCControlReset = isPause = isAuto_Manual = isPCAlarm = isNextMeasuringFlag = isManualMeasuringSignal = isBarcodeCodeScanning = true;
                 //创建并获取OPC Server Connect对象
                 IOPCServer = OPCSystemSetting.IOPCServer;
 
@@ -443,9 +444,9 @@ namespace CustomScale.Business.CustomScale
                     // returns null and the task throws; that exception is not caught by the outer
                     // try, so the ready flag stays false.
                     Item[] Items = new Item[2];
-                    Items[0] = this.IOPCGroupFormula.DeviceGroup.listItems.Where(t => t.Value == DebugValue.PC_ManualMeasuringSignal).FirstOrDefault();
+                    Items[0] = this.IOPCGroupFormula.DeviceGroup.listItems.Where(t => t.Name == DebugValue.PC_ManualMeasuringSignal).FirstOrDefault();
                     Items[0].Value = ManualMeasuringFlag;
-                    Items[1] = this.IOPCGroupFormula.DeviceGroup.listItems.Where(t => t.Value == DebugValue.PC_ManualConfirmFinish).FirstOrDefault();
+                    Items[1] = this.IOPCGroupFormula.DeviceGroup.listItems.Where(t => t.Name == DebugValue.PC_ManualConfirmFinish).FirstOrDefault();
                     Items[1].Value = (int)ValueEnum.FALSE;
 
                     this.IOPCGroupFormula.Write(Items, null);

@@ -11,6 +11,7 @@ using System.Threading.Tasks;
 using DeviceServiceEx.Handshake;
 using DeviceServiceEx.NetWork;
 using DeviceServiceEx.NetWork.ReceiveEvent;
+using ReceiveEvent = DeviceServiceEx.NetWork.ReceiveEvent;
 
 namespace CustomScale.Business.CustomScale
 {
@@ -40,7 +41,7 @@ namespace CustomScale.Business.CustomScale
                                }
                                catch (Exception ex)
                                {
-                                   Log.GetIns().WriteErrorLog(ex, Common.Log.LogType.COMMUNICATE);
+                                   Log.GetIns().WriteErrorLog(ex, Log.LogType.COMMUNICATE);
                                }
                            });
 
@@ -56,7 +57,7 @@ namespace CustomScale.Business.CustomScale
             }
             catch (Exception ex)
             {
-                Log.GetIns().WriteErrorLog(ex, Common.Log.LogType.COMMUNICATE);
+                Log.GetIns().WriteErrorLog(ex, Log.LogType.COMMUNICATE);
             }
         }
 
@@ -75,7 +76,7 @@ namespace CustomScale.Business.CustomScale
 
                 arrLog = new ArrayList();
                 arrLog.Add("获取重量失败,超时");
-                Log.GetIns().WriteReadmeLog(arrLog, Common.Log.LogType.CUSTOM, IDeviceChannel.Name + IDeviceChannel.LineNo);
+                Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.CUSTOM, IDeviceChannel.Name + IDeviceChannel.LineNo);
 
                 // A timeout starts a new read instead of giving up, so a missing reply keeps
                 // repeating the read.
@@ -83,7 +84,7 @@ namespace CustomScale.Business.CustomScale
             }
             catch (Exception ex)
             {
-                Log.GetIns().WriteErrorLog(ex, Common.Log.LogType.COMMUNICATE);
+                Log.GetIns().WriteErrorLog(ex, Log.LogType.COMMUNICATE);
             }
         }
 
@@ -176,7 +177,7 @@ namespace CustomScale.Business.CustomScale
                                }
                                catch (Exception ex)
                                {
-                                   Log.GetIns().WriteErrorLog(ex, Common.Log.LogType.COMMUNICATE);
+                                   Log.GetIns().WriteErrorLog(ex, Log.LogType.COMMUNICATE);
                                }
                            });
 
@@ -191,7 +192,7 @@ namespace CustomScale.Business.CustomScale
             }
             catch (Exception ex)
             {
-                Log.GetIns().WriteErrorLog(ex, Common.Log.LogType.COMMUNICATE);
+                Log.GetIns().WriteErrorLog(ex, Log.LogType.COMMUNICATE);
             }
         }
 
@@ -221,14 +222,14 @@ namespace CustomScale.Business.CustomScale
                         }
                         catch (Exception ex)
                         {
-                            Log.GetIns().WriteErrorLog(ex, Common.Log.LogType.COMMUNICATE);
+                            Log.GetIns().WriteErrorLog(ex, Log.LogType.COMMUNICATE);
                         }
                     });
                 task.Start();
             }
             catch (Exception ex)
             {
-                Log.GetIns().WriteErrorLog(ex, Common.Log.LogType.COMMUNICATE);
+                Log.GetIns().WriteErrorLog(ex, Log.LogType.COMMUNICATE);
             }
         }
 
@@ -255,7 +256,7 @@ namespace CustomScale.Business.CustomScale
                 {
                     arrLog = new ArrayList();
                     arrLog.Add("获取计量通重量成功，更新队列中相对应的桶的计量重量");
-                    Log.GetIns().WriteReadmeLog(arrLog, Common.Log.LogType.CUSTOM, "Measuring");
+                    Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.CUSTOM, "Measuring");
 
                     Dictionary<int, double> dDictItemValues = new Dictionary<int, double>();
                     // Only the first item is used, since each per-bucket group holds exactly one.
@@ -275,7 +276,7 @@ namespace CustomScale.Business.CustomScale
                 {
                     arrLog = new ArrayList();
                     arrLog.Add("获取计量通重量失败");
-                    Log.GetIns().WriteReadmeLog(arrLog, Common.Log.LogType.CUSTOM, "Measuring");
+                    Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.CUSTOM, "Measuring");
 
                     // The retry runs again on every failure, with no count or delay, until a read
                     // succeeds or throws.
@@ -284,7 +285,7 @@ namespace CustomScale.Business.CustomScale
             }
             catch (Exception ex)
             {
-                Log.GetIns().WriteErrorLog(ex, Common.Log.LogType.COMMUNICATE);
+                Log.GetIns().WriteErrorLog(ex, Log.LogType.COMMUNICATE);
             }
         }
 
@@ -313,11 +314,11 @@ namespace CustomScale.Business.CustomScale
                                {
                                    //Custom
                                    IPCRequestHandshakeSystemRun = IOPCServer.CreatePCRequestHandshake(IDeviceChannel, "SystemRun");
-                                   IPCRequestHandshakeSystemRun.DeviceActionComplete += new DeviceActionEventArgs(IPCRequestHandshakeSystemRun_DeviceActionComplete);
+                                   IPCRequestHandshakeSystemRun.DeviceActionComplete += new ReceiveEvent.DeviceActionEventArgs(IPCRequestHandshakeSystemRun_DeviceActionComplete);
                                }
                                catch (Exception ex)
                                {
-                                   Log.GetIns().WriteErrorLog(ex, Common.Log.LogType.COMMUNICATE);
+                                   Log.GetIns().WriteErrorLog(ex, Log.LogType.COMMUNICATE);
                                }
                            });
 
@@ -332,7 +333,7 @@ namespace CustomScale.Business.CustomScale
             }
             catch (Exception ex)
             {
-                Log.GetIns().WriteErrorLog(ex, Common.Log.LogType.COMMUNICATE);
+                Log.GetIns().WriteErrorLog(ex, Log.LogType.COMMUNICATE);
             }
         }
 
@@ -352,13 +353,13 @@ namespace CustomScale.Business.CustomScale
                             {
                                 arrLog = new ArrayList();
                                 arrLog.Add("PC 启动设备");
-                                Log.GetIns().WriteReadmeLog(arrLog, Common.Log.LogType.CUSTOM, IDeviceChannel.Name + IDeviceChannel.LineNo);
+                                Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.CUSTOM, IDeviceChannel.Name + IDeviceChannel.LineNo);
 
                                 IPCRequestHandshakeSystemRun.DeviceAction();
                             }
                             catch (Exception ex)
                             {
-                                Log.GetIns().WriteErrorLog(ex, Common.Log.LogType.COMMUNICATE);
+                                Log.GetIns().WriteErrorLog(ex, Log.LogType.COMMUNICATE);
                             }
                         });
                     task.Start();
@@ -366,7 +367,7 @@ namespace CustomScale.Business.CustomScale
             }
             catch (Exception ex)
             {
-                Log.GetIns().WriteErrorLog(ex, Common.Log.LogType.COMMUNICATE);
+                Log.GetIns().WriteErrorLog(ex, Log.LogType.COMMUNICATE);
             }
         }
 
@@ -380,7 +381,7 @@ namespace CustomScale.Business.CustomScale
             {
                 arrLog = new ArrayList();
                 arrLog.Add("PC 启动设备 Complete");
-                Log.GetIns().WriteReadmeLog(arrLog, Common.Log.LogType.CUSTOM, IDeviceChannel.Name + IDeviceChannel.LineNo);
+                Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.CUSTOM, IDeviceChannel.Name + IDeviceChannel.LineNo);
 
                 //扩展
                 if (aip != null)
@@ -392,7 +393,7 @@ namespace CustomScale.Business.CustomScale
             }
             catch (Exception ex)
             {
-                Log.GetIns().WriteErrorLog(ex, Common.Log.LogType.COMMUNICATE);
+                Log.GetIns().WriteErrorLog(ex, Log.LogType.COMMUNICATE);
             }
         }
         #endregion 启动
@@ -430,7 +431,7 @@ namespace CustomScale.Business.CustomScale
 
                                    //Custom
                                    IPCRequestHandshakeSystemReset = IOPCServer.CreatePCRequestHandshake(IDeviceChannel, "SystemReset");
-                                   IPCRequestHandshakeSystemReset.DeviceActionComplete += new DeviceActionEventArgs(IPCRequestHandshakeSystemReset_DeviceActionComplete);
+                                   IPCRequestHandshakeSystemReset.DeviceActionComplete += new ReceiveEvent.DeviceActionEventArgs(IPCRequestHandshakeSystemReset_DeviceActionComplete);
 
                                    // This first reset runs only if isPCControlReset is already
                                    // true at this point; otherwise SystemReset just logs that a
@@ -439,7 +440,7 @@ namespace CustomScale.Business.CustomScale
                                }
                                catch (Exception ex)
                                {
-                                   Log.GetIns().WriteErrorLog(ex, Common.Log.LogType.COMMUNICATE);
+                                   Log.GetIns().WriteErrorLog(ex, Log.LogType.COMMUNICATE);
                                }
                            });
 
@@ -454,7 +455,7 @@ namespace CustomScale.Business.CustomScale
             }
             catch (Exception ex)
             {
-                Log.GetIns().WriteErrorLog(ex, Common.Log.LogType.COMMUNICATE);
+                Log.GetIns().WriteErrorLog(ex, Log.LogType.COMMUNICATE);
             }
         }
 
@@ -473,7 +474,7 @@ namespace CustomScale.Business.CustomScale
                 {
                     arrLog = new ArrayList();
                     arrLog.Add("初始化所有点位过程中........");
-                    Log.GetIns().WriteReadmeLog(arrLog, Common.Log.LogType.CUSTOM, IDeviceChannel.Name + IDeviceChannel.LineNo);
+                    Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.CUSTOM, IDeviceChannel.Name + IDeviceChannel.LineNo);
 
                     return;
                 }
@@ -484,7 +485,7 @@ namespace CustomScale.Business.CustomScale
                         {
                             arrLog = new ArrayList();
                             arrLog.Add("开始复归初始化所有点位");
-                            Log.GetIns().WriteReadmeLog(arrLog, Common.Log.LogType.CUSTOM, IDeviceChannel.Name + IDeviceChannel.LineNo);
+                            Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.CUSTOM, IDeviceChannel.Name + IDeviceChannel.LineNo);
                             // The flag is cleared inside the task, so two calls arriving together
                             // can both pass the check above before either clears it.
                             isPCControlReset = false;
@@ -504,14 +505,14 @@ namespace CustomScale.Business.CustomScale
 
                             arrLog = new ArrayList();
                             arrLog.Add("复归初始化所有点位结束");
-                            Log.GetIns().WriteReadmeLog(arrLog, Common.Log.LogType.CUSTOM, IDeviceChannel.Name + IDeviceChannel.LineNo);
+                            Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.CUSTOM, IDeviceChannel.Name + IDeviceChannel.LineNo);
                         }
                         catch (Exception ex)
                         {
                             // On an exception the gate is reopened so a later reset can run. The
                             // watchdog started above is not stopped here.
                             isPCControlReset = true;
-                            Log.GetIns().WriteErrorLog(ex, Common.Log.LogType.COMMUNICATE);
+                            Log.GetIns().WriteErrorLog(ex, Log.LogType.COMMUNICATE);
                         }
                     });
 
@@ -520,7 +521,7 @@ namespace CustomScale.Business.CustomScale
             catch (Exception ex)
             {
                 isPCControlReset = true;
-                Log.GetIns().WriteErrorLog(ex, Common.Log.LogType.COMMUNICATE);
+                Log.GetIns().WriteErrorLog(ex, Log.LogType.COMMUNICATE);
             }
         }
         /// <summary>
@@ -540,7 +541,7 @@ namespace CustomScale.Business.CustomScale
                 {
                     arrLog = new ArrayList();
                     arrLog.Add("PC复归初始化所有点位 成功");
-                    Log.GetIns().WriteReadmeLog(arrLog, Common.Log.LogType.CUSTOM, IDeviceChannel.Name + IDeviceChannel.LineNo);
+                    Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.CUSTOM, IDeviceChannel.Name + IDeviceChannel.LineNo);
 
                     //扩展
                     if (air != null)
@@ -553,7 +554,7 @@ namespace CustomScale.Business.CustomScale
                 {
                     arrLog = new ArrayList();
                     arrLog.Add("PC复归初始化所有点位 失败");
-                    Log.GetIns().WriteReadmeLog(arrLog, Common.Log.LogType.CUSTOM, IDeviceChannel.Name + IDeviceChannel.LineNo);
+                    Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.CUSTOM, IDeviceChannel.Name + IDeviceChannel.LineNo);
                     // A failed write starts another full reset straight away, and the watchdog
                     // restarts with it.
                     SystemReset();
@@ -561,7 +562,7 @@ namespace CustomScale.Business.CustomScale
             }
             catch (Exception ex)
             {
-                Log.GetIns().WriteErrorLog(ex, Common.Log.LogType.COMMUNICATE);
+                Log.GetIns().WriteErrorLog(ex, Log.LogType.COMMUNICATE);
             }
         }
 
@@ -579,13 +580,13 @@ namespace CustomScale.Business.CustomScale
 
                 arrLog = new ArrayList();
                 arrLog.Add("PC复归初始化所有点位 失败,超时");
-                Log.GetIns().WriteReadmeLog(arrLog, Common.Log.LogType.CUSTOM, IDeviceChannel.Name + IDeviceChannel.LineNo);
+                Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.CUSTOM, IDeviceChannel.Name + IDeviceChannel.LineNo);
 
                 SystemReset();
             }
             catch (Exception ex)
             {
-                Log.GetIns().WriteErrorLog(ex, Common.Log.LogType.COMMUNICATE);
+                Log.GetIns().WriteErrorLog(ex, Log.LogType.COMMUNICATE);
             }
         }
 
@@ -607,13 +608,13 @@ namespace CustomScale.Business.CustomScale
                             {
                                 arrLog = new ArrayList();
                                 arrLog.Add("PC 启动复归");
-                                Log.GetIns().WriteReadmeLog(arrLog, Common.Log.LogType.CUSTOM, IDeviceChannel.Name + IDeviceChannel.LineNo);
+                                Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.CUSTOM, IDeviceChannel.Name + IDeviceChannel.LineNo);
 
                                 IPCRequestHandshakeSystemReset.DeviceAction();
                             }
                             catch (Exception ex)
                             {
-                                Log.GetIns().WriteErrorLog(ex, Common.Log.LogType.COMMUNICATE);
+                                Log.GetIns().WriteErrorLog(ex, Log.LogType.COMMUNICATE);
                             }
                         });
                     task.Start();
@@ -621,7 +622,7 @@ namespace CustomScale.Business.CustomScale
             }
             catch (Exception ex)
             {
-                Log.GetIns().WriteErrorLog(ex, Common.Log.LogType.COMMUNICATE);
+                Log.GetIns().WriteErrorLog(ex, Log.LogType.COMMUNICATE);
             }
         }
 
@@ -635,7 +636,7 @@ namespace CustomScale.Business.CustomScale
             {
                 arrLog = new ArrayList();
                 arrLog.Add("PC 复归完成 Complete");
-                Log.GetIns().WriteReadmeLog(arrLog, Common.Log.LogType.CUSTOM, IDeviceChannel.Name + IDeviceChannel.LineNo);
+                Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.CUSTOM, IDeviceChannel.Name + IDeviceChannel.LineNo);
 
                 //扩展
                 if (aiq != null)
@@ -647,7 +648,7 @@ namespace CustomScale.Business.CustomScale
             }
             catch (Exception ex)
             {
-                Log.GetIns().WriteErrorLog(ex, Common.Log.LogType.COMMUNICATE);
+                Log.GetIns().WriteErrorLog(ex, Log.LogType.COMMUNICATE);
             }
         }
         #endregion
@@ -678,7 +679,7 @@ namespace CustomScale.Business.CustomScale
                                }
                                catch (Exception ex)
                                {
-                                   Log.GetIns().WriteErrorLog(ex, Common.Log.LogType.COMMUNICATE);
+                                   Log.GetIns().WriteErrorLog(ex, Log.LogType.COMMUNICATE);
                                }
                            });
 
@@ -693,7 +694,7 @@ namespace CustomScale.Business.CustomScale
             }
             catch (Exception ex)
             {
-                Log.GetIns().WriteErrorLog(ex, Common.Log.LogType.COMMUNICATE);
+                Log.GetIns().WriteErrorLog(ex, Log.LogType.COMMUNICATE);
             }
         }
 
@@ -711,7 +712,7 @@ namespace CustomScale.Business.CustomScale
                 {
                     arrLog = new ArrayList();
                     arrLog.Add("写入暂停值过程中........");
-                    Log.GetIns().WriteReadmeLog(arrLog, Common.Log.LogType.CUSTOM, IDeviceChannel.Name + IDeviceChannel.LineNo);
+                    Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.CUSTOM, IDeviceChannel.Name + IDeviceChannel.LineNo);
 
                     return;
                 }
@@ -727,7 +728,7 @@ namespace CustomScale.Business.CustomScale
                         catch (Exception ex)
                         {
                             isPause = true;
-                            Log.GetIns().WriteErrorLog(ex, Common.Log.LogType.COMMUNICATE);
+                            Log.GetIns().WriteErrorLog(ex, Log.LogType.COMMUNICATE);
                         }
                     });
 
@@ -736,7 +737,7 @@ namespace CustomScale.Business.CustomScale
             catch (Exception ex)
             {
                 isPause = true;
-                Log.GetIns().WriteErrorLog(ex, Common.Log.LogType.COMMUNICATE);
+                Log.GetIns().WriteErrorLog(ex, Log.LogType.COMMUNICATE);
             }
         }
         void IOPCGroupPause_AsyncWriteComplete(DeviceServiceEx.Device.Item[] ItemValues, object requestHandle)
@@ -758,14 +759,14 @@ namespace CustomScale.Business.CustomScale
                     {
                         arrLog = new ArrayList();
                         arrLog.Add("PC 暂停 True 成功");
-                        Log.GetIns().WriteReadmeLog(arrLog, Common.Log.LogType.CUSTOM, IDeviceChannel.Name + IDeviceChannel.LineNo);
+                        Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.CUSTOM, IDeviceChannel.Name + IDeviceChannel.LineNo);
    
                     }
                     else
                     {
                         arrLog = new ArrayList();
                         arrLog.Add("PC 暂停 False 成功");
-                        Log.GetIns().WriteReadmeLog(arrLog, Common.Log.LogType.CUSTOM, IDeviceChannel.Name + IDeviceChannel.LineNo);
+                        Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.CUSTOM, IDeviceChannel.Name + IDeviceChannel.LineNo);
                     }
                 }
                 else
@@ -774,7 +775,7 @@ namespace CustomScale.Business.CustomScale
             }
             catch (Exception ex)
             {
-                Log.GetIns().WriteErrorLog(ex, Common.Log.LogType.COMMUNICATE);
+                Log.GetIns().WriteErrorLog(ex, Log.LogType.COMMUNICATE);
             }
         }
         #endregion 暂停
@@ -804,7 +805,7 @@ namespace CustomScale.Business.CustomScale
                                }
                                catch (Exception ex)
                                {
-                                   Log.GetIns().WriteErrorLog(ex, Common.Log.LogType.COMMUNICATE);
+                                   Log.GetIns().WriteErrorLog(ex, Log.LogType.COMMUNICATE);
                                }
                            });
 
@@ -819,7 +820,7 @@ namespace CustomScale.Business.CustomScale
             }
             catch (Exception ex)
             {
-                Log.GetIns().WriteErrorLog(ex, Common.Log.LogType.COMMUNICATE);
+                Log.GetIns().WriteErrorLog(ex, Log.LogType.COMMUNICATE);
             }
         }
 
@@ -842,7 +843,7 @@ namespace CustomScale.Business.CustomScale
                         catch (Exception ex)
                         {
                             isAuto_Manual = true;
-                            Log.GetIns().WriteErrorLog(ex, Common.Log.LogType.COMMUNICATE);
+                            Log.GetIns().WriteErrorLog(ex, Log.LogType.COMMUNICATE);
                         }
                     });
 
@@ -851,7 +852,7 @@ namespace CustomScale.Business.CustomScale
             catch (Exception ex)
             {
                 isAuto_Manual = true;
-                Log.GetIns().WriteErrorLog(ex, Common.Log.LogType.COMMUNICATE);
+                Log.GetIns().WriteErrorLog(ex, Log.LogType.COMMUNICATE);
             }
         }
         void IOPCGroupAuto_Manual_AsyncWriteComplete(DeviceServiceEx.Device.Item[] ItemValues, object requestHandle)
@@ -868,7 +869,7 @@ namespace CustomScale.Business.CustomScale
                 {
                     arrLog = new ArrayList();
                     arrLog.Add("PC手自动切换 成功");
-                    Log.GetIns().WriteReadmeLog(arrLog, Common.Log.LogType.CUSTOM);
+                    Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.CUSTOM);
                 }
                 else
                 {
@@ -876,7 +877,7 @@ namespace CustomScale.Business.CustomScale
             }
             catch (Exception ex)
             {
-                Log.GetIns().WriteErrorLog(ex, Common.Log.LogType.COMMUNICATE);
+                Log.GetIns().WriteErrorLog(ex, Log.LogType.COMMUNICATE);
             }
         }
         #endregion 手自动切换
@@ -906,7 +907,7 @@ namespace CustomScale.Business.CustomScale
                                }
                                catch (Exception ex)
                                {
-                                   Log.GetIns().WriteErrorLog(ex, Common.Log.LogType.COMMUNICATE);
+                                   Log.GetIns().WriteErrorLog(ex, Log.LogType.COMMUNICATE);
                                }
                            });
 
@@ -921,7 +922,7 @@ namespace CustomScale.Business.CustomScale
             }
             catch (Exception ex)
             {
-                Log.GetIns().WriteErrorLog(ex, Common.Log.LogType.COMMUNICATE);
+                Log.GetIns().WriteErrorLog(ex, Log.LogType.COMMUNICATE);
             }
         }
 
@@ -939,7 +940,7 @@ namespace CustomScale.Business.CustomScale
                 {
                     arrLog = new ArrayList();
                     arrLog.Add("写入报警值过程中........");
-                    Log.GetIns().WriteReadmeLog(arrLog, Common.Log.LogType.CUSTOM);
+                    Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.CUSTOM);
 
                     return;
                 }
@@ -957,7 +958,7 @@ namespace CustomScale.Business.CustomScale
                             // Reopens the gate after an exception so later alarm writes are
                             // accepted.
                             isPCAlarm = true;
-                            Log.GetIns().WriteErrorLog(ex, Common.Log.LogType.COMMUNICATE);
+                            Log.GetIns().WriteErrorLog(ex, Log.LogType.COMMUNICATE);
                         }
                     });
 
@@ -966,7 +967,7 @@ namespace CustomScale.Business.CustomScale
             catch (Exception ex)
             {
                 isPCAlarm = true;
-                Log.GetIns().WriteErrorLog(ex, Common.Log.LogType.COMMUNICATE);
+                Log.GetIns().WriteErrorLog(ex, Log.LogType.COMMUNICATE);
             }
         }
         #endregion 报警

@@ -69,7 +69,12 @@ namespace CustomScale.Business.Common.SystemManage.SystemEnum
         [Description("进空桶")]
         IntoTheEmptyBarrels = 4,
         [Description("计量结束")]
-        MeasurementEnd = 5
+        MeasurementEnd = 5,
+        //OPC 线路的三个下一次计量旗标点(SYS_FLAG_FRG/EWTC/BATC), NONE 为三点一起写
+        NONE,
+        FRG,
+        EWTC,
+        BATC
     }
 
     /// <summary>
