@@ -206,6 +206,15 @@ namespace DeviceOpcNetEx
             public void ReceiveOFF() { if (ReceiveOFFComplete != null) ReceiveOFFComplete("0"); }
             public void GetRequestOFF() { if (RequestOFFComplete != null) RequestOFFComplete("0"); }
             public void Refresh() { }
+            bool start, request;
+            public bool Start { get { return start; } set { Set(ref start, value); } }
+            public bool Request { get { return request; } set { Set(ref request, value); } }
+            void Set(ref bool point, bool value)
+            {
+                bool before = start && request;
+                point = value;
+                if (!before && start && request && DeviceActionComplete != null) DeviceActionComplete("1");
+            }
         }
     }
 }

@@ -34,5 +34,10 @@ namespace DeviceServiceEx.Handshake
         void ReceiveOFF();
         void GetRequestOFF();
         void Refresh();
+        /// <summary>
+        /// PLC 的启动与请求两点(由读到的实时值写入); 两点同时 ON 时触发 DeviceActionComplete
+        /// </summary>
+        bool Start { get; set; }
+        bool Request { get; set; }
     }
 }

@@ -160,4 +160,14 @@ namespace CustomScale.Business.Common.SystemManage.SystemEnum
         MachineAlarmSignalFortyOne, MachineAlarmSignalFortyTwo, MachineAlarmSignalFortyThree, MachineAlarmSignalFortyFour, MachineAlarmSignalFortyFive,
         MachineAlarmSignalFortySix, MachineAlarmSignalFortySeven, MachineAlarmSignalFortyEight, MachineAlarmSignalFortyNine, MachineAlarmSignalFifty
     }
+
+    /// <summary>
+    /// 通讯方式 SystemSetting.CommType(int)的值: 0 永宏 PLC(VELRINIXScale), 1 OPC(OPCScale), 2 子系统(VanScale)
+    /// </summary>
+    public static class CommTypeEnum
+    {
+        public const int YHComm = 0;
+        public const int OPCComm = 1;
+        public const int SubComm = 2;
+    }
 }
