@@ -36,7 +36,7 @@ namespace AutoScale.BLL.Forms
             DataTable dt = db.ExecuteDataTable("select [ChannelNo],[Speed2],[Speed3],[DropDiff] as [Drop],[Inching] as [Inch],[Tolerance] from [t_WorkOrderParameter] where [WorkOrderNo]=@WorkOrderNo order by [ChannelNo]",
                 db.CreateParameter("@WorkOrderNo", WorkOrderNo));
             AddConduitNo(dt);
-            dt.Columns.Remove("ChannelNo");
+            dt.Columns["ChannelNo"].ColumnName = "ConduitSerialNo";
             dt.Columns["ConduitNo"].ColumnName = "ChannelNo";
             DataSet ds = new DataSet();
             ds.Tables.Add(dt);

@@ -257,6 +257,7 @@ namespace CustomScale.Business.SystemConfig
                         else
                         {
                             dgvBlankingWay.AutoGenerateColumns = false;
+                            dgvBlankingWay.DataSource = null;
                             dgvBlankingWay.DataSource = listConfigItems;
                             dgvBlankingWay.Refresh();
                         }
