@@ -18,7 +18,7 @@ using CustomScale.Business.PropertyUI;
 
 namespace CustomScale
 {
-    public class AScaleForABarrels : CustomTemplate
+    public class AScaleForABarrels : SwitchScale
     {
         /// <summary>
         /// 当一个控件的样式未被显式定义时，作为这个控件的一个隐式样式的 Key(类型type分类型添加进资源字典)
