@@ -870,6 +870,7 @@ namespace CustomScale
                                     fdm.IsJump = list.IsJump;
                                     fdm.LineNo = list.LineNo;
                                     fdm.MaterialNo = list.MaterialNo;
+                                    fdm.MaterialName = list.MaterialName;
                                     fdm.StartBatch = list.StartBatch;
                                     fdm.SetValue = list.SetValue;
                                     fdm.Speed1 = list.Speed1;
@@ -2247,6 +2248,10 @@ namespace CustomScale
                         fdm.DenseRank = item.DenseRank;
                         fdm.IsJump = item.IsJump;
                         fdm.LineNo = item.LineNo;
+                        fdm.LineNO = item.LineNO;
+                        fdm.ScaleConduitNo = item.ScaleConduitNo;
+                        fdm.ScaleConduitSerialNo = item.ScaleConduitSerialNo;
+                        fdm.MaterialName = item.MaterialName;
                         fdm.StartBatch = item.StartBatch;
                         fdm.SetValue = item.SetValue;
                         fdm.Speed1 = item.Speed1;

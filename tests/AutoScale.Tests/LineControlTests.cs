@@ -58,13 +58,16 @@ namespace AutoScale.Tests
             db.ExecuteNonQuery("delete from [t_WorkOrderParameter] where [WorkOrderNo] like 'LC-%'");
             db.ExecuteNonQuery("delete from [t_WorkOrder] where [WorkOrderNo] like 'LC-%'");
             db.ExecuteNonQuery("insert into [t_WorkOrder]([WorkOrderNo],[FormulaCode],[TargetBatchNum],[ProductNo],[FinishBatchNum],[OrderState],[CreateTime]) values('LC-NEW','F1',5,'P1',0,0,'2000-01-01'),('LC-RUN','F2',4,'P2',2,1,'2000-01-02')");
-            db.ExecuteNonQuery("insert into [t_WorkOrderParameter]([WorkOrderNo],[ChannelNo],[MaterialNo],[MaterialWeight],[Speed2],[Speed3],[Inching],[DropDiff],[Tolerance]) values('LC-RUN',3,'M3',1.5,0.1,0.05,0.01,0.02,0.03),('LC-NEW',1,'M1',2,0.1,0.05,0.01,0.02,0.03)");
+            db.ExecuteNonQuery("insert into [t_WorkOrderParameter]([WorkOrderNo],[ChannelNo],[MaterialNo],[MaterialWeight],[Speed2],[Speed3],[Inching],[DropDiff],[Tolerance]) values('LC-RUN',3,'LC-M3',1.5,0.1,0.05,0.01,0.02,0.03),('LC-NEW',1,'M1',2,0.1,0.05,0.01,0.02,0.03)");
+            db.ExecuteNonQuery("delete from [t_Parts] where [PartNo]='LC-M3'");
+            db.ExecuteNonQuery("insert into [t_Parts]([PartNo],[PartName]) values('LC-M3','Resin')");
             B_WorkOrder bll = new B_WorkOrder();
             DataRow first = bll.GetWorkOrder(0).Tables[0].Rows.Cast<DataRow>().First(r => r["WorkOrderNo"].ToString().StartsWith("LC-"));
             Assert.Equal("LC-RUN", first["WorkOrderNo"]);
             Assert.Equal("NO.03", first["ConduitNo"]);
             Assert.Equal(2, Convert.ToInt32(first["CurrentBatch"]));
             Assert.Equal(1.5m, Convert.ToDecimal(first["SetValue"]));
+            Assert.Equal("Resin", first["MaterialName"]);
             Assert.Equal("NO.03", bll.GetWorkOrderUpdateParameter("LC-RUN").Tables[0].Rows[0]["ChannelNo"]);
             bll.UpdateWorkOrderState("LC-RUN", 3);
             Assert.Equal("LC-NEW", bll.GetWorkOrder(0).Tables[0].Rows.Cast<DataRow>().First(r => r["WorkOrderNo"].ToString().StartsWith("LC-"))["WorkOrderNo"]);

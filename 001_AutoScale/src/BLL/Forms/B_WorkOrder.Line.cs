@@ -12,14 +12,14 @@ namespace AutoScale.BLL.Forms
         /// <summary>
         /// 待计量工单的各溜槽配方行(kg), 未完工(状态 1)的先续做, 其次是状态为 OrderState 的工单, 按建立时间.
         /// 列名即 CustomScale 的 FormulaDetailModel: WorkOrderNo, ProductNo, FormulaNo, Batch, CurrentBatch, StartBatch,
-        /// ConduitNo/BucketNo("NO.01"), MaterialNo, SetValue, Speed2, Speed3, Drop, Inch, Tolerance
+        /// ConduitNo/BucketNo("NO.01"), MaterialNo, MaterialName, SetValue, Speed2, Speed3, Drop, Inch, Tolerance
         /// </summary>
         public DataSet GetWorkOrder(int OrderState)
         {
             DB db = new DB();
             DataTable dt = db.ExecuteDataTable("select w.[WorkOrderNo],w.[ProductNo],w.[FormulaCode] as [FormulaNo],w.[TargetBatchNum] as [Batch],w.[FinishBatchNum] as [CurrentBatch],"
-                + "w.[FinishBatchNum] as [StartBatch],p.[ChannelNo],p.[MaterialNo],p.[MaterialWeight] as [SetValue],p.[Speed2],p.[Speed3],p.[DropDiff] as [Drop],p.[Inching] as [Inch],p.[Tolerance] "
-                + "from [t_WorkOrder] w inner join [t_WorkOrderParameter] p on p.[WorkOrderNo]=w.[WorkOrderNo] where w.[OrderState]=1 or w.[OrderState]=@OrderState "
+                + "w.[FinishBatchNum] as [StartBatch],p.[ChannelNo],p.[MaterialNo],m.[PartName] as [MaterialName],p.[MaterialWeight] as [SetValue],p.[Speed2],p.[Speed3],p.[DropDiff] as [Drop],p.[Inching] as [Inch],p.[Tolerance] "
+                + "from [t_WorkOrder] w inner join [t_WorkOrderParameter] p on p.[WorkOrderNo]=w.[WorkOrderNo] left join [t_Parts] m on m.[PartNo]=p.[MaterialNo] where w.[OrderState]=1 or w.[OrderState]=@OrderState "
                 + "order by w.[OrderState] desc,w.[CreateTime],w.[WorkOrderNo],p.[ChannelNo]", db.CreateParameter("@OrderState", OrderState));
             AddConduitNo(dt);
             DataSet ds = new DataSet();
