@@ -2613,7 +2613,7 @@ namespace CustomScale
         {
             try
             {
-                if (CurrentWorkOrder.WorkOrderNo != "")
+                if (CurrentWorkOrder.WorkOrderNo != "" && CurrentWorkOrder.WorkOrderNo == WorkOrderNo)
                 {
                     // Only sets a flag; ON_VO_JudgeNextMeasuringFlag reads the new parameters at
                     // the next batch. Nothing happens when there is no current order.

@@ -2135,10 +2135,8 @@ namespace CustomScale
                                                 }
                                             }
                                         }
-                                        // Direct-link scale readings are passed as line 1, while
-                                        // OPC readings use line 2 (opcScale_ScaleRealTimeValue),
-                                        // so they land on different display numbers.
-                                        ON_VO_ScaleValueRealTime(1, dicValue);
+                                        // The "Scale02" device is scale 2, as in the OPC handler (opcScale_ScaleRealTimeValue).
+                                        ON_VO_ScaleValueRealTime(2, dicValue);
                                     }
                                 }
                                 catch (Exception er)
@@ -2206,9 +2204,8 @@ namespace CustomScale
                                                 }
                                             }
                                         }
-                                        // Direct-link measuring states are passed as line 1, while
-                                        // the OPC handler passes line 2.
-                                        ON_VO_MeasurementRealTime(1, dicValue);
+                                        // Scale 2 measuring states, as in the OPC handler.
+                                        ON_VO_MeasurementRealTime(2, dicValue);
                                     }
                                 }
                                 catch (Exception er)

@@ -35,7 +35,7 @@ namespace CustomScale
         {
             // Points WPF at a default style for this type, so a template keyed on this type is
             // used.
-            DefaultStyleKeyProperty.OverrideMetadata(typeof(DoubleAScaleForTwoBarrels), new FrameworkPropertyMetadata(typeof(DoubleAScaleForTwoBarrels)));
+            DefaultStyleKeyProperty.OverrideMetadata(typeof(DoubleAScaleForTwoBarrels), new FrameworkPropertyMetadata(typeof(CustomTemplate)));
         }
         public DoubleAScaleForTwoBarrels(Common.PrintBarcode printBarcode, Common.PrintBarcode printErrorBarcode, SystemSetting systemSetting)
             : base(printBarcode, printErrorBarcode, systemSetting)
