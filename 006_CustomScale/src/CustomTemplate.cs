@@ -2631,7 +2631,7 @@ namespace CustomScale
         {
             try
             {
-                OPCSystemSetting.DisConnectServer();
+                if (systemSetting.CommType == CommTypeEnum.OPCComm) OPCSystemSetting.DisConnectServer();
             }
             catch (Exception ee)
             {
