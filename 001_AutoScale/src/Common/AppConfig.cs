@@ -3,10 +3,10 @@ using System.Data;
 using System.Windows.Forms;
 using AutoScale.BLL.Forms;
 
-namespace CustomScale.Business.SystemConfig
+namespace Common
 {
     /// <summary>
-    /// 程序参数(表 t_AppConfig): 列出各参数, 改值后存
+    /// 程序参数(表 t_AppConfig): 列出各参数, 改值后存(工厂设定的 AppConfig 按钮打开)
     /// </summary>
     public class AppConfig : Form
     {
