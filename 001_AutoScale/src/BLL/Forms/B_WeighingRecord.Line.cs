@@ -6,7 +6,7 @@ using UserAuthority.dbHelper;
 namespace AutoScale.BLL.Forms
 {
     /// <summary>
-    /// 称量记录: 计量线(CustomScale 的线控件)的实时记录、校秤记录与条码流水号
+    /// 称量记录: 计量线(CustomScale 的线控件)的实时记录、校秤记录与标签条码的流水号
     /// </summary>
     public partial class B_WeighingRecord
     {
@@ -36,15 +36,6 @@ namespace AutoScale.BLL.Forms
                 db.ExecuteNonQuery("insert into [t_ScaleCheck]([ScaleNo],[Tolerance],[StandardValue],[RealValue],[StartTime],[EndTime]) values(@ScaleNo,@Tolerance,@StandardValue,@RealValue,@StartTime,@EndTime)",
                     db.CreateParameter("@ScaleNo", scm.ScaleNo), db.CreateParameter("@Tolerance", scm.Tolerance), db.CreateParameter("@StandardValue", scm.StandardValue),
                     db.CreateParameter("@RealValue", scm.RealValue), db.CreateParameter("@StartTime", scm.StartTime), db.CreateParameter("@EndTime", scm.EndTime));
-        }
-
-        /// <summary>
-        /// 批次条码: Head + 当天 yyyyMMdd + 流水号 SerialKey 当天的下一个号(4 位)
-        /// </summary>
-        public string GetBarcode(string Head, string SerialKey)
-        {
-            string day = DateTime.Now.ToString("yyyyMMdd");
-            return Head + day + NextSerial(SerialKey, day).ToString("0000");
         }
 
         /// <summary>
