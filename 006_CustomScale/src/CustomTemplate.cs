@@ -870,6 +870,7 @@ namespace CustomScale
                                     fdm.IsJump = list.IsJump;
                                     fdm.LineNo = list.LineNo;
                                     fdm.MaterialNo = list.MaterialNo;
+                                    fdm.MaterialName = list.MaterialName;
                                     fdm.StartBatch = list.StartBatch;
                                     fdm.SetValue = list.SetValue;
                                     fdm.Speed1 = list.Speed1;
@@ -2247,6 +2248,10 @@ namespace CustomScale
                         fdm.DenseRank = item.DenseRank;
                         fdm.IsJump = item.IsJump;
                         fdm.LineNo = item.LineNo;
+                        fdm.LineNO = item.LineNO;
+                        fdm.ScaleConduitNo = item.ScaleConduitNo;
+                        fdm.ScaleConduitSerialNo = item.ScaleConduitSerialNo;
+                        fdm.MaterialName = item.MaterialName;
                         fdm.StartBatch = item.StartBatch;
                         fdm.SetValue = item.SetValue;
                         fdm.Speed1 = item.Speed1;
@@ -2608,7 +2613,7 @@ namespace CustomScale
         {
             try
             {
-                if (CurrentWorkOrder.WorkOrderNo != "")
+                if (CurrentWorkOrder.WorkOrderNo != "" && CurrentWorkOrder.WorkOrderNo == WorkOrderNo)
                 {
                     // Only sets a flag; ON_VO_JudgeNextMeasuringFlag reads the new parameters at
                     // the next batch. Nothing happens when there is no current order.
@@ -2626,7 +2631,7 @@ namespace CustomScale
         {
             try
             {
-                OPCSystemSetting.DisConnectServer();
+                if (systemSetting.CommType == CommTypeEnum.OPCComm) OPCSystemSetting.DisConnectServer();
             }
             catch (Exception ee)
             {

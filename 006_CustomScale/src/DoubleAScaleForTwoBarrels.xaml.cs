@@ -16,7 +16,6 @@ using CustomScale.Business.CustomModel;
 using CustomScale.Business.CustomScale;
 using CustomScale.Business.SystemConfig;
 using CustomScale.Business.PropertyUI;
-using SubVanEx.Vanstone.AddressControl;
 using CustomScale.Business.Common.SystemManage.SystemEnum;
 
 namespace CustomScale
@@ -36,7 +35,7 @@ namespace CustomScale
         {
             // Points WPF at a default style for this type, so a template keyed on this type is
             // used.
-            DefaultStyleKeyProperty.OverrideMetadata(typeof(DoubleAScaleForTwoBarrels), new FrameworkPropertyMetadata(typeof(DoubleAScaleForTwoBarrels)));
+            DefaultStyleKeyProperty.OverrideMetadata(typeof(DoubleAScaleForTwoBarrels), new FrameworkPropertyMetadata(typeof(CustomTemplate)));
         }
         public DoubleAScaleForTwoBarrels(Common.PrintBarcode printBarcode, Common.PrintBarcode printErrorBarcode, SystemSetting systemSetting)
             : base(printBarcode, printErrorBarcode, systemSetting)

@@ -69,7 +69,12 @@ namespace CustomScale.Business.Common.SystemManage.SystemEnum
         [Description("进空桶")]
         IntoTheEmptyBarrels = 4,
         [Description("计量结束")]
-        MeasurementEnd = 5
+        MeasurementEnd = 5,
+        //OPC 线路的三个下一次计量旗标点(SYS_FLAG_FRG/EWTC/BATC), NONE 为三点一起写
+        NONE,
+        FRG,
+        EWTC,
+        BATC
     }
 
     /// <summary>
@@ -154,5 +159,15 @@ namespace CustomScale.Business.Common.SystemManage.SystemEnum
         MachineAlarmSignalThirtySix, MachineAlarmSignalThirtySeven, MachineAlarmSignalThirtyEight, MachineAlarmSignalThirtyNine, MachineAlarmSignalForty,
         MachineAlarmSignalFortyOne, MachineAlarmSignalFortyTwo, MachineAlarmSignalFortyThree, MachineAlarmSignalFortyFour, MachineAlarmSignalFortyFive,
         MachineAlarmSignalFortySix, MachineAlarmSignalFortySeven, MachineAlarmSignalFortyEight, MachineAlarmSignalFortyNine, MachineAlarmSignalFifty
+    }
+
+    /// <summary>
+    /// 通讯方式 SystemSetting.CommType(int)的值: 0 永宏 PLC(VELRINIXScale), 1 OPC(OPCScale), 2 子系统(VanScale)
+    /// </summary>
+    public static class CommTypeEnum
+    {
+        public const int YHComm = 0;
+        public const int OPCComm = 1;
+        public const int SubComm = 2;
     }
 }
