@@ -132,6 +132,7 @@ namespace ElmeRen.MicroScale.Business.CustomScale
                 }
 
                 //清除超時計時器
+                ScanTimeOutTimer.Close();
                 // The timeout timer is restarted after any write that did not throw, so the scan
                 // timeout counts from this call.
                 ScanTimeOutTimer.Stop();

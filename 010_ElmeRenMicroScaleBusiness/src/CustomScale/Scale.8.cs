@@ -857,6 +857,10 @@ namespace ElmeRen.MicroScale.Business.CustomScale
                 // Both reset callbacks reopen the scan gate and stop the scan timeout, so any one
                 // completed write lets the next scan through.
                 isBarcodeCodeScanning = true;
+                // Close releases the timer and also disables it, so the Stop that follows has no
+                // further effect. Any later countdown on ScanTimeOutTimer therefore depends on
+                // that code handling a closed timer.
+                ScanTimeOutTimer.Close();
                 ScanTimeOutTimer.Stop();
 
                 arrLog = new ArrayList();
@@ -876,6 +880,7 @@ namespace ElmeRen.MicroScale.Business.CustomScale
             try
             {
                 isBarcodeCodeScanning = true;
+                ScanTimeOutTimer.Close();
                 ScanTimeOutTimer.Stop();
                 arrLog = new ArrayList();
                 arrLog.Add(string.Format("桶号复位成功  Bucket"));
@@ -894,6 +899,7 @@ namespace ElmeRen.MicroScale.Business.CustomScale
             try
             {
                 isBarcodeCodeScanning = true;
+                ScanTimeOutTimer.Close();
                 ScanTimeOutTimer.Stop();
                 arrLog = new ArrayList();
                 arrLog.Add(string.Format("扫描成功，写入桶号和扫描完成旗标成功 Scan Bucket"));

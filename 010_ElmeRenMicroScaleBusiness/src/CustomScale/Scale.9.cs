@@ -31,7 +31,7 @@ namespace ElmeRen.MicroScale.Business.CustomScale
             {
                 // Clearing the timeout first keeps ScanTimeOutTimer_Elapsed from firing for a scan
                 // that has already completed.
-                isBarcodeCodeScanning = true;
+                isBarcodeCodeScanning = true; ScanTimeOutTimer.Close();
                 ScanTimeOutTimer.Stop();
                 arrLog = new ArrayList();
                 // 写入成功
@@ -65,6 +65,7 @@ namespace ElmeRen.MicroScale.Business.CustomScale
                 Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.readme, TypeHelper.GetIns().GetDescription(std.LogTypeEnum.Barcode) + LogTypeName);
                 // Stopping before Start makes a repeated call restart the full interval instead of
                 // keeping the earlier deadline.
+                ScanBarcodeOKTimer.Close();
                 ScanBarcodeOKTimer.Stop();
                 ScanBarcodeOKTimer.Start();
             }
@@ -81,6 +82,7 @@ namespace ElmeRen.MicroScale.Business.CustomScale
             try
             {
 
+                ScanBarcodeOKTimer.Close();
                 ScanBarcodeOKTimer.Stop();
                 arrLog = new ArrayList();
                 arrLog.Add("扫描旗标倒计时结束 Scan 复位==================================");
@@ -118,6 +120,7 @@ namespace ElmeRen.MicroScale.Business.CustomScale
                 arrLog = new ArrayList();
                 arrLog.Add("扫描桶号倒计时开始 Bucket");
                 Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.readme, TypeHelper.GetIns().GetDescription(std.LogTypeEnum.Barcode) + LogTypeName);
+                BucketNOTimer.Close();
                 BucketNOTimer.Stop();
                 BucketNOTimer.Start();
             }
@@ -133,6 +136,7 @@ namespace ElmeRen.MicroScale.Business.CustomScale
         {
             try
             {
+                BucketNOTimer.Close();
                 BucketNOTimer.Stop();
                 arrLog = new ArrayList();
                 arrLog.Add("扫描桶号倒计时结束 Bucket 复位==================================");

@@ -24,9 +24,10 @@ namespace Melvirix.MicroScale.Business.CustomScale
                 arrLog.Add("扫描桶号倒计时开始 Bucket");
                 Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.Melvirix_AutoScale_Log, TypeHelper.GetIns().GetDescription(SystemEnum.LogTypeEnum.Barcode) + LogTypeName);
 
-                // Stop and Start in this order restart the countdown from its full interval
+                // Close, Stop and Start in this order restart the countdown from its full interval
                 // on every scan, so the bucket number is reset only after a full quiet period
                 // without scans.
+                BucketNOTimer.Close();
                 BucketNOTimer.Stop();
                 BucketNOTimer.Start();
             }
@@ -44,6 +45,7 @@ namespace Melvirix.MicroScale.Business.CustomScale
             {
                 // The timer is stopped first so the reset below is written once per countdown
                 // rather than on every interval.
+                BucketNOTimer.Close();
                 BucketNOTimer.Stop();
                 arrLog = new ArrayList();
                 arrLog.Add("扫描桶号倒计时结束 Bucket 复位==================================");

@@ -798,6 +798,7 @@ namespace Melvirix.MicroScale.Business.CustomScale
                                 if (mValue.Key == "BucketNo")
                                 {
                                     //桶号写入超时定时器
+                                    BucketNOTimer.Close();
                                     BucketNOTimer.Stop();
                                     BucketNOTimer.Start();
 
@@ -925,6 +926,7 @@ namespace Melvirix.MicroScale.Business.CustomScale
                 global::Common.Log.GetIns().WriteReadmeLog(arrLog, global::Common.Log.LogType.Scale, global::Common.TypeHelper.GetIns().GetDescription(SystemEnum.LogTypeEnum.Barcode) + LogTypeName);
                 // Stop followed by Start restarts the 2-second hold, so a repeated scan pushes the
                 // reset further back.
+                ScanBarcodeOKTimer.Close();
                 ScanBarcodeOKTimer.Stop(); ScanBarcodeOKTimer.Start();
             }
             catch (Exception ex)
@@ -943,6 +945,7 @@ namespace Melvirix.MicroScale.Business.CustomScale
             {
                 // The timer is stopped before the reset is written, so the reset request is sent
                 // only once for each countdown.
+                ScanBarcodeOKTimer.Close();
                 ScanBarcodeOKTimer.Stop();
 
                 arrLog = new System.Collections.ArrayList();
