@@ -635,3 +635,27 @@ CREATE TABLE [t_MachineParameter] (
     [Tolerance] DECIMAL(18,4) NULL,
     [UpdateTime] DATETIME NULL
 );
+
+-- Menu forms (issue 17): MES interface calls (AutoScale.BLL.Forms.B_Reports, frm_MFG_InterfaceLog), automatic scale
+-- checks per scale (frm_Rpt_AutoCheckScaleRecord; kg), the backup settings of DataBackupRestore.PCDataBackRestore (one row, id 1)
+CREATE TABLE [t_MFG_InterfaceLog] (
+    [InterfaceName] NVARCHAR(100) NULL,
+    [WorkOrderNo] NVARCHAR(50) NULL,
+    [RequestData] NVARCHAR(2000) NULL,
+    [ResponseData] NVARCHAR(2000) NULL,
+    [IsSuccess] BIT NULL,
+    [LogTime] DATETIME NULL
+);
+CREATE TABLE [t_AutoCheckScaleRecord] (
+    [ScaleNo] NVARCHAR(20) NULL,
+    [StandardValue] DECIMAL(18,4) NULL,
+    [RealValue] DECIMAL(18,4) NULL,
+    [Tolerance] DECIMAL(18,4) NULL,
+    [IsOK] BIT NULL,
+    [CheckTime] DATETIME NULL
+);
+CREATE TABLE [t_DBAutoBackupConfig] (
+    [id] INT NOT NULL PRIMARY KEY,
+    [BackupPath] NVARCHAR(260) NULL,
+    [DeleteFileWeeks] INT NOT NULL DEFAULT 0
+);

@@ -7,7 +7,7 @@ namespace AutoScale.BLL.Forms
     /// <summary>
     /// 班组(表 t_Groups)
     /// </summary>
-    public class B_Groups
+    public partial class B_Groups
     {
         /// <summary>
         /// 所有班组: GroupNo, Notes

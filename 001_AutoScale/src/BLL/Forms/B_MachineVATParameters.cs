@@ -7,7 +7,7 @@ namespace AutoScale.BLL.Forms
     /// <summary>
     /// 料仓下料(变频/角度)参数(表 t_MachineVATParameters, 一通道一笔; 出厂值在 t_MachineVATParametersDefault)
     /// </summary>
-    public class B_MachineVATParameters
+    public partial class B_MachineVATParameters
     {
         /// <summary>
         /// 保存一通道的参数; FrequencyOnly 为 true 时只改大电机高/低频率(变频参数画面)
