@@ -11,6 +11,10 @@ namespace AutoScale.Forms
         public frm_Rpt_EmptyBucketCheckScaleRecord()
         {
             Name = "frm_Rpt_EmptyBucketCheckScaleRecord";
+            // Print: the listed rows go to the RDLC print view
+            System.Windows.Forms.Button btnPrint = new System.Windows.Forms.Button() { Name = "btnPrint", Text = "打印" };
+            btnPrint.Click += delegate { new ReportsForms.frm_Rpt_RdlcEmptyBucketCheckScaleRecord((DataTable)dgvReport.DataSource ?? new DataTable()).ShowDialog(); };
+            pnlTop.Controls.Add(btnPrint);
             Text = "空桶校秤记录";
         }
 
