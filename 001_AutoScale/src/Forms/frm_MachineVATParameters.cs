@@ -8,7 +8,7 @@ using AutoScale.Model;
 namespace AutoScale.Forms
 {
     /// <summary>
-    /// 机台参数(菜单 M060): 各通道的下料(变频/角度)参数; 双击一通道以 frm_updateMachineVATparameters 修改,
+    /// 机台参数(菜单 M060): 各通道的下料(变频/角度)参数; 双击一通道以 frm_MachineVATparametersEdit 修改,
     /// 保存后引发 SaveParams(该通道的新参数)
     /// </summary>
     public class frm_MachineVATParameters : AutoScale.Forms.frmTemplates.FrmTemp1
@@ -53,10 +53,10 @@ namespace AutoScale.Forms
         private void dgvParameters_CellDoubleClick(object sender, DataGridViewCellEventArgs e)
         {
             if (e.RowIndex < 0) return;
-            frm_updateMachineVATparameters frm = new frm_updateMachineVATparameters(bm.ToModel(((DataRowView)dgvParameters.Rows[e.RowIndex].DataBoundItem).Row));
-            frm.SaveParams += delegate (List<MachineVATParametersModel> listParams)
+            frm_MachineVATparametersEdit frm = new frm_MachineVATparametersEdit(bm.ToModel(((DataRowView)dgvParameters.Rows[e.RowIndex].DataBoundItem).Row));
+            frm.SaveParams += delegate (MachineVATParametersModel p)
             {
-                if (SaveParams != null) SaveParams(listParams[0]);
+                if (SaveParams != null) SaveParams(p);
             };
             frm.ShowDialog();
             Bind();
