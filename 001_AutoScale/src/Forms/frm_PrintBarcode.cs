@@ -7,8 +7,6 @@ using AutoScale.Business.Common;
 using AutoScale.BLL.Forms;
 using AutoScale.BLL;
 using AutoScale.Forms.frmTemplates;
-using Common.ExtensionMethods;
-using AutoScale.Forms.Components;
 using System.Threading.Tasks;
 
 namespace AutoScale.Forms

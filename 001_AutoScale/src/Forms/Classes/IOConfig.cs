@@ -1,7 +1,6 @@
 using DeviceService;
 using System;
 using System.Net.Sockets;
-using WebService.IServices;
 
 namespace AutoScale.Forms.Classes
 {

@@ -1,0 +1,10 @@
+using System;
+using System.Data;
+using UserAuthority.dbHelper;
+
+namespace AutoScale.BLL.Forms
+{
+    public class B_Rpt_WeighingRecord
+    {
+    }
+}
