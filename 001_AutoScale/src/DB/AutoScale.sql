@@ -635,3 +635,17 @@ CREATE TABLE [t_MachineParameter] (
     [Tolerance] DECIMAL(18,4) NULL,
     [UpdateTime] DATETIME NULL
 );
+
+-- management forms (issue 16)
+-- rights levels of the operations (frm_FactoryConfig's rights tab, frm_FactoryConfigSub): AutoScale.BLL.Forms.B_SystemConfig
+CREATE TABLE [t_MenuLevel] (
+    [id] INT NOT NULL PRIMARY KEY,
+    [MenuName] NVARCHAR(50) NULL,
+    [MenuHeader] NVARCHAR(100) NULL,
+    [LevelID] INT NOT NULL DEFAULT 0
+);
+-- the tank notice mail (AutoScale.Email.SendMail, frmEmailConfig)
+INSERT INTO [t_AppConfig]([ConfigKey],[ConfigValue],[Notes]) VALUES ('MailHost','127.0.0.1','SMTP server of the tank notice mail');
+INSERT INTO [t_AppConfig]([ConfigKey],[ConfigValue],[Notes]) VALUES ('MailPort','25','SMTP port');
+INSERT INTO [t_AppConfig]([ConfigKey],[ConfigValue],[Notes]) VALUES ('MailFrom','autoscale@localhost','sender');
+INSERT INTO [t_AppConfig]([ConfigKey],[ConfigValue],[Notes]) VALUES ('MailTo','operator@localhost','receiver');

@@ -4,6 +4,7 @@ using System.Data;
 using System.Windows.Forms;
 using AutoScale.BarcodePrint;
 using AutoScale.Business.Common;
+using SystemClass = AutoScale.Business.Common.SystemClass;
 using AutoScale.BLL.Forms;
 using AutoScale.BLL;
 using AutoScale.Forms.frmTemplates;

@@ -9,7 +9,7 @@ namespace AutoScale.BLL.Forms
     /// <summary>
     /// 班别(表 t_Shifts)与其班次时段(表 t_ShiftEntry: 时间 "HH:mm" 及自 0 点起的分钟数, 次日的时段加 1440)
     /// </summary>
-    public class B_Shifts
+    public partial class B_Shifts
     {
         /// <summary>
         /// 所有班别: Guid, ShiftNo, IsDefault, IsEffect, Notes, CreateTime, UpdateTime
