@@ -649,3 +649,7 @@ INSERT INTO [t_AppConfig]([ConfigKey],[ConfigValue],[Notes]) VALUES ('MailHost',
 INSERT INTO [t_AppConfig]([ConfigKey],[ConfigValue],[Notes]) VALUES ('MailPort','25','SMTP port');
 INSERT INTO [t_AppConfig]([ConfigKey],[ConfigValue],[Notes]) VALUES ('MailFrom','autoscale@localhost','sender');
 INSERT INTO [t_AppConfig]([ConfigKey],[ConfigValue],[Notes]) VALUES ('MailTo','operator@localhost','receiver');
+-- the host computer's (MES) order a work order was imported from (frm_HostComputerWorkOrder: B_WorkOrder.AddWorkOrders)
+ALTER TABLE [t_WorkOrder] ADD [CUSID] INT NULL;
+ALTER TABLE [t_WorkOrder] ADD [CUSMachinePro] NVARCHAR(50) NULL;
+ALTER TABLE [t_WorkOrder] ADD [CusWorkOrderNo] NVARCHAR(50) NULL;

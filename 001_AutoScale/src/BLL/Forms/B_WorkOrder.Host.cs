@@ -1,0 +1,64 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Data;
+using System.Linq;
+using AutoScale.Model;
+using UserAuthority.dbHelper;
+
+namespace AutoScale.BLL.Forms
+{
+    /// <summary>
+    /// 工单: 上位机(MES)工单的导入(frm_HostComputerWorkOrder)
+    /// </summary>
+    public partial class B_WorkOrder
+    {
+        /// <summary>
+        /// 原料基本资料(t_Parts)中没有的料号
+        /// </summary>
+        public ArrayList GetNotExistMaterial(List<WorkOrderModel> list)
+        {
+            DB db = new DB();
+            ArrayList missing = new ArrayList();
+            foreach (WorkOrderModel m in list)
+                if (Convert.ToInt32(db.ExecuteScalar("select count(*) from [t_Parts] where [PartNo]=@PartNo", db.CreateParameter("@PartNo", m.MaterialNo))) == 0)
+                    missing.Add(m.MaterialNo);
+            return missing;
+        }
+
+        /// <summary>
+        /// 至少一种原料放在料桶里(由微磅称)
+        /// </summary>
+        public bool CheckFormulaEntry(List<WorkOrderModel> list)
+        {
+            return list.Any(m => !string.IsNullOrEmpty(m.BucketNo));
+        }
+
+        public bool isWorkOrderExisting(string WorkOrderNo)
+        {
+            DB db = new DB();
+            return Convert.ToInt32(db.ExecuteScalar("select count(*) from [t_WorkOrder] where [WorkOrderNo]=@WorkOrderNo", db.CreateParameter("@WorkOrderNo", WorkOrderNo))) > 0;
+        }
+
+        /// <summary>
+        /// 以上位机的工单号新增工单(目标批次=订单批次), 各料桶原料的重量与参数(kg)写入工单参数(溜槽号取料桶号中的数字)
+        /// </summary>
+        public void AddWorkOrders(WorkOrderModel m, List<WorkOrderModel> lines)
+        {
+            DB db = new DB();
+            int id = Convert.ToInt32(db.ExecuteScalar("select coalesce(max([id]),0) from [t_WorkOrder]")) + 1;
+            db.ExecuteNonQuery("insert into [t_WorkOrder]([id],[WorkOrderNo],[FormulaCode],[TargetBatchNum],[FormDate],[ProductNo],[FormulaGUID],[OrderBatchNum],[OrderWeight],[MachineID],[MachineCode],[OrderState],[CUSID],[CUSMachinePro],[CusWorkOrderNo],[CreateTime],[UpdateTime]) "
+                + "values(@id,@WorkOrderNo,@ProductNo,@OrderBatchNum,@FormDate,@ProductNo,@FormulaGUID,@OrderBatchNum,@OrderWeight,@MachineID,@MachineCode,0,@CUSID,@CUSMachinePro,@CusWorkOrderNo,@Now,@Now)",
+                db.CreateParameter("@id", id), db.CreateParameter("@WorkOrderNo", m.WorkOrderNo), db.CreateParameter("@ProductNo", m.ProductNo), db.CreateParameter("@OrderBatchNum", m.OrderBatchNum),
+                db.CreateParameter("@FormDate", m.FormDate2), db.CreateParameter("@FormulaGUID", m.FormulaGUID), db.CreateParameter("@OrderWeight", m.OrderWeight),
+                db.CreateParameter("@MachineID", m.MachineID), db.CreateParameter("@MachineCode", m.MachineCode), db.CreateParameter("@CUSID", m.CUSID),
+                db.CreateParameter("@CUSMachinePro", m.CUSMachinePro), db.CreateParameter("@CusWorkOrderNo", m.CusWorkOrderNo), db.CreateParameter("@Now", DateTime.Now));
+            foreach (WorkOrderModel l in lines.Where(x => x != null && !string.IsNullOrEmpty(x.BucketNo)))
+                db.ExecuteNonQuery("insert into [t_WorkOrderParameter]([WorkOrderNo],[ChannelNo],[MaterialNo],[MaterialWeight],[Speed2],[Speed3],[Inching],[DropDiff],[Tolerance]) "
+                    + "values(@WorkOrderNo,@ChannelNo,@MaterialNo,@MaterialWeight,@Speed2,@Speed3,@Inching,@DropDiff,@Tolerance)",
+                    db.CreateParameter("@WorkOrderNo", m.WorkOrderNo), db.CreateParameter("@ChannelNo", int.Parse(new string(l.BucketNo.Where(char.IsDigit).ToArray()))),
+                    db.CreateParameter("@MaterialNo", l.MaterialNo), db.CreateParameter("@MaterialWeight", l.MaterialWeight), db.CreateParameter("@Speed2", l.Speed2),
+                    db.CreateParameter("@Speed3", l.Speed3), db.CreateParameter("@Inching", l.Inching), db.CreateParameter("@DropDiff", l.DropDiff), db.CreateParameter("@Tolerance", l.Tolerance));
+        }
+    }
+}
