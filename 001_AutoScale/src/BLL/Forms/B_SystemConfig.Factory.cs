@@ -15,12 +15,12 @@ namespace AutoScale.BLL.Forms
     {
         /// <summary>
         /// 一组(如 SCREW_USE)的设定与同名料桶(IOName = ChannelNo)的默认下料参数:
-        /// id, IOName, IOAddress, IOValue(bool), UpdateTime, pid, Speed2, Speed3, Inching, DropDiff, Tolerance
+        /// id, IOName, IOAddress, IOValue(bool), UpdateTime, pid, Speed2, Speed3, Inching, DropDiff, Tolerance(g)
         /// </summary>
         public DataTable GetFactoryConfig(string IOGroup)
         {
             DB db = new DB();
-            DataTable dt = db.ExecuteDataTable("select c.[id],c.[IOName],c.[IOAddress],c.[IOValue] as [Value],c.[UpdateTime],p.[pid],p.[Speed2],p.[Speed3],p.[Inching],p.[DropDiff],p.[Tolerance] "
+            DataTable dt = db.ExecuteDataTable("select c.[id],c.[IOName],c.[IOAddress],c.[IOValue] as [Value],c.[UpdateTime],p.[pid],p.[Speed2]*1000 as [Speed2],p.[Speed3]*1000 as [Speed3],p.[Inching]*1000 as [Inching],p.[DropDiff]*1000 as [DropDiff],p.[Tolerance]*1000 as [Tolerance] "
                 + "from [t_IO_Config] c left join [t_MachineParameter] p on p.[ChannelNo]=c.[IOName] where c.[MachineCode]=@MachineCode and c.[IOGroup]=@IOGroup order by c.[id]",
                 db.CreateParameter("@MachineCode", global::Common.Mtd.MachineID), db.CreateParameter("@IOGroup", IOGroup));
             dt.Columns.Add("IOValue", typeof(bool));
@@ -31,7 +31,7 @@ namespace AutoScale.BLL.Forms
         }
 
         /// <summary>
-        /// 存输送方式(id)与默认下料参数(pid, 0 为该料桶无参数行)
+        /// 存输送方式(id)与默认下料参数(g, 存为 kg; pid 0 为该料桶无参数行)
         /// </summary>
         public void SaveFactoryConfig(List<IOConfigModel> IOList, List<MachineParametersModel> ParamList)
         {
@@ -39,7 +39,8 @@ namespace AutoScale.BLL.Forms
             foreach (IOConfigModel m in IOList)
                 db.ExecuteNonQuery("update [t_IO_Config] set [IOValue]=@IOValue,[UpdateTime]=@UpdateTime where [id]=@id",
                     db.CreateParameter("@IOValue", m.IOValue.ToString()), db.CreateParameter("@UpdateTime", m.UpdateTime), db.CreateParameter("@id", m.id));
-            SaveMachineParameter(ParamList);
+            SaveMachineParameter(ParamList.ConvertAll(m => new MachineParametersModel { id = m.id, Speed2 = m.Speed2 / 1000, Speed3 = m.Speed3 / 1000,
+                Inching = m.Inching / 1000, DropDiff = m.DropDiff / 1000, Tolerance = m.Tolerance / 1000 }));
         }
 
         /// <summary>
