@@ -659,3 +659,20 @@ CREATE TABLE [t_DBAutoBackupConfig] (
     [BackupPath] NVARCHAR(260) NULL,
     [DeleteFileWeeks] INT NOT NULL DEFAULT 0
 );
+-- management forms (issue 16)
+-- rights levels of the operations (frm_FactoryConfig's rights tab, frm_FactoryConfigSub): AutoScale.BLL.Forms.B_SystemConfig
+CREATE TABLE [t_MenuLevel] (
+    [id] INT NOT NULL PRIMARY KEY,
+    [MenuName] NVARCHAR(50) NULL,
+    [MenuHeader] NVARCHAR(100) NULL,
+    [LevelID] INT NOT NULL DEFAULT 0
+);
+-- the tank notice mail (AutoScale.Email.SendMail, frmEmailConfig)
+INSERT INTO [t_AppConfig]([ConfigKey],[ConfigValue],[Notes]) VALUES ('MailHost','127.0.0.1','SMTP server of the tank notice mail');
+INSERT INTO [t_AppConfig]([ConfigKey],[ConfigValue],[Notes]) VALUES ('MailPort','25','SMTP port');
+INSERT INTO [t_AppConfig]([ConfigKey],[ConfigValue],[Notes]) VALUES ('MailFrom','autoscale@localhost','sender');
+INSERT INTO [t_AppConfig]([ConfigKey],[ConfigValue],[Notes]) VALUES ('MailTo','operator@localhost','receiver');
+-- the host computer's (MES) order a work order was imported from (frm_HostComputerWorkOrder: B_WorkOrder.AddWorkOrders)
+ALTER TABLE [t_WorkOrder] ADD [CUSID] INT NULL;
+ALTER TABLE [t_WorkOrder] ADD [CUSMachinePro] NVARCHAR(50) NULL;
+ALTER TABLE [t_WorkOrder] ADD [CusWorkOrderNo] NVARCHAR(50) NULL;

@@ -4,11 +4,10 @@ using System.Data;
 using System.Windows.Forms;
 using AutoScale.BarcodePrint;
 using AutoScale.Business.Common;
+using SystemClass = AutoScale.Business.Common.SystemClass;
 using AutoScale.BLL.Forms;
 using AutoScale.BLL;
 using AutoScale.Forms.frmTemplates;
-using Common.ExtensionMethods;
-using AutoScale.Forms.Components;
 using System.Threading.Tasks;
 
 namespace AutoScale.Forms
