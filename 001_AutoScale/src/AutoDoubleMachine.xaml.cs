@@ -16,18 +16,14 @@ using CustomScale.Business.Common.SystemManage.SystemClass;
 using System.Threading;
 using UserAuthority.BLL;
 using UserAuthority.DAL;
-using UserAuthority.pccombobox;
 using UserAuthority.Model;
-using AutoScale.UserControls.uc;
-using ModbusInterface.Common;
+using static AutoScale.UserControls.uc;
 using System.Collections.ObjectModel;
 using AutoScale.Business.CustomModel;
 using CustomScale.Business.Common.SystemManage.SystemEnum;
 using UserAuthority.Common;
 using AutoScale.Forms.frmTemplates;
 using System.Windows.Media.Animation;
-using AutoScale.Business.Business.Common;
-using ModbusInterface.Models;
 using AutoScale.Business.Common.SystemClass;
 namespace AutoScale
 {

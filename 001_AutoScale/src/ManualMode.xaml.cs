@@ -20,6 +20,7 @@ using AutoScale.Model;
 using AutoScale.Business;
 using AutoScale.Business.PropertyUI;
 using DeviceService;
+using NetWork = DeviceService.NetWork;
 
 namespace AutoScale
 {

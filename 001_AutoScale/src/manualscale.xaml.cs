@@ -19,13 +19,8 @@ using Common;
 using AutoScale.BLL;
 using AutoScale.Business.StationUI.Manual;
 using AutoScale.Business.Common.SystemClass;
-using AutoScale.Business.Common.DataExchange;
-using AutoScale.Business.Common._3rdPartyMES;
 using AutoScale.BLL.Forms;
-using AutoScale.BLL.Formatter;
-using AutoScale.BLL.AWS;
 using AutoScale.UserControls;
-using AutoScale.Business.StationUI.Automatic;
 using AutoScale.Forms;
 using AutoScale.Model;
 

@@ -134,7 +134,7 @@ namespace AutoScale.Business
                         // The DownLoad flag is raised before any recipe data is written. If the
                         // Interaction group or this device is missing, the dereference throws, and
                         // the catch below logs it.
-                        dt = deviceService.listGroups.Where(g => g.Name == "Interaction").ToList().Where(t => t.Title == "DownLoad").FirstOrDefault();
+                        dt = deviceService.listGroups.Where(g => g.Name == "Interaction").SelectMany(g => g.listDevices).Where(t => t.Title == "DownLoad").FirstOrDefault();
                         FpDownLoad.WriteSeriesData(deviceService.IP, int.Parse(deviceService.Port), deviceService.StationNo, DeviceService.CommandCode.DiscreteWiteConinuously, dt.IO_Address, new string[] { "1" });
 
                         //---------------LOG
@@ -254,7 +254,7 @@ namespace AutoScale.Business
                 {
                     Common.SystemClass.Device df;
                     {
-                        df = deviceService.listGroups.Where(g => g.Name == "Interaction").ToList().Where(t => t.Title == "DownLoadComplete").FirstOrDefault();
+                        df = deviceService.listGroups.Where(g => g.Name == "Interaction").SelectMany(g => g.listDevices).Where(t => t.Title == "DownLoadComplete").FirstOrDefault();
                         FpDownLoad.WriteSeriesData(deviceService.IP, int.Parse(deviceService.Port), deviceService.StationNo, DeviceService.CommandCode.DiscreteWiteConinuously, df.IO_Address, new string[] { "1" });
 
                         //---------------LOG
@@ -289,7 +289,7 @@ namespace AutoScale.Business
 
                     Common.SystemClass.Device dv;
                     {
-                        dv = deviceService.listGroups.Where(g => g.Name == "Interaction").ToList().Where(t => t.Title == "DownLoad").FirstOrDefault();
+                        dv = deviceService.listGroups.Where(g => g.Name == "Interaction").SelectMany(g => g.listDevices).Where(t => t.Title == "DownLoad").FirstOrDefault();
                         FpDownLoad.WriteSeriesData(deviceService.IP, int.Parse(deviceService.Port), deviceService.StationNo, DeviceService.CommandCode.DiscreteWiteConinuously, dv.IO_Address, new string[] { "0" });
 
                         //---------------LOG
@@ -300,7 +300,7 @@ namespace AutoScale.Business
                     }
                     Common.SystemClass.Device dt;
                     {
-                        dt = deviceService.listGroups.Where(g => g.Name == "Interaction").ToList().Where(t => t.Title == "DownLoadComplete").FirstOrDefault();
+                        dt = deviceService.listGroups.Where(g => g.Name == "Interaction").SelectMany(g => g.listDevices).Where(t => t.Title == "DownLoadComplete").FirstOrDefault();
                         FpDownLoad.WriteSeriesData(deviceService.IP, int.Parse(deviceService.Port), deviceService.StationNo, DeviceService.CommandCode.DiscreteWiteConinuously, dt.IO_Address, new string[] { "0" });
 
                         //---------------LOG
@@ -337,7 +337,7 @@ namespace AutoScale.Business
                 if (PointValue == "1")
                 {
                     {
-                        Common.SystemClass.Device dt = deviceService.listGroups.Where(g => g.Name == "Interaction").ToList().Where(t => t.Title == "UpLoad").FirstOrDefault();
+                        Common.SystemClass.Device dt = deviceService.listGroups.Where(g => g.Name == "Interaction").SelectMany(g => g.listDevices).Where(t => t.Title == "UpLoad").FirstOrDefault();
                         FpDownLoad.WriteSeriesData(deviceService.IP, int.Parse(deviceService.Port), deviceService.StationNo, DeviceService.CommandCode.DiscreteWiteConinuously, dt.IO_Address, new string[] { "1" });
 
                         //---------------LOG
@@ -420,8 +420,8 @@ namespace AutoScale.Business
             {
                 if (pointValue.Count > 0)
                 {
-                    Common.SystemClass.Device df = deviceService.listGroups.Where(g => g.Name == "Interaction").ToList().Where(t => t.Title == "UpLoadComplete").FirstOrDefault();
-                    Common.SystemClass.Device dt = deviceService.listGroups.Where(g => g.Name == "Interaction").ToList().Where(t => t.Title == "Print").FirstOrDefault();
+                    Common.SystemClass.Device df = deviceService.listGroups.Where(g => g.Name == "Interaction").SelectMany(g => g.listDevices).Where(t => t.Title == "UpLoadComplete").FirstOrDefault();
+                    Common.SystemClass.Device dt = deviceService.listGroups.Where(g => g.Name == "Interaction").SelectMany(g => g.listDevices).Where(t => t.Title == "Print").FirstOrDefault();
                     // Both flags go out in one mixed write, so the controller gets UpLoadComplete
                     // and Print together. The values read back are not stored or checked before
                     // the flags are set.
@@ -474,8 +474,8 @@ namespace AutoScale.Business
 
                 if (PointValue == "1")
                 {
-                    Common.SystemClass.Device df = deviceService.listGroups.Where(g => g.Name == "Interaction").ToList().Where(t => t.Title == "UpLoad").FirstOrDefault();
-                    Common.SystemClass.Device dt = deviceService.listGroups.Where(g => g.Name == "Interaction").ToList().Where(t => t.Title == "UpLoadComplete").FirstOrDefault();
+                    Common.SystemClass.Device df = deviceService.listGroups.Where(g => g.Name == "Interaction").SelectMany(g => g.listDevices).Where(t => t.Title == "UpLoad").FirstOrDefault();
+                    Common.SystemClass.Device dt = deviceService.listGroups.Where(g => g.Name == "Interaction").SelectMany(g => g.listDevices).Where(t => t.Title == "UpLoadComplete").FirstOrDefault();
 
 
                     string[,] strWrite = new string[,] { { df.IO_Address, "0" }, { dt.IO_Address, "0" } };

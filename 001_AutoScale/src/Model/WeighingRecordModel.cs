@@ -79,7 +79,7 @@ namespace AutoScale.Model
     /// <summary>
     /// 批次完成条码: 条码内容与本批次的称量记录
     /// </summary>
-    public class WorkOrderCompletionBarcodeModel
+    public partial class WorkOrderCompletionBarcodeModel
     {
         public string WorkOrderNo { get; set; }
         public string ProductNo { get; set; }

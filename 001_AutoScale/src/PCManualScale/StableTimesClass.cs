@@ -7,7 +7,7 @@ namespace PCManualScale
     /// 稳定时间类: Start 后 stableTimesModel.StableTimesFlag 持续为 true 满 StableTimes 毫秒,
     /// 以该标志触发 StableTimesReadCompleted 一次; 标志变 false 则重新计时, Stop 取消
     /// </summary>
-    public class StableTimesClass
+    public partial class StableTimesClass
     {
         public StableTimesModel stableTimesModel;
 

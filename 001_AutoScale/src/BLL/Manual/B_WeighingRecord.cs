@@ -9,7 +9,7 @@ namespace AutoScale.BLL.Manual
     /// <summary>
     /// 手动称重站的称量记录(表 t_WeighingRecord, IsOutside 1: 手动称量; 重量 kg)
     /// </summary>
-    public class B_WeighingRecord
+    public partial class B_WeighingRecord
     {
         /// <summary>
         /// 实时出料: 各通道(料桶)称出的原料从其库存扣除

@@ -9,7 +9,7 @@ namespace AutoScale.BLL.Manual
     /// 手动称重站的工单(表 t_WorkOrder 按 MachineID 分站; OrderState 0 待生产, 2 计量中, 3 计量完成;
     /// 已完成批次 FinishBatchNum 由 B_WeighingRecord.AddWeighingRecord 记下)
     /// </summary>
-    public class B_WorkOrder
+    public partial class B_WorkOrder
     {
         /// <summary>
         /// 本站第一张未完成工单(计量中的优先, 再按插单与排程)的配方明细, 一行一通道(料桶号 MS.01...),

@@ -17,6 +17,9 @@ using AutoScale.Business.CustomModel;
 using System.ComponentModel;
 using AutoScale.Business.Common.SystemClass;
 using AutoScale.Model.Manual;
+using FormulaSetComplete = AutoScale.Business.CustomModel.FormulaSetComplete;
+using WeighingRecordModel = AutoScale.Model.WeighingRecordModel;
+using WorkOrderCompletionBarcodeModel = AutoScale.Model.WorkOrderCompletionBarcodeModel;
 
 namespace AutoScale.Business.CustomMachine
 {
@@ -1179,7 +1182,7 @@ namespace AutoScale.Business.CustomMachine
                     {
                         try
                         {
-                            bWeighingRecord.AddRealTimeWeighingRecord(weighingRecordModel);
+                            bWeighingRecord.AddRealTimeWeighingRecord(new List<WeighingRecordModel>() { weighingRecordModel });
                         }
                         catch (Exception ex)
                         {

@@ -94,7 +94,7 @@ namespace AutoScale.Business.StationUI.Manual
 
                 // When barcode creation is on and the factory code matches, a fixed printer name
                 // is used; otherwise the station name is.
-                if (AutoScale.Business.Common.SystemClass.SysteSetting.CreateBarcode && AutoScale.Business.Common.SystemClass.SysteSetting.FactoryCode.ToUpper() == global::Common.Mtd.FactoryCode2DBarcode)
+                if (global::AutoScale.Business.Common.SystemClass.SysteSetting.CreateBarcode && global::AutoScale.Business.Common.SystemClass.SysteSetting.FactoryCode.ToUpper() == global::Common.Mtd.FactoryCode2DBarcode)
                 {
                     barcodePrinter = new Printer("MMicroScale012DBarcode");
                 }
@@ -696,7 +696,7 @@ namespace AutoScale.Business.StationUI.Manual
 
                         try
                         {
-                            if (AutoScale.Business.Common.SystemClass.SysteSetting.CreateBarcode)
+                            if (global::AutoScale.Business.Common.SystemClass.SysteSetting.CreateBarcode)
                             {
                                 try
                                 {

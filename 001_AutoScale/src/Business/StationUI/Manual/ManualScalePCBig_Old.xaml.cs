@@ -18,7 +18,9 @@ using System.Threading.Tasks;
 using System.Windows.Threading;
 using AutoScale.Properties;
 using System.Collections.ObjectModel;
+using SystemClass = AutoScale.Business.Common.SystemClass;
 using AutoScale.BarcodePrint;
+using AutoScale.Business.PropertyUI;
 using System.Collections.Concurrent;
 
 namespace AutoScale.Business.StationUI.Manual
@@ -100,7 +102,7 @@ namespace AutoScale.Business.StationUI.Manual
         /// <summary>
         /// 稳定时间类
         /// </summary>
-        StableTimes st;
+        StableTimesClass st;
 
         /// <summary>
         /// 称重原料
@@ -156,7 +158,7 @@ namespace AutoScale.Business.StationUI.Manual
 
                 //稳定时间类
                 stm = new StableTimesModel();
-                st = new StableTimes();
+                st = new StableTimesClass();
                 // Fires when the stable-time check sees the weight stay in range long enough; the
                 // handler then auto-confirms the weight.
                 st.WeightReadCompleted += new Action<decimal>(WeightReadFinish);

@@ -35,7 +35,7 @@ namespace AutoScale.Business.StationUI.Manual
         private FatekProtocol fpDischargeCoverOpen;
 
         protected bool IsReadRealTime = false;
-        private AutoScale.Business.Common.SystemClass.DeviceService ds = LoadDeviceXml.listDeviceServices.Where(g => g.Name == "OfflineManualScale").FirstOrDefault();
+        private global::AutoScale.Business.Common.SystemClass.DeviceService ds = LoadDeviceXml.listDeviceServices.Where(g => g.Name == "OfflineManualScale").FirstOrDefault();
         //当出料盖为开，true表示有料桶的出料口打开进行投料
         bool DischargeCoverIsOpen = false;
         bool isState=false;

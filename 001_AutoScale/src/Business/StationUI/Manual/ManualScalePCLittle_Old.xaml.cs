@@ -20,9 +20,10 @@ using Common;
 using AutoScale.BarcodePrint;
 using ElmeRen.MicroScale;
 using AutoScale.BLL.ManualPC;
-using AutoScale.Business.Common.OtherSet;
-using AutoScale.Business.Common.SystemSet;
+using AutoScale.Business.PropertyUI;
+using WorkOrderModel = AutoScale.Model.ManualPC.WorkOrderModel;
 using System.Collections.ObjectModel;
+using SystemClass = AutoScale.Business.Common.SystemClass;
 
 namespace AutoScale.Business.StationUI.Manual
 {
@@ -36,7 +37,7 @@ namespace AutoScale.Business.StationUI.Manual
         RSPort rs;
         ScalePort netGetWeight;
         StableTimesModel stm;
-        StableTimes st;
+        StableTimesClass st;
         decimal PreSumWeight = 0;//前面累积重量
 
         bool IsZeroing = false;//是否零点确认
@@ -76,7 +77,7 @@ namespace AutoScale.Business.StationUI.Manual
                 CurrentWorkOrder.CurrentState = new StateModel();
 
                 stm = new StableTimesModel();
-                st = new StableTimes();
+                st = new StableTimesClass();
                 // The stable-time checker calls WeightReadFinish once the weight has stayed inside
                 // the limits set in stm for the configured time.
                 st.WeightReadCompleted += new Action<decimal>(WeightReadFinish);
