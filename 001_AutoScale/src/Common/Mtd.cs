@@ -43,6 +43,10 @@ namespace Common
         public static bool DatabaseConnectionOK;
         public static string UserName;
         /// <summary>
+        /// 打印 CSV 输出目录(空时为程序目录下 OutputPrintCsv, 见 ConfigJudge.GetOutputPrintCsvPath)
+        /// </summary>
+        public static string OutputPrintCsvPath;
+        /// <summary>
         /// 工厂代码为此值且生成条码时, 打印二维码
         /// </summary>
         public const string FactoryCode2DBarcode = "LANTEBEX";

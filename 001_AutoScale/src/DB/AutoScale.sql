@@ -635,3 +635,26 @@ CREATE TABLE [t_MachineParameter] (
     [Tolerance] DECIMAL(18,4) NULL,
     [UpdateTime] DATETIME NULL
 );
+-- station screens MicroScale / SMicroScale / MicroScale_2412: safe materials kept under a summary batch no (SummaryBatchIdBLL)
+CREATE TABLE [t_SafeMaterialRecord] (
+    [BatchNo] NVARCHAR(50) NOT NULL,
+    [ProductModelNo] NVARCHAR(50) NULL,
+    [MaterialNo] NVARCHAR(50) NULL,
+    [MaterialName] NVARCHAR(100) NULL,
+    [RecordTime] DATETIME NULL
+);
+-- box weighing records of the single-gate station (SMicroScale.AddWeighingRecord: T_WeighingRecord) and its weighing lists (T_WorkOrderList)
+CREATE TABLE [t_WeighingBoxRecord] (
+    [WorkOrderNo] NVARCHAR(50) NULL,
+    [WorkTaskNo] NVARCHAR(50) NULL,
+    [BOXNO] NVARCHAR(50) NULL,
+    [time] DATETIME NULL
+);
+CREATE VIEW [View_WEIGHINGRECORD] AS SELECT [WorkOrderNo],[WorkTaskNo],[BOXNO],[time] FROM [t_WeighingBoxRecord];
+CREATE TABLE [t_WorkOrderList] (
+    [ListNo] NVARCHAR(50) NOT NULL PRIMARY KEY,
+    [WorkOrderNo] NVARCHAR(50) NULL,
+    [PickCommodityResult] NVARCHAR(500) NULL,
+    [RealTotal] DECIMAL(18,4) NULL,
+    [FaultToleranceValue] DECIMAL(18,4) NULL
+);

@@ -118,5 +118,16 @@ namespace AutoScale.Model
         /// 手工磅(外称)的称量记录
         /// </summary>
         public List<WeighingRecordModel> listOutsideWeighingRecordModels { get; set; }
+        /// <summary>
+        /// 产品机型与汇总批号(安全物料另存时取得)
+        /// </summary>
+        public string ProductModelNo { get; set; }
+        public string BatchNo { get; set; }
+        /// <summary>
+        /// 料箱号, 作业单号, 称重单号(单闸门机台)
+        /// </summary>
+        public string boxNumber { get; set; }
+        public string WorkTaskNo { get; set; }
+        public string workOrderListNo { get; set; }
     }
 }

@@ -10,11 +10,12 @@ using System.Windows.Controls;
 using DeviceService;
 using UserAuthority.Common;
 
-using Ax = AutoScale.Business.Common.SystemClass.SRealTimeValue.RealTimeWeighing;
 using System.ComponentModel;
 using AutoScale.Model;
 using AutoScale.BLL;
 using Common;
+
+using Mtd = UserAuthority.Common.Mtd;
 
 namespace AutoScale.UserControls
 {
@@ -23,6 +24,11 @@ namespace AutoScale.UserControls
     /// </summary>
     public partial class ucSBarcodeScan : UserControl
     {
+        /// <summary>
+        /// 单闸门机台的实时值(料桶锁定状态写在这里)
+        /// </summary>
+        static AutoScale.Business.PropertyUI.SRealTimeWeighingNotify Ax { get { return SRealTimeValue.RealTimeWeighing; } }
+
         /// <summary>
         /// 大料桶状态
         /// </summary>

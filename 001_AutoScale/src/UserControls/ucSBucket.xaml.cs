@@ -7,6 +7,8 @@ using System.Windows.Media.Imaging;
 using AutoScale.Business.Common;
 using AutoScale.Forms;
 using static AutoScale.UserControls.uc;
+using SystemClass = AutoScale.Business.Common.SystemClass;
+
 namespace AutoScale.UserControls
 {
     public partial class ucSBucket : UserControl

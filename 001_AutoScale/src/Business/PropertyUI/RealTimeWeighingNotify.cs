@@ -8,6 +8,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using System.Windows;
+using FormulaModel = AutoScale.Business.StationUI.FormulaModel;
 
 
 namespace AutoScale.Business.PropertyUI

@@ -5,11 +5,10 @@ using System.ComponentModel;
 using AutoScale.Business.Common.SystemClass;
 using System.Data.SqlClient;
 using System.Data;
-using DeviceService.DeviceData;
 using DeviceService;
 using AutoScale.Model;
+using FormulaModel = AutoScale.Business.StationUI.FormulaModel;
 using AutoScale.BLL.Forms;
-using AutoScale.BLL.Maintain;
 using AutoScale.Business.StationUI;
 using UserAuthority;
 

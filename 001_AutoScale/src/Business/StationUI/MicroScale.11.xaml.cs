@@ -3,18 +3,12 @@ using AutoScale.BLL;
 using System.Windows;
 using System.Windows.Controls;
 using Common;
-using Home.Common;
 using DeviceService;
-using Common.AppConfigurationHelper;
 using DataBackupRestore;
 using UserAuthority;
 using DeviceServiceEx;
 using Melvirix;
 using AutoScale.Business.Common.SystemClass;
-using AutoScale.Business.Common.SystemClass.PrintBarcode;
-using AutoScale.Business.Event;
-using AutoScale.Business.Common.Helper;
-using AutoScale.Model.OPCPLC;
 using AutoScale.Model.ManualPC;
 
 namespace AutoScale.Business.StationUI

@@ -2,8 +2,8 @@ using AutoScale.BarcodePrint;
 using AutoScale.BLL.Forms;
 using AutoScale.Business.Common.Device;
 using AutoScale.Business.Common.File;
-using AutoScale.Business.Common.StringNamespace;
 using AutoScale.Business.Common.SystemClass;
+using AutoScale.Business.PropertyUI;
 using Common;
 using System.Windows.Controls;
 using System.Windows.Media.Animation;
@@ -221,10 +221,10 @@ namespace AutoScale.Business.StationUI
                 #endregion
 
                 #region 下传状态监视  
-                RMMDownloadSignal_Handshake = new ReadMoreMonitor(StationName, "DownloadSignal", "DownloadHandshake");
+                RMMDownloadSignal_Handshake = new ReadMoreMonitor(StationName, new string[] { "DownloadSignal", "DownloadHandshake" });
                 RMMDownloadSignal_Handshake.DeviceChange += RMMDownloadSignal_Handshake_DeviceChange;
 
-                RMMUploadSignal_Handshake = new ReadMoreMonitor(StationName, "UploadSignal", "UploadHandshake");
+                RMMUploadSignal_Handshake = new ReadMoreMonitor(StationName, new string[] { "UploadSignal", "UploadHandshake" });
                 RMMUploadSignal_Handshake.DeviceChange += RMMUploadSignal_Handshake_DeviceChange;
 
                 #endregion

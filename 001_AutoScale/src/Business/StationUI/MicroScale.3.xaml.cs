@@ -11,7 +11,6 @@ using System.Windows.Threading;
 using System.Data;
 
 
-using Modbus.Device;
 using DeviceService;
 using Common;
 using AutoScale.Model;
@@ -37,7 +36,7 @@ namespace AutoScale.Business.StationUI
                 // the group or the point is missing, FirstOrDefault yields null, and the resulting
                 // exception is logged by the outer catch with no write and no retry.
                 startFloatAddress = deviceService.listGroups.Where(g => g.Name == "Interaction").ToList().FirstOrDefault().listDevices
-                    .Where(t => t.Title == "Auto").FirstOrDefault().IO_Address;
+                    .Where(d => d.Title == "Auto").FirstOrDefault().IO_Address;
 
                 ((FatekProtocolYH)FpAutoManual).WriteSeriesData(deviceService.IP, int.Parse(deviceService.Port), deviceService.StationNo,
                  DeviceService.CommandCode.HEX45H_WriteNS_ASCII, startFloatAddress, strValue);
@@ -226,7 +225,7 @@ namespace AutoScale.Business.StationUI
                 RestON = false;
                 string startFloatAddress;
                 startFloatAddress = deviceService.listGroups.Where(g => g.Name == "Interaction").ToList().FirstOrDefault().listDevices
-                    .Where(t => t.Title == "PCRest").FirstOrDefault().IO_Address;
+                    .Where(d => d.Title == "PCRest").FirstOrDefault().IO_Address;
                 ((FatekProtocolYH)FpPCRest).WriteSeriesData(deviceService.IP, int.Parse(deviceService.Port), deviceService.StationNo,
                     DeviceService.CommandCode.HEX45H_WriteNS_ASCII, startFloatAddress, new string[] { "1" });
 
@@ -345,7 +344,7 @@ namespace AutoScale.Business.StationUI
                 RestOFF = false;
                 string startFloatAddress;
                 startFloatAddress = deviceService.listGroups.Where(g => g.Name == "Interaction").ToList().FirstOrDefault().listDevices
-                    .Where(t => t.Title == "PCRest").FirstOrDefault().IO_Address;
+                    .Where(d => d.Title == "PCRest").FirstOrDefault().IO_Address;
                 ((FatekProtocolYH)FpPCUnRest).WriteSeriesData(deviceService.IP, int.Parse(deviceService.Port), deviceService.StationNo,
                   DeviceService.CommandCode.HEX45H_WriteNS_ASCII, startFloatAddress, new string[] { "0" });
 
@@ -489,9 +488,9 @@ namespace AutoScale.Business.StationUI
                 string startRealAddress;
                 string startFloatAddress;
                 startRealAddress = deviceService.listGroups.Where(g => g.Name == "Interaction").ToList().FirstOrDefault().listDevices
-                    .Where(t => t.Title == "INDownLoad").FirstOrDefault().IO_Address;
+                    .Where(d => d.Title == "INDownLoad").FirstOrDefault().IO_Address;
                 startFloatAddress = deviceService.listGroups.Where(g => g.Name == "Interaction").ToList().FirstOrDefault().listDevices
-                    .Where(t => t.Title == "DownLoadComplete").FirstOrDefault().IO_Address;
+                    .Where(d => d.Title == "DownLoadComplete").FirstOrDefault().IO_Address;
                 ((FatekProtocolYH)FpDownLoadON).WriteMixedData(deviceService.IP, int.Parse(deviceService.Port), deviceService.StationNo,DeviceService.CommandCode.HEX49H_WriteMix_ASCII, new string[,] {{startRealAddress,"1"},{startFloatAddress,"1"}});
                 
                 Task t = new Task(() =>

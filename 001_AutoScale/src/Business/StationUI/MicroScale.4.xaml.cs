@@ -1,6 +1,4 @@
-using AutoScale.Business.BLL;
 using AutoScale.Business.Common.SystemClass;
-using AutoScale.Business.Model;
 using Common;
 using DeviceService;
 using System;

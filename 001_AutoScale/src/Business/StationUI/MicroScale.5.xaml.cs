@@ -18,12 +18,11 @@ using AutoScale.Business.PropertyUI;
 using AutoScale.Business.Common;
 using AutoScale.Business.Common.SystemClass;
 using AutoScale.BarcodePrint;
-using AutoScale.BLL.Device;
 using Melvirix.MicroScale;
-using OPC.MicroScale;
 using ElmeRen.MicroScale;
 using DeviceService;
-using TxRx;
+
+using SystemClass = AutoScale.Business.Common.SystemClass;
 
 namespace AutoScale.Business.StationUI
 {

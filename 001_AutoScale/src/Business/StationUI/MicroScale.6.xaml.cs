@@ -199,7 +199,7 @@ namespace AutoScale.Business.StationUI
                     // Every barcode field on the label gets the same barcode string.
                     if (printService.printCodes != null)
                     {
-                        printService.printCodes.ForEach(c => c.Content = barcode);
+                        printService.printCodes.ForEach(c => c.Code = barcode);
                     }
 
                     // The print is sent even when printWords is null. The label then goes out with

@@ -12,8 +12,6 @@ using AutoScale.Business.Common.SystemClass;
 using AutoScale.Business.PropertyUI;
 using AutoScale.BLL.Forms;
 using Common;
-using AutoScale.Business.ElmeRen.Common;
-using ElmeRen.MicroScale.MicroBLL;
 using System.Threading.Tasks;
 using System.Threading;
 using System.IO.Ports;
@@ -924,9 +922,9 @@ namespace AutoScale.Business.StationUI
                 // UpdateQueue is called.
                 Task taUpdate = new Task(delegate
                 {
-                    if (avo != null)
+                    if (QueueChange != null)
                     {
-                        avo();
+                        QueueChange();
                     }
                 });
 

@@ -7,25 +7,19 @@ using System.Windows.Threading;
 using System.Windows.Automation;
 
 using System.Management;
-using System.Printing;
 
 using AutoScale.Business.Common;
 using AutoScale.Model;
 using AutoScale.BLL;
 
-using AutoScale.Business.QuantityRecord;
-using AutoScale.Business.AutoTestScale;
-using AutoScale.Business.DeviceManagement;
-using AutoScale.Business.StationRegister;
-using AutoScale.Business.WeightSheet;
 using AutoScale.Business.PropertyUI;
-using AutoScale.Business.FillBill;
 
 using Common;
 using DeviceService;
-using DeviceService.FlowControl;
 using Melvirix.MicroScale;
 using CustomControl;
+
+using SystemClass = AutoScale.Business.Common.SystemClass;
 
 namespace AutoScale.Business.StationUI
 {

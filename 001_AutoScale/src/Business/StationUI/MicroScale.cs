@@ -16,7 +16,7 @@ namespace AutoScale.Business.StationUI
     using Common.SystemClass; 
     using BLL.Forms;
     using Model;
-    using Common;
+    using global::Common;
     using DeviceService;
     using AutoScale.Business.PropertyUI;
 
@@ -418,7 +418,7 @@ namespace AutoScale.Business.StationUI
                 // This reacts only when every reported point holds the upload-handshake value. A
                 // partial change is only logged.
                 var query = from d in DeviceValue
-                            where d.Value == ((int)Control.UpLoadSignal_Handshake.上传交握).ToString()
+                            where d.Value == ((int)UpLoadSignal_Handshake.上传交握).ToString()
                             select d;
                 if (query.Count() == DeviceValue.Count)
                 {

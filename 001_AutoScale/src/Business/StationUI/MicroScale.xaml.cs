@@ -1,14 +1,11 @@
 using AutoScale.Business;
 using AutoScale.Business.Common;
 using AutoScale.Business.Common.Device;
-using AutoScale.Business.Common.Methods;
 using AutoScale.Business.Common.SystemClass;
 using AutoScale.Business.PropertyUI;
 using AutoScale.Model;
-using AutoScale.Model.Setting;
 using DataBackupRestore;
 using DeviceService;
-using Microsoft.Reporting.WinForms;
 using System;
 using System.Data.SqlClient;
 using System.IO.Ports;
@@ -124,7 +121,7 @@ namespace AutoScale.Business.StationUI
         /// </summary>
         private static MicroScale.QueueChangeEventArgs queueChangeArgs;
         private static MicroScale.BatchCompleteEventArgs batchCompleteArgs;
-        private MicroScale.ManualRefresh manualRefresh;
+        private MicroScale.ManualRefresh avq;
         private ManualMode mm;
 
         internal Grid LayoutBody;

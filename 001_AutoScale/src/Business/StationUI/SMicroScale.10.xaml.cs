@@ -2,16 +2,12 @@ using System.Windows;
 using System.Windows.Controls;
 using AutoScale.Business.Common.SystemClass;
 using Common;
-using AutoScaleEncryptDog;
 using DeviceService;
 using CustomControl;
-using AutoScale.Business.BLL;
 using AutoScale.Model;
-using WebService;
 using AutoScale.Business.Common;
 using System.Drawing.Printing;
 using System.ServiceProcess;
-using AutoScale.Business.Common.SystemClass.PrintBarcode;
 
 namespace AutoScale.Business.StationUI
 {

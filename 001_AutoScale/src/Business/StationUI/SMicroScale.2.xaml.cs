@@ -1,7 +1,5 @@
 using AutoScale.Business.Common.Device;
 using AutoScale.Business.Common.SystemClass;
-using AutoScale.Business.Common.EquipmentHandler;
-using AutoScale.Business.Common.Data;
 using AutoScale.Business.Common.File;
 using DeviceService.NetWork.ReceiveEvent;
 using System;
@@ -10,21 +8,17 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Documents;
-using AutoScale.Model.BasicData;
 using AutoScale.BLL;
-using AutoScale.BLL.BasicData;
 using AutoScale.BLL.Forms;
 using AutoScale.BarcodePrint;
-using AutoScale.Model.DataCollector;
-using AutoScale.BLL.StatisticalForm;
 using System.Collections;
 using System.Threading.Tasks;
 using DeviceService;
 using System.ComponentModel;
 using System.Windows.Threading;
 using System.Threading;
-using AutoScale.Model.FormDetail;
 using Common;
+using AutoScale.Business.PropertyUI;
 namespace AutoScale.Business.StationUI
 {
     /// <summary>
@@ -246,6 +240,8 @@ namespace AutoScale.Business.StationUI
                 //即时实测
                 FpRealTimeMeasurement = new FatekProtocol();
                 FpRealTimeMeasurement.ReadSeriesDataComplete += new PLCRespondHandler(FpRealTimeMeasurement_ReadSeriesDataComplete);
+                ModbusInterface.GetIns().FpRealTimeWeighing.ReadSeriesDataComplete += new PLCRespondHandler(FpRealTimeWeighing_ReadSeriesDataComplete);
+                ModbusInterface.GetIns().FpRealTimeMeasurement.ReadSeriesDataComplete += new PLCRespondHandler(FpRealTimeMeasurement_ReadSeriesDataComplete);
 
                 //连接状态
                 FpConnectionStatus = new FatekProtocol();

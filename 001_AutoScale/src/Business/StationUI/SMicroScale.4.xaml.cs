@@ -9,12 +9,7 @@ using System.Threading.Tasks;
 using System.Collections.Generic;
 using System.Threading;
 using System.ComponentModel;
-using AutoScale.Business.BLL;
 using AutoScale.Business.Common.SystemClass;
-using AutoScale.Business.Manage.AssistUI;
-using AutoScale.Business.Model;
-using AutoScale.Business.UC;
-using AutoScale.Business.BLL.DeviceControls;
 
 namespace AutoScale.Business.StationUI
 {

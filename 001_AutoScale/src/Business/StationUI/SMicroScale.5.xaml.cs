@@ -3,7 +3,7 @@ using AutoScale.Business.PropertyUI;
 using AutoScale.BLL;
 using AutoScale.Model;
 using Common;
-using Common.Modbus;
+using PrintBarcode = AutoScale.Business.Common.SystemClass.PrintBarcode;
 using System;
 using System.Collections.Generic;
 using System.Linq;

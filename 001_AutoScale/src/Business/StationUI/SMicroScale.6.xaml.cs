@@ -10,17 +10,11 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Threading;
-using AutoScale.Business.Common.Alarm;
-using AutoScale.Business.Common.Report;
-using AutoScale.Business.Common.ReportViewerModels;
 using AutoScale.Business.Common.SystemClass;
 using AutoScale.Business.PropertyUI;
 using AutoScale.BLL.Forms;
-using AutoScale.Model.Tables;
-using AutoScale.Model.ViewModels;
 using CustomControl;
 using Common;
-using AutoScale.Model.Enums;
 
 namespace AutoScale.Business.StationUI
 {
@@ -406,7 +400,7 @@ namespace AutoScale.Business.StationUI
                 // missing, a NullReferenceException is thrown, logged below, and nothing is
                 // written.
                 Device device = deviceService.listGroups.Where(g => g.Name == "Interaction").ToList().FirstOrDefault().listDevices.Where(t => t.Title == "PCReady").FirstOrDefault();
-                ((FatekProtocolYH)FpSystemReady).WriteSeriesData(deviceService.IP, int.Parse(deviceService.Port), deviceService.StationNo, CommandCode.WR, device.IO_Address, strValue);
+                ((FatekProtocolYH)FpSystemReady).WriteSeriesData(deviceService.IP, int.Parse(deviceService.Port), deviceService.StationNo, CommandCode.WR, device.IO_Address, new string[] { strValue });
                 Task task = new Task(() =>
                 {
                     // Polls every 100 ms, up to 30 times, which is about 3 s. task.Wait blocks the
@@ -664,7 +658,7 @@ namespace AutoScale.Business.StationUI
                 isPauseON = false;
                 // Writes 1 to the "PCPaused" device. PauseOFF writes 0 to the same device.
                 Device device = deviceService.listGroups.Where(g => g.Name == "Interaction").ToList().FirstOrDefault().listDevices.Where(t => t.Title == "PCPaused").FirstOrDefault();
-                ((FatekProtocolYH)FpPauseON).WriteSeriesData(deviceService.IP, int.Parse(deviceService.Port), deviceService.StationNo, CommandCode.WR, device.IO_Address, "1");
+                ((FatekProtocolYH)FpPauseON).WriteSeriesData(deviceService.IP, int.Parse(deviceService.Port), deviceService.StationNo, CommandCode.WR, device.IO_Address, new string[] { "1" });
                 Task task = new Task(() =>
                 {
                     // About 3 s of 100 ms polls. The caller is blocked for that time.
@@ -753,7 +747,7 @@ namespace AutoScale.Business.StationUI
                 // Cleared before the write, so only this write's completion ends the wait.
                 isPauseOFF = false;
                 Device device = deviceService.listGroups.Where(g => g.Name == "Interaction").ToList().FirstOrDefault().listDevices.Where(t => t.Title == "PCPaused").FirstOrDefault();
-                ((FatekProtocolYH)FpPauseOFF).WriteSeriesData(deviceService.IP, int.Parse(deviceService.Port), deviceService.StationNo, CommandCode.WR, device.IO_Address, "0");
+                ((FatekProtocolYH)FpPauseOFF).WriteSeriesData(deviceService.IP, int.Parse(deviceService.Port), deviceService.StationNo, CommandCode.WR, device.IO_Address, new string[] { "0" });
                 Task task = new Task(() =>
                 {
                     // About 3 s of 100 ms polls. The caller is blocked for that time.
@@ -840,9 +834,9 @@ namespace AutoScale.Business.StationUI
                 // task runs, not when UpdateQueue is called.
                 Task tk = new Task(() =>
                 {
-                    if (cml != null)
+                    if (QueueChange != null)
                     {
-                        cml();
+                        QueueChange();
                     }
                 });
                 tk.Start();

@@ -7,11 +7,11 @@ using System.Windows.Media.Animation;
 using AutoScale.Business.Common.SystemClass;
 using AutoScale.Business.PropertyUI;
 using AutoScale.Model;
-using AutoScale.Business.ServiceFunction;
-using AutoScale.Business.DUI;
 using AutoScale.Business.Common;
 using System.Linq.Expressions;
 using System.Windows.Controls.Primitives;
+
+using SystemClass = AutoScale.Business.Common.SystemClass;
 
 namespace AutoScale.Business.StationUI
 {

@@ -19,13 +19,8 @@ using System.Windows.Controls;
 using DeviceService;
 using AutoScale.Business.Common.SystemClass;
 using AutoScale.Business.Common;
-using AutoScale.Business.TcpTxRx;
-using EncryptDogmthod;
 using AutoScale.Business;
-using Common.Security;
 using AutoScale.Business.PropertyUI;
-using AutoScale.Business.cretTimeMTD;
-using AutoScale.BLL.MTDclass;
 using LogType = Common.Log.LogType;
 
 
@@ -413,7 +408,7 @@ namespace AutoScale.Business.StationUI
                         {
                             backgroundWorker.DoWork += (send, args) =>
                             {
-                                AutoManualWrite(strValue);
+                                AutoManualWrite(new string[] { strValue });
                             };
 
                             backgroundWorker.RunWorkerCompleted += completed = (send, args) =>

@@ -2,19 +2,14 @@ using AutoScale.Business.Common.Device;
 using AutoScale.Business.Common.SystemClass;
 using AutoScale.Business.PropertyUI;
 using AutoScale.Model;
-using AutoScale.Business.Common.Result;
-using AutoScale.Model.Device;
 using DeviceService;
-using log4net;
 using System;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Threading;
-using TestParameter;
 using UserAuthority;
 using Melvirix.MicroScale;
 using AutoScale.Business.Common;
-using AutoScale.BarcodePrint.PrintParameter;
 
 namespace AutoScale.Business.StationUI
 {
@@ -23,35 +18,6 @@ namespace AutoScale.Business.StationUI
     /// </summary>
     public partial class SMicroScale : System.Windows.Controls.UserControl
     {
-        /// <summary>
-        /// Carries the queue position and formula figures for one queue change. DataSum is set
-        /// separately from AccumulateTotal.
-        /// </summary>
-        [Serializable]
-        internal class QueueChangeEventArgs : EventArgs
-        {
-            public int QueueIndex { get; set; }
-            public int AccumulateTotal { get; set; }
-            public decimal XEntryData { get; set; }
-            public decimal WeightPerBar { get; set; }
-            public int FormulaId { get; set; }
-
-            public int DataSum { get; set; }
-
-        }
-        /// <summary>
-        /// Carries the queue index of the batch that has finished.
-        /// </summary>
-        [Serializable]
-        internal class BatchCompleteEventArgs : EventArgs
-        {
-            public int QueueIndex { get; set; }
-        }
-
-        internal System.Windows.Controls.Grid LayoutBody;
-        internal System.Windows.Controls.Button btnStart;
-        internal System.Windows.Controls.Button btnManual;
-        internal System.Windows.Controls.Button btnError;
 
         #region Group && Device
 
@@ -203,78 +169,14 @@ namespace AutoScale.Business.StationUI
         /// </summary>
         private static QueueChangeEventArgs queueChangeArgs;
         private static BatchCompleteEventArgs batchCompleteArgs;
-        private ManualRefresh manualRefresh;
+        private ManualRefresh cmn;
         private ManualMode mm;
 
         #region 机台状态
 
-        /// <summary>
-        /// Mirrors MState and is written only from the switch branches, so it keeps its last value
-        /// when an unlisted state is set.
-        /// </summary>
-        public StateMachine RunningState;
 
         #region 依赖属性
 
-        /// <summary>
-        /// Registered as "MState" with a null default. The callback updates the shared
-        /// SRealTimeValue.runningState, the instance RunningState and the start button, so a state
-        /// change made through binding or SetValue keeps all three in step.
-        /// </summary>
-        public static readonly DependencyProperty xStateMachine =
-            DependencyProperty.Register("MState", typeof(StateMachine), typeof(SMicroScale), new PropertyMetadata(null, (a, b) =>
-            {
-                // NewValue is unboxed straight to StateMachine. A null value would throw here.
-                StateMachine model = (StateMachine)b.NewValue;
-                ((SMicroScale)a).btnStart.Dispatcher.Invoke(new Action(() =>
-                {
-                    // Only IDLE, Ready, RUNNING and Pause are handled. Any other state leaves the
-                    // button, RunningState and SRealTimeValue.runningState unchanged.
-                    switch (model)
-                    {
-                        // Captions are set with SetResourceReference, so the button text follows
-                        // whichever resource dictionary is loaded for "W0510" to "W0513".
-                        case StateMachine.IDLE:
-                            // SRealTimeValue.runningState is static and shared by every instance,
-                            // so the station whose state changed last decides its value.
-                            SRealTimeValue.runningState = StateMachine.IDLE;
-                            ((SMicroScale)a).RunningState = StateMachine.IDLE;
-                            ((SMicroScale)a).btnStart.SetResourceReference(System.Windows.Controls.Button.ContentProperty, "W0510");
-                            ((SMicroScale)a).btnStart.IsEnabled = true;
-                            ((SMicroScale)a).btnStart.Foreground = new System.Windows.Media.SolidColorBrush(System.Windows.Media.Colors.White);
-                            ((SMicroScale)a).btnStart.Background = new System.Windows.Media.SolidColorBrush(System.Windows.Media.Color.FromRgb(230, 146, 004));
-                            break;
-                        // Ready keeps white text like IDLE and changes only the background colour
-                        // and the caption resource.
-                        case StateMachine.Ready:
-                            SRealTimeValue.runningState = StateMachine.Ready;
-                            ((SMicroScale)a).RunningState = StateMachine.Ready;
-                            ((SMicroScale)a).btnStart.SetResourceReference(System.Windows.Controls.Button.ContentProperty, "W0511");
-                            ((SMicroScale)a).btnStart.IsEnabled = true;
-                            ((SMicroScale)a).btnStart.Foreground = new System.Windows.Media.SolidColorBrush(System.Windows.Media.Colors.White);
-                            ((SMicroScale)a).btnStart.Background = new System.Windows.Media.SolidColorBrush(System.Windows.Media.Color.FromRgb(000, 051, 153));
-                            break;
-                        // RUNNING and Pause share black text and the same green background. Only
-                        // the caption resource ("W0512" or "W0513") tells them apart.
-                        case StateMachine.RUNNING:
-                            ((SMicroScale)a).btnStart.SetResourceReference(System.Windows.Controls.Button.ContentProperty, "W0512");
-                            SRealTimeValue.runningState = StateMachine.RUNNING;
-                            ((SMicroScale)a).RunningState = StateMachine.RUNNING;
-                            ((SMicroScale)a).btnStart.IsEnabled = true;
-                            ((SMicroScale)a).btnStart.Foreground = new System.Windows.Media.SolidColorBrush(System.Windows.Media.Colors.Black);
-                            ((SMicroScale)a).btnStart.Background = new System.Windows.Media.SolidColorBrush(System.Windows.Media.Color.FromRgb(102, 204, 000));
-                            break;
-                        case StateMachine.Pause:
-                            ((SMicroScale)a).btnStart.SetResourceReference(System.Windows.Controls.Button.ContentProperty, "W0513");
-                            SRealTimeValue.runningState = StateMachine.Pause;
-                            ((SMicroScale)a).RunningState = StateMachine.Pause;
-                            ((SMicroScale)a).btnStart.IsEnabled = true;
-                            ((SMicroScale)a).btnStart.Foreground = new System.Windows.Media.SolidColorBrush(System.Windows.Media.Colors.Black);
-                            ((SMicroScale)a).btnStart.Background = new System.Windows.Media.SolidColorBrush(System.Windows.Media.Color.FromRgb(102, 204, 000));
-                            break;
-                    }
-                }));
-            }));
         /// <summary>
         /// This setter repeats the callback's switch. Any change to one branch must be made in both
         /// places, or the button will differ depending on which path ran last.

@@ -9,29 +9,19 @@ using System.Windows.Documents;
 using AutoScale.Business.PropertyUI;
 using AutoScale.Business.Common.SystemClass;
 using AutoScale.BLL.Forms;
-using AutoScale.BLL.Interface;
 using AutoScale.Model;
 using Common;
-using AutoScale.Dal.Forms;
 using AutoScale.BarcodePrint;
 using System.Windows.Threading;
-using AutoScale.Alarm;
-using AutoScale.UI.Homs;
 using UserAuthority.BLL;
 using UserAuthority.Model;
-using UserAuthority.Business;
 using UserAuthority.Common;
-using AutoScale.BLL.Forms2.HMS;
 using System.Threading;
 using System.Windows.Media.Effects;
 
 using Melvirix;
-using MetroModbus;
-using Siemens.MicroScale;
-using OpcClient.MicroScale;
-using TcpTxRx;
-using Common.Protocol.Device.AutoScale;
-using AutoScale.BLL.Stock;
+
+using Mtd = UserAuthority.Common.Mtd;
 
 namespace AutoScale.Business.StationUI
 {
@@ -659,7 +649,7 @@ namespace AutoScale.Business.StationUI
                             if (qScaleSchedulingModels.Where(w => w.isWeighing || w.isEmptyBarrel).Count() == 0)   //是否没有新的任务
                             {
                                 WriteSysteReady("0");
-                                this.btnStart.Dispatcher.Invoke(new Action(() => { MState = AutoScale.Business.StationUI.SMicroScale.StateMachine.IDLE; }));
+                                this.btnStart.Dispatcher.Invoke(new Action(() => { MState = StateMachine.IDLE; }));
                                 meteringControl = MeteringControl.MeasurementEnd;
                             }
                             else

@@ -487,6 +487,10 @@ namespace AutoScale.Business.Common.SystemClass
             set { sort = value; }
         }
         /// <summary>
+        /// 显示用标题(如实时报警画面的"重量报警")
+        /// </summary>
+        public string Title { get; set; }
+        /// <summary>
         /// list實體
         /// </summary>
         private List<Device> listDevice;
@@ -562,6 +566,28 @@ namespace AutoScale.Business.Common.SystemClass
         {
             get { return title; }
             set { title = value; }
+        }
+
+        /// <summary>
+        /// 点位组的各点位: 自 IO_Address 起 Length 个, 间隔 Step(0 视为 1), 如 DD02400 长 3 间隔 2 为 DD02400, DD02402, DD02404
+        /// </summary>
+        public List<string> listPoints
+        {
+            get
+            {
+                List<string> points = new List<string>();
+                if (string.IsNullOrEmpty(IO_Address)) return points;
+                int n = 0;
+                while (n < IO_Address.Length && !char.IsDigit(IO_Address[n])) n++;
+                string prefix = IO_Address.Substring(0, n);
+                string digits = IO_Address.Substring(n);
+                int start = int.Parse(digits);
+                for (int i = 0; i < Math.Max(Length, 1); i++)
+                {
+                    points.Add(prefix + (start + i * Math.Max(Step, 1)).ToString(new string('0', digits.Length)));
+                }
+                return points;
+            }
         }
     }
 }

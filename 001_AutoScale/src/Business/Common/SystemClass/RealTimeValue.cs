@@ -1,5 +1,6 @@
 using AutoScale.Business.PropertyUI;
 using AutoScale.Business.StationUI;
+using AutoScale.Model;
 using Common;
 using System;
 using System.Collections.ObjectModel;
@@ -32,6 +33,11 @@ namespace AutoScale.Business.Common.SystemClass
         /// 当前报警清单
         /// </summary>
         public static ObservableCollection<ErrorListNotify> AlarmLists = new ObservableCollection<ErrorListNotify>();
+        /// <summary>
+        /// 本次称重的类型(配方称重时批记录才交出)与标为安全物料的物料
+        /// </summary>
+        public static WeighingTypeModel WeighingStart = new WeighingTypeModel();
+        public static ObservableCollection<SafeMaterialModel> listSafeMaterialModels = new ObservableCollection<SafeMaterialModel>();
 
         /// <summary>
         /// Batch and work order for the line as a whole; the numbered fields below hold the same
