@@ -9,6 +9,8 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using System.Windows;
+using SystemClass = AutoScale.Business.Common.SystemClass;
+
 namespace AutoScale.Business.PropertyUI
 {
     /// <summary>
@@ -2927,9 +2929,8 @@ namespace AutoScale.Business.PropertyUI
                     {
                         if (!SystemClass.RealTimeValue_2412.MachineAlarm.ImportantAlarm.ContainsKey("Abnormal_NO_12"))
                         {
-                            // Channel 12 shows the word-bank text for AE011 but is recorded as
-                            // AE012.
-                            SystemClass.RealTimeValue_2412.MachineAlarm.ImportantAlarm.Add("Abnormal_NO_12", bwb.GetLanguageTextByWordCode("AE011"));
+                            // Channel 12 shows and records AE012.
+                            SystemClass.RealTimeValue_2412.MachineAlarm.ImportantAlarm.Add("Abnormal_NO_12", bwb.GetLanguageTextByWordCode("AE012"));
                         }
                         SystemClass.RealTimeValue_2412.MachineAlarm.ImportantMassage = "";
                         if (MicroScale_2412.ScaleIndex.Count() > 11)

@@ -1,6 +1,5 @@
 using AutoScale.BLL.Forms;
 using AutoScale.Business.Common.SystemClass;
-using AutoScale.Business.Forms;
 using AutoScale.Business.StationUI;
 using System;
 using System.Collections.Generic;

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using Com = AutoScale.Business.StationUI;
 
 namespace AutoScale.Business.StationUI
 {
@@ -34,241 +35,241 @@ namespace AutoScale.Business.StationUI
                                 // example, "DD02308" and "DD02310" are channels 5 and 6 on
                                 // ScaleIndex[2] and need at least 3 entries. A key whose scale is
                                 // not configured is skipped silently.
-                                if (this.ScaleIndex.Count<int>() > 0)
+                                if (ScaleIndex.Count<int>() > 0)
                                 {
                                     num2 = global::Common.Function.GetIns().Convert16To10(pointValue[str]);
                                     // The raw value is converted by Convert16To10 and divided by
                                     // 10, so a converted value of 1234 is recorded as 123.4. The
                                     // same scaling is used for all 24 keys.
                                     num = decimal.Parse(num2.ToString()) / 10M;
-                                    this.GetWeighingValue(1, this.ScaleIndex[0], "NO.01", num);
+                                    this.GetWeighingValue(1, ScaleIndex[0], "NO.01", num);
                                 }
                                 break;
 
                             case "DD02302":
-                                if (this.ScaleIndex.Count<int>() > 0)
+                                if (ScaleIndex.Count<int>() > 0)
                                 {
                                     num2 = global::Common.Function.GetIns().Convert16To10(pointValue[str]);
                                     num = decimal.Parse(num2.ToString()) / 10M;
-                                    this.GetWeighingValue(2, this.ScaleIndex[0], "NO.02", num);
+                                    this.GetWeighingValue(2, ScaleIndex[0], "NO.02", num);
                                 }
                                 break;
 
                             case "DD02304":
-                                if (this.ScaleIndex.Count<int>() > 1)
+                                if (ScaleIndex.Count<int>() > 1)
                                 {
                                     num2 = global::Common.Function.GetIns().Convert16To10(pointValue[str]);
                                     num = decimal.Parse(num2.ToString()) / 10M;
-                                    this.GetWeighingValue(3, this.ScaleIndex[1], "NO.03", num);
+                                    this.GetWeighingValue(3, ScaleIndex[1], "NO.03", num);
                                 }
                                 break;
 
                             case "DD02306":
-                                if (this.ScaleIndex.Count<int>() > 1)
+                                if (ScaleIndex.Count<int>() > 1)
                                 {
                                     num2 = global::Common.Function.GetIns().Convert16To10(pointValue[str]);
                                     num = decimal.Parse(num2.ToString()) / 10M;
-                                    this.GetWeighingValue(4, this.ScaleIndex[1], "NO.04", num);
+                                    this.GetWeighingValue(4, ScaleIndex[1], "NO.04", num);
                                 }
                                 break;
 
                             case "DD02308":
-                                if (this.ScaleIndex.Count<int>() > 2)
+                                if (ScaleIndex.Count<int>() > 2)
                                 {
                                     num2 = global::Common.Function.GetIns().Convert16To10(pointValue[str]);
                                     num = decimal.Parse(num2.ToString()) / 10M;
-                                    this.GetWeighingValue(5, this.ScaleIndex[2], "NO.05", num);
+                                    this.GetWeighingValue(5, ScaleIndex[2], "NO.05", num);
                                 }
                                 break;
 
                             case "DD02310":
-                                if (this.ScaleIndex.Count<int>() > 2)
+                                if (ScaleIndex.Count<int>() > 2)
                                 {
                                     num2 = global::Common.Function.GetIns().Convert16To10(pointValue[str]);
                                     num = decimal.Parse(num2.ToString()) / 10M;
-                                    this.GetWeighingValue(6, this.ScaleIndex[2], "NO.06", num);
+                                    this.GetWeighingValue(6, ScaleIndex[2], "NO.06", num);
                                 }
                                 break;
 
                             case "DD02312":
-                                if (this.ScaleIndex.Count<int>() > 3)
+                                if (ScaleIndex.Count<int>() > 3)
                                 {
                                     num2 = global::Common.Function.GetIns().Convert16To10(pointValue[str]);
                                     num = decimal.Parse(num2.ToString()) / 10M;
-                                    this.GetWeighingValue(7, this.ScaleIndex[3], "NO.07", num);
+                                    this.GetWeighingValue(7, ScaleIndex[3], "NO.07", num);
                                 }
                                 break;
 
                             case "DD02314":
-                                if (this.ScaleIndex.Count<int>() > 3)
+                                if (ScaleIndex.Count<int>() > 3)
                                 {
                                     num2 = global::Common.Function.GetIns().Convert16To10(pointValue[str]);
                                     num = decimal.Parse(num2.ToString()) / 10M;
-                                    this.GetWeighingValue(8, this.ScaleIndex[3], "NO.08", num);
+                                    this.GetWeighingValue(8, ScaleIndex[3], "NO.08", num);
                                 }
                                 break;
 
                             case "DD02316":
-                                if (this.ScaleIndex.Count<int>() > 4)
+                                if (ScaleIndex.Count<int>() > 4)
                                 {
                                     num2 = global::Common.Function.GetIns().Convert16To10(pointValue[str]);
                                     num = decimal.Parse(num2.ToString()) / 10M;
-                                    this.GetWeighingValue(9, this.ScaleIndex[4], "NO.09", num);
+                                    this.GetWeighingValue(9, ScaleIndex[4], "NO.09", num);
                                 }
                                 break;
 
                             case "DD02318":
-                                if (this.ScaleIndex.Count<int>() > 4)
+                                if (ScaleIndex.Count<int>() > 4)
                                 {
                                     num2 = global::Common.Function.GetIns().Convert16To10(pointValue[str]);
                                     num = decimal.Parse(num2.ToString()) / 10M;
-                                    this.GetWeighingValue(10, this.ScaleIndex[4], "NO.10", num);
+                                    this.GetWeighingValue(10, ScaleIndex[4], "NO.10", num);
                                 }
                                 break;
 
                             case "DD02320":
-                                if (this.ScaleIndex.Count<int>() > 5)
+                                if (ScaleIndex.Count<int>() > 5)
                                 {
                                     num2 = global::Common.Function.GetIns().Convert16To10(pointValue[str]);
                                     num = decimal.Parse(num2.ToString()) / 10M;
-                                    this.GetWeighingValue(11, this.ScaleIndex[5], "NO.11", num);
+                                    this.GetWeighingValue(11, ScaleIndex[5], "NO.11", num);
                                 }
                                 break;
 
                             case "DD02322":
-                                if (this.ScaleIndex.Count<int>() > 5)
+                                if (ScaleIndex.Count<int>() > 5)
                                 {
                                     num2 = global::Common.Function.GetIns().Convert16To10(pointValue[str]);
                                     num = decimal.Parse(num2.ToString()) / 10M;
-                                    this.GetWeighingValue(12, this.ScaleIndex[5], "NO.12", num);
+                                    this.GetWeighingValue(12, ScaleIndex[5], "NO.12", num);
                                 }
                                 break;
 
                             case "DD02324":
-                                if (this.ScaleIndex.Count<int>() > 6)
+                                if (ScaleIndex.Count<int>() > 6)
                                 {
                                     num2 = global::Common.Function.GetIns().Convert16To10(pointValue[str]);
                                     num = decimal.Parse(num2.ToString()) / 10M;
-                                    this.GetWeighingValue(13, this.ScaleIndex[6], "NO.13", num);
+                                    this.GetWeighingValue(13, ScaleIndex[6], "NO.13", num);
                                 }
                                 break;
 
                             case "DD02326":
-                                if (this.ScaleIndex.Count<int>() > 6)
+                                if (ScaleIndex.Count<int>() > 6)
                                 {
                                     num2 = global::Common.Function.GetIns().Convert16To10(pointValue[str]);
                                     num = decimal.Parse(num2.ToString()) / 10M;
-                                    this.GetWeighingValue(14, this.ScaleIndex[6], "NO.14", num);
+                                    this.GetWeighingValue(14, ScaleIndex[6], "NO.14", num);
                                 }
                                 break;
 
                             case "DD02328":
-                                if (this.ScaleIndex.Count<int>() > 7)
+                                if (ScaleIndex.Count<int>() > 7)
                                 {
                                     num2 = global::Common.Function.GetIns().Convert16To10(pointValue[str]);
                                     num = decimal.Parse(num2.ToString()) / 10M;
-                                    this.GetWeighingValue(15, this.ScaleIndex[7], "NO.15", num);
+                                    this.GetWeighingValue(15, ScaleIndex[7], "NO.15", num);
                                 }
                                 break;
 
                             case "DD02330":
-                                if (this.ScaleIndex.Count<int>() > 7)
+                                if (ScaleIndex.Count<int>() > 7)
                                 {
                                     num2 = global::Common.Function.GetIns().Convert16To10(pointValue[str]);
                                     num = decimal.Parse(num2.ToString()) / 10M;
-                                    this.GetWeighingValue(0x10, this.ScaleIndex[7], "NO.16", num);
+                                    this.GetWeighingValue(0x10, ScaleIndex[7], "NO.16", num);
                                 }
                                 break;
 
                             case "DD02332":
-                                if (this.ScaleIndex.Count<int>() > 8)
+                                if (ScaleIndex.Count<int>() > 8)
                                 {
                                     num2 = global::Common.Function.GetIns().Convert16To10(pointValue[str]);
                                     num = decimal.Parse(num2.ToString()) / 10M;
-                                    this.GetWeighingValue(0x11, this.ScaleIndex[8], "NO.17", num);
+                                    this.GetWeighingValue(0x11, ScaleIndex[8], "NO.17", num);
                                 }
                                 break;
 
                             case "DD02334":
-                                if (this.ScaleIndex.Count<int>() > 8)
+                                if (ScaleIndex.Count<int>() > 8)
                                 {
                                     num2 = global::Common.Function.GetIns().Convert16To10(pointValue[str]);
                                     num = decimal.Parse(num2.ToString()) / 10M;
-                                    this.GetWeighingValue(0x12, this.ScaleIndex[8], "NO.18", num);
+                                    this.GetWeighingValue(0x12, ScaleIndex[8], "NO.18", num);
                                 }
                                 break;
 
                             case "DD02336":
-                                if (this.ScaleIndex.Count<int>() > 9)
+                                if (ScaleIndex.Count<int>() > 9)
                                 {
                                     num2 = global::Common.Function.GetIns().Convert16To10(pointValue[str]);
                                     num = decimal.Parse(num2.ToString()) / 10M;
-                                    this.GetWeighingValue(0x13, this.ScaleIndex[9], "NO.19", num);
+                                    this.GetWeighingValue(0x13, ScaleIndex[9], "NO.19", num);
                                 }
                                 break;
 
                             case "DD02338":
-                                if (this.ScaleIndex.Count<int>() > 9)
+                                if (ScaleIndex.Count<int>() > 9)
                                 {
                                     num2 = global::Common.Function.GetIns().Convert16To10(pointValue[str]);
                                     num = decimal.Parse(num2.ToString()) / 10M;
-                                    this.GetWeighingValue(20, this.ScaleIndex[9], "NO.20", num);
+                                    this.GetWeighingValue(20, ScaleIndex[9], "NO.20", num);
                                 }
                                 break;
 
                             case "DD02340":
-                                if (this.ScaleIndex.Count<int>() > 10)
+                                if (ScaleIndex.Count<int>() > 10)
                                 {
                                     num2 = global::Common.Function.GetIns().Convert16To10(pointValue[str]);
                                     num = decimal.Parse(num2.ToString()) / 10M;
-                                    this.GetWeighingValue(0x15, this.ScaleIndex[10], "NO.21", num);
+                                    this.GetWeighingValue(0x15, ScaleIndex[10], "NO.21", num);
                                 }
                                 break;
 
                             case "DD02342":
-                                if (this.ScaleIndex.Count<int>() > 10)
+                                if (ScaleIndex.Count<int>() > 10)
                                 {
                                     num2 = global::Common.Function.GetIns().Convert16To10(pointValue[str]);
                                     num = decimal.Parse(num2.ToString()) / 10M;
-                                    this.GetWeighingValue(0x16, this.ScaleIndex[10], "NO.22", num);
+                                    this.GetWeighingValue(0x16, ScaleIndex[10], "NO.22", num);
                                 }
                                 break;
 
                             case "DD02344":
-                                if (this.ScaleIndex.Count<int>() > 11)
+                                if (ScaleIndex.Count<int>() > 11)
                                 {
                                     num2 = global::Common.Function.GetIns().Convert16To10(pointValue[str]);
                                     num = decimal.Parse(num2.ToString()) / 10M;
-                                    this.GetWeighingValue(0x17, this.ScaleIndex[11], "NO.23", num);
+                                    this.GetWeighingValue(0x17, ScaleIndex[11], "NO.23", num);
                                 }
                                 break;
 
                             case "DD02346":
-                                if (this.ScaleIndex.Count<int>() > 11)
+                                if (ScaleIndex.Count<int>() > 11)
                                 {
                                     num2 = global::Common.Function.GetIns().Convert16To10(pointValue[str]);
                                     num = decimal.Parse(num2.ToString()) / 10M;
-                                    this.GetWeighingValue(0x18, this.ScaleIndex[11], "NO.24", num);
+                                    this.GetWeighingValue(0x18, ScaleIndex[11], "NO.24", num);
                                 }
                                 break;
                         }
                     }
                 }
-                this.arrLog.Add(StationName + "队列总数：" + this.qScaleSchedulingModels.Count);
+                this.arrLog.Add(StationName + "队列总数：" + qScaleSchedulingModels.Count);
                 this.arrLog.Add(StationName + "*************************** ");
                 // Dequeue throws on an empty queue. The outer catch then only logs, and no
                 // placeholder is enqueued, no next-batch decision is made and UploadDeviceRun is
                 // not called.
-                PropertyUI.ScaleSchedulingNotify notify = this.qScaleSchedulingModels.Dequeue();
+                PropertyUI.ScaleSchedulingNotify notify = qScaleSchedulingModels.Dequeue();
                 if (notify.isWeighing)
                 {
                     this.arrLog.Add("WorkCommandID     " + notify.WorkOrderNo);
                     this.arrLog.Add("Batch     " + notify.CurrentBatch);
                     if (notify.listFormulaModels != null)
                     {
-                        foreach (AutoScale.Model.FormulaModel model2 in notify.listFormulaModels)
+                        foreach (FormulaModel model2 in notify.listFormulaModels)
                         {
-                            AutoScale.Model.FormulaModel model = model2;
+                            FormulaModel model = model2;
                             this.arrLog.Add(model.ChannelNo + "   " + model.WeighingValue);
                         }
                     }
@@ -329,12 +330,12 @@ namespace AutoScale.Business.StationUI
                             num3 = 0.0;
                             if (notify.listOutsideFormulaModels != null)
                             {
-                                foreach (AutoScale.Model.FormulaModel model3 in notify.listOutsideFormulaModels)
+                                foreach (FormulaModel model3 in notify.listOutsideFormulaModels)
                                 {
                                     // Outside materials are recorded at their set value, with no
                                     // /1000 scaling and no error mark.
                                     AutoScale.Model.WeighingRecordModel item = new AutoScale.Model.WeighingRecordModel();
-                                    AutoScale.Model.FormulaModel model = model3;
+                                    FormulaModel model = model3;
                                     item = new AutoScale.Model.WeighingRecordModel();
                                     item.Batch = notify.CurrentBatch;
                                     item.MaterialNo = model.MaterialNo;
@@ -353,12 +354,12 @@ namespace AutoScale.Business.StationUI
                                 if ((notify.listAlarmInformationModels == null) || (notify.listAlarmInformationModels.Count == 0))
                                 {
                                     barcodeModel.AlarmType = 0;
-                                    foreach (AutoScale.Model.FormulaModel model4 in notify.listFormulaModels)
+                                    foreach (FormulaModel model4 in notify.listFormulaModels)
                                     {
                                         if (model4.WeighingValue > 0M)
                                         {
                                             AutoScale.Model.WeighingRecordModel item = new AutoScale.Model.WeighingRecordModel();
-                                            AutoScale.Model.FormulaModel model = model4;
+                                            FormulaModel model = model4;
                                             item = new AutoScale.Model.WeighingRecordModel();
                                             item.Batch = notify.CurrentBatch;
                                             item.MaterialNo = model.MaterialNo;
@@ -392,7 +393,7 @@ namespace AutoScale.Business.StationUI
                                     {
                                         barcodeModel.AlarmType = 1;
                                         num4 = notify.listAlarmInformationModels.Where<Com.AlarmInformationModel>(at => at.AlarmType == 2).FirstOrDefault<Com.AlarmInformationModel>().ChannelNo_Sort;
-                                        foreach (AutoScale.Model.FormulaModel model5 in notify.listFormulaModels)
+                                        foreach (FormulaModel model5 in notify.listFormulaModels)
                                         {
                                             // In the alarm branches every channel with a positive
                                             // SetValue is recorded, even one weighed as zero. In
@@ -401,7 +402,7 @@ namespace AutoScale.Business.StationUI
                                             if (model5.SetValue > 0M)
                                             {
                                                 AutoScale.Model.WeighingRecordModel item = new AutoScale.Model.WeighingRecordModel();
-                                                AutoScale.Model.FormulaModel model = model5;
+                                                FormulaModel model = model5;
                                                 item = new AutoScale.Model.WeighingRecordModel();
                                                 item.Batch = notify.CurrentBatch;
                                                 item.MaterialNo = model.MaterialNo;
@@ -466,14 +467,14 @@ namespace AutoScale.Business.StationUI
                                         // Do not drop the descending order. The check for an
                                         // existing PrintError = 1 relies on higher sorts having
                                         // been added to the list first.
-                                        foreach (AutoScale.Model.FormulaModel model6 in from cns in notify.listFormulaModels
+                                        foreach (FormulaModel model6 in from cns in notify.listFormulaModels
                                             orderby cns.ChannelNo_Sort descending
                                             select cns)
                                         {
                                             if (model6.SetValue > 0M)
                                             {
                                                 AutoScale.Model.WeighingRecordModel item = new AutoScale.Model.WeighingRecordModel();
-                                                AutoScale.Model.FormulaModel model = model6;
+                                                FormulaModel model = model6;
                                                 item = new AutoScale.Model.WeighingRecordModel();
                                                 item.Batch = notify.CurrentBatch;
                                                 item.MaterialNo = model.MaterialNo;
@@ -539,12 +540,12 @@ namespace AutoScale.Business.StationUI
                                         // test guarantees an alarm of type 2, 3 or 5 exists, and
                                         // the two earlier branches ruled out types 2 and 3.
                                         num4 = notify.listAlarmInformationModels.Where<Com.AlarmInformationModel>(at => at.AlarmType == 5).FirstOrDefault<Com.AlarmInformationModel>().ChannelNo_Sort;
-                                        foreach (AutoScale.Model.FormulaModel model7 in notify.listFormulaModels)
+                                        foreach (FormulaModel model7 in notify.listFormulaModels)
                                         {
                                             if (model7.SetValue > 0M)
                                             {
                                                 AutoScale.Model.WeighingRecordModel item = new AutoScale.Model.WeighingRecordModel();
-                                                AutoScale.Model.FormulaModel model = model7;
+                                                FormulaModel model = model7;
                                                 item = new AutoScale.Model.WeighingRecordModel();
                                                 item.Batch = notify.CurrentBatch;
                                                 item.MaterialNo = model.MaterialNo;
@@ -594,12 +595,12 @@ namespace AutoScale.Business.StationUI
                                     // This path is reached when alarms exist but none is of type
                                     // 2, 3 or 5, so the batch is recorded as normal.
                                     barcodeModel.AlarmType = 0;
-                                    foreach (AutoScale.Model.FormulaModel model8 in notify.listFormulaModels)
+                                    foreach (FormulaModel model8 in notify.listFormulaModels)
                                     {
                                         if (model8.WeighingValue > 0M)
                                         {
                                             AutoScale.Model.WeighingRecordModel item = new AutoScale.Model.WeighingRecordModel();
-                                            AutoScale.Model.FormulaModel model = model8;
+                                            FormulaModel model = model8;
                                             item = new AutoScale.Model.WeighingRecordModel();
                                             item.Batch = notify.CurrentBatch;
                                             item.MaterialNo = model.MaterialNo;
@@ -652,21 +653,21 @@ namespace AutoScale.Business.StationUI
                 }
                 this.arrLog.Add(StationName + "*************************** ");
                 this.arrLog.Add(StationName + "刷新");
-                this.UpdateQueue();
+                UpdateQueue();
                 // A fresh, non-weighing placeholder is enqueued for every slot dequeued above, so
                 // the queue length stays the same from batch to batch.
                 this.ScaleModel = new AutoScale.Business.PropertyUI.ScaleSchedulingNotify();
                 this.ScaleModel.isWeighing = false;
-                this.ScaleModel.listFormulaModels = new List<AutoScale.Model.FormulaModel>();
-                this.ScaleModel.listOutsideFormulaModels = new List<AutoScale.Model.FormulaModel>();
-                this.qScaleSchedulingModels.Enqueue(this.ScaleModel);
+                this.ScaleModel.listFormulaModels = new List<FormulaModel>();
+                this.ScaleModel.listOutsideFormulaModels = new List<FormulaModel>();
+                qScaleSchedulingModels.Enqueue(this.ScaleModel);
                 this.UpdateEndEmptyQueue();
                 bool flag2 = false;
                 // From here the code chooses how the next batch is fed, based on the current work
                 // command and the previous feed mode.
-                if ((this.listWorkCommandModels == null) || (this.listWorkCommandModels.Count == 0))
+                if ((listWorkCommandModels == null) || (listWorkCommandModels.Count == 0))
                 {
-                    if ((this.meteringControl == MeteringControl.EmptyBarrel) || (this.meteringControl == MeteringControl.SameMeasurement))
+                    if ((meteringControl == MeteringControl.EmptyBarrel) || (meteringControl == MeteringControl.SameMeasurement))
                     {
                         bool flag3 = false;
                         if (AutoScale.Business.Common.SystemClass.SysteSetting.ContinuousProduction)
@@ -680,97 +681,97 @@ namespace AutoScale.Business.StationUI
                             // When IsJump is set and the fetched order is still queued or was just
                             // finished, the command is dropped and weighing continues without
                             // feeding.
-                            if (this.listWorkCommandModels[0].IsJump)
+                            if (listWorkCommandModels[0].IsJump)
                             {
-                                if (this.qScaleSchedulingModels.Where<PropertyUI.ScaleSchedulingNotify>(won => won.WorkOrderNo == this.listWorkCommandModels[0].WorkOrderNo).Count<PropertyUI.ScaleSchedulingNotify>() > 0)
+                                if (qScaleSchedulingModels.Where<PropertyUI.ScaleSchedulingNotify>(won => won.WorkOrderNo == listWorkCommandModels[0].WorkOrderNo).Count<PropertyUI.ScaleSchedulingNotify>() > 0)
                                 {
-                                    this.listWorkCommandModels.Clear();
-                                    this.meteringControl = MeteringControl.SameMeasurement;
+                                    listWorkCommandModels.Clear();
+                                    meteringControl = MeteringControl.SameMeasurement;
                                 }
-                                else if (notify.WorkOrderNo == this.listWorkCommandModels[0].WorkOrderNo)
+                                else if (notify.WorkOrderNo == listWorkCommandModels[0].WorkOrderNo)
                                 {
-                                    this.listWorkCommandModels.Clear();
-                                    this.meteringControl = MeteringControl.SameMeasurement;
+                                    listWorkCommandModels.Clear();
+                                    meteringControl = MeteringControl.SameMeasurement;
                                 }
                                 else
                                 {
                                     flag2 = this.UpdateEndQueue();
-                                    this.meteringControl = MeteringControl.DifferentMeasurementInBarrel;
+                                    meteringControl = MeteringControl.DifferentMeasurementInBarrel;
                                 }
                             }
                             else
                             {
                                 flag2 = this.UpdateEndQueue();
-                                this.meteringControl = MeteringControl.DifferentMeasurementInBarrel;
+                                meteringControl = MeteringControl.DifferentMeasurementInBarrel;
                             }
                         }
-                        else if (this.qScaleSchedulingModels.Where<PropertyUI.ScaleSchedulingNotify>(w => w.isWeighing || w.isEmptyBarrel).Count<PropertyUI.ScaleSchedulingNotify>() == 0)
+                        else if (qScaleSchedulingModels.Where<PropertyUI.ScaleSchedulingNotify>(w => w.isWeighing || w.isEmptyBarrel).Count<PropertyUI.ScaleSchedulingNotify>() == 0)
                         {
                             this.WriteSysteReady("0");
                             this.btnStart.Dispatcher.Invoke(new System.Action(() => this.MState = StateMachine.IDLE), new object[0]);
-                            this.meteringControl = MeteringControl.MeasurementEnd;
+                            meteringControl = MeteringControl.MeasurementEnd;
                         }
                         else
                         {
-                            this.meteringControl = MeteringControl.SameMeasurement;
+                            meteringControl = MeteringControl.SameMeasurement;
                         }
                     }
                     else
                     {
-                        this.meteringControl = MeteringControl.EmptyBarrel;
+                        meteringControl = MeteringControl.EmptyBarrel;
                         this.ScaleModel.isEmptyBarrel = true;
                     }
                 }
-                else if (this.listWorkCommandModels[0].CurrentBatch < this.listWorkCommandModels[0].Batch)
+                else if (listWorkCommandModels[0].CurrentBatch < listWorkCommandModels[0].Batch)
                 {
                     // The batch counter is advanced before the feed mode is chosen, so the mode
                     // applies to the batch being started.
-                    this.listWorkCommandModels[0].CurrentBatch++;
-                    if (this.listWorkCommandModels[0].UpdateFormula)
+                    listWorkCommandModels[0].CurrentBatch++;
+                    if (listWorkCommandModels[0].UpdateFormula)
                     {
-                        flag2 = this.UpdateFormulaDetail(this.listWorkCommandModels[0].WorkOrderNo);
+                        flag2 = this.UpdateFormulaDetail(listWorkCommandModels[0].WorkOrderNo);
                         if (flag2)
                         {
                             flag2 = this.UpdateEndQueue();
-                            this.meteringControl = MeteringControl.DifferentMeasurementInBarrel;
+                            meteringControl = MeteringControl.DifferentMeasurementInBarrel;
                         }
                         else
                         {
-                            this.meteringControl = MeteringControl.EmptyBarrel;
+                            meteringControl = MeteringControl.EmptyBarrel;
                             this.ScaleModel.isEmptyBarrel = true;
                         }
                     }
-                    else if (this.listWorkCommandModels[0].ISFailureBarrel && (this.meteringControl == MeteringControl.DifferentMeasurementInBarrel))
+                    else if (listWorkCommandModels[0].ISFailureBarrel && (meteringControl == MeteringControl.DifferentMeasurementInBarrel))
                     {
                         this.arrLog.Add("进桶失败重新进桶");
                         flag2 = this.UpdateEndQueue();
-                        this.meteringControl = MeteringControl.DifferentMeasurementInBarrel;
+                        meteringControl = MeteringControl.DifferentMeasurementInBarrel;
                     }
                     else
                     {
                         flag2 = this.UpdateEndQueue();
-                        this.meteringControl = MeteringControl.SameMeasurementInBarrel;
+                        meteringControl = MeteringControl.SameMeasurementInBarrel;
                     }
                     // The failure flag is cleared once it has been used, so one failure causes at
                     // most one retry.
-                    this.listWorkCommandModels[0].ISFailureBarrel = false;
+                    listWorkCommandModels[0].ISFailureBarrel = false;
                 }
-                else if (this.listWorkCommandModels[0].CurrentBatch >= this.listWorkCommandModels[0].Batch)
+                else if (listWorkCommandModels[0].CurrentBatch >= listWorkCommandModels[0].Batch)
                 {
                     // Once the last batch is reached, an empty barrel is sent and the command is
                     // dropped.
-                    this.meteringControl = MeteringControl.EmptyBarrel;
+                    meteringControl = MeteringControl.EmptyBarrel;
                     this.ScaleModel.isEmptyBarrel = true;
-                    this.listWorkCommandModels.Clear();
+                    listWorkCommandModels.Clear();
                 }
                 else
                 {
-                    this.meteringControl = MeteringControl.EmptyBarrel;
+                    meteringControl = MeteringControl.EmptyBarrel;
                     this.ScaleModel.isEmptyBarrel = true;
-                    this.listWorkCommandModels.Clear();
+                    listWorkCommandModels.Clear();
                 }
                 string stateLog = "下次称量状态:";
-                switch (this.meteringControl)
+                switch (meteringControl)
                 {
                     case MeteringControl.MeteringDefault:
                         stateLog = stateLog + "初始状态";
@@ -797,9 +798,9 @@ namespace AutoScale.Business.StationUI
                         break;
                 }
                 this.arrLog.Add(stateLog);
-                this.arrLog.Add("配方个数" + this.listWorkCommandModels.Count);
+                this.arrLog.Add("配方个数" + listWorkCommandModels.Count);
                 this.arrLog.Add(StationName + "刷新");
-                this.UpdateQueue();
+                UpdateQueue();
                 // The collected log is written once per callback, after which the buffer is
                 // replaced.
                 global::Common.Log.GetIns().WriteReadmeLog(this.arrLog, global::Common.Log.LogType.Type30_ReadData);

@@ -1,13 +1,7 @@
-using AutoScale.Business.BLL;
 using AutoScale.Business.Common;
-using AutoScale.Business.Common.DataFormat;
-using AutoScale.Business.Common.Language;
 using AutoScale.Business.Common.SystemClass;
-using AutoScale.Business.Model;
-using AutoScale.Business.proxy;
 using AutoScale.Business.PropertyUI;
 using Common;
-using DataConvert;
 using DeviceService;
 using DriverServiceEx;
 using System;
@@ -29,7 +23,6 @@ namespace AutoScale.Business.StationUI
     {
         #region DataHandle
 
-        public delegate void QueueChangeEventArgs();
 
         public static event QueueChangeEventArgs QueueChange
         {
@@ -60,8 +53,6 @@ namespace AutoScale.Business.StationUI
                 global::Common.Log.GetIns().WriteErrorLog(ex, Log.LogType.ERROR);
             }
         }
-
-        public delegate void BatchCompleteEventArgs(int chanel, int batchNO);
 
         public static event BatchCompleteEventArgs BatchComplete
         {
@@ -273,7 +264,7 @@ namespace AutoScale.Business.StationUI
                 // Throws NullReferenceException, which is caught and logged, when the
                 // "Interaction" group or the "PCPaused" device is missing; no retry happens in
                 // that case.
-                Device d = deviceService.listGroups.Where(g => g.Name == "Interaction").ToList().FirstOrDefault().listDevices.Where(t => t.Title == "PCPaused").FirstOrDefault();//PC暂停检查讯号ON
+                Device d = deviceService.listGroups.Where(g => g.Name == "Interaction").ToList().FirstOrDefault().listDevices.Where(x => x.Title == "PCPaused").FirstOrDefault();//PC暂停检查讯号ON
 
                 ((FatekProtocolYH)FpPauseON).WriteSeriesData(deviceService.IP, int.Parse(deviceService.Port), deviceService.StationNo, CommandCode.C, d.IO_Address, new string[] { "1" });
 
@@ -364,7 +355,7 @@ namespace AutoScale.Business.StationUI
             {
                 isPauseOFF = false;
 
-                Device d = deviceService.listGroups.Where(g => g.Name == "Interaction").ToList().FirstOrDefault().listDevices.Where(t => t.Title == "PCPaused").FirstOrDefault();//PC暂停检查讯号OFF
+                Device d = deviceService.listGroups.Where(g => g.Name == "Interaction").ToList().FirstOrDefault().listDevices.Where(x => x.Title == "PCPaused").FirstOrDefault();//PC暂停检查讯号OFF
 
                 ((FatekProtocolYH)FpPauseOFF).WriteSeriesData(deviceService.IP, int.Parse(deviceService.Port), deviceService.StationNo, CommandCode.C, d.IO_Address, new string[] { "0" });
 
@@ -450,7 +441,7 @@ namespace AutoScale.Business.StationUI
             {
                 // If the "PLCAlarm" group or the "TotalAlarm" device is missing, this throws and
                 // is logged, and no alarm task is started.
-                Device RealTimeAlarm = this.deviceService.listGroups.Where(g => g.Name == "PLCAlarm").ToList().FirstOrDefault().listDevices.Where(t => t.Title == "TotalAlarm").FirstOrDefault();//实时报警
+                Device RealTimeAlarm = this.deviceService.listGroups.Where(g => g.Name == "PLCAlarm").ToList().FirstOrDefault().listDevices.Where(d => d.Title == "TotalAlarm").FirstOrDefault();//实时报警
 
                 //判断实时报警
                 Task t = new Task(() => this.txtAlarmCheck(RealTimeAlarm));

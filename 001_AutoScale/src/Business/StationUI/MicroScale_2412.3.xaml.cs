@@ -6,16 +6,13 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.ComponentModel;
-using AutoScale.Business.Common.DBClass;
 using AutoScale.Business.Common.SystemClass;
 using System.Threading;
 using System.Threading.Tasks;
 using AutoScale.Model;
 using Common;
-using AutoScale.Business.Common.BLLClass;
 using AutoScale.BLL;
 using CustomControl;
-using DriverService;
 
 namespace AutoScale.Business.StationUI
 {

@@ -7,13 +7,13 @@ using System.Windows.Documents;
 using System.Windows.Input;
 using AutoScale.Business.Common.SystemClass;
 using Common;
+using PrintBarcode = AutoScale.Business.Common.SystemClass.PrintBarcode;
 using System.Linq;
 using AutoScale.Business.PropertyUI;
 using System.Threading.Tasks;
 using System.Windows.Threading;
 using System.Data;
 using AutoScale.Model;
-using AutoScale.BLL.Process;
 using System.Text;
 using System.Threading;
 namespace AutoScale.Business.StationUI
@@ -166,7 +166,7 @@ namespace AutoScale.Business.StationUI
                     {
                         printService.printCodes.ForEach(c =>
                         {
-                            c.Content = barcode;
+                            c.Code = barcode;
                         });
                     }
                   

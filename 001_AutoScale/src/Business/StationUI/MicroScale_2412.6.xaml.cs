@@ -8,6 +8,8 @@ using System.Windows.Media.Effects;
 using System.Windows.Threading;
 using AutoScale.Business.Common;
 using Log = global::Common.Log;
+using SystemClass = AutoScale.Business.Common.SystemClass;
+
 namespace AutoScale.Business.StationUI
 {
     public partial class MicroScale_2412 : UserControl, IComponentConnector

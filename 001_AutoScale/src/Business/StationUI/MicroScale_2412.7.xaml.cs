@@ -1,20 +1,13 @@
 using System.Windows;
 using System.Windows.Controls;
-using AutoScale.Dao;
 using System.Windows.Threading;
 using System.Net.NetworkInformation;
 using AutoScale.Model;
-using AutoScale.PanelModel;
 using ModbusInterface;
-using AutoScale.Dao.HelperMethod;
 using DeviceService;
 using AutoScale.Business.Common.SystemClass;
-using MC_ProtocolLib.Gx_Works;
 using DeviceServiceEx;
 using Common;
-using AutoScale.BLL.ScalesModel;
-using AutoScale.Util;
-using AutoScale.BLL.StationModel;
 
 namespace AutoScale.Business.StationUI
 {

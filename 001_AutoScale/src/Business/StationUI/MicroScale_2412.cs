@@ -9,17 +9,14 @@ using System.Threading;
 using AutoScale.BLL;
 using AutoScale.Business.Common.SystemClass;
 using AutoScale.BLL.Forms;
-using Common.Utils;
-using AutoScale.Business.Common.DB;
 using System.Data;
 using DeviceService;
 using AutoScale.Business.Common;
-using Common.Model.Pages;
-using AutoScale.Business.Common.Communication;
 using DeviceService.NetWork.ReceiveEvent;
-using Common.Mtd;
 using System.Collections;
 using System.Threading.Tasks;
+using AutoScale.Business.PropertyUI;
+using PrintBarcode = AutoScale.Business.Common.SystemClass.PrintBarcode;
 
 namespace AutoScale.Business.StationUI
 {
@@ -251,6 +248,7 @@ namespace AutoScale.Business.StationUI
 
                 FpRealTimeWeighing = new FatekProtocol();
                 FpRealTimeWeighing.ReadSeriesDataComplete += new DeviceService.NetWork.ReceiveEvent.PLCRespondHandler(FpRealTimeWeighing_ReadSeriesDataComplete);
+                deviceService.fpRead.ReadSeriesDataComplete += new DeviceService.NetWork.ReceiveEvent.PLCRespondHandler(FpRealTimeWeighing_ReadSeriesDataComplete);
 
                 FpRealTimeMeasurement = new FatekProtocol();
                 FpRealTimeMeasurement.ReadMixedDataComplete += new DeviceService.NetWork.ReceiveEvent.PLCRespondHandler(FpRealTimeMeasurement_ReadMixedDataComplete);

@@ -5,13 +5,7 @@ using System.ComponentModel;
 using System.Linq;
 using System.Threading.Tasks;
 using AutoScale.Business.Common;
-using AutoScale.Business.Common.FlowClass;
-using AutoScale.Business.Common.HttpAPIClass;
-using AutoScale.Business.Common.MeteringClass;
-using AutoScale.Business.Common.QualityInspection;
-using AutoScale.Business.Common.ScaleCommandClass;
 using AutoScale.Business.Common.SystemClass;
-using AutoScale.DBModel;
 
 namespace AutoScale.Business.StationUI
 {

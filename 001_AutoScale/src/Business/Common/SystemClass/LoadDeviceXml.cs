@@ -444,6 +444,16 @@ namespace AutoScale.Business.Common.SystemClass
         /// </summary>
         private List<Group> listgroup;
 
+        /// <summary>
+        /// 本工站 PLC 的直接读取(MicroScale_2412 的实时值)
+        /// </summary>
+        private PlcRead fpread;
+
+        public PlcRead fpRead
+        {
+            get { return fpread ?? (fpread = new PlcRead(this)); }
+        }
+
         public List<Group> listGroups
         {
             get { return listgroup; }

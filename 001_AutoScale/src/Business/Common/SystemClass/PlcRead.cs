@@ -1,0 +1,57 @@
+using System;
+using System.Collections.Generic;
+using DeviceService;
+using DeviceService.NetWork.ReceiveEvent;
+
+namespace AutoScale.Business.Common.SystemClass
+{
+    /// <summary>
+    /// 工站 PLC 的直接读取(DeviceService.fpRead): 实时读取的值由 ReadSeriesDataComplete 交出, 单点读取直接返回
+    /// </summary>
+    public class PlcRead
+    {
+        readonly DeviceService ds;
+
+        public event PLCRespondHandler ReadSeriesDataComplete;
+
+        public PlcRead(DeviceService ds)
+        {
+            this.ds = ds;
+        }
+
+        /// <summary>
+        /// 自 Address 起读 Length 个点; DataType 说明值的类型(Fatek 按地址决定值的宽度)
+        /// </summary>
+        public void RTMethod(int Length, string Address, string DataType)
+        {
+            using (FatekProtocol fp = new FatekProtocol())
+            {
+                fp.ReadSeriesDataComplete += (sender, values) =>
+                {
+                    PLCRespondHandler handler = ReadSeriesDataComplete;
+                    if (handler != null) handler(this, values);
+                };
+                fp.ReadSeriesData(ds.IP, int.Parse(ds.Port), ds.StationNo, CommandCode.Data, Address, Length);
+            }
+        }
+
+        /// <summary>
+        /// 读一个点; bool 以 "1" 为 true. 没有回覆时抛出 TimeoutException
+        /// </summary>
+        public T SingleValue<T>(string Address)
+        {
+            string value = null;
+            using (FatekProtocol fp = new FatekProtocol())
+            {
+                fp.ReadSeriesDataComplete += (sender, values) =>
+                {
+                    if (values.ContainsKey(Address)) value = values[Address];
+                };
+                fp.ReadSeriesData(ds.IP, int.Parse(ds.Port), ds.StationNo, CommandCode.Data, Address, 1);
+            }
+            if (value == null) throw new TimeoutException(ds.Name + " " + Address);
+            if (typeof(T) == typeof(bool)) return (T)(object)(value == "1");
+            return (T)Convert.ChangeType(value, typeof(T));
+        }
+    }
+}
