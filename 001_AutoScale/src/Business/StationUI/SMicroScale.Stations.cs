@@ -46,45 +46,6 @@ namespace AutoScale.Business.StationUI
         }
 
         /// <summary>
-        /// 按周期读一组点位: 点位所属工站(LoadDeviceXml 的点位组)的 PLC 经 Fatek 混合读取, 读到的值由 ReadSeriesDataComplete 交出
-        /// </summary>
-        public class PointReader
-        {
-            public event PLCRespondHandler ReadSeriesDataComplete;
-
-            /// <summary>
-            /// 在调用的线程上每 rate 毫秒读一次, 点位每次由 points 取得
-            /// </summary>
-            public void Read(int rate, Func<List<string>> points)
-            {
-                using (FatekProtocol fp = new FatekProtocol())
-                {
-                    fp.ReadMixedDataComplete += (sender, values) =>
-                    {
-                        PLCRespondHandler handler = ReadSeriesDataComplete;
-                        if (handler != null) handler(this, values);
-                    };
-                    while (true)
-                    {
-                        List<string> p = points();
-                        var ds = p == null || p.Count == 0 ? null : LoadDeviceXml.listDeviceServices.FirstOrDefault(s => s.listGroups != null
-                            && s.listGroups.Any(g => g.listDevices != null && g.listDevices.Any(d => d.listPoints.Contains(p[0]))));
-                        if (ds != null)
-                        {
-                            fp.ReadMixedData(ds.IP, int.Parse(ds.Port), ds.StationNo, CommandCode.MixedReading, p.ToArray());
-                        }
-                        Thread.Sleep(rate);
-                    }
-                }
-            }
-
-            public void ReadAsync(int rate, List<string> points)
-            {
-                Task.Run(() => Read(rate, () => points));
-            }
-        }
-
-        /// <summary>
         /// 实时称量与计量标志的读取器
         /// </summary>
         public class ModbusInterface
@@ -200,6 +161,45 @@ namespace AutoScale.Business.StationUI
         static class PrintingDocumentType
         {
             public const string printBarcode_zh = "打印条码";
+        }
+    }
+
+    /// <summary>
+    /// 按周期读一组点位: 点位所属工站(LoadDeviceXml 的点位组)的 PLC 经 Fatek 混合读取, 读到的值由 ReadSeriesDataComplete 交出
+    /// </summary>
+    public class PointReader
+    {
+        public event PLCRespondHandler ReadSeriesDataComplete;
+
+        /// <summary>
+        /// 在调用的线程上每 rate 毫秒读一次, 点位每次由 points 取得
+        /// </summary>
+        public void Read(int rate, Func<List<string>> points)
+        {
+            using (FatekProtocol fp = new FatekProtocol())
+            {
+                fp.ReadMixedDataComplete += (sender, values) =>
+                {
+                    PLCRespondHandler handler = ReadSeriesDataComplete;
+                    if (handler != null) handler(this, values);
+                };
+                while (true)
+                {
+                    List<string> p = points();
+                    var ds = p == null || p.Count == 0 ? null : LoadDeviceXml.listDeviceServices.FirstOrDefault(s => s.listGroups != null
+                        && s.listGroups.Any(g => g.listDevices != null && g.listDevices.Any(d => d.listPoints.Contains(p[0]))));
+                    if (ds != null)
+                    {
+                        fp.ReadMixedData(ds.IP, int.Parse(ds.Port), ds.StationNo, CommandCode.MixedReading, p.ToArray());
+                    }
+                    Thread.Sleep(rate);
+                }
+            }
+        }
+
+        public void ReadAsync(int rate, List<string> points)
+        {
+            Task.Run(() => Read(rate, () => points));
         }
     }
 

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using DeviceService;
 using DeviceService.NetWork.ReceiveEvent;
 
@@ -20,18 +21,24 @@ namespace AutoScale.Business.Common.SystemClass
         }
 
         /// <summary>
-        /// 自 Address 起读 Length 个点; DataType 说明值的类型(Fatek 按地址决定值的宽度)
+        /// 实时读取: 读本工站中起于 Address 的点位组的各点位(Device.listPoints), 连读 Times 次, 每次的值由 ReadSeriesDataComplete 交出;
+        /// DataType 说明值的类型(Fatek 按地址长短决定值的宽度)
         /// </summary>
-        public void RTMethod(int Length, string Address, string DataType)
+        public void RTMethod(int Times, string Address, string DataType)
         {
+            Device device = ds.listGroups.SelectMany(g => g.listDevices).FirstOrDefault(d => d.IO_Address == Address);
+            string[] points = device != null ? device.listPoints.ToArray() : new string[] { Address };
             using (FatekProtocol fp = new FatekProtocol())
             {
-                fp.ReadSeriesDataComplete += (sender, values) =>
+                fp.ReadMixedDataComplete += (sender, values) =>
                 {
                     PLCRespondHandler handler = ReadSeriesDataComplete;
                     if (handler != null) handler(this, values);
                 };
-                fp.ReadSeriesData(ds.IP, int.Parse(ds.Port), ds.StationNo, CommandCode.Data, Address, Length);
+                for (int i = 0; i < Times; i++)
+                {
+                    fp.ReadMixedData(ds.IP, int.Parse(ds.Port), ds.StationNo, CommandCode.MixedReading, points);
+                }
             }
         }
 
