@@ -97,7 +97,7 @@ namespace AutoScale.Tests
                 plc.Set("DD02422", "00000010");
                 plc.Set("M0981", "1");
                 plc.Set("M0802", "1");
-                Device scale = new Device { Title = "ScaleValue", IO_Address = "DD02400", Length = 12, Step = 2 };
+                Device scale = new Device { Title = "ScaleValue", IO_Address = "DD02400", Length = 12 };
                 Device alarm = new Device { Title = "TotalAlarm", IO_Address = "M0801", Length = 3 };
                 AutoScale.Business.Common.SystemClass.DeviceService ds = new AutoScale.Business.Common.SystemClass.DeviceService
                 {

@@ -21,23 +21,23 @@ namespace AutoScale.Business.Common.SystemClass
         }
 
         /// <summary>
-        /// 实时读取: 读本工站中起于 Address 的点位组的各点位(Device.listPoints), 连读 Times 次, 每次的值由 ReadSeriesDataComplete 交出;
-        /// DataType 说明值的类型(Fatek 按地址长短决定值的宽度)
+        /// 实时读取: 连续读本工站中起于 Address 的点位组(其 Length 个值; 双字 DD02400 长 12 为 DD02400…DD02422), 连读 Times 次,
+        /// 每次的值由 ReadSeriesDataComplete 交出; DataType 说明值的类型(Fatek 按地址长短决定值的宽度)
         /// </summary>
         public void RTMethod(int Times, string Address, string DataType)
         {
             Device device = ds.listGroups.SelectMany(g => g.listDevices).FirstOrDefault(d => d.IO_Address == Address);
-            string[] points = device != null ? device.listPoints.ToArray() : new string[] { Address };
+            int length = device != null ? Math.Max(device.Length, 1) : 1;
             using (FatekProtocol fp = new FatekProtocol())
             {
-                fp.ReadMixedDataComplete += (sender, values) =>
+                fp.ReadSeriesDataComplete += (sender, values) =>
                 {
                     PLCRespondHandler handler = ReadSeriesDataComplete;
                     if (handler != null) handler(this, values);
                 };
                 for (int i = 0; i < Times; i++)
                 {
-                    fp.ReadMixedData(ds.IP, int.Parse(ds.Port), ds.StationNo, CommandCode.MixedReading, points);
+                    fp.ReadSeriesData(ds.IP, int.Parse(ds.Port), ds.StationNo, CommandCode.Data, Address, length);
                 }
             }
         }
