@@ -81,6 +81,7 @@ namespace Stubs.Fatek
             }
             catch (SocketException) { }
             catch (ObjectDisposedException) { }
+            catch (InvalidOperationException) { }
         }
 
         void Serve(TcpClient client)
