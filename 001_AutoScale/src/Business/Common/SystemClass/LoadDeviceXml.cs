@@ -444,6 +444,16 @@ namespace AutoScale.Business.Common.SystemClass
         /// </summary>
         private List<Group> listgroup;
 
+        /// <summary>
+        /// 本工站 PLC 的直接读取(MicroScale_2412 的实时值)
+        /// </summary>
+        private PlcRead fpread;
+
+        public PlcRead fpRead
+        {
+            get { return fpread ?? (fpread = new PlcRead(this)); }
+        }
+
         public List<Group> listGroups
         {
             get { return listgroup; }
@@ -486,6 +496,10 @@ namespace AutoScale.Business.Common.SystemClass
             get { return sort; }
             set { sort = value; }
         }
+        /// <summary>
+        /// 显示用标题(如实时报警画面的"重量报警")
+        /// </summary>
+        public string Title { get; set; }
         /// <summary>
         /// list實體
         /// </summary>
@@ -562,6 +576,28 @@ namespace AutoScale.Business.Common.SystemClass
         {
             get { return title; }
             set { title = value; }
+        }
+
+        /// <summary>
+        /// 点位组的各点位: 自 IO_Address 起 Length 个, 间隔 Step(0 视为 1), 如 DD02400 长 3 间隔 2 为 DD02400, DD02402, DD02404
+        /// </summary>
+        public List<string> listPoints
+        {
+            get
+            {
+                List<string> points = new List<string>();
+                if (string.IsNullOrEmpty(IO_Address)) return points;
+                int n = 0;
+                while (n < IO_Address.Length && !char.IsDigit(IO_Address[n])) n++;
+                string prefix = IO_Address.Substring(0, n);
+                string digits = IO_Address.Substring(n);
+                int start = int.Parse(digits);
+                for (int i = 0; i < Math.Max(Length, 1); i++)
+                {
+                    points.Add(prefix + (start + i * Math.Max(Step, 1)).ToString(new string('0', digits.Length)));
+                }
+                return points;
+            }
         }
     }
 }
