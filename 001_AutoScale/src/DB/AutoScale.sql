@@ -658,3 +658,14 @@ CREATE TABLE [t_WorkOrderList] (
     [RealTotal] DECIMAL(18,4) NULL,
     [FaultToleranceValue] DECIMAL(18,4) NULL
 );
+-- online manual scale (OnLineManual): print state of each batch's completion label and the batch weight printed
+-- (B_WeighingRecord.OnLineManual.cs); packing state per weighing cell and work order (BLL.StationCells.PushInBLL)
+ALTER TABLE [t_WeighingRecord] ADD [PrintState] INT NOT NULL DEFAULT 0;
+ALTER TABLE [t_WeighingRecord] ADD [BatchWeight] DECIMAL(18,4) NULL;
+CREATE TABLE [t_PackingState] (
+    [srName] NVARCHAR(50) NOT NULL,
+    [WorkOrderId] NVARCHAR(50) NOT NULL,
+    [PackingState] INT NOT NULL DEFAULT 0,
+    [Source] NVARCHAR(50) NULL,
+    [UpdateTime] DATETIME NULL
+);

@@ -8,14 +8,13 @@ using System.Windows.Controls;
 using System.IO.Ports;
 using System.Configuration;
 using System.Collections;
-using AutoScale.Common;
 using DeviceService;
 using AutoScale.Business.Common.SystemClass;
 using UserAuthority.Common;
 using AutoScale.BLL;
 using AutoScale.Model;
 using PCManualScale;
-using AutoScale.Business.Common.SystemClass.RealTimeValueMS;
+using static AutoScale.Business.Common.SystemClass.RealTimeValueMS;
 
 namespace AutoScale.UserControls
 {

@@ -5,6 +5,7 @@ using AutoScale.Business.StationUI.OnLineManual;
 using AutoScale.Model;
 using Common;
 using System;
+using SystemClass = AutoScale.Business.Common.SystemClass;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows;

@@ -4,6 +4,8 @@ using AutoScale.Model;
 using Common;
 using DeviceService;
 using System;
+using FormulaModel = AutoScale.Business.StationUI.FormulaModel;
+using OnLineManual = AutoScale.Business.StationUI.OnLineManual;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;

@@ -2,6 +2,8 @@ using Common;
 using DeviceService;
 using DeviceService.NetWork.ReceiveEvent;
 using System;
+using OnLineManual = AutoScale.Business.StationUI.OnLineManual;
+using FormulaModel = AutoScale.Business.StationUI.FormulaModel;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Data;

@@ -451,6 +451,14 @@ namespace AutoScale.Business.Common.SystemClass
         }
 
         /// <summary>
+        /// 在用中: true until Dispose clears the groups
+        /// </summary>
+        public bool IsWorking
+        {
+            get { return listgroup != null; }
+        }
+
+        /// <summary>
         /// Only clears references; it frees no connection or stream, and the groups are not
         /// disposed with it.
         /// </summary>

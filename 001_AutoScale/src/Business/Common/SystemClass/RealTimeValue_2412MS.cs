@@ -52,6 +52,15 @@ namespace AutoScale.Business.Common.SystemClass
         public static StateMachine runningState = StateMachine.Error;
 
         /// <summary>
+        /// 线上正有的报警文字; isAlarm 在有报警时为 true
+        /// </summary>
+        public static System.Collections.Generic.HashSet<string> alarmHashSet = new System.Collections.Generic.HashSet<string>();
+        public static bool isAlarm
+        {
+            get { return alarmHashSet.Count > 0; }
+        }
+
+        /// <summary>
         /// Same batch rule as the automatic model, using the manual-weighing queues; exceptions are
         /// logged and swallowed.
         /// </summary>

@@ -55,6 +55,36 @@ namespace AutoScale.Business.StationUI.Manual
             ReadRealTimeValue();
         }
         /// <summary>
+        /// 投料界面构造函数(工站名): the scale and schedule of ManualScalePC, then the PLC links of
+        /// "OfflineManualScale" (loop-back, inputs, lights, discharge covers) and the cover relock timer.
+        /// </summary>
+        public ManualScalePCBucket(string StationName)
+            : base(StationName)
+        {
+            this.gRealTimeValue = ds.listGroups.Where(d => d.Name == "RealTimeValue").FirstOrDefault();
+            this.gWeighingLight = ds.listGroups.Where(d => d.Name == "WeighingLight").FirstOrDefault();
+            this.gDischargeCoverOutput = ds.listGroups.Where(d => d.Name == "DischargeCoverOutput").FirstOrDefault();
+            FpConnectionStatus = new FatekProtocol();
+            FpConnectionStatus.LoopBackComplete += FpConnectionStatus_LoopBackComplete;
+            fpRealTimeValue = new FatekProtocol();
+            fpRealTimeValue.ReadMixedDataComplete += fpRealTimeValue_ReadMixedDataComplete;
+            fpGreenLight = new FatekProtocol();
+            fpGreenLight.WriteMixedDataComplete += fpGreenLight_WriteMixedDataComplete;
+            fpRedLight = new FatekProtocol();
+            fpRedLight.WriteMixedDataComplete += fpRedLight_WriteMixedDataComplete;
+            fpDischargeCoverOpen = new FatekProtocol();
+            fpDischargeCoverOpen.WriteMixedDataComplete += fpDischargeCoverOpen_WriteMixedDataComplete;
+            fpDischargeCoverClose = new FatekProtocol();
+            fpDischargeCoverClose.WriteMixedDataComplete += fpDischargeCoverClose_WriteMixedDataComplete;
+            stSignalTimes = new PCManualScale.StableTimesClass();
+            stSignalTimes.stableTimesModel = new PCManualScale.StableTimesModel();
+            stSignalTimes.StableTimesReadCompleted += stSignalTimes_StableTimesCompleted;
+            TestPLCState();
+
+            IsReadRealTime = true;
+            ReadRealTimeValue();
+        }
+        /// <summary>
         /// 测试与PLC是否成功处于通信状态
         /// </summary>
         private void TestPLCState()

@@ -97,6 +97,73 @@ namespace AutoScale.Business.StationUI.OnLineManual
         {
         }
 
+        /// <summary>
+        /// The station's scale (ScaleCOM), its PLC points (DeviceSettings.xml "MSScale": groups
+        /// RealTimeValue and WeighingLight) or OPC/subscription groups by CommType, then the
+        /// communication monitors. The start windows create it by station name.
+        /// </summary>
+        public ManualScalePCMS(string stationName)
+        {
+            try
+            {
+                StationName = stationName;
+                arrLog = new ArrayList();
+                stWeighingTimes = new StableTimesClass();
+                stWeighingTimes.stableTimesModel = new StableTimesModel();
+                stWeighingTimes.StableTimesReadCompleted += stWeighingTimes_StableTimesCompleted;
+                stSignalTimes = new StableTimesClass();
+                stSignalTimes.stableTimesModel = new StableTimesModel();
+
+                ds = LoadDeviceXml.listDeviceServices.Where(g => g.Name == stationName).FirstOrDefault();
+                deviceService = LoadDeviceXmlMS.listDeviceServicesMS.FirstOrDefault();
+                if (deviceService != null)
+                {
+                    gpRealTimeValue = deviceService.listGroups.Where(g => g.Name == "RealTimeValue").FirstOrDefault();
+                    gpWeighingLight = deviceService.listGroups.Where(g => g.Name == "WeighingLight").FirstOrDefault();
+                }
+                if (Mtd.CommType == 0)
+                {
+                    FpConnectionStatus = new FatekProtocol();
+                    FpConnectionStatus.LoopBackComplete += FpConnectionStatus_LoopBackComplete;
+                    fpRealTimeValue = new FatekProtocol();
+                    fpRealTimeValue.ReadMixedDataComplete += fpRealTimeValue_ReadMixedDataComplete;
+                    fpGreenLight = new FatekProtocol();
+                    fpGreenLight.WriteMixedDataComplete += fpGreenLight_WriteMixedDataComplete;
+                }
+                else if (Mtd.CommType == 1)
+                {
+                    IOPCServer = CustomScale.Business.Common.SystemManage.SystemClass.OPCSystemSetting.IOPCServer;
+                    IDeviceChannel = CustomScale.Business.Common.SystemManage.SystemClass.OPCSystemSetting.IDeviceService.ListItems.Where(t => t.Name == CustomScale.Business.CustomScale.ParameterHelper.IDeviceChannelConst).FirstOrDefault();
+                }
+                else if (Mtd.CommType == 2)
+                {
+                    ISubServer = CustomScale.Business.Common.SystemManage.SystemClass.SubsystemSetting.ISubServer;
+                    ISubDeviceChannel = CustomScale.Business.Common.SystemManage.SystemClass.SubsystemSetting.IDeviceService.ListItems.Where(v => v.Enabled).FirstOrDefault();
+                }
+
+                try //串口连接
+                {
+                    String[] list = System.Configuration.ConfigurationManager.AppSettings["ScaleCOM"].Split(',');
+                    if (list.Count() == 5)
+                    {
+                        netGetWeight = new ScalePort(list[0], int.Parse(list[1]), (System.IO.Ports.Parity)int.Parse(list[2]), int.Parse(list[3]), (System.IO.Ports.StopBits)int.Parse(list[4]));
+                        netGetWeight.DataReceived += new PCManualScale.ReceiveEvent.StringDataReceivedHandler(netGetWeight_DataReceived);
+                        netGetWeight.Open();
+                    }
+                }
+                catch (Exception ex)
+                {
+                    Log.GetIns().WriteErrorLog(ex);
+                }
+                GetMSWeightParams();
+                InitCommunication();
+            }
+            catch (Exception ex)
+            {
+                Log.GetIns().WriteErrorLog(ex);
+            }
+        }
+
         #region 通讯
 
         /// <summary>

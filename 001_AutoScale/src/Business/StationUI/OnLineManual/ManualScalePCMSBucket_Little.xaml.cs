@@ -1,6 +1,5 @@
 using System;
 using System.Windows;
-using AutoScale.Business.BaseOp;
 using Common;
 
 namespace AutoScale.Business.StationUI.OnLineManual

@@ -1,7 +1,6 @@
 using AutoScale.Business.Common;
 using AutoScale.Business.Common.Device;
 using AutoScale.Business.Common.SystemClass;
-using AutoScale.Business.Config;
 using AutoScale.BLL.Forms;
 using AutoScale.Business.PropertyUI;
 using AutoScale.Model;
@@ -19,13 +18,7 @@ using System.Windows.Controls;
 using System.Windows.Documents;
 using System.Windows.Input;
 using System.Windows.Media.Animation;
-using AutoScale.Business.PropertyModel;
-using AutoScale.Business.TypeConfig;
-using AutoScale.Business.Users;
-using AutoScale.Business.Forms;
-using CommonWCF;
 using System.ComponentModel;
-using Common.Security;
 using DeviceService;
 #region 上位机方式
 namespace AutoScale.Business.StationUI.OnLineManual

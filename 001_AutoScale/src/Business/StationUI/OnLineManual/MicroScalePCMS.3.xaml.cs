@@ -1,5 +1,4 @@
 using AutoScale.Business.Common.SystemClass;
-using AutoScale.Business.StationUI.OnLine;
 using AutoScale.Model;
 using DeviceService;
 using System;
@@ -8,10 +7,8 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using AutoScale.Business.StationUI.OnLineManual;
-using AutoScale.Business.Control;
 using Common;
 using System.Threading;
-using Microsoft.Reporting.WinForms;
 using System.Collections;
 using System.ComponentModel;
 using System.Threading.Tasks;

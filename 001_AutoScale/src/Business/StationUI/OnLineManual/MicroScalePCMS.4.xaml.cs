@@ -5,6 +5,8 @@ using AutoScale.Model;
 using Common;
 using AutoScale.Business.PropertyUI;
 using System;
+using OnLineManualScaleType = AutoScale.Business.StationUI.OnLineManual.MicroScale_2412PCMS.OnLineManualScaleType;
+using SystemClass = AutoScale.Business.Common.SystemClass;
 using System.Collections;
 using System.Linq;
 using System.Windows.Controls;

@@ -1,6 +1,7 @@
 #region
 
 using System;
+using OnLineManualScaleType = AutoScale.Business.StationUI.OnLineManual.MicroScale_2412PCMS.OnLineManualScaleType;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
@@ -8,7 +9,7 @@ using System.Windows;
 using System.Windows.Controls;
 using AutoScale.Business.Common.SystemClass;
 using AutoScale.Model.ManualPC;
-using AutoScale.BLL.Base;
+using WorkOrderModel = AutoScale.Model.ManualPC.WorkOrderModel;
 using AutoScale.BLL.Forms;
 using AutoScale.Business.PropertyUI;
 using AutoScale.BarcodePrint;
@@ -244,8 +245,8 @@ namespace AutoScale.Business.StationUI.OnLineManual
                         {
                             isSuccess = b_WorkOrder.UpdateWorkOrderState(scaleStart.WorkOrderNo,
                                                                            scaleStart.isComplete
-                                                                               ? (int)StateEnum.complete
-                                                                               : (int)StateEnum.Blanking);
+                                                                               ? (int)WorkOrderStateModel.State.completed
+                                                                               : (int)WorkOrderStateModel.State.unfinished);
                         }
                         arrLog.Clear();
                         arrLog.Add(string.Format("工单【{0}】出桶，有手工料，微磅计量完成后，更新工单状态", workOrderCompletionBarcodeModel.WorkOrderNo));
@@ -257,8 +258,8 @@ namespace AutoScale.Business.StationUI.OnLineManual
                         {
                             isSuccess = b_WorkOrder.UpdateWorkOrderState(scaleStart.WorkOrderNo,
                                                                            scaleStart.isComplete
-                                                                               ? (int)StateEnum.complete
-                                                                               : (int)StateEnum.Blanking);
+                                                                               ? (int)WorkOrderStateModel.State.completed
+                                                                               : (int)WorkOrderStateModel.State.unfinished);
                         }
                         arrLog.Clear();
                         arrLog.Add(string.Format("工单【{0}】出桶，有手工料，微磅计量完成后，更新工单状态", workOrderCompletionBarcodeModel.WorkOrderNo));
@@ -625,8 +626,8 @@ namespace AutoScale.Business.StationUI.OnLineManual
                             {
                                 isSuccess = b_WorkOrder.UpdateWorkOrderState(msScaleStart.WorkOrderNo,
                                                                                msScaleStart.isComplete
-                                                                                   ? (int)StateEnum.complete
-                                                                                   : (int)StateEnum.Blanking);
+                                                                                   ? (int)WorkOrderStateModel.State.completed
+                                                                                   : (int)WorkOrderStateModel.State.unfinished);
                             }
                             arrLog.Clear();
                             arrLog.Add(string.Format("工单【{0}】,批次【{1}】手工磅计量完成，更新工单状态", _CompletionBarcodeModel.WorkOrderNo, _CompletionBarcodeModel.Batch));

@@ -1,8 +1,5 @@
 #region 命名空间
 using Common;
-using Common.CellKeyboard;
-using Common.UI;
-using Common.Xaml;
 using System;
 using System.Collections.Generic;
 using System.Windows;
@@ -13,21 +10,17 @@ using System.Windows.Documents;
 using System.Windows.Input;
 using System.Windows.Threading;
 using System.Data.SqlClient;
-using AutoScale.MicroScale;
 using AutoScale.Model.ManualPC;
-using Common.SystemClass;
+using WorkOrderModel = AutoScale.Model.ManualPC.WorkOrderModel;
 using AutoScale.Business.Common.SystemClass;
 using AutoScale.Model;
 using System.Linq;
 using AutoScale.Business.PropertyUI;
-using AutoScale.Business.ActiveData;
 using AutoScale.BLL.Forms;
 using System.Data;
 using System.IO.Ports;
-using AutoScale.Model.EncryptDog;
 using System.Windows.Ink;
 using System.Linq.Expressions;
-using Common.UI.MsgBox;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using ComboBox = System.Windows.Controls.ComboBox;
@@ -148,7 +141,7 @@ namespace AutoScale.Business.StationUI.OnLineManual
                 // The read runs on a thread-pool task and is not awaited. This method returns
                 // before any value arrives, and exceptions inside the task are not caught by this
                 // try block.
-                Task tskRealTimeWeighing = new Task(RealTimeWeighing.ReadSeriesData);
+                Task tskRealTimeWeighing = new Task(() => FpRealTimeWeighing.ReadSeriesData(deviceService.IP, int.Parse(deviceService.Port), deviceService.StationNo, DeviceService.CommandCode.Data, RealTimeWeighing.IO_Address, RealTimeWeighing.Length));
                 tskRealTimeWeighing.Start();
             }
             catch (Exception ex)
@@ -223,7 +216,7 @@ namespace AutoScale.Business.StationUI.OnLineManual
                 Device RealTimeMeasurement = deviceService.listGroups.Where(g => g.Name == "RealTimeWeighing").ToList().FirstOrDefault().listDevices.Where(t => t.Title == "Measurement").FirstOrDefault();//实时计量
                 // The read is started on a separate task without waiting, so exceptions raised
                 // inside it are not caught here.
-                Task tskMeasurement = new Task(RealTimeMeasurement.ReadSeriesData);
+                Task tskMeasurement = new Task(() => FpRealTimeMeasurement.ReadSeriesData(deviceService.IP, int.Parse(deviceService.Port), deviceService.StationNo, DeviceService.CommandCode.Data, RealTimeMeasurement.IO_Address, RealTimeMeasurement.Length));
                 tskMeasurement.Start();
             }
             catch (Exception ex)
@@ -433,7 +426,7 @@ namespace AutoScale.Business.StationUI.OnLineManual
                             // SetValue 100 and Overproof 102 give OverproofUp 102 and
                             // OverproofDown 98.
                             fmNew.OverproofDown = dev.SetValue - (dev.Overproof - dev.SetValue);
-                            fmNew.MaterialMeteringState = MaterialMeteringStateEnum.未计量;
+                            fmNew.MaterialMeteringState = MaterialMeteringStateEnum.NotMeasured;
                             wmdNew.listOutsideFormulaModels.Add(fmNew);
                         }
                         listWorkCommandModels.Add(wmdNew);

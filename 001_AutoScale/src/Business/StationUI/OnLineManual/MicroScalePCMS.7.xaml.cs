@@ -1,4 +1,5 @@
 using System;
+using SystemClass = AutoScale.Business.Common.SystemClass;
 using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Controls;

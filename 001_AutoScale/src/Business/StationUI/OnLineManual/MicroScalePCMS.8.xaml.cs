@@ -1,10 +1,5 @@
 using DataBackupRestore;
-using DBDataClear;
 using DeviceService;
-using MicroScale.ElmeRen;
-using MicroScale.BartenderPrint;
-using MicroScale.ModbusInterface;
-using MicroScale.Mtd;
 using System;
 using System.Collections.Generic;
 using System.Collections;
@@ -15,21 +10,14 @@ using System.Data;
 using System.Threading;
 using AutoScale.BLL.Forms;
 using AutoScale.Model;
-using MicroScale.OPC;
 using DeviceService;
 using System.ComponentModel;
 using System.Threading.Tasks;
 using AutoScale.Business.PropertyUI;
-using AutoScale.Business.Common.Equipment;
 using AutoScale.Business.Common.SystemClass;
 using AutoScale.Business.StationUI.OnLineManual;
-using AutoScale.Business.Common.SystemIO;
-using AutoScale.Business.Station.Helper;
-using AutoScale.Business.Mtd.FormulaEx;
-using AutoScale.Email;
 using AutoScale.BarcodePrint;
 using System.Data.SqlClient;
-using AutoScale.BLL.StationCellsAB;
 using System.Windows;
 using Common;
 
@@ -408,7 +396,7 @@ namespace AutoScale.Business.StationUI.OnLineManual
                 bgWorkerAdd.DoWork += (send, args) =>
                 {
                     // Only the first record of the list is written.
-                    b_WeighingRecord.WriteWeighingRecord(workOrderCompletionBarcodeModel.listWeighingRecordModel[0]);
+                    b_WeighingRecord.WriteWeighingRecord(workOrderCompletionBarcodeModel.listWeighingRecordModels[0]);
 
                     // Packing state 1 is recorded after the weighing record, in the same
                     // background step.
@@ -440,7 +428,7 @@ namespace AutoScale.Business.StationUI.OnLineManual
                 {
                     // This runs later on a worker thread, so the value returned below is the one
                     // isWriteComplete holds at the moment of return.
-                    isWriteComplete = this.b_WeighingRecord.WriteWeighingRecord(workOrderCompletionBarcodeModel.listWeighingRecordModel[0]);
+                    isWriteComplete = this.b_WeighingRecord.WriteWeighingRecord(workOrderCompletionBarcodeModel.listWeighingRecordModels[0]);
 
                     // State 4 marks the last weighing of a completed item and 1 any other
                     // weighing; the rest matches AddWeighingRecord.
@@ -478,7 +466,7 @@ namespace AutoScale.Business.StationUI.OnLineManual
                     {
                         bgWorkerAdd.DoWork += (send, args) =>
                         {
-                            decimal totalWeight = workOrderCompletionBarcodeModel.listWeighingRecordModel.Sum(w => w.WeighingValue);
+                            decimal totalWeight = workOrderCompletionBarcodeModel.listWeighingRecordModels.Sum(w => w.WeighingValue);
 
 
                             // Packing state 2 marks the batch as finished for this srName and work
@@ -800,7 +788,7 @@ namespace AutoScale.Business.StationUI.OnLineManual
                         {
                             // Called without a null check; if bss has no subscriber, the exception
                             // is caught, logged and shown, and the run is still allowed.
-                            this.bss(sWorkOrderNo, Convert.ToInt32(deviceService.StationNo), dtPrintBarcodeWO.Rows[0], isWorkOrderEnd, out msg, true);
+                            this.bss(sWorkOrderNo);
                             if (!string.IsNullOrWhiteSpace(msg))
                             {
                                 MessageBox.Show(msg);

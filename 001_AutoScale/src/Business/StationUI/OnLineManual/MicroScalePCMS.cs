@@ -13,19 +13,12 @@ using System.Windows.Threading;
 using AutoScale.Business.Common.SystemClass;
 using AutoScale.Business.PropertyUI;
 
-using ADOX;
 using System.Data.OleDb;
-using DeviceManage;
 using Common;
-using BarcodePrint;
 using Melvirix;
-using BaseData.Business.UI;
-using AutoScale.Framework.UIFrame;
 using PCManualScale;
 using Melvirix.MicroScale;
 using ModbusInterface;
-using Melvirix.MicroScale.Model;
-using Melvirix.MicroScale.BLL;
 using DeviceService;
 using ElmeRen;
 
@@ -312,7 +305,7 @@ namespace AutoScale.Business.StationUI.OnLineManual
                 isReady = false;//等待PLC回复标志位在写信号时开始时归零
                 Device ReadyDevice = deviceService.listGroups.Where(g => g.Name == "Interaction").ToList().FirstOrDefault().listDevices.Where(t => t.Title == "PCReady").FirstOrDefault();//获取设备信息
                 //向PLC写信号
-                FpSystemReady.WriteSeriesData(deviceService.IP, Int32.Parse(deviceService.Port), deviceService.StationNo, CommandCode.CmdC2, ReadyDevice.IO_Address, strValue);
+                FpSystemReady.WriteSeriesData(deviceService.IP, Int32.Parse(deviceService.Port), deviceService.StationNo, CommandCode.CmdC2, ReadyDevice.IO_Address, new string[] { strValue });
                 using (Task task = new Task(() =>
                 {
                     int i = 0;//计时器
@@ -574,7 +567,7 @@ namespace AutoScale.Business.StationUI.OnLineManual
                 isPauseON = false;//等待PLC回复标志位在写信号时开始时归零
                 Device ReadyDevice = deviceService.listGroups.Where(g => g.Name == "Interaction").ToList().FirstOrDefault().listDevices.Where(t => t.Title == "PCPaused").FirstOrDefault();//设备地址
                 //向PLC写信号
-                FpPauseON.WriteSeriesData(deviceService.IP, Int32.Parse(deviceService.Port), deviceService.StationNo, CommandCode.CmdC2, ReadyDevice.IO_Address, "1");
+                FpPauseON.WriteSeriesData(deviceService.IP, Int32.Parse(deviceService.Port), deviceService.StationNo, CommandCode.CmdC2, ReadyDevice.IO_Address, new string[] { "1" });
                 using (Task task = new Task(() =>
                 {
                     int i = 0;//计时器
@@ -654,7 +647,7 @@ namespace AutoScale.Business.StationUI.OnLineManual
                 isPauseOFF = false;//等待PLC回复标志位在写信号时开始时归零
                 Device ReadyDevice = deviceService.listGroups.Where(g => g.Name == "Interaction").ToList().FirstOrDefault().listDevices.Where(t => t.Title == "PCPaused").FirstOrDefault();//设备地址
                 //向PLC写信号
-                FpPauseOFF.WriteSeriesData(deviceService.IP, Int32.Parse(deviceService.Port), deviceService.StationNo, CommandCode.CmdC2, ReadyDevice.IO_Address, "0");
+                FpPauseOFF.WriteSeriesData(deviceService.IP, Int32.Parse(deviceService.Port), deviceService.StationNo, CommandCode.CmdC2, ReadyDevice.IO_Address, new string[] { "0" });
                 using (Task task = new Task(() =>
                 {
                     int i = 0;//计时器
@@ -741,7 +734,7 @@ namespace AutoScale.Business.StationUI.OnLineManual
                             break;
                         }
                         System.Threading.Thread.Sleep(1000);//每秒发送读取实时报警数据
-                        List<PixColour> listPixColour = MicroScalePCMS.FpRealTimeAlarm.ReadSeriesData(deviceService.IP, Int32.Parse(deviceService.Port), deviceService.StationNo, RealTimeAlarm.IO_Address, RealTimeAlarm.PointCount);
+                        List<PixColour> listPixColour = MicroScalePCMS.FpRealTimeAlarm.ReadSeriesData(deviceService.IP, Int32.Parse(deviceService.Port), deviceService.StationNo, RealTimeAlarm.IO_Address, RealTimeAlarm.Length);
                         foreach (string AlarmName in BlockInfoAssist.RealTimeAlarm.Keys)
                         {
                             // A point whose SettedColour contains FF0000 (red) is marked Unsafe;

@@ -14,15 +14,12 @@ using System.Data;
 using AutoScale.Business.Common.File;
 using AutoScale.Business.Common.SystemClass;
 using AutoScale.BLL.Forms;
-using AutoScale.Model.Forms;
+using AutoScale.Business.PropertyUI;
 using System.Threading.Tasks;
 using AutoScale.BarcodePrint;
 using System.Windows.Threading;
-using AutoScale.BLL.Public;
-using AutoScale.Model.Public;
 using DataBackupRestore;
 using System.Data.SqlClient;
-using DBDataClear;
 
 namespace AutoScale.Business.StationUI.OnLineManual
 {

@@ -1,4 +1,5 @@
 using System;
+using SystemClass = AutoScale.Business.Common.SystemClass;
 using System.Collections;
 using System.Collections.Generic;
 using System.Data;
@@ -9,25 +10,14 @@ using System.Windows.Controls;
 using System.Windows.Documents;
 using System.Windows.Threading;
 using AutoScale.BarcodePrint;
-using AutoScale.BLL.Equip;
 using AutoScale.BLL.Forms;
-using AutoScale.Business.AMTCommunication.Class;
 using AutoScale.Business.Common;
-using AutoScale.Business.CommonOledb.Class;
-using AutoScale.Business.Devices;
-using AutoScale.Business.Interface;
 using AutoScale.Business.PropertyUI;
 using AutoScale.Model;
-using AutoScale.Model.DataBaseModel;
 using Log = global::Common.Log;
 using LogType = global::Common.Log.LogType;
 using UserAuthority;
-using AutoScale.Business.ScaleComManual;
-using Melvirix.MicroScale.communication;
-using Common.Comm;
 using Melvirix.MicroScale;
-using OPC.MicroScale;
-using AutoScale.BLL.OeeForms;
 
 namespace AutoScale.Business.StationUI.OnLineManual
 {
@@ -857,7 +847,7 @@ namespace AutoScale.Business.StationUI.OnLineManual
                                                 // by 1000. Entries with zero weight are dropped.
                                                 if (ff.WeighingValue > 0)
                                                 {
-                                                    Weighing = new WeighingRecordModel();
+                                                    WeighingRecordModel Weighing = new WeighingRecordModel();
                                                     Weighing = new WeighingRecordModel();
                                                     Weighing.Batch = workOrderCompletionBarcodeModel.Batch;
                                                     Weighing.MaterialNo = ff.MaterialNo;

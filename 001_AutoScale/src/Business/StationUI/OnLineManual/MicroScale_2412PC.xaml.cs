@@ -8,33 +8,17 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Documents;
 using System.Collections.Generic;
-using System.Data.OracleClient;
 using System.Threading.Tasks;
 using AutoScale.Business.Common;
-using AutoScale.Business.Common.Group;
 using AutoScale.Business.Common.SystemClass;
-using AutoScale.Business.Common.XMLHelper;
-using AutoScale.Business.OpcInformation;
 using AutoScale.Business.PropertyUI;
-using AutoScale.Business.StationUI.Alarm;
-using AutoScale.BLL.Category;
 using AutoScale.BLL.Forms;
 using AutoScale.BLL;
-using AutoScale.Model.Category;
-using AutoScale.Model.Forms;
 using CustomControl;
 using DeviceService;
-using Opc.Da;
 using Common;
-using OPCAutomation;
 using System.Windows.Forms.DataVisualization.Charting;
-using AutoScale.BLL.Monitoring;
-using AutoScale.Model.Monitoring;
-using AutoScale.BLL.SystemSetting;
 using AutoScale.Business.StationUI.OnLineManual;
-using AutoScale.BLL.Quality;
-using AutoScale.Model.Quality;
-using AutoScale.Business.PropertyUI.Notify;
 
 namespace AutoScale.Business.StationUI.OnLineManual
 {

@@ -14,7 +14,6 @@ using AutoScale.Model;
 using AutoScale.Business.Common;
 using AutoScale.Business.PropertyUI;
 using System.Threading.Tasks;
-using AutoScale.Business.Window.Manual;
 
 namespace AutoScale.Business.StationUI.OnLineManual
 {

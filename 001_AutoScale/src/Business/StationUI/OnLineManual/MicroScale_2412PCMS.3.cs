@@ -1,5 +1,6 @@
 using PCManualScale;
 using System;
+using SystemClass = AutoScale.Business.Common.SystemClass;
 using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Controls;
@@ -10,12 +11,9 @@ using AutoScale.Business.Common;
 using System.Media;
 using AutoScale.BLL;
 using Common;
-using AutoScale.Business.MenuUI;
 using CustomControl;
 using System.ServiceProcess;
 using AutoScale.Business.PropertyUI;
-using AutoScale.Business.LogicSetting;
-using AutoScale.Business.ComponentUI;
 
 namespace AutoScale.Business.StationUI.OnLineManual
 {

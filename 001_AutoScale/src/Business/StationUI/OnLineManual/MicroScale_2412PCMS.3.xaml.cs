@@ -1,8 +1,8 @@
 using AutoScale.Model.ManualPC;
+using WorkOrderModel = AutoScale.Model.ManualPC.WorkOrderModel;
 using SystemClass = AutoScale.Business.Common.SystemClass;
 using AutoScale.Business.PropertyUI;
 using DeviceService;
-using OPC.MicroScale;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -16,9 +16,6 @@ using System.Windows.Threading;
 using AutoScale.BarcodePrint;
 using AutoScale.Model;
 using AutoScale.BLL.Forms;
-using AutoScale.Model.WorkOrder;
-using AutoScale.DBUtility;
-using AutoScale.Model.Enum;
 using Common;
 
 namespace AutoScale.Business.StationUI.OnLineManual
@@ -194,11 +191,11 @@ namespace AutoScale.Business.StationUI.OnLineManual
                     // material of the head order is already 正在称量 and the manual scale PC is not in
                     // system metering. The OrderBy does not change the count.
                     if (msScaleStart.listOutsideFormulaModels != null && msScaleStart.listOutsideFormulaModels.Count > 0
-                      && msScaleStart.listOutsideFormulaModels.OrderBy(ob => ob.MaterialNo).Where(w => w.MaterialMeteringState == MaterialMeteringStateEnum.正在称量).Count() == 0
+                      && msScaleStart.listOutsideFormulaModels.OrderBy(ob => ob.MaterialNo).Where(w => w.MaterialMeteringState == MaterialMeteringStateEnum.Metering).Count() == 0
                       && !ManualScalePCMS.CurrentWorkOrder.CurrentState.SystemMetering)
                     {
                         //修改材料下料状态为开始称量下料
-                        msScaleStart.listOutsideFormulaModels.ForEach(w => w.MaterialMeteringState = MaterialMeteringStateEnum.正在称量);
+                        msScaleStart.listOutsideFormulaModels.ForEach(w => w.MaterialMeteringState = MaterialMeteringStateEnum.Metering);
 
                         arrLog.Clear();
                         arrLog.Add("通知手工磅开始计量");
@@ -367,7 +364,7 @@ namespace AutoScale.Business.StationUI.OnLineManual
                             //批次相等则修改工单状态
                             if (msScaleStart.Batch == msScaleStart.CurrentBatch)
                             {
-                                bool b = b_WorkOrder.UpdateWorkOrderState(msScaleStart.WorkOrderNo, msScaleStart.isComplete ? WorkOrderStateEnum.Complete : WorkOrderStateEnum.WaitStock);
+                                bool b = b_WorkOrder.UpdateWorkOrderState(msScaleStart.WorkOrderNo, msScaleStart.isComplete ? WorkOrderStateModel.State.completed : WorkOrderStateModel.State.unfinished);
                                 if (msScaleStart.isComplete)
                                 {
                                     //修改工单出桶状态

@@ -1,7 +1,7 @@
-using AutoScale.Business.StationUI.StationCommon;
 using CustomControl;
 using DeviceService;
 using System;
+using SystemClass = AutoScale.Business.Common.SystemClass;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
@@ -248,7 +248,7 @@ namespace AutoScale.Business.StationUI.OnLineManual
 
                 // The work order state is set to Pending with an empty work order number. Errors
                 // are logged, not rethrown.
-                bool isS = b_WorkOrder.UpdateWorkOrderState("", (int)SystemVariable.WorkOrderState.Pending);
+                bool isS = b_WorkOrder.UpdateWorkOrderState("", (int)WorkOrderStateModel.State.unfinished);
             }
             catch (Exception ex)
             {
@@ -465,7 +465,7 @@ namespace AutoScale.Business.StationUI.OnLineManual
                     weighingRecordModel.WorkOrderNo = a.workOrderCompletionBarcodeModel.WorkOrderNo;
                     weighingRecordModel.WorkOrderStartTime = a.workOrderCompletionBarcodeModel.WorkOrderStartTime;
                     weighingRecordModel.WorkOrderEndTime = DateTime.Now;
-                    weighingRecordModel.Batch = string.Empty;
+                    weighingRecordModel.Batch = 0;
                     weighingRecordModel.BatchStartTime = DateTime.Now;
                     weighingRecordModel.BatchEndTime = DateTime.Now;
                     weighingRecordModel.BarcodeNo = "";
@@ -480,10 +480,10 @@ namespace AutoScale.Business.StationUI.OnLineManual
                     weighingRecordModel.DeviationValue = 0;
                     weighingRecordModel.DeviationRange = 0;
                     weighingRecordModel.WeighingState = (int)ResultState.RecordStatus.Start;
-                    weighingRecordModel.ScaleStationNo = SystemClass.SystemConfig.StationNo;
+                    weighingRecordModel.ScaleStationNo = SystemClass.SysteSetting.MachineID.ToString();
                     weighingRecordModel.BucketNo = "#";
                     weighingRecordModel.SetValue = 0;
-                    weighingRecordModel.StationNo = SystemClass.SystemConfig.StationNo;
+                    weighingRecordModel.StationNo = SystemClass.SysteSetting.MachineID.ToString();
                     weighingRecordModel.RecipeRatio = 0;
                     weighingRecordModel.KeeperNo = a.workOrderCompletionBarcodeModel.KeeperNo;
                 };
@@ -523,7 +523,7 @@ namespace AutoScale.Business.StationUI.OnLineManual
                     weighingRecordModel.WorkOrderNo = a.workOrderCompletionBarcodeModel.WorkOrderNo;
                     weighingRecordModel.WorkOrderStartTime = a.workOrderCompletionBarcodeModel.WorkOrderStartTime;
                     weighingRecordModel.WorkOrderEndTime = DateTime.Now;
-                    weighingRecordModel.Batch = a.workOrderCompletionBarcodeModel.Batch.ToString();
+                    weighingRecordModel.Batch = a.workOrderCompletionBarcodeModel.Batch;
                     weighingRecordModel.BatchStartTime = a.workOrderCompletionBarcodeModel.BatchStartTime;
                     weighingRecordModel.BatchEndTime = DateTime.Now;
                     // A "1" is appended to the barcode for a complete batch and a "0" otherwise.
@@ -540,10 +540,10 @@ namespace AutoScale.Business.StationUI.OnLineManual
                     weighingRecordModel.DeviationValue = 0;
                     weighingRecordModel.DeviationRange = 0;
                     weighingRecordModel.WeighingState = (int)ResultState.RecordStatus.Completion;
-                    weighingRecordModel.ScaleStationNo = SystemClass.SystemConfig.StationNo;
+                    weighingRecordModel.ScaleStationNo = SystemClass.SysteSetting.MachineID.ToString();
                     weighingRecordModel.BucketNo = "#";
                     weighingRecordModel.SetValue = 0;
-                    weighingRecordModel.StationNo = SystemClass.SystemConfig.StationNo;
+                    weighingRecordModel.StationNo = SystemClass.SysteSetting.MachineID.ToString();
                     weighingRecordModel.RecipeRatio = 0;
                     weighingRecordModel.SpareDecimal = 0;
                     weighingRecordModel.KeeperNo = a.workOrderCompletionBarcodeModel.KeeperNo;

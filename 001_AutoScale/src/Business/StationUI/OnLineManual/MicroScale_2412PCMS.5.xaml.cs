@@ -3,12 +3,10 @@ using System.Runtime.CompilerServices;
 using System.Windows;
 using System.Windows.Controls;
 using AutoScale.BLL;
-using AutoScale.Business.BarcodePrint;
 using AutoScale.Business.Common.SystemClass;
 using AutoScale.Business.PropertyUI;
 using AutoScale.Model;
 using Common;
-using Sharp.UI;
 
 namespace AutoScale.Business.StationUI.OnLineManual
 {

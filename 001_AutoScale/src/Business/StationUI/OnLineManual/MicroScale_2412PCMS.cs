@@ -1,18 +1,10 @@
-using AutoScale.BLL.StationBLL.UI;
 using AutoScale.Business.Common;
-using AutoScale.Business.PLCInterface.SiemensPLC;
 using AutoScale.Business.PropertyUI;
-using AutoScale.MicroScale.PropertyUI;
 using AutoScale.Model;
 using AutoScale.Model.ManualPC;
-using AutoScale.Model.Station;
-using AutoScale.Model.Station.HMI;
-using AutoScale.OPCInterface;
 using Common;
-using DBDataClear;
-using Sunny.UI;
-using Sunny.UI.Win32;
 using System;
+using SystemClass = AutoScale.Business.Common.SystemClass;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
@@ -21,10 +13,8 @@ using System.Windows.Controls;
 using System.Windows.Documents;
 using System.Windows.Input;
 using System.Windows.Media.Animation;
-using AutoScale.Business.StationUI.OnLine;
 using AutoScale.BLL;
 using AutoScale.BLL.Forms;
-using AutoScale.Model.Forms;
 using Melvirix;
 
 namespace AutoScale.Business.StationUI.OnLineManual

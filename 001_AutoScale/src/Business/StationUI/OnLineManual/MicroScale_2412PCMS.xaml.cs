@@ -6,6 +6,7 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
 using AutoScale.BLL.Forms;
+using AutoScale.Business.PropertyUI;
 using Common;
 using AutoScale.Business.Common.File;
 using AutoScale.Business.Common.SystemClass;
@@ -476,7 +477,7 @@ namespace AutoScale.Business.StationUI.OnLineManual
                 RealTimeValue_2412MS.listWorkOrderNotifys.Clear();
                 // Dispose is called on a static current-state object. Code that reads it after a
                 // reset must not assume it is still usable.
-                AutoScale.Business.PropertyUI.ManualScalePCMS.CurrentWorkOrder.CurrentState.Dispose();
+                AutoScale.Business.StationUI.OnLineManual.ManualScalePCMS.CurrentWorkOrder.CurrentState.Dispose();
             }
             catch (Exception ex)
             {

@@ -3,11 +3,8 @@ namespace AutoScale.Business.StationUI.OnLineManual
     #region
 
     using AutoScale.Business.Common;
-    using AutoScale.Business.Common.ManualBatching;
-    using AutoScale.Business.Common.Message;
     using AutoScale.Business.Common.SystemClass;
     using DeviceService;
-    using MELVIRIX;
     using System;
     using System.Collections;
     using System.Collections.Concurrent;

@@ -2,7 +2,6 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 using CustomControl;
-using AutoScale.Business.BaseOp;
 
 namespace AutoScale.Business.StationUI.OnLineManual
 {

@@ -3,8 +3,6 @@ using System.Windows;
 using System.Windows.Controls;
 using Common;
 using CustomControl;
-using OPCLib;
-using AutoScale.Business.BaseOp;
 
 namespace AutoScale.Business.StationUI.OnLineManual
 {
