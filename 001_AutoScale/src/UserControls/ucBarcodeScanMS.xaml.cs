@@ -111,6 +111,25 @@ namespace AutoScale.UserControls
             
             // Picks the device service by station name. It is null when no entry matches.
             ds = LoadDeviceXml.listDeviceServices.Where(g => g.Name == stationName).FirstOrDefault();            
+            // The station's lid inputs and outputs and its scan-state relay, the relock timer (the
+            // manual scale's bucket close time) and the lid polling.
+            if (ds == null) return;
+            gEntryCoverInput = ds.listGroups.Where(g => g.Name == "EntryCoverInput").FirstOrDefault();
+            gEntryCoverOutput = ds.listGroups.Where(g => g.Name == "EntryCoverOutput").FirstOrDefault();
+            gBarcodeScanState = ds.listGroups.Where(g => g.Name == "BarcodeScanState").FirstOrDefault();
+            fpEntryCoverInput = new FatekProtocol();
+            fpEntryCoverInput.ReadMixedDataComplete += fpEntryCoverInput_ReadMixedDataComplete;
+            fpEntryCoverOpen = new FatekProtocol();
+            fpEntryCoverOpen.WriteMixedDataComplete += fpEntryCoverOpen_WriteMixedDataComplete;
+            fpEntryCoverClose = new FatekProtocol();
+            fpEntryCoverClose.WriteMixedDataComplete += fpEntryCoverClose_WriteMixedDataComplete;
+            fpBarcodeScanState = new FatekProtocol();
+            fpBarcodeScanState.WriteMixedDataComplete += fpBarcodeScanState_WriteMixedDataComplete;
+            stSignalTimes = new StableTimesClass();
+            stSignalTimes.stableTimesModel = new StableTimesModel() { StableTimes = (int)(RealTimeValueMS.manualWeightingParameter.BucketAutoCloseTime * 1000) };
+            stSignalTimes.StableTimesReadCompleted += stSignalTimes_StableTimesCompleted;
+            ReadBucketState = true;
+            BucketStateScan();
         }
 
         /// <summary>

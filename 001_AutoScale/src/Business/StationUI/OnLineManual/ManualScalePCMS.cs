@@ -111,8 +111,6 @@ namespace AutoScale.Business.StationUI.OnLineManual
                 stWeighingTimes = new StableTimesClass();
                 stWeighingTimes.stableTimesModel = new StableTimesModel();
                 stWeighingTimes.StableTimesReadCompleted += stWeighingTimes_StableTimesCompleted;
-                stSignalTimes = new StableTimesClass();
-                stSignalTimes.stableTimesModel = new StableTimesModel();
 
                 ds = LoadDeviceXml.listDeviceServices.Where(g => g.Name == stationName).FirstOrDefault();
                 deviceService = LoadDeviceXmlMS.listDeviceServicesMS.FirstOrDefault();
