@@ -22,6 +22,8 @@ namespace AutoScale.Tests
     public class ManagementFormsTests : IDisposable
     {
         readonly List<string> boxes = new List<string>();
+        // the report windows (ReportViewer stand-in) seen: name and the rows of each data source; closed at once
+        readonly List<string> reports = new List<string>();
         readonly Timer timer = new Timer();
         readonly DB db = new DB();
         static readonly DateTime Day = new DateTime(2026, 3, 10, 9, 0, 0);
@@ -44,6 +46,13 @@ namespace AutoScale.Tests
             {
                 foreach (Form f in Application.OpenForms)
                 {
+                    if (f.GetType().Name.StartsWith("frm_Rpt_Rdlc"))
+                    {
+                        Microsoft.Reporting.WinForms.ReportViewer viewer = Field<Microsoft.Reporting.WinForms.ReportViewer>(f, "reportViewer1");
+                        reports.Add(f.GetType().Name + ":" + string.Join(",", viewer.LocalReport.DataSources.Select(d => d.Name + "=" + ((DataTable)d.Value).Rows.Count)));
+                        f.Close();
+                        break;
+                    }
                     if (f.GetType().Name != "MessageBoxForm") continue;
                     boxes.Add((string)f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(f));
                     f.DialogResult = DialogResult.OK;
@@ -58,7 +67,7 @@ namespace AutoScale.Tests
             foreach (string sql in new[] { "delete from [t_FormulaEntry] where [MaterialNo] like 'U16%'", "delete from [t_Formula] where [FormulaCode] like 'U16%'",
                 "delete from [t_Parts] where [PartNo] like 'U16%'", "delete from [t_Bucket] where [BucketNo]='U.16'", "delete from [t_MachineParameter] where [pid]=9161",
                 "delete from [t_WorkOrder] where [WorkOrderNo] like 'U16%'", "delete from [t_WorkOrderParameter] where [WorkOrderNo] like 'U16%'",
-                "delete from [t_WeighingRecord] where [WorkOrderNo] like 'U16%'", "delete from [t_IO_Config] where [id]=9161" })
+                "delete from [t_WeighingRecord] where [WorkOrderNo] like 'U16%'", "delete from [t_IO_Config] where [id]=9161", "delete from [t_MenuLevel] where [id]=9161" })
                 db.ExecuteNonQuery(sql);
             db.ExecuteNonQuery("insert into [t_Parts]([PartNo],[PartName],[Units]) values('U16-M1','Salt','kg'),('U16-M2','Water','kg')");
             db.ExecuteNonQuery("insert into [t_Bucket]([BucketNo],[Qty],[PartNo]) values('U.16',5,'U16-M1')");
@@ -106,6 +115,8 @@ namespace AutoScale.Tests
             FormulaModel fm = new FormulaModel { FormulaCode = "U16-F1", FormulaName = "Brine", MachineCode = "1" };
             new AutoScale.BLL.Forms.B_Formula().AddFormula(fm);
             db.ExecuteNonQuery("insert into [t_WorkOrder]([id],[WorkOrderNo],[FormulaGUID],[ProductNo],[OrderBatchNum],[TargetBatchNum]) values(9161,'U16-WO1',@g,'U16-P',2,2)", db.CreateParameter("@g", fm.GUID));
+            new AutoScale.BLL.Forms.B_WorkOrder().UpdateWorkOrderState("U16-WO1", 3);
+            db.ExecuteNonQuery("update [t_WorkOrder] set [FinishTime]=@t where [WorkOrderNo]='U16-WO1'", db.CreateParameter("@t", Day));
             foreach (object[] r in new[] { new object[] { 1, "U16-M1", 0.25m, 0, Day }, new object[] { 1, "U16-M2", 0.1m, 1, Day }, new object[] { 2, "U16-M1", 0.3m, 0, Day.AddDays(-10) } })
                 db.ExecuteNonQuery("insert into [t_WeighingRecord]([WorkOrderNo],[Batch],[ChannelNo],[ChannelNo_Sort],[MaterialNo],[WeighingValue],[IsError],[IsOutside],[Barcode],[WeighingTime]) "
                     + "values('U16-WO1',@b,'U.16',1,@m,@w,@e,0,@bc,@t)", db.CreateParameter("@b", r[0]), db.CreateParameter("@m", r[1]), db.CreateParameter("@w", r[2]),
@@ -188,6 +199,17 @@ namespace AutoScale.Tests
             Click(b, "dgvWO_SelectionChanged");
             DataGridView batches = Field<DataGridView>(b, "dgvBatch");
             Assert.Equal(new[] { "1:350" }, batches.Rows.Cast<DataGridViewRow>().Select(r => r.Cells["Batch"].Value + ":" + Convert.ToDecimal(r.Cells["BatchWeight"].Value).ToString("0.#")));
+            batches.Rows[0].Selected = true;
+            Click(b, "dgvBatch_SelectionChanged");
+            Click(b, "btnPrintBatch_Click");
+            Click(b, "btnPrintWorkOrder_Click");
+            Assert.Equal(new[] { "frm_Rpt_RdlcBatch:WeighingRecord=2,Alarm=0,TraceBack=2", "frm_Rpt_RdlcWorkOrder:WorkOrder=1,Formula=0" }, reports);
+
+            frm_FinishWorkOrder fin = Shown(new frm_FinishWorkOrder());
+            Field<DateTimePicker>(fin, "dtpFrom").Value = Day.Date;
+            Field<DateTimePicker>(fin, "dtpTo").Value = Day.Date.AddDays(1);
+            Click(fin, "btnQuery_Click");
+            Assert.Contains("U16-WO1", Field<DataGridView>(fin, "dgvWo").Rows.Cast<DataGridViewRow>().Select(r => r.Cells["WorkOrderNo"].Value.ToString()));
             Assert.Empty(boxes);
         }
 
@@ -240,6 +262,14 @@ namespace AutoScale.Tests
                     Assert.Equal("1", plc.Get("M0516"));
                     Assert.Equal("True", db.ExecuteScalar("select [IOValue] from [t_IO_Config] where [id]=9161"));
                     Assert.Equal(0.06m, Convert.ToDecimal(db.ExecuteScalar("select [Speed2] from [t_MachineParameter] where [pid]=9161")));
+
+                    db.ExecuteNonQuery("insert into [t_MenuLevel]([id],[MenuName],[MenuHeader],[LevelID]) values(9161,'U16','Formula',1)");
+                    frm_FactoryConfigSub sub = Shown(new frm_FactoryConfigSub());
+                    DataGridViewRow level = Field<DataGridView>(sub, "dgvMenuLevel").Rows.Cast<DataGridViewRow>().Single(r => Convert.ToString(r.Cells["MenuName"].Value) == "U16");
+                    level.Cells["LevelID"].Value = 2;
+                    ((DataRowView)level.DataBoundItem).EndEdit();
+                    Click(sub, "tsmiSave2_Click");
+                    Assert.Equal(2, Convert.ToInt32(db.ExecuteScalar("select [LevelID] from [t_MenuLevel] where [id]=9161")));
                 }
                 finally
                 {
@@ -277,6 +307,13 @@ namespace AutoScale.Tests
                 Assert.Equal(new[] { "16:U16-M1:1.5" }, db.ExecuteDataTable("select [ChannelNo],[MaterialNo],[MaterialWeight] from [t_WorkOrderParameter] where [WorkOrderNo]='U16-H1'")
                     .Rows.Cast<DataRow>().Select(r => r[0] + ":" + r[1] + ":" + Convert.ToDecimal(r[2]).ToString("0.#")));
                 Assert.Single(boxes);
+
+                // a finished batch is reported to the MES (in the background)
+                WeighedOrder();
+                new Class1().MicroScale_BatchComplete("U16-WO1", 1);
+                Func<int> uploaded = () => { DataSet up = new DataSet(); up.ReadXml(store, XmlReadMode.ReadSchema); return up.Tables.Contains("Upload") ? up.Tables["Upload"].Rows.Count : 0; };
+                Until(() => uploaded() == 2);
+                Assert.Equal(2, uploaded());
             }
             finally
             {

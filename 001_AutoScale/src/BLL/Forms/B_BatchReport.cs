@@ -30,13 +30,14 @@ namespace AutoScale.BLL.Forms
         }
 
         /// <summary>
-        /// 区间内有称量记录的工单: WorkOrderNo, FormulaCode, FormulaName, FormDate, MaterialTotalWeight, OrderWeight, BatchWeight, OrderBatchNum, FinishBatchNum
+        /// 区间内有称量记录的工单: WorkOrderNo, FormulaCode, FormulaName, FormDate, MaterialTotalWeight, OrderWeight, BatchWeight, OrderBatchNum, FinishBatchNum,
+        /// StartTime, FinishTime, FormulaCreateTime
         /// </summary>
         public DataTable GetWorkOrder(ReportsModel model)
         {
             DB db = new DB();
             return db.ExecuteDataTable("select w.[WorkOrderNo],f.[FormulaCode],f.[FormulaName],w.[FormDate],f.[MaterialTotalWeight]*@Unit as [MaterialTotalWeight],w.[OrderWeight]*@Unit as [OrderWeight],"
-                + "(select sum(r.[WeighingValue]) from [t_WeighingRecord] r where r.[WorkOrderNo]=w.[WorkOrderNo])*@Unit as [BatchWeight],w.[OrderBatchNum],w.[FinishBatchNum] "
+                + "(select sum(r.[WeighingValue]) from [t_WeighingRecord] r where r.[WorkOrderNo]=w.[WorkOrderNo])*@Unit as [BatchWeight],w.[OrderBatchNum],w.[FinishBatchNum],w.[StartTime],w.[FinishTime],f.[CreateTime] as [FormulaCreateTime] "
                 + "from [t_WorkOrder] w left join [t_Formula] f on f.[GUID]=w.[FormulaGUID] "
                 + "where exists(select 1 from [t_WeighingRecord] r where r.[WorkOrderNo]=w.[WorkOrderNo] and r.[WeighingTime] between @From and @To) "
                 + "and (@WorkOrderNo='' or w.[WorkOrderNo] like @WorkOrderLike) and (@FormulaCode='' or f.[FormulaCode]=@FormulaCode) order by w.[WorkOrderNo]",
@@ -56,12 +57,12 @@ namespace AutoScale.BLL.Forms
         }
 
         /// <summary>
-        /// 一批次的称量: MaterialNo, PartName, ChannelNo, WeighingValue, IsError
+        /// 一批次的称量: MaterialNo, PartName, ChannelNo, WeighingValue, IsError, WeighTime
         /// </summary>
         public DataTable GetWeighingRecord(ReportsModel model)
         {
             DB db = new DB();
-            return db.ExecuteDataTable("select r.[MaterialNo],coalesce(p.[PartName],r.[MaterialName]) as [PartName],r.[ChannelNo],r.[WeighingValue]*@Unit as [WeighingValue],r.[IsError] "
+            return db.ExecuteDataTable("select r.[MaterialNo],coalesce(p.[PartName],r.[MaterialName]) as [PartName],r.[ChannelNo],r.[WeighingValue]*@Unit as [WeighingValue],r.[IsError],r.[WeighingTime] as [WeighTime] "
                 + "from [t_WeighingRecord] r left join [t_Parts] p on p.[PartNo]=r.[MaterialNo] where r.[WorkOrderNo]=@WorkOrderNo and r.[Batch]=@Batch order by r.[IsOutside],r.[ChannelNo_Sort]",
                 db.CreateParameter("@Unit", Unit), db.CreateParameter("@WorkOrderNo", model.WorkOrderNo), db.CreateParameter("@Batch", model.Batch));
         }
