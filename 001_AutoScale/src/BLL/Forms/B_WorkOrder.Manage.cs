@@ -11,7 +11,7 @@ namespace AutoScale.BLL.Forms
     /// </summary>
     public partial class B_WorkOrder
     {
-        static decimal Unit
+        static decimal WeightUnit
         {
             get { return global::Common.Mtd.FunctionType == 3 && global::Common.Mtd.MachineType == 99 ? 1m : 1000m; }
         }
@@ -28,7 +28,7 @@ namespace AutoScale.BLL.Forms
             return db.ExecuteDataTable("select [id],[WorkOrderNo],[MachineCode],[FormDate],[ProductNo],[OrderBatchNum],[TargetBatchNum],[OrderWeight]*@Unit as [OrderWeight],[FinishBatchNum],"
                 + "[FinishWeight]*@Unit as [FinishWeight],[RejectsWeight]*@Unit as [RejectsWeight],[StartTime],[FinishTime],[OrderState],[CreateTime],[UpdateTime],[MachineID] "
                 + "from [t_WorkOrder] where " + where + " order by [IsJump] desc,[Sort],[WorkOrderNo]",
-                db.CreateParameter("@Unit", Unit), db.CreateParameter("@ProductNo", ProductNo ?? ""), db.CreateParameter("@ProductLike", "%" + ProductNo + "%"),
+                db.CreateParameter("@Unit", WeightUnit), db.CreateParameter("@ProductNo", ProductNo ?? ""), db.CreateParameter("@ProductLike", "%" + ProductNo + "%"),
                 db.CreateParameter("@From", DateF ?? new DateTime(1900, 1, 1)), db.CreateParameter("@To", DateT ?? new DateTime(9999, 12, 31)));
         }
 
