@@ -9,7 +9,7 @@ namespace Common
     /// <summary>
     /// 日志类: 日志写入程序目录下 Log\日志类型\yyyyMM\yyyy-MM-dd.log
     /// </summary>
-    public class Log
+    public partial class Log
     {
         private static Log _instance = new Log();
 

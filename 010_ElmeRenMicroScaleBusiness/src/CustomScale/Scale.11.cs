@@ -19,6 +19,7 @@ namespace ElmeRen.MicroScale.Business.CustomScale
     internal partial class Scale
     {
 
+#if SCALE11_REPEAT // not built: the same ten delegate types stand in Scale.cs/Scale.8.cs (one set is built)
         /// <summary>
         /// Signature of a parameterless device-action callback; nothing shown here raises it.
         /// </summary>
@@ -40,6 +41,7 @@ namespace ElmeRen.MicroScale.Business.CustomScale
         public delegate void DeviceActionParamEventArgs(int Flag);
 
         public delegate void ManualSignalEventArgs(bool WB, int[] ClientHandle);
+#endif
 
         /// <summary>
         /// 清除 PCAlarm 旗標 FF_S18
@@ -226,6 +228,7 @@ namespace ElmeRen.MicroScale.Business.CustomScale
             }
         }
 
+#if SCALE11_REPEAT // not built: Scale.9's ManualFlowAddress is the copy built (this 客戶磅 body reads handles 600+n)
         /// <summary>
         /// 組合flow信號旗標(4組)
         /// 磅編號1~16,flag schidule
@@ -253,6 +256,7 @@ namespace ElmeRen.MicroScale.Business.CustomScale
             }
             return add;
         }
+#endif
         /// <summary>
         /// 开启手动输入较秤数据
         /// </summary>
@@ -281,6 +285,7 @@ namespace ElmeRen.MicroScale.Business.CustomScale
                 Log.GetIns().WriteErrorLog(ex, Log.LogType.Exception);
             }
         }
+#if SCALE11_REPEAT // not built: Scale.9's ManualCalibrationAddress is the copy built
         /// <summary>
         /// 组合较秤信号旗标(4组)
         /// 磅编号1~16,(电磅编号1_P,2_P,3_P,3_F);
@@ -324,6 +329,7 @@ namespace ElmeRen.MicroScale.Business.CustomScale
             return add;
         }
 
+#endif
         /// <summary>
         /// 开启振动器
         /// </summary>
