@@ -8,7 +8,7 @@ namespace ElmeRen.MicroScale.Business.CustomModel
     /// One recipe line of a work order: material, target, dosing speeds, drop, inching and limits
     /// for one bin and feed channel.
     /// </summary>
-    public class FormulaDetailModel : IDisposable
+    public partial class FormulaDetailModel : IDisposable
     {
         public int ID { get; set; }
         /// <summary>

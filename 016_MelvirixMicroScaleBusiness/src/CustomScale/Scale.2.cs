@@ -71,7 +71,7 @@ namespace Melvirix.MicroScale.Business.CustomScale
             {
                 this.systemSetting = systemSetting;
                 this.IDeviceChannel = IDeviceChannel;
-                this.ISubServer = Melvirix.MicroScale.Business.Common.SystemManage.SystemClass.SubsystemSetting.ISubServer;
+                this.ISubServer = global::CustomScale.Business.Common.SystemManage.SystemClass.SubsystemSetting.ISubServer;
                 this.LogTypeName = this.IDeviceChannel.Name + "_" + this.IDeviceChannel.LineNo;
                 // One vibrator handler is created per tank, numbered from 1 to 24 to match the
                 // array length, and all of them share the same subsystem server and channel.
@@ -724,6 +724,7 @@ namespace Melvirix.MicroScale.Business.CustomScale
                     // exception inside the task is not caught here, so the flag keeps its previous
                     // value.
                     this.isFormulaWrite = false;
+                    MFormulaGroupWrite(InFlag, ManualMeasuringFlag);
                 });
                 task.Start();
             }

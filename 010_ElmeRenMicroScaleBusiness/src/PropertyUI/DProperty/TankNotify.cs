@@ -5,7 +5,7 @@ namespace ElmeRen.MicroScale.Business.PropertyUI.DProperty
     /// <summary>
     /// 一个料桶(通道)的实时映射
     /// </summary>
-    public class TankNotify : DNotify
+    public partial class TankNotify : DNotify
     {
         /// <summary>
         /// 计量旗标改变(旗标,桶号,本桶)

@@ -4,6 +4,9 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Windows;
+using AlarmValue = CustomScale.Business.PropertyUI.AlarmValue;
+using ErrorListNotify = ElmeRen.MicroScale.Business.PropertyUI.ErrorListNotify;
+using RealTimeValue = ElmeRen.MicroScale.Business.Common.SystemManage.RealTimeValue;
 
 namespace Melvirix.MicroScale.Business.PropertyUI.DProperty
 {

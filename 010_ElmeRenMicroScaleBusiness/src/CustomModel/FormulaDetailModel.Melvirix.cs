@@ -1,0 +1,23 @@
+namespace ElmeRen.MicroScale.Business.CustomModel
+{
+    /// <summary>
+    /// What the Melvirix Scale (016 Scale.2 MFormulaWrite) reads of a formula row: the bucket to
+    /// open and the scale it is weighed on; a row with neither is not sent.
+    /// </summary>
+    public partial class FormulaDetailModel
+    {
+        public int BucketOpen
+        {
+            get
+            {
+                int bucket;
+                return int.TryParse(BucketNo, out bucket) ? bucket : 0;
+            }
+        }
+
+        public int IB2_Exist_Scale
+        {
+            get { return ScaleNo; }
+        }
+    }
+}

@@ -1,0 +1,62 @@
+using System;
+
+namespace ElmeRen.MicroScale.Business.PropertyUI.DProperty
+{
+    /// <summary>
+    /// The tank's manual-feed record the Melvirix Scale writes to the PLC with a manual flow
+    /// (016 Scale.6 ManualFlowAddress): tank type, completion time and date, scale and its weight.
+    /// </summary>
+    public partial class TankNotify
+    {
+        private readonly TankRecord _TankModel = new TankRecord();
+
+        public TankRecord TankModel
+        {
+            get { return _TankModel; }
+        }
+
+        public class TankRecord
+        {
+            public TankTB Tank_TBModel = new TankTB();
+            public Accomplish AccomplishState = new Accomplish();
+            public Unit UnitModel = new Unit();
+        }
+
+        public class TankTB
+        {
+            public TankEntityModel TankEntity = new TankEntityModel();
+        }
+
+        public class TankEntityModel
+        {
+            public int TankType;
+        }
+
+        public class Accomplish
+        {
+            public AccomplishTime AccomplishTimehControl = new AccomplishTime();
+            public AccomplishDay AccomplishDateControl = new AccomplishDay();
+        }
+
+        public class AccomplishTime
+        {
+            public DateTime AccomplishTimeh = DateTime.Now;
+        }
+
+        public class AccomplishDay
+        {
+            public DateTime AccomplishDate = DateTime.Now;
+        }
+
+        public class Unit
+        {
+            public int ScaleNO;
+            public UnitAD Unit_ADModel = new UnitAD();
+        }
+
+        public class UnitAD
+        {
+            public double Scale_Weighing;
+        }
+    }
+}
