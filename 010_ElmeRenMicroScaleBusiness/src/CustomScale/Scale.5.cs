@@ -53,9 +53,9 @@ namespace ElmeRen.MicroScale.Business.CustomScale
         {
             try
             {
-                // The reply is matched to a pending formula entry by the first key of the reply
-                // dictionary only. An empty reply gives a null key and matches no entry.
-                FormulaSetCompleteModel formulaCompleteItem = listSetFormula.Where(w => w.IO_Address == pointValue.FirstOrDefault().Key).FirstOrDefault();
+                // The reply is matched to a pending formula entry by all its keys joined in
+                // write order. An empty reply matches no entry.
+                FormulaSetCompleteModel formulaCompleteItem = listSetFormula.Where(w => w.IO_Address == string.Join("", pointValue.Keys)).FirstOrDefault();
                 if (formulaCompleteItem != null)
                 {
                     formulaCompleteItem.isSetComplete = true;

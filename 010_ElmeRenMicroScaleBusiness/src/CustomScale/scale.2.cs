@@ -221,6 +221,7 @@ namespace ElmeRen.MicroScale.Business.CustomScale
                 InitLoadOPCBucketWeighing();
 
                 InitLoadOPCNextMeasuringFlag();
+                InitLoadOPCMeasuringFlag(); // gMeasurement: the group MNextMeasuringFlagWrite writes (nothing started it)
 
                 InitLoadOPCMeasuringBucketWeighing();
 
