@@ -76,5 +76,25 @@ namespace AutoScale.Tests
                 db.ExecuteNonQuery("delete from [t_WeighingRecord] where [WorkOrderNo] like 'ERL-%'");
             }
         }
+
+        [Fact]
+        public void PcAlarmOnAndOffSetTheirOwnRelays()
+        {
+            // The PLC program resets the relay it reads; ON and OFF are two relays (Interaction PCAlarm_ON/_OFF).
+            using (FatekPlc plc = new FatekPlc(0))
+            {
+                DeviceService.Device.DeviceService line = LoadDeviceXml.listDeviceServices.First(d => d.LineNo == "1");
+                line.Port = plc.Port;
+                Scale scale = new Scale(new SystemSetting { ScaleNum = 1, EachScaleBucketNum = 2 }, line, 1);
+                scale.InitLoad();
+                scale.MPCAlarmWrite(true);
+                for (int i = 0; i < 50 && plc.Get("M1201") == "0"; i++) Thread.Sleep(100);
+                Assert.Equal("1", plc.Get("M1201"));
+                Assert.Equal("0", plc.Get("M1202"));
+                scale.MPCAlarmWrite(false);
+                for (int i = 0; i < 50 && plc.Get("M1202") == "0"; i++) Thread.Sleep(100);
+                Assert.Equal("1", plc.Get("M1202"));
+            }
+        }
     }
 }

@@ -13,7 +13,6 @@ using AutoScale.Model;
 using AutoScale.Model.ManualPC;
 using AutoScale.Model.XML;
 using Common;
-using Common.SystemManage;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -26,6 +25,10 @@ using System.Windows;
 using System.Windows.Controls;
 using LogType = Common.Log.LogType;
 using WorkOrderModel = ElmeRen.MicroScale.Business.CustomModel.WorkOrderModel;
+using PrintBarcode = ElmeRen.MicroScale.Business.Common.SystemManage.PrintBarcode;
+using AutoScale.Business.PropertyUI;
+using FactoryConfigBase = Melvirix.MicroScale.Business.SystemConfig.FactoryConfigBase;
+using SystemConfigBase = CustomScale.Business.SystemConfig.SystemConfigBase;
 
 namespace ElmeRen.MicroScale.Business.CustomMachine
 {
