@@ -1,13 +1,8 @@
-using AutoScale.BLL.Flows;
 using AutoScale.BLL.Forms;
-using AutoScale.Common;
-using AutoScale.Common.Common;
-using AutoScale.IBLL.Flows;
-using AutoScale.IBLL.Forms;
 using DriverServiceEx.Device;
 using Melvirix.MicroScale.Business.CustomModel;
 using Melvirix.MicroScale.Business.CustomScale;
-using Melvirix.MicroScale.Business.Common.SystemManage.SystemEnum;
+using ElmeRen.MicroScale.Business.Common.SystemManage.SystemEnum;
 using Melvirix.MicroScale.Business.SystemConfig;
 using Melvirix.MicroScale.Business.PropertyUI;
 using Melvirix.MicroScale.Business.PropertyUI.DProperty;

@@ -1,5 +1,5 @@
 using Common;
-using Melvirix.MicroScale.Business.Common.SystemManage.SystemEnum;
+using ElmeRen.MicroScale.Business.Common.SystemManage.SystemEnum;
 using Melvirix.MicroScale.Business.CustomModel;
 using Melvirix.MicroScale.Business.PropertyUI;
 using Melvirix.MicroScale.Business.PropertyUI.DProperty;
@@ -14,7 +14,7 @@ using System.Threading;
 using System.Windows;
 using AutoScale.Model;
 using Melvirix.MicroScale.Business.Common.SystemManage.SystemClass;
-using Melvirix.MicroScale.Business.Common.SystemManage.SystemEnum;
+using ElmeRen.MicroScale.Business.Common.SystemManage.SystemEnum;
 using BarcodeNotify = ElmeRen.MicroScale.Business.PropertyUI.BarcodeNotify;
 using FormulaDetailModel = ElmeRen.MicroScale.Business.CustomModel.FormulaDetailModel;
 using PrintBarcode = ElmeRen.MicroScale.Business.Common.SystemManage.PrintBarcode;

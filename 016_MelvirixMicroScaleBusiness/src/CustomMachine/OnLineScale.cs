@@ -9,7 +9,6 @@ using System.Windows;
 using Common;
 using AutoScale.Model;
 using AutoScale.BLL;
-using AutoScale.Common;
 using System.ComponentModel;
 using AutoScale.BLL.Forms;
 

@@ -3,7 +3,7 @@ using AutoScale.Model;
 using Common;
 using Melvirix.MicroScale.Business.Common.SystemManage;
 using Melvirix.MicroScale.Business.Common.SystemManage.SystemClass;
-using Melvirix.MicroScale.Business.Common.SystemManage.SystemEnum;
+using ElmeRen.MicroScale.Business.Common.SystemManage.SystemEnum;
 using Melvirix.MicroScale.Business.CustomModel;
 using Melvirix.MicroScale.Business.CustomScale;
 using Melvirix.MicroScale.Business.PropertyUI;
@@ -36,6 +36,7 @@ using WorkBatch = ElmeRen.MicroScale.Business.CustomModel.WorkBatch;
 using WorkOrderModel = ElmeRen.MicroScale.Business.CustomModel.WorkOrderModel;
 using AlarmNotify = Melvirix.MicroScale.Business.PropertyUI.DProperty.AlarmNotify;
 using AutoScale.Business.PropertyUI;
+using MMScale = ElmeRen.MicroScale.Business.SystemConfig.MMScale;
 
 namespace Melvirix.MicroScale.Business.CustomMachine
 {

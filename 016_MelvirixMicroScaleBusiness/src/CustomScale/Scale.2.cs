@@ -10,7 +10,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Forms;
-using SystemEnum = Melvirix.MicroScale.Business.Common.SystemManage.SystemEnum;
+using SystemEnum = ElmeRen.MicroScale.Business.Common.SystemManage.SystemEnum;
 using FormulaDetailModel = ElmeRen.MicroScale.Business.CustomModel.FormulaDetailModel;
 using FormulaSetCompleteModel = ElmeRen.MicroScale.Business.CustomModel.FormulaSetCompleteModel;
 
@@ -245,7 +245,7 @@ namespace Melvirix.MicroScale.Business.CustomScale
                 result.Add(1, isConnection);
                 if (this.RealTimeFlagChange != null)
                 {
-                    this.RealTimeFlagChange(Melvirix.MicroScale.Business.Common.SystemManage.SystemEnum.RealTimeFlagEnum.PLCConnection, result);
+                    this.RealTimeFlagChange(ElmeRen.MicroScale.Business.Common.SystemManage.SystemEnum.RealTimeFlagEnum.PLCConnection, result);
                 }
             }
             catch (Exception exp)

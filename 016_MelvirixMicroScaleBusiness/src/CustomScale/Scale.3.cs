@@ -21,7 +21,7 @@ using CustomControl;
 using DriverServiceEx.ReceiveEvent;
 using DriverServiceEx.Handshake;
 using OPCScale = DriverServiceEx.ISubServer;
-using SystemEnum = Melvirix.MicroScale.Business.Common.SystemManage.SystemEnum;
+using SystemEnum = ElmeRen.MicroScale.Business.Common.SystemManage.SystemEnum;
 using FormulaDetailModel = ElmeRen.MicroScale.Business.CustomModel.FormulaDetailModel;
 #endregion
 

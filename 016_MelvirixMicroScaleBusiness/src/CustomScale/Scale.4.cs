@@ -1,7 +1,7 @@
 using DriverServiceEx;
 using DriverServiceEx.Device;
 using DriverServiceEx.Handshake;
-using Melvirix.MicroScale.Business.Common.SystemManage.SystemEnum;
+using ElmeRen.MicroScale.Business.Common.SystemManage.SystemEnum;
 using System;
 using System.Collections;
 using System.Collections.Generic;

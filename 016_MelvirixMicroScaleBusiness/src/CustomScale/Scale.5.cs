@@ -1,14 +1,14 @@
 namespace Melvirix.MicroScale.Business.CustomScale
 {
     using DriverServiceEx;
-    using SystemSettingTypeEnum = Melvirix.MicroScale.Business.Common.SystemManage.SystemEnum.SystemSettingTypeEnum;
+    using SystemSettingTypeEnum = ElmeRen.MicroScale.Business.Common.SystemManage.SystemEnum.SystemSettingTypeEnum;
     using System;
     using System.Collections;
     using System.Collections.Generic;
     using System.ComponentModel;
     using System.Linq;
     using System.Threading.Tasks;
-    using SystemEnum = Melvirix.MicroScale.Business.Common.SystemManage.SystemEnum;
+    using SystemEnum = ElmeRen.MicroScale.Business.Common.SystemManage.SystemEnum;
 
     internal partial class Scale
     {

@@ -9,7 +9,7 @@ using DriverServiceEx;
 using DriverServiceEx.Device;
 using Melvirix.MicroScale.Business.Common.SystemManage;
 using DProperty = ElmeRen.MicroScale.Business.PropertyUI.DProperty;
-using SystemEnum = Melvirix.MicroScale.Business.Common.SystemManage.SystemEnum;
+using SystemEnum = ElmeRen.MicroScale.Business.Common.SystemManage.SystemEnum;
 
 namespace Melvirix.MicroScale.Business.CustomScale
 {

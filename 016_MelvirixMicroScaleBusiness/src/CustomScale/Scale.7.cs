@@ -1,7 +1,7 @@
 using Common;
 using DriverServiceEx;
 using Melvirix.MicroScale.Business.Common.SystemManage;
-using Melvirix.MicroScale.Business.Common.SystemManage.SystemEnum;
+using ElmeRen.MicroScale.Business.Common.SystemManage.SystemEnum;
 using Melvirix.MicroScale.Business.CustomModel;
 using System;
 using System.Collections;

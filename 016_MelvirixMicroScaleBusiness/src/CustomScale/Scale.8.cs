@@ -7,7 +7,7 @@ namespace Melvirix.MicroScale.Business.CustomScale
     using Melvirix.MicroScale.Business.Common.SystemManage;
     using System.Collections.Generic;
     using System.Windows.Threading;
-    using SystemEnum = Melvirix.MicroScale.Business.Common.SystemManage.SystemEnum;
+    using SystemEnum = ElmeRen.MicroScale.Business.Common.SystemManage.SystemEnum;
 
     internal partial class Scale
     {

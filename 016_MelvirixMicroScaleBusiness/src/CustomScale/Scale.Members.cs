@@ -3,7 +3,7 @@ using DriverServiceEx.Device;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using SystemEnum = Melvirix.MicroScale.Business.Common.SystemManage.SystemEnum;
+using SystemEnum = ElmeRen.MicroScale.Business.Common.SystemManage.SystemEnum;
 
 namespace Melvirix.MicroScale.Business.CustomScale
 {

@@ -8,7 +8,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using System.Windows.Forms;
-using SystemEnum = Melvirix.MicroScale.Business.Common.SystemManage.SystemEnum;
+using SystemEnum = ElmeRen.MicroScale.Business.Common.SystemManage.SystemEnum;
 using SystemClass = ElmeRen.MicroScale.Business.Common.SystemManage.SystemClass;
 using SystemSettingGroup = ElmeRen.MicroScale.Business.CustomModel.SystemSettingGroup;
 using SystemSettingItem = ElmeRen.MicroScale.Business.CustomModel.SystemSettingItem;

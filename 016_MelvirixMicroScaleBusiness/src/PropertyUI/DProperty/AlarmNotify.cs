@@ -1,5 +1,6 @@
 using Melvirix.MicroScale.Business.Common.SystemManage;
-using Melvirix.MicroScale.Business.Common.SystemManage.SystemEnum;
+using ElmeRen.MicroScale.Business.Common.SystemManage.SystemEnum;
+using MachineAlarmEnum = Melvirix.MicroScale.Business.Common.SystemManage.SystemEnum.MachineAlarmEnum;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

@@ -1,4 +1,4 @@
-using Melvirix.MicroScale.Business.Common.SystemManage.SystemEnum;
+using ElmeRen.MicroScale.Business.Common.SystemManage.SystemEnum;
 
 namespace Melvirix.MicroScale.Business.PropertyUI.DProperty
 {

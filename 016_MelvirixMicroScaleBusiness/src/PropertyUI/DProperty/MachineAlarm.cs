@@ -1,4 +1,5 @@
-using Melvirix.MicroScale.Business.Common.SystemManage.SystemEnum;
+using ElmeRen.MicroScale.Business.Common.SystemManage.SystemEnum;
+using MachineAlarmEnum = Melvirix.MicroScale.Business.Common.SystemManage.SystemEnum.MachineAlarmEnum;
 
 namespace Melvirix.MicroScale.Business.PropertyUI.DProperty
 {
