@@ -1,0 +1,92 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading;
+using AutoScale.BLL.Forms;
+using AutoScale.Model;
+using DriverServiceEx.Device;
+using ElmeRen.MicroScale.Business.Common.SystemManage.SystemClass;
+using ElmeRen.MicroScale.Business.CustomModel;
+using Melvirix.MicroScale.Business.CustomScale;
+using UserAuthority.dbHelper;
+using Xunit;
+using SubsystemSetting = CustomScale.Business.Common.SystemManage.SystemClass.SubsystemSetting;
+
+namespace AutoScale.Tests
+{
+    /// <summary>
+    /// The Melvirix line (CommType 2): its Scale over the NorteFen client, the CymeTor host and the FX3U stand-in
+    /// (the host's Device\NorteFen.xml holds the line's points), wired as ASFAB wires it. SwitchScale/ASFAB are a WPF
+    /// Control, which Mono cannot create, so their steps (read the weights once the upload handshake is ON, record
+    /// the batch) are taken through the same calls they make.
+    /// </summary>
+    public class MelvirixLineTests : IClassFixture<DeviceServiceFixture>
+    {
+        private readonly DeviceServiceFixture f;
+
+        public MelvirixLineTests(DeviceServiceFixture f)
+        {
+            this.f = f;
+        }
+
+        private static Group<Item> Group(string name, string type, params string[] items)
+        {
+            Group<Item> g = new Group<Item> { Name = name, Read = true, Write = true, DataChange = type == null, UpdateRate = 100, TransactionID = 100, ListItems = new List<Item>() };
+            for (int i = 0; i < items.Length; i++)
+                g.ListItems.Add(new Item { Path = "FX3U." + name + "." + items[i], Name = items[i], ClientHandle = i + 1, DecimalDigit = 2, Type = type == "" ? items[i] : type });
+            return g;
+        }
+
+        [Fact]
+        public void BatchFormulaGoesToThePlcItsWeightsComeBackAndAreRecorded()
+        {
+            int D = DriverTests.D, M = DriverTests.M;
+            Channel<Group<Item>> line = new Channel<Group<Item>> { Name = "MVL", LineNo = "1", ListItems = new List<Group<Item>>
+            {
+                Group("FormulaDownLoad", null, "Start", "Request", "Receive", "Complete"),
+                Group("DataUpload", null, "Start", "Request", "Receive", "Complete"),
+                Group("WeighingData", "Weight", "Bucket01", "Bucket02")
+            } };
+            Group<Item> formula = Group("Formula", "", "InFlag", "SetNo", "Kg", "G");
+            formula.ListItems[1].Type = "SETNO";
+            formula.ListItems[2].Type = "BooleanBuJian";
+            formula.ListItems[3].Type = "DECIMALPART";
+            line.ListItems.Add(formula);
+            SubsystemSetting.ISubServer = f.Server;
+            Scale scale = new Scale(new SystemSetting { ScaleNum = 1, EachScaleBucketNum = 2 }, line);
+            ManualResetEvent written = new ManualResetEvent(false), uploaded = new ManualResetEvent(false);
+            int inFlag = 0;
+            Dictionary<int, double> weights = null;
+            scale.EPCFormulaWriteComplete += flag => { inFlag = flag; written.Set(); };
+            scale.EPCDataUploadHandShakeOnComplete += () => scale.MGetWeighing();
+            scale.EPCDataUploadComplete += (kind, values) => { weights = values; uploaded.Set(); };
+            scale.InitLoad();
+            Assert.True(DriverTests.Wait(() => f.Server.ExistGroup("MVL_Formula") && f.Server.ExistGroup("MVL_WeighingData")));
+            Thread.Sleep(500);
+
+            scale.MFormulaWrite(new List<FormulaDetailModel> { new FormulaDetailModel { BucketNo = "2", ScaleNo = 1, SetValue = 1.25m } }, 1, 0);
+            Assert.True(written.WaitOne(10000));
+            Assert.Equal(1, inFlag);
+            Assert.Equal(new[] { 1, 2, 1, 250 }, Enumerable.Range(300, 4).Select(a => f.Plc.Get(D, a)).ToArray());
+
+            f.Plc.Set(D, 310, 1234);
+            f.Plc.Set(D, 311, 56);
+            f.Plc.Set(M, 310, 1);
+            f.Plc.Set(M, 311, 1);
+            Assert.True(uploaded.WaitOne(10000));
+            Assert.Equal(1, f.Plc.Get(M, 312));
+            Assert.Equal(12.34, weights[1], 6);
+            Assert.Equal(0.56, weights[2], 6);
+
+            DB db = new DB();
+            db.ExecuteNonQuery("delete from [t_WeighingRecord] where [WorkOrderNo] like 'MVL-%'");
+            new B_WeighingRecord().AddWeighingRecord(new WorkOrderCompletionBarcodeModel
+            {
+                WorkOrderNo = "MVL-1", Batch = 1, Barcode = "B1",
+                listWeighingRecordModels = weights.Select(w => new WeighingRecordModel { ChannelNo = "NO.0" + w.Key, ChannelNo_Sort = w.Key, WeighingValue = (decimal)w.Value }).ToList()
+            });
+            Assert.Equal(12.9m, Convert.ToDecimal(db.ExecuteScalar("select sum([WeighingValue]) from [t_WeighingRecord] where [WorkOrderNo]='MVL-1' and [Batch]=1")));
+            db.ExecuteNonQuery("delete from [t_WeighingRecord] where [WorkOrderNo] like 'MVL-%'");
+        }
+    }
+}
