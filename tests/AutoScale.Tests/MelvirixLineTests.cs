@@ -8,6 +8,7 @@ using DriverServiceEx.Device;
 using ElmeRen.MicroScale.Business.Common.SystemManage.SystemClass;
 using ElmeRen.MicroScale.Business.CustomModel;
 using Melvirix.MicroScale.Business.CustomScale;
+using Melvirix.MicroScale.Business.PropertyUI.DProperty;
 using UserAuthority.dbHelper;
 using Xunit;
 using SubsystemSetting = CustomScale.Business.Common.SystemManage.SystemClass.SubsystemSetting;
@@ -87,6 +88,30 @@ namespace AutoScale.Tests
             });
             Assert.Equal(12.9m, Convert.ToDecimal(db.ExecuteScalar("select sum([WeighingValue]) from [t_WeighingRecord] where [WorkOrderNo]='MVL-1' and [Batch]=1")));
             db.ExecuteNonQuery("delete from [t_WeighingRecord] where [WorkOrderNo] like 'MVL-%'");
+        }
+
+        [Fact]
+        public void AlarmFlagsRaiseTheirAlarmTypeOnlyWhenTheyFlip()
+        {
+            // ASFAB sets these flags on every PLC poll; AlarmNotify turns each raise into its alarm number (AlarmChange
+            // itself reads WPF resources, which Mono lacks).
+            List<string> raised = new List<string>();
+            BucketAlarm bucket = new BucketAlarm(7);
+            ScaleAlarm scale = new ScaleAlarm(2);
+            MachineAlarm machine = new MachineAlarm(1);
+            bucket.AlarmChange += (type, no, flag) => raised.Add(type + ":" + no + ":" + flag);
+            scale.AlarmChange += (type, no, flag) => raised.Add(type + ":" + no + ":" + flag);
+            machine.AlarmChange += (type, kind, no, flag) => raised.Add(type + "/" + kind + ":" + no + ":" + flag);
+            bucket.MeteringOverproof = true;
+            bucket.MeteringOverproof = true;
+            bucket.BelowLowLevel = true;
+            bucket.MeteringOverproof = false;
+            scale.WeightCheckingOverproof = true;
+            machine.Bucketout = true;
+            machine.Bucketout = true;
+            machine.FailureBarrel = false;
+            Assert.Equal(new[] { "MeasuringSurplus:7:True", "LowLevel:7:True", "MeasuringSurplus:7:False", "ScaleWeightChecking:2:True", "OtherAlarm/Bucketout:1:True" }, raised);
+            Assert.True(machine.Bucketout && bucket.BelowLowLevel && !bucket.MeteringOverproof);
         }
     }
 }
