@@ -635,3 +635,30 @@ CREATE TABLE [t_MachineParameter] (
     [Tolerance] DECIMAL(18,4) NULL,
     [UpdateTime] DATETIME NULL
 );
+
+-- ElmeRen/Melvirix machines (SwitchScale/ASFAB): order progress per finished batch, inch and feed parameter history
+CREATE TABLE [t_WorkOrderPercent] (
+    [WorkOrderNo] NVARCHAR(50) NULL,
+    [Batch] INT NULL,
+    [IsValid] BIT NULL,
+    [IsStatistics] BIT NULL,
+    [CreateTime] DATETIME NULL
+);
+CREATE TABLE [t_InchFlowHistory] (
+    [ChannelNo] NVARCHAR(20) NULL,
+    [InchOn] DECIMAL(18,4) NULL,
+    [InchOff] DECIMAL(18,4) NULL,
+    [BeforeInching] DECIMAL(18,4) NULL,
+    [AfterInching] DECIMAL(18,4) NULL,
+    [InchTimes] DECIMAL(18,4) NULL,
+    [EachInching] DECIMAL(18,4) NULL,
+    [CreateTime] DATETIME NULL
+);
+CREATE TABLE [t_SpeedElmeRenHistory] (
+    [ChannelNo] NVARCHAR(20) NULL,
+    [ParameterType] INT NULL,
+    [Speed] INT NULL,
+    [ParameterData] DECIMAL(18,4) NULL,
+    [ValidFlag] BIT NULL,
+    [CreateTime] DATETIME NULL
+);

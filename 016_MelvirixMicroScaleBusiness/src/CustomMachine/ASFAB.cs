@@ -30,6 +30,7 @@ using SystemSettingItem = ElmeRen.MicroScale.Business.CustomModel.SystemSettingI
 using TankNotify = ElmeRen.MicroScale.Business.PropertyUI.DProperty.TankNotify;
 using WoBatchNotify = ElmeRen.MicroScale.Business.PropertyUI.DProperty.WoBatchNotify;
 using WorkBatch = ElmeRen.MicroScale.Business.CustomModel.WorkBatch;
+using SubsystemSetting = CustomScale.Business.Common.SystemManage.SystemClass.SubsystemSetting;
 
 namespace Melvirix.MicroScale.Business.CustomMachine
 {
@@ -1264,7 +1265,7 @@ namespace Melvirix.MicroScale.Business.CustomMachine
                                 FormulaDetailModel formula = Workbatch.listBucketFormulas.Where(c => c.LineNo == 1 && c.ScaleConduitSerialNo == TankNo).FirstOrDefault();
                                 if (formula != null)
                                 {
-                                    Woda.SetValue = (double)(formula.SetValue * 1000);
+                                    Woda.SetValue = formula.SetValue * 1000;
                                 }
                             }
                             else

@@ -18,6 +18,7 @@ using ElmeRen.MicroScale.Business.Common.SystemManage.SystemEnum;
 using BarcodeNotify = ElmeRen.MicroScale.Business.PropertyUI.BarcodeNotify;
 using FormulaDetailModel = ElmeRen.MicroScale.Business.CustomModel.FormulaDetailModel;
 using PrintBarcode = ElmeRen.MicroScale.Business.Common.SystemManage.PrintBarcode;
+using PrintCodeType = ElmeRen.MicroScale.Business.Common.SystemManage.PrintBarcode.PrintCodeType;
 using SystemSetting = ElmeRen.MicroScale.Business.Common.SystemManage.SystemClass.SystemSetting;
 using SystemSettingGroup = ElmeRen.MicroScale.Business.CustomModel.SystemSettingGroup;
 using TankNotify = ElmeRen.MicroScale.Business.PropertyUI.DProperty.TankNotify;

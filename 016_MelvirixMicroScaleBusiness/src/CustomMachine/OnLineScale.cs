@@ -23,6 +23,9 @@ using MS_WorkOrderNotify = ElmeRen.MicroScale.Business.PropertyUI.MS_WorkOrderNo
 using PrintBarcode = ElmeRen.MicroScale.Business.Common.SystemManage.PrintBarcode;
 using SystemSetting = ElmeRen.MicroScale.Business.Common.SystemManage.SystemClass.SystemSetting;
 using WorkBatch = ElmeRen.MicroScale.Business.CustomModel.WorkBatch;
+using MaterialMeteringStateEnum = ElmeRen.MicroScale.Business.Common.SystemManage.SystemEnum.MaterialMeteringStateEnum;
+using OnLineMSMsg = ElmeRen.MicroScale.Business.CustomScale.OnLineMSMsg;
+using App = AutoScale.App;
 
 namespace Melvirix.MicroScale.Business.CustomMachine
 {

@@ -1230,7 +1230,7 @@ namespace Melvirix.MicroScale.Business.CustomMachine
                             // NotMeasured.
                             ConduitFormulaDetailModel.OverproofUp = item.SetValue + item.Tolerance;
                             ConduitFormulaDetailModel.OverproofDown = item.SetValue - item.Tolerance;
-                            ConduitFormulaDetailModel.MaterialMeteringState = AutoScale.Model.ManualPC.MaterialMeteringStateEnum.NotMeasured;
+                            ConduitFormulaDetailModel.MaterialMeteringState = MaterialMeteringStateEnum.NotMeasured;
                             CurrentWorkOrder.listOutBucketFormulas.Add(ConduitFormulaDetailModel);
                         }
                         Result = true;

@@ -7,7 +7,7 @@ namespace AutoScale.BLL.Forms
     /// <summary>
     /// 工单下料过程记录(表 t_WorkOrderElmeRen: 一料仓一次下料各段的量测值)
     /// </summary>
-    public class B_Flow
+    public partial class B_Flow
     {
         /// <summary>
         /// 记下一次下料的各段量测值

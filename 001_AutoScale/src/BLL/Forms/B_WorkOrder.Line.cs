@@ -58,15 +58,15 @@ namespace AutoScale.BLL.Forms
         }
 
         /// <summary>
-        /// 写工单状态(0 新, 1 未完工, 2 计量中, 3 完工); 开始与完工时记下时间
+        /// 写工单状态(0 新, 1 未完工, 2 计量中, 3 完工); 开始与完工时记下时间; true when the order was found
         /// </summary>
-        public void UpdateWorkOrderState(string WorkOrderNo, int OrderState)
+        public bool UpdateWorkOrderState(string WorkOrderNo, int OrderState)
         {
             DB db = new DB();
-            db.ExecuteNonQuery("update [t_WorkOrder] set [OrderState]=@OrderState,[UpdateTime]=@Now,"
+            return db.ExecuteNonQuery("update [t_WorkOrder] set [OrderState]=@OrderState,[UpdateTime]=@Now,"
                 + "[StartTime]=case when @OrderState=2 and [StartTime] is null then @Now else [StartTime] end,"
                 + "[FinishTime]=case when @OrderState=3 then @Now else [FinishTime] end where [WorkOrderNo]=@WorkOrderNo",
-                db.CreateParameter("@OrderState", OrderState), db.CreateParameter("@Now", DateTime.Now), db.CreateParameter("@WorkOrderNo", WorkOrderNo));
+                db.CreateParameter("@OrderState", OrderState), db.CreateParameter("@Now", DateTime.Now), db.CreateParameter("@WorkOrderNo", WorkOrderNo)) > 0;
         }
     }
 }

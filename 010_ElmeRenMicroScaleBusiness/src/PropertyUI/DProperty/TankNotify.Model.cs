@@ -3,11 +3,17 @@ using System;
 namespace ElmeRen.MicroScale.Business.PropertyUI.DProperty
 {
     /// <summary>
-    /// The tank's manual-feed record the Melvirix Scale writes to the PLC with a manual flow
+    /// The tank's scale reading and the manual-feed record the Melvirix Scale writes to the PLC with a manual flow
     /// (016 Scale.6 ManualFlowAddress): tank type, completion time and date, scale and its weight.
     /// </summary>
     public partial class TankNotify
     {
+        private decimal _ScaleRealValue;
+        /// <summary>
+        /// 料桶所在秤的实时重量 (ASFAB, from the scale real-time values)
+        /// </summary>
+        public decimal ScaleRealValue { get { return _ScaleRealValue; } set { Change(ref _ScaleRealValue, value, "ScaleRealValue"); } }
+
         private readonly TankRecord _TankModel = new TankRecord();
 
         public TankRecord TankModel
