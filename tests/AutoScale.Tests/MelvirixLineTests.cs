@@ -6,6 +6,7 @@ using AutoScale.BLL.Forms;
 using AutoScale.Model;
 using DriverServiceEx.Device;
 using ElmeRen.MicroScale.Business.Common.SystemManage.SystemClass;
+using ElmeRen.MicroScale.Business.Common.SystemManage.SystemEnum;
 using ElmeRen.MicroScale.Business.CustomModel;
 using Melvirix.MicroScale.Business.CustomScale;
 using Melvirix.MicroScale.Business.PropertyUI.DProperty;
@@ -17,9 +18,9 @@ namespace AutoScale.Tests
 {
     /// <summary>
     /// The Melvirix line (CommType 2): its Scale over the NorteFen client, the CymeTor host and the FX3U stand-in
-    /// (the host's Device\NorteFen.xml holds the line's points), wired as ASFAB wires it. SwitchScale/ASFAB are a WPF
-    /// Control, which Mono cannot create, so their steps (read the weights once the upload handshake is ON, record
-    /// the batch) are taken through the same calls they make.
+    /// (the host's Device\NorteFen.xml holds the line's points) on the shipped channel, wired as ASFAB wires it.
+    /// SwitchScale/ASFAB are a WPF Control, which Mono cannot create, so their steps (read the weights once the
+    /// upload handshake is ON, record the batch) are taken through the same calls they make.
     /// </summary>
     public class MelvirixLineTests : IClassFixture<DeviceServiceFixture>
     {
@@ -30,29 +31,12 @@ namespace AutoScale.Tests
             this.f = f;
         }
 
-        private static Group<Item> Group(string name, string type, params string[] items)
-        {
-            Group<Item> g = new Group<Item> { Name = name, Read = true, Write = true, DataChange = type == null, UpdateRate = 100, TransactionID = 100, ListItems = new List<Item>() };
-            for (int i = 0; i < items.Length; i++)
-                g.ListItems.Add(new Item { Path = "FX3U." + name + "." + items[i], Name = items[i], ClientHandle = i + 1, DecimalDigit = 2, Type = type == "" ? items[i] : type });
-            return g;
-        }
-
         [Fact]
         public void BatchFormulaGoesToThePlcItsWeightsComeBackAndAreRecorded()
         {
             int D = DriverTests.D, M = DriverTests.M;
-            Channel<Group<Item>> line = new Channel<Group<Item>> { Name = "MVL", LineNo = "1", ListItems = new List<Group<Item>>
-            {
-                Group("FormulaDownLoad", null, "Start", "Request", "Receive", "Complete"),
-                Group("DataUpload", null, "Start", "Request", "Receive", "Complete"),
-                Group("WeighingData", "Weight", "Bucket01", "Bucket02")
-            } };
-            Group<Item> formula = Group("Formula", "", "InFlag", "SetNo", "Kg", "G");
-            formula.ListItems[1].Type = "SETNO";
-            formula.ListItems[2].Type = "BooleanBuJian";
-            formula.ListItems[3].Type = "DECIMALPART";
-            line.ListItems.Add(formula);
+            // the shipped DeviceSettingsTest.xml, as ASFAB takes its line's channel
+            Channel<Group<Item>> line = SubsystemSetting.IDeviceService.ListItems.First(l => l.LineNo == "1");
             SubsystemSetting.ISubServer = f.Server;
             Scale scale = new Scale(new SystemSetting { ScaleNum = 1, EachScaleBucketNum = 2 }, line);
             ManualResetEvent written = new ManualResetEvent(false), uploaded = new ManualResetEvent(false);
@@ -62,7 +46,7 @@ namespace AutoScale.Tests
             scale.EPCDataUploadHandShakeOnComplete += () => scale.MGetWeighing();
             scale.EPCDataUploadComplete += (kind, values) => { weights = values; uploaded.Set(); };
             scale.InitLoad();
-            Assert.True(DriverTests.Wait(() => f.Server.ExistGroup("MVL_Formula") && f.Server.ExistGroup("MVL_WeighingData")));
+            Assert.True(DriverTests.Wait(() => f.Server.ExistGroup("FX3U_Formula") && f.Server.ExistGroup("FX3U_WeighingData") && f.Server.ExistGroup("FX3U_AutoNextMeasuring")));
             Thread.Sleep(500);
 
             scale.MFormulaWrite(new List<FormulaDetailModel> { new FormulaDetailModel { BucketNo = "2", ScaleNo = 1, SetValue = 1.25m } }, 1, 0);
@@ -78,6 +62,8 @@ namespace AutoScale.Tests
             Assert.Equal(1, f.Plc.Get(M, 312));
             Assert.Equal(12.34, weights[1], 6);
             Assert.Equal(0.56, weights[2], 6);
+            scale.MNextMeasuringFlagWrite(NextMeasuringEnum.DifferentFormulaIntoBarrel);
+            Assert.True(DriverTests.Wait(() => f.Plc.Get(M, 333) == 1));
 
             DB db = new DB();
             db.ExecuteNonQuery("delete from [t_WeighingRecord] where [WorkOrderNo] like 'MVL-%'");

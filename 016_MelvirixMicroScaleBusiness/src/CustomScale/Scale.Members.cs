@@ -99,8 +99,9 @@ namespace Melvirix.MicroScale.Business.CustomScale
 
         #region 寸动重量分发 (Scale.PCIO MInchWeighingRead)
         /// <summary>
-        /// PLC 背包计量数据, one per bucket: the values the inch-weighing read hands to pCIO.
-        /// The arrays are sized by SystemSettingModel.PLC_NumberOfBuckets.
+        /// PLC 背包计量数据, one per bucket, that MInchWeighingRead hands to pCIO (sized by
+        /// SystemSettingModel.PLC_NumberOfBuckets). No piece fills them, so pCIO passes nothing on; the inch
+        /// weight itself comes from the GetInchPEWeighing read MInchWeighingRead starts for the bucket.
         /// </summary>
         private double[] mfR8WeighResult = new double[SystemManage.BucketCount];
         private double[] R8mfWeighErr = new double[SystemManage.BucketCount];

@@ -477,6 +477,7 @@ namespace Melvirix.MicroScale.Business.CustomScale
                 {
                     try
                     {
+                        ISubGroupInchPE.AsyncRead(null, ISubGroupInchPE.DeviceGroup.TransactionID + BucketNo);
                         // Every source array must hold at least PLC_NumberOfBuckets entries. A
                         // shorter array throws IndexOutOfRange inside the task, and nothing is
                         // distributed for that call.
