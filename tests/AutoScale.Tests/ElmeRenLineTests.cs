@@ -33,10 +33,11 @@ namespace AutoScale.Tests
                 DeviceService.Device.DeviceService line = LoadDeviceXml.listDeviceServices.First(d => d.LineNo == "1");
                 line.Port = plc.Port;
                 Scale scale = new Scale(new SystemSetting { ScaleNum = 1, EachScaleBucketNum = 2 }, line, 1);
-                ManualResetEvent written = new ManualResetEvent(false), uploaded = new ManualResetEvent(false);
+                ManualResetEvent written = new ManualResetEvent(false), asked = new ManualResetEvent(false), uploaded = new ManualResetEvent(false);
                 int inFlag = 0;
                 Dictionary<int, double> weights = null;
                 scale.EPCFormulaWriteComplete += flag => { inFlag = flag; written.Set(); };
+                scale.EPCDataUploadHandShakeOnComplete += () => asked.Set();
                 scale.EPCDataUploadComplete += (kind, values) => { weights = values; uploaded.Set(); };
                 scale.InitLoad();
 
@@ -56,6 +57,10 @@ namespace AutoScale.Tests
 
                 plc.Set("DD00300", "0001E208");   // 12.34 kg
                 plc.Set("DD00302", "00001356");   // 0.495 kg
+                plc.Set("M0320", "1");            // the PLC asks for the upload (Start + Request)
+                plc.Set("M0321", "1");
+                Assert.True(Wait(asked));          // the PC answered Receive/Complete; the machine then reads
+                Assert.Equal("1", plc.Get("M0322"));
                 scale.MGetWeighing();
                 Assert.True(Wait(uploaded));
                 Assert.Equal(12.34, weights[1], 6);
