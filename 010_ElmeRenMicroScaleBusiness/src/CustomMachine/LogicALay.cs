@@ -4,8 +4,6 @@ using ElmeRen.MicroScale.Business.Common.SystemManage.SystemEnum;
 using ElmeRen.MicroScale.Business.CustomModel;
 using ElmeRen.MicroScale.Business.PropertyUI.DProperty;
 using AutoScale.BLL.Forms;
-using AutoScale.Common.Enum;
-using AutoScale.Common.Enum.MessageEnum;
 using AutoScale.Model;
 using Common;
 using DeviceService;
@@ -18,11 +16,14 @@ using System.Linq;
 using System.Threading;
 using System.Windows;
 using LogType = Common.Log.LogType;
+using PrintCodeType = ElmeRen.MicroScale.Business.Common.SystemManage.PrintBarcode.PrintCodeType;
 
 namespace ElmeRen.MicroScale.Business.CustomMachine
 {
     public class LogicALay : SwitchScale
     {
+        private NotificationWindow notificationWindow = new NotificationWindow();
+
         public LogicALay(SystemSetting systemSetting, InertiaSetting InertiaSetting) : base(systemSetting, InertiaSetting)
         {
         }

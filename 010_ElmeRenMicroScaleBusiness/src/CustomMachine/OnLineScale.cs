@@ -16,6 +16,7 @@ using ElmeRen.MicroScale.Business.Common.SystemManage;
 using ElmeRen.MicroScale.Business.CustomScale;
 using AutoScale.BLL.Forms;
 using WorkOrderModel = AutoScale.Model.ManualPC.WorkOrderModel;
+using MaterialMeteringStateEnum = ElmeRen.MicroScale.Business.Common.SystemManage.SystemEnum.MaterialMeteringStateEnum;
 
 namespace ElmeRen.MicroScale.Business.CustomMachine
 {
@@ -24,6 +25,9 @@ namespace ElmeRen.MicroScale.Business.CustomMachine
     /// </summary>
     public class OnLineScale : LogicALay
     {
+        /// <summary>配方下载中(the manual-scale start waits while it is true; no file shows who sets it)</summary>
+        protected bool isDownload;
+
         static OnLineScale()
         {
             // The control uses its own default style key so WPF looks up the style for

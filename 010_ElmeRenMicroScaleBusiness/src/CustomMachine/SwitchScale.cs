@@ -29,6 +29,7 @@ using PrintBarcode = ElmeRen.MicroScale.Business.Common.SystemManage.PrintBarcod
 using AutoScale.Business.PropertyUI;
 using FactoryConfigBase = Melvirix.MicroScale.Business.SystemConfig.FactoryConfigBase;
 using SystemConfigBase = CustomScale.Business.SystemConfig.SystemConfigBase;
+using MaterialMeteringStateEnum = ElmeRen.MicroScale.Business.Common.SystemManage.SystemEnum.MaterialMeteringStateEnum;
 
 namespace ElmeRen.MicroScale.Business.CustomMachine
 {
