@@ -30,6 +30,7 @@ using AutoScale.Business.PropertyUI;
 using FactoryConfigBase = Melvirix.MicroScale.Business.SystemConfig.FactoryConfigBase;
 using SystemConfigBase = CustomScale.Business.SystemConfig.SystemConfigBase;
 using MaterialMeteringStateEnum = ElmeRen.MicroScale.Business.Common.SystemManage.SystemEnum.MaterialMeteringStateEnum;
+using AlarmNotify = Melvirix.MicroScale.Business.PropertyUI.DProperty.AlarmNotify;
 
 namespace ElmeRen.MicroScale.Business.CustomMachine
 {
@@ -227,7 +228,8 @@ namespace ElmeRen.MicroScale.Business.CustomMachine
                 TanksRealTime.MeasuringFlagChangeEvent += ONS_TanksRealTime_MeasuringFlagChangeEvent;
                 TanksRealTime.MeasuringVibrate += ONS_TanksRealTime_MeasuringVibrate;
                 WoBatchsRealTime = new WoBatchsNotify();
-                Alarm = new AlarmNotify(); Alarm.ScaleAlarmEvent += OnS_Alarm_ScaleAlarmEvent;
+                // 016's AlarmNotify raises its own AlarmEnum (same members, same order): passed on as the ElmeRen one.
+                Alarm = new AlarmNotify(); Alarm.ScaleAlarmEvent += (type, bucket, scale, flag, no, obj) => OnS_Alarm_ScaleAlarmEvent((AlarmEnum)(int)type, bucket, scale, flag, no, obj);
                 Alarm.FirstScaleBatchCannelEvent += OnL_Alarm_FirstScaleBatchCannelEvent;
                 Alarm.AbnormalLiftingEvent += Alarm_AbnormalLiftingEvent;
 
