@@ -1,13 +1,8 @@
-using AutoScale.BLL.Flows;
 using AutoScale.BLL.Forms;
-using AutoScale.Common;
-using AutoScale.Common.Common;
-using AutoScale.IBLL.Flows;
-using AutoScale.IBLL.Forms;
 using DriverServiceEx.Device;
 using Melvirix.MicroScale.Business.CustomModel;
 using Melvirix.MicroScale.Business.CustomScale;
-using Melvirix.MicroScale.Business.Common.SystemManage.SystemEnum;
+using ElmeRen.MicroScale.Business.Common.SystemManage.SystemEnum;
 using Melvirix.MicroScale.Business.SystemConfig;
 using Melvirix.MicroScale.Business.PropertyUI;
 using Melvirix.MicroScale.Business.PropertyUI.DProperty;
@@ -35,6 +30,7 @@ using SystemSettingItem = ElmeRen.MicroScale.Business.CustomModel.SystemSettingI
 using TankNotify = ElmeRen.MicroScale.Business.PropertyUI.DProperty.TankNotify;
 using WoBatchNotify = ElmeRen.MicroScale.Business.PropertyUI.DProperty.WoBatchNotify;
 using WorkBatch = ElmeRen.MicroScale.Business.CustomModel.WorkBatch;
+using SubsystemSetting = CustomScale.Business.Common.SystemManage.SystemClass.SubsystemSetting;
 
 namespace Melvirix.MicroScale.Business.CustomMachine
 {
@@ -1269,7 +1265,7 @@ namespace Melvirix.MicroScale.Business.CustomMachine
                                 FormulaDetailModel formula = Workbatch.listBucketFormulas.Where(c => c.LineNo == 1 && c.ScaleConduitSerialNo == TankNo).FirstOrDefault();
                                 if (formula != null)
                                 {
-                                    Woda.SetValue = (double)(formula.SetValue * 1000);
+                                    Woda.SetValue = formula.SetValue * 1000;
                                 }
                             }
                             else

@@ -3,7 +3,7 @@ using Melvirix.MicroScale.Business.Common.SystemManage;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using SystemEnum = Melvirix.MicroScale.Business.Common.SystemManage.SystemEnum;
+using SystemEnum = ElmeRen.MicroScale.Business.Common.SystemManage.SystemEnum;
 
 namespace Melvirix.MicroScale.Business.CustomScale
 {
@@ -477,6 +477,7 @@ namespace Melvirix.MicroScale.Business.CustomScale
                 {
                     try
                     {
+                        ISubGroupInchPE.AsyncRead(null, ISubGroupInchPE.DeviceGroup.TransactionID + BucketNo);
                         // Every source array must hold at least PLC_NumberOfBuckets entries. A
                         // shorter array throws IndexOutOfRange inside the task, and nothing is
                         // distributed for that call.

@@ -58,7 +58,7 @@ namespace AutoScale.BLL.Forms
         }
 
         /// <summary>
-        /// 写工单状态(0 新, 1 未完工, 2 计量中, 3 完工); 开始与完工时记下时间
+        /// 写工单状态(0 新, 1 未完工, 2 计量中, 3 完工); 开始与完工时记下时间; true when the order was found
         /// </summary>
         public bool UpdateWorkOrderState(string WorkOrderNo, int OrderState)
         {

@@ -1,9 +1,13 @@
 using Melvirix.MicroScale.Business.Common.SystemManage;
-using Melvirix.MicroScale.Business.Common.SystemManage.SystemEnum;
+using ElmeRen.MicroScale.Business.Common.SystemManage.SystemEnum;
+using MachineAlarmEnum = Melvirix.MicroScale.Business.Common.SystemManage.SystemEnum.MachineAlarmEnum;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Windows;
+using AlarmValue = CustomScale.Business.PropertyUI.AlarmValue;
+using ErrorListNotify = ElmeRen.MicroScale.Business.PropertyUI.ErrorListNotify;
+using RealTimeValue = ElmeRen.MicroScale.Business.Common.SystemManage.RealTimeValue;
 
 namespace Melvirix.MicroScale.Business.PropertyUI.DProperty
 {
