@@ -709,6 +709,7 @@ CREATE TABLE [t_PackingState] (
     [PackingState] INT NOT NULL DEFAULT 0,
     [Source] NVARCHAR(50) NULL,
     [UpdateTime] DATETIME NULL
+);
 -- ElmeRen/Melvirix machines (SwitchScale/ASFAB): order progress per finished batch, inch and feed parameter history
 CREATE TABLE [t_WorkOrderPercent] (
     [WorkOrderNo] NVARCHAR(50) NULL,
