@@ -228,8 +228,7 @@ namespace ElmeRen.MicroScale.Business.CustomMachine
                 TanksRealTime.MeasuringFlagChangeEvent += ONS_TanksRealTime_MeasuringFlagChangeEvent;
                 TanksRealTime.MeasuringVibrate += ONS_TanksRealTime_MeasuringVibrate;
                 WoBatchsRealTime = new WoBatchsNotify();
-                // 016's AlarmNotify raises its own AlarmEnum (same members, same order): passed on as the ElmeRen one.
-                Alarm = new AlarmNotify(); Alarm.ScaleAlarmEvent += (type, bucket, scale, flag, no, obj) => OnS_Alarm_ScaleAlarmEvent((AlarmEnum)(int)type, bucket, scale, flag, no, obj);
+                Alarm = new AlarmNotify(); Alarm.ScaleAlarmEvent += OnS_Alarm_ScaleAlarmEvent;
                 Alarm.FirstScaleBatchCannelEvent += OnL_Alarm_FirstScaleBatchCannelEvent;
                 Alarm.AbnormalLiftingEvent += Alarm_AbnormalLiftingEvent;
 

@@ -11,16 +11,17 @@ namespace AutoScale.BLL.Forms
     public partial class B_WeighingRecord
     {
         /// <summary>
-        /// 一通道一次计量的实时记录(kg), 并从该料桶(ChannelNo "NO.01")存量中扣除
+        /// 一通道一次计量的实时记录(kg), 并从该料桶(ChannelNo "NO.01")存量中扣除; true when the record was written
         /// </summary>
-        public void AddRealTimeWeighingRecord(WeighingRecordModel model)
+        public bool AddRealTimeWeighingRecord(WeighingRecordModel model)
         {
             DB db = new DB();
-            db.ExecuteNonQuery("insert into [t_RealTimeWeighingRecord]([WorkOrderNo],[Batch],[ChannelNo],[MaterialNo],[WeighingValue],[WeighingTime]) values(@WorkOrderNo,@Batch,@ChannelNo,@MaterialNo,@WeighingValue,@WeighingTime)",
+            int written = db.ExecuteNonQuery("insert into [t_RealTimeWeighingRecord]([WorkOrderNo],[Batch],[ChannelNo],[MaterialNo],[WeighingValue],[WeighingTime]) values(@WorkOrderNo,@Batch,@ChannelNo,@MaterialNo,@WeighingValue,@WeighingTime)",
                 db.CreateParameter("@WorkOrderNo", model.WorkOrderNo), db.CreateParameter("@Batch", model.Batch), db.CreateParameter("@ChannelNo", model.ChannelNo),
                 db.CreateParameter("@MaterialNo", model.MaterialNo), db.CreateParameter("@WeighingValue", model.WeighingValue), db.CreateParameter("@WeighingTime", DateTime.Now));
             db.ExecuteNonQuery("update [t_Bucket] set [Qty]=[Qty]-@WeighingValue,[EditTime]=@Now where [BucketNo]=@BucketNo",
                 db.CreateParameter("@WeighingValue", model.WeighingValue), db.CreateParameter("@Now", DateTime.Now), db.CreateParameter("@BucketNo", model.ChannelNo));
+            return written > 0;
         }
 
         /// <summary>
