@@ -28,7 +28,7 @@ using WorkOrderModel = ElmeRen.MicroScale.Business.CustomModel.WorkOrderModel;
 using PrintBarcode = ElmeRen.MicroScale.Business.Common.SystemManage.PrintBarcode;
 using AutoScale.Business.PropertyUI;
 using FactoryConfigBase = Melvirix.MicroScale.Business.SystemConfig.FactoryConfigBase;
-using SystemConfigBase = CustomScale.Business.SystemConfig.SystemConfigBase;
+using SystemConfigBase = Melvirix.MicroScale.Business.SystemConfig.SystemConfigBase;
 using MaterialMeteringStateEnum = ElmeRen.MicroScale.Business.Common.SystemManage.SystemEnum.MaterialMeteringStateEnum;
 using AlarmNotify = Melvirix.MicroScale.Business.PropertyUI.DProperty.AlarmNotify;
 
