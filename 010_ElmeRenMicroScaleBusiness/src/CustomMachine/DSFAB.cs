@@ -16,6 +16,8 @@ using System.Windows;
 using System.Threading.Tasks;
 using System.Reflection;
 using SystemEnum = ElmeRen.MicroScale.Business.Common.SystemManage.SystemEnum;
+using BucketAlarm = Melvirix.MicroScale.Business.PropertyUI.DProperty.BucketAlarm;
+using ScaleAlarm = Melvirix.MicroScale.Business.PropertyUI.DProperty.ScaleAlarm;
 
 namespace ElmeRen.MicroScale.Business.CustomMachine
 {
@@ -687,7 +689,7 @@ namespace ElmeRen.MicroScale.Business.CustomMachine
                                 {
                                     // The set value is shown multiplied by 1000, the same factor
                                     // used for the totals.
-                                    WoBatchRealTime.SetValue = (double)((decimal)feddingFormula.SetValue * 1000);
+                                    WoBatchRealTime.SetValue = (decimal)feddingFormula.SetValue * 1000;
                                 }
                             }
                             else
