@@ -18,6 +18,8 @@ using System.Reflection;
 using SystemEnum = ElmeRen.MicroScale.Business.Common.SystemManage.SystemEnum;
 using BucketAlarm = Melvirix.MicroScale.Business.PropertyUI.DProperty.BucketAlarm;
 using ScaleAlarm = Melvirix.MicroScale.Business.PropertyUI.DProperty.ScaleAlarm;
+using FactoryConfigBase = Melvirix.MicroScale.Business.SystemConfig.FactoryConfigBase;
+using SystemConfigBase = Melvirix.MicroScale.Business.SystemConfig.SystemConfigBase;
 
 namespace ElmeRen.MicroScale.Business.CustomMachine
 {
@@ -1475,9 +1477,9 @@ namespace ElmeRen.MicroScale.Business.CustomMachine
                 // The dialog is modal. Its save and read events come back through the SF handlers,
                 // which route by line number.
                 factoryConfigBase = new SystemConfig.TwoFactoryConfig(ONS_GetFactorySettingGroups(), Lanaguage, systemSetting, listWordCodeGroupModels);
-                factoryConfigBase.SaveBoolenValue += new SystemConfig.FactoryConfigBase.SaveBoolenValueEventArgs(factoryConfigBase_SaveBoolenValue);
-                factoryConfigBase.SaveDoubleValue += new SystemConfig.FactoryConfigBase.SaveDoubleValueEventArgs(factoryConfigBase_SaveDoubleValue);
-                factoryConfigBase.TagSelected += new SystemConfig.FactoryConfigBase.TagSelectedEventArgs(factoryConfigBase_TagSelected);
+                factoryConfigBase.SaveBoolenValue += new FactoryConfigBase.SaveBoolenValueEventArgs(factoryConfigBase_SaveBoolenValue);
+                factoryConfigBase.SaveDoubleValue += new FactoryConfigBase.SaveDoubleValueEventArgs(factoryConfigBase_SaveDoubleValue);
+                factoryConfigBase.TagSelected += new FactoryConfigBase.TagSelectedEventArgs(factoryConfigBase_TagSelected);
                 factoryConfigBase.ShowDialog();
 
             }
@@ -1528,9 +1530,9 @@ namespace ElmeRen.MicroScale.Business.CustomMachine
             try
             {
                 systemConfigBase = new SystemConfig.TwoSystemConfig(ONS_GetSystemSettingGroups(), Lanaguage, systemSetting, listWordCodeGroupModels);
-                systemConfigBase.SaveBoolenValue += new SystemConfig.SystemConfigBase.SaveBoolenValueEventArgs(systemConfigBase_SaveBoolenValue);
-                systemConfigBase.SaveDoubleValue += new SystemConfig.SystemConfigBase.SaveDoubleValueEventArgs(systemConfigBase_SaveDoubleValue);
-                systemConfigBase.TagSelected += new SystemConfig.SystemConfigBase.TagSelectedEventArgs(systemConfigBase_TagSelected);
+                systemConfigBase.SaveBoolenValue += new SystemConfigBase.SaveBoolenValueEventArgs(systemConfigBase_SaveBoolenValue);
+                systemConfigBase.SaveDoubleValue += new SystemConfigBase.SaveDoubleValueEventArgs(systemConfigBase_SaveDoubleValue);
+                systemConfigBase.TagSelected += new SystemConfigBase.TagSelectedEventArgs(systemConfigBase_TagSelected);
                 systemConfigBase.ShowDialog();
             }
             catch (Exception ex)
