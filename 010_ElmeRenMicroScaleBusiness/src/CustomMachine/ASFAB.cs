@@ -86,8 +86,8 @@ namespace ElmeRen.MicroScale.Business.CustomMachine
                 //实例化磅称
                 OScale = new Scale(systemSetting, deviceService, 1);
                 // Handlers are attached before base.ONS_InitLoadScale and OScale.InitLoad, so they
-                // are in place for any event raised while loading. IDeviceChannel is null when no
-                // channel's LineNo equals MachineID as text.
+                // are in place for any event raised while loading. deviceService is null when the
+                // device XML holds no DeviceService with LineNo 1.
                 OScale.EPCFormulaHandShakeOnComplete += new Scale.DeviceActionEventArgs(OScale_EPCFormulaHandShakeOnComplete);
                 OScale.EPCFormulaWriteComplete += new Scale.DeviceActionParamEventArgs(OScale_EPCFormulaWriteComplete);
                 OScale.EPCFormulaHandShakeOffComplete += new Scale.DeviceActionEventArgs(OScale_EPCFormulaHandShakeOffComplete);
@@ -2201,30 +2201,41 @@ namespace ElmeRen.MicroScale.Business.CustomMachine
                 {
                     switch (itemKey)
                     {
-                        #region System设定值
-                        // Key 51 drives MachineRealTime.Pause.
-                        case 51://系統啟動
-                            MachineRealTime.Pause = dicValue[itemKey];
+                        #region System设定值 (the ElmeRen PLC's Handshake points, as DSFAB reads them for line 2)
+                        case 1://下载配方请求
+                            if (OScale != null)
+                            {
+                                OScale.H_DownLoadFormula.Start = dicValue[itemKey];
+                            }
                             break;
-                        case 37://手動計量
-                            MachineRealTime.ManualMeasurement = dicValue[itemKey];
+                        case 2://下载配方交握信号
+                            if (OScale != null)
+                            {
+                                OScale.H_DownLoadFormula.Request = dicValue[itemKey];
+                            }
+                            break;
+                        case 31:
+                            MachineRealTime.Pause = dicValue[itemKey];
                             break;
                         case 34://自動計量
                             MachineRealTime.Measurement = dicValue[itemKey];
                             break;
-                        case 55://自動旗標
+                        case 35://自動旗標
                             MachineRealTime.Auto = dicValue[itemKey];
                             break;
-                        case 56://手動旗標
+                        case 36://手動旗標
                             MachineRealTime.Manual = dicValue[itemKey];
                             break;
-                        case 70://機台上下到位表示燈
+                        case 37://手動計量
+                            MachineRealTime.ManualMeasurement = dicValue[itemKey];
+                            break;
+                        case 81://機台上下到位表示燈
                             MachineRealTime.PlatformUp = dicValue[itemKey];
                             break;
-                        case 71://機台上下下限表示燈
+                        case 82://機台上下下限表示燈
                             MachineRealTime.PlatformDn = dicValue[itemKey];
                             break;
-                        case 72://全流動盲流寸動表示燈
+                        case 83://全流動盲流寸動表示燈
                             MachineRealTime.ConveyorJogLight = dicValue[itemKey];
                             break;
                         #endregion
@@ -2290,9 +2301,8 @@ namespace ElmeRen.MicroScale.Business.CustomMachine
                     case RealTimeFlagEnum.PCConnection:
                         break;
                     case RealTimeFlagEnum.PLCConnection:
-                        // An empty dictionary gives FirstOrDefault a default pair whose value is
-                        // false, so PLCError becomes true.
-                        MachineRealTime.PLCError = !dicValue.FirstOrDefault().Value;
+                        // The ElmeRen Scale sends true when the link is lost (Scale.7), as DSFAB reads it.
+                        MachineRealTime.PLCError = dicValue.FirstOrDefault().Value;
                         break;
                 }
             }
