@@ -82,6 +82,33 @@ namespace AutoScale.Tests
             }
         }
 
+        class LineTwoSystemDialog : ElmeRen.MicroScale.Business.SystemConfig.TwoSystemConfig
+        {
+            public LineTwoSystemDialog(List<SystemSettingGroup> groups) : base(groups, "zh-CN", new SystemSetting { ScaleNum = 1, Scale2Num = 1, EachScaleBucketNum = 2 }, null) { }
+            public void Save(string tab) { SaveParameter(tab); }
+        }
+
+        [Fact]
+        public void TwoLineSystemDialogSavesLineTwoValuesAsLineTwo()
+        {
+            List<SystemSettingItem> items = new List<SystemSettingItem> { new SystemSettingItem { ClientHandle = 1 }, new SystemSettingItem { ClientHandle = 2 } };
+            using (LineTwoSystemDialog dialog = new LineTwoSystemDialog(new List<SystemSettingGroup> { new SystemSettingGroup { Name = "VibrationOpen", LineNo = 2, ListItems = items } }))
+            {
+                dialog.Show();
+                System.Windows.Forms.DataGridView grid = (System.Windows.Forms.DataGridView)typeof(ElmeRen.MicroScale.Business.SystemConfig.TwoSystemConfig).GetField("dgvVibrationOpen2", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(dialog);
+                Assert.Equal(2, grid.Rows.Count);
+                grid.Rows[1].Cells["IOValue"].Value = "1.5";
+                int line = 0;
+                SystemSettingTypeEnum type = SystemSettingTypeEnum.defualt;
+                Dictionary<int, double> values = null;
+                dialog.SaveDoubleValue += (l, t, v) => { line = l; type = t; values = v; };
+                dialog.Save("tabVibrationOpen2");
+                Assert.Equal(2, line);
+                Assert.Equal(SystemSettingTypeEnum.VibrationOpen, type);
+                Assert.Equal(1.5, values[2]);
+            }
+        }
+
         [Fact]
         public void PcAlarmOnAndOffSetTheirOwnRelays()
         {
