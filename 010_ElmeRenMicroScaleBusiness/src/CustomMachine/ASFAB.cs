@@ -2314,21 +2314,6 @@ namespace ElmeRen.MicroScale.Business.CustomMachine
         #endregion
 
         #region 其他
-        /// <summary>
-        /// ONS_DeviceSystemState
-        /// </summary>
-        /// <param name="isState"></param>
-        protected override void ONS_DeviceSystemState(bool isState)
-        {
-            try
-            {
-
-            }
-            catch (Exception ex)
-            {
-                Common.Log.GetIns().WriteErrorLog(ex, LogType.Log);
-            }
-        }
 
         /// <summary>
         /// ONS_SystemAM
@@ -2407,13 +2392,6 @@ namespace ElmeRen.MicroScale.Business.CustomMachine
             }
         }
 
-        /// <summary>
-        /// 系统重启成功
-        /// </summary>
-        protected override void OnS_SystemRestartComplete()
-        {
-            base.OnS_SystemRestartComplete();
-        }
 
         /// <summary>
         /// OScale_ESystemRestartCompete
