@@ -119,6 +119,7 @@ namespace ElmeRen.MicroScale.Business.CustomMachine
                 OScale.EPCCalibrationRunComplete += new Scale.CheckScaleEventArgs(OScale_EPCCalibrationRunComplete);
                 OScale.EPCCalibrationScaleHandShakeOnComplete += new Scale.DeviceActionEventArgs(OScale_EPCCalibrationScaleHandShakeOnComplete);
                 OScale.EPCCalibrationScaleComplete += new Scale.CheckScaleEventArgs(OScale_EPCCalibrationScaleComplete);
+                OScale.EPCCalibrationScaleHandShakeOffComplete += new Scale.DeviceActionEventArgs(OScale_EPCCalibrationScaleHandShakeOffComplete);
 
                 base.ONS_InitLoadScale();
 
