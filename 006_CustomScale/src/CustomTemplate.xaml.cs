@@ -1,34 +1,13 @@
 using AutoScale.BLL;
 using AutoScale.Model;
 using CustomScale.Business;
-using CustomScale.Business.AlarmLogManager.BLL;
-using CustomScale.Business.AlarmLogManager.Model;
-using CustomScale.Business.Common.CommonMethod;
-using CustomScale.Business.Common.LanguageMark.BLL;
-using CustomScale.Business.Common.PrintBarcode.BLL;
-using CustomScale.Business.Common.PrintBarcode.Model;
 using CustomScale.Business.Common.SystemManage.SystemClass;
 using CustomScale.Business.Common.SystemManage.SystemEnum;
-using CustomScale.Business.Common.UserManage.BLL;
-using CustomScale.Business.Common.UserManage.Model;
-using CustomScale.Business.CustomBLL;
 using CustomScale.Business.CustomModel;
 using CustomScale.Business.CustomScale;
-using CustomScale.Business.FormulaManage.BLL;
-using CustomScale.Business.FormulaManage.Model;
-using CustomScale.Business.FormulaManage.Model.Special;
-using CustomScale.Business.IngredientsManage.BLL;
-using CustomScale.Business.IngredientsManage.Model;
-using CustomScale.Business.MaterialsInformationManage.BLL;
-using CustomScale.Business.MaterialsInformationManage.Model;
-using CustomScale.Business.MaterialStockManageBLL;
-using CustomScale.Business.OperationLogManage.BLL;
-using CustomScale.Business.OperationLogManage.Model;
 using CustomScale.Business.PropertyUI;
-using CustomScale.Business.RunningRecord.BLL;
 using CustomScale.Business.SystemConfig;
 using Common;
-using MachineInterface.Audit;
 using System.Collections;
 using System;
 using System.Linq;
@@ -39,12 +18,6 @@ using System.Windows.Input;
 using OPCDeviceService.Device;
 using DriverServiceEx.Device;
 using DeviceService.Device;
-using VanService = SubVanEx.Device.DeviceSubVanCom.Service.SubVanService;
-using MachineInterface.WareHouses;            //呼叫入库需要用到的命名空间
-using MachineInterface.Warehands;            //人工入库用到的命名空间
-using MachineInterface.WareOuts;
-using CustomScale.Business.WareHouseInterface;
-using MachineInterface.Station;
 
 namespace CustomScale
 {
@@ -264,26 +237,22 @@ namespace CustomScale
         /// <summary>
         /// 原料操作变化的事件
         /// </summary>
-        public delegate void MaterialStockChangeEventArgs(MaterialStockChangeEventArgsNotify e);
         /// <summary>
-        /// This event and the three below are raised only by a caller holding a reference to this
-        /// control, and each is null when no handler is attached.
+        /// This event and the three below use the delegates of CustomTemplateCopy.7.cs; the pieces
+        /// raise them (.5, .6, .7), and each is null when no handler is attached.
         /// </summary>
         public event MaterialStockChangeEventArgs MaterialStockChange;
         /// <summary>
         /// 工单状态改变的事件
         /// </summary>
-        public delegate void WorkOrderStateChangeEventArgs(WorkOrderStateChangeEventArgsNotify e);
         public event WorkOrderStateChangeEventArgs WorkOrderStateChange;
         /// <summary>
         /// 批次状态改变的事件
         /// </summary>
-        public delegate void WorkOrderBatchChangeEventArgs(WorkOrderBatchChangeEventArgsNotify e);
         public event WorkOrderBatchChangeEventArgs WorkOrderBatchChange;
         /// <summary>
         /// 自动生成传入配方的参数委托
         /// </summary>
-        public delegate void ButtonActionEventArgs(ButtonActionEventArgsNotify e);
         /// <summary>
         /// A handler attached here receives the parameters for the formula to be used.
         /// </summary>

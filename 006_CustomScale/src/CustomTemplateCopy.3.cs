@@ -13,7 +13,6 @@ using CustomScale.Business.CustomModel;
 using CustomScale.Business.Common.SystemManage.SystemClass;
 using System.Windows.Threading;
 using CustomScale.Business.PropertyUI;
-using CustomScale.Model;
 
 namespace CustomScale
 {

@@ -4,13 +4,10 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using CustomScale.Business.CustomEntities;
-using CustomScale.Business.CustomConvertHandle;
 using System.Reflection;
 using CustomScale.Business.Common.SystemManage.SystemEnum;
 using System.Data;
 using CustomScale.Business.CustomModel;
-using Res = CustomScale.Business.Resources.IndustrySpecificFramework_Strings;
 using System.ComponentModel;
 using CustomScale.Business.CustomScale;
 using CustomScale.Business.PropertyUI;
@@ -853,9 +850,9 @@ namespace CustomScale {
                     });
                 bw.RunWorkerCompleted += new RunWorkerCompletedEventHandler((send, arg) =>
                 {
-                    if (qp != null)
+                    if (WorkOrderStateChange != null)
                     {
-                        qp(null);
+                        WorkOrderStateChange(null);
                     }
                 });
                 bw.RunWorkerAsync();
@@ -929,9 +926,9 @@ namespace CustomScale {
                     });
                     bw.RunWorkerCompleted += new RunWorkerCompletedEventHandler((send, arg) =>
                     {
-                        if (qo != null)
+                        if (MaterialStockChange != null)
                         {
-                            qo(null);
+                            MaterialStockChange(null);
                         }
                     });
                     bw.RunWorkerAsync();
@@ -994,9 +991,9 @@ namespace CustomScale {
                 });
                 bw.RunWorkerCompleted += new RunWorkerCompletedEventHandler((send, arg) =>
                 {
-                    if (qo != null)
+                    if (MaterialStockChange != null)
                     {
-                        qo(null);
+                        MaterialStockChange(null);
                     }
                 });
                 bw.RunWorkerAsync();

@@ -2,13 +2,9 @@ using AutoScale;
 using AutoScale.Model;
 using CustomScale.Business.CustomModel;
 using CustomScale.Business.Common;
-using CustomScale.Business.Common.PuginForm;
 using SystemEnum = CustomScale.Business.Common.SystemManage.SystemEnum;
 using CustomScale.Business.Common.SystemManage.SystemClass;
 using CustomScale.Business.CustomScale;
-using CustomScale.Business.CustomScale.DeviceDLL;
-using CustomScale.Business.Message;
-using CustomScale.Business.Models;
 using CustomScale.Business.PropertyUI;
 using System;
 using System.Collections;
@@ -642,9 +638,9 @@ namespace CustomScale
         /// </summary>
         private void QueueChange(string WorkOrderNo, int Batch)
         {
-            if (qq != null)
+            if (WorkOrderBatchChange != null)
             {
-                qq(WorkOrderNo, Batch);
+                WorkOrderBatchChange(WorkOrderNo, Batch);
             }
         }
 

@@ -12,12 +12,8 @@ using AutoScale.Model;
 
 using CustomScale.Business.Common.SystemManage;
 using AutoScale.BLL;
-using Common.PrintBarcode;
 using System.Windows;
-using CustomScale.Business.Common.ReportManage;
 using CustomScale.Business.CustomModel;
-using CustomScale.Business.CustomBll;
-using CustomScale.Business.Common.ManualManage;
 using CustomScale.Business.Common.SystemManage.SystemEnum;
 using CustomScale.Business.Common;
 using DeviceService;
@@ -76,10 +72,10 @@ namespace CustomScale
 
 
             //进入 手动计量页面配方选择页面
-            if (qr != null)
+            if (FormualToChoose != null)
             {
                 // Passes null because the listener only needs to know the button was pressed.
-                qr(null);
+                FormualToChoose(null);
             }
         }
 
@@ -166,9 +162,9 @@ namespace CustomScale
                         // saved nothing.
                         ThreadWeighingRecord.RunWorkerCompleted += (send, args) =>
                         {
-                            if (qo != null)
+                            if (MaterialStockChange != null)
                             {
-                                qo(null);
+                                MaterialStockChange(null);
                             }
                             ThreadWeighingRecord.Dispose();
                         };

@@ -123,7 +123,7 @@ namespace CustomScale
         /// <summary>
         /// 配方信息转换类
         /// </summary>
-        private ConvertHelper<FormulaDetailModel> chFormulaDetailModel = new ConvertHelper<FormulaDetailModel>();
+        private AutoScale.Business.PropertyUI.ConvertHelper<FormulaDetailModel> chFormulaDetailModel = new AutoScale.Business.PropertyUI.ConvertHelper<FormulaDetailModel>();
         #endregion
 
         #region  数据层
