@@ -119,24 +119,35 @@ namespace DeviceService
         }
 
         /// <summary>
-        /// 混合写入(命令 49): 地址与值各一个数组
+        /// 混合写入(命令 49): 地址与值各一个数组. Every reply raises WriteMixedDataComplete with
+        /// 地址 → the PLC's status ("0" = written, else its error code), which its callers test
+        /// with pointValue[pointValue.Keys.First()] == "0".
         /// </summary>
         public void WriteMixedData(string IP, int Port, string StationNo, CommandCode commandCode, string[] Points, string[] Values)
         {
-            Dictionary<string, string> dicValue = WriteMixed(IP, Port, StationNo, Points, Values);
-            if (dicValue != null && WriteMixedDataComplete != null)
+            string strState;
+            WriteMixed(IP, Port, StationNo, Points, Values, out strState);
+            if (strState != null && WriteMixedDataComplete != null)
             {
-                WriteMixedDataComplete(this, dicValue);
+                WriteMixedDataComplete(this, Points.Distinct().ToDictionary(p => p, p => strState));
             }
         }
 
         /// <summary>
-        /// 送出命令 49, 成功时返回 地址 → 写入的值, 否则 null
+        /// 送出命令 49, 成功时返回 地址 → 写入的值, 否则 null; strState is the reply's status
+        /// (null with no reply)
         /// </summary>
         Dictionary<string, string> WriteMixed(string IP, int Port, string StationNo, string[] Points, string[] Values)
         {
+            string strState;
+            return WriteMixed(IP, Port, StationNo, Points, Values, out strState);
+        }
+
+        Dictionary<string, string> WriteMixed(string IP, int Port, string StationNo, string[] Points, string[] Values, out string strState)
+        {
             byte[] recdata = Send(IP, Port, StationNo, "49", Points.Length.ToString("X2") + string.Concat(Points.Select((p, i) => p + Values[i])));
-            if (recdata == null || common.GetMixedPointValue(recdata) != "0")
+            strState = recdata == null ? null : common.GetMixedPointValue(recdata);
+            if (strState != "0")
             {
                 return null;
             }

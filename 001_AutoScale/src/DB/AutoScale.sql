@@ -635,3 +635,43 @@ CREATE TABLE [t_MachineParameter] (
     [Tolerance] DECIMAL(18,4) NULL,
     [UpdateTime] DATETIME NULL
 );
+
+-- word bank: grid column captions of the forms that log through FrmTemp.AddtOperationLog
+-- (the key column's caption is read unchecked; zh-CN as the designers show them)
+INSERT INTO [t_SYS_WordCode] ([Code], [LanguageCode], [LanguageText]) VALUES
+('W2101', 'zh-CN', N'料桶编号'), ('W2101', 'en-US', N'Bucket No.'),
+('W2102', 'zh-CN', N'调整后存量'), ('W2102', 'en-US', N'Adjusted Stock'),
+('W2103', 'zh-CN', N'物料编号'), ('W2103', 'en-US', N'Material No.'),
+('W2104', 'zh-CN', N'物料名称'), ('W2104', 'en-US', N'Material Name'),
+('W2105', 'zh-CN', N'每包重量'), ('W2105', 'en-US', N'Bag Weight'),
+('W2106', 'zh-CN', N'单位条码重量'), ('W2106', 'en-US', N'Barcode Unit Weight'),
+('W2107', 'zh-CN', N'条码编号格式'), ('W2107', 'en-US', N'Barcode Format'),
+('W2108', 'zh-CN', N'质保期(天)'), ('W2108', 'en-US', N'Shelf Life (days)'),
+('W2109', 'zh-CN', N'备注'), ('W2109', 'en-US', N'Notes'),
+('W2110', 'zh-CN', N'班次名称'), ('W2110', 'en-US', N'Shift Name'),
+('W2111', 'zh-CN', N'开始时间'), ('W2111', 'en-US', N'Start Time'),
+('W2112', 'zh-CN', N'结束时间'), ('W2112', 'en-US', N'End Time'),
+('W2113', 'zh-CN', N'次日'), ('W2113', 'en-US', N'Next Day'),
+('W2114', 'zh-CN', N'组别编号'), ('W2114', 'en-US', N'Team No.'),
+('W2115', 'zh-CN', N'配方编号'), ('W2115', 'en-US', N'Formula No.'),
+('W2116', 'zh-CN', N'配方名称'), ('W2116', 'en-US', N'Formula Name'),
+('W2117', 'zh-CN', N'桶号'), ('W2117', 'en-US', N'Bucket No.'),
+('W2118', 'zh-CN', N'重量(g)'), ('W2118', 'en-US', N'Weight (g)'),
+('W2119', 'zh-CN', N'二段速'), ('W2119', 'en-US', N'2nd Speed'),
+('W2120', 'zh-CN', N'三段速'), ('W2120', 'en-US', N'3rd Speed'),
+('W2121', 'zh-CN', N'寸动'), ('W2121', 'en-US', N'Inching'),
+('W2122', 'zh-CN', N'落差'), ('W2122', 'en-US', N'Drop'),
+('W2123', 'zh-CN', N'超差'), ('W2123', 'en-US', N'Tolerance');
+INSERT INTO [t_SYS_WordCodeGroup] ([GroupName], [ControlName], [Code]) VALUES
+('frm_BucketStockAdjust', 'BucketNo', 'W2101'), ('frm_BucketStockAdjust', 'Qty2', 'W2102'),
+('frm_MaterialAndBucket', 'PartNo', 'W2103'), ('frm_MaterialAndBucket', 'PartName', 'W2104'),
+('frm_MaterialAndBucket', 'UnitBagWeight', 'W2105'), ('frm_MaterialAndBucket', 'UnitBarcodeWeight', 'W2106'),
+('frm_MaterialAndBucket', 'BarcodeFormat', 'W2107'), ('frm_MaterialAndBucket', 'UsefulLife', 'W2108'),
+('frm_MaterialAndBucket', 'Notes', 'W2109'), ('frm_MaterialAndBucket', 'BucketNo', 'W2101'),
+('frm_MaterialAndBucket', 'cbPartNo', 'W2103'),
+('frm_Shifts', 'ShiftName', 'W2110'), ('frm_Shifts', 'StartTime', 'W2111'), ('frm_Shifts', 'EndTime', 'W2112'),
+('frm_Shifts', 'IsMorrow', 'W2113'), ('frm_Shifts', 'GroupNo', 'W2114'),
+('frm_Formula', 'FormulaCode', 'W2115'), ('frm_Formula', 'FormulaName', 'W2116'), ('frm_Formula', 'MaterialNo', 'W2103'),
+('frm_Formula', 'BucketNo', 'W2117'), ('frm_Formula', 'MaterialWeight', 'W2118'), ('frm_Formula', 'Speed2', 'W2119'),
+('frm_Formula', 'Speed3', 'W2120'), ('frm_Formula', 'Inching', 'W2121'), ('frm_Formula', 'DropDiff', 'W2122'),
+('frm_Formula', 'Tolerance', 'W2123');

@@ -58,7 +58,7 @@ namespace DeviceService.Handshake
             {
                 dicWrite = null;
                 fp.WriteMixedData(IP, Port, StationNo, CommandCode.WriteMixed, points, points.Select(p => Value).ToArray());
-                return dicWrite != null;
+                return dicWrite != null && dicWrite.Values.First() == "0";
             }
         }
 
