@@ -2,6 +2,7 @@ using AutoScale.BLL.Forms;
 using AutoScale.Business.Common.SystemClass;
 using AutoScale.Forms;
 using AutoScale.Model;
+using Common;
 using DataBackupRestore;
 using DBDataClear;
 using System;
