@@ -1,7 +1,6 @@
 using AutoScale.BLL;
 using AutoScale.Business.Common.SystemClass;
 using AutoScale.Business.StationUI.OnLineManual;
-using AutoScale.Common;
 using AutoScale.Forms;
 using AutoScale.Model;
 using AutoScale.UserControls;
@@ -30,6 +29,11 @@ using System.Windows.Media;
 using TcpTxRx;
 using Label = System.Windows.Controls.Label;
 using MenuItem = System.Windows.Controls.MenuItem;
+using SystemSetting = ElmeRen.MicroScale.Business.Common.SystemManage.SystemClass.SystemSetting;
+using Function = TcpTxRx.Function;
+using ccTank = CustomControl.ccTank;
+using TankNotify = ElmeRen.MicroScale.Business.PropertyUI.DProperty.TankNotify;
+using FormulaDetailModel = ElmeRen.MicroScale.Business.CustomModel.FormulaDetailModel;
 
 namespace AutoScale
 {
