@@ -1,5 +1,3 @@
-using ElmeRen.MicroScale.Business.Common.SmartMode.CustomModel;
-using ElmeRen.MicroScale.Business.Common.SmartMode.Event;
 using ElmeRen.MicroScale.Business.Common.SystemManage;
 using ElmeRen.MicroScale.Business.Common.SystemManage.SystemClass;
 using ElmeRen.MicroScale.Business.CustomMachine;
@@ -21,15 +19,11 @@ using System.Windows.Media;
 using System.Windows.Input;
 using AutoScale.BLL;
 using AutoScale.Business;
-using AutoScale.Business.Common.SmartMode.Common;
 using AutoScale.Business.Common.SystemClass;
 using AutoScale.Forms;
 using AutoScale.Model;
-using AutoScale.Model.Loading;
 using AutoScale.UserControls;
 using Common;
-using Common.Serialize;
-using OPCElmeRenInterface;
 using System.ComponentModel;
 using AutoScale.BLL.Forms;
 using System.Windows.Threading;
@@ -38,6 +32,8 @@ using TcpTxRx;
 using Application = System.Windows.Application;
 using Color = System.Windows.Media.Color;
 using MessageBox = System.Windows.MessageBox;
+using AlarmNotify = Melvirix.MicroScale.Business.PropertyUI.DProperty.AlarmNotify;
+using ccTank = CustomControl.ccTank;
 
 namespace AutoScale
 {

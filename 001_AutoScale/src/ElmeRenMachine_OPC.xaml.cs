@@ -1,5 +1,5 @@
 using CustomControl;
-using OPC.MicroScale.Business.CustomMachine;
+using ElmeRen.MicroScale.Business.CustomMachine;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -13,7 +13,7 @@ using System.Windows.Input;
 using System.Windows.Media;
 using System.Data;
 using AutoScale.BLL;
-using OPC.MicroScale.Business.Common.SystemManage.SystemClass;
+using ElmeRen.MicroScale.Business.Common.SystemManage.SystemClass;
 using AutoScale.Model;
 using AutoScale.BLL.Forms;
 using AutoScale.Forms;
@@ -31,9 +31,9 @@ namespace AutoScale
     public partial class ElmeRenMachine_OPC : BaseWindow
     {
         SystemSetting opcSystemSetting;
-        OPC.MicroScale.Business.Common.SystemManage.InertiaSetting InertiaSetting;
+        ElmeRen.MicroScale.Business.Common.SystemManage.InertiaSetting InertiaSetting;
         SwitchScale ss;
-        OPC.MicroScale.Business.PropertyUI.DProperty.AlarmNotify AlarmNotify;
+        Melvirix.MicroScale.Business.PropertyUI.DProperty.AlarmNotify AlarmNotify;
         ManualScalePCMS manualScalePCMS;
         TcpTxRx.DR dr;
 
@@ -181,7 +181,7 @@ namespace AutoScale
                     LastScaleNoCheck = SysteSetting.LastScaleNoCheck,
                 };
                 //慣性参数
-                InertiaSetting = new OPC.MicroScale.Business.Common.SystemManage.InertiaSetting()
+                InertiaSetting = new ElmeRen.MicroScale.Business.Common.SystemManage.InertiaSetting()
                 {
                     FirstAngle = AutoScale.Business.Common.SystemClass.InertiaSetting.FirstAngle,
                     SecondAngle = AutoScale.Business.Common.SystemClass.InertiaSetting.SecondAngle,
@@ -329,7 +329,7 @@ namespace AutoScale
                 frm_ManualChooseFormula frcf = new frm_ManualChooseFormula();
                 frcf.FormulaChoosed += ((FormulaEntryParamModel fe) =>
                 {
-                    OPC.MicroScale.Business.CustomModel.FormulaDetailModel chooseModel = new OPC.MicroScale.Business.CustomModel.FormulaDetailModel();
+                    ElmeRen.MicroScale.Business.CustomModel.FormulaDetailModel chooseModel = new ElmeRen.MicroScale.Business.CustomModel.FormulaDetailModel();
                     chooseModel.ID = fe.ParamID;
                     chooseModel.FormulaNo = fe.FormulaCode;
                     chooseModel.BucketNo = fe.BucketNo;

@@ -22,6 +22,9 @@ namespace CustomControl
         }
 
         //外框
+        // width of the view's content, as ccWoBatch.ViewContentWidth (the start windows size their buckets with it)
+        public static readonly DependencyProperty ViewContentWidthProperty = DependencyProperty.Register("ViewContentWidth", typeof(double), typeof(ccTank), new UIPropertyMetadata(60.0));
+        public double ViewContentWidth { get { return (double)GetValue(ViewContentWidthProperty); } set { SetValue(ViewContentWidthProperty, value); } }
         public static readonly DependencyProperty OutsideCornerRadiusProperty = DependencyProperty.Register("OutsideCornerRadius", typeof(CornerRadius), typeof(ccTank), new UIPropertyMetadata(new CornerRadius(0)));
         public static readonly DependencyProperty OutsideThicknessProperty = DependencyProperty.Register("OutsideThickness", typeof(Thickness), typeof(ccTank), new UIPropertyMetadata(new Thickness(0)));
         public static readonly DependencyProperty OutsideBrushProperty = DependencyProperty.Register("OutsideBrush", typeof(Brush), typeof(ccTank), new UIPropertyMetadata(new SolidColorBrush(Colors.Black)));
