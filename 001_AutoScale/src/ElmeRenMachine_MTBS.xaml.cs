@@ -233,7 +233,7 @@ namespace AutoScale
                         GridTWBody.RowDefinitions[2].Height = new GridLength(0, GridUnitType.Star);
                         GridTWBody.RowDefinitions[5].Height = new GridLength(0, GridUnitType.Star);
                         GridTWBody.RowDefinitions[6].Height = new GridLength(0, GridUnitType.Star);
-                        ss = new ASFAB(opcSystemSetting, InertiaSetting);
+                        ss = new ASFAB(opcSystemSetting);
                     }
                     ss.WorkOrderBatchChange += new SwitchScale.WorkOrderBatchChangeEventArgs(ss_WorkOrderBatchChange);
                     ss.WorkOrderChange += new SwitchScale.WorkOrderChangeEventArgs(ss_WorkOrderChange);
