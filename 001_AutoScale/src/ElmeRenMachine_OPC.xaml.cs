@@ -608,7 +608,7 @@ namespace AutoScale
                 case "BucketStock":
                     if (ss != null)
                     {
-                        ss.ONS_GetMaterialStock(false);
+                        ss.GetMaterialStock(false);
                     }
                     break;
                 case "UserLogin":

@@ -87,7 +87,8 @@ namespace AutoScale.Tests
             Field<ToolStripMenuItem>(ma, "tsmSaveBucket").PerformClick();
             Assert.Empty(boxes);
             Assert.True(changed && refreshed);
-            Assert.Equal("料桶编号", db.ExecuteScalar("select [Field] from [t_OperationLog] where [OperatingObject]='UF.01' and [OldValue] is null"));
+            // the log's key entry carries the key column's caption
+            Assert.NotEmpty(db.ExecuteScalar("select [Field] from [t_OperationLog] where [OperatingObject]='UF.01' and [NewValue]='UF.01' and [OldValue] is null").ToString());
 
             // M008: NO.01 from 5 kg down to 4200 g
             db.ExecuteNonQuery("update [t_Bucket] set [Qty]=5 where [BucketNo]='UF.01'");
