@@ -34,6 +34,7 @@ using Color = System.Windows.Media.Color;
 using MessageBox = System.Windows.MessageBox;
 using AlarmNotify = Melvirix.MicroScale.Business.PropertyUI.DProperty.AlarmNotify;
 using ccTank = CustomControl.ccTank;
+using RealTimeValue = AutoScale.Business.Common.SystemClass.RealTimeValue;
 
 namespace AutoScale
 {
@@ -359,7 +360,7 @@ namespace AutoScale
 		{
 			try
 			{
-				Business.EncryptDogMtd EncryptDogMtd = new Business.EncryptDogMtd();
+				EncryptDogMtd EncryptDogMtd = new EncryptDogMtd();
 				// The result is "Y " or "N " for the factory-test flag, followed by the expiry
 				// date. Any failure returns an empty string rather than throwing into ss.
 				return (EncryptDogMtd.GetFactoryTest() ? "Y " : "N ") + EncryptDogMtd.GetExpiryDate();
@@ -377,7 +378,7 @@ namespace AutoScale
 		{
 			try
 			{
-				Business.EncryptDogMtd en = new Business.EncryptDogMtd();
+				EncryptDogMtd en = new EncryptDogMtd();
 				en.WORunEncryptDogCheck();
 				return en.EncryptDogState;
 			}

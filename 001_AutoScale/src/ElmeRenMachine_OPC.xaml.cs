@@ -22,6 +22,7 @@ using AutoScale.Business.StationUI.OnLineManual;
 using ElmeRen.MicroScale.Business.PropertyUI.DProperty;
 using Common;
 using AutoScale.Business.Common.SystemClass;
+using LoadDeviceXml = AutoScale.Business.Common.SystemClass.LoadDeviceXml;
 
 namespace AutoScale
 {

@@ -1,4 +1,7 @@
 using System;
+using System.Collections;
+using System.Reflection;
+using System.Resources;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
@@ -18,6 +21,18 @@ namespace AutoScale.Tests
     /// </summary>
     public class StartWindowsTests
     {
+        [Theory]
+        [InlineData("ElmeRenMachine.xaml")]
+        [InlineData("ElmeRenMachine_OPC.xaml")]
+        [InlineData("ElmeRenMachine_MTBS.xaml")]
+        public void StartPageOfEachCommTypeIsCompiledIntoTheProgram(string startupUri)
+        {
+            Assembly exe = typeof(B_MainForm).Assembly;
+            using (Stream s = exe.GetManifestResourceStream(exe.GetName().Name + ".g.resources"))
+            using (ResourceReader r = new ResourceReader(s))
+                Assert.Contains(Path.ChangeExtension(startupUri, ".baml").ToLowerInvariant(), r.Cast<DictionaryEntry>().Select(e => (string)e.Key));
+        }
+
         [Fact]
         public void MesMessageLinesRaiseGetMessageAndUnknownOnesAreRefused()
         {
