@@ -1,5 +1,3 @@
-using ElmeRen.MicroScale.Business.Common.SmartMode.CustomModel;
-using ElmeRen.MicroScale.Business.Common.SmartMode.Event;
 using ElmeRen.MicroScale.Business.Common.SystemManage;
 using ElmeRen.MicroScale.Business.Common.SystemManage.SystemClass;
 using ElmeRen.MicroScale.Business.CustomMachine;
@@ -21,15 +19,11 @@ using System.Windows.Media;
 using System.Windows.Input;
 using AutoScale.BLL;
 using AutoScale.Business;
-using AutoScale.Business.Common.SmartMode.Common;
 using AutoScale.Business.Common.SystemClass;
 using AutoScale.Forms;
 using AutoScale.Model;
-using AutoScale.Model.Loading;
 using AutoScale.UserControls;
 using Common;
-using Common.Serialize;
-using OPCElmeRenInterface;
 using System.ComponentModel;
 using AutoScale.BLL.Forms;
 using System.Windows.Threading;
@@ -38,6 +32,9 @@ using TcpTxRx;
 using Application = System.Windows.Application;
 using Color = System.Windows.Media.Color;
 using MessageBox = System.Windows.MessageBox;
+using AlarmNotify = Melvirix.MicroScale.Business.PropertyUI.DProperty.AlarmNotify;
+using ccTank = CustomControl.ccTank;
+using RealTimeValue = AutoScale.Business.Common.SystemClass.RealTimeValue;
 
 namespace AutoScale
 {
@@ -363,7 +360,7 @@ namespace AutoScale
 		{
 			try
 			{
-				Business.EncryptDogMtd EncryptDogMtd = new Business.EncryptDogMtd();
+				EncryptDogMtd EncryptDogMtd = new EncryptDogMtd();
 				// The result is "Y " or "N " for the factory-test flag, followed by the expiry
 				// date. Any failure returns an empty string rather than throwing into ss.
 				return (EncryptDogMtd.GetFactoryTest() ? "Y " : "N ") + EncryptDogMtd.GetExpiryDate();
@@ -381,7 +378,7 @@ namespace AutoScale
 		{
 			try
 			{
-				Business.EncryptDogMtd en = new Business.EncryptDogMtd();
+				EncryptDogMtd en = new EncryptDogMtd();
 				en.WORunEncryptDogCheck();
 				return en.EncryptDogState;
 			}
