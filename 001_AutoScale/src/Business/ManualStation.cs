@@ -135,6 +135,8 @@ namespace AutoScale.Business
                         // Interaction group or this device is missing, the dereference throws, and
                         // the catch below logs it.
                         dt = deviceService.listGroups.Where(g => g.Name == "Interaction").SelectMany(g => g.listDevices).Where(t => t.Title == "DownLoad").FirstOrDefault();
+                        // Each write is listed before it goes out: the protocol answers on this thread, inside the call.
+                        listFormulas.Add(new WeighingModel() { IO_Address = dt.IO_Address, ISWeighing = false });
                         FpDownLoad.WriteSeriesData(deviceService.IP, int.Parse(deviceService.Port), deviceService.StationNo, DeviceService.CommandCode.DiscreteWiteConinuously, dt.IO_Address, new string[] { "1" });
 
                         //---------------LOG
@@ -143,7 +145,6 @@ namespace AutoScale.Business
                         global::Common.Log.GetIns().WriteReadmeLog(arrLog, global::Common.Log.LogType.Read);
                         //---------------
 
-                        listFormulas.Add(new WeighingModel() { IO_Address = dt.IO_Address, ISWeighing = false });
 
                         // Leaves a 10 ms gap between consecutive writes through the same protocol
                         // object.
@@ -167,6 +168,7 @@ namespace AutoScale.Business
                                 // then the converted form of 2 for its tolerance.
                                 string[] weight = listFormulaWorkCommands.Select(sv => sv.Weight.ToString()).ToArray();
 
+                                listFormulas.Add(new WeighingModel() { IO_Address = device.IO_Address, ISWeighing = false });
                                 FpDownLoad.WriteSeriesData(deviceService.IP, int.Parse(deviceService.Port), deviceService.StationNo,
                                     DeviceService.CommandCode.DataWiteConinuously, device.IO_Address, weight.Select(v => global::Common.Function.GetIns().Convert10To16((Int32.Parse(v)), 8)).ToArray());
 
@@ -176,7 +178,6 @@ namespace AutoScale.Business
                                 global::Common.Log.GetIns().WriteReadmeLog(arrLog, global::Common.Log.LogType.Read);
                                 //---------------
 
-                                listFormulas.Add(new WeighingModel() { IO_Address = dt.IO_Address, ISWeighing = false });
 
                                 System.Threading.Thread.Sleep(10);
                                 break;
@@ -184,6 +185,7 @@ namespace AutoScale.Business
 
                                 string[] tolerance = listFormulaWorkCommands.Select(sv => sv.Tolerance.ToString()).ToArray();
 
+                                listFormulas.Add(new WeighingModel() { IO_Address = device.IO_Address, ISWeighing = false });
                                 FpDownLoad.WriteSeriesData(deviceService.IP, int.Parse(deviceService.Port), deviceService.StationNo,
                                     DeviceService.CommandCode.DataWiteConinuously, device.IO_Address, tolerance.Select(v => global::Common.Function.GetIns().Convert10To16((Int32.Parse(v)), 8)).ToArray());
 
@@ -193,7 +195,6 @@ namespace AutoScale.Business
                                 global::Common.Log.GetIns().WriteReadmeLog(arrLog, global::Common.Log.LogType.Read);
                                 //---------------
 
-                                listFormulas.Add(new WeighingModel() { IO_Address = dt.IO_Address, ISWeighing = false });
 
                                 System.Threading.Thread.Sleep(10);
                                 break;
@@ -204,6 +205,7 @@ namespace AutoScale.Business
                                 // holds only as far as FormulaWorkCommand gives odd slots a value.
                                 string[] materialnos = listFormulaWorkCommands.Select(sv => sv.MaterialNo.ToString()).ToArray();
 
+                                listFormulas.Add(new WeighingModel() { IO_Address = device.IO_Address, ISWeighing = false });
                                 FpDownLoad.WriteSeriesData(deviceService.IP, int.Parse(deviceService.Port), deviceService.StationNo,
                                     DeviceService.CommandCode.DataWiteConinuously, device.IO_Address, global::Common.Function.GetIns().ConvertStringToASCII(materialnos, 4, device.Step));
 
@@ -213,7 +215,6 @@ namespace AutoScale.Business
                                 global::Common.Log.GetIns().WriteReadmeLog(arrLog, global::Common.Log.LogType.Read);
                                 //---------------
 
-                                listFormulas.Add(new WeighingModel() { IO_Address = dt.IO_Address, ISWeighing = false });
 
                                 System.Threading.Thread.Sleep(10);
                                 break;
@@ -243,14 +244,16 @@ namespace AutoScale.Business
 
                 // Marks the weighing that matches the replied address as done. A reply for an
                 // address not in listWeighings changes nothing.
-                WeighingModel wm = listWeighings.Where(ia => ia.IO_Address == pointValue.Keys.First()).FirstOrDefault();
-                if (wm != null)
-                    wm.ISWeighing = true;
+                WeighingModel wm = listFormulas.Where(ia => ia.IO_Address == pointValue.Keys.First() && !ia.ISWeighing).FirstOrDefault();
+                // A reply to no listed write (the flags written through FpDownLoad, DownLoadComplete itself) counts for nothing.
+                if (wm == null)
+                    return;
+                wm.ISWeighing = true;
 
                 // DownLoadComplete is raised only once no entry in listWeighings is still
                 // unmarked. This check runs again on every write reply, so the flag can be sent
                 // more than once.
-                if (listWeighings.Where(iw => iw.ISWeighing == false).Count() == 0)
+                if (listFormulas.Where(iw => iw.ISWeighing == false).Count() == 0)
                 {
                     Common.SystemClass.Device df;
                     {

@@ -24,16 +24,15 @@ namespace AutoScale.BLL.Forms
         }
 
         /// <summary>
-        /// 校秤记录: IsUpdateEndTime 为 false 时新记一笔, 为 true 时写该秤最近一笔的实重与结束时间(ISCheck 不用)
+        /// 校秤记录: 每秤一笔; 一次校秤的最后一秤(IsUpdateEndTime 为 true)记下后, 该次(同一开始时间)各笔的结束时间都写成它的(ISCheck 不用)
         /// </summary>
         public void SaveScaleCheckDataToDB(ScaleCheckModel scm, bool IsUpdateEndTime, bool ISCheck = false)
         {
             DB db = new DB();
             if (IsUpdateEndTime)
-                db.ExecuteNonQuery("update [t_ScaleCheck] set [RealValue]=@RealValue,[EndTime]=@EndTime where [ScaleNo]=@ScaleNo and [StartTime]=(select max([StartTime]) from (select [StartTime] from [t_ScaleCheck] where [ScaleNo]=@ScaleNo) s)",
-                    db.CreateParameter("@RealValue", scm.RealValue), db.CreateParameter("@EndTime", scm.EndTime), db.CreateParameter("@ScaleNo", scm.ScaleNo));
-            else
-                db.ExecuteNonQuery("insert into [t_ScaleCheck]([ScaleNo],[Tolerance],[StandardValue],[RealValue],[StartTime],[EndTime]) values(@ScaleNo,@Tolerance,@StandardValue,@RealValue,@StartTime,@EndTime)",
+                db.ExecuteNonQuery("update [t_ScaleCheck] set [EndTime]=@EndTime where [StartTime]=@StartTime",
+                    db.CreateParameter("@EndTime", scm.EndTime), db.CreateParameter("@StartTime", scm.StartTime));
+            db.ExecuteNonQuery("insert into [t_ScaleCheck]([ScaleNo],[Tolerance],[StandardValue],[RealValue],[StartTime],[EndTime]) values(@ScaleNo,@Tolerance,@StandardValue,@RealValue,@StartTime,@EndTime)",
                     db.CreateParameter("@ScaleNo", scm.ScaleNo), db.CreateParameter("@Tolerance", scm.Tolerance), db.CreateParameter("@StandardValue", scm.StandardValue),
                     db.CreateParameter("@RealValue", scm.RealValue), db.CreateParameter("@StartTime", scm.StartTime), db.CreateParameter("@EndTime", scm.EndTime));
         }
