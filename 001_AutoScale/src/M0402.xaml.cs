@@ -9,7 +9,6 @@ using System.Windows.Controls;
 using System.ComponentModel;
 using System.Windows.Threading;
 using Common;
-using Common.Message;
 using AutoScale.BLL;
 using AutoScale.BLL.Forms;
 using AutoScale.Business.StationUI;

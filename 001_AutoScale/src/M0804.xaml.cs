@@ -1,7 +1,6 @@
 using AutoScale.Business.Common.SystemClass;
 using AutoScale.Business.PropertyUI;
 using AutoScale.Business.StationUI;
-using AutoScale.Common.GloableRes;
 using AutoScale.Forms;
 using AutoScale.UserControls;
 using Common;

@@ -32,5 +32,15 @@ namespace AutoScale.BLL.AWS
             db.ExecuteNonQuery("update [t_WorkOrder] set [IsJump]=0,[Sort]=@SortID,[UpdateTime]=@UpdateTime where [WorkOrderNo]=@WorkOrderNo",
                 db.CreateParameter("@SortID", SortID), db.CreateParameter("@UpdateTime", DateTime.Now), db.CreateParameter("@WorkOrderNo", WorkOrderNo));
         }
+
+        /// <summary>
+        /// 强制结束: 站(料桶) MachineID 计量中的工单记为计量完成
+        /// </summary>
+        public void EndWorkOrderForManualScale(int MachineID)
+        {
+            DB db = new DB();
+            db.ExecuteNonQuery("update [t_WorkOrder] set [OrderState]=3,[FinishTime]=@Now,[UpdateTime]=@Now where [MachineID]=@MachineID and [OrderState]=2",
+                db.CreateParameter("@Now", DateTime.Now), db.CreateParameter("@MachineID", MachineID));
+        }
     }
 }
