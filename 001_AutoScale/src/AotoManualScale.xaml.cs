@@ -1,12 +1,11 @@
 using AutoScale.BLL.Forms;
 using AutoScale.Business.Common.SystemClass;
 using AutoScale.Business.StationUI;
-using AutoScale.Business.StationUI.OnLine;
 using AutoScale.Business.StationUI.OnLineManual;
 using AutoScale.Forms;
 using AutoScale.Model;
 using AutoScale.UserControls;
-using AutoScale.UserControls.uc;
+using static AutoScale.UserControls.uc;
 using Common;
 using DeviceService;
 using System;

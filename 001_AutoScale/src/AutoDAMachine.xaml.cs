@@ -1,22 +1,20 @@
 using CustomControl;
-using OPC.MicroScale.Business.CustomMachine;
-using OPC.MicroScale.Business.Common.SystemManage.SystemClass;
+using CustomScale;
+using CustomScale.Business.Common.SystemManage.SystemClass;
 using System;
 using System.ComponentModel;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
 using AutoScale.BLL;
-using AutoScale.Device.Allied.RS4In4Out.SRClass;
 using Common;
 using UserAuthority;
 using System.Threading.Tasks;
-using AutoScale.Device.Custom;
 using System.Data.SqlClient;
 using AutoScale.Model;
 using AutoScale.BLL.Forms;
 using System.Windows.Input;
-using OPC.MicroScale.Business.CustomModel;
+using CustomScale.Business.CustomModel;
 using TcpTxRx;
 using AutoScale.Forms;
 

@@ -25,6 +25,7 @@ using UserAuthority.Common;
 using AutoScale.Forms.frmTemplates;
 using System.Windows.Media.Animation;
 using AutoScale.Business.Common.SystemClass;
+using LoadDeviceXml = AutoScale.Business.Common.SystemClass.LoadDeviceXml;
 namespace AutoScale
 {
     /// <summary>

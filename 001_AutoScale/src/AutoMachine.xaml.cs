@@ -5,27 +5,23 @@ using System.Windows.Controls;
 using System.Windows.Documents;
 using System.Windows.Input;
 
-using AutoScale.Common;
 using AutoScale.Forms;
 using AutoScale.Model;
 using AutoScale.Business.Common;
 using AutoScale.Business.Common.SystemClass;
 using AutoScale.BLL;
 using AutoScale.BLL.Forms;
-using AutoScale.BLL.DeviceAlarm;
 
 using UserAuthority;
 using UserAuthority.BLL;
 
-using OPC.MicroScale.Business.CustomMachine;
-using OPC.MicroScale.Business.Common.SystemManage.SystemClass;
-using OPC.MicroScale.Business.SystemConfig;
-using OPC.MicroScale.Business.CustomModel;
+using CustomScale;
+using CustomScale.Business.Common.SystemManage.SystemClass;
+using CustomScale.Business.SystemConfig;
+using CustomScale.Business.CustomModel;
 
 using System.Threading.Tasks;
-using AlviVo.VisualGui ;
 
-using AutoScale.Business.Common.TestDevice;
 
 
 namespace AutoScale

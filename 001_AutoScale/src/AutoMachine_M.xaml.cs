@@ -11,13 +11,11 @@ using System.Threading.Tasks;
 using Common;
 using UserAuthority;
 using System.Resources;
-using OPC.MicroScale.Business;
-using OPC.MicroScale.Business.CustomModel;
+using CustomScale.Business.CustomModel;
+using WorkOrderModel = AutoScale.Model.WorkOrderModel;
 using System.Data;
-using AutoScale.UserControls.uc;
-using OPC.MicroScale.Business.Function;
+using static AutoScale.UserControls.uc;
 using AutoScale.Model;
-using AutoScale.PrintBarcode;
 using AutoScale.Business.Common;
 using CustomScale.Business.Common.SystemManage.SystemClass;
 

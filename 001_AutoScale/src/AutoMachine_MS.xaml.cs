@@ -12,28 +12,24 @@ using AutoScale.UserControls;
 using Common;
 using AutoScale.Business.Common;
 using AutoScale.Business.Common.SystemClass;
-using OPC.MicroScale.Business.Data.BaseDAO;
-using OPC.MicroScale.Business.CustomMachine;
-using OPC.MicroScale.Business.Common.SystemManage.SystemClass;
-using OPC.MicroScale.Business.Common;
-using OPC.MicroScale.Business.SystemConfig;
-using OPC.MicroScale.Business.CustomModel;
+using CustomScale;
+using CustomScale.Business.Common.SystemManage.SystemClass;
+using CustomScale.Business.SystemConfig;
+using CustomScale.Business.CustomModel;
 using UserAuthority.BLL;
 using UserAuthority.Model;
 using UserAuthority.DAL;
-using OPC.MicroScale.Business.Common.SystemManage.SystemEnum;
+using CustomScale.Business.Common.SystemManage.SystemEnum;
 using System.Data;
 using AutoScale.Forms;
 using AutoScale.Business;
 using AutoScale.BLL.Forms;
-using OPC.MicroScale.Business.Model;
 using AutoScale.Model;
 using AutoScale.Model.ManualPC;
-using TcpTxRx.Log;
 using TcpTxRx;
 using TcpTxRx;
 using System.Data.SqlClient;
-using TcpTxRx.Function;
+using static TcpTxRx.Function;
 
 namespace AutoScale
 {

@@ -14,6 +14,7 @@ using System.Windows.Controls;
 using UserAuthority.Common;
 using System.Windows.Forms;
 using CustomScale.Business.Common.SystemManage;
+using SystemEnum = CustomScale.Business.Common.SystemManage.SystemEnum;
 using AutoScale.Model;
 using AutoScale.BLL.Forms;
 using System.ComponentModel;

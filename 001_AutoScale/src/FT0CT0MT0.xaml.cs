@@ -16,7 +16,7 @@ using AutoScale.BLL.Forms;
 using AutoScale.Business.StationUI;
 using AutoScale.UserControls;
 using AutoScale.Business.PropertyUI;
-using AutoScale.UserControls.uc;
+using static AutoScale.UserControls.uc;
 using System.Windows.Documents;
 using System.Windows.Input;
 using System.Windows.Media;
@@ -924,7 +924,7 @@ namespace AutoScale
                         // isNormalEnd false records the current batch as an interrupted (skipped)
                         // end. The jump state is set and the schedule refreshed only when that
                         // update succeeds.
-                        bool b = RealTimeValue.UpdateWorkOrderBatch(WorkOrderNo, Batch, isNormalEnd: false);
+                        bool b = RealTimeValue.UpdateWorkOrderBatch(WorkOrderNo, Batch, false);
                         if (b)
                         {
                             bm.UpdateJumpState(WorkOrderNo);
@@ -948,7 +948,7 @@ namespace AutoScale
                         // isNormalEnd true records a normal finish. The work order target is then
                         // set to the current batch number, so the order counts as done at that
                         // batch.
-                        bool b1 = RealTimeValue.UpdateWorkOrderBatch(WorkOrderNo1, Batch1, isNormalEnd: true);
+                        bool b1 = RealTimeValue.UpdateWorkOrderBatch(WorkOrderNo1, Batch1, true);
                         if (b1)
                         {
                             WorkOrderModel wom = new WorkOrderModel();

@@ -8,7 +8,7 @@ using AutoScale.BLL;
 using AutoScale.BLL.Forms;
 using System.Configuration;
 using AutoScale.UserControls;
-using AutoScale.UserControls.uc;
+using static AutoScale.UserControls.uc;
 using System.ComponentModel;
 using System.Resources;
 using System.Windows.Resources;

@@ -10,7 +10,6 @@ using System.Threading.Tasks;
 
 using AutoScale.Business.StationUI.Manual;
 using AutoScale.UserControls;
-using AutoScale.Business.Common.Config;
 
 namespace AutoScale
 {
@@ -114,7 +113,7 @@ namespace AutoScale
 
                 // QueueChange is static on ManualScalePC. It is only acted on in bucket mode,
                 // where it refreshes stock colours and quantities.
-                ManualScalePC.QueueChange += new Business.StationUI.Manual.ManualScalePC.QueueChangeEventArgs(MicroScale_QueueChange);
+                Business.StationUI.Manual.ManualScalePC.QueueChange += new Business.StationUI.Manual.ManualScalePC.QueueChangeEventArgs(MicroScale_QueueChange);
 
                 if (Common.Mtd.MSBucket)
                 {

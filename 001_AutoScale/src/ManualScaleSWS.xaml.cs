@@ -17,8 +17,6 @@ using System.Windows.Automation.Provider;
 using UserAuthority.BLL;
 using AutoScale.UserControls;
 using System.Configuration;
-using AutoScale.Model.Forms;
-using CustomScale.Common;
 using ConnectionState = AutoScale.Business.StationUI.Manual.ConnectionState;
 
 namespace AutoScale

@@ -36,6 +36,11 @@ namespace AutoScale.UserControls
         protected virtual string StationName { get { return "MMicroScale01"; } }
 
         /// <summary>
+        /// 料桶锁定灯所在的实时值(BucketLocking_NO1...)
+        /// </summary>
+        protected virtual object RealTimeWeighing { get { return RealTimeValue.RealTimeWeighing; } }
+
+        /// <summary>
         /// false: 不连 PLC(ucBarcodeScanNoPLC), 合格的条码即记入其料桶
         /// </summary>
         protected virtual bool UsesPLC { get { return true; } }
@@ -112,9 +117,9 @@ namespace AutoScale.UserControls
                 foreach (string item in pointValue.Keys)
                 {
                     int bucketNo = Int32.Parse(item.Substring(3, 2)) - addressIndex;
-                    System.Reflection.PropertyInfo locking = typeof(RealTimeWeighingNotify).GetProperty("BucketLocking_NO" + bucketNo);
+                    System.Reflection.PropertyInfo locking = RealTimeWeighing.GetType().GetProperty("BucketLocking_NO" + bucketNo);
                     if (locking != null)
-                        locking.SetValue(RealTimeValue.RealTimeWeighing, pointValue[item] == "0");
+                        locking.SetValue(RealTimeWeighing, pointValue[item] == "0");
                     if (pointValue[item] == "1")
                     {
                         OpenedBucketQty++;
