@@ -137,5 +137,54 @@ namespace AutoScale.Tests
                 Assert.Equal("1", plc.Get("M0314"));
             }
         }
+
+        /// <summary>
+        /// ManualAutoScale's insert order (Insert_MouseLeftButtonDown, station not metering): the rush
+        /// order waiting for the station is switched in, the running one is set back (state 1), and
+        /// the station's next order is the rush order; the schedule lists the running order first.
+        /// </summary>
+        [Fact]
+        public void InsertedRushOrderRunsNextOnItsStation()
+        {
+            db.ExecuteNonQuery("delete from [t_WorkOrder] where [WorkOrderNo] like 'T-OW-%'");
+            db.ExecuteNonQuery("delete from [t_FormulaEntry] where [MFormulaGUID]='T-OW-G'");
+            db.ExecuteNonQuery("insert into [t_FormulaEntry]([EntryID],[MFormulaGUID],[BucketNo],[MaterialNo],[MaterialWeight],[Tolerance]) values(9701,'T-OW-G','SS.07','T-OW-M',0.25,0.01)");
+            db.ExecuteNonQuery("insert into [t_WorkOrder]([id],[WorkOrderNo],[FormulaGUID],[TargetBatchNum],[OrderState],[MachineID],[IsJump],[Sort]) values"
+                + "(9701,'T-OW-A','T-OW-G',3,2,97,0,1),(9702,'T-OW-B','T-OW-G',2,0,97,0,2),(9703,'T-OW-C','T-OW-G',1,0,97,1,3),(9704,'T-OW-D','T-OW-G',1,0,96,1,0)");
+
+            Assert.Equal(new[] { "T-OW-A", "T-OW-C", "T-OW-B" }, new B_ManualScale().GetWorkOrderSchedule("97").Tables[0].Rows.Cast<DataRow>().Select(r => r["WorkOrderNo"].ToString()));
+            BLL.AWS.B_WorkOrder bu_WorkOrder = new BLL.AWS.B_WorkOrder();
+            DataTable dtWorkOrder = bu_WorkOrder.GetSwitchWorkOrder(97);
+            Assert.Equal("9703 3", dtWorkOrder.Rows[0]["id"] + " " + dtWorkOrder.Rows[0]["SortID"]);
+            bu_WorkOrder.SwitchWorkOrder("T-OW-A", 9703, 3);
+            new BLL.Manual.B_WorkOrder().UpdateWorkOrderState("T-OW-A", 1);
+
+            Assert.Equal("T-OW-C", new BLL.Manual.B_WorkOrder().GetWorkOrder("97").Tables[0].Rows[0]["WorkOrderNo"]);
+            Assert.Equal(0, bu_WorkOrder.GetSwitchWorkOrder(97).Rows.Count);
+            db.ExecuteNonQuery("delete from [t_WorkOrder] where [WorkOrderNo] like 'T-OW-%'");
+            db.ExecuteNonQuery("delete from [t_FormulaEntry] where [MFormulaGUID]='T-OW-G'");
+        }
+
+        /// <summary>
+        /// ConnectionState (the manual windows' PLC lights): connected while the station's PLC answers
+        /// the loop-back, disconnected once it stops, the change raised.
+        /// </summary>
+        [Fact]
+        public void ConnectionStateFollowsThePlc()
+        {
+            Business.StationUI.Manual.ConnectionState.Interval = 200;
+            List<bool> changes = new List<bool>();
+            FatekPlc plc = new FatekPlc(0);
+            LoadDeviceXml.listDeviceServices.RemoveAll(d => d.Name == "T-OW-Light");
+            LoadDeviceXml.listDeviceServices.Add(new PlcService() { Name = "T-OW-Light", IP = "127.0.0.1", Port = plc.Port.ToString(), StationNo = "01", listGroups = new List<Group>() });
+            Business.StationUI.Manual.ConnectionState cs = new Business.StationUI.Manual.ConnectionState("T-OW-Light");
+            cs.ConnectionComplete += state => { lock (changes) changes.Add(state); };
+
+            Assert.True(WaitFor(() => cs.plcConnectionState.PLCState));
+            plc.Dispose();
+            Assert.True(WaitFor(() => !cs.plcConnectionState.PLCState));
+            Thread.Sleep(500);
+            lock (changes) Assert.False(changes.Last());
+        }
     }
 }
