@@ -669,3 +669,85 @@ CREATE TABLE [t_PackingState] (
     [Source] NVARCHAR(50) NULL,
     [UpdateTime] DATETIME NULL
 );
+
+-- word bank: grid column captions of the forms that log through FrmTemp.AddtOperationLog
+-- (the key column's caption is read unchecked; zh-CN as the designers show them)
+INSERT INTO [t_SYS_WordCode] ([Code], [LanguageCode], [LanguageText]) VALUES
+('W2101', 'zh-CN', N'料桶编号'), ('W2101', 'en-US', N'Bucket No.'),
+('W2102', 'zh-CN', N'调整后存量'), ('W2102', 'en-US', N'Adjusted Stock'),
+('W2103', 'zh-CN', N'物料编号'), ('W2103', 'en-US', N'Material No.'),
+('W2104', 'zh-CN', N'物料名称'), ('W2104', 'en-US', N'Material Name'),
+('W2105', 'zh-CN', N'每包重量'), ('W2105', 'en-US', N'Bag Weight'),
+('W2106', 'zh-CN', N'单位条码重量'), ('W2106', 'en-US', N'Barcode Unit Weight'),
+('W2107', 'zh-CN', N'条码编号格式'), ('W2107', 'en-US', N'Barcode Format'),
+('W2108', 'zh-CN', N'质保期(天)'), ('W2108', 'en-US', N'Shelf Life (days)'),
+('W2109', 'zh-CN', N'备注'), ('W2109', 'en-US', N'Notes'),
+('W2110', 'zh-CN', N'班次名称'), ('W2110', 'en-US', N'Shift Name'),
+('W2111', 'zh-CN', N'开始时间'), ('W2111', 'en-US', N'Start Time'),
+('W2112', 'zh-CN', N'结束时间'), ('W2112', 'en-US', N'End Time'),
+('W2113', 'zh-CN', N'次日'), ('W2113', 'en-US', N'Next Day'),
+('W2114', 'zh-CN', N'组别编号'), ('W2114', 'en-US', N'Team No.'),
+('W2115', 'zh-CN', N'配方编号'), ('W2115', 'en-US', N'Formula No.'),
+('W2116', 'zh-CN', N'配方名称'), ('W2116', 'en-US', N'Formula Name'),
+('W2117', 'zh-CN', N'桶号'), ('W2117', 'en-US', N'Bucket No.'),
+('W2118', 'zh-CN', N'重量(g)'), ('W2118', 'en-US', N'Weight (g)'),
+('W2119', 'zh-CN', N'二段速'), ('W2119', 'en-US', N'2nd Speed'),
+('W2120', 'zh-CN', N'三段速'), ('W2120', 'en-US', N'3rd Speed'),
+('W2121', 'zh-CN', N'寸动'), ('W2121', 'en-US', N'Inching'),
+('W2122', 'zh-CN', N'落差'), ('W2122', 'en-US', N'Drop'),
+('W2123', 'zh-CN', N'超差'), ('W2123', 'en-US', N'Tolerance');
+INSERT INTO [t_SYS_WordCodeGroup] ([GroupName], [ControlName], [Code]) VALUES
+('frm_BucketStockAdjust', 'BucketNo', 'W2101'), ('frm_BucketStockAdjust', 'Qty2', 'W2102'),
+('frm_MaterialAndBucket', 'PartNo', 'W2103'), ('frm_MaterialAndBucket', 'PartName', 'W2104'),
+('frm_MaterialAndBucket', 'UnitBagWeight', 'W2105'), ('frm_MaterialAndBucket', 'UnitBarcodeWeight', 'W2106'),
+('frm_MaterialAndBucket', 'BarcodeFormat', 'W2107'), ('frm_MaterialAndBucket', 'UsefulLife', 'W2108'),
+('frm_MaterialAndBucket', 'Notes', 'W2109'), ('frm_MaterialAndBucket', 'BucketNo', 'W2101'),
+('frm_MaterialAndBucket', 'cbPartNo', 'W2103'),
+('frm_Shifts', 'ShiftName', 'W2110'), ('frm_Shifts', 'StartTime', 'W2111'), ('frm_Shifts', 'EndTime', 'W2112'),
+('frm_Shifts', 'IsMorrow', 'W2113'), ('frm_Shifts', 'GroupNo', 'W2114'),
+('frm_Formula', 'FormulaCode', 'W2115'), ('frm_Formula', 'FormulaName', 'W2116'), ('frm_Formula', 'MaterialNo', 'W2103'),
+('frm_Formula', 'BucketNo', 'W2117'), ('frm_Formula', 'MaterialWeight', 'W2118'), ('frm_Formula', 'Speed2', 'W2119'),
+('frm_Formula', 'Speed3', 'W2120'), ('frm_Formula', 'Inching', 'W2121'), ('frm_Formula', 'DropDiff', 'W2122'),
+('frm_Formula', 'Tolerance', 'W2123');
+
+-- management forms (issue 16)
+-- rights levels of the operations (frm_FactoryConfig's rights tab, frm_FactoryConfigSub): AutoScale.BLL.Forms.B_SystemConfig
+CREATE TABLE [t_MenuLevel] (
+    [id] INT NOT NULL PRIMARY KEY,
+    [MenuName] NVARCHAR(50) NULL,
+    [MenuHeader] NVARCHAR(100) NULL,
+    [LevelID] INT NOT NULL DEFAULT 0
+);
+-- the tank notice mail (AutoScale.Email.SendMail, frmEmailConfig)
+INSERT INTO [t_AppConfig]([ConfigKey],[ConfigValue],[Notes]) VALUES ('MailHost','127.0.0.1','SMTP server of the tank notice mail');
+INSERT INTO [t_AppConfig]([ConfigKey],[ConfigValue],[Notes]) VALUES ('MailPort','25','SMTP port');
+INSERT INTO [t_AppConfig]([ConfigKey],[ConfigValue],[Notes]) VALUES ('MailFrom','autoscale@localhost','sender');
+INSERT INTO [t_AppConfig]([ConfigKey],[ConfigValue],[Notes]) VALUES ('MailTo','operator@localhost','receiver');
+-- the host computer's (MES) order a work order was imported from (frm_HostComputerWorkOrder: B_WorkOrder.AddWorkOrders)
+ALTER TABLE [t_WorkOrder] ADD [CUSID] INT NULL;
+ALTER TABLE [t_WorkOrder] ADD [CUSMachinePro] NVARCHAR(50) NULL;
+ALTER TABLE [t_WorkOrder] ADD [CusWorkOrderNo] NVARCHAR(50) NULL;
+
+-- Menu forms (issue 17): MES interface calls (AutoScale.BLL.Forms.B_Reports, frm_MFG_InterfaceLog), automatic scale
+-- checks per scale (frm_Rpt_AutoCheckScaleRecord; kg), the backup settings of DataBackupRestore.PCDataBackRestore (one row, id 1)
+CREATE TABLE [t_MFG_InterfaceLog] (
+    [InterfaceName] NVARCHAR(100) NULL,
+    [WorkOrderNo] NVARCHAR(50) NULL,
+    [RequestData] NVARCHAR(2000) NULL,
+    [ResponseData] NVARCHAR(2000) NULL,
+    [IsSuccess] BIT NULL,
+    [LogTime] DATETIME NULL
+);
+CREATE TABLE [t_AutoCheckScaleRecord] (
+    [ScaleNo] NVARCHAR(20) NULL,
+    [StandardValue] DECIMAL(18,4) NULL,
+    [RealValue] DECIMAL(18,4) NULL,
+    [Tolerance] DECIMAL(18,4) NULL,
+    [IsOK] BIT NULL,
+    [CheckTime] DATETIME NULL
+);
+CREATE TABLE [t_DBAutoBackupConfig] (
+    [id] INT NOT NULL PRIMARY KEY,
+    [BackupPath] NVARCHAR(260) NULL,
+    [DeleteFileWeeks] INT NOT NULL DEFAULT 0
+);
