@@ -186,5 +186,29 @@ namespace AutoScale.Tests
             Thread.Sleep(500);
             lock (changes) Assert.False(changes.Last());
         }
+
+        /// <summary>
+        /// The manual scale windows' panels (manualscale, ManualScalePC): buckets by bare number and
+        /// station, the schedule per station, and the forced end that takes the station's order off it.
+        /// </summary>
+        [Fact]
+        public void ForcedEndTakesTheStationsOrderOffItsSchedule()
+        {
+            db.ExecuteNonQuery("delete from [t_WorkOrder] where [WorkOrderNo] like 'T-OW-%'");
+            db.ExecuteNonQuery("delete from [t_Bucket] where [BucketNo] like 'T-OW.%'");
+            db.ExecuteNonQuery("insert into [t_Bucket]([BucketNo],[Qty],[PartNo],[MachineID]) values('T-OW.07',5,'T-OW-M','97')");
+            db.ExecuteNonQuery("insert into [t_WorkOrder]([WorkOrderNo],[TargetBatchNum],[OrderState],[MachineID]) values('T-OW-E',4,2,97),('T-OW-F',2,0,97)");
+            B_ManualScale bms = new B_ManualScale();
+
+            DataView buckets = new DataView(bms.GetBucketsInfo()) { RowFilter = "BucketNo='7' and MachineID=97" };
+            Assert.Equal("T-OW-M", buckets[0]["PartNo"]);
+            DataView schedule = new DataView(bms.GetWOSchedule()) { RowFilter = "MachineID=97" };
+            Assert.Equal(new[] { "T-OW-E 4 2", "T-OW-F 2 0" }, schedule.Cast<DataRowView>().Select(r => r["WorkOrderNo"] + " " + r["BatchNum"] + " " + r["OrderState"]));
+            new BLL.AWS.B_WorkOrder().EndWorkOrderForManualScale(97);
+            schedule = new DataView(bms.GetWOSchedule()) { RowFilter = "MachineID=97" };
+            Assert.Equal(new[] { "T-OW-F" }, schedule.Cast<DataRowView>().Select(r => r["WorkOrderNo"].ToString()));
+            db.ExecuteNonQuery("delete from [t_WorkOrder] where [WorkOrderNo] like 'T-OW-%'");
+            db.ExecuteNonQuery("delete from [t_Bucket] where [BucketNo] like 'T-OW.%'");
+        }
     }
 }
