@@ -1,7 +1,6 @@
 using AutoScale.BLL;
 using AutoScale.Business.Common.SystemClass;
 using AutoScale.Business.StationUI.OnLineManual;
-using AutoScale.Common;
 using AutoScale.Forms;
 using AutoScale.Model;
 using AutoScale.UserControls;
@@ -30,6 +29,11 @@ using System.Windows.Media;
 using TcpTxRx;
 using Label = System.Windows.Controls.Label;
 using MenuItem = System.Windows.Controls.MenuItem;
+using SystemSetting = ElmeRen.MicroScale.Business.Common.SystemManage.SystemClass.SystemSetting;
+using Function = TcpTxRx.Function;
+using ccTank = CustomControl.ccTank;
+using TankNotify = ElmeRen.MicroScale.Business.PropertyUI.DProperty.TankNotify;
+using FormulaDetailModel = ElmeRen.MicroScale.Business.CustomModel.FormulaDetailModel;
 
 namespace AutoScale
 {
@@ -229,7 +233,7 @@ namespace AutoScale
                         GridTWBody.RowDefinitions[2].Height = new GridLength(0, GridUnitType.Star);
                         GridTWBody.RowDefinitions[5].Height = new GridLength(0, GridUnitType.Star);
                         GridTWBody.RowDefinitions[6].Height = new GridLength(0, GridUnitType.Star);
-                        ss = new ASFAB(opcSystemSetting, InertiaSetting);
+                        ss = new ASFAB(opcSystemSetting);
                     }
                     ss.WorkOrderBatchChange += new SwitchScale.WorkOrderBatchChangeEventArgs(ss_WorkOrderBatchChange);
                     ss.WorkOrderChange += new SwitchScale.WorkOrderChangeEventArgs(ss_WorkOrderChange);
