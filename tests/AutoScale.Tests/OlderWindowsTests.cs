@@ -210,5 +210,26 @@ namespace AutoScale.Tests
             db.ExecuteNonQuery("delete from [t_WorkOrder] where [WorkOrderNo] like 'T-OW-%'");
             db.ExecuteNonQuery("delete from [t_Bucket] where [BucketNo] like 'T-OW.%'");
         }
+
+        /// <summary>
+        /// The older manual scales' auto-confirm (ManualScalePCBig_Old/Little_Old: st.Start(ref stm)): the weight is
+        /// confirmed once it stays within the limits StableTimes ms; a reading outside them starts the wait again.
+        /// </summary>
+        [Fact]
+        public void OlderManualScaleConfirmsAWeightThatStaysWithinItsLimits()
+        {
+            PCManualScale.StableTimesModel stm = new PCManualScale.StableTimesModel() { WeightLowerLimit = 4.8m, WeightUpperLimit = 5.2m, StableTimes = 600, RealWeight = 5.3m };
+            PCManualScale.StableTimesClass st = new PCManualScale.StableTimesClass();
+            List<decimal> confirmed = new List<decimal>();
+            st.WeightReadCompleted += w => { lock (confirmed) confirmed.Add(w); };
+            st.Start(ref stm);
+            Thread.Sleep(800);
+            stm.RealWeight = 5.0m;
+            Thread.Sleep(300);
+            lock (confirmed) Assert.Empty(confirmed);
+            Assert.True(WaitFor(() => { lock (confirmed) return confirmed.Count > 0; }));
+            Thread.Sleep(300);
+            lock (confirmed) Assert.Equal(new[] { 5.0m }, confirmed);
+        }
     }
 }
