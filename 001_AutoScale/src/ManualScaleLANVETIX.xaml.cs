@@ -5,6 +5,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
+using System.Windows.Controls;
 using System.Configuration;
 using DeviceService;
 using AutoScale.Business.Common.SystemClass;
