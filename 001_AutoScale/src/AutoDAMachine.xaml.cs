@@ -1,6 +1,10 @@
 using CustomControl;
-using CustomScale;
-using CustomScale.Business.Common.SystemManage.SystemClass;
+using ElmeRen.MicroScale.Business.CustomMachine;
+using ElmeRen.MicroScale.Business.Common.SystemManage.SystemClass;
+using OPC = ElmeRen;
+using FormulaDetailModel = ElmeRen.MicroScale.Business.CustomModel.FormulaDetailModel;
+using OPCSystemSetting = CustomScale.Business.Common.SystemManage.SystemClass.OPCSystemSetting;
+using Function = TcpTxRx.Function;
 using System;
 using System.ComponentModel;
 using System.Windows;
@@ -14,7 +18,6 @@ using System.Data.SqlClient;
 using AutoScale.Model;
 using AutoScale.BLL.Forms;
 using System.Windows.Input;
-using CustomScale.Business.CustomModel;
 using TcpTxRx;
 using AutoScale.Forms;
 
@@ -186,7 +189,12 @@ namespace AutoScale
 
                 // Both event handlers are attached before the DataContexts are set. That way a
                 // work order change or a formula request raised by DSFAB reaches this window.
-                ss = new DSFAB(opcSystemSetting);
+                ss = new DSFAB(opcSystemSetting, new ElmeRen.MicroScale.Business.Common.SystemManage.InertiaSetting
+                {
+                    FirstAngle = AutoScale.Business.Common.SystemClass.InertiaSetting.FirstAngle,
+                    SecondAngle = AutoScale.Business.Common.SystemClass.InertiaSetting.SecondAngle,
+                    ThirdAngle = AutoScale.Business.Common.SystemClass.InertiaSetting.ThirdAngle,
+                });
                 ss.WorkOrderChange += new OPC.MicroScale.Business.CustomMachine.SwitchScale.WorkOrderChangeEventArgs(ss_WorkOrderChange);
                 ss.FormualToChoose += new OPC.MicroScale.Business.CustomMachine.SwitchScale.ActionEventArgs(ss_FormualToChoose);
 
