@@ -19,6 +19,8 @@ using CustomScale;
 using CustomScale.Business.Common.SystemManage.SystemClass;
 using CustomScale.Business.SystemConfig;
 using CustomScale.Business.CustomModel;
+using Common;
+using WorkOrderModel = AutoScale.Model.WorkOrderModel;
 
 using System.Threading.Tasks;
 
@@ -156,19 +158,19 @@ namespace AutoScale
                     // upper-cased, so Mtd.FactoryCode2DBarcode must be stored in upper case to
                     // match.
                     if (SysteSetting.CreateBarcode && SysteSetting.FactoryCode.ToUpper() == Mtd.FactoryCode2DBarcode)
-                        OPC.MicroScale.Business.Common.SystemManage.SystemClass.OPCSystemSetting.PrintStationName = "Scale012DBarcode";
+                        CustomScale.Business.Common.SystemManage.SystemClass.OPCSystemSetting.PrintStationName = "Scale012DBarcode";
                     else
-                        OPC.MicroScale.Business.Common.SystemManage.SystemClass.OPCSystemSetting.PrintStationName = "Scale01";
+                        CustomScale.Business.Common.SystemManage.SystemClass.OPCSystemSetting.PrintStationName = "Scale01";
 
                     // The machine class chosen here must agree with the bucket count used for the
                     // bindings in LoadBucket, since both read the same FunctionType setting.
                     if (opcSystemSetting.EachScaleBucketNum == 2)//双斗机
                     {
-                        ct = new OPC.MicroScale.Business.CustomMachine.AScaleForTwoBarrels(OPC.MicroScale.Business.Common.SystemManage.SystemClass.OPCSystemSetting.printBarcode, OPC.MicroScale.Business.Common.SystemManage.SystemClass.OPCSystemSetting.printErrorBarcode, opcSystemSetting);
+                        ct = new CustomScale.AScaleForTwoBarrels(CustomScale.Business.Common.SystemManage.SystemClass.OPCSystemSetting.printBarcode, CustomScale.Business.Common.SystemManage.SystemClass.OPCSystemSetting.printErrorBarcode, opcSystemSetting);
                     }
                     else//单斗机
                     {
-                        ct = new OPC.MicroScale.Business.CustomMachine.AScaleForABarrels(OPC.MicroScale.Business.Common.SystemManage.SystemClass.OPCSystemSetting.printBarcode, OPC.MicroScale.Business.Common.SystemManage.SystemClass.OPCSystemSetting.printErrorBarcode, opcSystemSetting);
+                        ct = new CustomScale.AScaleForABarrels(CustomScale.Business.Common.SystemManage.SystemClass.OPCSystemSetting.printBarcode, CustomScale.Business.Common.SystemManage.SystemClass.OPCSystemSetting.printErrorBarcode, opcSystemSetting);
                     }
 
                     ct.Margin = new Thickness(10);
@@ -474,7 +476,7 @@ namespace AutoScale
                      // The formula is written only when a machine exists, i.e. CommType was 1.
                      if (ct != null)
                      {
-                         ct.ONFormulaWrite(fd);
+                         ct.ON_CM_FormulaWrite(fd);
 
                      }
                 });
@@ -603,21 +605,19 @@ namespace AutoScale
                     }
                     break;
                 case "FactoryParaConf":
-                    frm_FactoryConfig = new frm_FactoryConfig(opcSystemSetting);
-                    frm_FactoryConfig.ShowDialog();
+                    if (this.ct != null) ct.OnShowFactoryConfig(UserAuthority.Common.Mtd.Language);
                     break;
                 case "BucketStock":
                     if (this.ct != null)
                     {
-                        ct.GetMaterialStock(false);
+                        ct.ON_CM_GetMaterialStock(false);
                     }
                     break;
                 case "UserLogin":
                         FunBtn.SetButtonStatus();
                     break;
                 case "SystemConfig":
-                    frm_SystemConfig = new frm_SystemConfig(opcSystemSetting);
-                    frm_SystemConfig.ShowDialog();
+                    if (this.ct != null) ct.OnShowSystemConfig(UserAuthority.Common.Mtd.Language);
                     break;
                 default:
                     break;
@@ -640,9 +640,9 @@ namespace AutoScale
                 if (MessageBox.Show(Application.Current.FindResource("A0048").ToString() + "?", Application.Current.FindResource("A0049").ToString(), MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.Yes)
                 {
                     // Reset is sent only when the machine is not offline.
-                    if (this.ct != null && ct.runningState != OPC.MicroScale.Business.Common.SystemManage.SystemEnum.RunningState.离线模式)
+                    if (this.ct != null && ct.runningState != CustomScale.Business.Common.SystemManage.SystemEnum.RunningState.Disconnect)
                     {
-                        ct.PCControlReset();
+                        ct.ON_VO_SystemReset();
                     }
                 }
             }
@@ -655,7 +655,7 @@ namespace AutoScale
 
         private void FunBtn_AutoManualMode() //AM/MA
         {
-            if (this.ct != null && ct.runningState != OPC.MicroScale.Business.Common.SystemManage.SystemEnum.RunningState.离线模式)
+            if (this.ct != null && ct.runningState != CustomScale.Business.Common.SystemManage.SystemEnum.RunningState.Disconnect)
             {
                 ct.AutoManualMode();
             }
@@ -743,7 +743,7 @@ namespace AutoScale
                 {
                     // Closing is allowed only in stop or end mode; in any other mode the close is
                     // cancelled.
-                    if (ct.MState != OPC.MicroScale.Business.Common.SystemManage.SystemEnum.RunningState.停机模式 && ct.MState != OPC.MicroScale.Business.Common.SystemManage.SystemEnum.RunningState.结束模式)
+                    if (ct.MState != CustomScale.Business.Common.SystemManage.SystemEnum.RunningState.Pause && ct.MState != CustomScale.Business.Common.SystemManage.SystemEnum.RunningState.Normal)
                     {
                         MessageBox.Show(Application.Current.FindResource("A0050").ToString());
                         e.Cancel = true;
@@ -759,7 +759,7 @@ namespace AutoScale
 
                     // The server is disconnected even when the user answers No and the close is
                     // cancelled.
-                    OPC.MicroScale.Business.Common.SystemManage.SystemClass.OPCSystemSetting.DisConnectServer();
+                    CustomScale.Business.Common.SystemManage.SystemClass.OPCSystemSetting.DisConnectServer();
                 }
             }
             catch (Exception ex)

@@ -11,7 +11,7 @@ using System.Windows;
 
 namespace CustomScale.Business.Common.SystemManage.SystemClass
 {
-    public class OPCSystemSetting
+    public partial class OPCSystemSetting
     {
         public static IOPCServer IOPCServer;
 

@@ -3,7 +3,7 @@ namespace CustomScale.Business.Common.SystemManage.SystemClass
     /// <summary>
     /// 系统设置
     /// </summary>
-    public class SystemSetting
+    public partial class SystemSetting
     {
         #region 属性
         /// <summary>
