@@ -154,7 +154,9 @@ namespace NorteFen
         {
             try
             {
-                if (SubGroups.Where(n => n.GroupName == GroupName).Count() > 0)
+                bool exist;
+                lock (SubGroups) exist = SubGroups.Where(n => n.GroupName == GroupName).Count() > 0;
+                if (exist)
                 {
                     return true;
                 }
@@ -237,7 +239,7 @@ namespace NorteFen
                     }
                 }
                 tSubGroup.InitTimer();
-                this.SubGroups.Add(tSubGroup);
+                lock (SubGroups) this.SubGroups.Add(tSubGroup);
                 return tSubGroup;
             }
             catch (Exception ex)

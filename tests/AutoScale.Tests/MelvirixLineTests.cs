@@ -46,11 +46,11 @@ namespace AutoScale.Tests
             scale.EPCDataUploadHandShakeOnComplete += () => scale.MGetWeighing();
             scale.EPCDataUploadComplete += (kind, values) => { weights = values; uploaded.Set(); };
             scale.InitLoad();
-            Assert.True(DriverTests.Wait(() => f.Server.ExistGroup("FX3U_Formula") && f.Server.ExistGroup("FX3U_WeighingData") && f.Server.ExistGroup("FX3U_AutoNextMeasuring")));
+            Assert.True(DriverTests.Wait(() => f.Server.ExistGroup("FX3U_Formula") && f.Server.ExistGroup("FX3U_WeighingData") && f.Server.ExistGroup("FX3U_AutoNextMeasuring")), "groups");
             Thread.Sleep(500);
 
             scale.MFormulaWrite(new List<FormulaDetailModel> { new FormulaDetailModel { BucketNo = "2", ScaleNo = 1, SetValue = 1.25m } }, 1, 0);
-            Assert.True(written.WaitOne(10000));
+            Assert.True(written.WaitOne(10000), "written");
             Assert.Equal(1, inFlag);
             Assert.Equal(new[] { 1, 2, 1, 250 }, Enumerable.Range(300, 4).Select(a => f.Plc.Get(D, a)).ToArray());
 
@@ -58,12 +58,12 @@ namespace AutoScale.Tests
             f.Plc.Set(D, 311, 56);
             f.Plc.Set(M, 310, 1);
             f.Plc.Set(M, 311, 1);
-            Assert.True(uploaded.WaitOne(10000));
+            Assert.True(uploaded.WaitOne(10000), "uploaded");
             Assert.Equal(1, f.Plc.Get(M, 312));
             Assert.Equal(12.34, weights[1], 6);
             Assert.Equal(0.56, weights[2], 6);
             scale.MNextMeasuringFlagWrite(NextMeasuringEnum.DifferentFormulaIntoBarrel);
-            Assert.True(DriverTests.Wait(() => f.Plc.Get(M, 333) == 1));
+            Assert.True(DriverTests.Wait(() => f.Plc.Get(M, 333) == 1), "next flag");
 
             DB db = new DB();
             db.ExecuteNonQuery("delete from [t_WeighingRecord] where [WorkOrderNo] like 'MVL-%'");
