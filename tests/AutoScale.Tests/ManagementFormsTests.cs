@@ -15,7 +15,7 @@ using Xunit;
 namespace AutoScale.Tests
 {
     /// <summary>
-    /// Management forms (issue 16) under Mono + Xvfb against MariaDB: formulas, the weighing-record and batch
+    /// Management forms under Mono + Xvfb against MariaDB: formulas, the weighing-record and batch
     /// reports, label reprint, factory settings and the host computer's (MES stand-in) work orders.
     /// Rows are keyed "U16".
     /// </summary>

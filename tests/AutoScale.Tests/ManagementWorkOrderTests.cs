@@ -11,7 +11,7 @@ using Xunit;
 namespace AutoScale.Tests
 {
     /// <summary>
-    /// frm_WorkOrder and frm_WorkOrderModBatch (issue 16) under Mono + Xvfb against MariaDB. Rows keyed "U16".
+    /// frm_WorkOrder and frm_WorkOrderModBatch under Mono + Xvfb against MariaDB. Rows keyed "U16".
     /// </summary>
     public class ManagementWorkOrderTests : IDisposable
     {

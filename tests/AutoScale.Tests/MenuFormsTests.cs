@@ -11,7 +11,7 @@ using Xunit;
 namespace AutoScale.Tests
 {
     /// <summary>
-    /// The forms the main menu opens (issue 17) under Mono + Xvfb: an entry form, a report, the data clear
+    /// The forms the main menu opens under Mono + Xvfb: an entry form, a report, the data clear
     /// dialog and the backup dialog. Rows carry the prefix T17.
     /// </summary>
     public class MenuFormsTests : IDisposable

@@ -13,7 +13,7 @@ using Xunit;
 namespace AutoScale.Tests
 {
     /// <summary>
-    /// Faults a new user met (issue 18), through the forms as the menu opens them, on the shipped
+    /// Faults a new user met, through the forms as the menu opens them, on the shipped
     /// word bank and the Fatek PLC stand-in. Rows are keyed "UF".
     /// </summary>
     public class UserFaultTests : IDisposable

@@ -636,7 +636,7 @@ CREATE TABLE [t_MachineParameter] (
     [UpdateTime] DATETIME NULL
 );
 
--- Menu forms (issue 17): MES interface calls (AutoScale.BLL.Forms.B_Reports, frm_MFG_InterfaceLog), automatic scale
+-- Menu forms: MES interface calls (AutoScale.BLL.Forms.B_Reports, frm_MFG_InterfaceLog), automatic scale
 -- checks per scale (frm_Rpt_AutoCheckScaleRecord; kg), the backup settings of DataBackupRestore.PCDataBackRestore (one row, id 1)
 CREATE TABLE [t_MFG_InterfaceLog] (
     [InterfaceName] NVARCHAR(100) NULL,
@@ -659,7 +659,7 @@ CREATE TABLE [t_DBAutoBackupConfig] (
     [BackupPath] NVARCHAR(260) NULL,
     [DeleteFileWeeks] INT NOT NULL DEFAULT 0
 );
--- management forms (issue 16)
+-- management forms
 -- rights levels of the operations (frm_FactoryConfig's rights tab, frm_FactoryConfigSub): AutoScale.BLL.Forms.B_SystemConfig
 CREATE TABLE [t_MenuLevel] (
     [id] INT NOT NULL PRIMARY KEY,
