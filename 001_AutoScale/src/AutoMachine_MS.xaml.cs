@@ -30,6 +30,8 @@ using TcpTxRx;
 using TcpTxRx;
 using System.Data.SqlClient;
 using static TcpTxRx.Function;
+using Function = TcpTxRx.Function;
+using OnLineManualScaleType = AutoScale.Business.StationUI.OnLineManual.MicroScale_2412PCMS.OnLineManualScaleType;
 
 namespace AutoScale
 {
@@ -115,11 +117,11 @@ namespace AutoScale
                 // scale columns.
                 int ScaleNum = int.Parse(SysteSetting.MachineType);
 
-                if (SysteSetting.CommType == (int)CommuctionType.TCPServer)
+                if (SysteSetting.CommType == CommTypeEnum.SubComm)
                 {
 
                 }
-                else if (SysteSetting.CommType == (int)CommuctionType.OPC)
+                else if (SysteSetting.CommType == CommTypeEnum.OPCComm)
                 {
                     #region OPC类型  初始化机台
 
@@ -370,7 +372,7 @@ namespace AutoScale
                     }
 
                     ccBuck.BucketNO = i.ToString();
-                    if (CommType == (int)CommuctionType.ModbusMaster)
+                    if (CommType == CommTypeEnum.YHComm)
                     {
                         ccBuck.SetBinding(ccBucket.xLowLevel, String.Format("BucketRealTimeValueNotify_NO_{0:00}.LowLevel", i));
                         ccBuck.SetBinding(ccBucket.xMaterialNO, String.Format("BucketRealTimeValueNotify_NO_{0:00}.MaterialNo", i));
@@ -381,7 +383,7 @@ namespace AutoScale
                         ccBuck.SetBinding(ccBucket.xBucketType, String.Format("BucketRealTimeValueNotify_NO_{0:00}.BucketType", i));
                         ccBuck.SetBinding(ccBucket.xWorkOrderNO, String.Format("BucketRealTimeValueNotify_NO_{0:00}.WorkOrderNO", i));
                     }
-                    else if (CommType == (int)CommuctionType.OPC)
+                    else if (CommType == CommTypeEnum.OPCComm)
                     {
 
                         ccBuck.SetBinding(ccBucket.xLowLevel, String.Format("BucketParameterNotify.LowLevel_NO_{0:00}", i));
@@ -484,13 +486,13 @@ namespace AutoScale
 
                 //IO模式的工单批序刷新显示
                 //只有IO上位机模式下，IO终端模式的工时不需要发送工单批序信息
-                if (Mtd.OnLineManualScaleType >= (int)Function.MicroScaleType.IO
+                if (Mtd.OnLineManualScaleType >= OnLineManualScaleType.BatchCompleteMetering
                     && Mtd.MachineType == 24)
                 {
                     RealTimeValue_2412MS.CurrentWorkOrderNo = workOrderNo;
                     RealTimeValue_2412MS.CurrentBatch = Batch;
                 }
-                else if (Mtd.OnLineManualScaleType >= (int)Function.MicroScaleType.IO)
+                else if (Mtd.OnLineManualScaleType >= OnLineManualScaleType.BatchCompleteMetering)
                 {
                     RealTimeValueMS.CurrentWorkOrderNo = workOrderNo;
                     RealTimeValueMS.CurrentBatch = Batch;
@@ -603,7 +605,7 @@ namespace AutoScale
                 Forms.frm_ManualChooseFormula frmCHOFor = new AutoScale.Forms.frm_ManualChooseFormula();
                 frmCHOFor.FormulaChoosed += new Forms.frm_ManualChooseFormula.PopEventArgs(delegate(FormulaEntryParamModel fe)
                 {
-                    OPC.MicroScale.Business.CustomModel.FormulaDetailModel fd = new OPC.MicroScale.Business.CustomModel.FormulaDetailModel();
+                    CustomScale.Business.CustomModel.FormulaDetailModel fd = new CustomScale.Business.CustomModel.FormulaDetailModel();
                     fd.ID = fe.ParamID;
                     fd.FormulaNo = fe.FormulaCode;
                     fd.BucketNo = fe.BucketNo;
@@ -625,7 +627,7 @@ namespace AutoScale
                     fd.ConduitSerialNo = int.Parse(string.IsNullOrEmpty(fd.BucketNo) ? "0" : (Math.Ceiling(decimal.Parse(fd.BucketNo.Substring(fd.BucketNo.Length - 2)))).ToString());
                     if (ct != null)
                     {
-                        ct.ONFormulaWrite(fd);
+                        ct.ON_CM_FormulaWrite(fd);
                     }
                 });
                 frmCHOFor.ShowDialog();
@@ -768,7 +770,7 @@ namespace AutoScale
                 case "BucketStock":
                     if (ct != null)
                     {
-                        ct.GetMaterialStock(false);
+                        ct.ON_CM_GetMaterialStock(false);
                     }
                     break;
                 case "UserLogin":
@@ -795,9 +797,9 @@ namespace AutoScale
             {
                 if (MessageBox.Show(Application.Current.FindResource("A0048").ToString() + "?", Application.Current.FindResource("A0049").ToString(), MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.Yes)
                 {
-                    if (ct != null && ct.runningState != RunningState.Resetting)
+                    if (ct != null && ct.runningState != RunningState.Disconnect)
                     {
-                        ct.PCControlReset();
+                        ct.ON_VO_SystemReset();
                     }
                 }
                 else
@@ -813,7 +815,7 @@ namespace AutoScale
 
         private void FunBtn_AutoManualMode()
         {
-            if (ct != null && ct.runningState != RunningState.Resetting)
+            if (ct != null && ct.runningState != RunningState.Disconnect)
             {
                 ct.AutoManualMode();
             }
@@ -921,7 +923,7 @@ namespace AutoScale
                 {
                     // Closing is allowed only in the Started or StopResetCompleted state; any
                     // other state cancels the close with a message.
-                    if (ct.MState != RunningState.Started && ct.MState != RunningState.StopResetCompleted)
+                    if (ct.MState != RunningState.Pause && ct.MState != RunningState.Normal)
                     {
                         MessageBox.Show(Application.Current.FindResource("A0050").ToString());
                         e.Cancel = true;

@@ -33,7 +33,7 @@ namespace CustomScale
     /// that talk to the controller.
     /// </summary>
     [TemplatePart(Name = "PART_ButtonStart", Type = typeof(Button))]
-    public class CustomTemplate : System.Windows.Controls.Control
+    public partial class CustomTemplate : System.Windows.Controls.Control
     {
 
         static CustomTemplate()
@@ -195,7 +195,7 @@ namespace CustomScale
                                 // The state moves to Ready and the run hook is called only when a
                                 // work order was loaded. If none is waiting, the button stays in
                                 // IDLE.
-                                if (GetWorkOrder())
+                                if (MSWorkOrderStartCheck() && GetWorkOrder())
                                 {
                                     MState = SystemEnum.RunningState.Ready;
                                     ON_VO_SystemRun();
@@ -512,6 +512,7 @@ namespace CustomScale
                 {
                     MState = SystemEnum.RunningState.MANUAL;
                 }
+                doMSResetEvent(null);
             }
             catch (Exception ee)
             {
@@ -890,6 +891,7 @@ namespace CustomScale
                             }
                             CurrentWorkOrder.listBucketFormulas.Add(fdm);
                         }
+                        MSGetOutBucketFormulas(gridgroup.FirstOrDefault().ToList());
                         IsOK = true;
                     }
                     else
@@ -965,6 +967,8 @@ namespace CustomScale
         {
             try
             {
+                if (MSAutoScaleBatchComplete(workOrderCompletionBarcodeModel, StartQueueWorkBatch))
+                    return;
                 using (BackgroundWorker bg = new BackgroundWorker())
                 {
                     bg.DoWork += (send, args) =>
@@ -2277,6 +2281,7 @@ namespace CustomScale
                     // Listeners get the order number and batch number for every batch that is
                     // filled, not only the first.
                     QueueChange(CurrentWorkOrder.WorkOrderNo, CurrentWorkOrder.CurrentBatch);
+                    MSBatchIntoLine(queueWorkBatch);
                 }
                 return IsOK;
             }
