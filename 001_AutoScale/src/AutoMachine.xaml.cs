@@ -21,6 +21,8 @@ using CustomScale.Business.SystemConfig;
 using CustomScale.Business.CustomModel;
 using Common;
 using WorkOrderModel = AutoScale.Model.WorkOrderModel;
+using frm_SystemConfig = CustomScale.Business.SystemConfig.frm_SystemConfig;
+using frm_FactoryConfig = CustomScale.Business.SystemConfig.frm_FactoryConfig;
 
 using System.Threading.Tasks;
 
