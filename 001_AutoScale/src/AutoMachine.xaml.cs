@@ -607,7 +607,8 @@ namespace AutoScale
                     }
                     break;
                 case "FactoryParaConf":
-                    if (this.ct != null) ct.OnShowFactoryConfig(UserAuthority.Common.Mtd.Language);
+                    frm_FactoryConfig = new frm_FactoryConfig(opcSystemSetting);
+                    frm_FactoryConfig.ShowDialog();
                     break;
                 case "BucketStock":
                     if (this.ct != null)
@@ -619,7 +620,8 @@ namespace AutoScale
                         FunBtn.SetButtonStatus();
                     break;
                 case "SystemConfig":
-                    if (this.ct != null) ct.OnShowSystemConfig(UserAuthority.Common.Mtd.Language);
+                    frm_SystemConfig = new frm_SystemConfig(opcSystemSetting);
+                    frm_SystemConfig.ShowDialog();
                     break;
                 default:
                     break;
