@@ -32,6 +32,8 @@ using System.Data.SqlClient;
 using static TcpTxRx.Function;
 using Function = TcpTxRx.Function;
 using OnLineManualScaleType = AutoScale.Business.StationUI.OnLineManual.MicroScale_2412PCMS.OnLineManualScaleType;
+using frm_SystemConfig = CustomScale.Business.SystemConfig.frm_SystemConfig;
+using frm_FactoryConfig = CustomScale.Business.SystemConfig.frm_FactoryConfig;
 
 namespace AutoScale
 {
@@ -921,7 +923,7 @@ namespace AutoScale
             {
                 if (ct != null)
                 {
-                    // Closing is allowed only in the Started or StopResetCompleted state; any
+                    // Closing is allowed only in the Pause or Normal (end) state; any
                     // other state cancels the close with a message.
                     if (ct.MState != RunningState.Pause && ct.MState != RunningState.Normal)
                     {
