@@ -34,7 +34,7 @@ namespace CustomScale
         /// <summary>
         /// 设备服务
         /// </summary>
-        private DeviceService.Device.DeviceService deviceService = GlobalData.DeviceServices.FirstOrDefault(d => d.ServiceID == "MainDeviceService");
+        private DeviceService.Device.DeviceService deviceService = LoadDeviceXml.listDeviceServices.FirstOrDefault(d => d.Name == "Scale01");
         /// <summary>
         /// FBS秤
         /// </summary>
@@ -42,11 +42,11 @@ namespace CustomScale
         /// <summary>
         /// OPC通道
         /// </summary>
-        OPCDeviceService.Device.Channel DeviceSeviceChannel = GlobalData.DeviceOpcServer.Groups.FirstOrDefault().Subsystems.FirstOrDefault(c => c.Key == "DefaultSubsystem").Channels.FirstOrDefault();
+        OPCDeviceService.Device.Channel DeviceSeviceChannel = LoadDeviceXml.listOPCDeviceServices.FirstOrDefault(n => n.Name == "Scale01").listChannels.FirstOrDefault();
         /// <summary>
         /// The OPC channel in the field above is found with chained FirstOrDefault calls, so
-        /// creating this control throws if GlobalData has no group, no DefaultSubsystem or no
-        /// channel.
+        /// creating this control throws if the device XML has no OPC server "Scale01" (the
+        /// constructor then sets the field its CommType uses again).
         /// </summary>
         OPCScale opcScale;
         /// <summary>
@@ -61,11 +61,11 @@ namespace CustomScale
         /// <summary>
         /// 打印标签
         /// </summary>
-        protected Common.PrintBarcode printBarcode = PrintBarcodeBLL.GetIns().GetPrintBarcodeByState((int)(PrintBarcodeEunm.启用));
+        protected Common.PrintBarcode printBarcode = OPCSystemSetting.printBarcode;
         /// <summary>
         /// 异常情况打印标签
         /// </summary>
-        protected Common.PrintBarcode printErrorBarcode = PrintBarcodeBLL.GetIns().GetPrintBarcodeByState((int)PrintBarcodeEunm.启用);
+        protected Common.PrintBarcode printErrorBarcode = OPCSystemSetting.printErrorBarcode;
         /// <summary>
         /// 对话框日志记录
         /// </summary>

@@ -940,7 +940,7 @@ namespace CustomScale
             {
                 // Marks the first upload record for the line as complete. If no record exists, for
                 // example because the list was just cleared, the weights are ignored.
-                GetDataCompleteModel _GetDataCompleteModel = listDataUpLoads.Where(s => s.LineNO == LineNO).FirstOrDefault();
+                GetDataCompleteModel _GetDataCompleteModel = listDataUpLoads.Where(s => s.Title == LineNO.ToString()).FirstOrDefault();
                 if (_GetDataCompleteModel != null)
                 {
                     _GetDataCompleteModel.isSetComplete = true;

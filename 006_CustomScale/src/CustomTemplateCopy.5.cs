@@ -788,7 +788,7 @@ namespace CustomScale {
                         Dictionary<string, object> Value = new Dictionary<string, object>();
                         Value.Add("@WorkOrderNo", weighingRecordModel.WorkOrderNo);//工单号
                         Value.Add("@FormulaNo", weighingRecordModel.FormulaNo);//配方号
-                        Value.Add("@BatchOut", weighingRecordModel.BatchOut);//配料批次
+                        Value.Add("@Batch", weighingRecordModel.BatchOut);//配料批次
                         Value.Add("@CurrentBatch", weighingRecordModel.CurrentBatch);//订单批次
                         Value.Add("@UnitNo", weighingRecordModel.UnitNo);
                         Value.Add("@MarkCode", weighingRecordModel.MarkCode);

@@ -775,3 +775,47 @@ INSERT INTO [t_SYS_WordCodeGroup] ([GroupName], [ControlName], [Code]) VALUES
 ('frm_Formula', 'BucketNo', 'W2117'), ('frm_Formula', 'MaterialWeight', 'W2118'), ('frm_Formula', 'Speed2', 'W2119'),
 ('frm_Formula', 'Speed3', 'W2120'), ('frm_Formula', 'Inching', 'W2121'), ('frm_Formula', 'DropDiff', 'W2122'),
 ('frm_Formula', 'Tolerance', 'W2123');
+-- CustomTemplateCopy
+-- the all-in-one line control of part 006 (CustomTemplateCopy): label record of each weighed batch
+-- (B_WorkOrder.AddWeighingRecord; kg, MarkCodePrintOK 1 once printed, MarkCodeNullity 0 not voided),
+-- alarms of a scale (CustomScale.Business.Common.DataBaseBack; ScaleNo -1 the feeding station),
+-- opening (AccountType 1) and settled (2) stock of the machine's buckets (CustomScale.Business.Common.SystemManage.MaterialStock)
+CREATE TABLE [t_WeighingLabelRecord] (
+    [WorkOrderNo] NVARCHAR(50) NULL,
+    [FormulaNo] NVARCHAR(50) NULL,
+    [Batch] INT NULL,
+    [CurrentBatch] INT NULL,
+    [BarcodeType] INT NULL,
+    [MarkCode] NVARCHAR(100) NULL,
+    [MarkCodePrintOK] INT NULL,
+    [UnitNo] NVARCHAR(50) NULL,
+    [SerialNumber] INT NULL,
+    [TypeSignCode] NVARCHAR(20) NULL,
+    [ModifiedManualBarcode] NVARCHAR(100) NULL,
+    [Gross] DECIMAL(18,4) NULL,
+    [Net] DECIMAL(18,4) NULL,
+    [BucketNo] NVARCHAR(20) NULL,
+    [MarkCodeNullity] INT NULL,
+    [BarcodeTypeOperate] NVARCHAR(50) NULL,
+    [IsManualBarcode] INT NULL,
+    [IsManualWeigh] INT NULL,
+    [IsManualOperate] INT NULL,
+    [MachineNo] INT NULL,
+    [IsArtificialCancel] INT NULL,
+    [IsLock] BIT NULL,
+    [IsJump] BIT NULL,
+    [DenseRank] INT NULL,
+    [BatchCompleteTime] DATETIME NULL
+);
+ALTER TABLE [t_AlarmLog] ADD [ScaleNo] INT NULL;
+ALTER TABLE [t_AlarmLog] ADD [BucketNo] INT NULL;
+ALTER TABLE [t_AlarmLog] ADD [MachineType] NVARCHAR(20) NULL;
+CREATE TABLE [t_MaterialStockAccount] (
+    [MachineID] NVARCHAR(20) NULL,
+    [LineIndex] INT NULL,
+    [AccountType] INT NULL,
+    [BucketNo] NVARCHAR(20) NULL,
+    [PartNo] NVARCHAR(50) NULL,
+    [Qty] DECIMAL(18,3) NULL,
+    [AccountTime] DATETIME NULL
+);

@@ -7,7 +7,7 @@ namespace CustomScale.Business.CustomModel
     /// <summary>
     /// 批次称量实体类
     /// </summary>
-    public class WorkBatch : System.ComponentModel.INotifyPropertyChanged, IDisposable
+    public partial class WorkBatch : System.ComponentModel.INotifyPropertyChanged, IDisposable
     {
         /// <summary>
         /// Implements INotifyPropertyChanged so a bound Windows Forms UI refreshes when a batch

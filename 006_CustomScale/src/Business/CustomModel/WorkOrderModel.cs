@@ -7,7 +7,7 @@ namespace CustomScale.Business.CustomModel
     /// <summary>
     /// 工单实体类
     /// </summary>
-    public class WorkOrderModel : IDisposable
+    public partial class WorkOrderModel : IDisposable
     {
         /// <summary>
         /// BU代码
