@@ -810,6 +810,7 @@ CREATE TABLE [t_WeighingLabelRecord] (
 ALTER TABLE [t_AlarmLog] ADD [ScaleNo] INT NULL;
 ALTER TABLE [t_AlarmLog] ADD [BucketNo] INT NULL;
 ALTER TABLE [t_AlarmLog] ADD [MachineType] NVARCHAR(20) NULL;
+ALTER TABLE [t_AlarmLog] ADD [LineNO] NVARCHAR(20) NULL;
 CREATE TABLE [t_MaterialStockAccount] (
     [MachineID] NVARCHAR(20) NULL,
     [LineIndex] INT NULL,

@@ -11,17 +11,18 @@ namespace CustomScale.Business.Common
     {
         /// <summary>
         /// Records an alarm of a scale (ScaleNo -1: the feeding station) in the alarm log
-        /// (t_AlarmLog): AlarmCode the alarm's number, AlarmMsg its name, AlarmGroup the line; the
-        /// line's alarm view <paramref name="alarm"/> shows it already and is left as it is.
+        /// (t_AlarmLog): AlarmCode the alarm's number, AlarmMsg its name, with the scale, bucket,
+        /// machine type and line; the line's alarm view <paramref name="alarm"/> shows it already
+        /// and is left as it is.
         /// </summary>
         public void UpdateAlarmRecord(int ScaleNo, int BucketNo, string AlarmNo, AlarmNotify alarm, string AlarmName, string AlarmNote, string MachineType, string LineNO)
         {
             DB db = new DB();
-            db.ExecuteNonQuery("insert into [t_AlarmLog]([AlarmCode],[AlarmMsg],[AlarmNote],[AlarmGroup],[ScaleNo],[BucketNo],[MachineType],[AlarmTime]) "
-                + "values(@AlarmCode,@AlarmMsg,@AlarmNote,@AlarmGroup,@ScaleNo,@BucketNo,@MachineType,@AlarmTime)",
+            db.ExecuteNonQuery("insert into [t_AlarmLog]([AlarmCode],[AlarmMsg],[AlarmNote],[ScaleNo],[BucketNo],[MachineType],[LineNO],[AlarmTime]) "
+                + "values(@AlarmCode,@AlarmMsg,@AlarmNote,@ScaleNo,@BucketNo,@MachineType,@LineNO,@AlarmTime)",
                 db.CreateParameter("@AlarmCode", AlarmNo), db.CreateParameter("@AlarmMsg", AlarmName), db.CreateParameter("@AlarmNote", AlarmNote),
-                db.CreateParameter("@AlarmGroup", LineNO), db.CreateParameter("@ScaleNo", ScaleNo), db.CreateParameter("@BucketNo", BucketNo),
-                db.CreateParameter("@MachineType", MachineType), db.CreateParameter("@AlarmTime", DateTime.Now));
+                db.CreateParameter("@ScaleNo", ScaleNo), db.CreateParameter("@BucketNo", BucketNo), db.CreateParameter("@MachineType", MachineType),
+                db.CreateParameter("@LineNO", LineNO), db.CreateParameter("@AlarmTime", DateTime.Now));
         }
     }
 }
