@@ -29,16 +29,16 @@ namespace AutoScale
     {
 
         ManualAutoScale_OPC mas;
-        MODBUS.MicroScale.Business.CustomMachine.ManualScaleSWS.CustomTemplate ct;
-        MODBUS.MicroScale.Business.CustomMachine.ManualScaleSWS.BarcodeScanSWS BarcodeScan;
+        CustomScale.Business.CustomMachine.ManualScaleSWS.CustomTemplate ct;
+        AutoScale.UserControls.BarcodeScanSWS BarcodeScan;
 
-        MODBUS.MicroScale.Business.Common.SystemManage.SystemClass.SystemSetting modbusSystemSetting;
+        CustomScale.Business.Common.SystemManage.SystemClass.SystemSetting modbusSystemSetting;
 
         BLL.B_MainForm bm = new B_MainForm();
         BLL.Forms.B_MaterialAndBucket bmb = new BLL.Forms.B_MaterialAndBucket();
 
-        MODBUS.MicroScale.Business.SystemConfig.frm_FactoryConfig frm_FactoryConfig;
-        MODBUS.MicroScale.Business.SystemConfig.frm_SystemConfig frm_SystemConfig;
+        CustomScale.Business.SystemConfig.frm_FactoryConfig frm_FactoryConfig;
+        CustomScale.Business.SystemConfig.frm_SystemConfig frm_SystemConfig;
         UserAuthority.BLL.B_Api bu = new B_Api();
 
         public ManualScaleSWS_OPC()
@@ -46,8 +46,8 @@ namespace AutoScale
             InitializeComponent();
             try
             {
-                M1State.DataContext = MODBUS.MicroScale.Business.CustomMachine.ManualScaleSWS.ModbusConnectionState.plcConnectionState;
-                GSWSArea.DataContext = MODBUS.MicroScale.Business.Common.SystemClass.RealTimeValue.RealTimeWeighing;
+                M1State.DataContext = CustomScale.Business.CustomMachine.ManualScaleSWS.ModbusConnectionState.plcConnectionState;
+                GSWSArea.DataContext = AutoScale.Business.Common.SystemClass.RealTimeValue.RealTimeWeighing;
             }
             catch (Exception ex)
             {
@@ -89,7 +89,7 @@ namespace AutoScale
                 int scaleNum = int.Parse(AutoScale.Business.Common.SystemClass.SysteSetting.MachineType);
                 if (AutoScale.Business.Common.SystemClass.SysteSetting.CommType == 1)
                 {
-                    modbusSystemSetting = new MODBUS.MicroScale.Business.Common.SystemManage.SystemClass.SystemSetting()
+                    modbusSystemSetting = new CustomScale.Business.Common.SystemManage.SystemClass.SystemSetting()
                     {
                         ScaleNum = scaleNum,
                         EachScaleBucketNum = AutoScale.Business.Common.SystemClass.SysteSetting.FunctionType == 1 ? 1 : 2,
@@ -114,9 +114,9 @@ namespace AutoScale
                     // The print station name is set only when CommType is 1. ToUpper throws if
                     // FactoryCode is null while CreateBarcode is true.
                     if (AutoScale.Business.Common.SystemClass.SysteSetting.CreateBarcode && AutoScale.Business.Common.SystemClass.SysteSetting.FactoryCode.ToUpper() == Common.Mtd.FactoryCode2DBarcode)
-                        MODBUS.MicroScale.Business.Common.SystemManage.SystemClass.ModbusSystemSetting.PrintStationName = "Scale012DBarcode";
+                        CustomScale.Business.Common.SystemManage.SystemClass.OPCSystemSetting.PrintStationName = "Scale012DBarcode";
                     else
-                        MODBUS.MicroScale.Business.Common.SystemManage.SystemClass.ModbusSystemSetting.PrintStationName = "Scale01";
+                        CustomScale.Business.Common.SystemManage.SystemClass.OPCSystemSetting.PrintStationName = "Scale01";
                 }
                 /// 调整料斗布局
                 RowDefinition r1 = new RowDefinition();
@@ -154,14 +154,14 @@ namespace AutoScale
                     });
                     mas.BucketNo = (i + 1).ToString();
 
-                    ct = new MODBUS.MicroScale.Business.CustomMachine.ManualScaleSWS.CustomTemplate(MODBUS.MicroScale.Business.Common.SystemManage.SystemClass.ModbusSystemSetting.printBarcode,
-                                                                                                    MODBUS.MicroScale.Business.Common.SystemManage.SystemClass.ModbusSystemSetting.printErrorBarcode,
+                    ct = new CustomScale.Business.CustomMachine.ManualScaleSWS.CustomTemplate(CustomScale.Business.Common.SystemManage.SystemClass.OPCSystemSetting.printBarcode,
+                                                                                                    CustomScale.Business.Common.SystemManage.SystemClass.OPCSystemSetting.printErrorBarcode,
                                                                                                     modbusSystemSetting,
                                                                                                     Convert.ToInt32((i + 1).ToString()));
-                    ct.MaterialStockChange += new MODBUS.MicroScale.Business.CustomMachine.ManualScaleSWS.CustomTemplate.MaterialStockChangeEventArgs(Machine_MaterialStockChange);//更新料口库存
-                    ct.WorkOrderStateChange += new MODBUS.MicroScale.Business.CustomMachine.ManualScaleSWS.CustomTemplate.WorkOrderStateChangeEventArgs(Machine_WorkOrderStateChange);//更新料单状态
-                    ct.WorkOrderBatchChange += new MODBUS.MicroScale.Business.CustomMachine.ManualScaleSWS.CustomTemplate.WorkOrderBatchChangeEventArgs(Machine_WorkOrderBatchChange);
-                    ct.LicenseEvent += new MODBUS.MicroScale.Business.CustomMachine.ManualScaleSWS.CustomTemplate.CustomActionEventArgs(ct_LicenseEvent);//检查加密锁
+                    ct.MaterialStockChange += new CustomScale.Business.CustomMachine.ManualScaleSWS.CustomTemplate.MaterialStockChangeEventArgs(Machine_MaterialStockChange);//更新料口库存
+                    ct.WorkOrderStateChange += new CustomScale.Business.CustomMachine.ManualScaleSWS.CustomTemplate.WorkOrderStateChangeEventArgs(Machine_WorkOrderStateChange);//更新料单状态
+                    ct.WorkOrderBatchChange += new CustomScale.Business.CustomMachine.ManualScaleSWS.CustomTemplate.WorkOrderBatchChangeEventArgs(Machine_WorkOrderBatchChange);
+                    ct.LicenseEvent += new CustomScale.Business.CustomMachine.ManualScaleSWS.CustomTemplate.CustomActionEventArgs(ct_LicenseEvent);//检查加密锁
 
                     // The CustomTemplate must be the first child of PLCStateGrid, because the
                     // double-click handler retrieves it as Children[0].
@@ -321,7 +321,7 @@ namespace AutoScale
                     ManualAutoScale_OPC mai = (ManualAutoScale_OPC)ms.GSWSArea.Children[Convert.ToInt32(BucketNo) - 1];
                     if (mai != null)
                     {
-                        MODBUS.MicroScale.Business.CustomMachine.ManualScaleSWS.CustomTemplate ct = (MODBUS.MicroScale.Business.CustomMachine.ManualScaleSWS.CustomTemplate)mai.PLCStateGrid.Children[0];
+                        CustomScale.Business.CustomMachine.ManualScaleSWS.CustomTemplate ct = (CustomScale.Business.CustomMachine.ManualScaleSWS.CustomTemplate)mai.PLCStateGrid.Children[0];
                         if (ct != null && ct.CurrentWorkOrder != null)
                         {
                             ct.CurrentWorkOrder.UpdateFormula = true;
@@ -356,8 +356,8 @@ namespace AutoScale
                     // Each time this menu item is chosen, a new dialog is created and subscribed
                     // to, so no earlier subscription survives. After a factory config change,
                     // bucket info and work-order schedules are both reloaded.
-                    frm_FactoryConfig = new MODBUS.MicroScale.Business.SystemConfig.frm_FactoryConfig(modbusSystemSetting);
-                    frm_FactoryConfig.ModifyFactoryConfig += new MODBUS.MicroScale.Business.SystemConfig.frm_FactoryConfig.ModifyFactoryConfigEventHanlder(() =>
+                    frm_FactoryConfig = new CustomScale.Business.SystemConfig.frm_FactoryConfig(modbusSystemSetting);
+                    frm_FactoryConfig.ModifyFactoryConfig += new CustomScale.Business.SystemConfig.frm_FactoryConfig.ModifyFactoryConfigEventHanlder(() =>
                     {
                         BindBucketsInfo();
                         Machine_WorkOrderStateChange(null);
@@ -370,7 +370,7 @@ namespace AutoScale
                 case "UserLogin": //用户登录
                     break;
                 case "SystemConfig": //系统配置
-                    frm_SystemConfig = new MODBUS.MicroScale.Business.SystemConfig.frm_SystemConfig(modbusSystemSetting);
+                    frm_SystemConfig = new CustomScale.Business.SystemConfig.frm_SystemConfig(modbusSystemSetting);
                     frm_SystemConfig.ShowDialog();
                     break;
             }

@@ -7,7 +7,7 @@ namespace ElmeRen.MicroScale.Business.CustomModel
     /// Row of the work order list shown on screen. Every value property raises PropertyChanged only
     /// when the new value differs, so assigning the same value again causes no refresh.
     /// </summary>
-    public class SWSWorkOrderModel : System.ComponentModel.INotifyPropertyChanged, IDisposable
+    public partial class SWSWorkOrderModel : System.ComponentModel.INotifyPropertyChanged, IDisposable
     {
         public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
         /// <summary>

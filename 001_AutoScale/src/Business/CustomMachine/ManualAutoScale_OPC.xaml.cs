@@ -4,6 +4,7 @@ using AutoScale.Business.CustomModel;
 using AutoScale.UserControls;
 using static AutoScale.UserControls.uc;
 using Common;
+using CustomScale.Business.CustomMachine.ManualScaleSWS;
 using System;
 using System.Collections;
 using System.ComponentModel;
@@ -541,7 +542,7 @@ namespace AutoScale.Business.CustomMachine
 
                     // The order to move ahead is chosen by GetSWSJumpWorkOrder for this machine;
                     // with no candidate the operator is told and nothing changes.
-                    System.Data.DataTable dt = b_WorkOrder.GetSWSJumpWorkOrder(int.Parse(MachineCode));
+                    System.Data.DataTable dt = new AutoScale.BLL.AWS.B_WorkOrder().GetSwitchWorkOrder(int.Parse(MachineCode));
                     Int32 id = 0;
                     Int32 sortid = 0;
                     if (dt.Rows.Count > 0)
@@ -557,7 +558,7 @@ namespace AutoScale.Business.CustomMachine
 
                     // The sort change is saved before the current order is handled, so the moved
                     // order is next in line when the current one ends.
-                    b_WorkOrder.SWSJumpWorkOrder(ct.CurrentWorkOrder.WorkOrderNo, id, sortid);
+                    new AutoScale.BLL.AWS.B_WorkOrder().SwitchWorkOrder(ct.CurrentWorkOrder.WorkOrderNo, id, sortid);
 
                     if (ct.CurrentWorkOrder.Metering)
                     {
