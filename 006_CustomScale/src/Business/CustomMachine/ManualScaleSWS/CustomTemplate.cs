@@ -138,13 +138,14 @@ namespace CustomScale.Business.CustomMachine.ManualScaleSWS
         }
 
         /// <summary>
-        /// Start: only when idle, with the PLC on computer and automatic mode, and the licence check passed.
+        /// Start: only when idle, with the station's PLC configured and on computer and automatic mode, and the
+        /// licence check passed.
         /// </summary>
         void btnStart_Click(object sender, RoutedEventArgs e)
         {
             try
             {
-                if (runningState != RunningState.IDLE || UnComputer || AutoManual)
+                if (runningState != RunningState.IDLE || deviceService == null || UnComputer || AutoManual)
                     return;
                 if (LicenseEvent == null || !LicenseEvent(null))
                     return;
