@@ -18,12 +18,7 @@ namespace AutoScale.Tests
     {
         static BarcodePrintTests()
         {
-            PropertyInfo setup = typeof(AppDomain).GetProperty("SetupInformationNoCopy", BindingFlags.Instance | BindingFlags.NonPublic);
-            if (!AppDomain.CurrentDomain.BaseDirectory.EndsWith(Path.DirectorySeparatorChar.ToString()) && setup != null)
-            {
-                AppDomainSetup info = (AppDomainSetup)setup.GetValue(AppDomain.CurrentDomain);
-                info.ApplicationBase = info.ApplicationBase + Path.DirectorySeparatorChar;
-            }
+            FormHost.BaseDirectoryWithSeparator();
         }
 
         static string[] Printed(Action print)

@@ -8,6 +8,7 @@ using AutoScale.Forms;
 using AutoScale.Model;
 using UserAuthority.dbHelper;
 using Xunit;
+using static AutoScale.Tests.FormHost;
 
 namespace AutoScale.Tests
 {
@@ -17,25 +18,14 @@ namespace AutoScale.Tests
     /// </summary>
     public class BllFormsTests : IDisposable
     {
-        // Answers each message box the code under test shows and keeps its text.
+        // the text of each message box the code under test shows (host answers it)
         readonly List<string> boxes = new List<string>();
-        readonly Timer timer = new Timer();
+        readonly FormHost host;
         readonly DB db = new DB();
 
         public BllFormsTests()
         {
-            timer.Interval = 100;
-            timer.Tick += delegate
-            {
-                foreach (Form f in Application.OpenForms)
-                {
-                    if (f.GetType().Name != "MessageBoxForm") continue;
-                    boxes.Add((string)f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(f));
-                    f.DialogResult = DialogResult.OK;
-                    break;
-                }
-            };
-            timer.Start();
+            host = new FormHost(boxes, DialogResult.OK);
             UserAuthority.Common.Mtd.Language = "zh-CN";
             global::Common.Mtd.FunctionType = 0;
             global::Common.Mtd.MachineType = 0;
@@ -44,33 +34,12 @@ namespace AutoScale.Tests
 
         public void Dispose()
         {
-            foreach (Form f in Application.OpenForms.Cast<Form>().ToList()) f.Close();
-            timer.Dispose();
-        }
-
-        static T Field<T>(object form, string name)
-        {
-            return (T)form.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+            host.Dispose();
         }
 
         static void Call(object form, string name, params object[] args)
         {
             form.GetType().GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, args);
-        }
-
-        static T Shown<T>(T f) where T : Form
-        {
-            f.Show();
-            Application.DoEvents();
-            return f;
-        }
-
-        void Word(string group, string control, string code, string text)
-        {
-            db.ExecuteNonQuery("delete from [t_SYS_WordCodeGroup] where [GroupName]=@g and [ControlName]=@c", db.CreateParameter("@g", group), db.CreateParameter("@c", control));
-            db.ExecuteNonQuery("delete from [t_SYS_WordCode] where [Code]=@c", db.CreateParameter("@c", code));
-            db.ExecuteNonQuery("insert into [t_SYS_WordCodeGroup]([GroupName],[ControlName],[Code]) values(@g,@c,@w)", db.CreateParameter("@g", group), db.CreateParameter("@c", control), db.CreateParameter("@w", code));
-            db.ExecuteNonQuery("insert into [t_SYS_WordCode]([Code],[LanguageCode],[LanguageText]) values(@w,'zh-CN',@t)", db.CreateParameter("@w", code), db.CreateParameter("@t", text));
         }
 
         static DataGridViewRow Row(DataGridView grid, string column, string value)

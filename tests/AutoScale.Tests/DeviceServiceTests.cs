@@ -20,19 +20,10 @@ namespace AutoScale.Tests
     {
         const string IP = "127.0.0.1";
 
-        /// <summary>
-        /// The program reads its files at BaseDirectory + "Device.xml", as its own domain's base
-        /// directory ends with a separator. The domain the xunit runner makes under Mono has none;
-        /// give it one so the program's paths land in the test folder.
-        /// </summary>
+        /// <summary>The program reads its files at BaseDirectory + "Device.xml".</summary>
         static DeviceServiceTests()
         {
-            PropertyInfo setup = typeof(AppDomain).GetProperty("SetupInformationNoCopy", BindingFlags.Instance | BindingFlags.NonPublic);
-            if (!AppDomain.CurrentDomain.BaseDirectory.EndsWith(Path.DirectorySeparatorChar.ToString()) && setup != null)
-            {
-                AppDomainSetup info = (AppDomainSetup)setup.GetValue(AppDomain.CurrentDomain);
-                info.ApplicationBase = info.ApplicationBase + Path.DirectorySeparatorChar;
-            }
+            FormHost.BaseDirectoryWithSeparator();
         }
 
         [Fact]

@@ -11,6 +11,7 @@ using AutoScale.Model;
 using Stubs.Fatek;
 using UserAuthority.dbHelper;
 using Xunit;
+using static AutoScale.Tests.FormHost;
 
 namespace AutoScale.Tests
 {
@@ -24,42 +25,26 @@ namespace AutoScale.Tests
         readonly List<string> boxes = new List<string>();
         // the report windows (ReportViewer stand-in) seen: name and the rows of each data source; closed at once
         readonly List<string> reports = new List<string>();
-        readonly Timer timer = new Timer();
+        readonly FormHost host;
         readonly DB db = new DB();
         static readonly DateTime Day = new DateTime(2026, 3, 10, 9, 0, 0);
 
         static ManagementFormsTests()
         {
             // PrintSettings.xml and the MES store are read from the base folder (see BarcodePrintTests)
-            PropertyInfo setup = typeof(AppDomain).GetProperty("SetupInformationNoCopy", BindingFlags.Instance | BindingFlags.NonPublic);
-            if (!AppDomain.CurrentDomain.BaseDirectory.EndsWith(Path.DirectorySeparatorChar.ToString()) && setup != null)
-            {
-                AppDomainSetup info = (AppDomainSetup)setup.GetValue(AppDomain.CurrentDomain);
-                info.ApplicationBase = info.ApplicationBase + Path.DirectorySeparatorChar;
-            }
+            FormHost.BaseDirectoryWithSeparator();
         }
 
         public ManagementFormsTests()
         {
-            timer.Interval = 100;
-            timer.Tick += delegate
+            host = new FormHost(boxes, DialogResult.OK, f =>
             {
-                foreach (Form f in Application.OpenForms)
-                {
-                    if (f.GetType().Name.StartsWith("frm_Rpt_Rdlc"))
-                    {
-                        Microsoft.Reporting.WinForms.ReportViewer viewer = Field<Microsoft.Reporting.WinForms.ReportViewer>(f, "reportViewer1");
-                        reports.Add(f.GetType().Name + ":" + string.Join(",", viewer.LocalReport.DataSources.Select(d => d.Name + "=" + ((DataTable)d.Value).Rows.Count)));
-                        f.Close();
-                        break;
-                    }
-                    if (f.GetType().Name != "MessageBoxForm") continue;
-                    boxes.Add((string)f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(f));
-                    f.DialogResult = DialogResult.OK;
-                    break;
-                }
-            };
-            timer.Start();
+                if (!f.GetType().Name.StartsWith("frm_Rpt_Rdlc")) return false;
+                Microsoft.Reporting.WinForms.ReportViewer viewer = Field<Microsoft.Reporting.WinForms.ReportViewer>(f, "reportViewer1");
+                reports.Add(f.GetType().Name + ":" + string.Join(",", viewer.LocalReport.DataSources.Select(d => d.Name + "=" + ((DataTable)d.Value).Rows.Count)));
+                f.Close();
+                return true;
+            });
             UserAuthority.Common.Mtd.Language = "zh-CN";
             global::Common.Mtd.FunctionType = 0;
             global::Common.Mtd.MachineType = 0;
@@ -76,13 +61,7 @@ namespace AutoScale.Tests
 
         public void Dispose()
         {
-            foreach (Form f in Application.OpenForms.Cast<Form>().ToList()) f.Close();
-            timer.Dispose();
-        }
-
-        static T Field<T>(object form, string name)
-        {
-            return (T)form.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+            host.Dispose();
         }
 
         static void Click(object form, string name)
@@ -90,13 +69,6 @@ namespace AutoScale.Tests
             Type t = form.GetType();
             while (t.GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance) == null) t = t.BaseType;
             t.GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { null, EventArgs.Empty });
-        }
-
-        static T Shown<T>(T f) where T : Form
-        {
-            f.Show();
-            Application.DoEvents();
-            return f;
         }
 
         static void Until(Func<bool> done)
@@ -128,14 +100,6 @@ namespace AutoScale.Tests
             Field<DateTimePicker>(f, "dtpFrom").Value = Day.Date;
             Field<DateTimePicker>(f, "dtpTo").Value = Day.Date.AddDays(1).AddSeconds(-1);
             Field<TextBox>(f, "txtWorkOrderNo").Text = "U16-WO";
-        }
-
-        void Word(string group, string control, string code, string text)
-        {
-            db.ExecuteNonQuery("delete from [t_SYS_WordCodeGroup] where [GroupName]=@g and [ControlName]=@c", db.CreateParameter("@g", group), db.CreateParameter("@c", control));
-            db.ExecuteNonQuery("delete from [t_SYS_WordCode] where [Code]=@c", db.CreateParameter("@c", code));
-            db.ExecuteNonQuery("insert into [t_SYS_WordCodeGroup]([GroupName],[ControlName],[Code]) values(@g,@c,@w)", db.CreateParameter("@g", group), db.CreateParameter("@c", control), db.CreateParameter("@w", code));
-            db.ExecuteNonQuery("insert into [t_SYS_WordCode]([Code],[LanguageCode],[LanguageText]) values(@w,'zh-CN',@t)", db.CreateParameter("@w", code), db.CreateParameter("@t", text));
         }
 
         [Fact]

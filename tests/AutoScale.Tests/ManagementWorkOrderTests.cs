@@ -7,6 +7,7 @@ using AutoScale.Forms;
 using AutoScale.Model;
 using UserAuthority.dbHelper;
 using Xunit;
+using static AutoScale.Tests.FormHost;
 
 namespace AutoScale.Tests
 {
@@ -16,23 +17,12 @@ namespace AutoScale.Tests
     public class ManagementWorkOrderTests : IDisposable
     {
         readonly List<string> boxes = new List<string>();
-        readonly Timer timer = new Timer();
+        readonly FormHost host;
         readonly DB db = new DB();
 
         public ManagementWorkOrderTests()
         {
-            timer.Interval = 100;
-            timer.Tick += delegate
-            {
-                foreach (Form f in Application.OpenForms)
-                {
-                    if (f.GetType().Name != "MessageBoxForm") continue;
-                    boxes.Add((string)f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(f));
-                    f.DialogResult = DialogResult.OK;
-                    break;
-                }
-            };
-            timer.Start();
+            host = new FormHost(boxes, DialogResult.OK);
             UserAuthority.Common.Mtd.Language = "zh-CN";
             global::Common.Mtd.FunctionType = 0;
             global::Common.Mtd.MachineType = 0;
@@ -44,13 +34,7 @@ namespace AutoScale.Tests
 
         public void Dispose()
         {
-            foreach (Form f in Application.OpenForms.Cast<Form>().ToList()) f.Close();
-            timer.Dispose();
-        }
-
-        static T Field<T>(object form, string name)
-        {
-            return (T)form.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+            host.Dispose();
         }
 
         [Fact]

@@ -7,6 +7,7 @@ using System.Windows.Forms;
 using AutoScale.Forms;
 using UserAuthority.dbHelper;
 using Xunit;
+using static AutoScale.Tests.FormHost;
 
 namespace AutoScale.Tests
 {
@@ -16,46 +17,20 @@ namespace AutoScale.Tests
     /// </summary>
     public class MenuFormsTests : IDisposable
     {
-        // Answers each message box with Yes and keeps its text.
+        // the text of each message box the code under test shows (host answers it)
         readonly List<string> boxes = new List<string>();
-        readonly Timer timer = new Timer();
+        readonly FormHost host;
         readonly DB db = new DB();
 
         public MenuFormsTests()
         {
-            timer.Interval = 100;
-            timer.Tick += delegate
-            {
-                foreach (Form f in Application.OpenForms)
-                {
-                    if (f.GetType().Name != "MessageBoxForm") continue;
-                    boxes.Add((string)f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(f));
-                    f.DialogResult = DialogResult.Yes;
-                    break;
-                }
-            };
-            timer.Start();
+            host = new FormHost(boxes, DialogResult.Yes);
             UserAuthority.Common.Mtd.Language = "zh-CN";
         }
 
         public void Dispose()
         {
-            timer.Dispose();
-            foreach (Form f in Application.OpenForms.Cast<Form>().ToList()) f.Close();
-        }
-
-        static T Field<T>(object form, string name)
-        {
-            Type t = form.GetType();
-            while (t.GetField(name, BindingFlags.NonPublic | BindingFlags.Instance) == null) t = t.BaseType;
-            return (T)t.GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
-        }
-
-        static T Shown<T>(T f) where T : Form
-        {
-            f.Show();
-            Application.DoEvents();
-            return f;
+            host.Dispose();
         }
 
         [Fact]

@@ -10,6 +10,7 @@ using Stubs.Fatek;
 using AutoScale.Model;
 using UserAuthority.dbHelper;
 using Xunit;
+using static AutoScale.Tests.FormHost;
 
 namespace AutoScale.Tests
 {
@@ -19,37 +20,20 @@ namespace AutoScale.Tests
     /// </summary>
     public class ModelFormsTests : IDisposable
     {
-        // Answers each message box the code under test shows and keeps its text.
+        // the text of each message box the code under test shows (host answers it)
         readonly List<string> boxes = new List<string>();
-        readonly Timer timer = new Timer();
+        readonly FormHost host;
         readonly DB db = new DB();
 
         public ModelFormsTests()
         {
-            timer.Interval = 100;
-            timer.Tick += delegate
-            {
-                foreach (Form f in Application.OpenForms)
-                {
-                    if (f.GetType().Name != "MessageBoxForm") continue;
-                    boxes.Add((string)f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(f));
-                    f.DialogResult = DialogResult.OK;
-                    break;
-                }
-            };
-            timer.Start();
+            host = new FormHost(boxes, DialogResult.OK);
             UserAuthority.Common.Mtd.Language = "zh-CN";
         }
 
         public void Dispose()
         {
-            timer.Dispose();
-            foreach (Form f in Application.OpenForms.Cast<Form>().ToList()) f.Close();
-        }
-
-        static T Field<T>(object form, string name)
-        {
-            return (T)form.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+            host.Dispose();
         }
 
         void Word(string group, string control, string code, string text)

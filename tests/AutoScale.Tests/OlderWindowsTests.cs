@@ -26,15 +26,10 @@ namespace AutoScale.Tests
     {
         readonly DB db = new DB();
 
-        /// <summary>The program's files sit at BaseDirectory + name (see DeviceServiceTests).</summary>
+        /// <summary>The program's files sit at BaseDirectory + name.</summary>
         static OlderWindowsTests()
         {
-            PropertyInfo setup = typeof(AppDomain).GetProperty("SetupInformationNoCopy", BindingFlags.Instance | BindingFlags.NonPublic);
-            if (!AppDomain.CurrentDomain.BaseDirectory.EndsWith(Path.DirectorySeparatorChar.ToString()) && setup != null)
-            {
-                AppDomainSetup info = (AppDomainSetup)setup.GetValue(AppDomain.CurrentDomain);
-                info.ApplicationBase = info.ApplicationBase + Path.DirectorySeparatorChar;
-            }
+            FormHost.BaseDirectoryWithSeparator();
         }
 
         /// <summary>

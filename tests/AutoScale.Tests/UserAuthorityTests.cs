@@ -9,6 +9,7 @@ using UserAuthority.Common;
 using UserAuthority.FormsStyle2;
 using UserAuthority.Model;
 using Xunit;
+using static AutoScale.Tests.FormHost;
 
 namespace AutoScale.Tests
 {
@@ -17,44 +18,20 @@ namespace AutoScale.Tests
     /// </summary>
     public class UserAuthorityTests : IDisposable
     {
-        // Answers each message box the code under test shows with Yes and keeps its text.
+        // the text of each message box the code under test shows (host answers it)
         readonly List<string> boxes = new List<string>();
-        readonly Timer timer = new Timer();
+        readonly FormHost host;
 
         public UserAuthorityTests()
         {
-            timer.Interval = 100;
-            timer.Tick += delegate
-            {
-                foreach (Form f in Application.OpenForms)
-                {
-                    if (f.GetType().Name != "MessageBoxForm") continue;
-                    boxes.Add((string)f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(f));
-                    f.DialogResult = DialogResult.Yes;
-                    break;
-                }
-            };
-            timer.Start();
+            host = new FormHost(boxes, DialogResult.Yes);
             Mtd.Language = "zh-CN";
             Assert.True(new B_User().Login("LanteBex", "123456"));
         }
 
         public void Dispose()
         {
-            timer.Dispose();
-            foreach (Form f in Application.OpenForms.Cast<Form>().ToList()) f.Close();
-        }
-
-        static T Shown<T>(T form) where T : Form
-        {
-            form.Show();
-            Application.DoEvents();
-            return form;
-        }
-
-        static T Field<T>(object form, string name)
-        {
-            return (T)form.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+            host.Dispose();
         }
 
         static void Type(object form, string name, string text)

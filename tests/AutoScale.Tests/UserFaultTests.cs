@@ -9,34 +9,23 @@ using AutoScale.Forms;
 using Stubs.Fatek;
 using UserAuthority.dbHelper;
 using Xunit;
+using static AutoScale.Tests.FormHost;
 
 namespace AutoScale.Tests
 {
     /// <summary>
-    /// Faults a new user met, through the forms as the menu opens them, on the shipped
-    /// word bank and the Fatek PLC stand-in. Rows are keyed "UF".
+    /// Saves through the forms as the menu opens them, on the shipped word bank (no word rows of
+    /// the test's own) and the Fatek PLC stand-in. Rows are keyed "UF".
     /// </summary>
     public class UserFaultTests : IDisposable
     {
         readonly List<string> boxes = new List<string>();
-        readonly Timer timer = new Timer();
+        readonly FormHost host;
         readonly DB db = new DB();
 
         public UserFaultTests()
         {
-            // answers each message box and keeps its text
-            timer.Interval = 100;
-            timer.Tick += delegate
-            {
-                foreach (Form f in Application.OpenForms)
-                {
-                    if (f.GetType().Name != "MessageBoxForm") continue;
-                    boxes.Add((string)f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(f));
-                    f.DialogResult = DialogResult.OK;
-                    break;
-                }
-            };
-            timer.Start();
+            host = new FormHost(boxes, DialogResult.OK);
             UserAuthority.Common.Mtd.Language = "zh-CN";
             global::Common.Mtd.FunctionType = 0;
             global::Common.Mtd.MachineType = 0;
@@ -46,13 +35,7 @@ namespace AutoScale.Tests
 
         public void Dispose()
         {
-            timer.Dispose();
-            foreach (Form f in Application.OpenForms.Cast<Form>().ToList()) f.Close();
-        }
-
-        static T Field<T>(object form, string name)
-        {
-            return (T)form.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+            host.Dispose();
         }
 
         static DataGridViewRow Row(DataGridView grid, string column, string value)
