@@ -2,15 +2,12 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
-using AutoScale.BLL.Forms;
-using AutoScale.Model;
 using DriverServiceEx.Device;
 using ElmeRen.MicroScale.Business.Common.SystemManage.SystemClass;
 using ElmeRen.MicroScale.Business.Common.SystemManage.SystemEnum;
 using ElmeRen.MicroScale.Business.CustomModel;
 using Melvirix.MicroScale.Business.CustomScale;
 using Melvirix.MicroScale.Business.PropertyUI.DProperty;
-using UserAuthority.dbHelper;
 using Xunit;
 using SubsystemSetting = CustomScale.Business.Common.SystemManage.SystemClass.SubsystemSetting;
 
@@ -19,8 +16,9 @@ namespace AutoScale.Tests
     /// <summary>
     /// The Melvirix line (CommType 2): its Scale over the NorteFen client, the CymeTor host and the FX3U stand-in
     /// (the host's Device\NorteFen.xml holds the line's points) on the shipped channel, wired as ASFAB wires it.
-    /// SwitchScale/ASFAB are a WPF Control, which Mono cannot create, so their steps (read the weights once the
-    /// upload handshake is ON, record the batch) are taken through the same calls they make.
+    /// SwitchScale/ASFAB are a WPF Control, which Mono cannot create, so their step (read the weights once the
+    /// upload handshake is ON) is taken through the same call they make; the batch is recorded as on the
+    /// ElmeRen line (ElmeRenLineTests).
     /// </summary>
     public class MelvirixLineTests : IClassFixture<DeviceServiceFixture>
     {
@@ -32,7 +30,7 @@ namespace AutoScale.Tests
         }
 
         [Fact]
-        public void BatchFormulaGoesToThePlcItsWeightsComeBackAndAreRecorded()
+        public void BatchFormulaGoesToThePlcAndItsWeightsComeBack()
         {
             int D = DriverTests.D, M = DriverTests.M;
             // the shipped DeviceSettingsTest.xml, as ASFAB takes its line's channel
@@ -64,16 +62,6 @@ namespace AutoScale.Tests
             Assert.Equal(0.56, weights[2], 6);
             scale.MNextMeasuringFlagWrite(NextMeasuringEnum.DifferentFormulaIntoBarrel);
             Assert.True(DriverTests.Wait(() => f.Plc.Get(M, 333) == 1), "next flag");
-
-            DB db = new DB();
-            db.ExecuteNonQuery("delete from [t_WeighingRecord] where [WorkOrderNo] like 'MVL-%'");
-            new B_WeighingRecord().AddWeighingRecord(new WorkOrderCompletionBarcodeModel
-            {
-                WorkOrderNo = "MVL-1", Batch = 1, Barcode = "B1",
-                listWeighingRecordModels = weights.Select(w => new WeighingRecordModel { ChannelNo = "NO.0" + w.Key, ChannelNo_Sort = w.Key, WeighingValue = (decimal)w.Value }).ToList()
-            });
-            Assert.Equal(12.9m, Convert.ToDecimal(db.ExecuteScalar("select sum([WeighingValue]) from [t_WeighingRecord] where [WorkOrderNo]='MVL-1' and [Batch]=1")));
-            db.ExecuteNonQuery("delete from [t_WeighingRecord] where [WorkOrderNo] like 'MVL-%'");
         }
 
         [Fact]
