@@ -10,7 +10,7 @@ namespace AutoScale.Forms
     /// 报表查询画面的共用底: 开始/结束日期(两日都含)、查询按钮与结果表格; 子类以 GetReport 取数据.
     /// 表格列名即查询的字段名, 列标题取当前画面的字库(ControlName = 字段名).
     /// </summary>
-    public class frm_Rpt_DateRange : FrmTemp1
+    public abstract class frm_Rpt_DateRange : FrmTemp1
     {
         protected B_Reports br = new B_Reports();
         protected FlowLayoutPanel pnlTop = new FlowLayoutPanel() { Name = "pnlTop", Dock = DockStyle.Top, Height = 34 };
@@ -38,10 +38,7 @@ namespace AutoScale.Forms
         /// <summary>
         /// 报表数据: From 为开始日 0 点, To 为结束日次日 0 点(不含)
         /// </summary>
-        protected virtual DataTable GetReport(DateTime From, DateTime To)
-        {
-            return new DataTable();
-        }
+        protected abstract DataTable GetReport(DateTime From, DateTime To);
 
         /// <summary>
         /// 字库中的文字(无此控件名时用 Text)
