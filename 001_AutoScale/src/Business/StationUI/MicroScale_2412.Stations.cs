@@ -16,8 +16,8 @@ using Log = global::Common.Log;
 namespace AutoScale.Business.StationUI
 {
     /// <summary>
-    /// Members of MicroScale_2412 that its pieces use and none of them holds (its field and button
-    /// pieces are missing; the bodies follow MicroScale's).
+    /// Members of MicroScale_2412 that its pieces use: enums, queues, the alarm read, batch records,
+    /// fool-proofing and the button layout (as in MicroScale).
     /// </summary>
     public partial class MicroScale_2412 : UserControl
     {

@@ -9,8 +9,8 @@ namespace AutoScale.Business.StationUI.OnLineManual
 {
     /// <summary>
     /// 在线手工磅(料桶投料): the online manual scale when the machine feeds from buckets
-    /// (ManualScaleConfig MSBucket). Written from its callers (ManualScalePCMSBucket_Little and
-    /// the start windows) after ManualScalePCBucket: closing the discharge covers writes "0" to
+    /// (ManualScaleConfig MSBucket), created by the start windows; as in ManualScalePCBucket,
+    /// closing the discharge covers writes "0" to
     /// every point of the station's "DischargeCoverOutput" group; the PLC's reply clears
     /// DischargeCoverIsOpen.
     /// </summary>

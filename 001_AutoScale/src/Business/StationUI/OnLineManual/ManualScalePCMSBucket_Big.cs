@@ -6,7 +6,7 @@ namespace AutoScale.Business.StationUI.OnLineManual
     /// <summary>
     /// 在线手工磅(料桶投料), 大秤: the bucket-fed online manual scale (ManualScalePCMSBucket) read
     /// like ManualScalePCMS_Big's scale (11-character messages, weight in characters 2 to 8).
-    /// Not in the first commit; the start windows (AotoManualScale, AotoManualScale2412) create it
+    /// The start windows (AotoManualScale, AotoManualScale2412) create it
     /// when MSBucket is set and MSScaleType is 1.
     /// </summary>
     public class ManualScalePCMSBucket_Big : ManualScalePCMSBucket

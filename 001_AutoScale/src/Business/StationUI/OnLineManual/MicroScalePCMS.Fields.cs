@@ -14,8 +14,7 @@ using WorkOrderModel = AutoScale.Model.ManualPC.WorkOrderModel;
 namespace AutoScale.Business.StationUI.OnLineManual
 {
     /// <summary>
-    /// MicroScalePCMS: the delegates, fields and state the other pieces share (this piece was not
-    /// in the first commit; written from the pieces' uses, after MicroScale.xaml.cs/.10).
+    /// MicroScalePCMS: the delegates, fields and state the other pieces share.
     /// </summary>
     public partial class MicroScalePCMS : UserControl
     {

@@ -5,7 +5,7 @@ using DeviceService;
 namespace AutoScale.Business.StationUI.OnLineManual
 {
     /// <summary>
-    /// MicroScalePCMS.GetRealTimeAlarm's reader (not in the first commit; written from that caller):
+    /// MicroScalePCMS.GetRealTimeAlarm's reader:
     /// reads the total-alarm points and marks each red (FF0000) while it is on.
     /// </summary>
     public partial class MicroScalePCMS : UserControl

@@ -14,8 +14,7 @@ using WorkOrderModel = AutoScale.Model.ManualPC.WorkOrderModel;
 namespace AutoScale.Business.StationUI.OnLineManual
 {
     /// <summary>
-    /// MicroScale_2412PCMS: the fields and state the other pieces share (this piece was not in the
-    /// first commit; written from the pieces' uses, after MicroScale_2412.cs).
+    /// MicroScale_2412PCMS: the fields and state the other pieces share.
     /// </summary>
     public partial class MicroScale_2412PCMS : UserControl
     {

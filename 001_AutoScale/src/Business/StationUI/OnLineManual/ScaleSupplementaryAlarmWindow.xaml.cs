@@ -5,7 +5,6 @@ namespace AutoScale.Business.StationUI.OnLineManual
 {
     /// <summary>
     /// 秤的报警一览(MicroScale_2412PCMS 的实时报警): one line per alarm text
-    /// (not in the first commit; written from its callers)
     /// </summary>
     public partial class ScaleSupplementaryAlarmWindow : Window
     {
