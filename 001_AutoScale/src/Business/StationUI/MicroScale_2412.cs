@@ -249,6 +249,8 @@ namespace AutoScale.Business.StationUI
                 FpRealTimeWeighing = new FatekProtocol();
                 FpRealTimeWeighing.ReadSeriesDataComplete += new DeviceService.NetWork.ReceiveEvent.PLCRespondHandler(FpRealTimeWeighing_ReadSeriesDataComplete);
                 deviceService.fpRead.ReadSeriesDataComplete += new DeviceService.NetWork.ReceiveEvent.PLCRespondHandler(FpRealTimeWeighing_ReadSeriesDataComplete);
+                // A reply to the real-time read clears IsGetRTW, so GetRealTimeWeighing's loop sends the next one.
+                deviceService.fpRead.ReadSeriesDataComplete += (sender, values) => { SystemSetting.IsGetRTW = false; };
 
                 FpRealTimeMeasurement = new FatekProtocol();
                 FpRealTimeMeasurement.ReadMixedDataComplete += new DeviceService.NetWork.ReceiveEvent.PLCRespondHandler(FpRealTimeMeasurement_ReadMixedDataComplete);
