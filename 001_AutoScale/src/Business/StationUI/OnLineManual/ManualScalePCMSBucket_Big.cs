@@ -11,11 +11,6 @@ namespace AutoScale.Business.StationUI.OnLineManual
     /// </summary>
     public class ManualScalePCMSBucket_Big : ManualScalePCMSBucket
     {
-        public ManualScalePCMSBucket_Big()
-            : base()
-        {
-        }
-
         public ManualScalePCMSBucket_Big(string stationName)
             : base(stationName)
         {
