@@ -52,12 +52,15 @@ namespace AutoScale.Business.Common.SystemClass
         public static StateMachine runningState = StateMachine.Error;
 
         /// <summary>
-        /// 线上正有的报警文字; isAlarm 在有报警时为 true
+        /// 线上正有的报警文字: the texts MachineAlarm holds in ImportantAlarm; isAlarm 在有报警时为 true
         /// </summary>
-        public static System.Collections.Generic.HashSet<string> alarmHashSet = new System.Collections.Generic.HashSet<string>();
+        public static System.Collections.Generic.HashSet<string> alarmHashSet
+        {
+            get { return new System.Collections.Generic.HashSet<string>(MachineAlarm.ImportantAlarm.Values); }
+        }
         public static bool isAlarm
         {
-            get { return alarmHashSet.Count > 0; }
+            get { return MachineAlarm.ImportantAlarm.Count > 0; }
         }
 
         /// <summary>
