@@ -242,17 +242,14 @@ namespace AutoScale.Business
                 arrLog.Add(StationName + "  " + pointValue.Keys.First() + " " + (pointValue[pointValue.Keys.First()] == "0" ? "OK" : pointValue[pointValue.Keys.First()]));
                 global::Common.Log.GetIns().WriteReadmeLog(arrLog, global::Common.Log.LogType.Read);
 
-                // Marks the weighing that matches the replied address as done. A reply for an
-                // address not in listWeighings changes nothing.
+                // Marks the first unanswered write to the replied address (listFormulas) as done.
                 WeighingModel wm = listFormulas.Where(ia => ia.IO_Address == pointValue.Keys.First() && !ia.ISWeighing).FirstOrDefault();
                 // A reply to no listed write (the flags written through FpDownLoad, DownLoadComplete itself) counts for nothing.
                 if (wm == null)
                     return;
                 wm.ISWeighing = true;
 
-                // DownLoadComplete is raised only once no entry in listWeighings is still
-                // unmarked. This check runs again on every write reply, so the flag can be sent
-                // more than once.
+                // DownLoadComplete is raised once every listed write has been answered.
                 if (listFormulas.Where(iw => iw.ISWeighing == false).Count() == 0)
                 {
                     Common.SystemClass.Device df;
