@@ -540,7 +540,7 @@ namespace AutoScale.Business.CustomMachine
                     if (MessageBox.Show(Application.Current.FindResource("A0046").ToString() + "?", "", MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.No)
                         return;
 
-                    // The order to move ahead is chosen by GetSWSJumpWorkOrder for this machine;
+                    // The order to move ahead is chosen by GetSwitchWorkOrder for this machine;
                     // with no candidate the operator is told and nothing changes.
                     System.Data.DataTable dt = new AutoScale.BLL.AWS.B_WorkOrder().GetSwitchWorkOrder(int.Parse(MachineCode));
                     Int32 id = 0;

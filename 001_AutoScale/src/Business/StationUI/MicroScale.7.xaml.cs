@@ -917,7 +917,7 @@ namespace AutoScale.Business.StationUI
         {
             try
             {
-                // The delegate runs on a thread-pool task, so avo must not touch UI elements
+                // The delegate runs on a thread-pool task, so QueueChange's handlers must not touch UI elements
                 // directly. The null check is made inside the task, when the task runs, not when
                 // UpdateQueue is called.
                 Task taUpdate = new Task(delegate
@@ -928,7 +928,7 @@ namespace AutoScale.Business.StationUI
                     }
                 });
 
-                // The task is not awaited, so exceptions thrown by avo are not caught or logged
+                // The task is not awaited, so exceptions thrown by the handlers are not caught or logged
                 // here.
                 taUpdate.Start();
             }

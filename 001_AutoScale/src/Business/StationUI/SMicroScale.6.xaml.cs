@@ -830,8 +830,8 @@ namespace AutoScale.Business.StationUI
         {
             try
             {
-                // cml runs on a pool task, so the caller never waits for it. cml is read when the
-                // task runs, not when UpdateQueue is called.
+                // QueueChange runs on a pool task, so the caller never waits for it. It is read when
+                // the task runs, not when UpdateQueue is called.
                 Task tk = new Task(() =>
                 {
                     if (QueueChange != null)
