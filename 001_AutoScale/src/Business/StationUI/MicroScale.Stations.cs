@@ -68,14 +68,9 @@ namespace AutoScale.Business.StationUI
         {
             var ds = LoadDeviceXml.listDeviceServices.FirstOrDefault(s => s.listGroups != null && s.listGroups.Any(g => g.listDevices != null && g.listDevices.Contains(device)));
             if (ds == null) return;
-            using (FatekProtocol fp = new FatekProtocol())
-            {
-                fp.ReadSeriesDataComplete += (sender, values) =>
-                {
-                    lock (dicValues) dicValues[device] = values;
-                };
-                fp.ReadSeriesData(ds.IP, int.Parse(ds.Port), ds.StationNo, CommandCode.Data, device.IO_Address, device.Length);
-            }
+            Dictionary<string, string> values = ds.fpRead.Read(device.IO_Address, device.Length);
+            if (values != null)
+                lock (dicValues) dicValues[device] = values;
         }
 
         public static bool TryGetValues(Device device, out Dictionary<string, string> values)

@@ -47,18 +47,25 @@ namespace AutoScale.Business.Common.SystemClass
         /// </summary>
         public T SingleValue<T>(string Address)
         {
-            string value = null;
-            using (FatekProtocol fp = new FatekProtocol())
-            {
-                fp.ReadSeriesDataComplete += (sender, values) =>
-                {
-                    if (values.ContainsKey(Address)) value = values[Address];
-                };
-                fp.ReadSeriesData(ds.IP, int.Parse(ds.Port), ds.StationNo, CommandCode.Data, Address, 1);
-            }
+            Dictionary<string, string> values = Read(Address, 1);
+            string value = values != null && values.ContainsKey(Address) ? values[Address] : null;
             if (value == null) throw new TimeoutException(ds.Name + " " + Address);
             if (typeof(T) == typeof(bool)) return (T)(object)(value == "1");
             return (T)Convert.ChangeType(value, typeof(T));
+        }
+
+        /// <summary>
+        /// 读起于 Address 的 Length 个点, 按点位交回; 没有回覆时为 null
+        /// </summary>
+        public Dictionary<string, string> Read(string Address, int Length)
+        {
+            Dictionary<string, string> result = null;
+            using (FatekProtocol fp = new FatekProtocol())
+            {
+                fp.ReadSeriesDataComplete += (sender, values) => { result = values; };
+                fp.ReadSeriesData(ds.IP, int.Parse(ds.Port), ds.StationNo, CommandCode.Data, Address, Length);
+            }
+            return result;
         }
     }
 }
