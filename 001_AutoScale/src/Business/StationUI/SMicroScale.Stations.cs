@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Data;
 using System.IO;
 using System.Linq;
-using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Controls;
@@ -138,20 +137,13 @@ namespace AutoScale.Business.StationUI
         }
 
         /// <summary>
-        /// 明细导出: 表写成 CSV 文件
+        /// 明细导出: 表写成 dir 下的 CSV 文件(CSVFileHelper.SaveCSV)
         /// </summary>
         public class CsvExport
         {
             public void SaveDir(string dir, DataTable dt, string fileName)
             {
-                Directory.CreateDirectory(dir);
-                StringBuilder sb = new StringBuilder();
-                sb.AppendLine(string.Join(",", dt.Columns.Cast<DataColumn>().Select(c => c.ColumnName)));
-                foreach (DataRow dr in dt.Rows)
-                {
-                    sb.AppendLine(string.Join(",", dr.ItemArray.Select(v => Convert.ToString(v))));
-                }
-                File.WriteAllText(Path.Combine(dir, fileName), sb.ToString(), Encoding.UTF8);
+                new global::Common.CSVFileHelper().SaveCSV(dt, Path.Combine(dir, fileName));
             }
         }
 
