@@ -877,7 +877,7 @@ namespace CustomScale {
                         try
                         {
                             // All stock work is skipped unless the storage function is enabled,
-                            // yet the completed handler still calls qo.
+                            // yet the completed handler still raises MaterialStockChange.
                             if (systemSetting.UsingStoragefunction)
                             {
                                 // The dynamic model is created on every run. MaterialStock.GetIns

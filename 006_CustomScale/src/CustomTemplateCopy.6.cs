@@ -633,7 +633,7 @@ namespace CustomScale
             }
         }
         /// <summary>
-        /// Raises the queue change to the qq handler if one is attached; with none attached, this
+        /// Raises the queue change to the WorkOrderBatchChange handler if one is attached; with none attached, this
         /// does nothing.
         /// </summary>
         private void QueueChange(string WorkOrderNo, int Batch)

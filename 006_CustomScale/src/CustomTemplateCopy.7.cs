@@ -101,7 +101,7 @@ namespace CustomScale
                             try
                             {
                                 // An empty dictionary saves nothing, but RunWorkerCompleted still
-                                // raises qo.
+                                // raises MaterialStockChange.
                                 if (dItemValues.Count > 0)
                                 {
                                     // arrLog is a shared field that this worker thread reassigns,
@@ -154,11 +154,11 @@ namespace CustomScale
                             catch (Exception ex)
                             {
                                 // Errors inside DoWork are logged here, so RunWorkerCompleted
-                                // always runs with no error and raises qo even when saving failed.
+                                // always runs with no error and raises MaterialStockChange even when saving failed.
                                 Log.GetIns().WriteErrorLog(ex, Log.LogType.Task);
                             }
                         };
-                        // qo is raised after every save attempt, whether it succeeded, failed or
+                        // MaterialStockChange is raised after every save attempt, whether it succeeded, failed or
                         // saved nothing.
                         ThreadWeighingRecord.RunWorkerCompleted += (send, args) =>
                         {
