@@ -16,9 +16,17 @@ namespace ElmeRen.MicroScale.Business.PropertyUI.DProperty
 
         private readonly TankRecord _TankModel = new TankRecord();
 
+        /// <summary>
+        /// The manual-feed record; its scale weight is the tank's scale reading (ScaleRealValue) when it is read.
+        /// Nothing sets the tank type or the scale number (0), and its times are those of the tank's creation.
+        /// </summary>
         public TankRecord TankModel
         {
-            get { return _TankModel; }
+            get
+            {
+                _TankModel.UnitModel.Unit_ADModel.Scale_Weighing = (double)ScaleRealValue;
+                return _TankModel;
+            }
         }
 
         public class TankRecord
