@@ -93,7 +93,7 @@ namespace CustomScale
         static CustomTemplateCopy()
         {
             //把DefaultStyleKeyProperty属性指向我们现有类型这样可以保证该窗体显示时使用不是默认代码设置样式而是通过xml文件来设置的样式
-            FrameworkElement.DefaultStyleKeyProperty.OverrideMetadata(typeof(CustomTemplate), new FrameworkPropertyMetadata(typeof(CustomTemplate)));
+            FrameworkElement.DefaultStyleKeyProperty.OverrideMetadata(typeof(CustomTemplateCopy), new FrameworkPropertyMetadata(typeof(CustomTemplate)));
         }
 
         /// <summary>
