@@ -12,7 +12,10 @@ namespace AutoScale.BLL.Forms
     /// </summary>
     public class B_BatchReport
     {
-        static decimal Unit
+        /// <summary>
+        /// 显示重量相对 kg 的倍数: 1000(g), 工厂模式专机 1(kg)
+        /// </summary>
+        internal static decimal Unit
         {
             get { return global::Common.Mtd.FunctionType == 3 && global::Common.Mtd.MachineType == 99 ? 1m : 1000m; }
         }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Data.Common;
 using AutoScale.Model;
 using UserAuthority.dbHelper;
 
@@ -11,25 +12,28 @@ namespace AutoScale.BLL.Forms
     /// </summary>
     public partial class B_WorkOrder
     {
-        static decimal WeightUnit
-        {
-            get { return global::Common.Mtd.FunctionType == 3 && global::Common.Mtd.MachineType == 99 ? 1m : 1000m; }
-        }
-
         /// <summary>
         /// 工单列表(重量以 g; 工厂模式专机以 kg): 预设为未完工的全部工单; 查询时按产品(含)、工单日期区间与所选状态
         /// </summary>
         public DataTable GetWorkOrder(string ProductNo, DateTime? DateF, DateTime? DateT, List<string> States, bool isDefaultLoad)
         {
             DB db = new DB();
+            List<DbParameter> ps = new List<DbParameter>() { db.CreateParameter("@Unit", B_BatchReport.Unit), db.CreateParameter("@ProductNo", ProductNo ?? ""),
+                db.CreateParameter("@ProductLike", "%" + ProductNo + "%"), db.CreateParameter("@From", DateF ?? new DateTime(1900, 1, 1)), db.CreateParameter("@To", DateT ?? new DateTime(9999, 12, 31)) };
             string where = isDefaultLoad ? "[OrderState]<>3" : "(@ProductNo='' or [ProductNo] like @ProductLike) and [FormDate] between @From and @To";
             if (!isDefaultLoad && States != null && States.Count > 0)
-                where += " and [OrderState] in (" + string.Join(",", States.ConvertAll(s => int.Parse(s).ToString())) + ")";
+            {
+                List<string> names = new List<string>();
+                for (int i = 0; i < States.Count; i++)
+                {
+                    names.Add("@State" + i);
+                    ps.Add(db.CreateParameter("@State" + i, int.Parse(States[i])));
+                }
+                where += " and [OrderState] in (" + string.Join(",", names) + ")";
+            }
             return db.ExecuteDataTable("select [id],[WorkOrderNo],[MachineCode],[FormDate],[ProductNo],[OrderBatchNum],[TargetBatchNum],[OrderWeight]*@Unit as [OrderWeight],[FinishBatchNum],"
                 + "[FinishWeight]*@Unit as [FinishWeight],[RejectsWeight]*@Unit as [RejectsWeight],[StartTime],[FinishTime],[OrderState],[CreateTime],[UpdateTime],[MachineID] "
-                + "from [t_WorkOrder] where " + where + " order by [IsJump] desc,[Sort],[WorkOrderNo]",
-                db.CreateParameter("@Unit", WeightUnit), db.CreateParameter("@ProductNo", ProductNo ?? ""), db.CreateParameter("@ProductLike", "%" + ProductNo + "%"),
-                db.CreateParameter("@From", DateF ?? new DateTime(1900, 1, 1)), db.CreateParameter("@To", DateT ?? new DateTime(9999, 12, 31)));
+                + "from [t_WorkOrder] where " + where + " order by [IsJump] desc,[Sort],[WorkOrderNo]", ps.ToArray());
         }
 
         int State(string WorkOrderNo)
