@@ -33,7 +33,7 @@ namespace AutoScale.BLL.Manual
         /// </summary>
         public void UpdateWorkOrderState(string WorkOrderNo, int State)
         {
-            new AutoScale.BLL.ManualPC.B_WorkOrder().UpdateWorkOrderState(new AutoScale.Model.ManualPC.WorkOrderModel() { WorkOrderNo = WorkOrderNo, State = State });
+            new AutoScale.BLL.Forms.B_WorkOrder().UpdateWorkOrderState(WorkOrderNo, State);
         }
     }
 }

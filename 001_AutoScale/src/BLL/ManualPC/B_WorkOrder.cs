@@ -26,11 +26,7 @@ namespace AutoScale.BLL.ManualPC
         /// </summary>
         public void UpdateWorkOrderState(WorkOrderModel model)
         {
-            DB db = new DB();
-            DateTime now = DateTime.Now;
-            db.ExecuteNonQuery("update [t_WorkOrder] set [OrderState]=@State,[UpdateTime]=@UpdateTime,[StartTime]=case when [StartTime] is null and @State=2 then @UpdateTime else [StartTime] end,"
-                + "[FinishTime]=case when @State=3 then @UpdateTime else [FinishTime] end where [WorkOrderNo]=@WorkOrderNo",
-                db.CreateParameter("@State", model.State), db.CreateParameter("@UpdateTime", now), db.CreateParameter("@WorkOrderNo", model.WorkOrderNo));
+            new AutoScale.BLL.Forms.B_WorkOrder().UpdateWorkOrderState(model.WorkOrderNo, model.State);
         }
 
         /// <summary>
