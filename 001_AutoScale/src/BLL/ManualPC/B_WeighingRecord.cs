@@ -15,22 +15,9 @@ namespace AutoScale.BLL.ManualPC
         /// </summary>
         public void AddWeighingRecord(WorkOrderModel model)
         {
-            DB db = new DB();
-            DateTime now = DateTime.Now;
-            int sort = 0;
-            foreach (FormulaDetail f in model.listFormulaDetails)
-            {
-                sort++;
-                db.ExecuteNonQuery("insert into [t_WeighingRecord]([WorkOrderNo],[Batch],[ChannelNo],[ChannelNo_Sort],[MaterialNo],[MaterialName],[SetValue],[WeighingValue],[IsError],[IsOutside],[Barcode],[WeighingTime]) "
-                    + "values(@WorkOrderNo,@Batch,@ChannelNo,@ChannelNo_Sort,@MaterialNo,@MaterialName,@SetValue,@WeighingValue,0,1,@Barcode,@WeighingTime)",
-                    db.CreateParameter("@WorkOrderNo", model.WorkOrderNo), db.CreateParameter("@Batch", model.CurrentBatch), db.CreateParameter("@ChannelNo", f.BucketNO),
-                    db.CreateParameter("@ChannelNo_Sort", sort), db.CreateParameter("@MaterialNo", f.MaterialNO), db.CreateParameter("@MaterialName", f.MaterialName),
-                    db.CreateParameter("@SetValue", f.SetValue), db.CreateParameter("@WeighingValue", f.WeighingValue), db.CreateParameter("@Barcode", model.Barcode),
-                    db.CreateParameter("@WeighingTime", now));
-            }
-            db.ExecuteNonQuery("update [t_WorkOrder] set [FinishBatchNum]=@Batch,[FinishWeight]=[FinishWeight]+@Weight,[UpdateTime]=@UpdateTime where [WorkOrderNo]=@WorkOrderNo",
-                db.CreateParameter("@Batch", model.CurrentBatch), db.CreateParameter("@Weight", model.listFormulaDetails.Sum(f => f.WeighingValue)),
-                db.CreateParameter("@UpdateTime", now), db.CreateParameter("@WorkOrderNo", model.WorkOrderNo));
+            new AutoScale.BLL.Manual.B_WeighingRecord().AddWeighingRecord(new AutoScale.Model.WorkOrderCompletionBarcodeModel() { WorkOrderNo = model.WorkOrderNo,
+                CurrentBatch = model.CurrentBatch, Barcode = model.Barcode, listWeighingRecordModels = model.listFormulaDetails.Select(f => new AutoScale.Model.WeighingRecordModel() {
+                    ChannelNo = f.BucketNO, MaterialNo = f.MaterialNO, MaterialName = f.MaterialName, SetValue = f.SetValue, WeighingValue = f.WeighingValue }).ToList() });
         }
 
         /// <summary>
