@@ -24,9 +24,7 @@ namespace AutoScale.BLL.Forms
         /// </summary>
         public DataTable GetWorkOrderForExport(string WorkOrderNo)
         {
-            DB db = new DB();
-            return db.ExecuteDataTable("select [WorkOrderNo],[Batch],[ChannelNo],[MaterialNo],[MaterialName],[SetValue],[WeighingValue],[IsError],[IsOutside],[Barcode],[WeighingTime] from [t_WeighingRecord] "
-                + "where [WorkOrderNo]=@WorkOrderNo order by [Batch],[IsOutside],[ChannelNo_Sort]", db.CreateParameter("@WorkOrderNo", WorkOrderNo));
+            return new B_WeighingRecord().GetWorkOrderWeighingRecord(new AutoScale.Model.WorkOrderCompletionBarcodeModel() { WorkOrderNo = WorkOrderNo }).Tables[0];
         }
 
         /// <summary>
