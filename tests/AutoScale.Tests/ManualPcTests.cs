@@ -30,7 +30,7 @@ namespace AutoScale.Tests
             db.ExecuteNonQuery("delete from [t_FormulaEntry] where [MFormulaGUID]='T-PC-G'");
             db.ExecuteNonQuery("delete from [t_Parts] where [PartNo] like 'T-PC-%'");
             db.ExecuteNonQuery("delete from [t_Bucket] where [BucketNo] like 'T-PC.%'");
-            db.ExecuteNonQuery("delete from [t_AppConfig] where [ConfigKey]='AWS_T-PC'");
+            db.ExecuteNonQuery("delete from [t_BarcodeSerial] where [SerialKey]='AWS_T-PC'");
         }
 
         [Fact]

@@ -594,8 +594,8 @@ CREATE TABLE [t_WorkOrderElmeRen] (
     [RealTimeValue] DECIMAL(18,4) NULL
 );
 -- Line control of part 006 (CustomScale): real-time weighings per bucket (kg; B_WeighingRecord.AddRealTimeWeighingRecord),
--- scale checks (B_WeighingRecord.SaveScaleCheckDataToDB), label serial numbers per content and day head
--- (B_WeighingRecord.GetPrintBarcode), material barcodes scanned into a bucket (B_MainForm.AddBarcodeToBucket)
+-- scale checks (B_WeighingRecord.SaveScaleCheckDataToDB), batch barcode serial numbers per key (B_WeighingRecord.GetBarcode,
+-- empty head) and label serial numbers per content and day head (B_WeighingRecord.GetPrintBarcode), material barcodes scanned into a bucket (B_MainForm.AddBarcodeToBucket)
 CREATE TABLE [t_RealTimeWeighingRecord] (
     [WorkOrderNo] NVARCHAR(50) NULL,
     [Batch] INT NULL,
