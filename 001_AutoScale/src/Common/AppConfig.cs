@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Linq;
 using System.Windows.Forms;
 using AutoScale.BLL.Forms;
 
@@ -14,7 +15,14 @@ namespace Common
         Button btnSave = new Button();
         DataTable dt;
 
-        public AppConfig()
+        public AppConfig() : this(null)
+        {
+        }
+
+        /// <summary>
+        /// KeyPrefix 不为 null 时只列出以它开头的参数
+        /// </summary>
+        protected AppConfig(string KeyPrefix)
         {
             Text = "AppConfig";
             Width = 640;
@@ -27,6 +35,8 @@ namespace Common
             Controls.Add(dgvAppConfig);
             Controls.Add(btnSave);
             dt = new B_AppConfig().GetAppConfigList();
+            if (KeyPrefix != null)
+                foreach (DataRow dr in dt.Rows.Cast<DataRow>().Where(r => !r["ConfigKey"].ToString().StartsWith(KeyPrefix)).ToList()) dt.Rows.Remove(dr);
             dgvAppConfig.DataSource = dt;
             dgvAppConfig.DataBindingComplete += (s, e) => dgvAppConfig.Columns["ConfigKey"].ReadOnly = true;
         }

@@ -2,7 +2,6 @@ using System;
 using System.Data;
 using System.Linq;
 using System.Net.Mail;
-using System.Windows.Forms;
 using AutoScale.BLL.Forms;
 
 namespace AutoScale.Email
@@ -32,27 +31,13 @@ namespace AutoScale.Email
     /// <summary>
     /// 邮件设定: 程序参数中 Mail 开头的几项, 改值后存
     /// </summary>
-    public class frmEmailConfig : Form
+    public class frmEmailConfig : global::Common.AppConfig
     {
-        DataGridView dgvMail = new DataGridView();
-        Button btnSave = new Button();
-        DataTable dt;
-
-        public frmEmailConfig()
+        public frmEmailConfig() : base("Mail")
         {
             Text = "Email";
             Width = 480;
             Height = 260;
-            btnSave.Text = "保存";
-            btnSave.Dock = DockStyle.Bottom;
-            btnSave.Click += delegate { Validate(); new B_AppConfig().SaveAppConfig(dt); MessageBox.Show("执行成功!"); };
-            dgvMail.Dock = DockStyle.Fill;
-            dgvMail.AllowUserToAddRows = false;
-            Controls.Add(dgvMail);
-            Controls.Add(btnSave);
-            dt = new B_AppConfig().GetAppConfigList();
-            foreach (DataRow dr in dt.Select("ConfigKey not like 'Mail%'")) dt.Rows.Remove(dr);
-            dgvMail.DataSource = dt;
         }
     }
 }
