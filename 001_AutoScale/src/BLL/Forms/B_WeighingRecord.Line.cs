@@ -16,9 +16,7 @@ namespace AutoScale.BLL.Forms
         public bool AddRealTimeWeighingRecord(WeighingRecordModel model)
         {
             DB db = new DB();
-            int written = db.ExecuteNonQuery("insert into [t_RealTimeWeighingRecord]([WorkOrderNo],[Batch],[ChannelNo],[MaterialNo],[WeighingValue],[WeighingTime]) values(@WorkOrderNo,@Batch,@ChannelNo,@MaterialNo,@WeighingValue,@WeighingTime)",
-                db.CreateParameter("@WorkOrderNo", model.WorkOrderNo), db.CreateParameter("@Batch", model.Batch), db.CreateParameter("@ChannelNo", model.ChannelNo),
-                db.CreateParameter("@MaterialNo", model.MaterialNo), db.CreateParameter("@WeighingValue", model.WeighingValue), db.CreateParameter("@WeighingTime", DateTime.Now));
+            int written = InsertRealTimeWeighingRecord(db, model);
             db.ExecuteNonQuery("update [t_Bucket] set [Qty]=[Qty]-@WeighingValue,[EditTime]=@Now where [BucketNo]=@BucketNo",
                 db.CreateParameter("@WeighingValue", model.WeighingValue), db.CreateParameter("@Now", DateTime.Now), db.CreateParameter("@BucketNo", model.ChannelNo));
             return written > 0;

@@ -16,13 +16,8 @@ namespace AutoScale.BLL.Forms
         /// </summary>
         public bool WriteWeighingRecord(WeighingRecordModel m)
         {
-            DB db = new DB();
-            return db.ExecuteNonQuery("insert into [t_WeighingRecord]([WorkOrderNo],[Batch],[ChannelNo],[ChannelNo_Sort],[MaterialNo],[MaterialName],[SetValue],[WeighingValue],[IsError],[IsOutside],[Barcode],[WeighingTime]) "
-                + "values(@WorkOrderNo,@Batch,@ChannelNo,@ChannelNo_Sort,@MaterialNo,@MaterialName,@SetValue,@WeighingValue,@IsError,0,@Barcode,@WeighingTime)",
-                db.CreateParameter("@WorkOrderNo", m.WorkOrderNo), db.CreateParameter("@Batch", m.Batch), db.CreateParameter("@ChannelNo", m.ChannelNo),
-                db.CreateParameter("@ChannelNo_Sort", m.ChannelNo_Sort), db.CreateParameter("@MaterialNo", m.MaterialNo), db.CreateParameter("@MaterialName", m.MaterialName),
-                db.CreateParameter("@SetValue", m.SetValue), db.CreateParameter("@WeighingValue", m.WeighingValue), db.CreateParameter("@IsError", m.IsError),
-                db.CreateParameter("@Barcode", m.BarcodeNo), db.CreateParameter("@WeighingTime", DateTime.Now)) > 0;
+            return AddWeighingRecord(new WorkOrderCompletionBarcodeModel() { WorkOrderNo = m.WorkOrderNo, Batch = m.Batch, Barcode = m.BarcodeNo,
+                listWeighingRecordModels = new System.Collections.Generic.List<WeighingRecordModel>() { m } });
         }
 
         /// <summary>
@@ -30,8 +25,15 @@ namespace AutoScale.BLL.Forms
         /// </summary>
         public void AddOnlineManualRealTimeWeighingRecord(WeighingRecordModel model)
         {
-            DB db = new DB();
-            db.ExecuteNonQuery("insert into [t_RealTimeWeighingRecord]([WorkOrderNo],[Batch],[ChannelNo],[MaterialNo],[WeighingValue],[WeighingTime]) values(@WorkOrderNo,@Batch,@ChannelNo,@MaterialNo,@WeighingValue,@WeighingTime)",
+            InsertRealTimeWeighingRecord(new DB(), model);
+        }
+
+        /// <summary>
+        /// 一笔实时记录(t_RealTimeWeighingRecord, 时间为现在); 回传写入的行数
+        /// </summary>
+        static int InsertRealTimeWeighingRecord(DB db, WeighingRecordModel model)
+        {
+            return db.ExecuteNonQuery("insert into [t_RealTimeWeighingRecord]([WorkOrderNo],[Batch],[ChannelNo],[MaterialNo],[WeighingValue],[WeighingTime]) values(@WorkOrderNo,@Batch,@ChannelNo,@MaterialNo,@WeighingValue,@WeighingTime)",
                 db.CreateParameter("@WorkOrderNo", model.WorkOrderNo), db.CreateParameter("@Batch", model.Batch), db.CreateParameter("@ChannelNo", model.ChannelNo),
                 db.CreateParameter("@MaterialNo", model.MaterialNo), db.CreateParameter("@WeighingValue", model.WeighingValue), db.CreateParameter("@WeighingTime", DateTime.Now));
         }
