@@ -23,10 +23,7 @@ namespace AutoScale.BLL
         /// </summary>
         public void AddBarcodeToBucketForManualScale(string Barcode)
         {
-            UserAuthority.dbHelper.DB db = new UserAuthority.dbHelper.DB();
-            db.ExecuteNonQuery("insert into [t_BucketBarcode]([Barcode],[BucketNo],[Operator],[ScanTime]) values(@Barcode,@BucketNo,@Operator,@ScanTime)",
-                db.CreateParameter("@Barcode", Barcode), db.CreateParameter("@BucketNo", "MS." + Barcode.Substring(Barcode.Length - 2)),
-                db.CreateParameter("@Operator", UserAuthority.Common.Mtd.UserName), db.CreateParameter("@ScanTime", DateTime.Now));
+            AddBarcodeToBucket(Barcode, "MS.", UserAuthority.Common.Mtd.UserName);
         }
 
         /// <summary>

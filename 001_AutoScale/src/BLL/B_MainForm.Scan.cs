@@ -30,10 +30,18 @@ namespace AutoScale.BLL
         /// </summary>
         public void AddBarcodeToBucket(MaterialBarcodeModel model)
         {
+            AddBarcodeToBucket(model.Barcode, "NO.", model.op1);
+        }
+
+        /// <summary>
+        /// 条码记入料桶 BucketPrefix + 条码末两位(如 NO.01), 扫描时间为现在
+        /// </summary>
+        static void AddBarcodeToBucket(string Barcode, string BucketPrefix, string Operator)
+        {
             DB db = new DB();
             db.ExecuteNonQuery("insert into [t_BucketBarcode]([Barcode],[BucketNo],[Operator],[ScanTime]) values(@Barcode,@BucketNo,@Operator,@ScanTime)",
-                db.CreateParameter("@Barcode", model.Barcode), db.CreateParameter("@BucketNo", "NO." + model.Barcode.Substring(model.Barcode.Length - 2)),
-                db.CreateParameter("@Operator", model.op1), db.CreateParameter("@ScanTime", DateTime.Now));
+                db.CreateParameter("@Barcode", Barcode), db.CreateParameter("@BucketNo", BucketPrefix + Barcode.Substring(Barcode.Length - 2)),
+                db.CreateParameter("@Operator", Operator), db.CreateParameter("@ScanTime", DateTime.Now));
         }
     }
 }
