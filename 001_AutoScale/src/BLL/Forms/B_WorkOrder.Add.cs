@@ -41,8 +41,18 @@ namespace AutoScale.BLL.Forms
             string prefix = m.FormDate2.ToString("yyyyMMdd");
             object last = db.ExecuteScalar("select max([WorkOrderNo]) from [t_WorkOrder] where [WorkOrderNo] like @prefix", db.CreateParameter("@prefix", prefix + "%"));
             int seq = last == null || last == DBNull.Value ? 1 : int.Parse(last.ToString().Substring(8)) + 1;
-            int id = Convert.ToInt32(db.ExecuteScalar("select coalesce(max([id]),0) from [t_WorkOrder]")) + 1;
             m.WorkOrderNo = prefix + seq.ToString("000");
+            InsertWorkOrder(db, m, db.ExecuteDataTable("select [BucketNo],[MaterialNo],[MaterialWeight],[Speed2],[Speed3],[Inching],[DropDiff],[Tolerance] from [t_FormulaEntry] where [MFormulaGUID]=@GUID and [BucketNo]<>''",
+                db.CreateParameter("@GUID", m.FormulaGUID)));
+        }
+
+        /// <summary>
+        /// 写工单 m(id 接最大的号, 状态 0, 目标批次=订单批次)及其工单参数: entries 一行一料桶, 列 BucketNo, MaterialNo, MaterialWeight,
+        /// Speed2, Speed3, Inching, DropDiff, Tolerance(kg; 溜槽号取料桶号中的数字)
+        /// </summary>
+        static void InsertWorkOrder(DB db, WorkOrderModel m, DataTable entries)
+        {
+            int id = Convert.ToInt32(db.ExecuteScalar("select coalesce(max([id]),0) from [t_WorkOrder]")) + 1;
             m.id = id;
             db.ExecuteNonQuery("insert into [t_WorkOrder]([id],[WorkOrderNo],[FormulaCode],[TargetBatchNum],[FormDate],[ProductNo],[FormulaGUID],[OrderBatchNum],[OrderWeight],[MachineID],[MachineCode],[OrderState],[CreateTime],[UpdateTime]) "
                 + "values(@id,@WorkOrderNo,@ProductNo,@OrderBatchNum,@FormDate,@ProductNo,@FormulaGUID,@OrderBatchNum,@OrderWeight,@MachineID,@MachineCode,0,@Now,@Now)",
@@ -50,8 +60,6 @@ namespace AutoScale.BLL.Forms
                 db.CreateParameter("@OrderBatchNum", m.OrderBatchNum), db.CreateParameter("@FormDate", m.FormDate2), db.CreateParameter("@FormulaGUID", m.FormulaGUID),
                 db.CreateParameter("@OrderWeight", m.OrderWeight), db.CreateParameter("@MachineID", m.MachineID), db.CreateParameter("@MachineCode", m.MachineCode),
                 db.CreateParameter("@Now", DateTime.Now));
-            DataTable entries = db.ExecuteDataTable("select [BucketNo],[MaterialNo],[MaterialWeight],[Speed2],[Speed3],[Inching],[DropDiff],[Tolerance] from [t_FormulaEntry] where [MFormulaGUID]=@GUID and [BucketNo]<>''",
-                db.CreateParameter("@GUID", m.FormulaGUID));
             foreach (DataRow dr in entries.Rows)
             {
                 db.ExecuteNonQuery("insert into [t_WorkOrderParameter]([WorkOrderNo],[ChannelNo],[MaterialNo],[MaterialWeight],[Speed2],[Speed3],[Inching],[DropDiff],[Tolerance]) "

@@ -46,19 +46,15 @@ namespace AutoScale.BLL.Forms
         public void AddWorkOrders(WorkOrderModel m, List<WorkOrderModel> lines)
         {
             DB db = new DB();
-            int id = Convert.ToInt32(db.ExecuteScalar("select coalesce(max([id]),0) from [t_WorkOrder]")) + 1;
-            db.ExecuteNonQuery("insert into [t_WorkOrder]([id],[WorkOrderNo],[FormulaCode],[TargetBatchNum],[FormDate],[ProductNo],[FormulaGUID],[OrderBatchNum],[OrderWeight],[MachineID],[MachineCode],[OrderState],[CUSID],[CUSMachinePro],[CusWorkOrderNo],[CreateTime],[UpdateTime]) "
-                + "values(@id,@WorkOrderNo,@ProductNo,@OrderBatchNum,@FormDate,@ProductNo,@FormulaGUID,@OrderBatchNum,@OrderWeight,@MachineID,@MachineCode,0,@CUSID,@CUSMachinePro,@CusWorkOrderNo,@Now,@Now)",
-                db.CreateParameter("@id", id), db.CreateParameter("@WorkOrderNo", m.WorkOrderNo), db.CreateParameter("@ProductNo", m.ProductNo), db.CreateParameter("@OrderBatchNum", m.OrderBatchNum),
-                db.CreateParameter("@FormDate", m.FormDate2), db.CreateParameter("@FormulaGUID", m.FormulaGUID), db.CreateParameter("@OrderWeight", m.OrderWeight),
-                db.CreateParameter("@MachineID", m.MachineID), db.CreateParameter("@MachineCode", m.MachineCode), db.CreateParameter("@CUSID", m.CUSID),
-                db.CreateParameter("@CUSMachinePro", m.CUSMachinePro), db.CreateParameter("@CusWorkOrderNo", m.CusWorkOrderNo), db.CreateParameter("@Now", DateTime.Now));
+            DataTable entries = new DataTable();
+            foreach (string c in new[] { "BucketNo", "MaterialNo", "MaterialWeight", "Speed2", "Speed3", "Inching", "DropDiff", "Tolerance" })
+                entries.Columns.Add(c, typeof(object));
             foreach (WorkOrderModel l in lines.Where(x => x != null && !string.IsNullOrEmpty(x.BucketNo)))
-                db.ExecuteNonQuery("insert into [t_WorkOrderParameter]([WorkOrderNo],[ChannelNo],[MaterialNo],[MaterialWeight],[Speed2],[Speed3],[Inching],[DropDiff],[Tolerance]) "
-                    + "values(@WorkOrderNo,@ChannelNo,@MaterialNo,@MaterialWeight,@Speed2,@Speed3,@Inching,@DropDiff,@Tolerance)",
-                    db.CreateParameter("@WorkOrderNo", m.WorkOrderNo), db.CreateParameter("@ChannelNo", int.Parse(new string(l.BucketNo.Where(char.IsDigit).ToArray()))),
-                    db.CreateParameter("@MaterialNo", l.MaterialNo), db.CreateParameter("@MaterialWeight", l.MaterialWeight), db.CreateParameter("@Speed2", l.Speed2),
-                    db.CreateParameter("@Speed3", l.Speed3), db.CreateParameter("@Inching", l.Inching), db.CreateParameter("@DropDiff", l.DropDiff), db.CreateParameter("@Tolerance", l.Tolerance));
+                entries.Rows.Add(l.BucketNo, l.MaterialNo, l.MaterialWeight, l.Speed2, l.Speed3, l.Inching, l.DropDiff, l.Tolerance);
+            InsertWorkOrder(db, m, entries);
+            db.ExecuteNonQuery("update [t_WorkOrder] set [CUSID]=@CUSID,[CUSMachinePro]=@CUSMachinePro,[CusWorkOrderNo]=@CusWorkOrderNo where [WorkOrderNo]=@WorkOrderNo",
+                db.CreateParameter("@CUSID", m.CUSID), db.CreateParameter("@CUSMachinePro", m.CUSMachinePro), db.CreateParameter("@CusWorkOrderNo", m.CusWorkOrderNo),
+                db.CreateParameter("@WorkOrderNo", m.WorkOrderNo));
         }
     }
 }
