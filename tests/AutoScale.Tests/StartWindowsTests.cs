@@ -5,6 +5,8 @@ using System.Resources;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
+using System.Text;
+using System.Text.RegularExpressions;
 using System.IO;
 using System.Net.Sockets;
 using System.Threading;
@@ -73,6 +75,35 @@ namespace AutoScale.Tests
             b.UpdateJumpState("UW-1");
             Assert.Equal(new[] { "UW-2:0", "UW-1:0" }, queue());
             db.ExecuteNonQuery("delete from [t_WorkOrder] where [WorkOrderNo] like 'UW-%'");
+        }
+
+        [Fact]
+        public void EachLanguageMenuFindsItsDictionaryWithEveryZhCnKey()
+        {
+            // BaseWindow's M025-M028, M053, M061, M062 hand these cultures to ucMenu3._changeLanguage, which merges
+            // "Resources/Resources.{culture}.xaml"; the keys are the x:Key strings (BAML string records, 0x20).
+            Assembly exe = typeof(B_MainForm).Assembly;
+            Dictionary<string, byte[]> baml = new Dictionary<string, byte[]>();
+            using (Stream s = exe.GetManifestResourceStream(exe.GetName().Name + ".g.resources"))
+            using (ResourceReader r = new ResourceReader(s))
+                foreach (DictionaryEntry e in r)
+                {
+                    MemoryStream m = new MemoryStream();
+                    ((Stream)e.Value).CopyTo(m);
+                    baml[(string)e.Key] = m.ToArray();
+                }
+            Func<string, string[]> keys = lang =>
+            {
+                string page = "resources/resources." + lang.ToLowerInvariant() + ".baml";
+                Assert.Contains(page, baml.Keys);
+                byte[] b = baml[page];
+                return Enumerable.Range(0, b.Length - 5).Where(i => b[i] == 0x20 && b[i + 1] == b[i + 4] + 4 && i + 5 + b[i + 4] <= b.Length)
+                    .Select(i => Encoding.ASCII.GetString(b, i + 5, b[i + 4])).Where(k => Regex.IsMatch(k, @"^\w+$")).ToArray();
+            };
+            string[] zh = keys("zh-CN");
+            Assert.Contains("LoginUser", zh);
+            foreach (string lang in new[] { "zh-TW", "en-US", "id-ID", "vi-VN", "th-TH", "ko-KR", "es-ES" })
+                Assert.Equal(zh, keys(lang));
         }
     }
 }
