@@ -183,6 +183,16 @@ namespace AutoScale.Tests
             Assert.False(new B_User().Login("t_u6", "p"));
         }
 
+        /// <summary>
+        /// The program's readers of the user (Common.Mtd.UserName) get the one the login set: M058's print view names him.
+        /// </summary>
+        [Fact]
+        public void ScaleCheckPrintViewNamesTheLoggedInUser()
+        {
+            AutoScale.Forms.ReportsForms.frm_Rpt_RdlcAutoCheckScaleRecord fr = Shown(new AutoScale.Forms.ReportsForms.frm_Rpt_RdlcAutoCheckScaleRecord(new DataTable()));
+            Assert.Equal("LanteBex", Field<Microsoft.Reporting.WinForms.ReportViewer>(fr, "reportViewer1").LocalReport.Parameters["LoginUser"].Values[0]);
+        }
+
         [Fact]
         public void FingerprintFormsOpenAndReportNoReader()
         {

@@ -41,7 +41,8 @@ namespace Common
         public static decimal AutoCheckScaleTolerance;
         public static bool IsCE;
         public static bool DatabaseConnectionOK;
-        public static string UserName;
+        // 登录用户: 登录(B_User.Login)所设的 UserAuthority.Common.Mtd.UserName
+        public static string UserName { get { return UserAuthority.Common.Mtd.UserName; } }
         /// <summary>
         /// 打印 CSV 输出目录(空时为程序目录下 OutputPrintCsv, 见 ConfigJudge.GetOutputPrintCsvPath)
         /// </summary>
