@@ -1,8 +1,10 @@
 // Stand-in for the PC manual scale's weighing indicator on a serial line (the other end of the
-// port ScalePort opens): R is answered with the net weight it holds as one line "+ 012.345kg"
-// (sign, space, seven characters, unit: the frame ManualScalePCBig reads); T and Z (tare, zero)
-// make the load now on it count as zero.
+// port ScalePort opens): R is answered with the net weight it holds as one line in the frame the
+// configured scale type reads (ManualScaleConfig's fifth field): 0 (the Little scales' GetScaleWeightData,
+// value space unit) "+ 012.345 kg", 1 (the Big scales, 11 characters, weight in 2 to 8) "+ 012.345kg";
+// T and Z (tare, zero) make the load now on it count as zero.
 using System;
+using System.Configuration;
 using System.Globalization;
 using System.IO.Ports;
 using System.Threading;
@@ -13,6 +15,7 @@ namespace Stubs.Serial
     {
         public decimal Load;//秤上的毛重
         decimal zero;
+        readonly string unit = ConfigurationManager.AppSettings["ManualScaleConfig"].Split('-')[4] == "0" ? " kg" : "kg";
         SerialPort port;
 
         public ScaleStandIn(string portName)
@@ -32,7 +35,7 @@ namespace Stubs.Serial
                 catch (TimeoutException) { continue; }
                 catch (Exception) { return; }
                 decimal net = Load - zero;
-                if (c == 'R') port.Write((net < 0 ? "-" : "+") + " " + Math.Abs(net).ToString("000.000", CultureInfo.InvariantCulture) + "kg\r\n");
+                if (c == 'R') port.Write((net < 0 ? "-" : "+") + " " + Math.Abs(net).ToString("000.000", CultureInfo.InvariantCulture) + unit + "\r\n");
                 if (c == 'T' || c == 'Z') zero = Load;
             }
         }

@@ -48,6 +48,7 @@ namespace AutoScale.Tests
         /// <summary>
         /// As the PC manual scale runs it: R polls the scale, each weight line sets the stable flag
         /// (weight within the limits) and the stable-time class confirms once the flag held long enough.
+        /// The line is in the frame the shipped scale type (ManualScaleConfig 0, the Little scales) reads.
         /// </summary>
         [Fact]
         public void ScalePortReadsWeightFramesAndStableTimesConfirms()
@@ -73,12 +74,12 @@ namespace AutoScale.Tests
 
                 Assert.True(WaitFor(() => { port.SendData("R", false); Thread.Sleep(50); return confirmed != null; }, 5000));
                 Assert.Equal(true, confirmed);
-                Assert.Equal("+ 012.345kg", lines[0]);
+                Assert.Equal("+ 012.345 kg", lines[0]);
 
                 port.SendData("T", false);
                 lines.Clear();
                 Assert.True(WaitFor(() => { port.SendData("R", false); Thread.Sleep(50); return lines.Count > 0; }, 3000));
-                Assert.Equal("+ 000.000kg", lines[0]);
+                Assert.Equal("+ 000.000 kg", lines[0]);
             }
         }
 
