@@ -136,6 +136,16 @@ namespace AutoScale.Tests
             Assert.Equal("LoginFail:Hasp_NOT_FOUND;LoginFail:Hasp_NOT_FOUND;", events);
         }
 
+        /// <summary>
+        /// The program's licence allow-list (EncryptDogMtd.NBCodes) is matched against FingerPrint.GetUUID; off
+        /// Windows it gives no UUID (no file a user can set), so no entry matches and the dongle check stays.
+        /// </summary>
+        [Fact]
+        public void NoMachineUuidOffWindows()
+        {
+            Assert.Equal("", global::Common.FingerPrint.GetUUID());
+        }
+
         [Fact]
         public void NoDongleGivesNoExpiryDateNoFactoryTestAndLeavesDaysUnchanged()
         {

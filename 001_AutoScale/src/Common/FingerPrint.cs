@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Management;
 
 namespace Common
@@ -11,7 +10,7 @@ namespace Common
     {
         /// <summary>
         /// 本机 UUID（大写）：Windows 取主板 SMBIOS UUID（WMI Win32_ComputerSystemProduct）；
-        /// 其他系统取 /sys/class/dmi/id/product_uuid，不可读时取 /etc/machine-id
+        /// 其他系统为空（授权白名单 EncryptDogMtd.NBCodes 无一相符）
         /// </summary>
         public static string GetUUID()
         {
@@ -19,18 +18,6 @@ namespace Common
             if (Environment.OSVersion.Platform == PlatformID.Win32NT)
             {
                 uuid = GetWmiUUID();
-            }
-            else
-            {
-                try
-                {
-                    uuid = File.ReadAllText("/sys/class/dmi/id/product_uuid").Trim();
-                }
-                catch (Exception)
-                {
-                    //普通用户无权读取，改取 machine-id
-                    uuid = new Guid(File.ReadAllText("/etc/machine-id").Trim()).ToString();
-                }
             }
             return uuid.ToUpper();
         }
