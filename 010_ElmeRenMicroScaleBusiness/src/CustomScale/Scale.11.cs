@@ -211,8 +211,8 @@ namespace ElmeRen.MicroScale.Business.CustomScale
                 // Failure flag for the manual flow write; the catch sets it back to true.
                 isManualMeasuringFlow = false;
 
-                // The returned array has one row and, after a caught failure, may hold null
-                // entries; it is written regardless.
+                // Scale.9's ManualFlowAddress gives a row per entry, or null after a caught failure;
+                // it is written regardless.
                 var flowAd = ManualFlowAddress(dicValue, tank);
 
                 ((FatekProtocolYH)FpManualMeasuring).WriteMixedData(deviceService.IP, deviceService.Port, deviceService.StationNo, CommandCode.P03, flowAd);
@@ -228,7 +228,7 @@ namespace ElmeRen.MicroScale.Business.CustomScale
             }
         }
 
-#if SCALE11_REPEAT // not built: Scale.9's ManualFlowAddress is the copy built (this 客戶磅 body reads handles 600+n)
+#if SCALE11_REPEAT // a ManualFlowAddress of its own (one row: the point of handle 600 + key 4, value key 5); not built, Scale.9's (a row per entry) is
         /// <summary>
         /// 組合flow信號旗標(4組)
         /// 磅編號1~16,flag schidule
@@ -285,7 +285,7 @@ namespace ElmeRen.MicroScale.Business.CustomScale
                 Log.GetIns().WriteErrorLog(ex, Log.LogType.Exception);
             }
         }
-#if SCALE11_REPEAT // not built: Scale.9's ManualCalibrationAddress is the copy built
+#if SCALE11_REPEAT // a ManualCalibrationAddress of its own (rows of Interaction handles, values to one decimal); not built, Scale.9's (signal points' addresses) is
         /// <summary>
         /// 组合较秤信号旗标(4组)
         /// 磅编号1~16,(电磅编号1_P,2_P,3_P,3_F);

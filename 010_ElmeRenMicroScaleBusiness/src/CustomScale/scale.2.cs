@@ -221,7 +221,7 @@ namespace ElmeRen.MicroScale.Business.CustomScale
                 InitLoadOPCBucketWeighing();
 
                 InitLoadOPCNextMeasuringFlag();
-                InitLoadOPCMeasuringFlag(); // gMeasurement: the group MNextMeasuringFlagWrite writes (nothing started it)
+                InitLoadOPCMeasuringFlag(); // gMeasurement: the group MNextMeasuringFlagWrite writes
 
                 InitLoadOPCMeasuringBucketWeighing();
 

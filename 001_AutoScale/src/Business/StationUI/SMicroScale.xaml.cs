@@ -178,8 +178,8 @@ namespace AutoScale.Business.StationUI
         #region 依赖属性
 
         /// <summary>
-        /// This setter repeats the callback's switch. Any change to one branch must be made in both
-        /// places, or the button will differ depending on which path ran last.
+        /// The one place the state paints the start button: the property's change callback
+        /// (xStateMachine, SMicroScale.9.xaml.cs) calls this setter, so a state set through WPF paints it alike.
         /// </summary>
         public StateMachine MState
         {
