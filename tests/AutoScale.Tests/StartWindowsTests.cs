@@ -7,6 +7,8 @@ using System.Data;
 using System.Linq;
 using System.IO;
 using System.Net.Sockets;
+using System.Text;
+using System.Text.RegularExpressions;
 using System.Threading;
 using AutoScale.BLL;
 using TcpTxRx;
@@ -31,6 +33,28 @@ namespace AutoScale.Tests
             using (Stream s = exe.GetManifestResourceStream(exe.GetName().Name + ".g.resources"))
             using (ResourceReader r = new ResourceReader(s))
                 Assert.Contains(Path.ChangeExtension(startupUri, ".baml").ToLowerInvariant(), r.Cast<DictionaryEntry>().Select(e => (string)e.Key));
+        }
+
+        [Fact]
+        public void EveryPictureThePagesAndCodeNameIsAPictureInTheProgramsResources()
+        {
+            Assembly exe = typeof(B_MainForm).Assembly;
+            Dictionary<string, byte[]> res = new Dictionary<string, byte[]>();
+            using (ResourceReader r = new ResourceReader(exe.GetManifestResourceStream("AutoScale.g.resources")))
+                foreach (DictionaryEntry e in r) { MemoryStream m = new MemoryStream(); ((Stream)e.Value).CopyTo(m); res[(string)e.Key] = m.ToArray(); }
+            // The code's strings (UTF-16 at either byte alignment) resolve from the program's root, a page's from its own place.
+            Regex uri = new Regex(@"[A-Za-z0-9_./;]*Images/[A-Za-z0-9_/]+\.(png|jpg)");
+            byte[] b = File.ReadAllBytes(exe.Location);
+            List<string> named = new[] { 0, 1 }.SelectMany(o => uri.Matches(Encoding.Unicode.GetString(b, o, b.Length - o)).Cast<Match>().Select(m => Resolve("", m.Value)))
+                .Concat(res.Where(p => p.Key.EndsWith(".baml")).SelectMany(p => uri.Matches(Encoding.UTF8.GetString(p.Value)).Cast<Match>().Select(m => Resolve(p.Key, m.Value)))).Distinct().ToList();
+            Assert.Contains("images/machine/alarmlist2.png", named);
+            Assert.All(named, n => Assert.True(res.ContainsKey(n) && (res[n][0] == 0x89 && res[n][1] == (byte)'P' || res[n][0] == 0xFF && res[n][1] == 0xD8), n));
+        }
+
+        static string Resolve(string page, string u)
+        {
+            int c = u.IndexOf(";component/");
+            return new Uri(new Uri("http://program/" + page), c < 0 ? u : u.Substring(c + 10)).AbsolutePath.TrimStart('/').ToLowerInvariant();
         }
 
         [Fact]
