@@ -7,6 +7,7 @@ using System.Data;
 using System.Linq;
 using System.IO;
 using System.Net.Sockets;
+using System.Reflection.Emit;
 using System.Text;
 using System.Text.RegularExpressions;
 using System.Threading;
@@ -55,6 +56,100 @@ namespace AutoScale.Tests
         {
             int c = u.IndexOf(";component/");
             return new Uri(new Uri("http://program/" + page), c < 0 ? u : u.Substring(c + 10)).AbsolutePath.TrimStart('/').ToLowerInvariant();
+        }
+
+        /// <summary>
+        /// The run button hands its click the state BoolMultiConvertEnum folds the line's flags into
+        /// (error, pause, running, ready, auto, none); each must reach the start windows' case for it.
+        /// WPF does not load under Mono, so the converter and the windows are read as compiled.
+        /// </summary>
+        [Fact]
+        public void EachRunStateOfTheRunButtonReachesItsCaseInTheStartWindows()
+        {
+            MethodInfo convert = Compiled("CustomControl.dll", "CustomControl.UserClass.BoolMultiConvertEnum").GetMethod("Convert");
+            int state = convert.GetMethodBody().LocalVariables.First(l => l.LocalType.Name == "SRunEnum").LocalIndex;
+            List<Tuple<int, OpCode, object>> c = Il(convert);
+            int[] states = Enumerable.Range(1, c.Count - 1).Where(k => c[k].Item2.Name.StartsWith("stloc") && Num(c[k]) == state && c[k - 1].Item2.Name.StartsWith("ldc.i4"))
+                .Select(k => Num(c[k - 1])).ToArray();
+            foreach (string window in new[] { "ElmeRenMachine", "ElmeRenMachine_OPC", "ElmeRenMachine_MTBS" })
+            {
+                MethodInfo click = Compiled("AutoScale.exe", "AutoScale." + window).GetMethod("ccSRun_ccClick", BindingFlags.NonPublic | BindingFlags.Instance);
+                List<Tuple<int, OpCode, object>> il = Il(click);
+                int sw = il.FindIndex(i => i.Item2 == OpCodes.Switch);
+                int[] targets = (int[])il[sw].Item3;
+                Func<int, string> reached = v =>
+                {
+                    List<string> calls = new List<string>();
+                    for (int k = il.FindIndex(i => i.Item1 == (v < targets.Length ? targets[v] : il[sw + 1].Item1)); il[k].Item2.FlowControl != FlowControl.Branch && il[k].Item2.FlowControl != FlowControl.Return; k++)
+                    {
+                        string name = il[k].Item2.FlowControl == FlowControl.Call ? click.Module.ResolveMethod((int)il[k].Item3).Name : "";
+                        if (new[] { "ct_LicenseEvent", "ONSystemRun", "ONShowManual", "OnS_SystemRestart" }.Contains(name)) calls.Add(name);
+                        if (name == "ONS_Pause") calls.Add(name + "(" + Num(il[k - 1]) + ")");
+                    }
+                    return string.Join(" ", calls);
+                };
+                Assert.Equal(new[] { "ONShowManual", "ONS_Pause(0)", "ONS_Pause(1)", "ct_LicenseEvent ONSystemRun", "OnS_SystemRestart", "ONShowManual" },
+                    states.Skip(states.Length - 6).Select(reached).ToArray());
+            }
+        }
+
+        /// <summary>A type of the compiled program, read reflection-only against the WPF reference assemblies the build used.</summary>
+        static Type Compiled(string file, string type)
+        {
+            string refs = typeof(StartWindowsTests).Assembly.GetCustomAttributes<AssemblyMetadataAttribute>().First(a => a.Key == "FrameworkReferences").Value;
+            lock (compiled)
+            {
+                if (compiled.Count == 0)
+                    AppDomain.CurrentDomain.ReflectionOnlyAssemblyResolve += (s, e) =>
+                    {
+                        string name = new AssemblyName(e.Name).Name, local = Path.Combine(Path.GetDirectoryName(typeof(B_MainForm).Assembly.Location), name);
+                        return File.Exists(local + ".dll") ? Assembly.ReflectionOnlyLoadFrom(local + ".dll") : File.Exists(local + ".exe") ? Assembly.ReflectionOnlyLoadFrom(local + ".exe")
+                            : File.Exists(Path.Combine(refs, name + ".dll")) ? Assembly.ReflectionOnlyLoadFrom(Path.Combine(refs, name + ".dll")) : Assembly.ReflectionOnlyLoad(e.Name);
+                    };
+                if (!compiled.ContainsKey(file))
+                    compiled[file] = Assembly.ReflectionOnlyLoadFrom(Path.Combine(Path.GetDirectoryName(typeof(B_MainForm).Assembly.Location), file));
+                return compiled[file].GetType(type, true);
+            }
+        }
+        static readonly Dictionary<string, Assembly> compiled = new Dictionary<string, Assembly>();
+
+        /// <summary>The instructions of a compiled method: offset, opcode, operand (a branch's or switch's target offsets).</summary>
+        static List<Tuple<int, OpCode, object>> Il(MethodInfo m)
+        {
+            Dictionary<short, OpCode> ops = typeof(OpCodes).GetFields().Select(f => (OpCode)f.GetValue(null)).ToDictionary(o => o.Value);
+            byte[] b = m.GetMethodBody().GetILAsByteArray();
+            List<Tuple<int, OpCode, object>> il = new List<Tuple<int, OpCode, object>>();
+            for (int i = 0; i < b.Length;)
+            {
+                int at = i;
+                OpCode op = ops[b[i] == 0xFE ? unchecked((short)(0xFE00 | b[i + 1])) : b[i]];
+                i += op.Size;
+                object arg = null;
+                switch (op.OperandType)
+                {
+                    case OperandType.InlineNone: break;
+                    case OperandType.ShortInlineBrTarget: arg = i + 1 + (sbyte)b[i]; i += 1; break;
+                    case OperandType.ShortInlineI: arg = (int)(sbyte)b[i]; i += 1; break;
+                    case OperandType.ShortInlineVar: arg = (int)b[i]; i += 1; break;
+                    case OperandType.InlineVar: arg = (int)BitConverter.ToUInt16(b, i); i += 2; break;
+                    case OperandType.InlineI8: case OperandType.InlineR: i += 8; break;
+                    case OperandType.InlineBrTarget: arg = i + 4 + BitConverter.ToInt32(b, i); i += 4; break;
+                    case OperandType.InlineSwitch:
+                        int n = BitConverter.ToInt32(b, i), end = i + 4 + 4 * n;
+                        arg = Enumerable.Range(0, n).Select(k => end + BitConverter.ToInt32(b, i + 4 + 4 * k)).ToArray();
+                        i = end;
+                        break;
+                    default: arg = BitConverter.ToInt32(b, i); i += 4; break;
+                }
+                il.Add(Tuple.Create(at, op, arg));
+            }
+            return il;
+        }
+
+        /// <summary>The number an ldc.i4 / stloc instruction carries, in its operand or its name (ldc.i4.3, stloc.1).</summary>
+        static int Num(Tuple<int, OpCode, object> i)
+        {
+            return i.Item3 != null ? (int)i.Item3 : int.Parse(i.Item2.Name.Substring(i.Item2.Name.LastIndexOf('.') + 1));
         }
 
         [Fact]

@@ -43,7 +43,7 @@ namespace CustomControl.UserClass
                     }
                     else if (VisBool_3)
                     {
-                        sRun = SRunEnum.Pause;
+                        sRun = SRunEnum.Continue;
                     }
                     else if (VisBool_2)
                     {
