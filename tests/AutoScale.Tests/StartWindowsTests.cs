@@ -93,6 +93,27 @@ namespace AutoScale.Tests
             }
         }
 
+        [Theory]
+        [InlineData("ElmeRenMachine")]
+        [InlineData("ElmeRenMachine_OPC")]
+        [InlineData("ElmeRenMachine_MTBS")]
+        public void TheFunctionButtonsReachTheWindowsHandlers(string window)
+        {
+            // A control of the program's own joins its events from the page's BAML when the window loads:
+            // the page names each handler, a method of the window that fits the event.
+            Assembly exe = typeof(B_MainForm).Assembly;
+            string baml;
+            using (ResourceReader r = new ResourceReader(exe.GetManifestResourceStream("AutoScale.g.resources")))
+                baml = new StreamReader((Stream)r.Cast<DictionaryEntry>().First(e => (string)e.Key == window.ToLowerInvariant() + ".baml").Value, Encoding.UTF8).ReadToEnd();
+            Type w = Compiled("AutoScale.exe", "AutoScale." + window), fb = Compiled("AutoScale.exe", "AutoScale.UserControls.ucFuncButton");
+            foreach (string e in new[] { "ClickReset", "AutoManualMode", "FuntionButtonClick" })
+            {
+                Assert.Matches(e + @"\W{1,8}FunBtn_" + e, baml);
+                Assert.Equal(fb.GetEvent(e).EventHandlerType.GetMethod("Invoke").GetParameters().Select(p => p.ParameterType),
+                    w.GetMethod("FunBtn_" + e, BindingFlags.NonPublic | BindingFlags.Instance).GetParameters().Select(p => p.ParameterType));
+            }
+        }
+
         /// <summary>A type of the compiled program, read reflection-only against the WPF reference assemblies the build used.</summary>
         static Type Compiled(string file, string type)
         {

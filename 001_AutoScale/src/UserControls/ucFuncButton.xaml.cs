@@ -8,7 +8,8 @@ namespace AutoScale.UserControls
 {
     /// <summary>
     /// Function buttons of the line screens: skip order ("WO_Switch"), end order ("WO_Ending"),
-    /// reset and auto/manual. The DataContext is the line's auto/manual state (AutoModel); the
+    /// reset and auto/manual. The DataContext holds the line's auto/manual state (Auto of the line
+    /// windows' MachineNotify / MachineParametersNotify, AutoModel of the stations' AutoNotify); the
     /// auto/manual button shows it.
     /// </summary>
     public partial class ucFuncButton : UserControl
@@ -43,7 +44,7 @@ namespace AutoScale.UserControls
             bool login = !string.IsNullOrEmpty(UserAuthority.Common.Mtd.UserNo);
             ImgAM.IsEnabled = login;
             object dc = DataContext;
-            System.Reflection.PropertyInfo pi = dc == null ? null : dc.GetType().GetProperty("AutoModel");
+            System.Reflection.PropertyInfo pi = dc == null ? null : dc.GetType().GetProperty("Auto") ?? dc.GetType().GetProperty("AutoModel");
             if (pi != null)
                 imgAMState.Source = (bool)pi.GetValue(dc, null) ? AutoImageSource : ManualImageSource;
         }
