@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 
 namespace DeviceService.Device
 {
@@ -23,9 +24,12 @@ namespace DeviceService.Device
         public List<Group> listGroups { get; set; }
 
         /// <summary>
-        /// 输出点: 名称 → 地址
+        /// 输出点: 名称 → 地址, 即分群 "DO" 各点的 Title → IO_Address
         /// </summary>
-        public Dictionary<string, DO> DICDO { get; set; }
+        public Dictionary<string, DO> DICDO
+        {
+            get { return listGroups.Where(g => g.Name == "DO").SelectMany(g => g.listDevices).ToDictionary(d => d.Title, d => new DO { Address = d.IO_Address }); }
+        }
 
         /// <summary>
         /// 这台 PLC 的连线(IP, Port, StationNo), 交给 FatekProtocol.ConnectPLC

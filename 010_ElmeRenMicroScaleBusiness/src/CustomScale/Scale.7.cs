@@ -348,6 +348,7 @@ namespace ElmeRen.MicroScale.Business.CustomScale
                     dr["length"] = "1";
                     dt.Rows.Add(dr);
                     ds.Tables.Add(dt);
+                    FpPause.WriteSeriesData(deviceService.IP, deviceService.Port, deviceService.StationNo, CommandCode.P01, dr["addr"].ToString(), new string[] { dr["value"].ToString() });
                 });
                 t.Start();
             }
@@ -422,6 +423,7 @@ namespace ElmeRen.MicroScale.Business.CustomScale
                     dr["length"] = "1";
                     dt.Rows.Add(dr);
                     ds.Tables.Add(dt);
+                    FpAutoManual.WriteSeriesData(deviceService.IP, deviceService.Port, deviceService.StationNo, CommandCode.P01, dr["addr"].ToString(), new string[] { dr["value"].ToString() });
                 });
                 t.Start();
 
