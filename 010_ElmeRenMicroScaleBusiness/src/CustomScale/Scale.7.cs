@@ -194,7 +194,6 @@ namespace ElmeRen.MicroScale.Business.CustomScale
                         }
                         FpSystemReset.WriteMixedData(deviceService.IP, deviceService.Port, deviceService.StationNo, CommandCode.wrby_cmd_yh, WriteData);
 
-                        isPCControlReset = false;
                         arrLog = new ArrayList();
                         arrLog.Add("复归初始化所有点位结束");
                         Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.ScaleReadme, LogTypeName);
