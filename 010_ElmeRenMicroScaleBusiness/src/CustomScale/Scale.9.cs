@@ -215,8 +215,8 @@ namespace ElmeRen.MicroScale.Business.CustomScale
                                                                         deviceService.IP,
                                                                         deviceService.Port,
                                                                         deviceService.StationNo,
-                                                                        ManualMeasuringSignalGroup.listDevices.Where(n => n.MonitoringItems == ((int)ManualMeasuringSignal).ToString()).Select(addr => addr.IO_Address).ToArray(),
-                                                                        Enumerable.Repeat("1", ManualMeasuringSignalGroup.listDevices.Where(n => n.MonitoringItems == ((int)ManualMeasuringSignal).ToString()).Select(addr => addr.IO_Address).ToArray().Count()).ToArray(),
+                                                                        ManualMeasuringSignalGroup.listDevices.Where(n => n.ClientHandle == (int)ManualMeasuringSignal).Select(addr => addr.IO_Address).ToArray(),
+                                                                        Enumerable.Repeat("1", ManualMeasuringSignalGroup.listDevices.Where(n => n.ClientHandle == (int)ManualMeasuringSignal).Select(addr => addr.IO_Address).ToArray().Count()).ToArray(),
                                                                         CommandCode.WriteMultipleBits);
 
                         }
@@ -232,8 +232,8 @@ namespace ElmeRen.MicroScale.Business.CustomScale
                                                                         deviceService.IP,
                                                                         deviceService.Port,
                                                                         deviceService.StationNo,
-                                                                        ManualMeasuringSignalGroup.listDevices.Where(n => n.MonitoringItems == ((int)ManualMeasuringSignal).ToString()).Select(addr => addr.IO_Address).ToArray(),
-                                                                        Enumerable.Repeat("0", ManualMeasuringSignalGroup.listDevices.Where(n => n.MonitoringItems == ((int)ManualMeasuringSignal).ToString()).Select(addr => addr.IO_Address).ToArray().Count()).ToArray(),
+                                                                        ManualMeasuringSignalGroup.listDevices.Where(n => n.ClientHandle == (int)ManualMeasuringSignal).Select(addr => addr.IO_Address).ToArray(),
+                                                                        Enumerable.Repeat("0", ManualMeasuringSignalGroup.listDevices.Where(n => n.ClientHandle == (int)ManualMeasuringSignal).Select(addr => addr.IO_Address).ToArray().Count()).ToArray(),
                                                                         CommandCode.WriteMultipleBits);
                         }
                     }
@@ -582,7 +582,7 @@ namespace ElmeRen.MicroScale.Business.CustomScale
                 {
                     if (dicValue.Count > i)
                     {
-                        Device Device = ManualMeasuringSignalGroup.listDevices.Where(n => n.MonitoringItems == Enumerable.ElementAt(dicValue, i).Key.ToString()).FirstOrDefault();
+                        Device Device = ManualMeasuringSignalGroup.listDevices.Where(n => n.ClientHandle == Enumerable.ElementAt(dicValue, i).Key).FirstOrDefault();
                         if (Device != null)
                         {
                             Values[i, 0] = Device.IO_Address;
