@@ -65,7 +65,7 @@ namespace AutoScale.Tests
             DataRow first = bll.GetWorkOrder(0).Tables[0].Rows.Cast<DataRow>().First(r => r["WorkOrderNo"].ToString().StartsWith("LC-"));
             Assert.Equal("LC-RUN", first["WorkOrderNo"]);
             Assert.Equal("NO.03", first["ConduitNo"]);
-            Assert.Equal(2, Convert.ToInt32(first["CurrentBatch"]));
+            Assert.Equal(3, Convert.ToInt32(first["CurrentBatch"]));   // 2 batches done: the next is 3
             Assert.Equal(1.5m, Convert.ToDecimal(first["SetValue"]));
             Assert.Equal("Resin", first["MaterialName"]);
             Assert.Equal("NO.03", bll.GetWorkOrderUpdateParameter("LC-RUN").Tables[0].Rows[0]["ChannelNo"]);

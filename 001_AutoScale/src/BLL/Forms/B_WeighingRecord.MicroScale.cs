@@ -14,7 +14,7 @@ namespace AutoScale.BLL.Forms
     public partial class B_WeighingRecord
     {
         /// <summary>
-        /// 记下一批完成(工单进度)
+        /// 记下一批完成(工单进度), 工单的已完成批次 FinishBatchNum 记为该批次
         /// </summary>
         public bool AddWorkOrderPercent(WorkOrderPercentModel m)
         {
@@ -22,6 +22,8 @@ namespace AutoScale.BLL.Forms
             db.ExecuteNonQuery("insert into [t_WorkOrderPercent]([WorkOrderNo],[Batch],[IsValid],[IsStatistics],[CreateTime]) values(@WorkOrderNo,@Batch,@IsValid,@IsStatistics,@CreateTime)",
                 db.CreateParameter("@WorkOrderNo", m.WorkOrderNo), db.CreateParameter("@Batch", m.Batch), db.CreateParameter("@IsValid", m.IsValid),
                 db.CreateParameter("@IsStatistics", m.IsStatistics), db.CreateParameter("@CreateTime", DateTime.Now));
+            db.ExecuteNonQuery("update [t_WorkOrder] set [FinishBatchNum]=@Batch where [WorkOrderNo]=@WorkOrderNo",
+                db.CreateParameter("@Batch", m.Batch), db.CreateParameter("@WorkOrderNo", m.WorkOrderNo));
             return true;
         }
 

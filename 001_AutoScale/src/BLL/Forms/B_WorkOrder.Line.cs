@@ -11,7 +11,8 @@ namespace AutoScale.BLL.Forms
     {
         /// <summary>
         /// 待计量工单的各溜槽配方行(kg), 未完工(状态 1)的先续做, 其次是状态为 OrderState 的工单, 按建立时间.
-        /// 列名即 CustomScale 的 FormulaDetailModel: WorkOrderNo, ProductNo, FormulaNo, Batch, CurrentBatch, StartBatch,
+        /// 列名即 CustomScale 的 FormulaDetailModel: WorkOrderNo, ProductNo, FormulaNo, Batch, CurrentBatch 与 StartBatch(下一个要做的批次:
+        /// 已完成批次 FinishBatchNum + 1, 线上第一桶即此批次; 在此加 1, 列仍是 INT),
         /// ConduitNo/BucketNo("NO.01"), MaterialNo, MaterialName, SetValue, Speed2, Speed3, Drop, Inch, Tolerance
         /// </summary>
         public DataSet GetWorkOrder(int OrderState)
@@ -21,6 +22,11 @@ namespace AutoScale.BLL.Forms
                 + "w.[FinishBatchNum] as [StartBatch],p.[ChannelNo],p.[MaterialNo],m.[PartName] as [MaterialName],p.[MaterialWeight] as [SetValue],p.[Speed2],p.[Speed3],p.[DropDiff] as [Drop],p.[Inching] as [Inch],p.[Tolerance] "
                 + "from [t_WorkOrder] w inner join [t_WorkOrderParameter] p on p.[WorkOrderNo]=w.[WorkOrderNo] left join [t_Parts] m on m.[PartNo]=p.[MaterialNo] where w.[OrderState]=1 or w.[OrderState]=@OrderState "
                 + "order by w.[OrderState] desc,w.[CreateTime],w.[WorkOrderNo],p.[ChannelNo]", db.CreateParameter("@OrderState", OrderState));
+            foreach (DataRow dr in dt.Rows)
+            {
+                dr["CurrentBatch"] = Convert.ToInt32(dr["CurrentBatch"]) + 1;
+                dr["StartBatch"] = dr["CurrentBatch"];
+            }
             AddConduitNo(dt);
             DataSet ds = new DataSet();
             ds.Tables.Add(dt);
