@@ -1,4 +1,7 @@
+using System;
 using System.Collections.Generic;
+using System.Data;
+using System.IO;
 using System.Linq;
 using System.Threading;
 using AutoScale.BLL.Forms;
@@ -7,6 +10,7 @@ using ElmeRen.MicroScale.Business.Common.SystemManage.SystemClass;
 using ElmeRen.MicroScale.Business.Common.SystemManage.SystemEnum;
 using ElmeRen.MicroScale.Business.CustomModel;
 using ElmeRen.MicroScale.Business.CustomScale;
+using ElmeRen.MicroScale.Business.PropertyUI.DProperty;
 using Stubs.Fatek;
 using UserAuthority.dbHelper;
 using Xunit;
@@ -16,69 +20,145 @@ namespace AutoScale.Tests
     /// <summary>
     /// The ElmeRen line (CommType 0): its PLC driver Scale over the Fatek stand-in, set up from the shipped
     /// ElmeRenDeviceSettings.xml as SwitchScale/ASFAB set it up. SwitchScale itself is a WPF Control, which
-    /// Mono cannot create, so its record step is taken through the same BLL call it makes.
+    /// Mono cannot create, so its steps are taken through the same Scale and BLL calls it makes.
     /// </summary>
     public class ElmeRenLineTests
     {
-        static bool Wait(ManualResetEvent done)
+        static bool Until(Func<bool> done)
         {
-            return done.WaitOne(8000);
+            for (int i = 0; i < 80 && !done(); i++) Thread.Sleep(100);
+            return done();
+        }
+
+        /// <summary>Line 1 of the shipped device XML over the stand-in, as ASFAB creates it.</summary>
+        static Scale LineOne(FatekPlc plc)
+        {
+            DeviceService.Device.DeviceService line = LoadDeviceXml.listDeviceServices.First(d => d.LineNo == "1");
+            line.Port = plc.Port;
+            return new Scale(new SystemSetting { ScaleNum = 1, EachScaleBucketNum = 2 }, line, 1);
         }
 
         [Fact]
-        public void BatchFormulaGoesToThePlcItsWeightsComeBackAndAreRecorded()
+        public void TwoBatchOrderRunsToItsEndWithRecordsRealTimeWeighingsStockAndAlarm()
+        {
+            DB db = new DB();
+            foreach (string table in new[] { "t_WorkOrderParameter", "t_WorkOrder", "t_WeighingRecord", "t_RealTimeWeighingRecord", "t_WorkOrderPercent", "t_AlarmLog" })
+                db.ExecuteNonQuery("delete from [" + table + "] where [WorkOrderNo]='ERL-1'");
+            db.ExecuteNonQuery("delete from [t_Bucket] where [BucketNo] in ('NO.01','NO.02')");
+            db.ExecuteNonQuery("delete from [t_MachineVATParameters] where [ChannelNo]='NO.01'");
+            db.ExecuteNonQuery("insert into [t_Bucket]([BucketNo],[Qty],[PartNo],[MachineID]) values('NO.01',10,'ERL-M1','1'),('NO.02',10,'ERL-M2','1')");
+            db.ExecuteNonQuery("insert into [t_MachineVATParameters]([ChannelNo],[FirstInertia]) values('NO.01',300)");
+            db.ExecuteNonQuery("insert into [t_WorkOrder]([WorkOrderNo],[FormulaCode],[TargetBatchNum],[ProductNo],[OrderState],[CreateTime]) values('ERL-1','F1',2,'P1',0,'2000-01-01')");
+            db.ExecuteNonQuery("insert into [t_WorkOrderParameter]([WorkOrderNo],[ChannelNo],[MaterialNo],[MaterialWeight],[Tolerance]) values('ERL-1',1,'ERL-M1',0.3,0.005),('ERL-1',2,'ERL-M2',0.5,0.005)");
+            // the tank parameters SwitchScale.GetMaterialTank reads
+            DataRow tank1 = new B_MaterialAndBucket().GetMaterialBuckets(1).Tables[0].Rows.Cast<DataRow>().First(r => r["BucketNo"].ToString() == "NO.01");
+            Assert.Equal(300m, decimal.Parse(tank1["FirstInertia"].ToString()));
+            Assert.False(bool.Parse(tank1["IntelligentFlag"].ToString()));
+
+            using (FatekPlc plc = new FatekPlc(0))
+            {
+                plc.Set("M0635", "1");   // the PLC runs in auto (Handshake 35)
+                plc.Set("M0502", "1");   // bucket 1 over its tolerance (Alarm 101); the Scale reads its alarms as it loads
+                Scale scale = LineOne(plc);
+                Dictionary<int, bool> control = new Dictionary<int, bool>();
+                Dictionary<int, double> weights = null;
+                int batch = 0, asked = 0;
+                TanksNotify tanks = new TanksNotify(new MachineNotify());
+                // ASFAB's handlers, taken through the calls they make
+                scale.EControlRealValue += (flag, values) => control = values;
+                scale.EAlarmRealTime += (flag, values) =>
+                {
+                    if (values[101]) new B_Alarm().AddAlarm(new AlarmModel { AlarmCode = ((int)AlarmEnum.MeasuringSurplus).ToString(), AlarmMsg = "101", WorkOrderNo = "ERL-1" });
+                };
+                scale.EMeasuringSignalsRealTime += (flag, values) =>
+                {
+                    foreach (KeyValuePair<int, bool> v in values) ((TankNotify)tanks.GetType().GetProperty("TankNotify_NO_0" + v.Key).GetValue(tanks, null)).MeasuringFlag = v.Value;
+                };
+                tanks.MeasuringFlagChangeEvent += (measuring, bucket, obj) => { if (!measuring) scale.MMeasuringBucketWeighingRead(bucket); };
+                scale.ETankMeasuringComplete += (flag, values) =>
+                {
+                    foreach (KeyValuePair<int, double> v in values)
+                        new B_WeighingRecord().AddRealTimeWeighingRecord(new WeighingRecordModel { WorkOrderNo = "ERL-1", Batch = batch, ChannelNo = "NO.0" + v.Key, MaterialNo = "ERL-M" + v.Key, WeighingValue = (decimal)v.Value });
+                };
+                scale.EPCFormulaHandShakeOnComplete += () => scale.MFormulaWrite(new List<FormulaDetailModel>
+                {
+                    new FormulaDetailModel { ConduitSerialNo = 1, SetValue = 0.3m }, new FormulaDetailModel { ConduitSerialNo = 2, SetValue = 0.5m }
+                }, 3, 0);
+                scale.EPCFormulaWriteComplete += inFlag => { if (control[35]) scale.MGetPLCRepuestHandshakeFormulaRequestOFF(); };
+                scale.EPCDataUploadHandShakeOnComplete += () => { asked++; scale.MGetWeighing(); };
+                scale.EPCDataUploadComplete += (kind, values) => weights = values;
+                scale.InitLoad();
+                Assert.True(Until(() => control.ContainsKey(35) && control[35]));
+
+                // the formula handshake closes under auto
+                plc.Set("M0310", "1");
+                plc.Set("M0311", "1");
+                Assert.True(Until(() => plc.Get("DD00210") == "00000BB8"));
+                plc.Set("M0311", "0");
+                plc.Set("M0310", "0");
+                Assert.True(Until(() => plc.Get("M0312") == "0" && plc.Get("M0313") == "0"));
+
+                // LogicALay: the first batch takes the order's CurrentBatch, the next ones count up to Batch
+                DataRow order = new B_WorkOrder().GetWorkOrder(0).Tables[0].Rows.Cast<DataRow>().First(r => r["WorkOrderNo"].ToString() == "ERL-1");
+                int target = Convert.ToInt32(order["Batch"]);
+                for (batch = Convert.ToInt32(order["CurrentBatch"]); batch <= target; batch++)
+                {
+                    plc.Set("DD00300", batch == 1 ? "00000D7A" : "00000BB8");   // 0.345 kg, then 0.300 kg
+                    plc.Set("DD00302", "00001388");                              // 0.500 kg
+                    foreach (string flag in new[] { "M0610", "M0611" })
+                    {
+                        plc.Set(flag, "1");
+                        Assert.True(Until(() => tanks.TankNotify_NO_01.MeasuringFlag || tanks.TankNotify_NO_02.MeasuringFlag));
+                        plc.Set(flag, "0");
+                        Assert.True(Until(() => !tanks.TankNotify_NO_01.MeasuringFlag && !tanks.TankNotify_NO_02.MeasuringFlag));
+                    }
+                    weights = null;
+                    plc.Set("M0320", "1");
+                    plc.Set("M0321", "1");
+                    Assert.True(Until(() => weights != null));
+                    plc.Set("M0321", "0");
+                    plc.Set("M0320", "0");
+                    new B_WeighingRecord().AddWeighingRecord(new WorkOrderCompletionBarcodeModel
+                    {
+                        WorkOrderNo = "ERL-1", Batch = batch, Barcode = "ERL-1-" + batch,
+                        listWeighingRecordModels = weights.Select(w => new WeighingRecordModel { ChannelNo = "NO.0" + w.Key, ChannelNo_Sort = w.Key, WeighingValue = (decimal)w.Value }).ToList()
+                    });
+                    new B_WeighingRecord().AddWorkOrderPercent(new WorkOrderPercentModel { WorkOrderNo = "ERL-1", Batch = batch, IsValid = true, IsStatistics = true });
+                }
+                Assert.Equal(2, asked);
+                Assert.Equal("1,2", string.Join(",", db.ExecuteDataTable("select distinct [Batch] from [t_WeighingRecord] where [WorkOrderNo]='ERL-1' order by [Batch]").Rows.Cast<DataRow>().Select(r => r[0])));
+                Assert.Equal(2, Convert.ToInt32(db.ExecuteScalar("select [FinishBatchNum] from [t_WorkOrder] where [WorkOrderNo]='ERL-1'")));
+                Assert.True(Until(() => Convert.ToInt32(db.ExecuteScalar("select count(*) from [t_RealTimeWeighingRecord] where [WorkOrderNo]='ERL-1'")) == 4));
+                Assert.Equal(9.355m, Convert.ToDecimal(db.ExecuteScalar("select [Qty] from [t_Bucket] where [BucketNo]='NO.01'")));   // 10 - 0.345 - 0.300
+                Assert.Equal(1, Convert.ToInt32(db.ExecuteScalar("select count(*) from [t_AlarmLog] where [WorkOrderNo]='ERL-1' and [AlarmCode]='2'")));
+
+                // the completion label of the last batch, on the shipped label (ElmeRenPrintSettings.xml, Scale01)
+                string printed = Path.GetTempFileName();
+                Environment.SetEnvironmentVariable("TSCLIB_OUT", printed);
+                LoadDeviceXml.printBarcode.printCodes.ForEach(c => c.Code = "ERL-1-2");
+                LoadDeviceXml.printBarcode.TSCBarcodePrint();
+                Assert.Contains("\"ERL-1-2\"", File.ReadAllText(printed));
+                File.Delete(printed);
+            }
+        }
+
+        [Fact]
+        public void ResetTwicePauseAutoManualAndTheManualSignalReachThePlc()
         {
             using (FatekPlc plc = new FatekPlc(0))
             {
-                DeviceService.Device.DeviceService line = LoadDeviceXml.listDeviceServices.First(d => d.LineNo == "1");
-                line.Port = plc.Port;
-                Scale scale = new Scale(new SystemSetting { ScaleNum = 1, EachScaleBucketNum = 2 }, line, 1);
-                ManualResetEvent written = new ManualResetEvent(false), asked = new ManualResetEvent(false), uploaded = new ManualResetEvent(false);
-                int inFlag = 0;
-                Dictionary<int, double> weights = null;
-                scale.EPCFormulaWriteComplete += flag => { inFlag = flag; written.Set(); };
-                scale.EPCDataUploadHandShakeOnComplete += () => asked.Set();
-                scale.EPCDataUploadComplete += (kind, values) => { weights = values; uploaded.Set(); };
+                Scale scale = LineOne(plc);
+                int resets = 0;
+                scale.EControlResetCompete += () => resets++;
                 scale.InitLoad();
-
-                // bucket 2 listed first: the PLC points follow the conduit order
-                scale.MFormulaWrite(new List<FormulaDetailModel>
-                {
-                    new FormulaDetailModel { ConduitSerialNo = 2, SetValue = 0.5m, Speed2 = 0.01m },
-                    new FormulaDetailModel { ConduitSerialNo = 1, SetValue = 12.34567m, Speed2 = 0.02m, Drop = 0.003m }
-                }, 3, 0);
-                Assert.True(Wait(written));
-                Assert.Equal(3, inFlag);
-                Assert.Equal("0003", plc.Get("D00201"));
-                Assert.Equal("0001E240", plc.Get("DD00210"));   // 12.34567 kg x 10^4, floored
-                Assert.Equal("00001388", plc.Get("DD00212"));
-                Assert.Equal("000000C8", plc.Get("DD00220"));
-                Assert.Equal("0000001E", plc.Get("DD00250"));
-
-                plc.Set("DD00300", "0001E208");   // 12.34 kg
-                plc.Set("DD00302", "00001356");   // 0.495 kg
-                plc.Set("M0320", "1");            // the PLC asks for the upload (Start + Request)
-                plc.Set("M0321", "1");
-                Assert.True(Wait(asked));          // the PC answered Receive/Complete; the machine then reads
-                Assert.Equal("1", plc.Get("M0322"));
-                scale.MGetWeighing();
-                Assert.True(Wait(uploaded));
-                Assert.Equal(12.34, weights[1], 6);
-                Assert.Equal(0.495, weights[2], 6);
-
-                scale.MNextMeasuringFlagWrite(NextMeasuringEnum.DifferentFormulaIntoBarrel);
-                for (int i = 0; i < 50 && plc.Get("D00330") == "0000"; i++) Thread.Sleep(100);
-                Assert.Equal(((int)NextMeasuringEnum.DifferentFormulaIntoBarrel).ToString("X4"), plc.Get("D00330"));
-
-                DB db = new DB();
-                db.ExecuteNonQuery("delete from [t_WeighingRecord] where [WorkOrderNo] like 'ERL-%'");
-                new B_WeighingRecord().AddWeighingRecord(new WorkOrderCompletionBarcodeModel
-                {
-                    WorkOrderNo = "ERL-1", Batch = 1, Barcode = "B1",
-                    listWeighingRecordModels = weights.Select(w => new WeighingRecordModel { ChannelNo = "NO.0" + w.Key, ChannelNo_Sort = w.Key, WeighingValue = (decimal)w.Value }).ToList()
-                });
-                Assert.Equal(12.835m, System.Convert.ToDecimal(db.ExecuteScalar("select sum([WeighingValue]) from [t_WeighingRecord] where [WorkOrderNo]='ERL-1' and [Batch]=1")));
-                db.ExecuteNonQuery("delete from [t_WeighingRecord] where [WorkOrderNo] like 'ERL-%'");
+                scale.MControlReset();   // ASFAB's start-up reset
+                Assert.True(Until(() => resets == 1));
+                scale.MControlReset();   // the operator's
+                Assert.True(Until(() => resets == 2));
+                scale.MPause(true);
+                scale.MAuto_Maunal(true);
+                scale.MManualMeasuringSignalWrite(true, ManualMeasuringSignal.StartTheManualMeasurement);
+                Assert.True(Until(() => plc.Get("M0631") == "1" && plc.Get("M0635") == "1" && plc.Get("M0900") == "1"));
             }
         }
 
@@ -115,9 +195,7 @@ namespace AutoScale.Tests
             // The PLC program resets the relay it reads; ON and OFF are two relays (Interaction PCAlarm_ON/_OFF).
             using (FatekPlc plc = new FatekPlc(0))
             {
-                DeviceService.Device.DeviceService line = LoadDeviceXml.listDeviceServices.First(d => d.LineNo == "1");
-                line.Port = plc.Port;
-                Scale scale = new Scale(new SystemSetting { ScaleNum = 1, EachScaleBucketNum = 2 }, line, 1);
+                Scale scale = LineOne(plc);
                 scale.InitLoad();
                 scale.MPCAlarmWrite(true);
                 for (int i = 0; i < 50 && plc.Get("M1201") == "0"; i++) Thread.Sleep(100);
