@@ -194,7 +194,6 @@ namespace ElmeRen.MicroScale.Business.CustomScale
                         }
                         FpSystemReset.WriteMixedData(deviceService.IP, deviceService.Port, deviceService.StationNo, CommandCode.wrby_cmd_yh, WriteData);
 
-                        isPCControlReset = false;
                         arrLog = new ArrayList();
                         arrLog.Add("复归初始化所有点位结束");
                         Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.ScaleReadme, LogTypeName);
@@ -348,6 +347,7 @@ namespace ElmeRen.MicroScale.Business.CustomScale
                     dr["length"] = "1";
                     dt.Rows.Add(dr);
                     ds.Tables.Add(dt);
+                    FpPause.WriteSeriesData(deviceService.IP, deviceService.Port, deviceService.StationNo, CommandCode.P01, dr["addr"].ToString(), new string[] { dr["value"].ToString() });
                 });
                 t.Start();
             }
@@ -422,6 +422,7 @@ namespace ElmeRen.MicroScale.Business.CustomScale
                     dr["length"] = "1";
                     dt.Rows.Add(dr);
                     ds.Tables.Add(dt);
+                    FpAutoManual.WriteSeriesData(deviceService.IP, deviceService.Port, deviceService.StationNo, CommandCode.P01, dr["addr"].ToString(), new string[] { dr["value"].ToString() });
                 });
                 t.Start();
 
