@@ -2,7 +2,7 @@ namespace ElmeRen.MicroScale.Business.CustomModel
 {
     /// <summary>
     /// What the Melvirix Scale (016 Scale.2 MFormulaWrite) reads of a formula row: the bucket to
-    /// open and the scale it is weighed on; a row with neither is not sent.
+    /// open (BucketNo "NO.01" is bucket 1) and the scale it is weighed on; a row with neither is not sent.
     /// </summary>
     public partial class FormulaDetailModel
     {
@@ -11,7 +11,7 @@ namespace ElmeRen.MicroScale.Business.CustomModel
             get
             {
                 int bucket;
-                return int.TryParse(BucketNo, out bucket) ? bucket : 0;
+                return int.TryParse((BucketNo ?? "").Replace("NO.", ""), out bucket) ? bucket : 0;
             }
         }
 

@@ -24,8 +24,9 @@ namespace Melvirix.MicroScale.Business.CustomScale
     /// <summary>
     /// Turns one formula row into the register values of one point type (one value per row, as
     /// integer text; weights in g). Chosen here: BuJian = whole kg of the set value, DECIMALPART =
-    /// its g part, XiaoN = inch, DaoN = drop, BaoN = upper overproof, BUCKETOPEN = the bucket to
-    /// open, SETNO = the bucket number, IB2_Exist = the scale. RegistIndex is the row's register.
+    /// its g part, XiaoN = inch, DaoN = drop, BaoN = the upper limit (set value + tolerance) the PLC
+    /// judges overproof by, BUCKETOPEN = the bucket to open, SETNO = the bucket number, IB2_Exist =
+    /// the scale. RegistIndex is the row's register.
     /// </summary>
     internal static class ScaleFormula
     {
@@ -56,7 +57,7 @@ namespace Melvirix.MicroScale.Business.CustomScale
 
         public static List<string> TranBooleanBaoN(FormulaDetailModel item, int RegistIndex)
         {
-            return item == null ? null : One(item, item.OverproofUp * 1000);
+            return item == null ? null : One(item, item.UpperLimit * 1000);
         }
 
         public static List<string> TranBooleanOpen(FormulaDetailModel item, int RegistIndex)
