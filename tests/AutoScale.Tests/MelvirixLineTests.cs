@@ -1,13 +1,19 @@
 using System;
 using System.Collections.Generic;
+using System.Configuration;
+using System.Data;
 using System.Linq;
 using System.Threading;
+using AutoScale.BLL.Forms;
+using AutoScale.Business.PropertyUI;
+using AutoScale.Model;
 using DriverServiceEx.Device;
 using ElmeRen.MicroScale.Business.Common.SystemManage.SystemClass;
 using ElmeRen.MicroScale.Business.Common.SystemManage.SystemEnum;
 using ElmeRen.MicroScale.Business.CustomModel;
 using Melvirix.MicroScale.Business.CustomScale;
 using Melvirix.MicroScale.Business.PropertyUI.DProperty;
+using UserAuthority.dbHelper;
 using Xunit;
 using SubsystemSetting = CustomScale.Business.Common.SystemManage.SystemClass.SubsystemSetting;
 
@@ -16,9 +22,9 @@ namespace AutoScale.Tests
     /// <summary>
     /// The Melvirix line (CommType 2): its Scale over the NorteFen client, the CymeTor host and the FX3U stand-in
     /// (the host's Device\NorteFen.xml holds the line's points) on the shipped channel, wired as ASFAB wires it.
-    /// SwitchScale/ASFAB are a WPF Control, which Mono cannot create, so their step (read the weights once the
-    /// upload handshake is ON) is taken through the same call they make; the batch is recorded as on the
-    /// ElmeRen line (ElmeRenLineTests).
+    /// SwitchScale/ASFAB are a WPF Control, which Mono cannot create, so their steps (read the weights once the
+    /// upload handshake is ON, clear the PC's points once the restart handshake ends, record the batches) are
+    /// taken through the same calls they make.
     /// </summary>
     public class MelvirixLineTests : IClassFixture<DeviceServiceFixture>
     {
@@ -30,38 +36,71 @@ namespace AutoScale.Tests
         }
 
         [Fact]
-        public void BatchFormulaGoesToThePlcAndItsWeightsComeBack()
+        public void OrderSetValuesAlarmsResetAndPauseReachThePlcAndItsTwoBatchesAreRecorded()
         {
             int D = DriverTests.D, M = DriverTests.M;
-            // the shipped DeviceSettingsTest.xml, as ASFAB takes its line's channel
+            DB db = new DB();
+            foreach (string table in new[] { "t_WeighingRecord", "t_WorkOrderPercent", "t_WorkOrderParameter", "t_WorkOrder" })
+                db.ExecuteNonQuery("delete from [" + table + "] where [WorkOrderNo]='MLT-1'");
+            db.ExecuteNonQuery("insert into [t_WorkOrder]([WorkOrderNo],[FormulaCode],[TargetBatchNum],[ProductNo],[FinishBatchNum],[OrderState],[CreateTime]) values('MLT-1','F1',2,'P1',0,0,'2000-01-01')");
+            db.ExecuteNonQuery("insert into [t_WorkOrderParameter]([WorkOrderNo],[ChannelNo],[MaterialNo],[MaterialWeight],[Speed2],[Speed3],[Inching],[DropDiff],[Tolerance]) values('MLT-1',1,'M1',0.3,0,0,0,0,0.005),('MLT-1',2,'M2',1.25,0,0,0,0,0.01)");
+            // the order's rows as SwitchScale.GetWorkOrder takes them: bucket "NO.01", no scale number, upper limit = set value + tolerance
+            List<FormulaDetailModel> rows = new ConvertHelper<FormulaDetailModel>().ConvertToList(new B_WorkOrder().GetWorkOrder(0).Tables[0]).Where(r => r.WorkOrderNo == "MLT-1").ToList();
+            rows.ForEach(r => r.UpperLimit = r.SetValue + r.Tolerance);
+
+            // the shipped DeviceSettingsTest.xml and App.config's scales, as ASFAB takes its line's channel
             Channel<Group<Item>> line = SubsystemSetting.IDeviceService.ListItems.First(l => l.LineNo == "1");
             SubsystemSetting.ISubServer = f.Server;
-            Scale scale = new Scale(new SystemSetting { ScaleNum = 1, EachScaleBucketNum = 2 }, line);
-            ManualResetEvent written = new ManualResetEvent(false), uploaded = new ManualResetEvent(false);
-            int inFlag = 0;
+            Scale scale = new Scale(new SystemSetting { ScaleNum = int.Parse(ConfigurationManager.AppSettings["ScaleNum"]), EachScaleBucketNum = int.Parse(ConfigurationManager.AppSettings["EachScaleBucketNum"]) }, line);
+            ManualResetEvent written = new ManualResetEvent(false), uploaded = new ManualResetEvent(false), alarmed = new ManualResetEvent(false);
             Dictionary<int, double> weights = null;
-            scale.EPCFormulaWriteComplete += flag => { inFlag = flag; written.Set(); };
+            scale.EPCFormulaWriteComplete += flag => written.Set();
             scale.EPCDataUploadHandShakeOnComplete += () => scale.MGetWeighing();
             scale.EPCDataUploadComplete += (kind, values) => { weights = values; uploaded.Set(); };
+            scale.EAlarmRealTime += (kind, values) => { bool on; if (values.TryGetValue(101, out on) && on) alarmed.Set(); };
+            scale.ESystemRestartCompete += () => scale.MControlReset();
             scale.InitLoad();
-            Assert.True(DriverTests.Wait(() => f.Server.ExistGroup("FX3U_Formula") && f.Server.ExistGroup("FX3U_WeighingData") && f.Server.ExistGroup("FX3U_AutoNextMeasuring")), "groups");
+            Assert.True(DriverTests.Wait(() => new[] { "Formula", "WeighingData", "AutoNextMeasuring", "Alarm", "PCControlPause", "DeviceRestart" }.All(g => f.Server.ExistGroup("FX3U_" + g))), "groups");
             Thread.Sleep(500);
 
-            scale.MFormulaWrite(new List<FormulaDetailModel> { new FormulaDetailModel { BucketNo = "2", ScaleNo = 1, SetValue = 1.25m } }, 1, 0);
+            scale.MFormulaWrite(rows, 3, 0);
             Assert.True(written.WaitOne(10000), "written");
-            Assert.Equal(1, inFlag);
-            Assert.Equal(new[] { 1, 2, 1, 250 }, Enumerable.Range(300, 4).Select(a => f.Plc.Get(D, a)).ToArray());
+            // InFlag, SetNo 1-2, Kg 1-2, G 1-2, upper limit (g) 1-2
+            Assert.Equal(new[] { 3, 1, 2, 0, 1, 300, 250, 305, 1260 }, new[] { 300, 310, 311, 330, 331, 350, 351, 410, 411 }.Select(a => f.Plc.Get(D, a)).ToArray());
 
-            f.Plc.Set(D, 310, 1234);
-            f.Plc.Set(D, 311, 56);
+            // the PLC weighs 0.36 kg for 0.300 + 0.005, uploads and raises bucket 1's overproof alarm
+            f.Plc.Set(D, 430, 360);
+            f.Plc.Set(D, 431, 1250);
             f.Plc.Set(M, 310, 1);
             f.Plc.Set(M, 311, 1);
             Assert.True(uploaded.WaitOne(10000), "uploaded");
-            Assert.Equal(1, f.Plc.Get(M, 312));
-            Assert.Equal(12.34, weights[1], 6);
-            Assert.Equal(0.56, weights[2], 6);
+            Assert.Equal(0.36, weights[1], 6);
+            f.Plc.Set(M, 520, 1);
+            Assert.True(alarmed.WaitOne(10000), "overproof alarm");
+
             scale.MNextMeasuringFlagWrite(NextMeasuringEnum.DifferentFormulaIntoBarrel);
-            Assert.True(DriverTests.Wait(() => f.Plc.Get(M, 333) == 1), "next flag");
+            scale.MPause(true);
+            Assert.True(DriverTests.Wait(() => f.Plc.Get(M, 333) == 1 && f.Plc.Get(M, 350) == 1), "next flag and pause");
+            // reset as ASFAB runs it: the restart handshake (PC Start/Request, PLC Receive/Complete), then the PC's points cleared
+            scale.MSystemRestart();
+            Assert.True(DriverTests.Wait(() => f.Plc.Get(M, 340) == 1 && f.Plc.Get(M, 341) == 1), "restart asked");
+            f.Plc.Set(M, 342, 1);
+            f.Plc.Set(M, 343, 1);
+            Assert.True(DriverTests.Wait(() => f.Plc.Get(M, 341) == 0), "restart request off");
+            f.Plc.Set(M, 342, 0);
+            f.Plc.Set(M, 343, 0);
+            Assert.True(DriverTests.Wait(() => f.Plc.Get(M, 340) == 0 && f.Plc.Get(M, 333) == 0 && f.Plc.Get(M, 350) == 0), "reset");
+
+            // the batches the line records of the order it loaded (CurrentBatch up to Batch), through the calls it makes
+            B_WeighingRecord records = new B_WeighingRecord();
+            for (int batch = rows[0].CurrentBatch; batch <= rows[0].Batch; batch++)
+            {
+                records.AddWeighingRecord(new WorkOrderCompletionBarcodeModel { WorkOrderNo = "MLT-1", Batch = batch, Barcode = "MLT" + batch, listWeighingRecordModels = rows.Select(r => new WeighingRecordModel { Batch = batch, ChannelNo = r.BucketNo, WeighingValue = (decimal)weights[r.BucketOpen] }).ToList() });
+                records.AddWorkOrderPercent(new WorkOrderPercentModel { WorkOrderNo = "MLT-1", Batch = batch, IsValid = true, IsStatistics = true });
+            }
+            new B_WorkOrder().UpdateWorkOrderState("MLT-1", 3);
+            Assert.Equal(new[] { 1, 2 }, db.ExecuteDataTable("select distinct [Batch] from [t_WeighingRecord] where [WorkOrderNo]='MLT-1' order by [Batch]").Rows.Cast<DataRow>().Select(r => Convert.ToInt32(r[0])).ToArray());
+            Assert.Equal(2, Convert.ToInt32(db.ExecuteScalar("select [FinishBatchNum] from [t_WorkOrder] where [WorkOrderNo]='MLT-1'")));
         }
 
         [Fact]
