@@ -147,11 +147,13 @@ namespace Melvirix.MicroScale.Business.CustomScale {
                     global::Common.Log.GetIns().WriteReadmeLog(arrLog, global::Common.Log.LogType.General, LogTypeName);
                     return;
                 }
-                // Every point of the PCControlPause group gets value; pause ON answers under the
-                // group's TransactionID, OFF under TransactionID + 1 (ISubGroupPause_AsyncWriteComplete).
+                // The task returns at once: the pause bit is a status bit that is neither written
+                // nor acknowledged, so value is ignored and ISubGroupPause_AsyncWriteComplete is
+                // not triggered by this method.
                 Task forTask = new Task(delegate () {
                     try {
-                        ISubGroupPause.AsyncWrite(value, value ? ISubGroupPause.DeviceGroup.TransactionID : ISubGroupPause.DeviceGroup.TransactionID + 1);
+                        //此位为状态位，不写入，不反馈
+                        return;
                     } catch (Exception ex) { global::Common.Log.GetIns().WriteErrorLog(ex, global::Common.Log.LogType.Error); }
                 });
                 forTask.Start();
