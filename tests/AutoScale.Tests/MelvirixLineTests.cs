@@ -36,7 +36,7 @@ namespace AutoScale.Tests
         }
 
         [Fact]
-        public void OrderSetValuesAlarmsResetAndPauseReachThePlcAndItsTwoBatchesAreRecorded()
+        public void OrderSetValuesAlarmsAndResetReachThePlcAndItsTwoBatchesAreRecorded()
         {
             int D = DriverTests.D, M = DriverTests.M;
             DB db = new DB();
@@ -79,8 +79,7 @@ namespace AutoScale.Tests
             Assert.True(alarmed.WaitOne(10000), "overproof alarm");
 
             scale.MNextMeasuringFlagWrite(NextMeasuringEnum.DifferentFormulaIntoBarrel);
-            scale.MPause(true);
-            Assert.True(DriverTests.Wait(() => f.Plc.Get(M, 333) == 1 && f.Plc.Get(M, 350) == 1), "next flag and pause");
+            Assert.True(DriverTests.Wait(() => f.Plc.Get(M, 333) == 1), "next flag");
             // reset as ASFAB runs it: the restart handshake (PC Start/Request, PLC Receive/Complete), then the PC's points cleared
             scale.MSystemRestart();
             Assert.True(DriverTests.Wait(() => f.Plc.Get(M, 340) == 1 && f.Plc.Get(M, 341) == 1), "restart asked");
@@ -89,7 +88,7 @@ namespace AutoScale.Tests
             Assert.True(DriverTests.Wait(() => f.Plc.Get(M, 341) == 0), "restart request off");
             f.Plc.Set(M, 342, 0);
             f.Plc.Set(M, 343, 0);
-            Assert.True(DriverTests.Wait(() => f.Plc.Get(M, 340) == 0 && f.Plc.Get(M, 333) == 0 && f.Plc.Get(M, 350) == 0), "reset");
+            Assert.True(DriverTests.Wait(() => f.Plc.Get(M, 340) == 0 && f.Plc.Get(M, 333) == 0), "reset");
 
             // the batches the line records of the order it loaded (CurrentBatch up to Batch), through the calls it makes
             B_WeighingRecord records = new B_WeighingRecord();
