@@ -47,6 +47,16 @@ namespace AutoScale.Tests
             return grid.Rows.Cast<DataGridViewRow>().Single(r => r.Cells[column].Value.ToString() == value);
         }
 
+        static void Until(Func<bool> done)
+        {
+            DateTime until = DateTime.Now.AddSeconds(10);
+            while (!done() && DateTime.Now < until)
+            {
+                Application.DoEvents();
+                System.Threading.Thread.Sleep(50);
+            }
+        }
+
         [Fact]
         public void BucketStockCanOnlyBeLoweredAndTheDecreaseIsStoredInKgWithItsAdjustment()
         {
@@ -302,6 +312,42 @@ namespace AutoScale.Tests
             Field<Button>(f, "btnSave").PerformClick();
             Assert.Equal(new[] { "配方中至少包含一个微磅原料" }, boxes);
             Assert.Equal(0, Convert.ToInt32(db.ExecuteScalar("select count(*) from [t_WorkOrder] where [WorkOrderNo] like '20010204%'")));
+        }
+
+        [Fact]
+        public void ReprintFinishedOrdersAndTheBatchTraceShowWeightsInGrams()
+        {
+            DateTime day = DateTime.Today.AddHours(12);
+            db.ExecuteNonQuery("delete from [t_WorkOrder] where [WorkOrderNo]='T-WO25'");
+            db.ExecuteNonQuery("delete from [t_WeighingRecord] where [WorkOrderNo]='T-WO25'");
+            db.ExecuteNonQuery("insert into [t_WorkOrder]([id],[WorkOrderNo],[OrderWeight],[RejectsWeight],[OrderState],[FinishTime]) values(-25,'T-WO25',1.1,0.05,3,@t)", db.CreateParameter("@t", day));
+            db.ExecuteNonQuery("insert into [t_WeighingRecord]([WorkOrderNo],[Batch],[ChannelNo],[ChannelNo_Sort],[MaterialNo],[WeighingValue],[IsOutside],[Barcode],[WeighingTime]) "
+                + "values('T-WO25',1,'NO.02',2,'T-M1',0.3515,0,'T-BC25',@t),('T-WO25',1,'NO.03',3,'T-M2',0.211,0,'T-BC25',@t)", db.CreateParameter("@t", day));
+            Form[] forms = { new frm_PrintBarcode(), new frm_FinishWorkOrder(), new frm_Rpt_BatchReport() };
+            foreach (Form f in forms)
+            {
+                Shown(f);
+                // the query the quick date range starts on opening (M056's runs in the background)
+                Until(() => Field<Button>(f, "btnQuery").Enabled);
+                Field<DateTimePicker>(f, "dtpFrom").Value = day.Date;
+                Field<DateTimePicker>(f, "dtpTo").Value = day.Date.AddDays(1).AddSeconds(-1);
+                Call(f, "btnQuery_Click", null, EventArgs.Empty);
+            }
+            DataGridView reprint = Field<DataGridView>(forms[0], "dgvWeighing");
+            // M056 queries in the background
+            Until(() => reprint.Rows.Cast<DataGridViewRow>().Any(r => Convert.ToString(r.Cells["Barcode"].Value) == "T-BC25"));
+            Assert.Equal(562.5m, Convert.ToDecimal(Row(reprint, "Barcode", "T-BC25").Cells["BatchWeight"].Value));
+            DataGridViewRow finished = Row(Field<DataGridView>(forms[1], "dgvWo"), "WorkOrderNo", "T-WO25");
+            Assert.Equal(new[] { 1100m, 50m }, new[] { "OrderWeight", "RejectsWeight" }.Select(c => Convert.ToDecimal(finished.Cells[c].Value)));
+
+            DataGridView orders = Field<DataGridView>(forms[2], "dgvWO");
+            orders.ClearSelection();
+            Row(orders, "WorkOrderNo", "T-WO25").Selected = true;
+            Call(forms[2], "dgvWO_SelectionChanged", null, EventArgs.Empty);
+            Field<DataGridView>(forms[2], "dgvBatch").Rows[0].Selected = true;
+            Call(forms[2], "dgvBatch_SelectionChanged", null, EventArgs.Empty);
+            Assert.Equal(new[] { 351.5m, 211m }, Field<DataGridView>(forms[2], "dgvTrace").Rows.Cast<DataGridViewRow>().Select(r => Convert.ToDecimal(r.Cells["WeighingValue2"].Value)));
+            Assert.Empty(boxes);
         }
 
         [Fact]

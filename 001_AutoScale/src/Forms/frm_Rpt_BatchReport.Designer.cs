@@ -703,7 +703,7 @@ namespace AutoScale.Forms
 			this.WeighingValue2.DataPropertyName = "WeighingValue";
 			dataGridViewCellStyle8.Format = "N1";
 			this.WeighingValue2.DefaultCellStyle = dataGridViewCellStyle8;
-			this.WeighingValue2.HeaderText = "重量(kg)";
+			this.WeighingValue2.HeaderText = "重量(g)";
 			this.WeighingValue2.Name = "WeighingValue2";
 			this.WeighingValue2.ReadOnly = true;
 			// 

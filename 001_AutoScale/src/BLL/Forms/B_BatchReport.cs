@@ -8,7 +8,7 @@ namespace AutoScale.BLL.Forms
 {
     /// <summary>
     /// 批次报表(frm_Rpt_BatchReport): 区间内有称量的工单, 其完工批次, 一批次的称量、报警、原料追溯与工单配方.
-    /// 重量以 g(工厂模式专机 FunctionType 3 / MachineType 99 以 kg); 原料追溯以 kg
+    /// 重量以 g(工厂模式专机 FunctionType 3 / MachineType 99 以 kg)
     /// </summary>
     public class B_BatchReport
     {
@@ -81,14 +81,14 @@ namespace AutoScale.BLL.Forms
         }
 
         /// <summary>
-        /// 原料追溯(kg): 该批各桶称量前最后扫入该桶的原料条码 MaterialNo, PartName, WeighingValue, Barcode, UnitBarcodeWeight, op1(入料人员), CreateTime(入料时间), ExpirationDate(入料时间加原料的有效天数)
+        /// 原料追溯: 该批各桶称量前最后扫入该桶的原料条码 MaterialNo, PartName, WeighingValue, Barcode, UnitBarcodeWeight, op1(入料人员), CreateTime(入料时间), ExpirationDate(入料时间加原料的有效天数)
         /// </summary>
         public DataTable GetTraceData(ReportsModel model)
         {
             DB db = new DB();
-            DataTable rec = db.ExecuteDataTable("select r.[MaterialNo],coalesce(p.[PartName],r.[MaterialName]) as [PartName],r.[WeighingValue],r.[ChannelNo],r.[WeighingTime],p.[UnitBarcodeWeight],p.[UsefulLife] "
+            DataTable rec = db.ExecuteDataTable("select r.[MaterialNo],coalesce(p.[PartName],r.[MaterialName]) as [PartName],r.[WeighingValue]*@Unit as [WeighingValue],r.[ChannelNo],r.[WeighingTime],p.[UnitBarcodeWeight],p.[UsefulLife] "
                 + "from [t_WeighingRecord] r left join [t_Parts] p on p.[PartNo]=r.[MaterialNo] where r.[WorkOrderNo]=@WorkOrderNo and r.[Batch]=@Batch and r.[IsOutside]=0 order by r.[ChannelNo_Sort]",
-                db.CreateParameter("@WorkOrderNo", model.WorkOrderNo), db.CreateParameter("@Batch", model.Batch));
+                db.CreateParameter("@Unit", Unit), db.CreateParameter("@WorkOrderNo", model.WorkOrderNo), db.CreateParameter("@Batch", model.Batch));
             DataTable dt = new DataTable();
             foreach (string c in new[] { "MaterialNo", "PartName", "WeighingValue", "Barcode", "UnitBarcodeWeight", "op1", "CreateTime", "ExpirationDate" })
                 dt.Columns.Add(c, c == "CreateTime" || c == "ExpirationDate" ? typeof(DateTime) : typeof(object));

@@ -18,7 +18,7 @@ namespace AutoScale.BLL.Forms
             DB db = new DB();
             return db.ExecuteDataTable(select + BatchFrom + tail, db.CreateParameter("@From", From), db.CreateParameter("@To", To),
                 db.CreateParameter("@WorkOrderNo", WorkOrderNo ?? ""), db.CreateParameter("@WorkOrderLike", "%" + WorkOrderNo + "%"),
-                db.CreateParameter("@FormulaCode", FormulaCode ?? ""), db.CreateParameter("@FormulaLike", "%" + FormulaCode + "%"));
+                db.CreateParameter("@FormulaCode", FormulaCode ?? ""), db.CreateParameter("@FormulaLike", "%" + FormulaCode + "%"), db.CreateParameter("@Unit", B_BatchReport.Unit));
         }
 
         /// <summary>
@@ -67,11 +67,11 @@ namespace AutoScale.BLL.Forms
         }
 
         /// <summary>
-        /// 条码补印: 区间内称过的批次(一批一条码) WorkOrderNo, Batch, FormulaNo, FormulaName, BatchWeight(kg), WeighingTime, Barcode, ProductNo
+        /// 条码补印: 区间内称过的批次(一批一条码) WorkOrderNo, Batch, FormulaNo, FormulaName, BatchWeight(g, 见 B_BatchReport.Unit), WeighingTime, Barcode, ProductNo
         /// </summary>
         public DataTable GetPrintBarcode(string WorkOrderNo, DateTime? From, DateTime? To, string FormulaCode)
         {
-            return Query("select r.[WorkOrderNo],r.[Batch],f.[FormulaCode] as [FormulaNo],f.[FormulaName],sum(r.[WeighingValue]) as [BatchWeight],max(r.[WeighingTime]) as [WeighingTime],r.[Barcode],w.[ProductNo]",
+            return Query("select r.[WorkOrderNo],r.[Batch],f.[FormulaCode] as [FormulaNo],f.[FormulaName],sum(r.[WeighingValue])*@Unit as [BatchWeight],max(r.[WeighingTime]) as [WeighingTime],r.[Barcode],w.[ProductNo]",
                 "group by r.[WorkOrderNo],r.[Batch],f.[FormulaCode],f.[FormulaName],r.[Barcode],w.[ProductNo] order by r.[WorkOrderNo],r.[Batch]",
                 WorkOrderNo, From ?? new DateTime(1900, 1, 1), To ?? new DateTime(9999, 12, 31), FormulaCode);
         }

@@ -10,13 +10,13 @@ namespace AutoScale.BLL.Forms
     public partial class B_WorkOrder
     {
         /// <summary>
-        /// 区间内完工(OrderState 3)的工单: id, WorkOrderNo, ProductNo, TargetBatchNum, FinishBatchNum, OrderWeight, RejectsWeight(kg)
+        /// 区间内完工(OrderState 3)的工单: id, WorkOrderNo, ProductNo, TargetBatchNum, FinishBatchNum, OrderWeight, RejectsWeight(g, 见 B_BatchReport.Unit)
         /// </summary>
         public DataTable GetFinishedWorkOrder(DateTime From, DateTime To)
         {
             DB db = new DB();
-            return db.ExecuteDataTable("select [id],[WorkOrderNo],[ProductNo],[TargetBatchNum],[FinishBatchNum],[OrderWeight],[RejectsWeight] from [t_WorkOrder] "
-                + "where [OrderState]=3 and [FinishTime] between @From and @To order by [FinishTime]", db.CreateParameter("@From", From), db.CreateParameter("@To", To));
+            return db.ExecuteDataTable("select [id],[WorkOrderNo],[ProductNo],[TargetBatchNum],[FinishBatchNum],[OrderWeight]*@Unit as [OrderWeight],[RejectsWeight]*@Unit as [RejectsWeight] from [t_WorkOrder] "
+                + "where [OrderState]=3 and [FinishTime] between @From and @To order by [FinishTime]", db.CreateParameter("@Unit", B_BatchReport.Unit), db.CreateParameter("@From", From), db.CreateParameter("@To", To));
         }
 
         /// <summary>
