@@ -351,6 +351,20 @@ namespace AutoScale.Tests
         }
 
         [Fact]
+        public void WeighingRecordReportOpensOnTodayFromTheFirstQuickDateRange()
+        {
+            db.ExecuteNonQuery("delete from [t_WeighingRecord] where [WorkOrderNo]='T-WO26'");
+            db.ExecuteNonQuery("insert into [t_WeighingRecord]([WorkOrderNo],[Batch],[ChannelNo],[ChannelNo_Sort],[MaterialNo],[WeighingValue],[IsOutside],[WeighingTime]) values('T-WO26',1,'NO.02',2,'T-M1',0.3,0,@t)",
+                db.CreateParameter("@t", DateTime.Today.AddHours(12)));
+            frm_Rpt_WeighingRecord f = Shown(new frm_Rpt_WeighingRecord());
+            DataGridView grid = Field<DataGridView>(f, "dgvWeighing");
+            Until(() => grid.Rows.Count > 0);
+            Assert.Equal(new[] { "1:今天", "3:近3天", "7:近7天", "30:近30天" }, ((DataTable)Field<ComboBox>(f, "cbDateRange").DataSource).Rows.Cast<DataRow>().Select(r => r["WordCode"] + ":" + r["WordName"]));
+            Row(grid, "WorkOrderNo", "T-WO26");
+            Assert.Empty(boxes);
+        }
+
+        [Fact]
         public void ShiftWithItsTimeSpanIsAddedAnOverlappingSpanIsRefusedAndTheDefaultIsSet()
         {
             DataTable old = db.ExecuteDataTable("select [Guid] from [t_Shifts] where [ShiftNo]='T-S1'");

@@ -182,6 +182,8 @@ namespace AutoScale.Tests
         {
             WeighedOrder();
             frm_PrintBarcode f = Shown(new frm_PrintBarcode());
+            // the query of the first quick date range (in the background)
+            Until(() => Field<Button>(f, "btnQuery").Enabled);
             Range(f);
             Click(f, "btnQuery_Click");
             DataGridView grid = Field<DataGridView>(f, "dgvWeighing");

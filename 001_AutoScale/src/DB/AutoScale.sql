@@ -534,7 +534,12 @@ CREATE TABLE [t_Words] (
 );
 INSERT INTO [t_Words] ([WordType], [WordClass], [WordCode], [LanguageCode], [WordName], [SortNo]) VALUES
 ('Units', 3, 'kg', 'zh-CN', N'kg', 1), ('Units', 3, 'g', 'zh-CN', N'g', 2),
-('Units', 3, 'kg', 'en-US', N'kg', 1), ('Units', 3, 'g', 'en-US', N'g', 2);
+('Units', 3, 'kg', 'en-US', N'kg', 1), ('Units', 3, 'g', 'en-US', N'g', 2),
+-- the quick date ranges of M011, M013, M040, M056: WordCode = the days up to today
+('DateRange', 3, '1', 'zh-CN', N'今天', 1), ('DateRange', 3, '3', 'zh-CN', N'近3天', 2),
+('DateRange', 3, '7', 'zh-CN', N'近7天', 3), ('DateRange', 3, '30', 'zh-CN', N'近30天', 4),
+('DateRange', 3, '1', 'en-US', N'Today', 1), ('DateRange', 3, '3', 'en-US', N'Last 3 days', 2),
+('DateRange', 3, '7', 'en-US', N'Last 7 days', 3), ('DateRange', 3, '30', 'en-US', N'Last 30 days', 4);
 -- Shifts and their time spans (times "HH:mm" and minutes from 0:00, +1440 on the next day): AutoScale.BLL.Forms.B_Shifts
 CREATE TABLE [t_Shifts] (
     [Guid] NVARCHAR(50) NOT NULL PRIMARY KEY,
