@@ -365,6 +365,25 @@ namespace AutoScale.Tests
         }
 
         [Fact]
+        public void AutomaticScaleCheckListsEachScaleWithItsToleranceAndWhetherItIsWithin()
+        {
+            db.ExecuteNonQuery("delete from [t_AutoCheckScaleRecord] where [ScaleNo] in ('91','92')");
+            // a run as MMScale.RecordCalibrationData hands it to SwitchScale's SaveAutoCheckDataToDB (kg)
+            new AutoScale.BLL.Forms.B_WeighingRecord().SaveAutoCheckScaleRecord(new List<AutoCalibrateScaleModel>
+            {
+                new AutoCalibrateScaleModel { ScaleNo = 91, StandardValue = 0.5m, RealValue = 0.501m, Tolerance = 0.002m, StartTime = DateTime.Now, EndTime = DateTime.Now },
+                new AutoCalibrateScaleModel { ScaleNo = 92, StandardValue = 0.5m, RealValue = 0.4975m, Tolerance = 0.002m, StartTime = DateTime.Now, EndTime = DateTime.Now }
+            });
+            DataGridView grid = Field<DataGridView>(Shown(new frm_Rpt_AutoCheckScaleRecord()), "dgvReport");
+            foreach (string[] scale in new[] { new[] { "91", "True" }, new[] { "92", "False" } })
+            {
+                DataGridViewRow row = Row(grid, "ScaleNo", scale[0]);
+                Assert.Equal(0.002m, Convert.ToDecimal(row.Cells["Tolerance"].Value));
+                Assert.Equal(bool.Parse(scale[1]), Convert.ToBoolean(row.Cells["IsOK"].Value));
+            }
+        }
+
+        [Fact]
         public void ShiftWithItsTimeSpanIsAddedAnOverlappingSpanIsRefusedAndTheDefaultIsSet()
         {
             DataTable old = db.ExecuteDataTable("select [Guid] from [t_Shifts] where [ShiftNo]='T-S1'");

@@ -9,6 +9,8 @@ namespace AutoScale.Model
         public int ScaleNo { get; set; }
         public decimal StandardValue { get; set; }
         public decimal RealValue { get; set; }
+        /// <summary>allowed deviation of RealValue from StandardValue</summary>
+        public decimal Tolerance { get; set; }
         public System.DateTime StartTime { get; set; }
         public System.DateTime EndTime { get; set; }
     }

@@ -257,7 +257,8 @@ namespace ElmeRen.MicroScale.Business.SystemConfig
         }
 
         /// <summary>
-        /// 较秤读数: one row per scale; when every scale has answered the run is saved at once.
+        /// 较秤读数: one row per scale (kg: the reading against the check weight and its tolerance, typed in g
+        /// as for RecordData); when every scale has answered the run is saved at once.
         /// </summary>
         public void RecordCalibrationData(int ScaleNo, decimal ScaleValue)
         {
@@ -265,9 +266,10 @@ namespace ElmeRen.MicroScale.Business.SystemConfig
             {
                 Dispatcher.Invoke(new Action(() =>
                 {
-                    decimal standard;
+                    decimal standard, tolerance;
                     decimal.TryParse(tbBucketWeight.Text.Trim(), out standard);
-                    listCalibration.Add(new AutoCalibrateScaleModel { ScaleNo = ScaleNo, StandardValue = standard, RealValue = ScaleValue, StartTime = CalibrationStartTime, EndTime = DateTime.Now });
+                    decimal.TryParse(tbBucketTolerance.Text.Trim(), out tolerance);
+                    listCalibration.Add(new AutoCalibrateScaleModel { ScaleNo = ScaleNo, StandardValue = standard / 1000, RealValue = ScaleValue, Tolerance = tolerance / 1000, StartTime = CalibrationStartTime, EndTime = DateTime.Now });
                     lbRecords.Items.Add(string.Format("{0}  {1}", ScaleNo, ScaleValue));
                     if (listCalibration.Count == ScaleTotal)
                     {

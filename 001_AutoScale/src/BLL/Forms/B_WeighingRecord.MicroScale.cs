@@ -79,17 +79,17 @@ namespace AutoScale.BLL.Forms
         }
 
         /// <summary>
-        /// 自动校秤记录
+        /// 自动校秤记录: IsOK 为实重与标准重之差不超过允差
         /// </summary>
         public void SaveAutoCheckScaleRecord(List<AutoCalibrateScaleModel> list)
         {
             DB db = new DB();
             foreach (AutoCalibrateScaleModel m in list)
             {
-                db.ExecuteNonQuery("insert into [t_AutoCheckScaleRecord]([ScaleNo],[StandardValue],[RealValue],[Tolerance],[CheckTime]) values(@ScaleNo,@StandardValue,@RealValue,@Tolerance,@CheckTime)",
+                db.ExecuteNonQuery("insert into [t_AutoCheckScaleRecord]([ScaleNo],[StandardValue],[RealValue],[Tolerance],[IsOK],[CheckTime]) values(@ScaleNo,@StandardValue,@RealValue,@Tolerance,@IsOK,@CheckTime)",
                     db.CreateParameter("@ScaleNo", m.ScaleNo.ToString()), db.CreateParameter("@StandardValue", m.StandardValue),
-                    db.CreateParameter("@RealValue", m.RealValue), db.CreateParameter("@Tolerance", m.RealValue - m.StandardValue),
-                    db.CreateParameter("@CheckTime", m.EndTime));
+                    db.CreateParameter("@RealValue", m.RealValue), db.CreateParameter("@Tolerance", m.Tolerance),
+                    db.CreateParameter("@IsOK", Math.Abs(m.RealValue - m.StandardValue) <= m.Tolerance), db.CreateParameter("@CheckTime", m.EndTime));
             }
         }
     }
