@@ -384,6 +384,37 @@ namespace AutoScale.Tests
         }
 
         [Fact]
+        public void EachMesUploadOfAFinishedBatchIsListedInTheInterfaceLogWithItsAnswer()
+        {
+            db.ExecuteNonQuery("delete from [t_MFG_InterfaceLog] where [WorkOrderNo]='T-WO27'");
+            db.ExecuteNonQuery("delete from [t_WeighingRecord] where [WorkOrderNo]='T-WO27'");
+            db.ExecuteNonQuery("insert into [t_WeighingRecord]([WorkOrderNo],[Batch],[ChannelNo],[ChannelNo_Sort],[MaterialNo],[WeighingValue],[IsOutside],[WeighingTime]) values('T-WO27',1,'NO.02',2,'T-M1',0.3,0,@t)",
+                db.CreateParameter("@t", DateTime.Now));
+            string store = MEGAMESAPI.MES.StorePath;
+            Func<int> logged = () => Convert.ToInt32(db.ExecuteScalar("select count(*) from [t_MFG_InterfaceLog] where [WorkOrderNo]='T-WO27'"));
+            try
+            {
+                // a store the MES stand-in cannot read: the first upload fails
+                System.IO.File.WriteAllText(store, "no data set");
+                new Class1().MicroScale_BatchComplete("T-WO27", 1);
+                Until(() => logged() == 1);
+                System.IO.File.Delete(store);
+                new Class1().MicroScale_BatchComplete("T-WO27", 1);
+                Until(() => logged() == 2);
+            }
+            finally
+            {
+                System.IO.File.Delete(store);
+            }
+            DataGridViewRow[] rows = Field<DataGridView>(Shown(new frm_MFG_InterfaceLog()), "dgvReport").Rows.Cast<DataGridViewRow>()
+                .Where(r => Convert.ToString(r.Cells["WorkOrderNo"].Value) == "T-WO27").ToArray();
+            Assert.Equal(new[] { "uploadRecord:False:T-WO27/1: T-M1=0.3000", "uploadRecord:True:T-WO27/1: T-M1=0.3000" },
+                rows.Select(r => r.Cells["InterfaceName"].Value + ":" + Convert.ToBoolean(r.Cells["IsSuccess"].Value) + ":" + r.Cells["RequestData"].Value));
+            Assert.NotEmpty(rows[0].Cells["ResponseData"].Value.ToString());
+            Assert.Empty(rows[1].Cells["ResponseData"].Value.ToString());
+        }
+
+        [Fact]
         public void ShiftWithItsTimeSpanIsAddedAnOverlappingSpanIsRefusedAndTheDefaultIsSet()
         {
             DataTable old = db.ExecuteDataTable("select [Guid] from [t_Shifts] where [ShiftNo]='T-S1'");
