@@ -317,7 +317,7 @@ namespace AutoScale.Tests
         [Fact]
         public void ReprintFinishedOrdersAndTheBatchTraceShowWeightsInGrams()
         {
-            DateTime day = DateTime.Today.AddHours(12);
+            DateTime day = new DateTime(2001, 5, 6, 9, 0, 0);
             db.ExecuteNonQuery("delete from [t_WorkOrder] where [WorkOrderNo]='T-WO25'");
             db.ExecuteNonQuery("delete from [t_WeighingRecord] where [WorkOrderNo]='T-WO25'");
             db.ExecuteNonQuery("insert into [t_WorkOrder]([id],[WorkOrderNo],[OrderWeight],[RejectsWeight],[OrderState],[FinishTime]) values(-25,'T-WO25',1.1,0.05,3,@t)", db.CreateParameter("@t", day));
@@ -327,16 +327,14 @@ namespace AutoScale.Tests
             foreach (Form f in forms)
             {
                 Shown(f);
-                // the query the quick date range starts on opening (M056's runs in the background)
+                // M056 queries in the background: the query of the first quick date range, then this one
                 Until(() => Field<Button>(f, "btnQuery").Enabled);
                 Field<DateTimePicker>(f, "dtpFrom").Value = day.Date;
                 Field<DateTimePicker>(f, "dtpTo").Value = day.Date.AddDays(1).AddSeconds(-1);
                 Call(f, "btnQuery_Click", null, EventArgs.Empty);
+                Until(() => Field<Button>(f, "btnQuery").Enabled);
             }
-            DataGridView reprint = Field<DataGridView>(forms[0], "dgvWeighing");
-            // M056 queries in the background
-            Until(() => reprint.Rows.Cast<DataGridViewRow>().Any(r => Convert.ToString(r.Cells["Barcode"].Value) == "T-BC25"));
-            Assert.Equal(562.5m, Convert.ToDecimal(Row(reprint, "Barcode", "T-BC25").Cells["BatchWeight"].Value));
+            Assert.Equal(562.5m, Convert.ToDecimal(Row(Field<DataGridView>(forms[0], "dgvWeighing"), "Barcode", "T-BC25").Cells["BatchWeight"].Value));
             DataGridViewRow finished = Row(Field<DataGridView>(forms[1], "dgvWo"), "WorkOrderNo", "T-WO25");
             Assert.Equal(new[] { 1100m, 50m }, new[] { "OrderWeight", "RejectsWeight" }.Select(c => Convert.ToDecimal(finished.Cells[c].Value)));
 
@@ -389,7 +387,7 @@ namespace AutoScale.Tests
             db.ExecuteNonQuery("delete from [t_MFG_InterfaceLog] where [WorkOrderNo]='T-WO27'");
             db.ExecuteNonQuery("delete from [t_WeighingRecord] where [WorkOrderNo]='T-WO27'");
             db.ExecuteNonQuery("insert into [t_WeighingRecord]([WorkOrderNo],[Batch],[ChannelNo],[ChannelNo_Sort],[MaterialNo],[WeighingValue],[IsOutside],[WeighingTime]) values('T-WO27',1,'NO.02',2,'T-M1',0.3,0,@t)",
-                db.CreateParameter("@t", DateTime.Now));
+                db.CreateParameter("@t", new DateTime(2001, 5, 7)));
             string store = MEGAMESAPI.MES.StorePath;
             Func<int> logged = () => Convert.ToInt32(db.ExecuteScalar("select count(*) from [t_MFG_InterfaceLog] where [WorkOrderNo]='T-WO27'"));
             try

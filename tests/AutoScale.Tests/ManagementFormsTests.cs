@@ -182,12 +182,12 @@ namespace AutoScale.Tests
         {
             WeighedOrder();
             frm_PrintBarcode f = Shown(new frm_PrintBarcode());
-            // the query of the first quick date range (in the background)
+            // queries in the background: the query of the first quick date range, then this one
             Until(() => Field<Button>(f, "btnQuery").Enabled);
             Range(f);
             Click(f, "btnQuery_Click");
             DataGridView grid = Field<DataGridView>(f, "dgvWeighing");
-            Until(() => grid.Rows.Count > 0);
+            Until(() => Field<Button>(f, "btnQuery").Enabled);
             Assert.Equal("U16-BC1", grid.Rows[0].Cells["Barcode"].Value);
             string file = Path.GetTempFileName();
             Environment.SetEnvironmentVariable("TSCLIB_OUT", file);
