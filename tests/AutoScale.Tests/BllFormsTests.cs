@@ -47,6 +47,16 @@ namespace AutoScale.Tests
             return grid.Rows.Cast<DataGridViewRow>().Single(r => r.Cells[column].Value.ToString() == value);
         }
 
+        static void Until(Func<bool> done)
+        {
+            DateTime until = DateTime.Now.AddSeconds(10);
+            while (!done() && DateTime.Now < until)
+            {
+                Application.DoEvents();
+                System.Threading.Thread.Sleep(50);
+            }
+        }
+
         [Fact]
         public void BucketStockCanOnlyBeLoweredAndTheDecreaseIsStoredInKgWithItsAdjustment()
         {
@@ -302,6 +312,104 @@ namespace AutoScale.Tests
             Field<Button>(f, "btnSave").PerformClick();
             Assert.Equal(new[] { "配方中至少包含一个微磅原料" }, boxes);
             Assert.Equal(0, Convert.ToInt32(db.ExecuteScalar("select count(*) from [t_WorkOrder] where [WorkOrderNo] like '20010204%'")));
+        }
+
+        [Fact]
+        public void ReprintFinishedOrdersAndTheBatchTraceShowWeightsInGrams()
+        {
+            DateTime day = new DateTime(2001, 5, 6, 9, 0, 0);
+            db.ExecuteNonQuery("delete from [t_WorkOrder] where [WorkOrderNo]='T-WO25'");
+            db.ExecuteNonQuery("delete from [t_WeighingRecord] where [WorkOrderNo]='T-WO25'");
+            db.ExecuteNonQuery("insert into [t_WorkOrder]([id],[WorkOrderNo],[OrderWeight],[RejectsWeight],[OrderState],[FinishTime]) values(-25,'T-WO25',1.1,0.05,3,@t)", db.CreateParameter("@t", day));
+            db.ExecuteNonQuery("insert into [t_WeighingRecord]([WorkOrderNo],[Batch],[ChannelNo],[ChannelNo_Sort],[MaterialNo],[WeighingValue],[IsOutside],[Barcode],[WeighingTime]) "
+                + "values('T-WO25',1,'NO.02',2,'T-M1',0.3515,0,'T-BC25',@t),('T-WO25',1,'NO.03',3,'T-M2',0.211,0,'T-BC25',@t)", db.CreateParameter("@t", day));
+            Form[] forms = { new frm_PrintBarcode(), new frm_FinishWorkOrder(), new frm_Rpt_BatchReport() };
+            foreach (Form f in forms)
+            {
+                Shown(f);
+                // M056 queries in the background: the query of the first quick date range, then this one
+                Until(() => Field<Button>(f, "btnQuery").Enabled);
+                Field<DateTimePicker>(f, "dtpFrom").Value = day.Date;
+                Field<DateTimePicker>(f, "dtpTo").Value = day.Date.AddDays(1).AddSeconds(-1);
+                Call(f, "btnQuery_Click", null, EventArgs.Empty);
+                Until(() => Field<Button>(f, "btnQuery").Enabled);
+            }
+            Assert.Equal(562.5m, Convert.ToDecimal(Row(Field<DataGridView>(forms[0], "dgvWeighing"), "Barcode", "T-BC25").Cells["BatchWeight"].Value));
+            DataGridViewRow finished = Row(Field<DataGridView>(forms[1], "dgvWo"), "WorkOrderNo", "T-WO25");
+            Assert.Equal(new[] { 1100m, 50m }, new[] { "OrderWeight", "RejectsWeight" }.Select(c => Convert.ToDecimal(finished.Cells[c].Value)));
+
+            DataGridView orders = Field<DataGridView>(forms[2], "dgvWO");
+            orders.ClearSelection();
+            Row(orders, "WorkOrderNo", "T-WO25").Selected = true;
+            Call(forms[2], "dgvWO_SelectionChanged", null, EventArgs.Empty);
+            Field<DataGridView>(forms[2], "dgvBatch").Rows[0].Selected = true;
+            Call(forms[2], "dgvBatch_SelectionChanged", null, EventArgs.Empty);
+            Assert.Equal(new[] { 351.5m, 211m }, Field<DataGridView>(forms[2], "dgvTrace").Rows.Cast<DataGridViewRow>().Select(r => Convert.ToDecimal(r.Cells["WeighingValue2"].Value)));
+            Assert.Empty(boxes);
+        }
+
+        [Fact]
+        public void WeighingRecordReportOpensOnTodayFromTheFirstQuickDateRange()
+        {
+            db.ExecuteNonQuery("delete from [t_WeighingRecord] where [WorkOrderNo]='T-WO26'");
+            db.ExecuteNonQuery("insert into [t_WeighingRecord]([WorkOrderNo],[Batch],[ChannelNo],[ChannelNo_Sort],[MaterialNo],[WeighingValue],[IsOutside],[WeighingTime]) values('T-WO26',1,'NO.02',2,'T-M1',0.3,0,@t)",
+                db.CreateParameter("@t", DateTime.Today.AddHours(12)));
+            frm_Rpt_WeighingRecord f = Shown(new frm_Rpt_WeighingRecord());
+            DataGridView grid = Field<DataGridView>(f, "dgvWeighing");
+            Until(() => grid.Rows.Count > 0);
+            Assert.Equal(new[] { "1:今天", "3:近3天", "7:近7天", "30:近30天" }, ((DataTable)Field<ComboBox>(f, "cbDateRange").DataSource).Rows.Cast<DataRow>().Select(r => r["WordCode"] + ":" + r["WordName"]));
+            Row(grid, "WorkOrderNo", "T-WO26");
+            Assert.Empty(boxes);
+        }
+
+        [Fact]
+        public void AutomaticScaleCheckListsEachScaleWithItsToleranceAndWhetherItIsWithin()
+        {
+            db.ExecuteNonQuery("delete from [t_AutoCheckScaleRecord] where [ScaleNo] in ('91','92')");
+            // a run as MMScale.RecordCalibrationData hands it to SwitchScale's SaveAutoCheckDataToDB (kg)
+            new AutoScale.BLL.Forms.B_WeighingRecord().SaveAutoCheckScaleRecord(new List<AutoCalibrateScaleModel>
+            {
+                new AutoCalibrateScaleModel { ScaleNo = 91, StandardValue = 0.5m, RealValue = 0.501m, Tolerance = 0.002m, StartTime = DateTime.Now, EndTime = DateTime.Now },
+                new AutoCalibrateScaleModel { ScaleNo = 92, StandardValue = 0.5m, RealValue = 0.4975m, Tolerance = 0.002m, StartTime = DateTime.Now, EndTime = DateTime.Now }
+            });
+            DataGridView grid = Field<DataGridView>(Shown(new frm_Rpt_AutoCheckScaleRecord()), "dgvReport");
+            foreach (string[] scale in new[] { new[] { "91", "True" }, new[] { "92", "False" } })
+            {
+                DataGridViewRow row = Row(grid, "ScaleNo", scale[0]);
+                Assert.Equal(0.002m, Convert.ToDecimal(row.Cells["Tolerance"].Value));
+                Assert.Equal(bool.Parse(scale[1]), Convert.ToBoolean(row.Cells["IsOK"].Value));
+            }
+        }
+
+        [Fact]
+        public void EachMesUploadOfAFinishedBatchIsListedInTheInterfaceLogWithItsAnswer()
+        {
+            db.ExecuteNonQuery("delete from [t_MFG_InterfaceLog] where [WorkOrderNo]='T-WO27'");
+            db.ExecuteNonQuery("delete from [t_WeighingRecord] where [WorkOrderNo]='T-WO27'");
+            db.ExecuteNonQuery("insert into [t_WeighingRecord]([WorkOrderNo],[Batch],[ChannelNo],[ChannelNo_Sort],[MaterialNo],[WeighingValue],[IsOutside],[WeighingTime]) values('T-WO27',1,'NO.02',2,'T-M1',0.3,0,@t)",
+                db.CreateParameter("@t", new DateTime(2001, 5, 7)));
+            string store = MEGAMESAPI.MES.StorePath;
+            Func<int> logged = () => Convert.ToInt32(db.ExecuteScalar("select count(*) from [t_MFG_InterfaceLog] where [WorkOrderNo]='T-WO27'"));
+            try
+            {
+                // a store the MES stand-in cannot read: the first upload fails
+                System.IO.File.WriteAllText(store, "no data set");
+                new Class1().MicroScale_BatchComplete("T-WO27", 1);
+                Until(() => logged() == 1);
+                System.IO.File.Delete(store);
+                new Class1().MicroScale_BatchComplete("T-WO27", 1);
+                Until(() => logged() == 2);
+            }
+            finally
+            {
+                System.IO.File.Delete(store);
+            }
+            DataGridViewRow[] rows = Field<DataGridView>(Shown(new frm_MFG_InterfaceLog()), "dgvReport").Rows.Cast<DataGridViewRow>()
+                .Where(r => Convert.ToString(r.Cells["WorkOrderNo"].Value) == "T-WO27").ToArray();
+            Assert.Equal(new[] { "uploadRecord:False:T-WO27/1: T-M1=0.3000", "uploadRecord:True:T-WO27/1: T-M1=0.3000" },
+                rows.Select(r => r.Cells["InterfaceName"].Value + ":" + Convert.ToBoolean(r.Cells["IsSuccess"].Value) + ":" + r.Cells["RequestData"].Value));
+            Assert.NotEmpty(rows[0].Cells["ResponseData"].Value.ToString());
+            Assert.Empty(rows[1].Cells["ResponseData"].Value.ToString());
         }
 
         [Fact]
