@@ -193,43 +193,6 @@ namespace ElmeRen.MicroScale.Business.SystemConfig
 
         #region 刷新数值
         /// <summary>
-        /// 刷新布尔值的
-        /// </summary>
-        /// <param name="LineNo"></param>
-        /// <param name="SystemSettingType"></param>
-        /// <param name="dicValue"></param>
-        public override void RefreshBoolenValue(int LineNo, SystemSettingTypeEnum SystemSettingType, Dictionary<int, bool> dicValue)
-        {
-            try
-            {
-                // Line-1 values are handed to the base screen. No boolean settings are shown for
-                // line 2, so those cases do nothing.
-                if (LineNo == 1)
-                {
-                    base.RefreshBoolenValue(LineNo, SystemSettingType, dicValue);
-                }
-                else if (LineNo == 2)
-                {
-                    switch (SystemSettingType)
-                    {
-                        case SystemSettingTypeEnum.VibrationOpen://气锤振动开
-                            break;
-                        case SystemSettingTypeEnum.VibrationClose://气锤振动关
-                            break;
-                        case SystemSettingTypeEnum.MeasuringTimeout://计量逾时
-                            break;
-                        case SystemSettingTypeEnum.OtherSystemParameter://其它系统参数
-                            break;
-                    }
-                }
-            }
-            catch (Exception ex)
-            {
-                Log.GetIns().WriteErrorLog(ex, Log.LogType.UserInterface);
-            }
-        }
-
-        /// <summary>
         /// 刷新Double值的
         /// </summary>
         /// <param name="LineNo"></param>
