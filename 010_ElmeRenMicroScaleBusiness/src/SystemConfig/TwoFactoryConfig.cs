@@ -130,12 +130,6 @@ namespace ElmeRen.MicroScale.Business.SystemConfig
                                         newItem.DecimalDigit = oldItem.DecimalDigit;
                                         newItem.Value = false;//将所有值赋值为0
                                         listMachineTypeConfig.Add(newItem);
-
-                                        index++;
-                                        if (index > MaxRecordNum)
-                                        {
-                                            break;//索引超出=磅桶数量*每主仓斗值
-                                        }
                                     }
                                     SetDgvDataSource(listMachineTypeConfig, itemGroup.Name);
                                 }
@@ -338,7 +332,7 @@ namespace ElmeRen.MicroScale.Business.SystemConfig
                                 //机型为RadionButton类型
                                 RadioButton tempRadio = (RadioButton)gMachine;
 
-                                if (item.ClientHandle == (int)tempRadio.Tag)
+                                if (tempRadio.Tag != null && item.ClientHandle == (int)tempRadio.Tag)
                                 {
                                     //记录当前的机型对应的开关量控制ClientHandle,值默认为false
                                     dicSwitchConfig.Add(item.ClientHandle, tempRadio.Checked);
