@@ -82,6 +82,67 @@ namespace AutoScale.Tests
             }
         }
 
+        /// <summary>
+        /// The dialogs' groups as ASFAB/DSFAB ONS_GetSystemSettingGroups/ONS_GetFactorySettingGroups build them from a
+        /// line's DeviceService (DSFAB's line 2 from its own DeviceService, which holds the same groups).
+        /// </summary>
+        static List<SystemSettingGroup> Groups(int lineNo, params string[] names)
+        {
+            return LoadDeviceXml.listDeviceServices.First(d => d.LineNo == "1").listGroups.Where(g => names.Contains(g.Name)).Select(g => new SystemSettingGroup
+            {
+                Name = g.Name, LineNo = lineNo,
+                ListItems = g.listDevices.Select(d => new SystemSettingItem { WordCode = d.Title, Name = d.Title, DecimalDigit = d.DecimalDigit, ClientHandle = d.ClientHandle }).ToList()
+            }).ToList();
+        }
+
+        /// <summary>
+        /// Line 1's Scale over the PLC stand-in, as ASFAB creates it.
+        /// </summary>
+        static Scale LineOneScale(FatekPlc plc)
+        {
+            DeviceService.Device.DeviceService line = LoadDeviceXml.listDeviceServices.First(d => d.LineNo == "1");
+            line.Port = plc.Port;
+            Scale scale = new Scale(new SystemSetting { ScaleNum = 1, EachScaleBucketNum = 2 }, line, 1);
+            scale.InitLoad();
+            return scale;
+        }
+
+        static T Field<T>(System.Type type, object form, string name)
+        {
+            return (T)type.GetField(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(form);
+        }
+
+        class LineOneSystemDialog : Melvirix.MicroScale.Business.SystemConfig.SystemConfigBase
+        {
+            public LineOneSystemDialog(List<SystemSettingGroup> groups) : base(groups, "zh-CN", new SystemSetting { ScaleNum = 1, EachScaleBucketNum = 2 }, null) { }
+            public void Save(string tab) { SaveParameter(tab); }
+            public string[] Tabs { get { return tabControl1.TabPages.Cast<System.Windows.Forms.TabPage>().Select(p => p.Name).ToArray(); } }
+        }
+
+        [Fact]
+        public void SystemDialogShowsTheSystemTabsReadsTheRegisterAndSavesIt()
+        {
+            using (FatekPlc plc = new FatekPlc(0))
+            {
+                Scale scale = LineOneScale(plc);
+                plc.Set("D00800", "0019");
+                using (LineOneSystemDialog dialog = new LineOneSystemDialog(Groups(1, "VibrationOpen", "VibrationClose", "MeasuringTimeout", "OtherSystemParameter")))
+                {
+                    // wired as ASFAB.ONS_ShowSystemConfig wires the dialog to its Scale
+                    dialog.TagSelected += (l, t) => scale.MGetParameter(t);
+                    scale.EGetDoubleParameterComplete += (t, v) => dialog.RefreshDoubleValue(1, t, v);
+                    dialog.SaveDoubleValue += (l, t, v) => scale.MSaveDoubleParameter(t, v);
+                    dialog.Show();   // opening reads line 1's VibrationOpen
+                    Assert.Equal(new[] { "tabVibrationOpen", "tabVibrationClose", "tabMeasuringTimeout", "tabOtherSystemParameter" }, dialog.Tabs);
+                    System.Windows.Forms.DataGridView grid = Field<System.Windows.Forms.DataGridView>(typeof(CustomScale.Business.SystemConfig.SystemConfigBase), dialog, "dgvVibrationOpen");
+                    Assert.Equal("25", grid.Rows[0].Cells["IOValue"].Value.ToString());
+                    grid.Rows[0].Cells["IOValue"].Value = "30";
+                    dialog.Save("tabVibrationOpen");
+                    Assert.Equal("001E", plc.Get("D00800"));
+                }
+            }
+        }
+
         class LineTwoSystemDialog : ElmeRen.MicroScale.Business.SystemConfig.TwoSystemConfig
         {
             public LineTwoSystemDialog(List<SystemSettingGroup> groups) : base(groups, "zh-CN", new SystemSetting { ScaleNum = 1, Scale2Num = 1, EachScaleBucketNum = 2 }, null) { }
@@ -89,23 +150,55 @@ namespace AutoScale.Tests
         }
 
         [Fact]
-        public void TwoLineSystemDialogSavesLineTwoValuesAsLineTwo()
+        public void TwoLineSystemDialogSavesBothLines()
         {
-            List<SystemSettingItem> items = new List<SystemSettingItem> { new SystemSettingItem { ClientHandle = 1 }, new SystemSettingItem { ClientHandle = 2 } };
-            using (LineTwoSystemDialog dialog = new LineTwoSystemDialog(new List<SystemSettingGroup> { new SystemSettingGroup { Name = "VibrationOpen", LineNo = 2, ListItems = items } }))
+            using (LineTwoSystemDialog dialog = new LineTwoSystemDialog(Groups(1, "VibrationOpen").Concat(Groups(2, "VibrationOpen")).ToList()))
             {
                 dialog.Show();
-                System.Windows.Forms.DataGridView grid = (System.Windows.Forms.DataGridView)typeof(ElmeRen.MicroScale.Business.SystemConfig.TwoSystemConfig).GetField("dgvVibrationOpen2", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(dialog);
-                Assert.Equal(2, grid.Rows.Count);
-                grid.Rows[1].Cells["IOValue"].Value = "1.5";
-                int line = 0;
-                SystemSettingTypeEnum type = SystemSettingTypeEnum.defualt;
-                Dictionary<int, double> values = null;
-                dialog.SaveDoubleValue += (l, t, v) => { line = l; type = t; values = v; };
+                Field<System.Windows.Forms.DataGridView>(typeof(CustomScale.Business.SystemConfig.SystemConfigBase), dialog, "dgvVibrationOpen").Rows[1].Cells["IOValue"].Value = "1.5";
+                Field<System.Windows.Forms.DataGridView>(typeof(ElmeRen.MicroScale.Business.SystemConfig.TwoSystemConfig), dialog, "dgvVibrationOpen2").Rows[1].Cells["IOValue"].Value = "2.5";
+                List<string> saved = new List<string>();
+                dialog.SaveDoubleValue += (l, t, v) => saved.Add(l + " " + t + " " + v[2]);
+                dialog.Save("tabVibrationOpen");
                 dialog.Save("tabVibrationOpen2");
-                Assert.Equal(2, line);
-                Assert.Equal(SystemSettingTypeEnum.VibrationOpen, type);
-                Assert.Equal(1.5, values[2]);
+                Assert.Equal(new[] { "1 VibrationOpen 1.5", "2 VibrationOpen 2.5" }, saved);
+            }
+        }
+
+        class LineTwoFactoryDialog : ElmeRen.MicroScale.Business.SystemConfig.TwoFactoryConfig
+        {
+            public LineTwoFactoryDialog(List<SystemSettingGroup> groups) : base(groups, "zh-CN", new SystemSetting { ScaleNum = 1, Scale2Num = 1, EachScaleBucketNum = 2 }, new List<AutoScale.Model.XML.WordCodeGroupModel>()) { }
+            public void Save(string tab) { SaveParameter(tab); }
+        }
+
+        [Fact]
+        public void TwoLineFactoryDialogReadsTheMachineTypeAndSavesBothLines()
+        {
+            using (FatekPlc plc = new FatekPlc(0))
+            {
+                Scale scale = LineOneScale(plc);
+                plc.Set("M0841", "1");
+                using (LineTwoFactoryDialog dialog = new LineTwoFactoryDialog(Groups(1, "MachineType").Concat(Groups(2, "MachineType")).ToList()))
+                {
+                    // line 1 wired as DSFAB.ONS_ShowFactoryConfig wires it (line 2 goes to the second line's Scale)
+                    List<string> saved = new List<string>();
+                    dialog.TagSelected += (l, t) => scale.MGetParameter(t);
+                    scale.EGetBoolenParameterComplete += (t, v) => dialog.RefreshBoolenValue(1, t, v);
+                    dialog.SaveBoolenValue += (l, t, v) =>
+                    {
+                        saved.Add(l + " " + t + " " + string.Join(",", v.Where(p => p.Value).Select(p => p.Key)));
+                        if (l == 1) scale.MSaveBoolenParameter(t, v);
+                    };
+                    dialog.Show();   // opening reads line 1's machine type
+                    Assert.True(((System.Windows.Forms.RadioButton)dialog.Controls.Find("MT0404", true)[0]).Checked);
+                    ((System.Windows.Forms.RadioButton)dialog.Controls.Find("MT0808", true)[0]).Checked = true;
+                    ((System.Windows.Forms.RadioButton)dialog.Controls.Find("MMT0606", true)[0]).Checked = true;
+                    dialog.Save("tabMachineType");
+                    dialog.Save("tabMachineType2");
+                    Assert.Equal(new[] { "1 MachineType 7", "2 MachineType 4" }, saved);
+                    Assert.Equal("0", plc.Get("M0841"));
+                    Assert.Equal("1", plc.Get("M0846"));
+                }
             }
         }
 
