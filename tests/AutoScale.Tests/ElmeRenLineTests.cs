@@ -96,14 +96,16 @@ namespace AutoScale.Tests
         }
 
         /// <summary>
-        /// Line 1's Scale over the PLC stand-in, as ASFAB creates it.
+        /// Line 1's Scale over the PLC stand-in, as ASFAB creates it. Started off the test thread: its poll's
+        /// BackgroundWorker posts each completion to the context it starts in, and a form test's thread pumps
+        /// no messages once the test has ended.
         /// </summary>
         static Scale LineOneScale(FatekPlc plc)
         {
             DeviceService.Device.DeviceService line = LoadDeviceXml.listDeviceServices.First(d => d.LineNo == "1");
             line.Port = plc.Port;
             Scale scale = new Scale(new SystemSetting { ScaleNum = 1, EachScaleBucketNum = 2 }, line, 1);
-            scale.InitLoad();
+            System.Threading.Tasks.Task.Run(() => scale.InitLoad()).Wait();
             return scale;
         }
 
