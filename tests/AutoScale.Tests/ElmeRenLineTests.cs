@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Configuration;
 using System.Data;
 using System.IO;
 using System.Linq;
@@ -30,12 +31,19 @@ namespace AutoScale.Tests
             return done();
         }
 
+        /// <summary>The line's counts from the shipped App.config, as the start window copies them (DSFAB's line 2 sized as line 1).</summary>
+        static SystemSetting Counts(bool twoLines)
+        {
+            int scaleNum = int.Parse(ConfigurationManager.AppSettings["ScaleNum"]);
+            return new SystemSetting { ScaleNum = scaleNum, Scale2Num = twoLines ? scaleNum : int.Parse(ConfigurationManager.AppSettings["Scale2Num"]), EachScaleBucketNum = int.Parse(ConfigurationManager.AppSettings["EachScaleBucketNum"]) };
+        }
+
         /// <summary>Line 1 of the shipped device XML over the stand-in, as ASFAB creates it.</summary>
         static Scale LineOne(FatekPlc plc)
         {
             DeviceService.Device.DeviceService line = LoadDeviceXml.listDeviceServices.First(d => d.LineNo == "1");
             line.Port = plc.Port;
-            return new Scale(new SystemSetting { ScaleNum = 1, EachScaleBucketNum = 2 }, line, 1);
+            return new Scale(Counts(false), line, 1);
         }
 
         [Fact]
@@ -182,9 +190,7 @@ namespace AutoScale.Tests
         /// </summary>
         static Scale LineOneScale(FatekPlc plc)
         {
-            DeviceService.Device.DeviceService line = LoadDeviceXml.listDeviceServices.First(d => d.LineNo == "1");
-            line.Port = plc.Port;
-            Scale scale = new Scale(new SystemSetting { ScaleNum = 1, EachScaleBucketNum = 2 }, line, 1);
+            Scale scale = LineOne(plc);
             System.Threading.Tasks.Task.Run(() => scale.InitLoad()).Wait();
             return scale;
         }
@@ -196,7 +202,7 @@ namespace AutoScale.Tests
 
         class LineOneSystemDialog : Melvirix.MicroScale.Business.SystemConfig.SystemConfigBase
         {
-            public LineOneSystemDialog(List<SystemSettingGroup> groups) : base(groups, "zh-CN", new SystemSetting { ScaleNum = 1, EachScaleBucketNum = 2 }, null) { }
+            public LineOneSystemDialog(List<SystemSettingGroup> groups) : base(groups, "zh-CN", Counts(false), null) { }
             public void Save(string tab) { SaveParameter(tab); }
             public string[] Tabs { get { return tabControl1.TabPages.Cast<System.Windows.Forms.TabPage>().Select(p => p.Name).ToArray(); } }
         }
@@ -227,7 +233,7 @@ namespace AutoScale.Tests
 
         class LineTwoSystemDialog : ElmeRen.MicroScale.Business.SystemConfig.TwoSystemConfig
         {
-            public LineTwoSystemDialog(List<SystemSettingGroup> groups) : base(groups, "zh-CN", new SystemSetting { ScaleNum = 1, Scale2Num = 1, EachScaleBucketNum = 2 }, null) { }
+            public LineTwoSystemDialog(List<SystemSettingGroup> groups) : base(groups, "zh-CN", Counts(true), null) { }
             public void Save(string tab) { SaveParameter(tab); }
         }
 
@@ -249,7 +255,7 @@ namespace AutoScale.Tests
 
         class LineTwoFactoryDialog : ElmeRen.MicroScale.Business.SystemConfig.TwoFactoryConfig
         {
-            public LineTwoFactoryDialog(List<SystemSettingGroup> groups) : base(groups, "zh-CN", new SystemSetting { ScaleNum = 1, Scale2Num = 1, EachScaleBucketNum = 2 }, new List<AutoScale.Model.XML.WordCodeGroupModel>()) { }
+            public LineTwoFactoryDialog(List<SystemSettingGroup> groups) : base(groups, "zh-CN", Counts(true), new List<AutoScale.Model.XML.WordCodeGroupModel>()) { }
             public void Save(string tab) { SaveParameter(tab); }
         }
 
