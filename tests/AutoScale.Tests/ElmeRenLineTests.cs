@@ -167,6 +167,9 @@ namespace AutoScale.Tests
                 scale.MAuto_Maunal(true);
                 scale.MManualMeasuringSignalWrite(true, ManualMeasuringSignal.StartTheManualMeasurement);
                 Assert.True(Until(() => plc.Get("M0631") == "1" && plc.Get("M0635") == "1" && plc.Get("M0900") == "1"));
+                // a manual flow of tank 1 (ASFAB.ONS_ManualFlowWrite: flow 250, key 4 the tank, its InchOn 0.5) with the formula's InchOn/InchOff
+                scale.MManualMeasuringWrite(new Dictionary<int, int> { { 1, 250 }, { 4, 1 } }, new TankNotify(1) { InchOn = 0.5m, InchOff = 1.2m });
+                Assert.True(Until(() => plc.Get("D00910") == "00FA" && plc.Get("D00270") == "0005" && plc.Get("D00272") == "000C"));
             }
         }
 

@@ -456,8 +456,8 @@ namespace ElmeRen.MicroScale.Business.CustomScale
                 if (dicValue.ContainsKey(4))
                 {
                     //配方读取  
-                    Device FormulaGroupInchOn = FormulaGroupModel.listDevices.Where(n => n.Description == "InchOn").FirstOrDefault();
-                    Device FormulaGroupInchOff = FormulaGroupModel.listDevices.Where(n => n.Description == "InchOff").FirstOrDefault();
+                    Device FormulaGroupInchOn = FormulaGroupModel.listDevices.Where(n => n.Title == "InchOn").FirstOrDefault();
+                    Device FormulaGroupInchOff = FormulaGroupModel.listDevices.Where(n => n.Title == "InchOff").FirstOrDefault();
                     Values[dicValue.Count, 0] = FormulaGroupInchOn.IO_Address;
                     // The value is scaled by 10^DecimalDigit before conversion. For example,
                     // InchOn 1.5 with DecimalDigit 1 gives 15. If the scaled result has a
