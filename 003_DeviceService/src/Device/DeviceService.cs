@@ -91,8 +91,6 @@ namespace DeviceService.Device
 
         public string LanguageCode { get; set; }
 
-        public string Description { get; set; }
-
         /// <summary>
         /// 监控项目编号
         /// </summary>
