@@ -59,6 +59,7 @@ namespace AutoScale.Tests
         public void InertiaSettingReadsIniWrittenByHelper()
         {
             string ini = AppDomain.CurrentDomain.BaseDirectory + "Inertia.ini";
+            byte[] shipped = File.ReadAllBytes(ini);
             File.WriteAllText(ini, "; inertia\r\n[flow]\r\nFirstAngle = 30\r\n\r\n[Manual]\r\nA01=1.5\r\nA02=2\r\n");
             INIHelper.Write("Flow", "firstangle", "35", ini);
             INIHelper.Write("Flow", "SecondAngle", "45", ini);
@@ -72,6 +73,7 @@ namespace AutoScale.Tests
             Assert.Equal("2", INIHelper.Read("manual", "A02", ini));
             File.Delete(ini);
             Assert.Equal("", INIHelper.Read("Manual", "A02", ini));
+            File.WriteAllBytes(ini, shipped);
         }
 
         [Fact]

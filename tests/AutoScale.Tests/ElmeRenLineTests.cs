@@ -58,7 +58,8 @@ namespace AutoScale.Tests
             db.ExecuteNonQuery("insert into [t_MachineVATParameters]([ChannelNo],[FirstInertia]) values('NO.01',300)");
             db.ExecuteNonQuery("insert into [t_WorkOrder]([WorkOrderNo],[FormulaCode],[TargetBatchNum],[ProductNo],[OrderState],[CreateTime]) values('ERL-1','F1',2,'P1',0,'2000-01-01')");
             db.ExecuteNonQuery("insert into [t_WorkOrderParameter]([WorkOrderNo],[ChannelNo],[MaterialNo],[MaterialWeight],[Tolerance]) values('ERL-1',1,'ERL-M1',0.3,0.005),('ERL-1',2,'ERL-M2',0.5,0.005)");
-            // the tank parameters SwitchScale.GetMaterialTank reads
+            // the tanks' default angles the start window hands the line (the shipped Inertia.ini), then the tank parameters SwitchScale.GetMaterialTank reads
+            Assert.Equal(new[] { 90m, 60m, 30m }, new[] { AutoScale.Business.Common.SystemClass.InertiaSetting.FirstAngle, AutoScale.Business.Common.SystemClass.InertiaSetting.SecondAngle, AutoScale.Business.Common.SystemClass.InertiaSetting.ThirdAngle });
             DataRow tank1 = new B_MaterialAndBucket().GetMaterialBuckets(1).Tables[0].Rows.Cast<DataRow>().First(r => r["BucketNo"].ToString() == "NO.01");
             Assert.Equal(300m, decimal.Parse(tank1["FirstInertia"].ToString()));
             Assert.False(bool.Parse(tank1["IntelligentFlag"].ToString()));
