@@ -228,6 +228,7 @@ namespace AutoScale.Tests
                     Assert.Equal(new[] { "tabVibrationOpen", "tabVibrationClose", "tabMeasuringTimeout", "tabOtherSystemParameter" }, dialog.Tabs);
                     System.Windows.Forms.DataGridView grid = Field<System.Windows.Forms.DataGridView>(typeof(CustomScale.Business.SystemConfig.SystemConfigBase), dialog, "dgvVibrationOpen");
                     Assert.Equal("25", grid.Rows[0].Cells["IOValue"].Value.ToString());
+                    Assert.Equal("气锤振动开时间", grid.Rows[0].Cells["IOName"].Value);   // the row's name from the word bank
                     grid.Rows[0].Cells["IOValue"].Value = "30";
                     dialog.Save("tabVibrationOpen");
                     Assert.Equal("001E", plc.Get("D00800"));

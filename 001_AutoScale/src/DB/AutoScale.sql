@@ -780,6 +780,16 @@ INSERT INTO [t_SYS_WordCodeGroup] ([GroupName], [ControlName], [Code]) VALUES
 ('frm_Formula', 'BucketNo', 'W2117'), ('frm_Formula', 'MaterialWeight', 'W2118'), ('frm_Formula', 'Speed2', 'W2119'),
 ('frm_Formula', 'Speed3', 'W2120'), ('frm_Formula', 'Inching', 'W2121'), ('frm_Formula', 'DropDiff', 'W2122'),
 ('frm_Formula', 'Tolerance', 'W2123');
+-- word bank: the system dialog's parameter rows (CustomScale SystemConfigBase; group = the device XML group, code = the
+-- point's Title, the word code the lines hand it; names as the dialog's tabs)
+INSERT INTO [t_SYS_WordCode] ([Code], [LanguageCode], [LanguageText]) VALUES
+('VibrationOpen', 'zh-CN', N'气锤振动开时间'), ('VibrationOpen', 'en-US', N'Vibration On Time'),
+('VibrationClose', 'zh-CN', N'气锤振动关时间'), ('VibrationClose', 'en-US', N'Vibration Off Time'),
+('MeasuringTimeout', 'zh-CN', N'计量逾时时间'), ('MeasuringTimeout', 'en-US', N'Measuring Timeout'),
+('OtherSystemParameter', 'zh-CN', N'其他参数'), ('OtherSystemParameter', 'en-US', N'Other Parameters');
+INSERT INTO [t_SYS_WordCodeGroup] ([GroupName], [ControlName], [Code]) VALUES
+('VibrationOpen', 'VibrationOpen', 'VibrationOpen'), ('VibrationClose', 'VibrationClose', 'VibrationClose'),
+('MeasuringTimeout', 'MeasuringTimeout', 'MeasuringTimeout'), ('OtherSystemParameter', 'OtherSystemParameter', 'OtherSystemParameter');
 -- CustomTemplateCopy
 -- the all-in-one line control of part 006 (CustomTemplateCopy): label record of each weighed batch
 -- (B_WorkOrder.AddWeighingRecord; kg, MarkCodePrintOK 1 once printed, MarkCodeNullity 0 not voided),
