@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Configuration;
 using System.Data;
 using System.IO;
 using System.Linq;
@@ -30,12 +31,19 @@ namespace AutoScale.Tests
             return done();
         }
 
+        /// <summary>The line's counts from the shipped App.config, as the start window copies them (DSFAB's line 2 sized as line 1).</summary>
+        static SystemSetting Counts(bool twoLines)
+        {
+            int scaleNum = int.Parse(ConfigurationManager.AppSettings["ScaleNum"]);
+            return new SystemSetting { ScaleNum = scaleNum, Scale2Num = twoLines ? scaleNum : int.Parse(ConfigurationManager.AppSettings["Scale2Num"]), EachScaleBucketNum = int.Parse(ConfigurationManager.AppSettings["EachScaleBucketNum"]) };
+        }
+
         /// <summary>Line 1 of the shipped device XML over the stand-in, as ASFAB creates it.</summary>
         static Scale LineOne(FatekPlc plc)
         {
             DeviceService.Device.DeviceService line = LoadDeviceXml.listDeviceServices.First(d => d.LineNo == "1");
             line.Port = plc.Port;
-            return new Scale(new SystemSetting { ScaleNum = 1, EachScaleBucketNum = 2 }, line, 1);
+            return new Scale(Counts(false), line, 1);
         }
 
         [Fact]
@@ -50,7 +58,8 @@ namespace AutoScale.Tests
             db.ExecuteNonQuery("insert into [t_MachineVATParameters]([ChannelNo],[FirstInertia]) values('NO.01',300)");
             db.ExecuteNonQuery("insert into [t_WorkOrder]([WorkOrderNo],[FormulaCode],[TargetBatchNum],[ProductNo],[OrderState],[CreateTime]) values('ERL-1','F1',2,'P1',0,'2000-01-01')");
             db.ExecuteNonQuery("insert into [t_WorkOrderParameter]([WorkOrderNo],[ChannelNo],[MaterialNo],[MaterialWeight],[Tolerance]) values('ERL-1',1,'ERL-M1',0.3,0.005),('ERL-1',2,'ERL-M2',0.5,0.005)");
-            // the tank parameters SwitchScale.GetMaterialTank reads
+            // the tanks' default angles the start window hands the line (the shipped Inertia.ini), then the tank parameters SwitchScale.GetMaterialTank reads
+            Assert.Equal(new[] { 90m, 60m, 30m }, new[] { AutoScale.Business.Common.SystemClass.InertiaSetting.FirstAngle, AutoScale.Business.Common.SystemClass.InertiaSetting.SecondAngle, AutoScale.Business.Common.SystemClass.InertiaSetting.ThirdAngle });
             DataRow tank1 = new B_MaterialAndBucket().GetMaterialBuckets(1).Tables[0].Rows.Cast<DataRow>().First(r => r["BucketNo"].ToString() == "NO.01");
             Assert.Equal(300m, decimal.Parse(tank1["FirstInertia"].ToString()));
             Assert.False(bool.Parse(tank1["IntelligentFlag"].ToString()));
@@ -159,6 +168,9 @@ namespace AutoScale.Tests
                 scale.MAuto_Maunal(true);
                 scale.MManualMeasuringSignalWrite(true, ManualMeasuringSignal.StartTheManualMeasurement);
                 Assert.True(Until(() => plc.Get("M0631") == "1" && plc.Get("M0635") == "1" && plc.Get("M0900") == "1"));
+                // a manual flow of tank 1 (ASFAB.ONS_ManualFlowWrite: flow 250, key 4 the tank, its InchOn 0.5) with the formula's InchOn/InchOff
+                scale.MManualMeasuringWrite(new Dictionary<int, int> { { 1, 250 }, { 4, 1 } }, new TankNotify(1) { InchOn = 0.5m, InchOff = 1.2m });
+                Assert.True(Until(() => plc.Get("D00910") == "00FA" && plc.Get("D00270") == "0005" && plc.Get("D00272") == "000C"));
             }
         }
 
@@ -182,9 +194,7 @@ namespace AutoScale.Tests
         /// </summary>
         static Scale LineOneScale(FatekPlc plc)
         {
-            DeviceService.Device.DeviceService line = LoadDeviceXml.listDeviceServices.First(d => d.LineNo == "1");
-            line.Port = plc.Port;
-            Scale scale = new Scale(new SystemSetting { ScaleNum = 1, EachScaleBucketNum = 2 }, line, 1);
+            Scale scale = LineOne(plc);
             System.Threading.Tasks.Task.Run(() => scale.InitLoad()).Wait();
             return scale;
         }
@@ -196,7 +206,7 @@ namespace AutoScale.Tests
 
         class LineOneSystemDialog : Melvirix.MicroScale.Business.SystemConfig.SystemConfigBase
         {
-            public LineOneSystemDialog(List<SystemSettingGroup> groups) : base(groups, "zh-CN", new SystemSetting { ScaleNum = 1, EachScaleBucketNum = 2 }, null) { }
+            public LineOneSystemDialog(List<SystemSettingGroup> groups) : base(groups, "zh-CN", Counts(false), null) { }
             public void Save(string tab) { SaveParameter(tab); }
             public string[] Tabs { get { return tabControl1.TabPages.Cast<System.Windows.Forms.TabPage>().Select(p => p.Name).ToArray(); } }
         }
@@ -218,6 +228,7 @@ namespace AutoScale.Tests
                     Assert.Equal(new[] { "tabVibrationOpen", "tabVibrationClose", "tabMeasuringTimeout", "tabOtherSystemParameter" }, dialog.Tabs);
                     System.Windows.Forms.DataGridView grid = Field<System.Windows.Forms.DataGridView>(typeof(CustomScale.Business.SystemConfig.SystemConfigBase), dialog, "dgvVibrationOpen");
                     Assert.Equal("25", grid.Rows[0].Cells["IOValue"].Value.ToString());
+                    Assert.Equal("气锤振动开时间", grid.Rows[0].Cells["IOName"].Value);   // the row's name from the word bank
                     grid.Rows[0].Cells["IOValue"].Value = "30";
                     dialog.Save("tabVibrationOpen");
                     Assert.Equal("001E", plc.Get("D00800"));
@@ -227,7 +238,7 @@ namespace AutoScale.Tests
 
         class LineTwoSystemDialog : ElmeRen.MicroScale.Business.SystemConfig.TwoSystemConfig
         {
-            public LineTwoSystemDialog(List<SystemSettingGroup> groups) : base(groups, "zh-CN", new SystemSetting { ScaleNum = 1, Scale2Num = 1, EachScaleBucketNum = 2 }, null) { }
+            public LineTwoSystemDialog(List<SystemSettingGroup> groups) : base(groups, "zh-CN", Counts(true), null) { }
             public void Save(string tab) { SaveParameter(tab); }
         }
 
@@ -249,7 +260,7 @@ namespace AutoScale.Tests
 
         class LineTwoFactoryDialog : ElmeRen.MicroScale.Business.SystemConfig.TwoFactoryConfig
         {
-            public LineTwoFactoryDialog(List<SystemSettingGroup> groups) : base(groups, "zh-CN", new SystemSetting { ScaleNum = 1, Scale2Num = 1, EachScaleBucketNum = 2 }, new List<AutoScale.Model.XML.WordCodeGroupModel>()) { }
+            public LineTwoFactoryDialog(List<SystemSettingGroup> groups) : base(groups, "zh-CN", Counts(true), new List<AutoScale.Model.XML.WordCodeGroupModel>()) { }
             public void Save(string tab) { SaveParameter(tab); }
         }
 
