@@ -145,7 +145,6 @@ namespace AutoScale.Tests
         {
             WeighedOrder();
             frm_Rpt_WeighingRecord w = Shown(new frm_Rpt_WeighingRecord());
-            Until(() => Field<Button>(w, "btnQuery").Enabled);   // the query of the first quick date range
             Range(w);
             Click(w, "btnQuery_Click");
             DataGridView grid = Field<DataGridView>(w, "dgvWeighing");
