@@ -130,7 +130,7 @@ namespace AutoScale.Tests
                     new B_WeighingRecord().AddWeighingRecord(new WorkOrderCompletionBarcodeModel
                     {
                         WorkOrderNo = "ERL-1", Batch = batch, Barcode = "ERL-1-" + batch,
-                        listWeighingRecordModels = weights.Select(w => new WeighingRecordModel { ChannelNo = "NO.0" + w.Key, ChannelNo_Sort = w.Key, WeighingValue = (decimal)w.Value }).ToList()
+                        listWeighingRecordModels = weights.Select(w => new WeighingRecordModel { ChannelNo = "NO.0" + w.Key, ChannelNo_Sort = w.Key, MaterialNo = "ERL-M" + w.Key, WeighingValue = (decimal)w.Value }).ToList()
                     });
                     new B_WeighingRecord().AddWorkOrderPercent(new WorkOrderPercentModel { WorkOrderNo = "ERL-1", Batch = batch, IsValid = true, IsStatistics = true });
                 }

@@ -94,7 +94,7 @@ namespace AutoScale.Tests
             B_WeighingRecord records = new B_WeighingRecord();
             for (int batch = rows[0].CurrentBatch; batch <= rows[0].Batch; batch++)
             {
-                records.AddWeighingRecord(new WorkOrderCompletionBarcodeModel { WorkOrderNo = "MLT-1", Batch = batch, Barcode = "MLT" + batch, listWeighingRecordModels = rows.Select(r => new WeighingRecordModel { Batch = batch, ChannelNo = r.BucketNo, WeighingValue = (decimal)weights[r.BucketOpen] }).ToList() });
+                records.AddWeighingRecord(new WorkOrderCompletionBarcodeModel { WorkOrderNo = "MLT-1", Batch = batch, Barcode = "MLT" + batch, listWeighingRecordModels = rows.Select(r => new WeighingRecordModel { Batch = batch, ChannelNo = r.BucketNo, MaterialNo = r.MaterialNo, WeighingValue = (decimal)weights[r.BucketOpen] }).ToList() });
                 records.AddWorkOrderPercent(new WorkOrderPercentModel { WorkOrderNo = "MLT-1", Batch = batch, IsValid = true, IsStatistics = true });
             }
             new B_WorkOrder().UpdateWorkOrderState("MLT-1", 3);
