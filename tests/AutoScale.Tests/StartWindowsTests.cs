@@ -10,8 +10,6 @@ using System.Text.RegularExpressions;
 using System.IO;
 using System.Net.Sockets;
 using System.Reflection.Emit;
-using System.Text;
-using System.Text.RegularExpressions;
 using System.Threading;
 using AutoScale.BLL;
 using TcpTxRx;
