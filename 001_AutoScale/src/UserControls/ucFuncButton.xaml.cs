@@ -30,19 +30,27 @@ namespace AutoScale.UserControls
             DataContextChanged += (s, e) =>
             {
                 INotifyPropertyChanged n = e.NewValue as INotifyPropertyChanged;
-                if (n != null) n.PropertyChanged += (o, a) => Dispatcher.BeginInvoke(new Action(SetButtonStatus));
+                if (n != null) n.PropertyChanged += (o, a) => Dispatcher.BeginInvoke(new Action(ShowAutoManual));
                 SetButtonStatus();
             };
         }
 
         /// <summary>
-        /// Shows the auto/manual state of the DataContext; the buttons work only while a user is
-        /// logged in. Called again after a login.
+        /// Enables the auto/manual button while a user is logged in and shows the state; the line
+        /// windows then apply the user's AM right to it.
         /// </summary>
         public void SetButtonStatus()
         {
-            bool login = !string.IsNullOrEmpty(UserAuthority.Common.Mtd.UserNo);
-            ImgAM.IsEnabled = login;
+            ImgAM.IsEnabled = !string.IsNullOrEmpty(UserAuthority.Common.Mtd.UserNo);
+            ShowAutoManual();
+        }
+
+        /// <summary>
+        /// Shows the auto/manual state of the DataContext on each of its changes; the button's
+        /// enabling stays as the rights left it.
+        /// </summary>
+        private void ShowAutoManual()
+        {
             object dc = DataContext;
             System.Reflection.PropertyInfo pi = dc == null ? null : dc.GetType().GetProperty("Auto") ?? dc.GetType().GetProperty("AutoModel");
             if (pi != null)
