@@ -445,7 +445,7 @@ namespace AutoScale
                             ss.ONShowManual();
                         }
                         break;
-                    case CustomControl.SRunEnum.Reset:
+                    case CustomControl.SRunEnum.Stop:
                         if (ss != null)
                         {
                             RealTimeValue.CurrentWorkOrderNo = "";
@@ -467,7 +467,7 @@ namespace AutoScale
                             ss.ONS_Pause(false);
                         }
                         break;
-                    case CustomControl.SRunEnum.Stop:
+                    case CustomControl.SRunEnum.Reset:
                         break;
                 }
             }
@@ -669,22 +669,22 @@ namespace AutoScale
                 {
                     if (ss != null)
                     {
-                        // Every run state except Stop triggers a restart.
+                        // Every run state except Reset triggers a restart.
                         switch (btnRun.RunState)
                         {
                             case CustomControl.SRunEnum.Start:
                             case CustomControl.SRunEnum.Manual:
-                            case CustomControl.SRunEnum.Reset:
+                            case CustomControl.SRunEnum.Stop:
                             case CustomControl.SRunEnum.Pause:
                             case CustomControl.SRunEnum.Continue:
                                 ss.OnS_SystemRestart();
                                 break;
-                            case CustomControl.SRunEnum.Stop:
+                            case CustomControl.SRunEnum.Reset:
                                 break;
                         }
                     }
                     // Only RealTimeValue is cleared, and this happens even when ss is null or the
-                    // state is Stop.
+                    // state is Reset.
                     RealTimeValue.CurrentWorkOrderNo = "";
                     RealTimeValue.CurrentBatch = 0;
                 }
