@@ -1,12 +1,13 @@
 namespace CustomControl
 {
     /// <summary>
-    /// Run state of ccSRun and the run commands the machine windows switch on. Manual to Continue are
-    /// the states BoolMultiConvertEnum folds the six flags into (Continue: paused, a click resumes);
-    /// the start windows name each state by what a click on the run button does in it, so their
-    /// names stand for the same values: Run/Start = Ready (start the line), Reset = Auto (standby:
-    /// restart), Pause = Running (pause), continues/BackZero = Continue (resume), Error = Manual
-    /// (the manual screen). The rest are named by the windows.
+    /// Run state of ccSRun and the run commands the machine windows switch on. Manual to Error are
+    /// the states BoolMultiConvertEnum folds the six flags into; the start windows name each state by
+    /// what a click on the run button does in it, so their names stand for the same values:
+    /// Run/Start = Auto (standby: the licence check, then the line starts), Pause = Running (pause),
+    /// continues/BackZero = Continue (paused: resume), Manual (the manual screen). In Ready and Error
+    /// a click does nothing. Reset, Stop, Normal and the rest take values of their own that the
+    /// converter never gives, so no click reaches their cases.
     /// </summary>
     public enum SRunEnum
     {
@@ -15,13 +16,8 @@ namespace CustomControl
         Ready,
         Running,
         Continue,
-        Error = Manual,
-        Run = Ready,
-        Start = Ready,
-        Reset = Auto,
-        Pause = Running,
-        continues = Continue,
-        BackZero = Continue,
+        Error,
+        Reset,
         Normal,
         Stop,
         BlueStart,
@@ -30,6 +26,11 @@ namespace CustomControl
         AutoManual,
         Pass,
         RedOrGreen,
-        RunOrStop
+        RunOrStop,
+        Run = Auto,
+        Start = Auto,
+        Pause = Running,
+        continues = Continue,
+        BackZero = Continue
     }
 }

@@ -60,7 +60,9 @@ namespace AutoScale.Tests
 
         /// <summary>
         /// The run button hands its click the state BoolMultiConvertEnum folds the line's flags into
-        /// (error, pause, running, ready, auto, none); each must reach the start windows' case for it.
+        /// (error, pause, running, ready, auto, none); each must reach the start windows' case for it:
+        /// standby (auto) the licence check before the start, running the pause, paused the resume, manual
+        /// the manual screen, ready and error nothing. In standby the auto/manual button switches to manual.
         /// WPF does not load under Mono, so the converter and the windows are read as compiled.
         /// </summary>
         [Fact]
@@ -71,26 +73,30 @@ namespace AutoScale.Tests
             List<Tuple<int, OpCode, object>> c = Il(convert);
             int[] states = Enumerable.Range(1, c.Count - 1).Where(k => c[k].Item2.Name.StartsWith("stloc") && Num(c[k]) == state && c[k - 1].Item2.Name.StartsWith("ldc.i4"))
                 .Select(k => Num(c[k - 1])).ToArray();
+            states = states.Skip(states.Length - 6).ToArray();
             foreach (string window in new[] { "ElmeRenMachine", "ElmeRenMachine_OPC", "ElmeRenMachine_MTBS" })
             {
-                MethodInfo click = Compiled("AutoScale.exe", "AutoScale." + window).GetMethod("ccSRun_ccClick", BindingFlags.NonPublic | BindingFlags.Instance);
-                List<Tuple<int, OpCode, object>> il = Il(click);
-                int sw = il.FindIndex(i => i.Item2 == OpCodes.Switch);
-                int[] targets = (int[])il[sw].Item3;
-                Func<int, string> reached = v =>
-                {
-                    List<string> calls = new List<string>();
-                    for (int k = il.FindIndex(i => i.Item1 == (v < targets.Length ? targets[v] : il[sw + 1].Item1)); il[k].Item2.FlowControl != FlowControl.Branch && il[k].Item2.FlowControl != FlowControl.Return; k++)
-                    {
-                        string name = il[k].Item2.FlowControl == FlowControl.Call ? click.Module.ResolveMethod((int)il[k].Item3).Name : "";
-                        if (new[] { "ct_LicenseEvent", "ONSystemRun", "ONShowManual", "OnS_SystemRestart" }.Contains(name)) calls.Add(name);
-                        if (name == "ONS_Pause") calls.Add(name + "(" + Num(il[k - 1]) + ")");
-                    }
-                    return string.Join(" ", calls);
-                };
-                Assert.Equal(new[] { "ONShowManual", "ONS_Pause(0)", "ONS_Pause(1)", "ct_LicenseEvent ONSystemRun", "OnS_SystemRestart", "ONShowManual" },
-                    states.Skip(states.Length - 6).Select(reached).ToArray());
+                Type w = Compiled("AutoScale.exe", "AutoScale." + window);
+                Assert.Equal(new[] { "", "ONS_Pause(0)", "ONS_Pause(1)", "", "ct_LicenseEvent ONSystemRun", "ONShowManual" },
+                    states.Select(v => Reached(w.GetMethod("ccSRun_ccClick", BindingFlags.NonPublic | BindingFlags.Instance), v)).ToArray());
+                Assert.Equal("ONS_SystemAM(0)", Reached(w.GetMethod("FunBtn_AutoManualMode", BindingFlags.NonPublic | BindingFlags.Instance), states[4]));
             }
+        }
+
+        /// <summary>The run, pause, manual-screen, restart and auto/manual calls of the case a method's first switch takes for the value, up to the case's first jump or return.</summary>
+        static string Reached(MethodInfo m, int v)
+        {
+            List<Tuple<int, OpCode, object>> il = Il(m);
+            int sw = il.FindIndex(i => i.Item2 == OpCodes.Switch);
+            int[] targets = (int[])il[sw].Item3;
+            List<string> calls = new List<string>();
+            for (int k = il.FindIndex(i => i.Item1 == (v < targets.Length ? targets[v] : il[sw + 1].Item1)); il[k].Item2.FlowControl != FlowControl.Branch && il[k].Item2.FlowControl != FlowControl.Return; k++)
+            {
+                string name = il[k].Item2.FlowControl == FlowControl.Call ? m.Module.ResolveMethod((int)il[k].Item3).Name : "";
+                if (new[] { "ct_LicenseEvent", "ONSystemRun", "ONShowManual", "OnS_SystemRestart" }.Contains(name)) calls.Add(name);
+                if (name == "ONS_Pause" || name == "ONS_SystemAM") calls.Add(name + "(" + Num(il[k - 1]) + ")");
+            }
+            return string.Join(" ", calls);
         }
 
         [Theory]
