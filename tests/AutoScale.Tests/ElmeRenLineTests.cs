@@ -12,6 +12,7 @@ using ElmeRen.MicroScale.Business.Common.SystemManage.SystemEnum;
 using ElmeRen.MicroScale.Business.CustomModel;
 using ElmeRen.MicroScale.Business.CustomScale;
 using ElmeRen.MicroScale.Business.PropertyUI.DProperty;
+using Melvirix.MicroScale.Business.PropertyUI.DProperty;
 using Stubs.Fatek;
 using UserAuthority.dbHelper;
 using Xunit;
@@ -67,7 +68,7 @@ namespace AutoScale.Tests
             using (FatekPlc plc = new FatekPlc(0))
             {
                 plc.Set("M0635", "1");   // the PLC runs in auto (Handshake 35)
-                plc.Set("M0502", "1");   // bucket 1 over its tolerance (Alarm 101); the Scale reads its alarms as it loads
+                plc.Set("M0502", "1");   // bucket 1 over its tolerance (Alarm 101), on before the Scale loads and left on
                 Scale scale = LineOne(plc);
                 Dictionary<int, bool> control = new Dictionary<int, bool>();
                 Dictionary<int, double> weights = null;
@@ -75,9 +76,11 @@ namespace AutoScale.Tests
                 TanksNotify tanks = new TanksNotify(new MachineNotify());
                 // ASFAB's handlers, taken through the calls they make
                 scale.EControlRealValue += (flag, values) => control = values;
-                scale.EAlarmRealTime += (flag, values) =>
+                BucketAlarm bucket1 = new BucketAlarm(1);   // ASFAB's Alarm.BucketAlarm_NO_01: it raises only when its flag flips
+                scale.EAlarmRealTime += (flag, values) => bucket1.MeteringOverproof = values[101];
+                bucket1.AlarmChange += (type, no, on) =>
                 {
-                    if (values[101]) new B_Alarm().AddAlarm(new AlarmModel { AlarmCode = ((int)AlarmEnum.MeasuringSurplus).ToString(), AlarmMsg = "101", WorkOrderNo = "ERL-1" });
+                    if (on) new B_Alarm().AddAlarm(new AlarmModel { AlarmCode = ((int)type).ToString(), AlarmMsg = "101", WorkOrderNo = "ERL-1" });
                 };
                 scale.EMeasuringSignalsRealTime += (flag, values) =>
                 {
@@ -148,6 +151,37 @@ namespace AutoScale.Tests
                 LoadDeviceXml.printBarcode.TSCBarcodePrint();
                 Assert.Contains("\"ERL-1-2\"", File.ReadAllText(printed));
                 File.Delete(printed);
+            }
+        }
+
+        [Fact]
+        public void StateAndAlarmThePlcSetsAfterLoadReachTheMachineAndTheAlarmLogOnce()
+        {
+            DB db = new DB();
+            db.ExecuteNonQuery("delete from [t_AlarmLog] where [AlarmMsg]='AB002'");
+            using (FatekPlc plc = new FatekPlc(0))
+            {
+                Scale scale = LineOne(plc);
+                MachineNotify machine = new MachineNotify();
+                BucketAlarm bucket2 = new BucketAlarm(2);
+                int reads = 0;
+                // ASFAB's handlers: Handshake 31/34 to MachineRealTime.Pause/Measurement, Alarm 102 to Alarm.BucketAlarm_NO_02,
+                // whose raise AlarmNotify hands (as AB002) to the AddAlarm of OnS_Alarm_ScaleAlarmEvent
+                scale.EControlRealValue += (flag, values) => { machine.Pause = values[31]; machine.Measurement = values[34]; };
+                scale.EAlarmRealTime += (flag, values) => { bucket2.MeteringOverproof = values[102]; reads++; };
+                bucket2.AlarmChange += (type, no, on) =>
+                {
+                    if (on) new B_Alarm().AddAlarm(new AlarmModel { AlarmCode = ((int)type).ToString(), AlarmMsg = "AB00" + no, WorkOrderNo = "" });
+                };
+                scale.InitLoad();
+                Assert.True(Until(() => reads > 0));
+                plc.Set("M0634", "1");   // measuring
+                plc.Set("M0631", "1");   // paused
+                plc.Set("M0503", "1");   // bucket 2 over its tolerance, left on
+                Assert.True(Until(() => machine.Measurement && machine.Pause));
+                int seen = reads;
+                Assert.True(Until(() => reads > seen + 5));
+                Assert.Equal(1, Convert.ToInt32(db.ExecuteScalar("select count(*) from [t_AlarmLog] where [AlarmMsg]='AB002'")));
             }
         }
 

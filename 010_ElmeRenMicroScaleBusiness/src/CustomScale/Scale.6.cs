@@ -38,7 +38,7 @@ namespace ElmeRen.MicroScale.Business.CustomScale
                 // The read is started on a pool task, so this method returns at once and any
                 // failure surfaces in the completion handler or the protocol. The read itself is
                 // not covered by this catch.
-                Task task = new Task(() =>
+                Task task = new Task(ReadOPCAlarm = () =>
                 {
                     FpRealTimeAlarm.ReadSeriesData(deviceService.IP, deviceService.Port, deviceService.StationNo,
                                    DeviceService.CommandCode.ReadSeriesData, dev.IO_Address, dev.Length);
@@ -110,7 +110,7 @@ namespace ElmeRen.MicroScale.Business.CustomScale
                 // The addresses are captured now, so changes to the group after this point do not
                 // affect this request.
                 string[] readValue = gHandshake.listDevices.Select(addr => addr.IO_Address).ToArray();
-                Task task = new Task(() =>
+                Task task = new Task(ReadOPCControlPoint = () =>
                 {
                     FpRealTimeHandshake.ReadMixedData(deviceService.IP, deviceService.Port, deviceService.StationNo,
                                    DeviceService.CommandCode.ReadDiscreteData, readValue);
@@ -437,6 +437,9 @@ namespace ElmeRen.MicroScale.Business.CustomScale
                 // This 200 ms sleep is the gap between polls. Completion of the worker, rather
                 // than any result it produces, starts the next read.
                 System.Threading.Thread.Sleep(200);
+                // Each cycle also repeats the load's Alarm and Handshake reads on their protocol objects.
+                ReadOPCAlarm();
+                ReadOPCControlPoint();
             }
             catch (Exception ex)
             {

@@ -186,6 +186,11 @@ namespace ElmeRen.MicroScale.Business.CustomScale
         
 
         FatekProtocol FpRealTimeHandshake;
+        /// <summary>
+        /// The Alarm and Handshake reads as InitLoadOPCAlarm/InitLoadOPCControlPoint set them up;
+        /// bRunTime_DoWork repeats them in each RunRealTimeValue cycle
+        /// </summary>
+        System.Action ReadOPCAlarm, ReadOPCControlPoint;
         MoreDeviceRead RealTimeReadValue;
         /// <summary>
         /// System.Timers.Timer raises Elapsed on a thread-pool thread, not the UI thread. A handler
