@@ -886,6 +886,7 @@ namespace AutoScale
                     if (result != MessageBoxResult.Yes)
                     {
                         e.Cancel = true;
+                        return;
                     }
                     microScalePCMS.UserControlUnloaded();
                 }
