@@ -184,8 +184,8 @@ namespace AutoScale
                         else
                         {
                             MessageBox.Show("Database service does not exist. Please contact your system administrator.");
-                            // Leaves before StartupUri is set, so no main screen is opened.
-                            return;
+                            // Ends the process before StartupUri is set, so no main screen is opened.
+                            Environment.Exit(0);
                         }
                     }
                     #endregion
