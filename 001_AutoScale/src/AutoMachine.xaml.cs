@@ -759,10 +759,10 @@ namespace AutoScale
                     if (result != MessageBoxResult.Yes)
                     {
                         e.Cancel = true;
+                        return;
                     }
 
-                    // The server is disconnected even when the user answers No and the close is
-                    // cancelled.
+                    // The server is disconnected only when the user confirms the close.
                     CustomScale.Business.Common.SystemManage.SystemClass.OPCSystemSetting.DisConnectServer();
                 }
             }
