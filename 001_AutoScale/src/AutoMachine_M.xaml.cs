@@ -816,7 +816,8 @@ namespace AutoScale
             {
                 UserAuthority.BLL.B_Api bApi = new UserAuthority.BLL.B_Api();
 
-                subSystemSetting.OperatorID = UserAuthority.Common.Mtd.UserName;
+                if (subSystemSetting != null)
+                    subSystemSetting.OperatorID = UserAuthority.Common.Mtd.UserName;
 
                 bool flag = false;
                 List<UserAuthority.Model.AuthModel> l1 = bApi.GetAuthByMenuNo("M037");
