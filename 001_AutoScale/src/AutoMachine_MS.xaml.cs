@@ -202,17 +202,23 @@ namespace AutoScale
                             manualScalePCMS = new ManualScalePCMS_Big("MMicroScale01");
                         //新增不需要在设定页面选择手动称设定类型
 
-                        ct.MSGetWorkOrderDetailEvent += new Action<Model.ManualPC.WorkOrderModel>(manualScalePCMS.GetWorkOrderDetail);
-                        ct.MSStartWeighingEvent += new Action(manualScalePCMS.MeteringStart);
+                        if (manualScalePCMS != null)
+                        {
+                            ct.MSGetWorkOrderDetailEvent += new Action<Model.ManualPC.WorkOrderModel>(manualScalePCMS.GetWorkOrderDetail);
+                            ct.MSStartWeighingEvent += new Action(manualScalePCMS.MeteringStart);
+                        }
                         ct.MSWorkOrderBatchChangeEvent += new CustomTemplate.MSWorkOrderBatchChangeEventArgs(MSWorkOrderBatchChange);
                         ct.MSResetEvent += new CustomTemplate.MSResetEventArgs(MSReset);
 
                         //主机点击手动秤发送工单批序到另一台机器打印条码
-                        ct.WorkOrderBarcodePrintEvent += new CustomTemplate.WorkOrderBarcodePrintArgs(manualScalePCMS.BarcodePrintInfo);
+                        if (manualScalePCMS != null)
+                        {
+                            ct.WorkOrderBarcodePrintEvent += new CustomTemplate.WorkOrderBarcodePrintArgs(manualScalePCMS.BarcodePrintInfo);
 
-                        manualScalePCMS.BatchComppleteEvent += new Action<Model.ManualPC.WorkOrderModel>(ct.MSScaleBatchComplete);
+                            manualScalePCMS.BatchComppleteEvent += new Action<Model.ManualPC.WorkOrderModel>(ct.MSScaleBatchComplete);
 
-                        manualScalePCMS.PrintCompleteBarcodeEvent += new ManualScalePCMS.PrintCompleteBarcodeEventArgs(ct.PrintCompleteBarcode);
+                            manualScalePCMS.PrintCompleteBarcodeEvent += new ManualScalePCMS.PrintCompleteBarcodeEventArgs(ct.PrintCompleteBarcode);
+                        }
 
                         // QueueChange and CurrentWorkOrder are reached through the ManualScalePCMS
                         // type, not the instance, so they are shared and this subscription adds
@@ -935,11 +941,11 @@ namespace AutoScale
 
                     MessageBoxResult r = MessageBox.Show(Application.Current.FindResource("A0051").ToString() + "?", Application.Current.FindResource("A0049").ToString(), MessageBoxButton.YesNo, MessageBoxImage.Question);
 
-                    // Answering No cancels the close, but the OPC server is still disconnected
-                    // right after, so the window stays open without a connection.
+                    // Answering No cancels the close and keeps the OPC server connected.
                     if (r != MessageBoxResult.Yes)
                     {
                         e.Cancel = true;
+                        return;
                     }
 
                     OPCSystemSetting.DisConnectServer();
