@@ -84,9 +84,15 @@ namespace AutoScale.Business.Common.Device
                                 while (true)
                                 {
                                     // An empty port falls back to 500. A port that is not a number
-                                    // throws inside the task, which ends the loop without writing
-                                    // to the log.
-                                    fp.ReadSeriesData(listNodes[0].InnerText, listNodes[1].InnerText == "" ? 500 : int.Parse(listNodes[1].InnerText), listNodes[2].InnerText, DeviceService.CommandCode.RC, listNodes[3].InnerText, 1);
+                                    // throws inside the task, which is logged and the loop goes on.
+                                    try
+                                    {
+                                        fp.ReadSeriesData(listNodes[0].InnerText, listNodes[1].InnerText == "" ? 500 : int.Parse(listNodes[1].InnerText), listNodes[2].InnerText, DeviceService.CommandCode.RC, listNodes[3].InnerText, 1);
+                                    }
+                                    catch (Exception ex)
+                                    {
+                                        Log.GetIns().WriteErrorLog(ex);
+                                    }
 
                                     // The loop never stops, so the task runs for the life of the
                                     // process and polls every 500 ms plus the time the read takes.
@@ -237,7 +243,14 @@ namespace AutoScale.Business.Common.Device
 
                                 while (true)
                                 {
-                                    fp.ReadMixedData(listNodes[0].InnerText, listNodes[1].InnerText == "" ? 500 : int.Parse(listNodes[1].InnerText), listNodes[2].InnerText, DeviceService.CommandCode.FC, strMonitorPoint);
+                                    try
+                                    {
+                                        fp.ReadMixedData(listNodes[0].InnerText, listNodes[1].InnerText == "" ? 500 : int.Parse(listNodes[1].InnerText), listNodes[2].InnerText, DeviceService.CommandCode.FC, strMonitorPoint);
+                                    }
+                                    catch (Exception ex)
+                                    {
+                                        Log.GetIns().WriteErrorLog(ex);
+                                    }
 
                                     Thread.Sleep(500);
                                 }
