@@ -67,5 +67,32 @@ namespace AutoScale.Tests
 
             Assert.Equal(new[] { "S1:20 g", "[4]3 g", "[7]12 g", "" }, words.Select(l => l.Split(new[] { ",\"" }, StringSplitOptions.None)[2].TrimEnd('"')).ToArray());
         }
+
+        /// <summary>
+        /// A comment between the labels of PrintSettings.xml (the second loader, GetPrinterSettings, skips
+        /// comments): the labels after it are still loaded into LoadDeviceXml.printBarcodes.
+        /// </summary>
+        [Fact]
+        public void LabelsAfterACommentInPrintSettingsAreLoaded()
+        {
+            string file = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "PrintSettings.xml");
+            byte[] shipped = File.ReadAllBytes(file);
+            MethodInfo load = typeof(LoadDeviceXml).GetMethod("GetPrinterSetting", BindingFlags.NonPublic | BindingFlags.Static);
+            try
+            {
+                File.WriteAllText(file, "<Project><PrintSetting>"
+                    + "<Label PrintName=\"TSC\" StationName=\"C1\" PrintQty=\"1\" />"
+                    + "<!-- the second station -->"
+                    + "<Label PrintName=\"TSC\" StationName=\"C2\" PrintQty=\"2\" />"
+                    + "</PrintSetting></Project>");
+                load.Invoke(null, null);
+                Assert.Equal(new[] { "C1 1", "C2 2" }, LoadDeviceXml.printBarcodes.Select(p => p.StationName + " " + p.PrintQty).ToArray());
+            }
+            finally
+            {
+                File.WriteAllBytes(file, shipped);
+                load.Invoke(null, null);
+            }
+        }
     }
 }

@@ -157,8 +157,8 @@ namespace AutoScale.Business.Common.SystemClass
                 doc.XmlResolver = null;
                 doc.Load(AppDomain.CurrentDomain.BaseDirectory + "\\PrintSettings.xml");
                 XmlElement root = doc.DocumentElement;
-                // The document is loaded without IgnoreComments, so a comment directly under
-                // PrintSetting reaches the cast at 136 and throws.
+                // The document is loaded without IgnoreComments, so nodes directly under
+                // PrintSetting that are not elements, such as comments, are skipped below.
                 XmlNodeList observes = root.GetElementsByTagName("PrintSetting");
                 foreach (XmlNode node in observes)
                 {
@@ -168,6 +168,7 @@ namespace AutoScale.Business.Common.SystemClass
                     XmlNodeList setting = ((XmlElement)node).ChildNodes;
                     foreach (XmlNode item in setting)
                     {
+                        if (item.NodeType != XmlNodeType.Element) continue;
                         PrintBarcode p = new PrintBarcode();
                         p.printSetup = new PrintBarcode.PrintSetup();
                         p.printWords = new List<PrintBarcode.PrintWord>();
