@@ -321,8 +321,8 @@ namespace AutoScale.Business.Common.SystemClass
 
         /// <summary>
         /// Runs once, on first use of the class. Each key is read in turn; any missing key
-        /// (null.ToString()) or bad number throws. The catch below then swallows it, so every later
-        /// setting keeps its default of null, 0 or false, with no error shown.
+        /// (null.ToString()) or bad number throws. The catch below writes it to the error log, so
+        /// later settings that keep their default of null, 0 or false are not left unexplained.
         /// </summary>
         static SysteSetting()
         {
@@ -413,8 +413,9 @@ namespace AutoScale.Business.Common.SystemClass
                 // Read last, so any earlier failure leaves it at 0.
                 EachScaleBucketNum = Int32.Parse(ConfigurationManager.AppSettings["EachScaleBucketNum"].ToString());
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                global::Common.Log.GetIns().WriteErrorLog(ex);
                 return;
             }
         }
