@@ -572,6 +572,8 @@ namespace AutoScale.Business.CustomMachine
         {
             try
             {
+                lock (listFormula)
+                {
                 // Cleared before sending. It becomes true only when every address added to
                 // listFormula has been acknowledged.
                 isFormula = false;
@@ -581,6 +583,16 @@ namespace AutoScale.Business.CustomMachine
              
                 //批次下载
                 var group = deviceService.listGroups.Where(n => n.Name == "Formula").FirstOrDefault();
+                // Every address is listed before the first write is sent: the protocol answers on
+                // the sending thread, so an acknowledgement arrives before the next write starts.
+                foreach (var device in group.listDevices.Where(d => d.Title == "SetValue" || d.Title == "Batch" || d.Title == "StartBatch"))
+                {
+                    listFormula.Add(new FormulaSetComplete()
+                    {
+                        IO_Address = device.IO_Address,
+                        isSetComplete = false
+                    });
+                }
                 foreach (var device in group.listDevices)
                 {
 
@@ -595,14 +607,6 @@ namespace AutoScale.Business.CustomMachine
                             arrLog = new ArrayList();
                             arrLog.Add(MachineID + "  " + device.IO_Address + "  " + "值" + workOrderModel.SetValue + "   Send");
                             Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.手动称量PLC交互信息, MachineID);
-                            // An address is added to the pending list after its write has been
-                            // sent. A very fast acknowledgement can therefore arrive before its
-                            // entry exists, in which case it is not matched.
-                            listFormula.Add(new FormulaSetComplete()
-                            {
-                                IO_Address = device.IO_Address,
-                                isSetComplete = false
-                            });
                             break;
                         case ("Batch"):
                             // The PLC always receives 1 here, whatever workOrderModel.Batch holds;
@@ -614,11 +618,6 @@ namespace AutoScale.Business.CustomMachine
                             arrLog = new ArrayList();
                             arrLog.Add(MachineID + "  " + device.IO_Address + "  " + "值" + workOrderModel.Batch + " 写入的是1  Send");
                             Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.手动称量PLC交互信息, MachineID);
-                            listFormula.Add(new FormulaSetComplete()
-                            {
-                                IO_Address = device.IO_Address,
-                                isSetComplete = false
-                            });
                             break;
                         case ("StartBatch"):
                             // Also always 1, for the same reason; StartBatch is only logged.
@@ -628,16 +627,13 @@ namespace AutoScale.Business.CustomMachine
                             arrLog = new ArrayList();
                             arrLog.Add(MachineID + "  " + device.IO_Address + "  " + "值" + workOrderModel.StartBatch + "   Send");
                             Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.手动称量PLC交互信息, MachineID);
-                            listFormula.Add(new FormulaSetComplete()
-                            {
-                                IO_Address = device.IO_Address,
-                                isSetComplete = false
-                            });
                             break;
                     }
 
                 }
                 
+
+                }
 
                 //等待批次返回结果
                 using (Task task = new Task(new Action(() =>
@@ -705,6 +701,9 @@ namespace AutoScale.Business.CustomMachine
                 }
                 Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.手动称量PLC交互信息, MachineID);
 
+                bool allSet;
+                lock (listFormula)
+                {
                 var f = listFormula.Where(ia => ia.IO_Address == pointValue.Keys.First()).FirstOrDefault();
                 if (f != null)
                 {
@@ -713,9 +712,14 @@ namespace AutoScale.Business.CustomMachine
 
                 // An empty listFormula, for example when the group has no matching titles, is also
                 // counted as all acknowledged.
-                if (listFormula.Where(iw => iw.isSetComplete == false).Count() == 0)
+                allSet = listFormula.Where(iw => iw.isSetComplete == false).Count() == 0;
+                if (allSet)
                 {
                     isFormula = true;
+                }
+                }
+                if (allSet)
+                {
                     arrLog = new ArrayList();
                     arrLog.Add(MachineID + " 配方写入成功");
                     Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.称量机配方时上传数据, MachineID);
