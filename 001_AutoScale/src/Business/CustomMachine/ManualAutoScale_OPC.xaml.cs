@@ -417,10 +417,10 @@ namespace AutoScale.Business.CustomMachine
                 CustomTemplate ct = (CustomTemplate)PLCStateGrid.Children[0];
                 if (ct != null)
                 {
-                    // Reset confirms first, then clears the current order in memory; the state
-                    // update is sent with an empty work order number and state 1.
+                    // Reset confirms first, sends state 1 for the current work order number, then
+                    // clears the current order in memory.
+                    UpdateWorkOrderState(ct.CurrentWorkOrder.WorkOrderNo, 1);
                     ct.CurrentWorkOrder.Dispose();
-                    UpdateWorkOrderState("", 1);
                 }
             }
             catch (Exception ex)
