@@ -112,6 +112,7 @@ namespace AutoScale.Business
            }
            catch
            {
+               throw;
            }
        }
        
