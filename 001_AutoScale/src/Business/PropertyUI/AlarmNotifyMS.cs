@@ -99,9 +99,9 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        // Clearing any ordinary alarm wipes the whole ordinary text, including
-                        // texts appended by other alarms that are still set.
-                        SystemClass.RealTimeValueMS.MachineAlarm.ErrorMassage = "";
+                        // Clearing this alarm removes only its own text. Texts appended by other
+                        // alarms that are still set stay shown.
+                        SystemClass.RealTimeValueMS.MachineAlarm.ErrorMassage = SystemClass.RealTimeValueMS.MachineAlarm.ErrorMassage.Replace(System.Windows.Application.Current.FindResource("A001").ToString(), "");
                         // The shared scale flag follows the last write. Clearing one channel of a
                         // pair clears the flag for both.
                         SystemClass.RealTimeValueMS.RealTimeWeighing.Alarm_NO_1 = false;
@@ -135,7 +135,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValueMS.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValueMS.MachineAlarm.ErrorMassage = SystemClass.RealTimeValueMS.MachineAlarm.ErrorMassage.Replace(System.Windows.Application.Current.FindResource("A002").ToString(), "");
                         SystemClass.RealTimeValueMS.RealTimeWeighing.Alarm_NO_1 = false;
                     }
                     _MeteringTimeout_NO_2 = value;
@@ -168,7 +168,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValueMS.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValueMS.MachineAlarm.ErrorMassage = SystemClass.RealTimeValueMS.MachineAlarm.ErrorMassage.Replace(System.Windows.Application.Current.FindResource("A003").ToString(), "");
                         SystemClass.RealTimeValueMS.RealTimeWeighing.Alarm_NO_2 = false;
                     }
                     _MeteringTimeout_NO_3 = value;
@@ -199,7 +199,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValueMS.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValueMS.MachineAlarm.ErrorMassage = SystemClass.RealTimeValueMS.MachineAlarm.ErrorMassage.Replace(System.Windows.Application.Current.FindResource("A004").ToString(), "");
                         SystemClass.RealTimeValueMS.RealTimeWeighing.Alarm_NO_2 = false;
                     }
                     _MeteringTimeout_NO_4 = value;
@@ -231,7 +231,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValueMS.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValueMS.MachineAlarm.ErrorMassage = SystemClass.RealTimeValueMS.MachineAlarm.ErrorMassage.Replace(System.Windows.Application.Current.FindResource("A005").ToString(), "");
                         SystemClass.RealTimeValueMS.RealTimeWeighing.Alarm_NO_3 = false;
                     }
                     _MeteringTimeout_NO_5 = value;
@@ -262,7 +262,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValueMS.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValueMS.MachineAlarm.ErrorMassage = SystemClass.RealTimeValueMS.MachineAlarm.ErrorMassage.Replace(System.Windows.Application.Current.FindResource("A006").ToString(), "");
                         SystemClass.RealTimeValueMS.RealTimeWeighing.Alarm_NO_3 = false;
                     }
                     _MeteringTimeout_NO_6 = value;
@@ -294,7 +294,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValueMS.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValueMS.MachineAlarm.ErrorMassage = SystemClass.RealTimeValueMS.MachineAlarm.ErrorMassage.Replace(System.Windows.Application.Current.FindResource("A007").ToString(), "");
                         SystemClass.RealTimeValueMS.RealTimeWeighing.Alarm_NO_4 = false;
                     }
                     _MeteringTimeout_NO_7 = value;
@@ -325,7 +325,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValueMS.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValueMS.MachineAlarm.ErrorMassage = SystemClass.RealTimeValueMS.MachineAlarm.ErrorMassage.Replace(System.Windows.Application.Current.FindResource("A008").ToString(), "");
                         SystemClass.RealTimeValueMS.RealTimeWeighing.Alarm_NO_4 = false;
                     }
                     _MeteringTimeout_NO_8 = value;
@@ -357,7 +357,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValueMS.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValueMS.MachineAlarm.ErrorMassage = SystemClass.RealTimeValueMS.MachineAlarm.ErrorMassage.Replace(System.Windows.Application.Current.FindResource("A009").ToString(), "");
                         SystemClass.RealTimeValueMS.RealTimeWeighing.Alarm_NO_5 = false;
                     }
                     _MeteringTimeout_NO_9 = value;
@@ -388,7 +388,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValueMS.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValueMS.MachineAlarm.ErrorMassage = SystemClass.RealTimeValueMS.MachineAlarm.ErrorMassage.Replace(System.Windows.Application.Current.FindResource("A010").ToString(), "");
                         SystemClass.RealTimeValueMS.RealTimeWeighing.Alarm_NO_5 = false;
                     }
                     _MeteringTimeout_NO_10 = value;
@@ -420,7 +420,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValueMS.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValueMS.MachineAlarm.ErrorMassage = SystemClass.RealTimeValueMS.MachineAlarm.ErrorMassage.Replace(System.Windows.Application.Current.FindResource("A011").ToString(), "");
                         SystemClass.RealTimeValueMS.RealTimeWeighing.Alarm_NO_6 = false;
                     }
                     _MeteringTimeout_NO_11 = value;
@@ -451,7 +451,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValueMS.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValueMS.MachineAlarm.ErrorMassage = SystemClass.RealTimeValueMS.MachineAlarm.ErrorMassage.Replace(System.Windows.Application.Current.FindResource("A012").ToString(), "");
                         SystemClass.RealTimeValueMS.RealTimeWeighing.Alarm_NO_6 = false;
                     }
                     _MeteringTimeout_NO_12 = value;
@@ -483,7 +483,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValueMS.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValueMS.MachineAlarm.ErrorMassage = SystemClass.RealTimeValueMS.MachineAlarm.ErrorMassage.Replace(System.Windows.Application.Current.FindResource("A013").ToString(), "");
                         SystemClass.RealTimeValueMS.RealTimeWeighing.Alarm_NO_7 = false;
                     }
                     _MeteringTimeout_NO_13 = value;
@@ -514,7 +514,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValueMS.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValueMS.MachineAlarm.ErrorMassage = SystemClass.RealTimeValueMS.MachineAlarm.ErrorMassage.Replace(System.Windows.Application.Current.FindResource("A014").ToString(), "");
                         SystemClass.RealTimeValueMS.RealTimeWeighing.Alarm_NO_7 = false;
                     }
                     _MeteringTimeout_NO_14 = value;
@@ -546,7 +546,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValueMS.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValueMS.MachineAlarm.ErrorMassage = SystemClass.RealTimeValueMS.MachineAlarm.ErrorMassage.Replace(System.Windows.Application.Current.FindResource("A015").ToString(), "");
                         SystemClass.RealTimeValueMS.RealTimeWeighing.Alarm_NO_8 = false;
                     }
                     _MeteringTimeout_NO_15 = value;
@@ -577,7 +577,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValueMS.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValueMS.MachineAlarm.ErrorMassage = SystemClass.RealTimeValueMS.MachineAlarm.ErrorMassage.Replace(System.Windows.Application.Current.FindResource("A016").ToString(), "");
                         SystemClass.RealTimeValueMS.RealTimeWeighing.Alarm_NO_8 = false;
                     }
                     _MeteringTimeout_NO_16 = value;
@@ -609,7 +609,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValueMS.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValueMS.MachineAlarm.ErrorMassage = SystemClass.RealTimeValueMS.MachineAlarm.ErrorMassage.Replace(System.Windows.Application.Current.FindResource("A017").ToString(), "");
                         SystemClass.RealTimeValueMS.RealTimeWeighing.Alarm_NO_9 = false;
                     }
                     _MeteringTimeout_NO_17 = value;
@@ -640,7 +640,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValueMS.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValueMS.MachineAlarm.ErrorMassage = SystemClass.RealTimeValueMS.MachineAlarm.ErrorMassage.Replace(System.Windows.Application.Current.FindResource("A018").ToString(), "");
                         SystemClass.RealTimeValueMS.RealTimeWeighing.Alarm_NO_9 = false;
                     }
                     _MeteringTimeout_NO_18 = value;
@@ -673,7 +673,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValueMS.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValueMS.MachineAlarm.ErrorMassage = SystemClass.RealTimeValueMS.MachineAlarm.ErrorMassage.Replace(System.Windows.Application.Current.FindResource("A019").ToString(), "");
                         SystemClass.RealTimeValueMS.RealTimeWeighing.Alarm_NO_10 = false;
                     }
                     _MeteringTimeout_NO_19 = value;
@@ -704,7 +704,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValueMS.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValueMS.MachineAlarm.ErrorMassage = SystemClass.RealTimeValueMS.MachineAlarm.ErrorMassage.Replace(System.Windows.Application.Current.FindResource("A020").ToString(), "");
                         SystemClass.RealTimeValueMS.RealTimeWeighing.Alarm_NO_10 = false;
                     }
                     _MeteringTimeout_NO_20 = value;
@@ -742,7 +742,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValueMS.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValueMS.MachineAlarm.ErrorMassage = SystemClass.RealTimeValueMS.MachineAlarm.ErrorMassage.Replace(System.Windows.Application.Current.FindResource("A021").ToString(), "");
                     }
                     // The flag is written on both edges here, so true sets the flag and false
                     // clears it.
@@ -774,7 +774,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValueMS.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValueMS.MachineAlarm.ErrorMassage = SystemClass.RealTimeValueMS.MachineAlarm.ErrorMassage.Replace(System.Windows.Application.Current.FindResource("A022").ToString(), "");
                         SystemClass.RealTimeValueMS.RealTimeWeighing.Alarm_NO_1 = false;
                     }
                     _MeteringOverproof_NO_2 = value;
@@ -805,7 +805,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValueMS.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValueMS.MachineAlarm.ErrorMassage = SystemClass.RealTimeValueMS.MachineAlarm.ErrorMassage.Replace(System.Windows.Application.Current.FindResource("A023").ToString(), "");
                         SystemClass.RealTimeValueMS.RealTimeWeighing.Alarm_NO_2 = false;
                     }
                     _MeteringOverproof_NO_3 = value;
@@ -836,7 +836,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValueMS.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValueMS.MachineAlarm.ErrorMassage = SystemClass.RealTimeValueMS.MachineAlarm.ErrorMassage.Replace(System.Windows.Application.Current.FindResource("A024").ToString(), "");
                         SystemClass.RealTimeValueMS.RealTimeWeighing.Alarm_NO_2 = false;
                     }
                     _MeteringOverproof_NO_4 = value;
@@ -867,7 +867,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValueMS.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValueMS.MachineAlarm.ErrorMassage = SystemClass.RealTimeValueMS.MachineAlarm.ErrorMassage.Replace(System.Windows.Application.Current.FindResource("A025").ToString(), "");
                         SystemClass.RealTimeValueMS.RealTimeWeighing.Alarm_NO_3 = false;
                     }
                     _MeteringOverproof_NO_5 = value;
@@ -898,7 +898,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValueMS.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValueMS.MachineAlarm.ErrorMassage = SystemClass.RealTimeValueMS.MachineAlarm.ErrorMassage.Replace(System.Windows.Application.Current.FindResource("A026").ToString(), "");
                         SystemClass.RealTimeValueMS.RealTimeWeighing.Alarm_NO_3 = false;
                     }
                     _MeteringOverproof_NO_6 = value;
@@ -929,7 +929,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValueMS.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValueMS.MachineAlarm.ErrorMassage = SystemClass.RealTimeValueMS.MachineAlarm.ErrorMassage.Replace(System.Windows.Application.Current.FindResource("A027").ToString(), "");
                         SystemClass.RealTimeValueMS.RealTimeWeighing.Alarm_NO_4 = false;
                     }
                     _MeteringOverproof_NO_7 = value;
@@ -960,7 +960,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValueMS.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValueMS.MachineAlarm.ErrorMassage = SystemClass.RealTimeValueMS.MachineAlarm.ErrorMassage.Replace(System.Windows.Application.Current.FindResource("A028").ToString(), "");
                         SystemClass.RealTimeValueMS.RealTimeWeighing.Alarm_NO_4 = false;
                     }
                     _MeteringOverproof_NO_8 = value;
@@ -991,7 +991,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValueMS.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValueMS.MachineAlarm.ErrorMassage = SystemClass.RealTimeValueMS.MachineAlarm.ErrorMassage.Replace(System.Windows.Application.Current.FindResource("A029").ToString(), "");
                         SystemClass.RealTimeValueMS.RealTimeWeighing.Alarm_NO_5 = false;
                     }
                     _MeteringOverproof_NO_9 = value;
@@ -1022,7 +1022,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValueMS.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValueMS.MachineAlarm.ErrorMassage = SystemClass.RealTimeValueMS.MachineAlarm.ErrorMassage.Replace(System.Windows.Application.Current.FindResource("A030").ToString(), "");
                         SystemClass.RealTimeValueMS.RealTimeWeighing.Alarm_NO_5 = false;
                     }
                     _MeteringOverproof_NO_10 = value;
@@ -1053,7 +1053,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValueMS.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValueMS.MachineAlarm.ErrorMassage = SystemClass.RealTimeValueMS.MachineAlarm.ErrorMassage.Replace(System.Windows.Application.Current.FindResource("A031").ToString(), "");
                         SystemClass.RealTimeValueMS.RealTimeWeighing.Alarm_NO_6 = false;
                     }
                     _MeteringOverproof_NO_11 = value;
@@ -1084,7 +1084,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValueMS.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValueMS.MachineAlarm.ErrorMassage = SystemClass.RealTimeValueMS.MachineAlarm.ErrorMassage.Replace(System.Windows.Application.Current.FindResource("A032").ToString(), "");
                         SystemClass.RealTimeValueMS.RealTimeWeighing.Alarm_NO_6 = false;
                     }
                     _MeteringOverproof_NO_12 = value;
@@ -1115,7 +1115,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValueMS.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValueMS.MachineAlarm.ErrorMassage = SystemClass.RealTimeValueMS.MachineAlarm.ErrorMassage.Replace(System.Windows.Application.Current.FindResource("A033").ToString(), "");
                         SystemClass.RealTimeValueMS.RealTimeWeighing.Alarm_NO_7 = false;
                     }
                     _MeteringOverproof_NO_13 = value;
@@ -1146,7 +1146,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValueMS.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValueMS.MachineAlarm.ErrorMassage = SystemClass.RealTimeValueMS.MachineAlarm.ErrorMassage.Replace(System.Windows.Application.Current.FindResource("A034").ToString(), "");
                         SystemClass.RealTimeValueMS.RealTimeWeighing.Alarm_NO_7 = false;
                     }
                     _MeteringOverproof_NO_14 = value;
@@ -1177,7 +1177,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValueMS.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValueMS.MachineAlarm.ErrorMassage = SystemClass.RealTimeValueMS.MachineAlarm.ErrorMassage.Replace(System.Windows.Application.Current.FindResource("A035").ToString(), "");
                         SystemClass.RealTimeValueMS.RealTimeWeighing.Alarm_NO_8 = false;
                     }
                     _MeteringOverproof_NO_15 = value;
@@ -1208,7 +1208,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValueMS.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValueMS.MachineAlarm.ErrorMassage = SystemClass.RealTimeValueMS.MachineAlarm.ErrorMassage.Replace(System.Windows.Application.Current.FindResource("A036").ToString(), "");
                         SystemClass.RealTimeValueMS.RealTimeWeighing.Alarm_NO_8 = false;
                     }
                     _MeteringOverproof_NO_16 = value;
@@ -1239,7 +1239,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValueMS.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValueMS.MachineAlarm.ErrorMassage = SystemClass.RealTimeValueMS.MachineAlarm.ErrorMassage.Replace(System.Windows.Application.Current.FindResource("A037").ToString(), "");
                         SystemClass.RealTimeValueMS.RealTimeWeighing.Alarm_NO_9 = false;
                     }
                     _MeteringOverproof_NO_17 = value;
@@ -1270,7 +1270,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValueMS.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValueMS.MachineAlarm.ErrorMassage = SystemClass.RealTimeValueMS.MachineAlarm.ErrorMassage.Replace(System.Windows.Application.Current.FindResource("A038").ToString(), "");
                         SystemClass.RealTimeValueMS.RealTimeWeighing.Alarm_NO_9 = false;
                     }
                     _MeteringOverproof_NO_18 = value;
@@ -1301,7 +1301,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValueMS.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValueMS.MachineAlarm.ErrorMassage = SystemClass.RealTimeValueMS.MachineAlarm.ErrorMassage.Replace(System.Windows.Application.Current.FindResource("A039").ToString(), "");
                         SystemClass.RealTimeValueMS.RealTimeWeighing.Alarm_NO_10 = false;
                     }
                     _MeteringOverproof_NO_19 = value;
@@ -1332,7 +1332,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValueMS.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValueMS.MachineAlarm.ErrorMassage = SystemClass.RealTimeValueMS.MachineAlarm.ErrorMassage.Replace(System.Windows.Application.Current.FindResource("A040").ToString(), "");
                         SystemClass.RealTimeValueMS.RealTimeWeighing.Alarm_NO_10 = false;
                     }
                     _MeteringOverproof_NO_20 = value;
@@ -1372,7 +1372,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValueMS.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValueMS.MachineAlarm.ErrorMassage = SystemClass.RealTimeValueMS.MachineAlarm.ErrorMassage.Replace(System.Windows.Application.Current.FindResource("A071").ToString(), "");
                     }
                     // The empty-barrel failure is shown on the first scale's flag.
                     SystemClass.RealTimeValueMS.RealTimeWeighing.Alarm_NO_1 = value;
@@ -1407,7 +1407,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValueMS.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValueMS.MachineAlarm.ErrorMassage = SystemClass.RealTimeValueMS.MachineAlarm.ErrorMassage.Replace(System.Windows.Application.Current.FindResource("A041").ToString(), "");
                     }
                     // The flag mirrors the new value on both edges.
                     SystemClass.RealTimeValueMS.RealTimeWeighing.Alarm_NO_1 = value;
@@ -1438,7 +1438,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValueMS.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValueMS.MachineAlarm.ErrorMassage = SystemClass.RealTimeValueMS.MachineAlarm.ErrorMassage.Replace(System.Windows.Application.Current.FindResource("A042").ToString(), "");
                     }
                     SystemClass.RealTimeValueMS.RealTimeWeighing.Alarm_NO_2 = value;
                     _WeightCheckingOverproof_NO_2 = value;
@@ -1468,7 +1468,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValueMS.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValueMS.MachineAlarm.ErrorMassage = SystemClass.RealTimeValueMS.MachineAlarm.ErrorMassage.Replace(System.Windows.Application.Current.FindResource("A043").ToString(), "");
                     }
                     SystemClass.RealTimeValueMS.RealTimeWeighing.Alarm_NO_3 = value;
                     _WeightCheckingOverproof_NO_3 = value;
@@ -1498,7 +1498,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValueMS.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValueMS.MachineAlarm.ErrorMassage = SystemClass.RealTimeValueMS.MachineAlarm.ErrorMassage.Replace(System.Windows.Application.Current.FindResource("A044").ToString(), "");
                     }
                     SystemClass.RealTimeValueMS.RealTimeWeighing.Alarm_NO_4 = value;
                     _WeightCheckingOverproof_NO_4 = value;
@@ -1528,7 +1528,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValueMS.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValueMS.MachineAlarm.ErrorMassage = SystemClass.RealTimeValueMS.MachineAlarm.ErrorMassage.Replace(System.Windows.Application.Current.FindResource("A045").ToString(), "");
                     }
                     SystemClass.RealTimeValueMS.RealTimeWeighing.Alarm_NO_5 = value;
                     _WeightCheckingOverproof_NO_5 = value;
@@ -1558,7 +1558,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValueMS.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValueMS.MachineAlarm.ErrorMassage = SystemClass.RealTimeValueMS.MachineAlarm.ErrorMassage.Replace(System.Windows.Application.Current.FindResource("A046").ToString(), "");
                     }
                     SystemClass.RealTimeValueMS.RealTimeWeighing.Alarm_NO_6 = value;
                     _WeightCheckingOverproof_NO_6 = value;
@@ -1588,7 +1588,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValueMS.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValueMS.MachineAlarm.ErrorMassage = SystemClass.RealTimeValueMS.MachineAlarm.ErrorMassage.Replace(System.Windows.Application.Current.FindResource("A047").ToString(), "");
                     }
                     SystemClass.RealTimeValueMS.RealTimeWeighing.Alarm_NO_7 = value;
                     _WeightCheckingOverproof_NO_7 = value;
@@ -1618,7 +1618,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValueMS.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValueMS.MachineAlarm.ErrorMassage = SystemClass.RealTimeValueMS.MachineAlarm.ErrorMassage.Replace(System.Windows.Application.Current.FindResource("A048").ToString(), "");
                     }
                     SystemClass.RealTimeValueMS.RealTimeWeighing.Alarm_NO_8 = value;
                     _WeightCheckingOverproof_NO_8 = value;
@@ -1648,7 +1648,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValueMS.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValueMS.MachineAlarm.ErrorMassage = SystemClass.RealTimeValueMS.MachineAlarm.ErrorMassage.Replace(System.Windows.Application.Current.FindResource("A049").ToString(), "");
                     }
                     SystemClass.RealTimeValueMS.RealTimeWeighing.Alarm_NO_9 = value;
                     _WeightCheckingOverproof_NO_9 = value;
@@ -1678,7 +1678,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValueMS.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValueMS.MachineAlarm.ErrorMassage = SystemClass.RealTimeValueMS.MachineAlarm.ErrorMassage.Replace(System.Windows.Application.Current.FindResource("A050").ToString(), "");
                     }
                     SystemClass.RealTimeValueMS.RealTimeWeighing.Alarm_NO_10 = value;
                     _WeightCheckingOverproof_NO_10 = value;
@@ -1739,7 +1739,7 @@ namespace AutoScale.Business.PropertyUI
                     {
                         // As with the other ordinary alarms, clearing one overload wipes every
                         // ordinary text.
-                        SystemClass.RealTimeValueMS.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValueMS.MachineAlarm.ErrorMassage = SystemClass.RealTimeValueMS.MachineAlarm.ErrorMassage.Replace(System.Windows.Application.Current.FindResource("A051").ToString(), "");
                     }
                     SystemClass.RealTimeValueMS.RealTimeWeighing.Alarm_NO_1 = value;
                     _MotorOverload_NO_1 = value;
@@ -1769,7 +1769,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValueMS.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValueMS.MachineAlarm.ErrorMassage = SystemClass.RealTimeValueMS.MachineAlarm.ErrorMassage.Replace(System.Windows.Application.Current.FindResource("A052").ToString(), "");
                     }
                     SystemClass.RealTimeValueMS.RealTimeWeighing.Alarm_NO_2 = value;
                     _MotorOverload_NO_2 = value;
@@ -1799,7 +1799,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValueMS.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValueMS.MachineAlarm.ErrorMassage = SystemClass.RealTimeValueMS.MachineAlarm.ErrorMassage.Replace(System.Windows.Application.Current.FindResource("A053").ToString(), "");
                     }
                     SystemClass.RealTimeValueMS.RealTimeWeighing.Alarm_NO_3 = value;
                     _MotorOverload_NO_3 = value;
@@ -1829,7 +1829,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValueMS.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValueMS.MachineAlarm.ErrorMassage = SystemClass.RealTimeValueMS.MachineAlarm.ErrorMassage.Replace(System.Windows.Application.Current.FindResource("A054").ToString(), "");
                     }
                     SystemClass.RealTimeValueMS.RealTimeWeighing.Alarm_NO_4 = value;
                     _MotorOverload_NO_4 = value;
@@ -1859,7 +1859,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValueMS.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValueMS.MachineAlarm.ErrorMassage = SystemClass.RealTimeValueMS.MachineAlarm.ErrorMassage.Replace(System.Windows.Application.Current.FindResource("A055").ToString(), "");
                     }
                     SystemClass.RealTimeValueMS.RealTimeWeighing.Alarm_NO_5 = value;
                     _MotorOverload_NO_5 = value;
@@ -1889,7 +1889,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValueMS.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValueMS.MachineAlarm.ErrorMassage = SystemClass.RealTimeValueMS.MachineAlarm.ErrorMassage.Replace(System.Windows.Application.Current.FindResource("A056").ToString(), "");
                     }
                     SystemClass.RealTimeValueMS.RealTimeWeighing.Alarm_NO_6 = value;
                     _MotorOverload_NO_6 = value;
@@ -1919,7 +1919,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValueMS.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValueMS.MachineAlarm.ErrorMassage = SystemClass.RealTimeValueMS.MachineAlarm.ErrorMassage.Replace(System.Windows.Application.Current.FindResource("A057").ToString(), "");
                     }
                     SystemClass.RealTimeValueMS.RealTimeWeighing.Alarm_NO_7 = value;
                     _MotorOverload_NO_7 = value;
@@ -1949,7 +1949,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValueMS.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValueMS.MachineAlarm.ErrorMassage = SystemClass.RealTimeValueMS.MachineAlarm.ErrorMassage.Replace(System.Windows.Application.Current.FindResource("A058").ToString(), "");
                     }
                     SystemClass.RealTimeValueMS.RealTimeWeighing.Alarm_NO_8 = value;
                     _MotorOverload_NO_8 = value;
@@ -1979,7 +1979,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValueMS.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValueMS.MachineAlarm.ErrorMassage = SystemClass.RealTimeValueMS.MachineAlarm.ErrorMassage.Replace(System.Windows.Application.Current.FindResource("A059").ToString(), "");
                     }
                     SystemClass.RealTimeValueMS.RealTimeWeighing.Alarm_NO_9 = value;
                     _MotorOverload_NO_9 = value;
@@ -2009,7 +2009,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValueMS.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValueMS.MachineAlarm.ErrorMassage = SystemClass.RealTimeValueMS.MachineAlarm.ErrorMassage.Replace(System.Windows.Application.Current.FindResource("A060").ToString(), "");
                     }
                     SystemClass.RealTimeValueMS.RealTimeWeighing.Alarm_NO_10 = value;
                     _MotorOverload_NO_10 = value;
@@ -3327,7 +3327,7 @@ namespace AutoScale.Business.PropertyUI
                         // A weighing tolerance error on NO.01 is never added to the list. The
                         // duplicate check therefore never finds it, and each rising edge writes a
                         // new record.
-                        if(AlarmType==3&&strChannelNo == "NO.01")
+                        if((AlarmType==3&&strChannelNo == "NO.01") || AlarmType == 0)
                         {
 
                         }
