@@ -117,16 +117,15 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        // Clearing empties the whole normal-alarm text, including the text of
-                        // other normal alarms that are still raised. Their text returns only on
-                        // their next rising edge. Critical texts in ImportantAlarm are not
-                        // affected.
-                        SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage = "";
+                        // Clearing removes only this alarm's text from the normal-alarm text, so
+                        // the text of other normal alarms that are still raised stays. Critical
+                        // texts in ImportantAlarm are not affected.
+                        SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage = SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage.Replace(Application.Current.FindResource("A001").ToString(), "");
                         // Alarm_NO_1 is also written by channel 2, by the overproof alarms of
                         // channels 1 and 2, and by FailureBarrel and the channel-1 weight-check,
-                        // motor and abnormal alarms, so the last writer decides its value.
-                        // Clearing here sets it false even if one of those is still raised.
-                        SystemClass.RealTimeValue_2412MS.RealTimeWeighing.Alarm_NO_1 = false;
+                        // motor and abnormal alarms. Clearing here keeps it true while any of
+                        // those is still raised.
+                        SystemClass.RealTimeValue_2412MS.RealTimeWeighing.Alarm_NO_1 = _MeteringTimeout_NO_2 || _MeteringOverproof_NO_1 || _MeteringOverproof_NO_2 || _FailureBarrel || _WeightCheckingOverproof_NO_1 || _MotorOverload_NO_1 || _Abnormal_NO_1;
                     }
                     // The field is stored after the recording call, and AlarmMassage does not read
                     // it, so the order does not change what is recorded.
@@ -159,7 +158,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage = SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage.Replace(Application.Current.FindResource("A002").ToString(), "");
                         SystemClass.RealTimeValue_2412MS.RealTimeWeighing.Alarm_NO_1 = false;
                     }
                     _MeteringTimeout_NO_2 = value; OnPropertyChanged("MeteringTimeout_NO_2");
@@ -191,7 +190,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage = SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage.Replace(Application.Current.FindResource("A003").ToString(), "");
                         SystemClass.RealTimeValue_2412MS.RealTimeWeighing.Alarm_NO_2 = false;
                     }
                     _MeteringTimeout_NO_3 = value; OnPropertyChanged("MeteringTimeout_NO_3");
@@ -223,7 +222,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage = SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage.Replace(Application.Current.FindResource("A004").ToString(), "");
                         SystemClass.RealTimeValue_2412MS.RealTimeWeighing.Alarm_NO_2 = false;
                     }
                     _MeteringTimeout_NO_4 = value; OnPropertyChanged("MeteringTimeout_NO_4");
@@ -255,7 +254,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage = SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage.Replace(Application.Current.FindResource("A005").ToString(), "");
                         SystemClass.RealTimeValue_2412MS.RealTimeWeighing.Alarm_NO_3 = false;
                     }
                     _MeteringTimeout_NO_5 = value; OnPropertyChanged("MeteringTimeout_NO_5");
@@ -286,7 +285,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage = SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage.Replace(Application.Current.FindResource("A006").ToString(), "");
                         SystemClass.RealTimeValue_2412MS.RealTimeWeighing.Alarm_NO_3 = false;
                     }
                     _MeteringTimeout_NO_6 = value; OnPropertyChanged("MeteringTimeout_NO_6");
@@ -317,7 +316,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage = SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage.Replace(Application.Current.FindResource("A007").ToString(), "");
                         SystemClass.RealTimeValue_2412MS.RealTimeWeighing.Alarm_NO_4 = false;
                     }
                     _MeteringTimeout_NO_7 = value; OnPropertyChanged("MeteringTimeout_NO_7");
@@ -348,7 +347,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage = SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage.Replace(Application.Current.FindResource("A008").ToString(), "");
                         SystemClass.RealTimeValue_2412MS.RealTimeWeighing.Alarm_NO_4 = false;
                     }
                     _MeteringTimeout_NO_8 = value; OnPropertyChanged("MeteringTimeout_NO_8");
@@ -379,7 +378,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage = SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage.Replace(Application.Current.FindResource("A009").ToString(), "");
                         SystemClass.RealTimeValue_2412MS.RealTimeWeighing.Alarm_NO_5 = false;
                     }
                     _MeteringTimeout_NO_9 = value; OnPropertyChanged("MeteringTimeout_NO_9");
@@ -410,7 +409,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage = SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage.Replace(Application.Current.FindResource("A010").ToString(), "");
                         SystemClass.RealTimeValue_2412MS.RealTimeWeighing.Alarm_NO_5 = false;
                     }
                     _MeteringTimeout_NO_10 = value; OnPropertyChanged("MeteringTimeout_NO_10");
@@ -440,7 +439,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage = SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage.Replace(Application.Current.FindResource("A011").ToString(), "");
                         SystemClass.RealTimeValue_2412MS.RealTimeWeighing.Alarm_NO_6 = false;
                     }
                     _MeteringTimeout_NO_11 = value; OnPropertyChanged("MeteringTimeout_NO_11");
@@ -471,7 +470,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage = SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage.Replace(Application.Current.FindResource("A012").ToString(), "");
                         SystemClass.RealTimeValue_2412MS.RealTimeWeighing.Alarm_NO_6 = false;
                     }
                     _MeteringTimeout_NO_12 = value; OnPropertyChanged("MeteringTimeout_NO_12");
@@ -501,7 +500,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage = SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage.Replace(Application.Current.FindResource("A013").ToString(), "");
                         SystemClass.RealTimeValue_2412MS.RealTimeWeighing.Alarm_NO_7 = false;
                     }
                     _MeteringTimeout_NO_13 = value; OnPropertyChanged("MeteringTimeout_NO_13");
@@ -531,7 +530,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage = SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage.Replace(Application.Current.FindResource("A014").ToString(), "");
                         SystemClass.RealTimeValue_2412MS.RealTimeWeighing.Alarm_NO_7 = false;
                     }
                     _MeteringTimeout_NO_14 = value; OnPropertyChanged("MeteringTimeout_NO_14");
@@ -561,7 +560,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage = SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage.Replace(Application.Current.FindResource("A015").ToString(), "");
                         SystemClass.RealTimeValue_2412MS.RealTimeWeighing.Alarm_NO_8 = false;
                     }
                     _MeteringTimeout_NO_15 = value; OnPropertyChanged("MeteringTimeout_NO_15");
@@ -591,7 +590,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage = SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage.Replace(Application.Current.FindResource("A016").ToString(), "");
                         SystemClass.RealTimeValue_2412MS.RealTimeWeighing.Alarm_NO_8 = false;
                     }
                     _MeteringTimeout_NO_16 = value; OnPropertyChanged("MeteringTimeout_NO_16");
@@ -622,7 +621,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage = SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage.Replace(Application.Current.FindResource("A017").ToString(), "");
                         SystemClass.RealTimeValue_2412MS.RealTimeWeighing.Alarm_NO_9 = false;
                     }
                     _MeteringTimeout_NO_17 = value; OnPropertyChanged("MeteringTimeout_NO_17");
@@ -652,7 +651,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage = SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage.Replace(Application.Current.FindResource("A018").ToString(), "");
                         SystemClass.RealTimeValue_2412MS.RealTimeWeighing.Alarm_NO_9 = false;
                     }
                     _MeteringTimeout_NO_18 = value; OnPropertyChanged("MeteringTimeout_NO_18");
@@ -682,7 +681,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage = SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage.Replace(Application.Current.FindResource("A019").ToString(), "");
                         SystemClass.RealTimeValue_2412MS.RealTimeWeighing.Alarm_NO_10 = false;
                     }
                     _MeteringTimeout_NO_19 = value; OnPropertyChanged("MeteringTimeout_NO_19");
@@ -713,7 +712,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage = SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage.Replace(Application.Current.FindResource("A020").ToString(), "");
                         SystemClass.RealTimeValue_2412MS.RealTimeWeighing.Alarm_NO_10 = false;
                     }
                     _MeteringTimeout_NO_20 = value; OnPropertyChanged("MeteringTimeout_NO_20");
@@ -745,7 +744,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage = SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage.Replace(bwb.GetLanguageTextByWordCode("AA021"), "");
                         SystemClass.RealTimeValue_2412MS.RealTimeWeighing.Alarm_NO_11 = false;
                     }
                     _MeteringTimeout_NO_21 = value; OnPropertyChanged("MeteringTimeout_NO_21");
@@ -776,7 +775,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage = SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage.Replace(bwb.GetLanguageTextByWordCode("AA022"), "");
                         SystemClass.RealTimeValue_2412MS.RealTimeWeighing.Alarm_NO_11 = false;
                     }
                     _MeteringTimeout_NO_22 = value; OnPropertyChanged("MeteringTimeout_NO_22");
@@ -807,7 +806,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage = SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage.Replace(bwb.GetLanguageTextByWordCode("AA023"), "");
                         SystemClass.RealTimeValue_2412MS.RealTimeWeighing.Alarm_NO_12 = false;
                     }
                     _MeteringTimeout_NO_23 = value; OnPropertyChanged("MeteringTimeout_NO_23");
@@ -839,7 +838,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage = SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage.Replace(bwb.GetLanguageTextByWordCode("AA024"), "");
                         SystemClass.RealTimeValue_2412MS.RealTimeWeighing.Alarm_NO_12 = false;
                     }
                     _MeteringTimeout_NO_24 = value; OnPropertyChanged("MeteringTimeout_NO_24");
@@ -875,7 +874,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage = SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage.Replace(Application.Current.FindResource("A021").ToString(), "");
                     }
                     // The scale flag is written once after the branch, to the new value on both
                     // edges. This gives the same result as the per-branch writes in the sibling
@@ -909,7 +908,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage = SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage.Replace(Application.Current.FindResource("A022").ToString(), "");
                         SystemClass.RealTimeValue_2412MS.RealTimeWeighing.Alarm_NO_1 = false;
                     }
                     _MeteringOverproof_NO_2 = value; OnPropertyChanged("MeteringOverproof_NO_2");
@@ -939,7 +938,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage = SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage.Replace(Application.Current.FindResource("A023").ToString(), "");
                         SystemClass.RealTimeValue_2412MS.RealTimeWeighing.Alarm_NO_2 = false;
                     }
                     _MeteringOverproof_NO_3 = value; OnPropertyChanged("MeteringOverproof_NO_3");
@@ -969,7 +968,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage = SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage.Replace(Application.Current.FindResource("A024").ToString(), "");
                         SystemClass.RealTimeValue_2412MS.RealTimeWeighing.Alarm_NO_2 = false;
                     }
                     _MeteringOverproof_NO_4 = value; OnPropertyChanged("MeteringOverproof_NO_4");
@@ -999,7 +998,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage = SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage.Replace(Application.Current.FindResource("A025").ToString(), "");
                         SystemClass.RealTimeValue_2412MS.RealTimeWeighing.Alarm_NO_3 = false;
                     }
                     _MeteringOverproof_NO_5 = value; OnPropertyChanged("MeteringOverproof_NO_5");
@@ -1029,7 +1028,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage = SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage.Replace(Application.Current.FindResource("A026").ToString(), "");
                         SystemClass.RealTimeValue_2412MS.RealTimeWeighing.Alarm_NO_3 = false;
                     }
                     _MeteringOverproof_NO_6 = value; OnPropertyChanged("MeteringOverproof_NO_6");
@@ -1059,7 +1058,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage = SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage.Replace(Application.Current.FindResource("A027").ToString(), "");
                         SystemClass.RealTimeValue_2412MS.RealTimeWeighing.Alarm_NO_4 = false;
                     }
 
@@ -1090,7 +1089,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage = SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage.Replace(Application.Current.FindResource("A028").ToString(), "");
                         SystemClass.RealTimeValue_2412MS.RealTimeWeighing.Alarm_NO_4 = false;
                     }
                     _MeteringOverproof_NO_8 = value; OnPropertyChanged("MeteringOverproof_NO_8");
@@ -1120,7 +1119,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage = SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage.Replace(Application.Current.FindResource("A029").ToString(), "");
                         SystemClass.RealTimeValue_2412MS.RealTimeWeighing.Alarm_NO_5 = false;
                     }
                     _MeteringOverproof_NO_9 = value; OnPropertyChanged("MeteringOverproof_NO_9");
@@ -1150,7 +1149,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage = SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage.Replace(Application.Current.FindResource("A030").ToString(), "");
                         SystemClass.RealTimeValue_2412MS.RealTimeWeighing.Alarm_NO_5 = false;
                     }
                     _MeteringOverproof_NO_10 = value; OnPropertyChanged("MeteringOverproof_NO_10");
@@ -1180,7 +1179,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage = SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage.Replace(Application.Current.FindResource("A031").ToString(), "");
                         SystemClass.RealTimeValue_2412MS.RealTimeWeighing.Alarm_NO_6 = false;
                     }
                     _MeteringOverproof_NO_11 = value; OnPropertyChanged("MeteringOverproof_NO_11");
@@ -1210,7 +1209,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage = SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage.Replace(Application.Current.FindResource("A032").ToString(), "");
                         SystemClass.RealTimeValue_2412MS.RealTimeWeighing.Alarm_NO_6 = false;
                     }
                     _MeteringOverproof_NO_12 = value; OnPropertyChanged("MeteringOverproof_NO_12");
@@ -1240,7 +1239,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage = SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage.Replace(Application.Current.FindResource("A033").ToString(), "");
                         SystemClass.RealTimeValue_2412MS.RealTimeWeighing.Alarm_NO_7 = false;
                     }
                     _MeteringOverproof_NO_13 = value; OnPropertyChanged("MeteringOverproof_NO_13");
@@ -1270,7 +1269,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage = SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage.Replace(Application.Current.FindResource("A034").ToString(), "");
                         SystemClass.RealTimeValue_2412MS.RealTimeWeighing.Alarm_NO_7 = false;
                     }
                     _MeteringOverproof_NO_14 = value; OnPropertyChanged("MeteringOverproof_NO_14");
@@ -1300,7 +1299,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage = SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage.Replace(Application.Current.FindResource("A035").ToString(), "");
                         SystemClass.RealTimeValue_2412MS.RealTimeWeighing.Alarm_NO_8 = false;
                     }
                     _MeteringOverproof_NO_15 = value; OnPropertyChanged("MeteringOverproof_NO_15");
@@ -1330,7 +1329,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage = SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage.Replace(Application.Current.FindResource("A036").ToString(), "");
                         SystemClass.RealTimeValue_2412MS.RealTimeWeighing.Alarm_NO_8 = false;
                     }
                     _MeteringOverproof_NO_16 = value; OnPropertyChanged("MeteringOverproof_NO_16");
@@ -1360,7 +1359,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage = SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage.Replace(Application.Current.FindResource("A037").ToString(), "");
                         SystemClass.RealTimeValue_2412MS.RealTimeWeighing.Alarm_NO_9 = false;
                     }
                     _MeteringOverproof_NO_17 = value; OnPropertyChanged("MeteringOverproof_NO_17");
@@ -1390,7 +1389,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage = SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage.Replace(Application.Current.FindResource("A038").ToString(), "");
                         SystemClass.RealTimeValue_2412MS.RealTimeWeighing.Alarm_NO_9 = false;
                     }
                     _MeteringOverproof_NO_18 = value; OnPropertyChanged("MeteringOverproof_NO_18");
@@ -1420,7 +1419,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage = SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage.Replace(Application.Current.FindResource("A039").ToString(), "");
                         SystemClass.RealTimeValue_2412MS.RealTimeWeighing.Alarm_NO_10 = false;
                     }
                     _MeteringOverproof_NO_19 = value; OnPropertyChanged("MeteringOverproof_NO_19");
@@ -1451,7 +1450,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage = SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage.Replace(Application.Current.FindResource("A040").ToString(), "");
                         SystemClass.RealTimeValue_2412MS.RealTimeWeighing.Alarm_NO_10 = false;
                     }
                     _MeteringOverproof_NO_20 = value; OnPropertyChanged("MeteringOverproof_NO_20");
@@ -1482,7 +1481,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage = SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage.Replace(bwb.GetLanguageTextByWordCode("AB021"), "");
                         SystemClass.RealTimeValue_2412MS.RealTimeWeighing.Alarm_NO_11 = false;
                     }
                     _MeteringOverproof_NO_21 = value; OnPropertyChanged("MeteringOverproof_NO_21");
@@ -1513,7 +1512,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage = SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage.Replace(bwb.GetLanguageTextByWordCode("AB022"), "");
                         SystemClass.RealTimeValue_2412MS.RealTimeWeighing.Alarm_NO_11 = false;
                     }
                     _MeteringOverproof_NO_22 = value; OnPropertyChanged("MeteringOverproof_NO_22");
@@ -1544,7 +1543,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage = SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage.Replace(bwb.GetLanguageTextByWordCode("AB023"), "");
                         SystemClass.RealTimeValue_2412MS.RealTimeWeighing.Alarm_NO_12 = false;
                     }
                     _MeteringOverproof_NO_23 = value; OnPropertyChanged("MeteringOverproof_NO_23");
@@ -1575,7 +1574,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage = SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage.Replace(bwb.GetLanguageTextByWordCode("AB024"), "");
                         SystemClass.RealTimeValue_2412MS.RealTimeWeighing.Alarm_NO_12 = false;
                     }
                     _MeteringOverproof_NO_24 = value; OnPropertyChanged("MeteringOverproof_NO_24");
@@ -1615,7 +1614,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage = SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage.Replace(Application.Current.FindResource("A071").ToString(), "");
                     }
                     // Alarm_NO_1 follows this flag on both edges and overwrites whatever the
                     // channel-1 and channel-2 alarms last wrote.
@@ -1651,7 +1650,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage = SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage.Replace(Application.Current.FindResource("A041").ToString(), "");
                     }
                     // The scale flag follows the new value on both edges.
                     SystemClass.RealTimeValue_2412MS.RealTimeWeighing.Alarm_NO_1 = value;
@@ -1681,7 +1680,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage = SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage.Replace(Application.Current.FindResource("A042").ToString(), "");
                     }
                     SystemClass.RealTimeValue_2412MS.RealTimeWeighing.Alarm_NO_2 = value;
                     _WeightCheckingOverproof_NO_2 = value; OnPropertyChanged("WeightCheckingOverproof_NO_2");
@@ -1710,7 +1709,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage = SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage.Replace(Application.Current.FindResource("A043").ToString(), "");
                     }
                     SystemClass.RealTimeValue_2412MS.RealTimeWeighing.Alarm_NO_3 = value;
                     _WeightCheckingOverproof_NO_3 = value; OnPropertyChanged("WeightCheckingOverproof_NO_3");
@@ -1739,7 +1738,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage = SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage.Replace(Application.Current.FindResource("A044").ToString(), "");
                     }
                     SystemClass.RealTimeValue_2412MS.RealTimeWeighing.Alarm_NO_4 = value;
                     _WeightCheckingOverproof_NO_4 = value; OnPropertyChanged("WeightCheckingOverproof_NO_4");
@@ -1768,7 +1767,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage = SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage.Replace(Application.Current.FindResource("A045").ToString(), "");
                     }
                     SystemClass.RealTimeValue_2412MS.RealTimeWeighing.Alarm_NO_5 = value;
                     _WeightCheckingOverproof_NO_5 = value; OnPropertyChanged("WeightCheckingOverproof_NO_5");
@@ -1797,7 +1796,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage = SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage.Replace(Application.Current.FindResource("A046").ToString(), "");
                     }
                     SystemClass.RealTimeValue_2412MS.RealTimeWeighing.Alarm_NO_6 = value;
                     _WeightCheckingOverproof_NO_6 = value; OnPropertyChanged("WeightCheckingOverproof_NO_6");
@@ -1826,7 +1825,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage = SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage.Replace(Application.Current.FindResource("A047").ToString(), "");
                     }
                     SystemClass.RealTimeValue_2412MS.RealTimeWeighing.Alarm_NO_7 = value;
                     _WeightCheckingOverproof_NO_7 = value; OnPropertyChanged("WeightCheckingOverproof_NO_7");
@@ -1855,7 +1854,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage = SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage.Replace(Application.Current.FindResource("A048").ToString(), "");
                     }
                     SystemClass.RealTimeValue_2412MS.RealTimeWeighing.Alarm_NO_8 = value;
                     _WeightCheckingOverproof_NO_8 = value; OnPropertyChanged("WeightCheckingOverproof_NO_8");
@@ -1884,7 +1883,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage = SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage.Replace(Application.Current.FindResource("A049").ToString(), "");
                     }
                     SystemClass.RealTimeValue_2412MS.RealTimeWeighing.Alarm_NO_9 = value;
                     _WeightCheckingOverproof_NO_9 = value; OnPropertyChanged("WeightCheckingOverproof_NO_9");
@@ -1913,7 +1912,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage = SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage.Replace(Application.Current.FindResource("A050").ToString(), "");
                     }
                     SystemClass.RealTimeValue_2412MS.RealTimeWeighing.Alarm_NO_10 = value;
                     _WeightCheckingOverproof_NO_10 = value; OnPropertyChanged("WeightCheckingOverproof_NO_10");
@@ -1943,7 +1942,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage = SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage.Replace(bwb.GetLanguageTextByWordCode("AD011"), "");
                     }
                     SystemClass.RealTimeValue_2412MS.RealTimeWeighing.Alarm_NO_11 = value;
                     _WeightCheckingOverproof_NO_11 = value; OnPropertyChanged("WeightCheckingOverproof_NO_11");
@@ -1973,7 +1972,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage = SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage.Replace(bwb.GetLanguageTextByWordCode("AD012"), "");
                     }
                     SystemClass.RealTimeValue_2412MS.RealTimeWeighing.Alarm_NO_12 = value;
                     _WeightCheckingOverproof_NO_12 = value; OnPropertyChanged("WeightCheckingOverproof_NO_12");
@@ -2006,7 +2005,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage = SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage.Replace(Application.Current.FindResource("A051").ToString(), "");
                     }
                     SystemClass.RealTimeValue_2412MS.RealTimeWeighing.Alarm_NO_1 = value;
                     _MotorOverload_NO_1 = value; OnPropertyChanged("MotorOverload_NO_1");
@@ -2036,7 +2035,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage = SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage.Replace(Application.Current.FindResource("A052").ToString(), "");
                     }
                     SystemClass.RealTimeValue_2412MS.RealTimeWeighing.Alarm_NO_2 = value;
                     _MotorOverload_NO_2 = value; OnPropertyChanged("MotorOverload_NO_2");
@@ -2066,7 +2065,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage = SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage.Replace(Application.Current.FindResource("A053").ToString(), "");
                     }
                     SystemClass.RealTimeValue_2412MS.RealTimeWeighing.Alarm_NO_3 = value;
                     _MotorOverload_NO_3 = value; OnPropertyChanged("MotorOverload_NO_3");
@@ -2096,7 +2095,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage = SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage.Replace(Application.Current.FindResource("A054").ToString(), "");
                     }
                     SystemClass.RealTimeValue_2412MS.RealTimeWeighing.Alarm_NO_4 = value;
                     _MotorOverload_NO_4 = value; OnPropertyChanged("MotorOverload_NO_4");
@@ -2126,7 +2125,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage = SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage.Replace(Application.Current.FindResource("A055").ToString(), "");
                     }
                     SystemClass.RealTimeValue_2412MS.RealTimeWeighing.Alarm_NO_5 = value;
                     _MotorOverload_NO_5 = value; OnPropertyChanged("MotorOverload_NO_5");
@@ -2156,7 +2155,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage = SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage.Replace(Application.Current.FindResource("A056").ToString(), "");
                     }
                     SystemClass.RealTimeValue_2412MS.RealTimeWeighing.Alarm_NO_6 = value;
                     _MotorOverload_NO_6 = value; OnPropertyChanged("MotorOverload_NO_6");
@@ -2186,7 +2185,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage = SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage.Replace(Application.Current.FindResource("A057").ToString(), "");
                     }
                     SystemClass.RealTimeValue_2412MS.RealTimeWeighing.Alarm_NO_7 = value;
                     _MotorOverload_NO_7 = value; OnPropertyChanged("MotorOverload_NO_7");
@@ -2216,7 +2215,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage = SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage.Replace(Application.Current.FindResource("A058").ToString(), "");
                     }
                     SystemClass.RealTimeValue_2412MS.RealTimeWeighing.Alarm_NO_8 = value;
                     _MotorOverload_NO_8 = value; OnPropertyChanged("MotorOverload_NO_8");
@@ -2246,7 +2245,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage = SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage.Replace(Application.Current.FindResource("A059").ToString(), "");
                     }
                     SystemClass.RealTimeValue_2412MS.RealTimeWeighing.Alarm_NO_9 = value;
                     _MotorOverload_NO_9 = value; OnPropertyChanged("MotorOverload_NO_9");
@@ -2276,7 +2275,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage = SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage.Replace(Application.Current.FindResource("A060").ToString(), "");
                     }
                     SystemClass.RealTimeValue_2412MS.RealTimeWeighing.Alarm_NO_10 = value;
                     _MotorOverload_NO_10 = value; OnPropertyChanged("MotorOverload_NO_10");
@@ -2307,7 +2306,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage = SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage.Replace(bwb.GetLanguageTextByWordCode("AC011"), "");
                     }
                     SystemClass.RealTimeValue_2412MS.RealTimeWeighing.Alarm_NO_11 = value;
                     _MotorOverload_NO_11 = value; OnPropertyChanged("MotorOverload_NO_11");
@@ -2338,7 +2337,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage = SystemClass.RealTimeValue_2412MS.MachineAlarm.ErrorMassage.Replace(bwb.GetLanguageTextByWordCode("AC012"), "");
                     }
                     SystemClass.RealTimeValue_2412MS.RealTimeWeighing.Alarm_NO_12 = value;
                     _MotorOverload_NO_12 = value; OnPropertyChanged("MotorOverload_NO_12");
