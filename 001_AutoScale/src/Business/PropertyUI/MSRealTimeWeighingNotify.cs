@@ -124,6 +124,20 @@ namespace AutoScale.Business.PropertyUI
 
 
         }
+
+        /// <summary>
+        /// Finds the device with the given title in the "GetWeighing" group, or null when the
+        /// service or the group is missing.
+        /// </summary>
+        private Device GetWeighingDevice(string title)
+        {
+            if (this.deviceService == null)
+                return null;
+            var group = this.deviceService.listGroups.Where(g => g.Name == "GetWeighing").FirstOrDefault();
+            if (group == null)
+                return null;
+            return group.listDevices.Where(t => t.Title == title).FirstOrDefault();
+        }
         #region Notify
         public event PropertyChangedEventHandler PropertyChanged;
         /// <summary>
@@ -401,7 +415,7 @@ namespace AutoScale.Business.PropertyUI
                     else
                     {
                         //设置该料斗的设定值
-                        Device deviceNo = (this.deviceService.listGroups.Where(g => g.Name == "GetWeighing").ToList().FirstOrDefault()).listDevices.Where(t => t.Title == "01").FirstOrDefault();
+                        Device deviceNo = GetWeighingDevice("01");
                         // The read is sent only when the "GetWeighing" group holds a device titled
                         // "01". It asks for one register at that device's IO_Address through
                         // FpWeighing_1. The reply comes back through
@@ -481,7 +495,7 @@ namespace AutoScale.Business.PropertyUI
                     else
                     {
                         //设置该料斗的设定值
-                        Device deviceNo = (this.deviceService.listGroups.Where(g => g.Name == "GetWeighing").ToList().FirstOrDefault()).listDevices.Where(t => t.Title == "02").FirstOrDefault();
+                        Device deviceNo = GetWeighingDevice("02");
                         // Reads one register for the device titled "02" through FpWeighing_2.
                         // Without that device, no read is sent.
                         if (deviceNo != null)
@@ -559,7 +573,7 @@ namespace AutoScale.Business.PropertyUI
                     else
                     {
                         //设置该料斗的设定值
-                        Device deviceNo = (this.deviceService.listGroups.Where(g => g.Name == "GetWeighing").ToList().FirstOrDefault()).listDevices.Where(t => t.Title == "03").FirstOrDefault();
+                        Device deviceNo = GetWeighingDevice("03");
                         // Reads device "03" through FpWeighing_3 when it exists in the
                         // "GetWeighing" group.
                         if (deviceNo != null)
@@ -632,7 +646,7 @@ namespace AutoScale.Business.PropertyUI
                     else
                     {
                         //设置该料斗的设定值
-                        Device deviceNo = (this.deviceService.listGroups.Where(g => g.Name == "GetWeighing").ToList().FirstOrDefault()).listDevices.Where(t => t.Title == "04").FirstOrDefault();
+                        Device deviceNo = GetWeighingDevice("04");
                         // Reads device "04" through FpWeighing_4.
                         if (deviceNo != null)
                         {
@@ -707,7 +721,7 @@ namespace AutoScale.Business.PropertyUI
                     else
                     {
                         //设置该料斗的设定值
-                        Device deviceNo = (this.deviceService.listGroups.Where(g => g.Name == "GetWeighing").ToList().FirstOrDefault()).listDevices.Where(t => t.Title == "05").FirstOrDefault();
+                        Device deviceNo = GetWeighingDevice("05");
                         // Reads device "05" through FpWeighing_5.
                         if (deviceNo != null)
                         {
@@ -778,7 +792,7 @@ namespace AutoScale.Business.PropertyUI
                     else
                     {
                         //设置该料斗的设定值
-                        Device deviceNo = (this.deviceService.listGroups.Where(g => g.Name == "GetWeighing").ToList().FirstOrDefault()).listDevices.Where(t => t.Title == "06").FirstOrDefault();
+                        Device deviceNo = GetWeighingDevice("06");
                         // Reads device "06" through FpWeighing_6.
                         if (deviceNo != null)
                         {
@@ -851,7 +865,7 @@ namespace AutoScale.Business.PropertyUI
                     else
                     {
                         //设置该料斗的设定值
-                        Device deviceNo = (this.deviceService.listGroups.Where(g => g.Name == "GetWeighing").ToList().FirstOrDefault()).listDevices.Where(t => t.Title == "07").FirstOrDefault();
+                        Device deviceNo = GetWeighingDevice("07");
                         // Reads device "07" through FpWeighing_7.
                         if (deviceNo != null)
                         {
@@ -922,7 +936,7 @@ namespace AutoScale.Business.PropertyUI
                     else
                     {
                         //设置该料斗的设定值
-                        Device deviceNo = (this.deviceService.listGroups.Where(g => g.Name == "GetWeighing").ToList().FirstOrDefault()).listDevices.Where(t => t.Title == "08").FirstOrDefault();
+                        Device deviceNo = GetWeighingDevice("08");
                         // Reads device "08" through FpWeighing_8.
                         if (deviceNo != null)
                         {
@@ -994,7 +1008,7 @@ namespace AutoScale.Business.PropertyUI
                     else
                     {
                         //设置该料斗的设定值
-                        Device deviceNo = (this.deviceService.listGroups.Where(g => g.Name == "GetWeighing").ToList().FirstOrDefault()).listDevices.Where(t => t.Title == "09").FirstOrDefault();
+                        Device deviceNo = GetWeighingDevice("09");
                         // Reads device "09" through FpWeighing_9.
                         if (deviceNo != null)
                         {
@@ -1064,7 +1078,7 @@ namespace AutoScale.Business.PropertyUI
                     else
                     {
                         //设置该料斗的设定值
-                        Device deviceNo = (this.deviceService.listGroups.Where(g => g.Name == "GetWeighing").ToList().FirstOrDefault()).listDevices.Where(t => t.Title == "10").FirstOrDefault();
+                        Device deviceNo = GetWeighingDevice("10");
                         // Reads device "10" through FpWeighing_10.
                         if (deviceNo != null)
                         {
@@ -1136,7 +1150,7 @@ namespace AutoScale.Business.PropertyUI
                     else
                     {
                         //设置该料斗的设定值
-                        Device deviceNo = (this.deviceService.listGroups.Where(g => g.Name == "GetWeighing").ToList().FirstOrDefault()).listDevices.Where(t => t.Title == "11").FirstOrDefault();
+                        Device deviceNo = GetWeighingDevice("11");
                         // Reads device "11" through FpWeighing_11.
                         if (deviceNo != null)
                         {
@@ -1205,7 +1219,7 @@ namespace AutoScale.Business.PropertyUI
                     else
                     {
                         //设置该料斗的设定值
-                        Device deviceNo = (this.deviceService.listGroups.Where(g => g.Name == "GetWeighing").ToList().FirstOrDefault()).listDevices.Where(t => t.Title == "12").FirstOrDefault();
+                        Device deviceNo = GetWeighingDevice("12");
                         // Reads device "12" through FpWeighing_12.
                         if (deviceNo != null)
                         {
@@ -1277,7 +1291,7 @@ namespace AutoScale.Business.PropertyUI
                     else
                     {
                         //设置该料斗的设定值
-                        Device deviceNo = (this.deviceService.listGroups.Where(g => g.Name == "GetWeighing").ToList().FirstOrDefault()).listDevices.Where(t => t.Title == "13").FirstOrDefault();
+                        Device deviceNo = GetWeighingDevice("13");
                         // Reads device "13" through FpWeighing_13.
                         if (deviceNo != null)
                         {
@@ -1346,7 +1360,7 @@ namespace AutoScale.Business.PropertyUI
                     else
                     {
                         //设置该料斗的设定值
-                        Device deviceNo = (this.deviceService.listGroups.Where(g => g.Name == "GetWeighing").ToList().FirstOrDefault()).listDevices.Where(t => t.Title == "14").FirstOrDefault();
+                        Device deviceNo = GetWeighingDevice("14");
                         // Reads device "14" through FpWeighing_14.
                         if (deviceNo != null)
                         {
@@ -1418,7 +1432,7 @@ namespace AutoScale.Business.PropertyUI
                     else
                     {
                         //设置该料斗的设定值
-                        Device deviceNo = (this.deviceService.listGroups.Where(g => g.Name == "GetWeighing").ToList().FirstOrDefault()).listDevices.Where(t => t.Title == "15").FirstOrDefault();
+                        Device deviceNo = GetWeighingDevice("15");
                         // Reads device "15" through FpWeighing_15.
                         if (deviceNo != null)
                         {
@@ -1488,7 +1502,7 @@ namespace AutoScale.Business.PropertyUI
                     else
                     {
                         //设置该料斗的设定值
-                        Device deviceNo = (this.deviceService.listGroups.Where(g => g.Name == "GetWeighing").ToList().FirstOrDefault()).listDevices.Where(t => t.Title == "16").FirstOrDefault();
+                        Device deviceNo = GetWeighingDevice("16");
                         // Reads device "16" through FpWeighing_16.
                         if (deviceNo != null)
                         {
@@ -1561,7 +1575,7 @@ namespace AutoScale.Business.PropertyUI
                     else
                     {
                         //设置该料斗的设定值
-                        Device deviceNo = (this.deviceService.listGroups.Where(g => g.Name == "GetWeighing").ToList().FirstOrDefault()).listDevices.Where(t => t.Title == "17").FirstOrDefault();
+                        Device deviceNo = GetWeighingDevice("17");
                         // Reads device "17" through FpWeighing_17.
                         if (deviceNo != null)
                         {
@@ -1634,7 +1648,7 @@ namespace AutoScale.Business.PropertyUI
                     else
                     {
                         //设置该料斗的设定值
-                        Device deviceNo = (this.deviceService.listGroups.Where(g => g.Name == "GetWeighing").ToList().FirstOrDefault()).listDevices.Where(t => t.Title == "18").FirstOrDefault();
+                        Device deviceNo = GetWeighingDevice("18");
                         // Reads device "18" through FpWeighing_18.
                         if (deviceNo != null)
                         {
@@ -1710,7 +1724,7 @@ namespace AutoScale.Business.PropertyUI
                     else
                     {
                         //设置该料斗的设定值
-                        Device deviceNo = (this.deviceService.listGroups.Where(g => g.Name == "GetWeighing").ToList().FirstOrDefault()).listDevices.Where(t => t.Title == "19").FirstOrDefault();
+                        Device deviceNo = GetWeighingDevice("19");
                         // Reads device "19" through FpWeighing_19.
                         if (deviceNo != null)
                         {
@@ -1783,7 +1797,7 @@ namespace AutoScale.Business.PropertyUI
                     else
                     {
                         //设置该料斗的设定值
-                        Device deviceNo = (this.deviceService.listGroups.Where(g => g.Name == "GetWeighing").ToList().FirstOrDefault()).listDevices.Where(t => t.Title == "20").FirstOrDefault();
+                        Device deviceNo = GetWeighingDevice("20");
                         // Reads device "20" through FpWeighing_20.
                         if (deviceNo != null)
                         {
