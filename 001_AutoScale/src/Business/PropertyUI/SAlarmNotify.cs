@@ -206,7 +206,7 @@ namespace AutoScale.Business.PropertyUI
                             ErrorMassageList.Add(System.Windows.Application.Current.FindResource("A002").ToString());
                         SRealTimeValue.RealTimeWeighing.Alarm_NO_2 = true;
 
-                        if (SMicroScale.ScaleIndex.Count() > 0)
+                        if (SMicroScale.ScaleIndex.Count() > 1)
                         {
                             AlarmMassage(1, "A002", SMicroScale.ScaleIndex[1], "NO.02", 2);
                         }
@@ -243,7 +243,7 @@ namespace AutoScale.Business.PropertyUI
                             ErrorMassageList.Add(System.Windows.Application.Current.FindResource("A003").ToString());
                         SRealTimeValue.RealTimeWeighing.Alarm_NO_3 = true;
 
-                        if (SMicroScale.ScaleIndex.Count() > 1)
+                        if (SMicroScale.ScaleIndex.Count() > 2)
                         {
                             AlarmMassage(1, "A003", SMicroScale.ScaleIndex[2], "NO.03", 3);
                         }
@@ -280,7 +280,7 @@ namespace AutoScale.Business.PropertyUI
                             ErrorMassageList.Add(System.Windows.Application.Current.FindResource("A004").ToString());
                         SRealTimeValue.RealTimeWeighing.Alarm_NO_4 = true;
 
-                        if (SMicroScale.ScaleIndex.Count() > 1)
+                        if (SMicroScale.ScaleIndex.Count() > 3)
                         {
                             AlarmMassage(1, "A004", SMicroScale.ScaleIndex[3], "NO.04", 4);
                         }
@@ -317,7 +317,7 @@ namespace AutoScale.Business.PropertyUI
                             ErrorMassageList.Add(System.Windows.Application.Current.FindResource("A005").ToString());
                         SRealTimeValue.RealTimeWeighing.Alarm_NO_5 = true;
 
-                        if (SMicroScale.ScaleIndex.Count() > 2)
+                        if (SMicroScale.ScaleIndex.Count() > 4)
                         {
                             AlarmMassage(1, "A005", SMicroScale.ScaleIndex[4], "NO.05", 5);
                         }
@@ -354,7 +354,7 @@ namespace AutoScale.Business.PropertyUI
                             ErrorMassageList.Add(System.Windows.Application.Current.FindResource("A006").ToString());
                         SRealTimeValue.RealTimeWeighing.Alarm_NO_6 = true;
 
-                        if (SMicroScale.ScaleIndex.Count() > 2)
+                        if (SMicroScale.ScaleIndex.Count() > 5)
                         {
                             AlarmMassage(1, "A006", SMicroScale.ScaleIndex[5], "NO.06", 6);
                         }
@@ -391,7 +391,7 @@ namespace AutoScale.Business.PropertyUI
                             ErrorMassageList.Add(System.Windows.Application.Current.FindResource("A007").ToString());
                         SRealTimeValue.RealTimeWeighing.Alarm_NO_7 = true;
 
-                        if (SMicroScale.ScaleIndex.Count() > 3)
+                        if (SMicroScale.ScaleIndex.Count() > 6)
                         {
                             AlarmMassage(1, "A007", SMicroScale.ScaleIndex[6], "NO.07", 7);
                         }
@@ -428,7 +428,7 @@ namespace AutoScale.Business.PropertyUI
                             ErrorMassageList.Add(System.Windows.Application.Current.FindResource("A008").ToString());
                         SRealTimeValue.RealTimeWeighing.Alarm_NO_8 = true;
 
-                        if (SMicroScale.ScaleIndex.Count() > 3)
+                        if (SMicroScale.ScaleIndex.Count() > 7)
                         {
                             AlarmMassage(1, "A008", SMicroScale.ScaleIndex[7], "NO.08", 8);
                         }
@@ -465,7 +465,7 @@ namespace AutoScale.Business.PropertyUI
                             ErrorMassageList.Add(System.Windows.Application.Current.FindResource("A009").ToString());
                         SRealTimeValue.RealTimeWeighing.Alarm_NO_9 = true;
 
-                        if (SMicroScale.ScaleIndex.Count() > 4)
+                        if (SMicroScale.ScaleIndex.Count() > 8)
                         {
                             AlarmMassage(1, "A009", SMicroScale.ScaleIndex[8], "NO.09", 9);
                         }
@@ -502,7 +502,7 @@ namespace AutoScale.Business.PropertyUI
                             ErrorMassageList.Add(System.Windows.Application.Current.FindResource("A010").ToString());
                         SRealTimeValue.RealTimeWeighing.Alarm_NO_10 = true;
 
-                        if (SMicroScale.ScaleIndex.Count() > 4)
+                        if (SMicroScale.ScaleIndex.Count() > 9)
                         {
                             AlarmMassage(1, "A010", SMicroScale.ScaleIndex[9], "NO.10", 10);
                         }
@@ -539,7 +539,7 @@ namespace AutoScale.Business.PropertyUI
                             ErrorMassageList.Add(System.Windows.Application.Current.FindResource("A011").ToString());
                         SRealTimeValue.RealTimeWeighing.Alarm_NO_11 = true;
 
-                        if (SMicroScale.ScaleIndex.Count() > 5)
+                        if (SMicroScale.ScaleIndex.Count() > 10)
                         {
                             AlarmMassage(1, "A011", SMicroScale.ScaleIndex[10], "NO.11", 11);
                         }
@@ -576,7 +576,7 @@ namespace AutoScale.Business.PropertyUI
                             ErrorMassageList.Add(System.Windows.Application.Current.FindResource("A012").ToString());
                         SRealTimeValue.RealTimeWeighing.Alarm_NO_12 = true;
 
-                        if (SMicroScale.ScaleIndex.Count() > 5)
+                        if (SMicroScale.ScaleIndex.Count() > 11)
                         {
                             AlarmMassage(1, "A012", SMicroScale.ScaleIndex[11], "NO.12", 12);
                         }
@@ -672,7 +672,7 @@ namespace AutoScale.Business.PropertyUI
                             ErrorMassageList.Add(System.Windows.Application.Current.FindResource("A022").ToString());
                         SRealTimeValue.RealTimeWeighing.Alarm_NO_2 = true;
 
-                        if (SMicroScale.ScaleIndex.Count() > 0)
+                        if (SMicroScale.ScaleIndex.Count() > 1)
                         {
                             AlarmMassage(2, "A022", SMicroScale.ScaleIndex[1], "NO.02", 2);
                         }
@@ -709,7 +709,7 @@ namespace AutoScale.Business.PropertyUI
                             ErrorMassageList.Add(System.Windows.Application.Current.FindResource("A023").ToString());
                         SRealTimeValue.RealTimeWeighing.Alarm_NO_3 = true;
 
-                        if (SMicroScale.ScaleIndex.Count() > 1)
+                        if (SMicroScale.ScaleIndex.Count() > 2)
                         {
                             AlarmMassage(2, "A023", SMicroScale.ScaleIndex[2], "NO.03", 3);
                         }
@@ -746,7 +746,7 @@ namespace AutoScale.Business.PropertyUI
                             ErrorMassageList.Add(System.Windows.Application.Current.FindResource("A024").ToString());
                         SRealTimeValue.RealTimeWeighing.Alarm_NO_4 = true;
 
-                        if (SMicroScale.ScaleIndex.Count() > 1)
+                        if (SMicroScale.ScaleIndex.Count() > 3)
                         {
                             AlarmMassage(2, "A024", SMicroScale.ScaleIndex[3], "NO.04", 4);
                         }
@@ -783,7 +783,7 @@ namespace AutoScale.Business.PropertyUI
                             ErrorMassageList.Add(System.Windows.Application.Current.FindResource("A025").ToString());
                         SRealTimeValue.RealTimeWeighing.Alarm_NO_5 = true;
 
-                        if (SMicroScale.ScaleIndex.Count() > 2)
+                        if (SMicroScale.ScaleIndex.Count() > 4)
                         {
                             AlarmMassage(2, "A025", SMicroScale.ScaleIndex[4], "NO.05", 5);
                         }
@@ -820,7 +820,7 @@ namespace AutoScale.Business.PropertyUI
                             ErrorMassageList.Add(System.Windows.Application.Current.FindResource("A026").ToString());
                         SRealTimeValue.RealTimeWeighing.Alarm_NO_6 = true;
 
-                        if (SMicroScale.ScaleIndex.Count() > 2)
+                        if (SMicroScale.ScaleIndex.Count() > 5)
                         {
                             AlarmMassage(2, "A026", SMicroScale.ScaleIndex[5], "NO.06", 6);
                         }
@@ -857,7 +857,7 @@ namespace AutoScale.Business.PropertyUI
                             ErrorMassageList.Add(System.Windows.Application.Current.FindResource("A027").ToString());
                         SRealTimeValue.RealTimeWeighing.Alarm_NO_7 = true;
 
-                        if (SMicroScale.ScaleIndex.Count() > 3)
+                        if (SMicroScale.ScaleIndex.Count() > 6)
                         {
                             AlarmMassage(2, "A027", SMicroScale.ScaleIndex[6], "NO.07", 7);
                         }
@@ -894,7 +894,7 @@ namespace AutoScale.Business.PropertyUI
                             ErrorMassageList.Add(System.Windows.Application.Current.FindResource("A028").ToString());
                         SRealTimeValue.RealTimeWeighing.Alarm_NO_8 = true;
 
-                        if (SMicroScale.ScaleIndex.Count() > 3)
+                        if (SMicroScale.ScaleIndex.Count() > 7)
                         {
                             AlarmMassage(2, "A028", SMicroScale.ScaleIndex[7], "NO.08", 8);
                         }
@@ -931,7 +931,7 @@ namespace AutoScale.Business.PropertyUI
                             ErrorMassageList.Add(System.Windows.Application.Current.FindResource("A029").ToString());
                         SRealTimeValue.RealTimeWeighing.Alarm_NO_9 = true;
 
-                        if (SMicroScale.ScaleIndex.Count() > 4)
+                        if (SMicroScale.ScaleIndex.Count() > 8)
                         {
                             AlarmMassage(2, "A029", SMicroScale.ScaleIndex[8], "NO.09", 9);
                         }
@@ -968,7 +968,7 @@ namespace AutoScale.Business.PropertyUI
                             ErrorMassageList.Add(System.Windows.Application.Current.FindResource("A030").ToString());
                         SRealTimeValue.RealTimeWeighing.Alarm_NO_10 = true;
 
-                        if (SMicroScale.ScaleIndex.Count() > 4)
+                        if (SMicroScale.ScaleIndex.Count() > 9)
                         {
                             AlarmMassage(2, "A030", SMicroScale.ScaleIndex[9], "NO.10", 10);
                         }
@@ -1005,7 +1005,7 @@ namespace AutoScale.Business.PropertyUI
                             ErrorMassageList.Add(System.Windows.Application.Current.FindResource("A031").ToString());
                         SRealTimeValue.RealTimeWeighing.Alarm_NO_11 = true;
 
-                        if (SMicroScale.ScaleIndex.Count() > 5)
+                        if (SMicroScale.ScaleIndex.Count() > 10)
                         {
                             AlarmMassage(2, "A031", SMicroScale.ScaleIndex[10], "NO.11", 11);
                         }
@@ -1042,7 +1042,7 @@ namespace AutoScale.Business.PropertyUI
                             ErrorMassageList.Add(System.Windows.Application.Current.FindResource("A032").ToString());
                         SRealTimeValue.RealTimeWeighing.Alarm_NO_12 = true;
 
-                        if (SMicroScale.ScaleIndex.Count() > 5)
+                        if (SMicroScale.ScaleIndex.Count() > 11)
                         {
                             AlarmMassage(2, "A032", SMicroScale.ScaleIndex[11], "NO.12", 12);
                         }
