@@ -104,6 +104,20 @@ namespace AutoScale.Business.PropertyUI
             }
         }
 
+        /// <summary>
+        /// Finds the device with the given title in the "GetWeighing" group, or null when the
+        /// service or the group is missing.
+        /// </summary>
+        private Device GetWeighingDevice(string title)
+        {
+            if (this.deviceService == null)
+                return null;
+            var group = this.deviceService.listGroups.Where(g => g.Name == "GetWeighing").FirstOrDefault();
+            if (group == null)
+                return null;
+            return group.listDevices.Where(t => t.Title == title).FirstOrDefault();
+        }
+
         #region 定义属性_ 称量实时值
         /// <summary>
         /// UI bindings subscribe here. Setters only raise the event when the value really changes,
@@ -426,7 +440,7 @@ namespace AutoScale.Business.PropertyUI
                     {
                         // The device is looked up in the group named GetWeighing by the title 01.
                         // Its IO address is the register that gets read.
-                        Device device = deviceService.listGroups.Where(g => g.Name == "GetWeighing").ToList().FirstOrDefault().listDevices.Where(t => t.Title == "01").FirstOrDefault();
+                        Device device = GetWeighingDevice("01");
                         if (device != null)
                        {
                         // The read is asynchronous, with a count of 1. The weight arrives later
@@ -456,7 +470,7 @@ namespace AutoScale.Business.PropertyUI
                         FormulaModel formulaModel = null;
                         if (SMicroScale.ScaleIndex.Count() > 0)
                         {
-                            if (SMicroScale.qScaleSchedulingModels.Count >= SMicroScale.ScaleIndex.Count())
+                            if (SMicroScale.ScaleIndex.Count() >= 2 && SMicroScale.qScaleSchedulingModels.Count >= SMicroScale.ScaleIndex.Count())
                             {
                                 // Channel 2 reads the model at Count - 2. For example, with 4
                                 // entries it reads element 2. The guards are the same as for
@@ -485,7 +499,7 @@ namespace AutoScale.Business.PropertyUI
                     else
                     {
                         // Channel 2 uses the device titled 02 in the GetWeighing group.
-                        Device device = deviceService.listGroups.Where(g => g.Name == "GetWeighing").ToList().FirstOrDefault().listDevices.Where(t => t.Title == "02").FirstOrDefault();
+                        Device device = GetWeighingDevice("02");
                         if (device != null)
                         {
                             FpWeighing_2.ReadSeriesData(deviceService.IP, int.Parse(deviceService.Port), deviceService.StationNo, CommandCode.正常读取数据, device.IO_Address, 1);
@@ -511,7 +525,7 @@ namespace AutoScale.Business.PropertyUI
                         // hold at least Count - 1 models.
                         if (SMicroScale.ScaleIndex.Count() > 1)
                         {
-                            if (SMicroScale.qScaleSchedulingModels.Count >= SMicroScale.ScaleIndex.Count() - 1)
+                            if (SMicroScale.ScaleIndex.Count() >= 3 && SMicroScale.qScaleSchedulingModels.Count >= SMicroScale.ScaleIndex.Count() - 1)
                             {
                                 // Channel 3 reads the model at Count - 3. For example, with 5
                                 // entries it reads element 2.
@@ -537,7 +551,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        Device device = deviceService.listGroups.Where(g => g.Name == "GetWeighing").ToList().FirstOrDefault().listDevices.Where(t => t.Title == "03").FirstOrDefault();
+                        Device device = GetWeighingDevice("03");
                         if (device != null)
                         {
                             FpWeighing_3.ReadSeriesData(deviceService.IP, int.Parse(deviceService.Port), deviceService.StationNo, CommandCode.正常读取数据, device.IO_Address, 1);
@@ -561,7 +575,7 @@ namespace AutoScale.Business.PropertyUI
                         FormulaModel formulaModel = null;
                         if (SMicroScale.ScaleIndex.Count() > 1)
                         {
-                            if (SMicroScale.qScaleSchedulingModels.Count >= SMicroScale.ScaleIndex.Count() - 1)
+                            if (SMicroScale.ScaleIndex.Count() >= 4 && SMicroScale.qScaleSchedulingModels.Count >= SMicroScale.ScaleIndex.Count() - 1)
                             {
                                 // Channel 4 reads the model at Count - 4. For example, with 5
                                 // entries it reads element 1.
@@ -587,7 +601,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        Device device = deviceService.listGroups.Where(g => g.Name == "GetWeighing").ToList().FirstOrDefault().listDevices.Where(t => t.Title == "04").FirstOrDefault();
+                        Device device = GetWeighingDevice("04");
                         if (device != null)
                         {
                             FpWeighing_4.ReadSeriesData(deviceService.IP, int.Parse(deviceService.Port), deviceService.StationNo, CommandCode.正常读取数据, device.IO_Address, 1);
@@ -613,7 +627,7 @@ namespace AutoScale.Business.PropertyUI
                         // must hold at least Count - 2 models.
                         if (SMicroScale.ScaleIndex.Count() > 2)
                         {
-                            if (SMicroScale.qScaleSchedulingModels.Count >= SMicroScale.ScaleIndex.Count() - 2)
+                            if (SMicroScale.ScaleIndex.Count() >= 5 && SMicroScale.qScaleSchedulingModels.Count >= SMicroScale.ScaleIndex.Count() - 2)
                             {
                                 // Channel 5 reads the model at Count - 5. For example, with 6
                                 // entries it reads element 1.
@@ -639,7 +653,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        Device device = deviceService.listGroups.Where(g => g.Name == "GetWeighing").ToList().FirstOrDefault().listDevices.Where(t => t.Title == "05").FirstOrDefault();
+                        Device device = GetWeighingDevice("05");
                         if (device != null)
                         {
                             FpWeighing_5.ReadSeriesData(deviceService.IP, int.Parse(deviceService.Port), deviceService.StationNo, CommandCode.正常读取数据, device.IO_Address, 1);
@@ -663,7 +677,7 @@ namespace AutoScale.Business.PropertyUI
                         FormulaModel formulaModel = null;
                         if (SMicroScale.ScaleIndex.Count() > 2)
                         {
-                            if (SMicroScale.qScaleSchedulingModels.Count >= SMicroScale.ScaleIndex.Count() - 2)
+                            if (SMicroScale.ScaleIndex.Count() >= 6 && SMicroScale.qScaleSchedulingModels.Count >= SMicroScale.ScaleIndex.Count() - 2)
                             {
                                 // Channel 6 reads the model at Count - 6. For example, with 7
                                 // entries it reads element 1.
@@ -689,7 +703,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        Device device = deviceService.listGroups.Where(g => g.Name == "GetWeighing").ToList().FirstOrDefault().listDevices.Where(t => t.Title == "06").FirstOrDefault();
+                        Device device = GetWeighingDevice("06");
                         if (device != null)
                         {
                             FpWeighing_6.ReadSeriesData(deviceService.IP, int.Parse(deviceService.Port), deviceService.StationNo, CommandCode.正常读取数据, device.IO_Address, 1);
@@ -715,7 +729,7 @@ namespace AutoScale.Business.PropertyUI
                         // must hold at least Count - 3 models.
                         if (SMicroScale.ScaleIndex.Count() > 3)
                         {
-                            if (SMicroScale.qScaleSchedulingModels.Count >= SMicroScale.ScaleIndex.Count() - 3)
+                            if (SMicroScale.ScaleIndex.Count() >= 7 && SMicroScale.qScaleSchedulingModels.Count >= SMicroScale.ScaleIndex.Count() - 3)
                             {
                                 // Channel 7 reads the model at Count - 7. For example, with 8
                                 // entries it reads element 1.
@@ -741,7 +755,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        Device device = deviceService.listGroups.Where(g => g.Name == "GetWeighing").ToList().FirstOrDefault().listDevices.Where(t => t.Title == "07").FirstOrDefault();
+                        Device device = GetWeighingDevice("07");
                         if (device != null)
                         {
                             FpWeighing_7.ReadSeriesData(deviceService.IP, int.Parse(deviceService.Port), deviceService.StationNo, CommandCode.正常读取数据, device.IO_Address, 1);
@@ -765,7 +779,7 @@ namespace AutoScale.Business.PropertyUI
                         FormulaModel formulaModel = null;
                         if (SMicroScale.ScaleIndex.Count() > 3)
                         {
-                            if (SMicroScale.qScaleSchedulingModels.Count >= SMicroScale.ScaleIndex.Count() - 3)
+                            if (SMicroScale.ScaleIndex.Count() >= 8 && SMicroScale.qScaleSchedulingModels.Count >= SMicroScale.ScaleIndex.Count() - 3)
                             {
                                 // Channel 8 reads the model at Count - 8. For example, with 9
                                 // entries it reads element 1.
@@ -791,7 +805,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        Device device = deviceService.listGroups.Where(g => g.Name == "GetWeighing").ToList().FirstOrDefault().listDevices.Where(t => t.Title == "08").FirstOrDefault();
+                        Device device = GetWeighingDevice("08");
                         if (device != null)
                         {
                             FpWeighing_8.ReadSeriesData(deviceService.IP, int.Parse(deviceService.Port), deviceService.StationNo, CommandCode.正常读取数据, device.IO_Address, 1);
@@ -817,7 +831,7 @@ namespace AutoScale.Business.PropertyUI
                         // must hold at least Count - 4 models.
                         if (SMicroScale.ScaleIndex.Count() > 4)
                         {
-                            if (SMicroScale.qScaleSchedulingModels.Count >= SMicroScale.ScaleIndex.Count() - 4)
+                            if (SMicroScale.ScaleIndex.Count() >= 9 && SMicroScale.qScaleSchedulingModels.Count >= SMicroScale.ScaleIndex.Count() - 4)
                             {
                                 // Channel 9 reads the model at Count - 9. For example, with 10
                                 // entries it reads element 1.
@@ -843,7 +857,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        Device device = deviceService.listGroups.Where(g => g.Name == "GetWeighing").ToList().FirstOrDefault().listDevices.Where(t => t.Title == "09").FirstOrDefault();
+                        Device device = GetWeighingDevice("09");
                         if (device != null)
                         {
                             FpWeighing_9.ReadSeriesData(deviceService.IP, int.Parse(deviceService.Port), deviceService.StationNo, CommandCode.正常读取数据, device.IO_Address, 1);
@@ -867,7 +881,7 @@ namespace AutoScale.Business.PropertyUI
                         FormulaModel formulaModel = null;
                         if (SMicroScale.ScaleIndex.Count() > 4)
                         {
-                            if (SMicroScale.qScaleSchedulingModels.Count >= SMicroScale.ScaleIndex.Count() - 4)
+                            if (SMicroScale.ScaleIndex.Count() >= 10 && SMicroScale.qScaleSchedulingModels.Count >= SMicroScale.ScaleIndex.Count() - 4)
                             {
                                 // Channel 10 reads the model at Count - 10. For example, with 11
                                 // entries it reads element 1.
@@ -893,7 +907,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        Device device = deviceService.listGroups.Where(g => g.Name == "GetWeighing").ToList().FirstOrDefault().listDevices.Where(t => t.Title == "10").FirstOrDefault();
+                        Device device = GetWeighingDevice("10");
                         if (device != null)
                         {
                             FpWeighing_10.ReadSeriesData(deviceService.IP, int.Parse(deviceService.Port), deviceService.StationNo, CommandCode.正常读取数据, device.IO_Address, 1);
@@ -919,7 +933,7 @@ namespace AutoScale.Business.PropertyUI
                         // must hold at least Count - 5 models.
                         if (SMicroScale.ScaleIndex.Count() > 5)
                         {
-                            if (SMicroScale.qScaleSchedulingModels.Count >= SMicroScale.ScaleIndex.Count() - 5)
+                            if (SMicroScale.ScaleIndex.Count() >= 11 && SMicroScale.qScaleSchedulingModels.Count >= SMicroScale.ScaleIndex.Count() - 5)
                             {
                                 // Channel 11 reads the model at Count - 11. For example, with 12
                                 // entries it reads element 1.
@@ -945,7 +959,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        Device device = deviceService.listGroups.Where(g => g.Name == "GetWeighing").ToList().FirstOrDefault().listDevices.Where(t => t.Title == "11").FirstOrDefault();
+                        Device device = GetWeighingDevice("11");
                         if (device != null)
                         {
                             FpWeighing_11.ReadSeriesData(deviceService.IP, int.Parse(deviceService.Port), deviceService.StationNo, CommandCode.正常读取数据, device.IO_Address, 1);
@@ -969,7 +983,7 @@ namespace AutoScale.Business.PropertyUI
                         FormulaModel formulaModel = null;
                         if (SMicroScale.ScaleIndex.Count() > 5)
                         {
-                            if (SMicroScale.qScaleSchedulingModels.Count >= SMicroScale.ScaleIndex.Count() - 5)
+                            if (SMicroScale.ScaleIndex.Count() >= 12 && SMicroScale.qScaleSchedulingModels.Count >= SMicroScale.ScaleIndex.Count() - 5)
                             {
                                 // Channel 12 reads the model at Count - 12. For example, with 12
                                 // entries it reads element 0.
@@ -996,7 +1010,7 @@ namespace AutoScale.Business.PropertyUI
                     else
                     {
                         // Channel 12 uses the device titled 12 in the GetWeighing group.
-                        Device device = deviceService.listGroups.Where(g => g.Name == "GetWeighing").ToList().FirstOrDefault().listDevices.Where(t => t.Title == "12").FirstOrDefault();
+                        Device device = GetWeighingDevice("12");
                         if (device != null)
                         {
                             // The result comes back through the shared handler under channel 12's
