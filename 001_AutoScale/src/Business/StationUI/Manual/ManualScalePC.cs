@@ -394,6 +394,8 @@ namespace AutoScale.Business.StationUI.Manual
                         // Auto zero and tare happen only before the first material is measured,
                         // while the system is metering and the reading is below the lower zero
                         // limit, and never in manual tare mode.
+                        try
+                        {
                         if (!Settings.Default.IsManualTare && CurrentWorkOrder.listFormulaDetails.Where(ms => ms.MaterialMeteringState == MaterialMeteringStateEnum.Measured).Count() < 1 && CurrentWorkOrder.CurrentState.SystemMetering && CurrentWorkOrder.CurrentState.RealWeight < Settings.Default.ZeroLowerlimit)
                         {
                             // Z is sent before T with 200 ms gaps so the scale can finish each
@@ -402,6 +404,11 @@ namespace AutoScale.Business.StationUI.Manual
                             Thread.Sleep(200);
                             WriteT();
                             Thread.Sleep(200);
+                        }
+                        }
+                        catch (Exception ex)
+                        {
+                            Log.GetIns().WriteErrorLog(ex, Log.LogType.HandleException);
                         }
                     }
                 });
