@@ -68,11 +68,10 @@ namespace AutoScale.Business.StationUI.Manual
                                  CurrentWorkOrder.CurrentState.RealWeightValue = weight - PreSumWeight;
                              }));
                             
-                            // The limit check reads RealWeight before the queued dispatcher action
-                            // has run, so it can test the previous frame's weight rather than this
-                            // one.
-                            stWeighingTimes.stableTimesModel.StableTimesFlag = CurrentWorkOrder.CurrentState.RealWeight <= CurrentWorkOrder.CurrentState.WeightUpperLimit
-                                && CurrentWorkOrder.CurrentState.RealWeight >= CurrentWorkOrder.CurrentState.WeightLowerLimit;
+                            // The limit check uses the weight parsed from this frame, not the
+                            // state value that the queued dispatcher action sets later.
+                            stWeighingTimes.stableTimesModel.StableTimesFlag = weight <= CurrentWorkOrder.CurrentState.WeightUpperLimit
+                                && weight >= CurrentWorkOrder.CurrentState.WeightLowerLimit;
                         }
                     }
                 }
