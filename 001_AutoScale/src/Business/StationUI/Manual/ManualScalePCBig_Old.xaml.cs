@@ -852,6 +852,7 @@ namespace AutoScale.Business.StationUI.Manual
                                 }
                                 catch (Exception exx)
                                 {
+                                    Log.GetIns().WriteErrorLog(exx, Log.LogType.RPC);
                                     reWorkOrderModel.Barcode = "Test0000001";
                                 }
                             }
@@ -1462,8 +1463,8 @@ namespace AutoScale.Business.StationUI.Manual
                             w.CurrentBatch
                         }).ToList();
 
-                        // Each group overwrites CurrentWorkOrder, so the last group in the result
-                        // is the one that gets weighed.
+                        // Only the first group in the result is loaded into CurrentWorkOrder and
+                        // weighed.
                         foreach (var work in GetWorkOrder)
                         {
                             CurrentWorkOrder.WorkOrderNo = work.Key.WorkOrderNo;
@@ -1501,6 +1502,7 @@ namespace AutoScale.Business.StationUI.Manual
                                 fp.Tolerance = fpm.Tolerance;
                                 CurrentWorkOrder.listFormulaDetails.Add(fp);
                             }
+                            break;
                         }
 
                         return true;
