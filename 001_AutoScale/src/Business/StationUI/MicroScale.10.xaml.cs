@@ -508,6 +508,10 @@ namespace AutoScale.Business.StationUI
                 bw.RunWorkerCompleted += delegate(object send, RunWorkerCompletedEventArgs args)
                 {
                     
+                    if (args.Error != null)
+                    {
+                        global::Common.Log.GetIns().WriteErrorLog(args.Error, LogType.ERROR);
+                    }
                     bw.Dispose();
                 };
                 bw.RunWorkerAsync();
