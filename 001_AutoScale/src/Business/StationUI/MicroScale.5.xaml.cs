@@ -338,10 +338,10 @@ namespace AutoScale.Business.StationUI
                                     // shown in real time. After an error label it is reset to
                                     // empty.
                                     SystemClass.RealTimeValue.RealTimeWeighing.CorrectBarcode = model.Barcode;
-                                    // In this branch the label weight is the sum of weighed values
-                                    // only. Outside materials are not added here, unlike the
-                                    // normal-print branch further down.
-                                    printWeight = Convert.ToDouble(model.listWeighingRecordModels == null ? 0 : model.listWeighingRecordModels.Sum(w => w.WeighingValue) * 1000);
+                                    // In this branch the label weight adds outside set values to
+                                    // the weighed total, as in the normal-print branch further
+                                    // down.
+                                    printWeight = Convert.ToDouble((model.listWeighingRecordModels == null ? 0 : model.listWeighingRecordModels.Sum(w => w.WeighingValue) * 1000) + (model.listOutsideWeighingRecordModels.Count > 0 ? model.listOutsideWeighingRecordModels.Sum(st => st.SetValue) : 0));
                                     if (barcodePrinter != null)
                                         barcodePrinter.PrintBarcode(model.WorkOrderNo, scaleSchedulingModel.CurrentBatch.ToString(), model.ProductNo, printWeight, model.Barcode, model);
                                 }
