@@ -108,8 +108,7 @@ namespace AutoScale.Business.StationUI
                     {
                         // Stays null when there is no completion model, its record list is empty,
                         // or no record has SetValue > 0. In that case MaterialNo and MaterialName
-                        // are not written and keep whatever Content they had from the previous
-                        // label.
+                        // are printed with their captions only.
                         WeighingRecordModel model = null;
 
                         if (workOrderCompletionBarcodeModel != null)
@@ -178,16 +177,10 @@ namespace AutoScale.Business.StationUI
                                     word.Content = barTitleWord + DateTime.Now.AddDays(7).ToString();
                                     break;
                                 case "MaterialNo":
-                                    if (model != null)
-                                    {
-                                        word.Content = barTitleWord +model.MaterialNo;
-                                    }
+                                    word.Content = barTitleWord + (model != null ? model.MaterialNo : "");
                                     break;
                                 case "MaterialName":
-                                    if (model != null)
-                                    {
-                                        word.Content = barTitleWord + model.MaterialName;
-                                    }
+                                    word.Content = barTitleWord + (model != null ? model.MaterialName : "");
                                     break;
                             }
                             #endregion
