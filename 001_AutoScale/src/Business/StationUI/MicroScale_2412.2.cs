@@ -377,10 +377,10 @@ namespace AutoScale.Business.StationUI
                                     }
                                     Common.SystemClass.RealTimeValue_2412.RealTimeWeighing.CorrectBarcode = barcodeModel.Barcode;
                                     // Without alarms, the printed total is the sum of the recorded
-                                    // measured weights times 1000. This total does not include the
-                                    // outside records; the path further down that handles
-                                    // non-matching alarms does add them.
-                                    num3 = (double)((barcodeModel.listWeighingRecordModels == null) ? 0M : (barcodeModel.listWeighingRecordModels.Sum<AutoScale.Model.WeighingRecordModel>(w => w.WeighingValue) * 1000M));
+                                    // measured weights times 1000. The outside set values are added
+                                    // unscaled, as in the path further down that handles
+                                    // non-matching alarms.
+                                    num3 = (double)((barcodeModel.listWeighingRecordModels == null) ? 0M : (barcodeModel.listWeighingRecordModels.Sum<AutoScale.Model.WeighingRecordModel>(w => w.WeighingValue) * 1000M)) + (double)((barcodeModel.listOutsideWeighingRecordModels.Count > 0) ? barcodeModel.listOutsideWeighingRecordModels.Sum<AutoScale.Model.WeighingRecordModel>(st => st.SetValue) : 0M);
                                     if (this.barcodePrinter != null)
                                     {
                                         this.barcodePrinter.PrintBarcode(barcodeModel.WorkOrderNo, notify.CurrentBatch.ToString(), barcodeModel.ProductNo, num3, barcodeModel.Barcode, barcodeModel);
