@@ -58,16 +58,16 @@ namespace AutoScale.Business.StationUI
 
                 listFormulas.Clear();
 
-                // Each group's address/value array has one row per formula model.
+                // Each group's address/value array has one row per configured device.
                 int i = scaleSchedulingModel.listFormulaModels.Count;
 
                 string[,] sets;
 
                 Group group;
-                sets = new string[i, 2];
                 // Each of the six formula groups is written in the same order: set value, speed 2,
                 // speed 3, inching, drop, tolerance. Each group is one WriteMixedData call.
                 group = deviceService.listGroups.Where(n => n.Name == GroupEnumModel.Formula_SetValue.ToString()).FirstOrDefault();
+                sets = new string[group.listDevices.Count, 2];
 
                 int ii = 0;
                 foreach (Device device in group.listDevices)
@@ -75,7 +75,7 @@ namespace AutoScale.Business.StationUI
                     string setValue = GetSetValue(scaleSchedulingModel.listFormulaModels, device.Title);
 
                     // A device Title is a 1-based slot number. For example, Title "3" fills row 2,
-                    // so titles must run from 1 to the formula count.
+                    // so titles must run from 1 to the device count.
                     sets[int.Parse(device.Title) - 1, 0] = device.IO_Address;
                     sets[int.Parse(device.Title) - 1, 1] = setValue;
                     // Only the first device of each group is tracked, giving one entry per group
@@ -93,8 +93,8 @@ namespace AutoScale.Business.StationUI
                 }
                 ((FatekProtocolYH)FpDownLoadSetValue).WriteMixedData(deviceService.IP, int.Parse(deviceService.Port), deviceService.StationNo, CommandCode.Write, sets);
 
-                sets = new string[i, 2];
                 group = deviceService.listGroups.Where(n => n.Name == GroupEnumModel.Formula_Speed2.ToString()).FirstOrDefault();
+                sets = new string[group.listDevices.Count, 2];
                 ii = 0;
                 foreach (Device device in group.listDevices)
                 {
@@ -116,8 +116,8 @@ namespace AutoScale.Business.StationUI
                 ((FatekProtocolYH)FpDownLoadSpeed2).WriteMixedData(deviceService.IP, int.Parse(deviceService.Port), deviceService.StationNo, CommandCode.Write, sets);
 
 
-                sets = new string[i, 2];
                 group = deviceService.listGroups.Where(n => n.Name == GroupEnumModel.Formula_Speed3.ToString()).FirstOrDefault();
+                sets = new string[group.listDevices.Count, 2];
                 ii = 0;
                 foreach (Device device in group.listDevices)
                 {
@@ -138,8 +138,8 @@ namespace AutoScale.Business.StationUI
                 }
                 ((FatekProtocolYH)FpDownLoadSpeed3).WriteMixedData(deviceService.IP, int.Parse(deviceService.Port), deviceService.StationNo, CommandCode.Write, sets);
 
-                sets = new string[i, 2];
                 group = deviceService.listGroups.Where(n => n.Name == GroupEnumModel.Formula_Inch.ToString()).FirstOrDefault();
+                sets = new string[group.listDevices.Count, 2];
                 ii = 0;
                 foreach (Device device in group.listDevices)
                 {
@@ -161,8 +161,8 @@ namespace AutoScale.Business.StationUI
                 ((FatekProtocolYH)FpDownLoadInch).WriteMixedData(deviceService.IP, int.Parse(deviceService.Port), deviceService.StationNo, CommandCode.Write, sets);
 
 
-                sets = new string[i, 2];
                 group = deviceService.listGroups.Where(n => n.Name == GroupEnumModel.Formula_Drop.ToString()).FirstOrDefault();
+                sets = new string[group.listDevices.Count, 2];
                 ii = 0;
                 foreach (Device device in group.listDevices)
                 {
@@ -183,8 +183,8 @@ namespace AutoScale.Business.StationUI
                 ((FatekProtocolYH)FpDownLoadDrop).WriteMixedData(deviceService.IP, int.Parse(deviceService.Port), deviceService.StationNo, CommandCode.Write, sets);
 
 
-                sets = new string[i, 2];
                 group = deviceService.listGroups.Where(n => n.Name == GroupEnumModel.Formula_Overproof.ToString()).FirstOrDefault();
+                sets = new string[group.listDevices.Count, 2];
                 ii = 0;
                 foreach (Device device in group.listDevices)
                 {
