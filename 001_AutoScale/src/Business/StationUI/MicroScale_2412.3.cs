@@ -124,6 +124,8 @@ namespace AutoScale.Business.StationUI
                        // wait is 5000 ms.
                        while (true)
                        {
+                           try
+                           {
                            Thread.Sleep(sleepTime);
                            // Cleared before each LoopBack so a reply from an earlier round cannot
                            // count as success for this one.
@@ -157,6 +159,15 @@ namespace AutoScale.Business.StationUI
                                // Reached only when no reply came within the window. Error is
                                // entered once, because isPLCStateChange ignores repeated failures
                                // while already in Error.
+                               isPLCStateChange(false);
+                           }
+                           }
+                           catch (Exception ex)
+                           {
+                               global::Common.Log.GetIns().WriteErrorLog(ex, Log.LogType.ERROR);
+                               // The next check waits 5000 ms too, so a failure on the first pass
+                               // does not loop without a pause.
+                               sleepTime = 5000;
                                isPLCStateChange(false);
                            }
                        }
