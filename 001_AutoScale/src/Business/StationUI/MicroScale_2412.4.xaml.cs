@@ -97,8 +97,7 @@ namespace AutoScale.Business.StationUI
                             {
                                 // Only the first record with SetValue above zero supplies
                                 // MaterialNo and MaterialName. If there is no such record, those
-                                // two fields keep whatever Content they held from an earlier
-                                // label.
+                                // two fields print only their label prefix.
                                 weighingRecordModel = workOrderCompletionBarcodeModel.listWeighingRecordModels.Where(m => m.SetValue > 0).FirstOrDefault();
                             }
                         }
@@ -146,16 +145,10 @@ namespace AutoScale.Business.StationUI
                                     print.Content = gb2312str + System.DateTime.Now.AddDays(7).ToString();
                                     break;
                                 case "MaterialNo":
-                                    if (weighingRecordModel != null)
-                                    {
-                                        print.Content = gb2312str + weighingRecordModel.MaterialNo;
-                                    }
+                                    print.Content = gb2312str + (weighingRecordModel != null ? weighingRecordModel.MaterialNo : "");
                                     break;
                                 case "MaterialName":
-                                    if (weighingRecordModel != null)
-                                    {
-                                        print.Content = gb2312str + weighingRecordModel.MaterialName;
-                                    }
+                                    print.Content = gb2312str + (weighingRecordModel != null ? weighingRecordModel.MaterialName : "");
                                     break;
                             }
                            
