@@ -30,6 +30,7 @@ namespace AutoScale.Business.StationUI
             try
             {
                 DataSet dsFormula = b_WorkOrder.GetWorkOrder();
+                listWorkCommandModels.Clear();
                 if (dsFormula != null && dsFormula.Tables.Count > 0)
                 {
                     List<FormulaModel>  lstFormulaModel= chFormulaModel.ConvertToList(dsFormula.Tables[0]);
