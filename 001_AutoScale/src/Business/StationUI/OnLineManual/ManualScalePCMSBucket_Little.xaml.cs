@@ -29,8 +29,8 @@ namespace AutoScale.Business.StationUI.OnLineManual
         protected override void netGetWeight_DataReceived(object sender, string data)
         {
             // The handler runs off the UI thread, so only the dispatched block may touch UI-bound
-            // state; the limit check after it reads RealWeight before that block has run and so
-            // compares the previous reading.
+            // state; the limit check after it uses the parsed reading directly, since that block
+            // may not have run yet.
             try
             {
                 // Any received message, even one that fails to parse, counts as the scale being
@@ -49,7 +49,7 @@ namespace AutoScale.Business.StationUI.OnLineManual
                    }
                  ), null);
                 //判断是否稳定
-                stWeighingTimes.stableTimesModel.StableTimesFlag = CurrentWorkOrder.CurrentState.RealWeight <= CurrentWorkOrder.CurrentState.WeightUpperLimit && CurrentWorkOrder.CurrentState.RealWeight >= CurrentWorkOrder.CurrentState.WeightLowerLimit;
+                stWeighingTimes.stableTimesModel.StableTimesFlag = weight <= CurrentWorkOrder.CurrentState.WeightUpperLimit && weight >= CurrentWorkOrder.CurrentState.WeightLowerLimit;
             }
             catch (Exception er)
             {
