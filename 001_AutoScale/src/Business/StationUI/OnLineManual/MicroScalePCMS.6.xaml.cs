@@ -44,7 +44,7 @@ namespace AutoScale.Business.StationUI.OnLineManual
                 // detail rows share a material number, the last one wins.
                 foreach (FormulaDetail fd in wom.listFormulaDetails)
                 {
-                    foreach (FormulaModel foFormulaModel in msScaleStart.listOutsideFormulaModels)
+                    foreach (FormulaModel foFormulaModel in msScaleStart.listOutsideFormulaModels ?? new List<FormulaModel>())
                     {
                         if (fd.MaterialNO == foFormulaModel.MaterialNo)
                         {
@@ -318,6 +318,7 @@ namespace AutoScale.Business.StationUI.OnLineManual
         {
             try
             { 
+                listWorkCommandModels.Clear();
                 DataSet dataSetWOFormula = b_WorkOrder.GetWorkOrder();
                 if (dataSetWOFormula != null && dataSetWOFormula.Tables.Count > 0)
                 {
@@ -331,9 +332,6 @@ namespace AutoScale.Business.StationUI.OnLineManual
                             w.Sort, w.DenseRank, w.CurrentBatch }).ToList();                 
                     foreach (var fmgItem in listFM_Group)
                     {
-                        // The list is cleared at the start of every group, so after the loop it
-                        // holds only the command built from the last group.
-                        listWorkCommandModels.Clear();
                         WorkCommandModel wmdNew = new WorkCommandModel();
                         wmdNew.listFormulaModels = new List<FormulaModel>();
                         wmdNew.listOutsideFormulaModels= new List<FormulaModel>();
@@ -432,9 +430,9 @@ namespace AutoScale.Business.StationUI.OnLineManual
                         listWorkCommandModels.Add(wmdNew);
                     }
                 }
-                // The result reports only whether a command was built. An empty or missing data
-                // set leaves the list as it was, so the result can still be true from an earlier
-                // load.
+                // The result reports only whether a command was built. The list is cleared once
+                // before the query, so it holds one command per group, and an empty or missing
+                // data set gives false.
                 if (listWorkCommandModels.Count > 0)
                 {
                     return true;
