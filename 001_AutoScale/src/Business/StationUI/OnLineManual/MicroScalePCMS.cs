@@ -738,9 +738,14 @@ namespace AutoScale.Business.StationUI.OnLineManual
                         foreach (string AlarmName in BlockInfoAssist.RealTimeAlarm.Keys)
                         {
                             // A point whose SettedColour contains FF0000 (red) is marked Unsafe;
-                            // any other colour is marked Safe. Every key in RealTimeAlarm must
-                            // have a matching PlcCode in the read result.
-                            bool result = listPixColour.Where(p => p.PlcCode == AlarmName).Select(q => q.SettedColour).ToList().FirstOrDefault().Contains("FF0000");
+                            // any other colour is marked Safe. A key with no matching PlcCode in
+                            // the read result keeps its previous value.
+                            string colour = listPixColour.Where(p => p.PlcCode == AlarmName).Select(q => q.SettedColour).ToList().FirstOrDefault();
+                            if (colour == null)
+                            {
+                                continue;
+                            }
+                            bool result = colour.Contains("FF0000");
                             if (result)//当前报警点是红色
                             {
                                 BlockInfoAssist.RealTimeAlarm[AlarmName] = "Unsafe";
