@@ -511,7 +511,7 @@ namespace AutoScale.Business.StationUI.OnLineManual
                                             // In the alarm paths the label total is built from set
                                             // values, not measured weights, because undosed
                                             // channels were filled with their set value.
-                                            prineWeighing = (double)((workOrderCompletionBarcodeModel.listWeighingRecordModels == null ? 0 : (workOrderCompletionBarcodeModel.listWeighingRecordModels as List<WeighingRecordModel>).Sum(w => w.SetValue)) * 1000) + (double)(workOrderCompletionBarcodeModel.listOutsideWeighingRecordModels.Count > 0 ? (workOrderCompletionBarcodeModel.listOutsideWeighingRecordModels as List<WeighingRecordModel>).Sum(st => st.SetValue) : 0);
+                                            prineWeighing = (double)((workOrderCompletionBarcodeModel.listWeighingRecordModels == null ? 0 : (workOrderCompletionBarcodeModel.listWeighingRecordModels as List<WeighingRecordModel>).Sum(w => w.SetValue)) * 1000) + (double)(workOrderCompletionBarcodeModel.listOutsideWeighingRecordModels.Count > 0 ? (workOrderCompletionBarcodeModel.listOutsideWeighingRecordModels as List<WeighingRecordModel>).Sum(st => st.SetValue) * 1000 : 0);
 
 
 
@@ -635,7 +635,7 @@ namespace AutoScale.Business.StationUI.OnLineManual
                                             {
                                                 ErrorBarcode = workOrderCompletionBarcodeModel.Barcode
                                             });
-                                            prineWeighing = (double)((workOrderCompletionBarcodeModel.listWeighingRecordModels == null ? 0 : (workOrderCompletionBarcodeModel.listWeighingRecordModels as List<WeighingRecordModel>).Sum(w => w.SetValue)) * 1000) + (double)(workOrderCompletionBarcodeModel.listOutsideWeighingRecordModels.Count > 0 ? (workOrderCompletionBarcodeModel.listOutsideWeighingRecordModels as List<WeighingRecordModel>).Sum(st => st.SetValue) : 0);
+                                            prineWeighing = (double)((workOrderCompletionBarcodeModel.listWeighingRecordModels == null ? 0 : (workOrderCompletionBarcodeModel.listWeighingRecordModels as List<WeighingRecordModel>).Sum(w => w.SetValue)) * 1000) + (double)(workOrderCompletionBarcodeModel.listOutsideWeighingRecordModels.Count > 0 ? (workOrderCompletionBarcodeModel.listOutsideWeighingRecordModels as List<WeighingRecordModel>).Sum(st => st.SetValue) * 1000 : 0);
                                             if (!isOutsideWeighing)
                                             {
                                                 if (barcodePrinter != null)
@@ -704,7 +704,7 @@ namespace AutoScale.Business.StationUI.OnLineManual
                                             {
                                                 ErrorBarcode = workOrderCompletionBarcodeModel.Barcode
                                             });
-                                            prineWeighing = (double)((workOrderCompletionBarcodeModel.listWeighingRecordModels == null ? 0 : (workOrderCompletionBarcodeModel.listWeighingRecordModels as List<WeighingRecordModel>).Sum(w => w.SetValue)) * 1000) + (double)(workOrderCompletionBarcodeModel.listOutsideWeighingRecordModels.Count > 0 ? (workOrderCompletionBarcodeModel.listOutsideWeighingRecordModels as List<WeighingRecordModel>).Sum(st => st.SetValue) : 0);
+                                            prineWeighing = (double)((workOrderCompletionBarcodeModel.listWeighingRecordModels == null ? 0 : (workOrderCompletionBarcodeModel.listWeighingRecordModels as List<WeighingRecordModel>).Sum(w => w.SetValue)) * 1000) + (double)(workOrderCompletionBarcodeModel.listOutsideWeighingRecordModels.Count > 0 ? (workOrderCompletionBarcodeModel.listOutsideWeighingRecordModels as List<WeighingRecordModel>).Sum(st => st.SetValue) * 1000 : 0);
                                             if (!isOutsideWeighing)
                                             {
                                                 if (barcodePrinter != null)
@@ -926,8 +926,7 @@ namespace AutoScale.Business.StationUI.OnLineManual
                                             // The matched manual result and its work order's
                                             // screen entry are removed only after a successful
                                             // save. If the save throws, they stay in place for a
-                                            // later pass. Exceptions in this block are swallowed
-                                            // without a log entry.
+                                            // later pass. Exceptions in this block are logged.
                                             listMSWorkOrderCompletionBarcodeModels.Remove(outsideWorkOrderCompletionBarcodeModel);
                                             MSWorkOrderNotify mSWorkOrderNotify = SystemClass.RealTimeValue_2412MS.listMSWorkOrderNotifys.Where(o => o.WorkOrderNo == workOrderCompletionBarcodeModel.WorkOrderNo).FirstOrDefault();
                                             SystemClass.RealTimeValue_2412MS.listMSWorkOrderNotifys.Remove(mSWorkOrderNotify);
@@ -945,7 +944,10 @@ namespace AutoScale.Business.StationUI.OnLineManual
                                         AddMSScaleSchedulingModelsOut(workOrderCompletionBarcodeModel, scaleStart);
                                     }
                                 }
-                                catch { }
+                                catch (Exception ex)
+                                {
+                                    Log.GetIns().WriteErrorLog(ex, LogType.WorkLog);
+                                }
                             }
 
 
