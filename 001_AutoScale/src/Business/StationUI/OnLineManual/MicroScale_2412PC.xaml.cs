@@ -59,11 +59,11 @@ namespace AutoScale.Business.StationUI.OnLineManual
 
                 #region 下载 设定值
                 int count = scaleSchedulingModel.listFormulaModels.Count;
-                // One row per recipe line. Column 0 holds the PLC address and column 1 the value
+                // One row per recipe line or per device title, whichever is larger. Column 0 holds the PLC address and column 1 the value
                 // to write. The row is chosen by the device title, not by loop order.
-                string[,] strClearSetValue = new string[count, 2];
                 Group objSetValueGroup = deviceService.listGroups.Where
                     (n => n.Name == "Formula_SetValue").FirstOrDefault();
+                string[,] strClearSetValue = new string[Math.Max(count, objSetValueGroup.listDevices.Select(d => int.Parse(d.Title)).DefaultIfEmpty(0).Max()), 2];
                 // Counts devices within the current group, so only the first device of each group
                 // gets an entry in listFormulas.
                 int n_setvalue = 0;
@@ -71,8 +71,8 @@ namespace AutoScale.Business.StationUI.OnLineManual
                 {
                     AutoScale.Business.Common.SystemClass.Device dev = device;
                     string writeValue = GetSetValue(scaleSchedulingModel.listFormulaModels, dev.Title);
-                    // Titles are treated as 1-based indexes. Title "3" fills row 2. A title above
-                    // count, below 1, or not numeric throws and aborts the whole download. A title
+                    // Titles are treated as 1-based indexes. Title "3" fills row 2. A title
+                    // below 1 or not numeric throws and aborts the whole download. A title
                     // missing from the group leaves its row null.
                     strClearSetValue[int.Parse(dev.Title) - 1, 0] = dev.IO_Address;
                     strClearSetValue[int.Parse(dev.Title) - 1, 1] = writeValue;
@@ -99,9 +99,9 @@ namespace AutoScale.Business.StationUI.OnLineManual
                 #region 下载 速度2
                 // Same layout as the setpoint block. A fresh array is needed because the previous
                 // one has already been handed to the writer.
-                strClearSetValue = new string[count, 2];
                 Group objSpeed2Group = deviceService.listGroups.Where
                         (n => n.Name == "Formula_Speed2").FirstOrDefault();
+                strClearSetValue = new string[Math.Max(count, objSpeed2Group.listDevices.Select(d => int.Parse(d.Title)).DefaultIfEmpty(0).Max()), 2];
                 // Reset so the first device of this group is tracked as well.
                 n_setvalue = 0;
                 foreach (AutoScale.Business.Common.SystemClass.Device device in objSpeed2Group.listDevices)
@@ -128,9 +128,9 @@ namespace AutoScale.Business.StationUI.OnLineManual
                 #endregion
                 #region 下载 速度3
                 // Same layout as the setpoint block, for the third speed stage.
-                strClearSetValue = new string[count, 2];
                 Group objSpeed3Group = deviceService.listGroups.Where
                         (n => n.Name == "Formula_Speed3").FirstOrDefault();
+                strClearSetValue = new string[Math.Max(count, objSpeed3Group.listDevices.Select(d => int.Parse(d.Title)).DefaultIfEmpty(0).Max()), 2];
                 n_setvalue = 0;
                 foreach (AutoScale.Business.Common.SystemClass.Device device in objSpeed3Group.listDevices)
                 {
@@ -156,9 +156,9 @@ namespace AutoScale.Business.StationUI.OnLineManual
                 #endregion
                 #region 下载 寸动
                 // Same layout as the setpoint block, for the inching values.
-                strClearSetValue = new string[count, 2];
                 Group objInchGroup = deviceService.listGroups.Where
                         (n => n.Name == "Formula_Inch").FirstOrDefault();
+                strClearSetValue = new string[Math.Max(count, objInchGroup.listDevices.Select(d => int.Parse(d.Title)).DefaultIfEmpty(0).Max()), 2];
                 n_setvalue = 0;
                 foreach (AutoScale.Business.Common.SystemClass.Device device in objInchGroup.listDevices)
                 {
@@ -184,9 +184,9 @@ namespace AutoScale.Business.StationUI.OnLineManual
                 #endregion
                 #region 下载 落差
                 // Same layout as the setpoint block, for the drop values.
-                strClearSetValue = new string[count, 2];
                 Group objDropGroup = deviceService.listGroups.Where
                         (n => n.Name == "Formula_Drop").FirstOrDefault();
+                strClearSetValue = new string[Math.Max(count, objDropGroup.listDevices.Select(d => int.Parse(d.Title)).DefaultIfEmpty(0).Max()), 2];
                 n_setvalue = 0;
                 foreach (AutoScale.Business.Common.SystemClass.Device device in objDropGroup.listDevices)
                 {
@@ -212,9 +212,9 @@ namespace AutoScale.Business.StationUI.OnLineManual
                 #endregion
                 #region 下载 超差
                 // Same layout as the setpoint block, for the tolerance values.
-                strClearSetValue = new string[count, 2];
                 Group objOverproofGroup = deviceService.listGroups.Where
                         (n => n.Name == "Formula_Overproof").FirstOrDefault();
+                strClearSetValue = new string[Math.Max(count, objOverproofGroup.listDevices.Select(d => int.Parse(d.Title)).DefaultIfEmpty(0).Max()), 2];
                 n_setvalue = 0;
                 foreach (AutoScale.Business.Common.SystemClass.Device device in objOverproofGroup.listDevices)
                 {
