@@ -517,7 +517,9 @@ namespace AutoScale.Business.StationUI.OnLineManual
                     try
                     {
                         // Shows the buffered alarm set while isAlarm is true; otherwise falls back
-                        // to the real-time alarm button handler. Both run on a thread-pool task.
+                        // to the real-time alarm button handler. Both run on the UI thread.
+                        btnStart.Dispatcher.Invoke(new Action(() =>
+                        {
                         if (AutoScale.Business.Common.SystemClass.RealTimeValue_2412MS.isAlarm)
                         {
                             ScaleSupplementaryAlarmWindow ssaw = new ScaleSupplementaryAlarmWindow(AutoScale.Business.Common.SystemClass.RealTimeValue_2412MS.alarmHashSet.ToList(), "");
@@ -527,6 +529,7 @@ namespace AutoScale.Business.StationUI.OnLineManual
                         {
                             btnRealTimeAlarm_Click(null, null);
                         }
+                        }));
                     }
                     catch (Exception ex)
                     {
