@@ -506,7 +506,7 @@ namespace AutoScale.Business.StationUI.OnLineManual
         private bool AddWeighingRecord(WorkOrderCompletionBarcodeModel workOrderCompletionBarcodeModel, bool isComplete)
         {
             // The worker sets this flag on another thread after RunWorkerAsync returns. The value
-            // returned here is read without waiting for DoWork.
+            // returned here is read after DoWork has finished.
             bool flag = false;
             try
             {
@@ -515,9 +515,12 @@ namespace AutoScale.Business.StationUI.OnLineManual
                     workOrderCompletionBarcodeModel = workOrderCompletionBarcodeModel,
                     isComplete = isComplete,
                 };
+                var done = new System.Threading.ManualResetEventSlim(false);
                 var w = new BackgroundWorker();
                 w.DoWork += (send, args) =>
                 {
+                    try
+                    {
                     WeighingRecordModel weighingRecordModel = new WeighingRecordModel();
                     weighingRecordModel.CreateDateTime = DateTime.Now;
                     weighingRecordModel.WorkOrderNo = a.workOrderCompletionBarcodeModel.WorkOrderNo;
@@ -548,6 +551,11 @@ namespace AutoScale.Business.StationUI.OnLineManual
                     weighingRecordModel.SpareDecimal = 0;
                     weighingRecordModel.KeeperNo = a.workOrderCompletionBarcodeModel.KeeperNo;
                     flag = true;
+                    }
+                    finally
+                    {
+                        done.Set();
+                    }
                 };
                 w.RunWorkerCompleted += (send, args) =>
                 {
@@ -555,6 +563,7 @@ namespace AutoScale.Business.StationUI.OnLineManual
                 };
 
                 w.RunWorkerAsync();
+                done.Wait();
             }
             catch (Exception ex)
             {
