@@ -138,6 +138,7 @@ namespace AutoScale.Business.StationUI.OnLineManual
         {
             try
             {
+                listWorkCommandModels.Clear();
                 DataSet dsWorkOrder = b_WorkOrder.GetWorkOrder();
                 if (dsWorkOrder != null && dsWorkOrder.Tables.Count > 0)
                 {
@@ -147,9 +148,6 @@ namespace AutoScale.Business.StationUI.OnLineManual
                     List<IGrouping<hd<string, string, string, int, short, bool, long, long, int>, FormulaModel>> groupingsFormulaByPerfectProduct = ListFormulaModel.GroupBy(w => new hd<string, string, string, int, short, bool, long, long, int>(w.WorkOrderNo, w.ProductNo, w.FormulaName, w.Batch, w.OrderState, w.IsJump, w.Sort, w.DenseRank, w.CurrentBatch)).ToList();
                     foreach (IGrouping<hd<string, string, string, int, short, bool, long, long, int>, FormulaModel> itemGroupFormulaByPP in groupingsFormulaByPerfectProduct)
                     {
-                        // The command list is emptied at the start of every group, so after the
-                        // loop it holds only the command built from the last group.
-                        listWorkCommandModels.Clear();
                         WorkCommandModel itemWorkCommandModel = new WorkCommandModel();
                         itemWorkCommandModel.listFormulaModels = new List<FormulaModel>();
                         itemWorkCommandModel.listOutsideFormulaModels = new List<FormulaModel>();
