@@ -384,7 +384,7 @@ namespace AutoScale.Business.StationUI.OnLineManual
                 }
                 // The completion handler does the real reset work: queue clearing, MS reset and
                 // the device reset. The code after this call only waits for that handler and
-                // retries.
+                // logs a timeout.
                 FpSystemReset.WriteMixedData(deviceService.IP, int.Parse(deviceService.Port), deviceService.StationNo, CommandCode.MY, setValue);
                 using (Task Time = new Task(() =>
                 {
@@ -404,21 +404,13 @@ namespace AutoScale.Business.StationUI.OnLineManual
                     // screen freezes for that time while the wait lasts.
                     Time.Wait();
                 }
-                // If no completion came within the window, the whole reset runs again on a
-                // background worker. That worker calls SystemReset again, so retries repeat with
-                // no limit until the PLC acknowledges the write.
+                // If no completion came within the window, the timeout is logged and the reset is
+                // not repeated here; the operator can trigger it again.
                 if (isSystemReset == false)
                 {
-                    System.ComponentModel.RunWorkerCompletedEventHandler resetCompleted = null;
-                    using (System.ComponentModel.BackgroundWorker resetWork = new System.ComponentModel.BackgroundWorker())
-                    {
-                        resetWork.DoWork += new System.ComponentModel.DoWorkEventHandler(delegate(object send, System.ComponentModel.DoWorkEventArgs args)
-                        {
-                            SystemReset();
-                        });
-                        resetWork.RunWorkerCompleted += resetCompleted;
-                        resetWork.RunWorkerAsync();
-                    }
+                    arrLog = new ArrayList();
+                    arrLog.Add("系统复位 写入超时");
+                    Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.AUTOMATION);
                 }
                 else
                     return;
