@@ -45,7 +45,7 @@ namespace AutoScale.Business.StationUI.OnLineManual
                    }
                  ), null);
                 //判断是否稳定
-                stWeighingTimes.stableTimesModel.StableTimesFlag = CurrentWorkOrder.CurrentState.RealWeight <= CurrentWorkOrder.CurrentState.WeightUpperLimit && CurrentWorkOrder.CurrentState.RealWeight >= CurrentWorkOrder.CurrentState.WeightLowerLimit;
+                stWeighingTimes.stableTimesModel.StableTimesFlag = weight <= CurrentWorkOrder.CurrentState.WeightUpperLimit && weight >= CurrentWorkOrder.CurrentState.WeightLowerLimit;
 
             }
             catch (Exception er)
