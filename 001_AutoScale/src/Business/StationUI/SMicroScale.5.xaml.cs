@@ -49,7 +49,7 @@ namespace AutoScale.Business.StationUI
                                                                                                                       .FirstOrDefault();
                         if (formulaModel != null)
                         {
-                            qScaleSchedulingModels.ElementAt(indexScale).listFormulaModels.ForEach(l => l.WeighingValue = WeighingValue);
+                            formulaModel.WeighingValue = WeighingValue;
                         }
                         else
                         {
