@@ -610,7 +610,12 @@ namespace AutoScale.Business.StationUI
                         backgroundWorker.RunWorkerCompleted += completed = (send, args) =>
                         {
                             backgroundWorker.RunWorkerCompleted -= completed;
-                            // Shown after the work finishes; the message text comes from
+                            if (args.Error != null)
+                            {
+                                Log.GetIns().WriteErrorLog(args.Error, LogType.errByApplicationProgram);
+                                return;
+                            }
+                            // Shown after the work finishes without error; the message text comes from
                             // application resource A0265.
                             System.Windows.MessageBox.Show(Application.Current.FindResource("A0265").ToString());
                         };
