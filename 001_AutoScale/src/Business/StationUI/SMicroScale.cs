@@ -57,6 +57,14 @@ namespace AutoScale.Business.StationUI
 				// Only devices in the group named "Formula" are written. Their Title picks which
 				// recipe field is sent.
 				Group devicesGroup = (from n in deviceService.listGroups where n.Name == "Formula" select n).FirstOrDefault();
+				// Each field gets one pending entry keyed by its address before any write is sent.
+				// The completion handler marks it done, and download is complete only when none
+				// remain pending.
+				foreach (Device dev in devicesGroup.listDevices)
+				{
+					if (new[] { "SetValue", "Speed2", "Speed3", "Inch", "Drop", "Overproof" }.Contains(dev.Title))
+						listFormulas.Add(new WeighingModel { IO_Address = dev.IO_Address, ISWeighing = false });
+				}
 				foreach (Device dev in devicesGroup.listDevices)
 				{
 					switch (dev.Title)
@@ -66,45 +74,36 @@ namespace AutoScale.Business.StationUI
                             FpDownLoadSetValue.WriteSeriesData(deviceService.IP, int.Parse(deviceService.Port), deviceService.StationNo, CommandCode.WriteSeriesData, dev.IO_Address, (from v in svSend select Function.GetIns().Convert10To16(int.Parse(v), 8)).ToArray());
                             arrLog = new ArrayList(); arrLog.Add(StationName + "  " + dev.IO_Address + " 长度" + dev.Length + "    " + svSend.Length + "  值" + string.Join(",", svSend) + "   Send");
 							Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.Device);
-                            // Each write adds one pending entry keyed by its address. The
-                            // completion handler marks it done, and download is complete only when
-                            // none remain pending.
-                            listFormulas.Add(new WeighingModel { IO_Address = dev.IO_Address, ISWeighing = false });
 							break;
 						case "Speed2":
                             string[] spSend = (from scaleEndFM in scaleFormula.listFormulaModels select Math.Floor(scaleEndFM.Speed2 * 10000).ToString()).ToArray();
                             FpDownLoadSpeed2.WriteSeriesData(deviceService.IP, int.Parse(deviceService.Port), deviceService.StationNo, CommandCode.WriteSeriesData, dev.IO_Address, (from v in spSend select Function.GetIns().Convert10To16(int.Parse(v), 8)).ToArray());
                             arrLog = new ArrayList(); arrLog.Add(StationName + "  " + dev.IO_Address + " 长度" + dev.Length + "    " + spSend.Length + "  值" + string.Join(",", spSend) + "   Send");
 							Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.Device);
-                            listFormulas.Add(new WeighingModel { IO_Address = dev.IO_Address, ISWeighing = false });
 							break;
 						case "Speed3":					
                             string[] sp3Send = (from scaleEndFM in scaleFormula.listFormulaModels select Math.Floor(scaleEndFM.Speed3 * 10000).ToString()).ToArray();
                             FpDownLoadSpeed3.WriteSeriesData(deviceService.IP, int.Parse(deviceService.Port), deviceService.StationNo, CommandCode.WriteSeriesData, dev.IO_Address, (from v in sp3Send select Function.GetIns().Convert10To16(int.Parse(v), 8)).ToArray());
                             arrLog = new ArrayList(); arrLog.Add(StationName + "  " + dev.IO_Address + " 长度" + dev.Length + "    " + sp3Send.Length + "  值" + string.Join(",", sp3Send) + "   Send");
 							Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.Device);
-                            listFormulas.Add(new WeighingModel { IO_Address = dev.IO_Address, ISWeighing = false });
 							break;
 						case "Inch":
                             string[] inchSend = (from scaleEndFM in scaleFormula.listFormulaModels select Math.Floor(scaleEndFM.Inch * 10000).ToString()).ToArray();
                             FpDownLoadInch.WriteSeriesData(deviceService.IP, int.Parse(deviceService.Port), deviceService.StationNo, CommandCode.WriteSeriesData, dev.IO_Address, (from v in inchSend select Function.GetIns().Convert10To16(int.Parse(v), 8)).ToArray());
                             arrLog = new ArrayList(); arrLog.Add(StationName + "  " + dev.IO_Address + " 长度" + dev.Length + "    " + inchSend.Length + "  值" + string.Join(",", inchSend) + "   Send");
 							Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.Device);
-                            listFormulas.Add(new WeighingModel { IO_Address = dev.IO_Address, ISWeighing = false });
 							break;
 						case "Drop":
                             string[] dropSend = (from scaleEndFM in scaleFormula.listFormulaModels select Math.Floor(scaleEndFM.Drop * 10000).ToString()).ToArray();
                             FpDownLoadDrop.WriteSeriesData(deviceService.IP, int.Parse(deviceService.Port), deviceService.StationNo, CommandCode.WriteSeriesData, dev.IO_Address, (from v in dropSend select Function.GetIns().Convert10To16(int.Parse(v), 8)).ToArray());
                             arrLog = new ArrayList(); arrLog.Add(StationName + "  " + dev.IO_Address + " 长度" + dev.Length + "    " + dropSend.Length + "  值" + string.Join(",", dropSend) + "   Send");
 							Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.Device);
-                            listFormulas.Add(new WeighingModel { IO_Address = dev.IO_Address, ISWeighing = false });
 							break;
 						case "Overproof":
                             string[] overproofSend = (from scaleEndFM in scaleFormula.listFormulaModels select Math.Floor(scaleEndFM.Overproof * 10000).ToString()).ToArray();
                             FpDownLoadOverproof.WriteSeriesData(deviceService.IP, int.Parse(deviceService.Port), deviceService.StationNo, CommandCode.WriteSeriesData, dev.IO_Address, (from v in overproofSend select Function.GetIns().Convert10To16(int.Parse(v), 8)).ToArray());
                             arrLog = new ArrayList(); arrLog.Add(StationName + "  " + dev.IO_Address + " 长度" + dev.Length + "    " + overproofSend.Length + "  值" + string.Join(",", overproofSend) + "   Send");
 							Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.Device);
-                            listFormulas.Add(new WeighingModel { IO_Address = dev.IO_Address, ISWeighing = false });
 							break;
 					}
 				}
