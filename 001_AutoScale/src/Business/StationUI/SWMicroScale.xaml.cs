@@ -311,7 +311,7 @@ namespace AutoScale.Business.StationUI
                                     // the batch had no alarms.
                                     SRealTimeValue.RealTimeWeighing.CorrectBarcode = Model.Barcode;
 
-                                    weigh = (double)((Model.listWeighingRecordModels == null ? 0 : Model.listWeighingRecordModels.Sum(w => w.WeighingValue)) * 1000);
+                                    weigh = (double)((Model.listWeighingRecordModels == null ? 0 : Model.listWeighingRecordModels.Sum(w => w.WeighingValue)) * 1000) + (double)((Model.listOutsideWeighingRecordModels.Count > 0 ? Model.listOutsideWeighingRecordModels.Sum(st => st.SetValue) : 0));
 
                                     if (barcodePrinter != null)
                                     {
