@@ -19,14 +19,16 @@ namespace AutoScale.Business.UControl
 
         #region  输入控制
         /// <summary>
-        /// Accepts digits from either keypad, at most one decimal point, and Tab. Shift plus a
+        /// Accepts digits from either keypad, at most one decimal point, Tab, Backspace, Delete,
+        /// the arrow keys, and Ctrl plus C or V. Shift plus a
         /// top-row digit is refused, so symbols such as ! cannot be typed.
         /// </summary>
         private void tbCountKeyDown(object sender, KeyEventArgs e)
         {
             TextBox tb = sender as TextBox;
 
-            if (((e.Key >= Key.NumPad0) && (e.Key <= Key.NumPad9)) || (e.Key == Key.Decimal) || (e.Key.ToString() == "Tab"))
+            if (((e.Key >= Key.NumPad0) && (e.Key <= Key.NumPad9)) || (e.Key == Key.Decimal) || (e.Key.ToString() == "Tab")
+                || e.Key == Key.Back || e.Key == Key.Delete || e.Key == Key.Left || e.Key == Key.Right || e.Key == Key.Up || e.Key == Key.Down)
             {
                 if (tb.Text.Contains(".") && e.Key == Key.Decimal)
                 {
@@ -44,13 +46,17 @@ namespace AutoScale.Business.UControl
                 else
                     e.Handled = false;//可输入
             }
+            else if ((e.KeyboardDevice.Modifiers == ModifierKeys.Control) && (e.Key == Key.C || e.Key == Key.V))
+            {
+                e.Handled = false;//复制粘贴快捷
+            }
             else
             {
                 e.Handled = true;//不可输入
 
-                // RightCtrl is refused without a warning so the copy and paste shortcuts do not
+                // LeftCtrl and RightCtrl are refused without a warning so the copy and paste shortcuts do not
                 // raise the message.
-                if (e.Key.ToString() != "RightCtrl")//复制粘贴快捷
+                if (e.Key != Key.LeftCtrl && e.Key != Key.RightCtrl)//复制粘贴快捷
                     MessageBox.Show(
                     this.Resources["Txt_InnerPage_ConnPointManage_TabMyConnPoint_AddMyCloudSeeNum_Prompt"].ToString(),
                     this.Resources["Txt_InnerPage_ConnPointManage_TabMyConnPoint_AddMyCloudSeeNum_PromptTitle"].ToString(),
