@@ -1170,14 +1170,17 @@ namespace AutoScale
                }
                // Level and flow display follow the monitor rights on every permission refresh. Any
                // exception here is swallowed, leaving the previous button states.
-               ss.TanksRealTime.TanksLevelNotify.ControlLevelShow = bIsWatereMonitorAuth;
-               ss.WoBatchsRealTime.WoBatchsLevelNotify.ControlLevelShow = bIsWatereMonitorAuth;
-               ss.TanksRealTime.TanksLevelNotify.FlowShow = bIsFlowRateMonitorAuth;
+               if (ss != null)
+               {
+                   ss.TanksRealTime.TanksLevelNotify.ControlLevelShow = bIsWatereMonitorAuth;
+                   ss.WoBatchsRealTime.WoBatchsLevelNotify.ControlLevelShow = bIsWatereMonitorAuth;
+                   ss.TanksRealTime.TanksLevelNotify.FlowShow = bIsFlowRateMonitorAuth;
+               }
                MenuItem menu = api.GetMenu("M005");
                if (menu != null) {
                	// In security mode, menu M005 is visible only to user "sysadmin01", compared
                	// case-insensitively. Otherwise it is always visible.
-               	menu.Visibility=Mtd.SysSecurityMode?(UserAuthority.Common.Mtd.UserNo.ToLower()!="sysadmin01"?Visibility.Collapsed:Visibility.Visible):Visibility.Visible;
+               	menu.Visibility=Mtd.SysSecurityMode?((UserAuthority.Common.Mtd.UserNo ?? string.Empty).ToLower()!="sysadmin01"?Visibility.Collapsed:Visibility.Visible):Visibility.Visible;
                }
            }
            catch
