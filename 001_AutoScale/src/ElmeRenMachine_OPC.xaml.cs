@@ -254,14 +254,20 @@ namespace AutoScale
                         // Events run both ways. ss asks the station for weight parameters, order
                         // details, start and barcode printing. The station reports completed
                         // batches and completion barcodes back to ss.
-                        ss.MSWeightParamsEvent += manualScalePCMS.GetMSWeightParams;
-                        ss.MSGetWorkOrderDetailEvent += manualScalePCMS.GetWorkOrderDetail;
-                        ss.MSStartWeighingEvent += manualScalePCMS.MeteringStart;
+                        if (manualScalePCMS != null)
+                        {
+                            ss.MSWeightParamsEvent += manualScalePCMS.GetMSWeightParams;
+                            ss.MSGetWorkOrderDetailEvent += manualScalePCMS.GetWorkOrderDetail;
+                            ss.MSStartWeighingEvent += manualScalePCMS.MeteringStart;
+                        }
                         ss.MSWorkOrderBatchChangeEvent += MSWorkOrderBatchChange;
                         ss.MSResetEvent += MSReset;
-                        ss.WorkOrderBarcodePrintEvent += manualScalePCMS.BarcodePrintInfo;
-                        manualScalePCMS.BatchComppleteEvent += ss.doMSScaleBatchComplete;
-                        manualScalePCMS.PrintCompleteBarcodeEvent += ss.doPrintCompleteBarcode;
+                        if (manualScalePCMS != null)
+                        {
+                            ss.WorkOrderBarcodePrintEvent += manualScalePCMS.BarcodePrintInfo;
+                            manualScalePCMS.BatchComppleteEvent += ss.doMSScaleBatchComplete;
+                            manualScalePCMS.PrintCompleteBarcodeEvent += ss.doPrintCompleteBarcode;
+                        }
                         // QueueChange and CurrentWorkOrder are reached through the ManualScalePCMS
                         // type, not through the manualScalePCMS instance.
                         ManualScalePCMS.QueueChange += WorkOrderSechdule_Refresh;
