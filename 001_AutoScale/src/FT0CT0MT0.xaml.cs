@@ -992,7 +992,8 @@ namespace AutoScale
                     {
                         e.Cancel = true;
                     }
-                    ms.UserControlUnloaded();
+                    else
+                        ms.UserControlUnloaded();
                 }
             }
         }
