@@ -110,8 +110,8 @@ namespace AutoScale.Forms
                 int HeightPaperSize = 1169;
                 string sPaperName = "";
 
-                // Only indices 0-17 are matched. Index -1 (nothing selected) or 18 ("76x76") keeps
-                // the A4 defaults and an empty paper name.
+                // Indices 0-18 are matched. Index -1 (nothing selected) keeps the A4 defaults and
+                // an empty paper name.
                 switch (iPaperSize)
                 {
                     case 0: sPaperName = "A4"; WidthPaperSize = 827; HeightPaperSize = 1169; break;
@@ -132,6 +132,7 @@ namespace AutoScale.Forms
                     case 15: sPaperName = "16K"; WidthPaperSize = 775; HeightPaperSize = 1075; break;
                     case 16: sPaperName = "8.5x13"; WidthPaperSize = 850; HeightPaperSize = 1300; break;
                     case 17: sPaperName = "76x38"; WidthPaperSize = 76; HeightPaperSize = 38; break;
+                    case 18: sPaperName = "76x76"; WidthPaperSize = 76; HeightPaperSize = 76; break;
                 }
 
                 int Margin = 5;
