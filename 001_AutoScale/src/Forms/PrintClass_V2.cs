@@ -52,8 +52,7 @@ namespace AutoScale.Forms
             printpreviewdialog = new PrintPreviewDialog();
             printpreviewdialog.Document = printdocument;
             printpreviewdialog.FormBorderStyle = FormBorderStyle.Fixed3D;
-            // UseLabelPrinter still holds its field default here, because the constructor argument
-            // is only stored at line 74.
+            UseLabelPrinter = pUserLabelPrinter;
             if (!UseLabelPrinter)
             {
                 if (lendscape)
@@ -71,7 +70,6 @@ namespace AutoScale.Forms
             // give a 1.52 x 3.04 inch label.
             PrintPageWidth = PaperWidth;
             PrintPageHeight = PaperHeight;
-            UseLabelPrinter = pUserLabelPrinter;
             PaperName = pPaperName;
         }
 
@@ -271,8 +269,9 @@ namespace AutoScale.Forms
             System.Drawing.Printing.PageSettings ps = new System.Drawing.Printing.PageSettings();
             // PaperSize takes hundredths of an inch.
             ps.PaperSize = new PaperSize(PaperName,PrintPageWidth, PrintPageHeight);      //添加定制紙張大小
-            // This replaces the defaults wholesale, so page settings made in the constructor do
-            // not carry over.
+            ps.Landscape = printdocument.DefaultPageSettings.Landscape;
+            // This replaces the defaults wholesale; only the orientation set in the constructor
+            // carries over.
             printdocument.DefaultPageSettings = ps;
             try
             {
