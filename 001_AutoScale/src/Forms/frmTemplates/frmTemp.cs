@@ -127,7 +127,7 @@ namespace AutoScale.Forms.frmTemplates
             string ControlName = string.Empty;
             ControlName = ctl.Name;
             DataRow[] dr = dt.Select("ControlName='" + ControlName + "'");
-            if (dr.Length > 0) ctl.Text = dr[0]["ControlText"].ToString();
+            if (dr.Length > 0 && ctl.GetType() != typeof(Label) && ctl.GetType() != typeof(Button)) ctl.Text = dr[0]["ControlText"].ToString();
             foreach (Control c in ctl.Controls)
             {
                 // The type is compared exactly, so subclasses of Label, Button or DataGridView
@@ -195,8 +195,9 @@ namespace AutoScale.Forms.frmTemplates
                     case "ContextMenuStrip":
                         ContextMenuStrip cms = (ContextMenuStrip)fildInfo[i].GetValue(this);
                         // Only top-level items are translated. The foreach casts every item to
+                        // ToolStripItem, the common base of
                         // ToolStripMenuItem.
-                        foreach (ToolStripMenuItem item in cms.Items)
+                        foreach (ToolStripItem item in cms.Items)
                         {
                             DataRow[] dr = dt.Select("ControlName='" + item.Name + "'");
                             if (dr.Length > 0)
@@ -261,7 +262,7 @@ namespace AutoScale.Forms.frmTemplates
                     {
                         case "ContextMenuStrip":
                             ContextMenuStrip cms = (ContextMenuStrip)fildInfo[i].GetValue(this);
-                            foreach (ToolStripMenuItem item in cms.Items)
+                            foreach (ToolStripItem item in cms.Items)
                             {
                                 // Items with no Tag or a blank Tag are never hidden. The Tag and
                                 // AuthNo are trimmed and compared case-sensitively.
