@@ -349,6 +349,12 @@ namespace AutoScale.Tests
         }
 
         [Fact]
+        public void WorkThatFailsBehindTheWaitingBoxFailsItsCaller()
+        {
+            Assert.Throws<InvalidOperationException>(() => new frmWaitingBox((obj, args) => { throw new InvalidOperationException("query failed"); }));
+        }
+
+        [Fact]
         public void WeighingRecordReportOpensOnTodayFromTheFirstQuickDateRange()
         {
             db.ExecuteNonQuery("delete from [t_WeighingRecord] where [WorkOrderNo]='T-WO26'");

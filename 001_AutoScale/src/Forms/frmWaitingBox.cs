@@ -20,6 +20,8 @@ namespace AutoScale.Forms
         {
             Initialize(method);
             this.ShowDialog();
+            if (_AsyncResult != null)
+                _Method.EndInvoke(_AsyncResult);
         }
 
         void Initialize(System.EventHandler<System.EventArgs> method)
@@ -51,7 +53,7 @@ namespace AutoScale.Forms
         private void frmWaitingBox_Shown(object sender, EventArgs e)
         {
             // BeginInvoke runs method on a pool thread with null sender and args. Its exceptions
-            // are never observed, because EndInvoke is never called.
+            // are rethrown to the caller by EndInvoke in the constructor.
             _AsyncResult = _Method.BeginInvoke(null, null, null, null);
         }
     }
