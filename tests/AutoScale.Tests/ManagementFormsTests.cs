@@ -245,6 +245,38 @@ namespace AutoScale.Tests
         }
 
         [Fact]
+        public void FactoryConfigSavesTheConveyorOfABucketThatHasNoMachineParameters()
+        {
+            db.ExecuteNonQuery("delete from [t_IO_Config] where [id]=9162");
+            db.ExecuteNonQuery("delete from [t_MachineParameter] where [ChannelNo]='U.17'");
+            db.ExecuteNonQuery("insert into [t_IO_Config]([id],[MachineCode],[IOGroup],[IOName],[IOAddress],[IOValue]) values(9162,'1','SCREW_USE','U.17','M0517','False')");
+            global::AutoScale.Business.Common.SystemClass.DeviceService ds = LoadDeviceXml.listDeviceServices.First(d => d.Name == "MMicroScale01");
+            string port = ds.Port;
+            using (FatekPlc plc = new FatekPlc(0))
+            {
+                ds.Port = plc.Port.ToString();
+                try
+                {
+                    frm_FactoryConfig f = Shown(new frm_FactoryConfig());
+                    DataGridView grid = Field<DataGridView>(f, "dgvScrewUse");
+                    Until(() => grid.Rows.Count > 0);
+                    DataGridViewRow row = grid.Rows.Cast<DataGridViewRow>().Single(r => r.Cells["IOName"].Value.ToString() == "U.17");
+                    row.Cells["IOValue"].Value = true;
+                    ((DataRowView)row.DataBoundItem).EndEdit();
+                    Click(f, "tsmiSave_Click");
+                    Until(() => plc.Get("M0517") == "1");
+                    Assert.Equal("True", db.ExecuteScalar("select [IOValue] from [t_IO_Config] where [id]=9162"));
+                    Assert.Equal("1", plc.Get("M0517"));
+                }
+                finally
+                {
+                    ds.Port = port;
+                    db.ExecuteNonQuery("delete from [t_IO_Config] where [id]=9162");
+                }
+            }
+        }
+
+        [Fact]
         public void HostComputerOrderIsReadFromTheMesStoreAndImportedAsAWorkOrder()
         {
             string store = MEGAMESAPI.MES.StorePath;

@@ -25,7 +25,7 @@ namespace AutoScale.Forms
 
         /// <summary>
         /// Counts the ManualMode devices found for the model radio buttons. The count is added to
-        /// during load and again after each successful conveyor write.
+        /// during load and recounted after each successful conveyor write.
         /// </summary>
         int IOCount = 0;//料桶总数，用于变换机型时，串口通讯地址数组大小
 
@@ -245,7 +245,7 @@ namespace AutoScale.Forms
                     ltIOModel.Add(iom);
 
                     AutoScale.Model.MachineParametersModel mp = new AutoScale.Model.MachineParametersModel();
-                    mp.id = (drv["pid"] == null ? 0 : int.Parse(drv["pid"].ToString()));
+                    mp.id = (drv["pid"] == null || drv["pid"] == DBNull.Value ? 0 : int.Parse(drv["pid"].ToString()));
                     // Blank dosing values are saved as 0. Non-numeric text makes decimal.Parse
                     // throw, and the message box reports it.
                     mp.Speed2 = (drv["Speed2"] != null && !string.IsNullOrWhiteSpace(drv["Speed2"].ToString()))
@@ -321,6 +321,7 @@ namespace AutoScale.Forms
 
                     Group tempGroup = ds.listGroups
                                             .Where(d => d.Name == "ManualMode").FirstOrDefault();
+                    IOCount = 0;
                     foreach (Control c in tabPage2.Controls)
                     {
                         if (c.GetType() == typeof(RadioButton))
