@@ -330,11 +330,26 @@ namespace AutoScale.Forms
             else
             {
                 DataView dv = new DataView(dtFormula);
-                // The search text is placed inside the LIKE expression as typed, so characters
-                // such as a quote or brackets change how the filter is parsed.
-                dv.RowFilter = "FormulaCode like '%" + fmStr + "%'";
+                // The search text is escaped before it is placed inside the LIKE expression, so
+                // quotes, brackets and wildcards are matched literally.
+                dv.RowFilter = "FormulaCode like '%" + EscapeLikeValue(fmStr) + "%'";
                 dgvFormula.DataSource = dv;
             }
+        }
+
+        private static string EscapeLikeValue(string value)
+        {
+            System.Text.StringBuilder sb = new System.Text.StringBuilder(value.Length);
+            foreach (char c in value)
+            {
+                if (c == '[' || c == ']' || c == '%' || c == '*')
+                    sb.Append('[').Append(c).Append(']');
+                else if (c == '\'')
+                    sb.Append("''");
+                else
+                    sb.Append(c);
+            }
+            return sb.ToString();
         }
 
         /// <summary>
