@@ -89,7 +89,7 @@ namespace AutoScale.Forms
                 }
                 decimal materialWeight = 0;
                 // dtformulaEnty is whatever the last selection loaded. If that load failed, it
-                // still holds the previous order's lines or null. A line with an empty or
+                // is null. A line with an empty or
                 // non-numeric Qty stops the import before anything is saved.
                 foreach (DataRow dr in dtformulaEnty.Rows)
                 {
@@ -227,12 +227,13 @@ namespace AutoScale.Forms
                     try
                     {
                         // The entry table is reloaded each time the selection changes, and the
-                        // import uses it. A failed load shows a message but leaves the old table
-                        // in place and still fills the code box from the new row.
+                        // import uses it. A failed load shows a message, clears the old table
+                        // and still fills the code box from the new row.
                         dtformulaEnty = MEGAMESAPI.MES.getList((long)int.Parse(dgvWorkOrder.SelectedRows[0].Cells["ID"].Value.ToString()));
                     }
                     catch (Exception ex)
                     {
+                        dtformulaEnty = null;
                         MessageBox.Show("获取上位机配方明细信息异常");
                     }
                     dgvFormulaEntry.AutoGenerateColumns = false;
