@@ -114,6 +114,21 @@ namespace AutoScale.Tests
         }
 
         [Fact]
+        public void FrequenciesSavedRightAfterTheResetAreTheFactoryOnes()
+        {
+            Bin("t_MachineVATParameters", 50, 10, 3.5m);
+            Bin("t_MachineVATParametersDefault", 45, 5, 2m);
+            frm_MachineVATFrequencyparametersEdit f = new frm_MachineVATFrequencyparametersEdit(new MachineVATParametersModel() { ChannelNo = "T.01", BigMotorHighFreouency = 50, BigMotorLowFreouency = 10 });
+            f.Show();
+            Application.DoEvents();
+            Field<Button>(f, "btnInit").PerformClick();
+            Field<Button>(f, "button1").PerformClick();
+            DataTable row = db.ExecuteDataTable("select [BigMotorHighFreouency],[BigMotorLowFreouency] from [t_MachineVATParameters] where [ChannelNo]='T.01'");
+            Assert.Equal(new[] { 45, 5 }, row.Rows[0].ItemArray.Select(v => Convert.ToInt32(v)));
+            Assert.Empty(boxes);
+        }
+
+        [Fact]
         public void MaterialAddedInTheFormGetsTheFixedDefaultsAndADuplicateCodeIsRefused()
         {
             db.ExecuteNonQuery("delete from [t_Parts] where [PartNo]='T-P1'");

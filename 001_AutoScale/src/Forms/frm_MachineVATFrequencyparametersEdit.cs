@@ -171,6 +171,11 @@ namespace AutoScale.Forms
                     MachineVATParameter.SecondTime = Convert.ToDecimal(dt.Rows[0]["SecondTime"]);
                     MachineVATParameter.ThirdTime = Convert.ToDecimal(dt.Rows[0]["ThirdTime"]);
                     MachineVATParameter.InchingTime = Convert.ToDecimal(dt.Rows[0]["InchingTime"]);
+                    txtChannelNo.Text = MachineVATParameter.ChannelNo;
+                    txtBigMotorHighFreouency.Text = MachineVATParameter.BigMotorHighFreouency.ToString();
+                    txtBigMotorLowFreouency.Text = MachineVATParameter.BigMotorLowFreouency.ToString();
+                    oldBigMotorHighFreouency = txtBigMotorHighFreouency.Text;
+                    oldBigMotorLowFreouency = txtBigMotorLowFreouency.Text;
                     //刷新选择的桶计算参数的页面
                     if (RefreshParams != null)
                     {
