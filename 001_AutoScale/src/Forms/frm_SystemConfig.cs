@@ -643,7 +643,7 @@ namespace AutoScale.Forms
 
         private void dgvInchOn_CellValueChanged(object sender, DataGridViewCellEventArgs e)
         {
-            if (e.RowIndex >= 0)
+            if (e.RowIndex >= 0 && e.ColumnIndex != dgvInchOn.Columns["UpdateTime"].Index)
                 dgvInchOn.Rows[e.RowIndex].Cells["UpdateTime"].Value = DateTime.Now;
         }
 
