@@ -63,5 +63,19 @@ namespace AutoScale.Tests
             Assert.Equal(5, Convert.ToInt32(db.ExecuteScalar("select [TargetBatchNum] from [t_WorkOrder] where [WorkOrderNo]='U16-WO2'")));
             Assert.Equal(2, boxes.Count);
         }
+
+        [Fact]
+        public void TargetOfANewOrderStaysUnsavedWhenTheFinishedBatchesEnteredForTheMesAreRefused()
+        {
+            global::Common.Mtd.MESExist = true;
+            frm_WorkOrderModBatch m = new frm_WorkOrderModBatch(new WorkOrderModel { id = 9162, WorkOrderNo = "U16-WO2", OrderBatchNum = 3, TargetBatchNum = 3, FinishBatchNum = 0 });
+            m.Show();
+            Application.DoEvents();
+            Field<TextBox>(m, "txtTargetBatchNum").Text = "5";
+            Field<TextBox>(m, "txtFinishBatchNum").Text = "1";
+            Field<Button>(m, "btnSave").PerformClick();
+            Assert.Equal(new[] { "完工批次非法修改" }, boxes);
+            Assert.Equal(3, Convert.ToInt32(db.ExecuteScalar("select [TargetBatchNum] from [t_WorkOrder] where [WorkOrderNo]='U16-WO2'")));
+        }
     }
 }

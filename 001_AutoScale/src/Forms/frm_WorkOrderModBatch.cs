@@ -159,10 +159,10 @@ namespace AutoScale.Forms
                                     finishCount = RealTimeValueMS.CurrentBatch;
                                     WN = RealTimeValueMS.CurrentWorkOrderNo;
                                 }
-                                // If the dialog's order is the one the selected real-time source
+                                // If the dialog's order is not the one the selected real-time source
                                 // is running now, the edit is refused here. None of the checks or
                                 // writes below run in that case.
-                                if (txtWorkOrderNo.Text == WN )
+                                if (txtWorkOrderNo.Text != WN )
                                 {
                                     DataRow[] serchrows = dtLang.Select("ControlName='W0115'");
                                     string message = serchrows.Length <= 0 ? "工单已完工,无法修改目标批次" : serchrows[0]["ControlText"].ToString();
@@ -196,10 +196,10 @@ namespace AutoScale.Forms
 
                                 // The new target is pushed to the matching real-time source before
                                 // the order is saved. That source is chosen the same way as in the
-                                // read above, except that FunctionType 1 takes priority here. If
+                                // read above. If
                                 // the save throws afterwards, the controller already holds the new
                                 // target.
-                                if (Mtd.FunctionType == 1)
+                                if (Mtd.FunctionType == 1 && Mtd.OnLineManualScaleType < 2)
                                 {
 
                                     SRealTimeValue.UpdateWorkOrderBatch(txtWorkOrderNo.Text, Womod.TargetBatchNum.Value, true);
@@ -267,10 +267,7 @@ namespace AutoScale.Forms
                                 return;
                             }
 
-                            // The target is saved before the finished count is validated. If a
-                            // later check returns early, the new target stays saved, but no
-                            // operation log is written and no event is raised.
-                            woorl.UpdateWorkOrder(Womod);
+                            // The target is saved only after the finished count is validated.
 
                             //主机按批打印的时候用 否则会提示修改完工批次数非法
                             if (Mtd.MESExist == true)
@@ -318,6 +315,8 @@ namespace AutoScale.Forms
                                     return;
                                 }
 
+                                woorl.UpdateWorkOrder(Womod);
+
                                 Womod.FinishBatchNum = int.Parse(batchFinish);
                                 Womod.WorkOrderNo = txtWorkOrderNo.Text;
 
@@ -328,6 +327,10 @@ namespace AutoScale.Forms
                                 // log line records the change as old -> new.
                                 message3.Add("修改完工批次结束,完工批次:" + Wom.FinishBatchNum.ToString() + "->" + Womod.FinishBatchNum);
                                 Log.GetIns().WriteReadmeLog(message3, Log.LogType.荣烨WMS系统接口日志, "UpdateBatch");
+                            }
+                            else
+                            {
+                                woorl.UpdateWorkOrder(Womod);
                             }
 
                             // The operation log is written only on this path. It records the
