@@ -217,9 +217,18 @@ namespace AutoScale
                         // The queue is shown newest first: the last element of
                         // qScaleSchedulingModels goes to the first card. With a queue of 3, card 0
                         // shows index 2 and card 1 shows index 1. With fewer entries than cards,
-                        // the extra cards are skipped and keep what they showed before.
+                        // the extra cards are blanked.
                         int Record_index = MicroScale.qScaleSchedulingModels.Count - 1 - i;//正显示的索引
-                        if (Record_index < 0) continue;
+                        if (Record_index < 0)
+                        {
+                            UserControls.ucWorkingOrder ucEmpty = (UserControls.ucWorkingOrder)QueueGrid.Children[i];
+                            ucEmpty.R0Text = string.Empty;
+                            ucEmpty.R1Text = string.Empty;
+                            ucEmpty.R2Text = string.Empty;
+                            ucEmpty.R3Text = string.Empty;
+                            ucEmpty.bindData();
+                            continue;
+                        }
                         UserControls.ucWorkingOrder ucWo = (UserControls.ucWorkingOrder)QueueGrid.Children[i];
                         ucWo.R0Text = MicroScale.qScaleSchedulingModels.ElementAt(Record_index).WorkOrderNo;
                         ucWo.R1Text = MicroScale.qScaleSchedulingModels.ElementAt(Record_index).CurrentBatch.ToString();
@@ -692,7 +701,10 @@ namespace AutoScale
                     {
                         e.Cancel = true;
                     }
-                    ms.UserControlUnloaded();
+                    else
+                    {
+                        ms.UserControlUnloaded();
+                    }
                 }
             }
         }
