@@ -279,12 +279,20 @@ namespace AutoScale
                 {
                     // Slots are filled from the end of the queue backwards: slot i shows element
                     // Count-1-i. With 3 queued jobs, slots 0, 1 and 2 show elements 2, 1 and 0.
-                    // Slot 3 gets index -1, is skipped, and keeps whatever it showed before.
+                    // Slot 3 gets index -1 and is cleared.
                     for (int i = 0; i < QueueGrid.Children.Count; i++)
                     {
                         int index = MicroScale.qScaleSchedulingModels.Count - 1 - i;
-                        if (index < 0) continue;
                         ucWorkingOrder _workOrder = (ucWorkingOrder)QueueGrid.Children[i];
+                        if (index < 0)
+                        {
+                            _workOrder.R0Text = "";
+                            _workOrder.R1Text = "";
+                            _workOrder.R2Text = "";
+                            _workOrder.R3Text = "";
+                            _workOrder.bindData();
+                            continue;
+                        }
 
                         _workOrder.R0Text = MicroScale.qScaleSchedulingModels.ElementAt(index).WorkOrderNo;
 
@@ -809,7 +817,10 @@ namespace AutoScale
                     {
                         e.Cancel = true;
                     }
-                    ms.UserControlUnloaded();
+                    else
+                    {
+                        ms.UserControlUnloaded();
+                    }
                 }
             }
         }
