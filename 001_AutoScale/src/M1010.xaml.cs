@@ -292,9 +292,9 @@ namespace AutoScale
                             {
                                 // Target is the running sum of SetValue × 1000 over channels up to
                                 // this column's number. With i = 2 and set values 0.5, 0.25 and
-                                // 0.1 on channels 1–3, it shows 850. This line does not check
-                                // listFormulaModels for null, unlike the next one.
-                                ucw.R2Text = ((SMicroScale.qScaleSchedulingModels.ElementAt(qSchdulingIndex).listFormulaModels.Where(cs => cs.ChannelNo_Sort <= i + 1 )).Sum(st => double.Parse((st.SetValue * new decimal(1000)).ToString()))).ToString();
+                                // 0.1 on channels 1–3, it shows 850. A missing listFormulaModels
+                                // shows "0", as in the next line.
+                                ucw.R2Text = SMicroScale.qScaleSchedulingModels.ElementAt(qSchdulingIndex).listFormulaModels == null ? "0" : ((SMicroScale.qScaleSchedulingModels.ElementAt(qSchdulingIndex).listFormulaModels.Where(cs => cs.ChannelNo_Sort <= i + 1 )).Sum(st => double.Parse((st.SetValue * new decimal(1000)).ToString()))).ToString();
                                 // Actual weight is summed over the same channel range as the
                                 // target, so both figures cover the same channels.
                                 ucw.R3Text = SMicroScale.qScaleSchedulingModels.ElementAt(qSchdulingIndex).listFormulaModels == null ? "0" : (SMicroScale.qScaleSchedulingModels.ElementAt(qSchdulingIndex).listFormulaModels.Where(cs => cs.ChannelNo_Sort <= i + 1)).Sum(wt => wt.WeighingValue).ToString();
@@ -723,9 +723,10 @@ namespace AutoScale
                 if (!(dr == MessageBoxResult.Yes))
                 {
                     e.Cancel = true;
+                    return;
                 }
-                // UserControlUnloaded is called even when the operator answers No and the window
-                // stays open.
+                // UserControlUnloaded is called only when the operator answers Yes and the window
+                // closes.
                 ms.UserControlUnloaded();
             }
         }
