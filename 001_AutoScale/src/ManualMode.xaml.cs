@@ -601,13 +601,14 @@ namespace AutoScale
         }
 
         /// <summary>
-        /// Press-and-hold jog. Mouse down writes 1 and mouse up writes 0. If the button is released
-        /// off the image, the up event is missed and the bit stays 1 until the next click.
+        /// Press-and-hold jog. Mouse down writes 1 and mouse up writes 0. The mouse is captured on
+        /// down, so the up event arrives even when the button is released off the image.
         /// </summary>
         private void PlatformUpDown_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
             try
             {
+                Mouse.Capture(sender as IInputElement);
                 Device d = gg.listDevices.Where(p => p.Title == "PlatformUpDown").FirstOrDefault();
                 fp.WriteMixedData(ds.IP, int.Parse(ds.Port), ds.StationNo, CommandCode.LightRelay, new string[,] { { d.IO_Address, "1" } });
             }
@@ -624,6 +625,7 @@ namespace AutoScale
         {
             try
             {
+                Mouse.Capture(null);
                 Device d = gg.listDevices.Where(p => p.Title == "PlatformUpDown").FirstOrDefault();
                 fp.WriteMixedData(ds.IP, int.Parse(ds.Port), ds.StationNo, CommandCode.LightRelay, new string[,] { { d.IO_Address, "0" } });
             }
@@ -640,6 +642,7 @@ namespace AutoScale
         {
             try
             {
+                Mouse.Capture(sender as IInputElement);
                 Device d = gg.listDevices.Where(p => p.Title == "ConveyorJog").FirstOrDefault();
                 fp.WriteMixedData(ds.IP, int.Parse(ds.Port), ds.StationNo, CommandCode.LightRelay, new string[,] { { d.IO_Address, "1" } });
             }
@@ -653,6 +656,7 @@ namespace AutoScale
         {
             try
             {
+                Mouse.Capture(null);
                 Device d = gg.listDevices.Where(p => p.Title == "ConveyorJog").FirstOrDefault();
                 fp.WriteMixedData(ds.IP, int.Parse(ds.Port), ds.StationNo, CommandCode.LightRelay, new string[,] { { d.IO_Address, "0" } });
             }
@@ -949,13 +953,19 @@ namespace AutoScale
                     }));
 
                     listFormulas.Clear();
+                    // Only one acknowledgement entry per group is tracked, the group's first
+                    // address, and all six are added before any group is written. The
+                    // mixed-complete handler matches it with Contains against the first reply key.
+                    foreach (string name in new string[] { "Formula_SetValue", "Formula_Speed2", "Formula_Speed3", "Formula_Inch", "Formula_Drop", "Formula_Overproof" })
+                    {
+                        listFormulas.AddRange(ds.listGroups.Where(n => n.Name == name).FirstOrDefault().listDevices.Take(1).Select(d => new WeighingModel() { IO_Address = d.IO_Address, ISWeighing = false }));
+                    }
 
                     // The row index comes from the device Title (tank 1 to 24). A Title outside
                     // that range throws and is logged, and the retry timer never starts for that
                     // attempt.
                     string[,] Values = new string[24, 2];
                     var g = ds.listGroups.Where(n => n.Name == "Formula_SetValue").FirstOrDefault();
-                    int k = 0;
                     foreach (Device d in g.listDevices)
                     {
                         string sValue = iTankNo == int.Parse(d.Title) ? listFormulaDetails[iTankNo - 1].MaterialWeight.ToString() : "0";
@@ -963,13 +973,6 @@ namespace AutoScale
                         // Each value is sent as hex with a width argument of 8, so the value must
                         // fit in int.
                         Values[int.Parse(d.Title) - 1, 1] = Common.Function.GetIns().Convert10To16(int.Parse(sValue), 8);
-                        // Only one acknowledgement entry per group is tracked. The mixed-complete
-                        // handler matches it with Contains against the first reply key.
-                        if (k == 0)
-                        {
-                            listFormulas.Add(new WeighingModel() { IO_Address = d.IO_Address, ISWeighing = false });
-                        }
-                        k++;
                         ArrayList al = new ArrayList();
                         al.Add(StationName + " 手动模式 下载配方【设定值】 " + d.IO_Address + "  值" + sValue + "   Send");
                         Log.GetIns().WriteReadmeLog(al, Log.LogType.Receive);
@@ -978,17 +981,11 @@ namespace AutoScale
 
                     Values = new string[24, 2];
                     g = ds.listGroups.Where(n => n.Name == "Formula_Speed2").FirstOrDefault();
-                    k = 0;
                     foreach (Device d in g.listDevices)
                     {
                         string sValue = iTankNo == int.Parse(d.Title) ? listFormulaDetails[iTankNo - 1].Speed2.ToString() : "0";
                         Values[int.Parse(d.Title) - 1, 0] = d.IO_Address;
                         Values[int.Parse(d.Title) - 1, 1] = Common.Function.GetIns().Convert10To16(int.Parse(sValue), 8);
-                        if (k == 0)
-                        {
-                            listFormulas.Add(new WeighingModel() { IO_Address = d.IO_Address, ISWeighing = false });
-                        }
-                        k++;
                         ArrayList al = new ArrayList();
                         al.Add(StationName + " 下载配方【二段速】 " + d.IO_Address + "  值" + sValue + "   Send");
                         Log.GetIns().WriteReadmeLog(al, Log.LogType.Receive);
@@ -997,17 +994,11 @@ namespace AutoScale
 
                     Values = new string[24, 2];
                     g = ds.listGroups.Where(n => n.Name == "Formula_Speed3").FirstOrDefault();
-                    k = 0;
                     foreach (Device d in g.listDevices)
                     {
                         string sValue = iTankNo == int.Parse(d.Title) ? listFormulaDetails[iTankNo - 1].Speed3.ToString() : "0";
                         Values[int.Parse(d.Title) - 1, 0] = d.IO_Address;
                         Values[int.Parse(d.Title) - 1, 1] = Common.Function.GetIns().Convert10To16(int.Parse(sValue), 8);
-                        if (k == 0)
-                        {
-                            listFormulas.Add(new WeighingModel() { IO_Address = d.IO_Address, ISWeighing = false });
-                        }
-                        k++;
                         ArrayList al = new ArrayList();
                         al.Add(StationName + " 下载配方【三段速】 " + d.IO_Address + "  值" + sValue + "   Send");
                         Log.GetIns().WriteReadmeLog(al, Log.LogType.Receive);
@@ -1016,17 +1007,11 @@ namespace AutoScale
 
                     Values = new string[24, 2];
                     g = ds.listGroups.Where(n => n.Name == "Formula_Inch").FirstOrDefault();
-                    k = 0;
                     foreach (Device d in g.listDevices)
                     {
                         string sValue = iTankNo == int.Parse(d.Title) ? listFormulaDetails[iTankNo - 1].Inching.ToString() : "0";
                         Values[int.Parse(d.Title) - 1, 0] = d.IO_Address;
                         Values[int.Parse(d.Title) - 1, 1] = Common.Function.GetIns().Convert10To16(int.Parse(sValue), 8);
-                        if (k == 0)
-                        {
-                            listFormulas.Add(new WeighingModel() { IO_Address = d.IO_Address, ISWeighing = false });
-                        }
-                        k++;
                         ArrayList al = new ArrayList();
                         al.Add(StationName + " 下载配方【寸动】 " + d.IO_Address + "  值" + sValue + "   Send");
                         Log.GetIns().WriteReadmeLog(al, Log.LogType.Receive);
@@ -1035,17 +1020,11 @@ namespace AutoScale
 
                     Values = new string[24, 2];
                     g = ds.listGroups.Where(n => n.Name == "Formula_Drop").FirstOrDefault();
-                    k = 0;
                     foreach (Device d in g.listDevices)
                     {
                         string sValue = iTankNo == int.Parse(d.Title) ? listFormulaDetails[iTankNo - 1].DropDiff.ToString() : "0";
                         Values[int.Parse(d.Title) - 1, 0] = d.IO_Address;
                         Values[int.Parse(d.Title) - 1, 1] = Common.Function.GetIns().Convert10To16(int.Parse(sValue), 8);
-                        if (k == 0)
-                        {
-                            listFormulas.Add(new WeighingModel() { IO_Address = d.IO_Address, ISWeighing = false });
-                        }
-                        k++;
                         ArrayList al = new ArrayList();
                         al.Add(StationName + " 下载配方【落差】 " + d.IO_Address + "  值" + sValue + "   Send");
                         Log.GetIns().WriteReadmeLog(al, Log.LogType.Receive);
@@ -1054,17 +1033,11 @@ namespace AutoScale
 
                     Values = new string[24, 2];
                     g = ds.listGroups.Where(n => n.Name == "Formula_Overproof").FirstOrDefault();
-                    k = 0;
                     foreach (Device d in g.listDevices)
                     {
                         string sValue = iTankNo == int.Parse(d.Title) ? listFormulaDetails[iTankNo - 1].Tolerance.ToString() : "0";
                         Values[int.Parse(d.Title) - 1, 0] = d.IO_Address;
                         Values[int.Parse(d.Title) - 1, 1] = Common.Function.GetIns().Convert10To16(int.Parse(sValue), 8);
-                        if (k == 0)
-                        {
-                            listFormulas.Add(new WeighingModel() { IO_Address = d.IO_Address, ISWeighing = false });
-                        }
-                        k++;
                         ArrayList al = new ArrayList();
                         al.Add(StationName + " 下载配方【超差】 " + d.IO_Address + "  值" + sValue + "   Send");
                         Log.GetIns().WriteReadmeLog(al, Log.LogType.Receive);
@@ -1105,8 +1078,17 @@ namespace AutoScale
                         listFormulaDetails[iTankNo1 - 1].Tolerance = Math.Floor(decimal.Parse(tbTolerance.Text.Trim()) * 10) + sSetValue;
                     }));
 
-                    // Each matched Title adds one entry to listFormulas. The download counts as
-                    // complete only when every entry written here has been acknowledged.
+                    // Each matched Title adds one entry to listFormulas before any group is
+                    // written. The download counts as complete only when every entry has been
+                    // acknowledged.
+                    foreach (Device d in gg.listDevices)
+                    {
+                        if (new string[] { "SetValue", "Speed2", "Speed3", "Inch", "Drop", "Overproof" }.Contains(d.Title))
+                        {
+                            listFormulas.Add(new WeighingModel() { IO_Address = d.IO_Address, ISWeighing = false });
+                        }
+                    }
+
                     foreach (Device d in gg.listDevices)
                     {
                         switch (d.Title)
@@ -1117,7 +1099,6 @@ namespace AutoScale
                                 ArrayList al = new ArrayList();
                                 al.Add(StationName + "  " + d.IO_Address + " 长度" + d.Length + "    " + sSetValue.Length + "  值" + string.Join(",", sSetValue) + "   Send");
                                 Log.GetIns().WriteReadmeLog(al, Log.LogType.Receive);
-                                listFormulas.Add(new WeighingModel() { IO_Address = d.IO_Address, ISWeighing = false });
                                 break;
                             case "Speed2":
                                 string[] sSpeed2 = listFormulaDetails.Select(FM => FM.Speed2.ToString()).ToArray();
@@ -1125,7 +1106,6 @@ namespace AutoScale
                                 al = new ArrayList();
                                 al.Add(StationName + "  " + d.IO_Address + " 长度" + d.Length + "    " + sSpeed2.Length + "  值" + string.Join(",", sSpeed2) + "   Send");
                                 Log.GetIns().WriteReadmeLog(al, Log.LogType.Receive);
-                                listFormulas.Add(new WeighingModel() { IO_Address = d.IO_Address, ISWeighing = false });
                                 break;
                             case "Speed3":
                                 string[] sSpeed3 = listFormulaDetails.Select(FM => FM.Speed3.ToString()).ToArray();
@@ -1133,7 +1113,6 @@ namespace AutoScale
                                 al = new ArrayList();
                                 al.Add(StationName + "  " + d.IO_Address + " 长度" + d.Length + "    " + sSpeed3.Length + "  值" + string.Join(",", sSpeed3) + "   Send");
                                 Log.GetIns().WriteReadmeLog(al, Log.LogType.Receive);
-                                listFormulas.Add(new WeighingModel() { IO_Address = d.IO_Address, ISWeighing = false });
                                 break;
                             case "Inch":
                                 string[] sInch = listFormulaDetails.Select(FM => FM.Inching.ToString()).ToArray();
@@ -1141,7 +1120,6 @@ namespace AutoScale
                                 al = new ArrayList();
                                 al.Add(StationName + "  " + d.IO_Address + " 长度" + d.Length + "    " + sInch.Length + "  值" + string.Join(",", sInch) + "   Send");
                                 Log.GetIns().WriteReadmeLog(al, Log.LogType.Receive);
-                                listFormulas.Add(new WeighingModel() { IO_Address = d.IO_Address, ISWeighing = false });
                                 break;
                             case "Drop":
                                 string[] sDrop = listFormulaDetails.Select(FM => FM.DropDiff.ToString()).ToArray();
@@ -1149,7 +1127,6 @@ namespace AutoScale
                                 al = new ArrayList();
                                 al.Add(StationName + "  " + d.IO_Address + " 长度" + d.Length + "    " + sDrop.Length + "  值" + string.Join(",", sDrop) + "   Send");
                                 Log.GetIns().WriteReadmeLog(al, Log.LogType.Receive);
-                                listFormulas.Add(new WeighingModel() { IO_Address = d.IO_Address, ISWeighing = false });
                                 break;
                             case "Overproof":
                                 string[] sOverproof = listFormulaDetails.Select(FM => FM.Tolerance.ToString()).ToArray();
@@ -1157,7 +1134,6 @@ namespace AutoScale
                                 al = new ArrayList();
                                 al.Add(StationName + "  " + d.IO_Address + " 长度" + d.Length + "    " + sOverproof.Length + "  值" + string.Join(",", sOverproof) + "   Send");
                                 Log.GetIns().WriteReadmeLog(al, Log.LogType.Receive);
-                                listFormulas.Add(new WeighingModel() { IO_Address = d.IO_Address, ISWeighing = false });
                                 break;
                         }
                     }
@@ -1453,9 +1429,8 @@ namespace AutoScale
                         t.Dispose();
                 }
 
-                // No window-open check here. After the window closes, the loop still retries until
-                // acknowledged or stopped.
-                if (!isDownLoadCompleteON && !IsStopClick)
+                // After the window closes, the loop stops retrying.
+                if (!isDownLoadCompleteON && !IsStopClick && IsWindowOpened)
                 {
                     BackgroundWorker b = new BackgroundWorker();
                     try
@@ -1562,7 +1537,7 @@ namespace AutoScale
                         t.Dispose();
                 }
 
-                if (!isDownLoadCompleteOFF)
+                if (!isDownLoadCompleteOFF && IsWindowOpened)
                 {
                     BackgroundWorker b = new BackgroundWorker();
                     try
@@ -1685,7 +1660,7 @@ namespace AutoScale
                         t.Dispose();
                 }
 
-                if (!isWeighingON && !IsStopClick)
+                if (!isWeighingON && !IsStopClick && IsWindowOpened)
                 {
                     BackgroundWorker b = new BackgroundWorker();
                     try
@@ -1776,7 +1751,7 @@ namespace AutoScale
                         t.Dispose();
                 }
 
-                if (!isWeighingOFF)
+                if (!isWeighingOFF && IsWindowOpened)
                 {
                     BackgroundWorker b = new BackgroundWorker();
                     try
@@ -1885,7 +1860,7 @@ namespace AutoScale
                         task.Dispose();
                 }
 
-                if (!isMaterialWeighed)
+                if (!isMaterialWeighed && IsWindowOpened)
                 {
                     BackgroundWorker b = new BackgroundWorker();
                     try
@@ -2109,7 +2084,7 @@ namespace AutoScale
                         t.Dispose();
                 }
 
-                if (!isStopWeighingON)
+                if (!isStopWeighingON && IsWindowOpened)
                 {
                     BackgroundWorker b = new BackgroundWorker();
                     try
@@ -2193,7 +2168,7 @@ namespace AutoScale
                         t.Dispose();
                 }
 
-                if (!isStopWeighingOFF)
+                if (!isStopWeighingOFF && IsWindowOpened)
                 {
                     BackgroundWorker b = new BackgroundWorker();
                     try
@@ -2482,7 +2457,7 @@ namespace AutoScale
                         t.Dispose();
                 }
 
-                if (!isReadScaleNo)
+                if (!isReadScaleNo && IsWindowOpened)
                 {
                     BackgroundWorker b = new BackgroundWorker();
                     try
@@ -2592,7 +2567,7 @@ namespace AutoScale
                         t.Dispose();
                 }
 
-                if (!isReadScaleWeight)
+                if (!isReadScaleWeight && IsWindowOpened)
                 {
                     BackgroundWorker b = new BackgroundWorker();
                     try
@@ -2773,7 +2748,7 @@ namespace AutoScale
                         t.Dispose();
                 }
 
-                if (!isScaleCheckHandshakeON)
+                if (!isScaleCheckHandshakeON && IsWindowOpened)
                 {
                     BackgroundWorker b = new BackgroundWorker();
                     try
@@ -2861,7 +2836,7 @@ namespace AutoScale
                         t.Dispose();
                 }
 
-                if (!isScaleCheckHandshakeOFF)
+                if (!isScaleCheckHandshakeOFF && IsWindowOpened)
                 {
                     BackgroundWorker b = new BackgroundWorker();
                     try
@@ -2948,7 +2923,7 @@ namespace AutoScale
                         t.Dispose();
                 }
 
-                if (!isScaleCheckON)
+                if (!isScaleCheckON && IsWindowOpened)
                 {
                     BackgroundWorker b = new BackgroundWorker();
                     try
@@ -3035,7 +3010,7 @@ namespace AutoScale
                         t.Dispose();
                 }
 
-                if (!isScaleCheckOFF)
+                if (!isScaleCheckOFF && IsWindowOpened)
                 {
                     BackgroundWorker b = new BackgroundWorker();
                     try
