@@ -131,12 +131,12 @@ namespace AutoScale
                 r1.Height = new GridLength(1, GridUnitType.Star);
                 GSWSArea.RowDefinitions.Add(r1);
 
-                // Panels are split evenly over two rows: the first MachineType / 2 go in row 0 and
+                // Panels are split evenly over two rows: the first (MachineType + 1) / 2 go in row 0 and
                 // the rest in row 2, with row 1 as a 10-pixel gap. With MachineType 8 there are 4
                 // star columns, panels 1-4 in row 0 and panels 5-8 in columns 0-3 of row 2. With
-                // an odd count such as 5 there are only 2 columns, so panels 3, 4 and 5 all land
-                // in row 2 and the last one is placed in column 2, past the defined columns.
-                while (GSWSArea.ColumnDefinitions.Count < Common.Mtd.MachineType / 2)
+                // an odd count such as 5 there are 3 columns, panels 1-3 in row 0 and panels 4-5
+                // in columns 0-1 of row 2.
+                while (GSWSArea.ColumnDefinitions.Count < (Common.Mtd.MachineType + 1) / 2)
                 {
                     ColumnDefinition colDef = new ColumnDefinition();
                     colDef.Width = new GridLength(1, GridUnitType.Star);
@@ -185,7 +185,7 @@ namespace AutoScale
                     // The order of children in GSWSArea matches the bucket number, so child i is
                     // bucket i + 1. ub_BucketDoubleClick depends on this by indexing
                     // Children[BucketNo - 1].
-                    if (i < Common.Mtd.MachineType / 2)
+                    if (i < (Common.Mtd.MachineType + 1) / 2)
                     {
                         Grid.SetRow(mas, 0);
                         Grid.SetColumn(mas, i);
@@ -193,7 +193,7 @@ namespace AutoScale
                     else
                     {
                         Grid.SetRow(mas, 2);
-                        Grid.SetColumn(mas, i - Common.Mtd.MachineType / 2);
+                        Grid.SetColumn(mas, i - (Common.Mtd.MachineType + 1) / 2);
                     }
                 }
 
