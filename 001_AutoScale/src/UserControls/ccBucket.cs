@@ -227,6 +227,7 @@ namespace AutoScale.UserControls
             set
             {
                 SetValue(xBucketTypeBool, value);
+                SetCurrentValue(xBucketType, value);
                 // true selects the helix image and false the pulley image. The initial
                 // _BucketImageSource is the pulley image, so the tile matches the false default
                 // before anything is set.
@@ -374,6 +375,7 @@ namespace AutoScale.UserControls
             set
             {
                 SetValue(xLowLevelBool, value);
+                SetCurrentValue(xLowLevel, value);
                 // A null brush leaves the low-level border with no background. Only a true flag
                 // paints it with OKLowLevelBrush.
                 if (value)
@@ -436,6 +438,7 @@ namespace AutoScale.UserControls
             set
             {
                 SetValue(xMeasurementBool, value);
+                SetCurrentValue(xMeasurement, value);
                 // A true flag paints the measurement border with OKMeasurementBrush. A false flag
                 // clears it to null, so no colour shows.
                 if (value)
@@ -495,6 +498,7 @@ namespace AutoScale.UserControls
             set
             {
                 SetValue(xBucketLockBool, value);
+                SetCurrentValue(xBucketLock, value);
                 // true shows the unlocked icon and false shows the locked one. The initial
                 // _BucketLockImageSource is the locked image, matching the false default.
                 if (value)//true解锁
