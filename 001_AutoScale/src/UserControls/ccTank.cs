@@ -182,14 +182,14 @@ namespace AutoScale.UserControls
                                         new PropertyMetadata(false, OnBucketUnLockValueChanged));
 
         /// <summary>
-        /// Runs when BucketUnLock changes through a binding, style or SetValue, and passes the
-        /// value on to the CLR setter so the lock image stays in step. The setter writes the same
-        /// value back, which does not change it again and so does not loop.
+        /// Runs when BucketUnLock changes through a binding, style or SetValue, and updates the
+        /// lock image from the new value so it stays in step, without storing a local value.
         /// </summary>
         private static void OnBucketUnLockValueChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             ccTank ccTank = (ccTank)d;
-            ccTank.BucketUnLock = (bool)e.NewValue;
+            ccTank.BucketLockImageSource = (bool)e.NewValue ? UnLockBucketImageSource : LockBucketImageSource;
+            ccTank.OnPropertyChanged("BucketUnLock");
         }
 
         /// <summary>
@@ -205,8 +205,8 @@ namespace AutoScale.UserControls
                 // the registered default, which matches the default of false.
                 BucketLockImageSource = value ? UnLockBucketImageSource : LockBucketImageSource;
                 this.OnPropertyChanged("BucketUnLock");
-                // Written last, after the image and the notification; the changed callback calls
-                // back in here only when the value actually differs.
+                // Written last, after the image and the notification; the changed callback runs
+                // only when the value actually differs.
                 this.SetValue(BucketUnLockProperty, value);
             }
         }
@@ -249,13 +249,15 @@ namespace AutoScale.UserControls
                                         new PropertyMetadata(false, OnBucketTypeValueChanged));
 
         /// <summary>
-        /// Passes value changes on to the CLR setter so the image and the letter follow BucketType
+        /// Updates the image and the letter from value changes so they follow BucketType
         /// whatever set it.
         /// </summary>
         private static void OnBucketTypeValueChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             ccTank ccTank = (ccTank)d;
-            ccTank.BucketType = (bool)e.NewValue;
+            ccTank.BucketImageSource = (bool)e.NewValue ? HelixBucketImageSource : PulleyBucketImageSource;
+            ccTank.BucketByteText = (bool)e.NewValue ? "P" : "S";
+            ccTank.OnPropertyChanged("BucketType");
         }
 
         /// <summary>
@@ -327,12 +329,13 @@ namespace AutoScale.UserControls
                                         new PropertyMetadata(false, OnLowLevelValueChanged));
 
         /// <summary>
-        /// Passes value changes on to the CLR setter so LowLevelBrush follows LowLevel.
+        /// Updates LowLevelBrush from value changes so it follows LowLevel.
         /// </summary>
         private static void OnLowLevelValueChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             ccTank ccTank = (ccTank)d;
-            ccTank.LowLevel = (bool)e.NewValue;
+            ccTank.LowLevelBrush = (bool)e.NewValue ? OKLowLevelBrush : null;
+            ccTank.OnPropertyChanged("LowLevel");
         }
 
         /// <summary>
@@ -380,12 +383,13 @@ namespace AutoScale.UserControls
                                         new PropertyMetadata(false, OnMeasurementValueChanged));
 
         /// <summary>
-        /// Passes value changes on to the CLR setter so MeasurementBrush follows Measurement.
+        /// Updates MeasurementBrush from value changes so it follows Measurement.
         /// </summary>
         private static void OnMeasurementValueChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             ccTank ccTank = (ccTank)d;
-            ccTank.Measurement = (bool)e.NewValue;
+            ccTank.MeasurementBrush = (bool)e.NewValue ? OKMeasurementBrush : null;
+            ccTank.OnPropertyChanged("Measurement");
         }
 
 
