@@ -204,7 +204,14 @@ namespace AutoScale.UserControls
                             // stopping can lag by up to a second.
                             while (ReadBucketState)
                             {
-                                ((FatekProtocolYH)fpEntryCoverInput).ReadMixedData(ds.IP, int.Parse(ds.Port), ds.StationNo, CommandCode.读继电器, iAddress.ToArray());
+                                try
+                                {
+                                    ((FatekProtocolYH)fpEntryCoverInput).ReadMixedData(ds.IP, int.Parse(ds.Port), ds.StationNo, CommandCode.读继电器, iAddress.ToArray());
+                                }
+                                catch (Exception ex)
+                                {
+                                    Common.Log.GetIns().WriteErrorLog(ex, Common.Log.LogType.MS_Error);
+                                }
                                 System.Threading.Thread.Sleep(1000);
                             }
                         }
@@ -699,7 +706,7 @@ namespace AutoScale.UserControls
                 if (gEntryCoverOutput != null && gEntryCoverOutput.listDevices.Count > 0)
                 {
                     int c = gEntryCoverOutput.listDevices.Count;
-                    string[,] comWrite = new string[c + 1, 2];
+                    string[,] comWrite = new string[c, 2];
                     int i;
                     for (i = 0; i < c; i++)
                     {
