@@ -37,6 +37,14 @@ namespace DeviceService
             }
         }
 
+        /// <summary>
+        /// 关闭串口
+        /// </summary>
+        public void Close()
+        {
+            serialPort.Close();
+        }
+
         void serialPort_DataReceived(object sender, SerialDataReceivedEventArgs e)
         {
             try

@@ -498,6 +498,12 @@ namespace AutoScale.UserControls
         {
             // Stopping the flag ends the polling worker after its current one-second sleep.
             ReadBucketState = false;
+            if (nrs != null)
+            {
+                nrs.DataReceived -= nrs_DataReceived;
+                nrs.Close();
+                nrs = null;
+            }
         }
     }
 }
