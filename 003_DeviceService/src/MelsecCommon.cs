@@ -138,7 +138,7 @@ namespace DeviceService
         /// <returns></returns>
         public string GetSeriesPointValue(Byte[] recdata)
         {
-            string strRes = "0";
+            string strRes = "100";
             try
             {
                 string strValue = Encoding.Default.GetString(recdata);
@@ -151,7 +151,7 @@ namespace DeviceService
                     else
                     {
                         // Any status other than "0000" is reported as "100". A reply shorter than
-                        // 22 characters reports "0".
+                        // 22 characters also reports "100".
                         strRes = "100";
                     }
                 }
