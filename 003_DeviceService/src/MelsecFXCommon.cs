@@ -71,7 +71,7 @@ namespace DeviceService
                                     {
                                         for (int i = 0; i < length; i++)
                                         {
-                                            if (strValue.Length >= 22 + ((i + 1) * 8))
+                                            if (strValue.Length >= 23 + ((i + 1) * 8))
                                             {
                                                 // Values here are 8 characters taken in received
                                                 // order with no word swap, unlike the other helpers.
@@ -86,11 +86,10 @@ namespace DeviceService
                                     {
                                         for (int i = 0; i < length; i++)
                                         {
-                                            // The bound checks 22 + n*4 while the read starts at
-                                            // 23, so a short reply throws. The exception is then
-                                            // logged, and only the entries added before it are
-                                            // returned.
-                                            if (strValue.Length >= 22 + ((i + 1) * 4))
+                                            // The bound checks 23 + n*4, matching the read start
+                                            // at 23, so a short reply returns only the entries
+                                            // that fit.
+                                            if (strValue.Length >= 23 + ((i + 1) * 4))
                                             {
                                                 dicRes.Add(startPoint.Substring(0, 2) + string.Format("{0:000000}",
                                                   (int.Parse(startPoint.Substring(2, startPoint.Length - 2)) + i)),
@@ -132,6 +131,10 @@ namespace DeviceService
                     {
                         strRes = "100";
                     }
+                }
+                else
+                {
+                    strRes = "100";
                 }
             }
             catch (Exception ex)
