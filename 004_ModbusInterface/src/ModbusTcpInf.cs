@@ -355,10 +355,9 @@ namespace ModbusInterface
                         }
 
                     }
-                    //讀完此組,換下一組掃描
-                    iFlag++;
                 }
-
+                //讀完此組,換下一組掃描
+                iFlag++;
                 ReadPLC();
             }
             catch (Exception ex)
