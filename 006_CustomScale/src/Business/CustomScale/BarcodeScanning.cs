@@ -345,6 +345,7 @@ namespace CustomScale.Business.CustomScale
             catch (System.Exception ex)
             {
                 Log.GetIns().WriteErrorLog(ex, Log.LogType.ERROR);
+                throw;
             }
 
         }
