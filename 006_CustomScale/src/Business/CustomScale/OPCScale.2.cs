@@ -406,6 +406,8 @@ namespace CustomScale.Business.CustomScale
 
         }
 
+        private int formulaManualMeasuringFlag;
+
         /// <summary>
         /// 配方下发的方法
         /// </summary>
@@ -423,6 +425,7 @@ namespace CustomScale.Business.CustomScale
                     return;
                 }
                 this.listBucketFormulas = listBucketFormulas;
+                this.formulaManualMeasuringFlag = ManualMeasuringFlag;
 
                 // A null list ends the call and re-arms the ready flag, so nothing is written and
                 // no countdown starts.
@@ -510,11 +513,9 @@ namespace CustomScale.Business.CustomScale
                     arrLog.Add("配方写入失败");
                     Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.Main, IDeviceChannel.Name + IDeviceChannel.LineNo);
 
-                    // A failed write is retried at once with the stored recipe list. The second
-                    // argument is the difference between the returned handle and the group's
-                    // current TransactionID, so it is 0 when they match, not the manual flag that
-                    // was passed in originally.
-                    FormulaWrite(this.listBucketFormulas, transactionID - this.IOPCGroupFormula.DeviceGroup.TransactionID);
+                    // A failed write is retried at once with the stored recipe list and the
+                    // manual flag that was passed in originally.
+                    FormulaWrite(this.listBucketFormulas, this.formulaManualMeasuringFlag);
 
                 }
             }
