@@ -501,7 +501,6 @@ namespace CustomScale.Business.CustomScale
 
                             // The group's TransactionID is used as the request handle.
                             IOPCGroupPCControlReset.AsyncWrite(IOPCGroupPCControlReset.DeviceGroup.ListItems.ToArray(), IOPCGroupPCControlReset.DeviceGroup.TransactionID);
-                            isPCControlReset = false;
 
                             arrLog = new ArrayList();
                             arrLog.Add("复归初始化所有点位结束");
