@@ -853,6 +853,8 @@ namespace CustomScale.Business.CustomScale
         #endregion
 
         #region 写手动信号
+        // Value sent by the most recent manual signal write.
+        private bool manualMeasuringSignalValue;
         /// <summary>
         /// 加载写手动信号
         /// </summary>
@@ -920,6 +922,7 @@ namespace CustomScale.Business.CustomScale
                         //PC 给PLC发指令（“配方下发成功”）
                         var item = this.IOPCGroupManualMeasuringSignal.GetItems("DATA_READY_FLAG").FirstOrDefault();
                         item.DeviceValue = value;
+                        this.manualMeasuringSignalValue = value;
                         // The request handle is the group's TransactionID plus the signal enum
                         // value, in the same scheme used for the next-measurement flags.
                         this.IOPCGroupManualMeasuringSignal.AsyncWrite((dynamic)item, value, this.IOPCServer.ListGroups[this.IOPCGroupManualMeasuringSignal.DeviceGroup.Name].TransactionID + (int)ManualMeasuringSignal);
@@ -942,7 +945,7 @@ namespace CustomScale.Business.CustomScale
         }
         /// <summary>
         /// The mark is reset first so the retry calls below can run. The True/False branch follows
-        /// whether the ID equals the group's TransactionID. The retried signal kind is taken from
+        /// the value sent by the most recent write. The retried signal kind is taken from
         /// the first returned item's ClientHandle.
         /// </summary>
         private void IOPCGroupManualMeasuringSignal_AsyncWriteComplete(Item[] ItemValues, object requestHandle)
@@ -955,7 +958,7 @@ namespace CustomScale.Business.CustomScale
 
                 if (ItemValues != null && ItemValues.Where((item) => { return !item.ResultID; }).Count() == 0)
                 {
-                    if (TransactionID == this.IOPCGroupManualMeasuringSignal.DeviceGroup.TransactionID)
+                    if (this.manualMeasuringSignalValue)
                     {
                         this.arrLog = new ArrayList();
                         this.arrLog.Add("PC 写入手动配方写入成功信号 True 成功，开始3倒计时");
@@ -990,7 +993,7 @@ namespace CustomScale.Business.CustomScale
                     // signal from. Nothing is retried in that case.
                     if (ItemValues != null && ItemValues.Count() > 0)
                     {
-                        if (TransactionID == this.IOPCGroupManualMeasuringSignal.DeviceGroup.TransactionID)
+                        if (this.manualMeasuringSignalValue)
                         {
                             this.arrLog = new ArrayList();
                             this.arrLog.Add("PC 写入手动配方写入成功信号 True 失败");
