@@ -140,7 +140,7 @@ namespace CustomScale.Business.CustomScale
 									// receives 1.2 s. Floor truncates toward negative infinity, so
 									// -1.25 becomes -13 rather than -12. This assignment replaces
 									// the one on the line above.
-									var.Value = Math.Floor(dicValue[clientHandle] * Math.Pow(10, var.DecimalDigit));
+									var.Value = (double)Math.Floor((decimal)dicValue[clientHandle] * (decimal)Math.Pow(10, var.DecimalDigit));
 									break;
 								}
 							}
@@ -164,7 +164,7 @@ namespace CustomScale.Business.CustomScale
 								if (clientHandle == var.ClientHandle)
 								{
 									var.Value = dicValue[clientHandle];
-									var.Value = Math.Floor(dicValue[clientHandle] * Math.Pow(10, var.DecimalDigit));
+									var.Value = (double)Math.Floor((decimal)dicValue[clientHandle] * (decimal)Math.Pow(10, var.DecimalDigit));
 									break;
 								}
 							}
@@ -188,7 +188,7 @@ namespace CustomScale.Business.CustomScale
 								if (clientHandle == var.ClientHandle)
 								{
 									var.Value = dicValue[clientHandle];
-									var.Value = Math.Floor(dicValue[clientHandle] * Math.Pow(10, var.DecimalDigit));
+									var.Value = (double)Math.Floor((decimal)dicValue[clientHandle] * (decimal)Math.Pow(10, var.DecimalDigit));
 									break;
 								}
 							}
@@ -212,7 +212,7 @@ namespace CustomScale.Business.CustomScale
 								if (clientHandle == var.ClientHandle)
 								{
 									var.Value = dicValue[clientHandle];
-									var.Value = Math.Floor(dicValue[clientHandle] * Math.Pow(10, var.DecimalDigit));
+									var.Value = (double)Math.Floor((decimal)dicValue[clientHandle] * (decimal)Math.Pow(10, var.DecimalDigit));
 									break;
 								}
 							}
