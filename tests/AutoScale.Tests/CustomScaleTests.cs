@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using CustomScale.Business.Common.SystemManage.SystemClass;
 using CustomScale.Business.Common.SystemManage.SystemEnum;
 using CustomScale.Business.CustomModel;
+using CustomScale.Business.CustomScale;
 using CustomScale.Business.SystemConfig;
 using DeviceService;
 using Stubs.Fatek;
@@ -61,6 +62,44 @@ namespace AutoScale.Tests
                 dialog.RefreshDoubleValue(1, SystemSettingTypeEnum.VibrationOpen, new Dictionary<int, double> { { 1, 1.5 }, { 2, 2.5 }, { 3, 9 } });
                 dialog.Save("tabVibrationOpen");
                 Assert.Equal(new Dictionary<int, double> { { 1, 1.5 }, { 2, 2.5 } }, saved);
+            }
+        }
+
+        /// <summary>VELRINIXScale over the stand-in with only the given groups (the handshake groups absent).</summary>
+        static VELRINIXScale Velrinix(FatekPlc plc, params DeviceService.Device.Group[] groups)
+        {
+            List<DeviceService.Device.Group> listGroups = new List<DeviceService.Device.Group>(groups);
+            listGroups.Add(new DeviceService.Device.Group { Name = "RealTime", listDevices = new List<Device>() });
+            listGroups.Add(new DeviceService.Device.Group { Name = "GetBucketWeighing", listDevices = new List<Device>() });
+            return new VELRINIXScale(new DeviceService.Device.DeviceService { IP = "127.0.0.1", Port = plc.Port, StationNo = "01", LineNo = "1", listGroups = listGroups });
+        }
+
+        [Fact]
+        public void VelrinixSavesATwoDecimalSettingAsEntered()
+        {
+            using (FatekPlc plc = new FatekPlc(0))
+            {
+                VELRINIXScale scale = Velrinix(plc, new DeviceService.Device.Group { Name = "OtherSystemParameter", listDevices = new List<Device> { new Device { IO_Address = "D00100", ClientHandle = 1, DecimalDigit = 2, Byte = 1 } } });
+                scale.SaveDoubleParameter(SystemSettingTypeEnum.OtherSystemParameter, new Dictionary<int, double> { { 1, 0.29 } });
+                Assert.Equal("001D", plc.Get("D00100"));   // 29, not 28
+                scale.Dispose();
+            }
+        }
+
+        [Fact]
+        public void VelrinixDownloadsARecipeOf21Items()
+        {
+            using (FatekPlc plc = new FatekPlc(0))
+            {
+                VELRINIXScale scale = Velrinix(plc, new DeviceService.Device.Group { Name = "Formula", listDevices = new List<Device> { new Device { IO_Address = "DD00500", Title = "AdditionalFormula", Length = 24, DecimalDigit = 0 } } });
+                bool complete = false;
+                scale.FormulaAutoWriteComplete += () => complete = true;
+                List<FormulaDetailModel> recipe = new List<FormulaDetailModel>();
+                for (int i = 1; i <= 21; i++) recipe.Add(new FormulaDetailModel { SetValue = i });
+                scale.FormulaWrite(recipe);
+                Assert.True(complete);
+                Assert.Equal("00000015", plc.Get("DD00500"));   // item 21's set value in the first slot
+                scale.Dispose();
             }
         }
     }

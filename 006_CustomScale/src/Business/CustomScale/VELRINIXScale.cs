@@ -185,6 +185,7 @@ namespace CustomScale.Business.CustomScale
         private bool isWeighingData = false; //称量纪录是否读取完成
 
         private bool isNextMeasuringFlag = true; //下一次计量旗标是否写入完成
+        private volatile bool isDisposed = false; //是否已释放
 
         #endregion
 
@@ -391,7 +392,7 @@ namespace CustomScale.Business.CustomScale
         #region PLC自定义功能
         
         /// <summary>
-        /// Heartbeat loop that never ends. Each round clears isState, sends a loopback, and waits
+        /// Heartbeat loop that runs until Dispose. Each round clears isState, sends a loopback, and waits
         /// up to 5 s for the reply handler to set isState again. Without a reply it raises
         /// ConnectionComplete(false). After each round the loop sleeps sleepTime.
         /// </summary>
@@ -401,7 +402,7 @@ namespace CustomScale.Business.CustomScale
             {
                 Task TestState = new Task(() =>
                 {
-                    while (true)
+                    while (!isDisposed)
                     {
                         // sleepTime starts at 0, so the first probe goes out at once. From the
                         // second round on, rounds are 5 s apart plus the wait below.
@@ -462,7 +463,7 @@ namespace CustomScale.Business.CustomScale
         #region 实时值
 
         /// <summary>
-        /// Caches the four display groups, then polls the RealTime devices forever, about every 1.5
+        /// Caches the four display groups, then polls the RealTime devices until Dispose, about every 1.5
         /// s plus the read time. Results arrive through RealTimeReadValue_DeviceActionComplete.
         /// </summary>
         private void GetRealTimeReadValue() //读取实时值
@@ -476,7 +477,7 @@ namespace CustomScale.Business.CustomScale
 
                 System.Threading.Tasks.Task RealValue = new System.Threading.Tasks.Task(() =>
                 {
-                    while (true)
+                    while (!isDisposed)
                     {
                         // The reader is disposed before each read, and the same instance is then
                         // asked to read again. GetMoreDeviceValue is expected to work after
@@ -700,8 +701,8 @@ namespace CustomScale.Business.CustomScale
                                     // 24 slots = 6 fields × 4 extra items. Slot layout: 0–3
                                     // SetValue, 4–7 Speed2, 8–11 Speed3, 12–15 Inch, 16–19 Drop,
                                     // 20–23 UpperLimit. With fewer than 24 items, the slots of the
-                                    // missing items stay null when they reach int.Parse.
-                                    string[] setAdditionalValue = new string[24];
+                                    // missing items are sent as 0.
+                                    string[] setAdditionalValue = Enumerable.Repeat("0", 24).ToArray();
                                     // Each value is scaled by 10^DecimalDigit and floored. For
                                     // example, 12.345 with DecimalDigit 2 gives 1234.5, then 1234.
                                     // The scaling is done in decimal, so 12.34 × 100 floors to
@@ -827,14 +828,14 @@ namespace CustomScale.Business.CustomScale
                 wait.Wait();
 
                 // When not every part is confirmed within 3 s, the download is started again in
-                // the background. The retry calls FormulaWrite with the list only, so
-                // ManualMeasuringFlag is 0 there.
+                // the background. The retry calls FormulaWrite with the same list and
+                // ManualMeasuringFlag.
                 if (isFormula == false)
                 {
                     BackgroundWorker bw = new BackgroundWorker();
                     bw.DoWork += new DoWorkEventHandler((object send, DoWorkEventArgs args) =>
                     {
-                        FormulaWrite(listFormulas);
+                        FormulaWrite(listFormulas, ManualMeasuringFlag);
                     });
                     bw.RunWorkerCompleted += new RunWorkerCompletedEventHandler((object send, RunWorkerCompletedEventArgs args) =>
                     {
@@ -1797,9 +1798,9 @@ namespace CustomScale.Business.CustomScale
                                 if (key == deviceModel.ClientHandle)
                                 {
                                     // The width is 4 × Byte. For example, 2.56 with DecimalDigit 1
-                                    // gives 25.6, then 25. Scaling in double can fall just short
-                                    // of the exact product before flooring.
-                                    pointValue.Add(deviceModel.IO_Address, Function.GetIns().Convert10To16(int.Parse(Math.Floor(dicValue[key] * Math.Pow(10, deviceModel.DecimalDigit)).ToString()), 4 * deviceModel.Byte));
+                                    // gives 25.6, then 25. The scaling is done in decimal, so the
+                                    // floor sees the exact product.
+                                    pointValue.Add(deviceModel.IO_Address, Function.GetIns().Convert10To16(int.Parse(Math.Floor((decimal)dicValue[key] * (decimal)Math.Pow(10, deviceModel.DecimalDigit)).ToString()), 4 * deviceModel.Byte));
                                     break;
                                 }
                             }
@@ -1823,7 +1824,7 @@ namespace CustomScale.Business.CustomScale
                             {
                                 if (key == deviceModel.ClientHandle)
                                 {
-                                    pointValue.Add(deviceModel.IO_Address, Function.GetIns().Convert10To16(int.Parse(Math.Floor(dicValue[key] * Math.Pow(10, deviceModel.DecimalDigit)).ToString()), 4 * deviceModel.Byte));
+                                    pointValue.Add(deviceModel.IO_Address, Function.GetIns().Convert10To16(int.Parse(Math.Floor((decimal)dicValue[key] * (decimal)Math.Pow(10, deviceModel.DecimalDigit)).ToString()), 4 * deviceModel.Byte));
                                     break;
                                 }
                             }
@@ -1847,7 +1848,7 @@ namespace CustomScale.Business.CustomScale
                             {
                                 if (key == deviceModel.ClientHandle)
                                 {
-                                    pointValue.Add(deviceModel.IO_Address, Function.GetIns().Convert10To16(int.Parse(Math.Floor(dicValue[key] * Math.Pow(10, deviceModel.DecimalDigit)).ToString()), 4 * deviceModel.Byte));
+                                    pointValue.Add(deviceModel.IO_Address, Function.GetIns().Convert10To16(int.Parse(Math.Floor((decimal)dicValue[key] * (decimal)Math.Pow(10, deviceModel.DecimalDigit)).ToString()), 4 * deviceModel.Byte));
                                     break;
                                 }
                             }
@@ -1871,7 +1872,7 @@ namespace CustomScale.Business.CustomScale
                             {
                                 if (key == deviceModel.ClientHandle)
                                 {
-                                    pointValue.Add(deviceModel.IO_Address, Function.GetIns().Convert10To16(int.Parse(Math.Floor(dicValue[key] * Math.Pow(10, deviceModel.DecimalDigit)).ToString()), 4 * deviceModel.Byte));
+                                    pointValue.Add(deviceModel.IO_Address, Function.GetIns().Convert10To16(int.Parse(Math.Floor((decimal)dicValue[key] * (decimal)Math.Pow(10, deviceModel.DecimalDigit)).ToString()), 4 * deviceModel.Byte));
                                     break;
                                 }
                             }
@@ -2288,6 +2289,7 @@ namespace CustomScale.Business.CustomScale
             isNextMeasuringFlag = true;
             isWeighingData = true;
             isSystemReset = true;
+            isDisposed = true;
             H_DataUpLoad.Dispose();
             H_DownLoadFormula.Dispose();
             H_SystemRestart.Dispose();
