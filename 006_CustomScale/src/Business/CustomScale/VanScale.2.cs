@@ -403,6 +403,8 @@ namespace CustomScale.Business.CustomScale
            
         }
 
+        private int formulaManualMeasuringFlag;
+
        /// <summary>
         /// 写配方
         /// </summary>
@@ -421,6 +423,7 @@ namespace CustomScale.Business.CustomScale
                     Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.PLC交互, IDeviceChannel.Name + IDeviceChannel.LineNo); return;
                 }
                 this.listBucketFormulas = listBucketFormulas;
+                this.formulaManualMeasuringFlag = ManualMeasuringFlag;
                 // A null list is not written; the busy flag is put back to true so a later call
                 // can still go ahead.
                 if (this.listBucketFormulas == null) { isFormulaWrite = true; return; }
@@ -550,9 +553,9 @@ namespace CustomScale.Business.CustomScale
                     Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.PLC交互, IDeviceChannel.Name + IDeviceChannel.LineNo);
                     // On failure the same list is written again at once with no retry limit, so a
                     // write that keeps failing keeps retrying. The second argument becomes the
-                    // ManualMeasuringFlag written to every slot; it is the returned handle minus
-                    // the group's current TransactionID.
-                    FormulaWrite(listBucketFormulas, TransactionID - ISubGroupFormula.DeviceGroup.TransactionID);
+                    // ManualMeasuringFlag written to every slot; it is the flag value passed to
+                    // the last FormulaWrite call.
+                    FormulaWrite(listBucketFormulas, formulaManualMeasuringFlag);
                 }
             }
             catch (Exception err)
