@@ -474,9 +474,9 @@ namespace CustomScale.Business.CustomScale
                         // shared item before the write, so it persists for later writes of the
                         // group.
                         ISubGroupManualMeasuringSignal.DeviceGroup.ListItems.First(v => v.ClientHandle == (int)ManualMeasuringSignal).Value = value ? "1" : "0";
-                        // The handle passed is always TransactionID. The completion handler treats
-                        // that handle as the true case.
-                        ISubGroupManualMeasuringSignal.AsyncWrite(ISubGroupManualMeasuringSignal.DeviceGroup.ListItems.Where(v => v.ClientHandle == (int)ManualMeasuringSignal).ToArray(), ISubGroupManualMeasuringSignal.DeviceGroup.TransactionID);
+                        // The handle passed is TransactionID for true and TransactionID + 1 for false.
+                        // The completion handler treats TransactionID as the true case.
+                        ISubGroupManualMeasuringSignal.AsyncWrite(ISubGroupManualMeasuringSignal.DeviceGroup.ListItems.Where(v => v.ClientHandle == (int)ManualMeasuringSignal).ToArray(), value ? ISubGroupManualMeasuringSignal.DeviceGroup.TransactionID : ISubGroupManualMeasuringSignal.DeviceGroup.TransactionID + 1);
                     }
                     catch (System.Exception ex)
                     {
