@@ -1,13 +1,18 @@
 using System.Collections.Generic;
+using System.Reflection;
+using System.Runtime.Serialization;
 using CustomScale.Business.Common.SystemManage.SystemClass;
 using CustomScale.Business.Common.SystemManage.SystemEnum;
 using CustomScale.Business.CustomModel;
 using CustomScale.Business.CustomScale;
 using CustomScale.Business.SystemConfig;
 using DeviceService;
+using DriverServiceEx;
+using DriverServiceEx.ReceiveEvent;
 using Stubs.Fatek;
 using Xunit;
 using Device = DeviceService.Device.Device;
+using SItem = DriverServiceEx.Device.Item;
 
 namespace AutoScale.Tests
 {
@@ -101,6 +106,31 @@ namespace AutoScale.Tests
                 Assert.Equal("00000015", plc.Get("DD00500"));   // item 21's set value in the first slot
                 scale.Dispose();
             }
+        }
+
+        class WrittenGroup : ISubGroup
+        {
+            public event AsyncReadCompleteEventHandler AsyncReadComplete;
+            public event AsyncWriteCompleteEventHandler AsyncWriteComplete;
+            public event DataChangedEventHandler DataChanged;
+            public DriverServiceEx.Device.Group<SItem> DeviceGroup { get; set; }
+            public SItem[] Written;
+            public void AsyncRead(SItem[] ItemValues, object requestHandle) { }
+            public void AsyncWrite(SItem[] ItemValues, object requestHandle) { Written = ItemValues; }
+            public void AsyncWrite(bool Value, object requestHandle) { }
+            public bool ResetDeviceGroupValue() { return true; }
+        }
+
+        [Fact]
+        public void DeviceServiceLineWritesTheParameterAsEntered()
+        {
+            // VanScale scales a saved parameter by 10^DecimalDigit: 0.29 with two decimals is written as 29.
+            VanScale scale = (VanScale)FormatterServices.GetUninitializedObject(typeof(VanScale));
+            WrittenGroup group = new WrittenGroup { DeviceGroup = new DriverServiceEx.Device.Group<SItem> { TransactionID = 1, ListItems = new List<SItem> { new SItem { ClientHandle = 1, DecimalDigit = 2 } } } };
+            typeof(VanScale).GetField("ISubGroupVibrationOpen", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(scale, group);
+            typeof(VanScale).GetField("IDeviceChannel", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(scale, new DriverServiceEx.Device.Channel<DriverServiceEx.Device.Group<SItem>> { Name = "FX3U", LineNo = "1" });
+            scale.SaveDoubleParameter(SystemSettingTypeEnum.VibrationOpen, new Dictionary<int, double> { { 1, 0.29 } });
+            Assert.Equal((short)29, group.Written[0].Value);
         }
     }
 }

@@ -50,7 +50,7 @@ namespace CustomScale.Business.CustomScale
                                     // down, so -1.25 becomes -13. A scaled value outside the short
                                     // range makes short.Parse throw. The group is then not written
                                     // at all, because the exception skips AsyncWrite.
-                                    item.Value = short.Parse(Math.Floor(dicValue[handle] * Math.Pow(10, item.DecimalDigit)).ToString());
+                                    item.Value = short.Parse(Math.Floor((decimal)dicValue[handle] * (decimal)Math.Pow(10, item.DecimalDigit)).ToString());
 
                                     break;
                                 }
@@ -84,7 +84,7 @@ namespace CustomScale.Business.CustomScale
                                 {
                                     // Same scaling and short range as the vibration-open case. For
                                     // example, 0.5 with DecimalDigit 2 is stored as 50.
-                                    item.Value = short.Parse(Math.Floor(dicValue[handle] * Math.Pow(10, item.DecimalDigit)).ToString());
+                                    item.Value = short.Parse(Math.Floor((decimal)dicValue[handle] * (decimal)Math.Pow(10, item.DecimalDigit)).ToString());
 
                                     break;
                                 }
@@ -114,7 +114,7 @@ namespace CustomScale.Business.CustomScale
                                 if (handle == item.ClientHandle)
                                 {
                                     // Same scaling and short range as the vibration-open case.
-                                    item.Value = short.Parse(Math.Floor(dicValue[handle] * Math.Pow(10, item.DecimalDigit)).ToString());
+                                    item.Value = short.Parse(Math.Floor((decimal)dicValue[handle] * (decimal)Math.Pow(10, item.DecimalDigit)).ToString());
 
                                     break;
                                 }
@@ -149,14 +149,14 @@ namespace CustomScale.Business.CustomScale
                                     // previous Value but is still written.
                                     if (item.Byte == 1)
                                     {
-                                        item.Value = short.Parse(Math.Floor(dicValue[handle] * Math.Pow(10, item.DecimalDigit)).ToString());
+                                        item.Value = short.Parse(Math.Floor((decimal)dicValue[handle] * (decimal)Math.Pow(10, item.DecimalDigit)).ToString());
                                     }
                                     else if (item.Byte == 2)
                                     {
                                         // With DecimalDigit 3, a value of 40.5 is stored as 40500,
                                         // which is only accepted here because it exceeds the short
                                         // range.
-                                        item.Value = int.Parse(Math.Floor(dicValue[handle] * Math.Pow(10, item.DecimalDigit)).ToString());
+                                        item.Value = int.Parse(Math.Floor((decimal)dicValue[handle] * (decimal)Math.Pow(10, item.DecimalDigit)).ToString());
                                     }
 
                                     break;
