@@ -373,6 +373,8 @@ namespace CustomScale.Business.CustomScale
             }
         }
 
+        private readonly object barcodeWriteLock = new object();
+
         /// <summary>
         /// 扫描条码 初始化加载
         /// </summary>
@@ -418,19 +420,22 @@ namespace CustomScale.Business.CustomScale
             {
                 // isBarcodeCodeScanning true means no barcode write is outstanding. While it is
                 // false the call is logged and dropped, not queued.
-                if (!isBarcodeCodeScanning)
+                lock (barcodeWriteLock)
                 {
-                    arrLog = new ArrayList();
-                    arrLog.Add("获写入扫描旗标过程中........");
-                    Log.GetIns().WriteReadmeLog(arrLog, LogType.Communication);
-                    return;
+                    if (!isBarcodeCodeScanning)
+                    {
+                        arrLog = new ArrayList();
+                        arrLog.Add("获写入扫描旗标过程中........");
+                        Log.GetIns().WriteReadmeLog(arrLog, LogType.Communication);
+                        return;
+                    }
+                    isBarcodeCodeScanning = false;
                 }
                 var task = new Task(() =>
                 {
-                    // The write starts one second after the call. The busy flag is cleared only
-                    // after that delay, inside the task.
+                    // The write starts one second after the call. The busy flag is cleared
+                    // before the task is created.
                     Thread.Sleep((int)(1000));
-                    isBarcodeCodeScanning = false;
                     Item BarcodeScanningOK = ISubGroupBarcodeCodeScanning.DeviceGroup.ListItems.FirstOrDefault(t => t.Name == "BarcodeScanningOK");
                     Item BucketNo = ISubGroupBarcodeCodeScanning.DeviceGroup.ListItems.FirstOrDefault(t => t.Name == "BucketNo");
                     // If either named item is missing from the group, nothing is written. The busy
@@ -461,6 +466,11 @@ namespace CustomScale.Business.CustomScale
                 });
                 // Exceptions thrown inside the task are not caught by the surrounding try. Only
                 // failures while creating or starting it reach the catch.
+                task.ContinueWith(t =>
+                {
+                    isBarcodeCodeScanning = true;
+                    Log.GetIns().WriteErrorLog(t.Exception, LogType.Fatal);
+                }, TaskContinuationOptions.OnlyOnFaulted);
                 task.Start();
             }
             catch (Exception ex)
