@@ -37,13 +37,13 @@ namespace CustomScale.Business.CustomScale
                     isNextMeasuringFlag = false;
                     // Every item in the group gets the same mode number, so the whole group always
                     // carries one value.
-                    ISubGroupNextMeasuringFlag.DeviceGroup.ListItems.ForEach(v => v.Value = (short)MeasuringFlag);
+                    Item[] arrItem = ISubGroupNextMeasuringFlag.DeviceGroup.ListItems.Select(v => new Item { ClientHandle = v.ClientHandle, Value = (short)MeasuringFlag }).ToArray();
                     // The countdown starts before the write is issued and takes the mode number as
                     // its argument.
                     DountdownNextMeasuringFlag.Start((int)MeasuringFlag);
                     // Adding the mode number gives each mode its own transaction ID. With base ID
                     // 50 and mode 2 it is 52.
-                    ISubGroupNextMeasuringFlag.AsyncWrite(ISubGroupNextMeasuringFlag.DeviceGroup.ListItems.ToArray(), ISubGroupNextMeasuringFlag.DeviceGroup.TransactionID + (int)MeasuringFlag);
+                    ISubGroupNextMeasuringFlag.AsyncWrite(arrItem, ISubGroupNextMeasuringFlag.DeviceGroup.TransactionID + (int)MeasuringFlag);
                     arrLog = new ArrayList();
                     arrLog.Add(string.Format("写入下一次计量旗标{0}结束", (int)MeasuringFlag));
                     Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.OPC);
