@@ -463,6 +463,7 @@ namespace CustomScale.Business.SystemConfig
             catch (Exception ex)
             {
                 Log.GetIns().WriteErrorLog(ex, Log.LogType.Error);
+                MessageBox.Show(ex.Message, this.Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
         protected virtual void dgv_EditingControlShowing(object sender, DataGridViewEditingControlShowingEventArgs e)
