@@ -1781,18 +1781,20 @@ namespace CustomScale
                         // the order is cleared.
                         CurrentWorkOrder.CurrentBatch++;
                         // Parameter changes flagged by UpdateWorkOrderParameter take effect here,
-                        // at a batch boundary. If reloading fails, an empty barrel is called while
-                        // CurrentBatch keeps its increment.
+                        // at a batch boundary. If reloading fails, an empty barrel is called and
+                        // CurrentBatch is rolled back so the same batch is issued later.
                         if (CurrentWorkOrder.isUpdateFormula)
                         {
                             bool IsUpdateWorkOder = UpdateFormulaDetail(CurrentWorkOrder.WorkOrderNo);
                             if (IsUpdateWorkOder)
                             {
+                                CurrentWorkOrder.isUpdateFormula = false;
                                 UpdateEndQueue(queueWorkBatch, false);
                                 CurrentMeasuringFlag = SystemEnum.NextMeasuringEnum.DifferentFormulaIntoBarrel;
                             }
                             else
                             {
+                                CurrentWorkOrder.CurrentBatch--;
                                 CurrentMeasuringFlag = SystemEnum.NextMeasuringEnum.IntoTheEmptyBarrels;
                                 QueueChange("", 0);
                             }
