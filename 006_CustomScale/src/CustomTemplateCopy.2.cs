@@ -670,10 +670,9 @@ namespace CustomScale
             {
                 // The order is fixed: the direct-link scale is disposed, then the work order, then
                 // the queue, and only then is the order state cleared. velrinixScale and
-                // CurrentWorkOrder are not null-checked here; a null reference is caught and
-                // logged, and the steps after it are skipped.
-                velrinixScale.Dispose();
-                CurrentWorkOrder.Dispose();
+                // CurrentWorkOrder are disposed only when they exist, so the later steps always run.
+                if (velrinixScale != null) velrinixScale.Dispose();
+                if (CurrentWorkOrder != null) CurrentWorkOrder.Dispose();
                 InitQueueDispose();
 
                 // An empty work order number with state 1 is what this restart writes back once
