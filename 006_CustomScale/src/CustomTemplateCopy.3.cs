@@ -125,8 +125,8 @@ namespace CustomScale
                         if (CurrentWorkOrder.isUpdateFormula)
                         {
                             // If reloading the formula fails, the batch is not queued. The step
-                            // falls back to empty barrels, but CurrentBatch has already been
-                            // advanced.
+                            // falls back to empty barrels and CurrentBatch is set back to its
+                            // previous value.
                             bool boolUpdateFormula = UpdateFormulaDetail(CurrentWorkOrder.WorkOrderNo);
                             if (boolUpdateFormula)
                             {
@@ -135,6 +135,7 @@ namespace CustomScale
                             }
                             else
                             {
+                                CurrentWorkOrder.CurrentBatch = CurrentWorkOrder.CurrentBatch - 1;
                                 CurrentMeasuringFlag = NextMeasuringEnum.IntoTheEmptyBarrels;
                                 QueueChange("", 0);
                             }
@@ -622,9 +623,9 @@ namespace CustomScale
                 {
                     switch (key)
                     {
-                        // Keys 1001 to 1024 are bucket lock bits. A property named "Bucket"
-                        // followed by the full key, such as "Bucket1001", is looked up, and if
-                        // none exists the key is skipped.
+                        // Keys 1001 to 1024 are bucket lock bits. The property of the bucket
+                        // number (key minus 1000), such as BucketRealTimeValueNotify_NO_01, is
+                        // looked up, and if none exists the key is skipped.
                         case 1001:
                         case 1002:
                         case 1003:
@@ -649,7 +650,7 @@ namespace CustomScale
                         case 1022:
                         case 1023:
                         case 1024:
-                            PropertyInfo p = t.GetProperties().FirstOrDefault(x => x.Name == "Bucket" + key);
+                            PropertyInfo p = t.GetProperties().FirstOrDefault(x => x.Name == string.Format("BucketRealTimeValueNotify_NO_{0:00}", key - 1000));
                             if (p != null)
                             {
                                 object value = p.GetValue(bucketRealValueNotify, null);
@@ -685,8 +686,10 @@ namespace CustomScale
                     switch (key)
                     {
                         // Keys 101 to 124 are measuring flags and keys 1 to 24 are bucket types.
-                        // Both use the raw key as the property suffix, so they resolve only where
-                        // matching BucketN properties exist.
+                        // Measuring flags go to the bucket number's property (key minus 100, such
+                        // as BucketRealTimeValueNotify_NO_01); bucket types use the raw key as the
+                        // property suffix, so they resolve only where matching BucketN properties
+                        // exist.
                         case 101:
                         case 102:
                         case 103:
@@ -711,7 +714,7 @@ namespace CustomScale
                         case 122:
                         case 123:
                         case 124:
-                            PropertyInfo p = t.GetProperties().FirstOrDefault(x => x.Name == "Bucket" + key);
+                            PropertyInfo p = t.GetProperties().FirstOrDefault(x => x.Name == string.Format("BucketRealTimeValueNotify_NO_{0:00}", key - 100));
                             if (p != null)
                             {
                                 object value = p.GetValue(bucketRealValueNotify, null);
