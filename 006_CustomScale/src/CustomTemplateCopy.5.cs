@@ -903,14 +903,19 @@ namespace CustomScale {
                                     if (MaterialStock.GetIns(systemSetting.MachineID, t).bSemaphore == 1)
                                     {
                                         MaterialStock.GetIns(systemSetting.MachineID, t).bSemaphore = 0;
-
-                                        // PrimaryStockStart is called once for each index from 0
-                                        // to MachineName - 1. A value of 0 or less makes no calls.
-                                        for (int i = 0; i < systemSetting.MachineName; i++)
+                                        try
                                         {
-                                            MaterialStock.GetIns(systemSetting.MachineID, t).PrimaryStockStart(DateTime.Now, i);
+                                            // PrimaryStockStart is called once for each index from 0
+                                            // to MachineName - 1. A value of 0 or less makes no calls.
+                                            for (int i = 0; i < systemSetting.MachineName; i++)
+                                            {
+                                                MaterialStock.GetIns(systemSetting.MachineID, t).PrimaryStockStart(DateTime.Now, i);
+                                            }
                                         }
-                                        MaterialStock.GetIns(systemSetting.MachineID, t).bSemaphore = 1;
+                                        finally
+                                        {
+                                            MaterialStock.GetIns(systemSetting.MachineID, t).bSemaphore = 1;
+                                        }
                                     }
                                 }
                                 else if (systemSetting.TimerToFeed == 2)
