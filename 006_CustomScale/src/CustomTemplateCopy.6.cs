@@ -108,7 +108,7 @@ namespace CustomScale
                                     break;
                                 case SystemEnum.AlarmEnum.MachineAlarmSignalOne:
 
-                                    if ((bool)obj)
+                                    if (AlarmFlag)
                                     {
                                         ListEcAlarmRecord objC301 = (ListEcAlarmRecord)obj;
                                         DataBase.UpdateAlarmRecord(objC301.ScaleNo, 0, AlarmNo, Alarm, objC301.AlarmName, "", objC301.MachineType, objC301.LineNO);
@@ -116,7 +116,7 @@ namespace CustomScale
                                     break;
                                 case SystemEnum.AlarmEnum.MachineAlarmSignalTwo:
 
-                                    if ((bool)obj)
+                                    if (AlarmFlag)
                                     {
                                         ListEcAlarmRecord objC302 = (ListEcAlarmRecord)obj;
                                         DataBase.UpdateAlarmRecord(objC302.ScaleNo, 0, AlarmNo, Alarm, objC302.AlarmName, "", objC302.MachineType, objC302.LineNO);
@@ -124,336 +124,336 @@ namespace CustomScale
                                     break;
                                 case SystemEnum.AlarmEnum.MachineAlarmSignalThree:
 
-                                    if ((bool)obj)
+                                    if (AlarmFlag)
                                     {
                                         ListEcAlarmRecord objC303 = (ListEcAlarmRecord)obj;
                                         DataBase.UpdateAlarmRecord(objC303.ScaleNo, 0, AlarmNo, Alarm, objC303.AlarmName, "", objC303.MachineType, objC303.LineNO);
                                     }
                                     break;
                                 case SystemEnum.AlarmEnum.MachineAlarmSignalFour:
-                                    if ((bool)obj)
+                                    if (AlarmFlag)
                                     {
                                         ListEcAlarmRecord objC304 = (ListEcAlarmRecord)obj;
                                         DataBase.UpdateAlarmRecord(objC304.ScaleNo, 0, AlarmNo, Alarm, objC304.AlarmName, "", objC304.MachineType, objC304.LineNO);
                                     }
                                     break;
                                 case SystemEnum.AlarmEnum.MachineAlarmSignalFive:
-                                    if ((bool)obj)
+                                    if (AlarmFlag)
                                     {
                                         ListEcAlarmRecord objC305 = (ListEcAlarmRecord)obj;
                                         DataBase.UpdateAlarmRecord(objC305.ScaleNo, 0, AlarmNo, Alarm, objC305.AlarmName, "", objC305.MachineType, objC305.LineNO);
                                     }
                                     break;
                                 case SystemEnum.AlarmEnum.MachineAlarmSignalSix:
-                                    if ((bool)obj)
+                                    if (AlarmFlag)
                                     {
                                         ListEcAlarmRecord objC306 = (ListEcAlarmRecord)obj;
                                         DataBase.UpdateAlarmRecord(objC306.ScaleNo, 0, AlarmNo, Alarm, objC306.AlarmName, "", objC306.MachineType, objC306.LineNO);
                                     }
                                     break;
                                 case SystemEnum.AlarmEnum.MachineAlarmSignalSeven:
-                                    if ((bool)obj)
+                                    if (AlarmFlag)
                                     {
                                         ListEcAlarmRecord objC307 = (ListEcAlarmRecord)obj;
                                         DataBase.UpdateAlarmRecord(objC307.ScaleNo, 0, AlarmNo, Alarm, objC307.AlarmName, "", objC307.MachineType, objC307.LineNO);
                                     }
                                     break;
                                 case SystemEnum.AlarmEnum.MachineAlarmSignalEight:
-                                    if ((bool)obj)
+                                    if (AlarmFlag)
                                     {
                                         ListEcAlarmRecord objC308 = (ListEcAlarmRecord)obj;
                                         DataBase.UpdateAlarmRecord(objC308.ScaleNo, 0, AlarmNo, Alarm, objC308.AlarmName, "", objC308.MachineType, objC308.LineNO);
                                     }
                                     break;
                                 case SystemEnum.AlarmEnum.MachineAlarmSignalNine:
-                                    if ((bool)obj)
+                                    if (AlarmFlag)
                                     {
                                         ListEcAlarmRecord objC309 = (ListEcAlarmRecord)obj;
                                         DataBase.UpdateAlarmRecord(objC309.ScaleNo, 0, AlarmNo, Alarm, objC309.AlarmName, "", objC309.MachineType, objC309.LineNO);
                                     }
                                     break;
                                 case SystemEnum.AlarmEnum.MachineAlarmSignalTen:
-                                    if ((bool)obj)
+                                    if (AlarmFlag)
                                     {
                                         ListEcAlarmRecord objC310 = (ListEcAlarmRecord)obj;
                                         DataBase.UpdateAlarmRecord(objC310.ScaleNo, 0, AlarmNo, Alarm, objC310.AlarmName, "", objC310.MachineType, objC310.LineNO);
                                     }
                                     break;
                                 case SystemEnum.AlarmEnum.MachineAlarmSignalEleven:
-                                    if ((bool)obj)
+                                    if (AlarmFlag)
                                     {
                                         ListEcAlarmRecord objC311 = (ListEcAlarmRecord)obj;
                                         DataBase.UpdateAlarmRecord(objC311.ScaleNo, 0, AlarmNo, Alarm, objC311.AlarmName, "", objC311.MachineType, objC311.LineNO);
                                     }
                                     break;
                                 case SystemEnum.AlarmEnum.MachineAlarmSignalTwelve:
-                                    if ((bool)obj)
+                                    if (AlarmFlag)
                                     {
                                         ListEcAlarmRecord objC312 = (ListEcAlarmRecord)obj;
                                         DataBase.UpdateAlarmRecord(objC312.ScaleNo, 0, AlarmNo, Alarm, objC312.AlarmName, "", objC312.MachineType, objC312.LineNO);
                                     }
                                     break;
                                 case SystemEnum.AlarmEnum.MachineAlarmSignalThirteen:
-                                    if ((bool)obj)
+                                    if (AlarmFlag)
                                     {
                                         ListEcAlarmRecord objC313 = (ListEcAlarmRecord)obj;
                                         DataBase.UpdateAlarmRecord(objC313.ScaleNo, 0, AlarmNo, Alarm, objC313.AlarmName, "", objC313.MachineType, objC313.LineNO);
                                     }
                                     break;
                                 case SystemEnum.AlarmEnum.MachineAlarmSignalFourteen:
-                                    if ((bool)obj)
+                                    if (AlarmFlag)
                                     {
                                         ListEcAlarmRecord objC314 = (ListEcAlarmRecord)obj;
                                         DataBase.UpdateAlarmRecord(objC314.ScaleNo, 0, AlarmNo, Alarm, objC314.AlarmName, "", objC314.MachineType, objC314.LineNO);
                                     }
                                     break;
                                 case SystemEnum.AlarmEnum.MachineAlarmSignalFifteen:
-                                    if ((bool)obj)
+                                    if (AlarmFlag)
                                     {
                                         ListEcAlarmRecord objC315 = (ListEcAlarmRecord)obj;
                                         DataBase.UpdateAlarmRecord(objC315.ScaleNo, 0, AlarmNo, Alarm, objC315.AlarmName, "", objC315.MachineType, objC315.LineNO);
                                     }
                                     break;
                                 case SystemEnum.AlarmEnum.MachineAlarmSignalSixteen:
-                                    if ((bool)obj)
+                                    if (AlarmFlag)
                                     {
                                         ListEcAlarmRecord objC316 = (ListEcAlarmRecord)obj;
                                         DataBase.UpdateAlarmRecord(objC316.ScaleNo, 0, AlarmNo, Alarm, objC316.AlarmName, "", objC316.MachineType, objC316.LineNO);
                                     }
                                     break;
                                 case SystemEnum.AlarmEnum.MachineAlarmSignalSeventeen:
-                                    if ((bool)obj)
+                                    if (AlarmFlag)
                                     {
                                         ListEcAlarmRecord objC317 = (ListEcAlarmRecord)obj;
                                         DataBase.UpdateAlarmRecord(objC317.ScaleNo, 0, AlarmNo, Alarm, objC317.AlarmName, "", objC317.MachineType, objC317.LineNO);
                                     }
                                     break;
                                 case SystemEnum.AlarmEnum.MachineAlarmSignalEighteen:
-                                    if ((bool)obj)
+                                    if (AlarmFlag)
                                     {
                                         ListEcAlarmRecord objC318 = (ListEcAlarmRecord)obj;
                                         DataBase.UpdateAlarmRecord(objC318.ScaleNo, 0, AlarmNo, Alarm, objC318.AlarmName, "", objC318.MachineType, objC318.LineNO);
                                     }
                                     break;
                                 case SystemEnum.AlarmEnum.MachineAlarmSignalNineteen:
-                                    if ((bool)obj)
+                                    if (AlarmFlag)
                                     {
                                         ListEcAlarmRecord objC319 = (ListEcAlarmRecord)obj;
                                         DataBase.UpdateAlarmRecord(objC319.ScaleNo, 0, AlarmNo, Alarm, objC319.AlarmName, "", objC319.MachineType, objC319.LineNO);
                                     }
                                     break;
                                 case SystemEnum.AlarmEnum.MachineAlarmSignalTwenty:
-                                    if ((bool)obj)
+                                    if (AlarmFlag)
                                     {
                                         ListEcAlarmRecord objC320 = (ListEcAlarmRecord)obj;
                                         DataBase.UpdateAlarmRecord(objC320.ScaleNo, 0, AlarmNo, Alarm, objC320.AlarmName, "", objC320.MachineType, objC320.LineNO);
                                     }
                                     break;
                                 case SystemEnum.AlarmEnum.MachineAlarmSignalTwentyOne:
-                                    if ((bool)obj)
+                                    if (AlarmFlag)
                                     {
                                         ListEcAlarmRecord objC321 = (ListEcAlarmRecord)obj;
                                         DataBase.UpdateAlarmRecord(objC321.ScaleNo, 0, AlarmNo, Alarm, objC321.AlarmName, "", objC321.MachineType, objC321.LineNO);
                                     }
                                     break;
                                 case SystemEnum.AlarmEnum.MachineAlarmSignalTwentyTwo:
-                                    if ((bool)obj)
+                                    if (AlarmFlag)
                                     {
                                         ListEcAlarmRecord objC322 = (ListEcAlarmRecord)obj;
                                         DataBase.UpdateAlarmRecord(objC322.ScaleNo, 0, AlarmNo, Alarm, objC322.AlarmName, "", objC322.MachineType, objC322.LineNO);
                                     }
                                     break;
                                 case SystemEnum.AlarmEnum.MachineAlarmSignalTwentyThree:
-                                    if ((bool)obj)
+                                    if (AlarmFlag)
                                     {
                                         ListEcAlarmRecord objC323 = (ListEcAlarmRecord)obj;
                                         DataBase.UpdateAlarmRecord(objC323.ScaleNo, 0, AlarmNo, Alarm, objC323.AlarmName, "", objC323.MachineType, objC323.LineNO);
                                     }
                                     break;
                                 case SystemEnum.AlarmEnum.MachineAlarmSignalTwentyFour:
-                                    if ((bool)obj)
+                                    if (AlarmFlag)
                                     {
                                         ListEcAlarmRecord objC324 = (ListEcAlarmRecord)obj;
                                         DataBase.UpdateAlarmRecord(objC324.ScaleNo, 0, AlarmNo, Alarm, objC324.AlarmName, "", objC324.MachineType, objC324.LineNO);
                                     }
                                     break;
                                 case SystemEnum.AlarmEnum.MachineAlarmSignalTwentyFive:
-                                    if ((bool)obj)
+                                    if (AlarmFlag)
                                     {
                                         ListEcAlarmRecord objC325 = (ListEcAlarmRecord)obj;
                                         DataBase.UpdateAlarmRecord(objC325.ScaleNo, 0, AlarmNo, Alarm, objC325.AlarmName, "", objC325.MachineType, objC325.LineNO);
                                     }
                                     break;
                                 case SystemEnum.AlarmEnum.MachineAlarmSignalTwentySix:
-                                    if ((bool)obj)
+                                    if (AlarmFlag)
                                     {
                                         ListEcAlarmRecord objC326 = (ListEcAlarmRecord)obj;
                                         DataBase.UpdateAlarmRecord(objC326.ScaleNo, 0, AlarmNo, Alarm, objC326.AlarmName,"", objC326.MachineType, objC326.LineNO);
                                     }
                                     break;
                                 case SystemEnum.AlarmEnum.MachineAlarmSignalTwentySeven:
-                                    if ((bool)obj)
+                                    if (AlarmFlag)
                                     {
                                         ListEcAlarmRecord objC327 = (ListEcAlarmRecord)obj;
                                         DataBase.UpdateAlarmRecord(objC327.ScaleNo, 0, AlarmNo, Alarm, objC327.AlarmName, "", objC327.MachineType, objC327.LineNO);
                                     }
                                     break;
                                 case SystemEnum.AlarmEnum.MachineAlarmSignalTwentyEight:
-                                    if ((bool)obj)
+                                    if (AlarmFlag)
                                     {
                                         ListEcAlarmRecord objC328 = (ListEcAlarmRecord)obj;
                                         DataBase.UpdateAlarmRecord(objC328.ScaleNo, 0, AlarmNo, Alarm, objC328.AlarmName, "", objC328.MachineType, objC328.LineNO);
                                     }
                                     break;
                                 case SystemEnum.AlarmEnum.MachineAlarmSignalTwentyNine:
-                                    if ((bool)obj)
+                                    if (AlarmFlag)
                                     {
                                         ListEcAlarmRecord objC329 = (ListEcAlarmRecord)obj;
                                         DataBase.UpdateAlarmRecord(objC329.ScaleNo, 0, AlarmNo, Alarm, objC329.AlarmName, "", objC329.MachineType, objC329.LineNO);
                                     }
                                     break;
                                 case SystemEnum.AlarmEnum.MachineAlarmSignalThirty:
-                                    if ((bool)obj)
+                                    if (AlarmFlag)
                                     {
                                         ListEcAlarmRecord objC330 = (ListEcAlarmRecord)obj;
                                         DataBase.UpdateAlarmRecord(objC330.ScaleNo, 0, AlarmNo, Alarm, objC330.AlarmName, "", objC330.MachineType, objC330.LineNO);
                                     }
                                     break;
                                 case SystemEnum.AlarmEnum.MachineAlarmSignalThirtyOne:
-                                    if ((bool)obj)
+                                    if (AlarmFlag)
                                     {
                                         ListEcAlarmRecord objC331 = (ListEcAlarmRecord)obj;
                                         DataBase.UpdateAlarmRecord(objC331.ScaleNo, 0, AlarmNo, Alarm, objC331.AlarmName, "", objC331.MachineType, objC331.LineNO);
                                     }
                                     break;
                                 case SystemEnum.AlarmEnum.MachineAlarmSignalThirtyTwo:
-                                    if ((bool)obj)
+                                    if (AlarmFlag)
                                     {
                                         ListEcAlarmRecord objC332 = (ListEcAlarmRecord)obj;
                                         DataBase.UpdateAlarmRecord(objC332.ScaleNo, 0, AlarmNo, Alarm, objC332.AlarmName, "", objC332.MachineType, objC332.LineNO);
                                     }
                                     break;
                                 case SystemEnum.AlarmEnum.MachineAlarmSignalThirtyThree:
-                                    if ((bool)obj)
+                                    if (AlarmFlag)
                                     {
                                         ListEcAlarmRecord objC333 = (ListEcAlarmRecord)obj;
                                         DataBase.UpdateAlarmRecord(objC333.ScaleNo, 0, AlarmNo, Alarm, objC333.AlarmName, "", objC333.MachineType, objC333.LineNO);
                                     }
                                     break;
                                 case SystemEnum.AlarmEnum.MachineAlarmSignalThirtyFour:
-                                    if ((bool)obj)
+                                    if (AlarmFlag)
                                     {
                                         ListEcAlarmRecord objC334 = (ListEcAlarmRecord)obj;
                                         DataBase.UpdateAlarmRecord(objC334.ScaleNo, 0, AlarmNo, Alarm, objC334.AlarmName, "", objC334.MachineType, objC334.LineNO);
                                     }
                                     break;
                                 case SystemEnum.AlarmEnum.MachineAlarmSignalThirtyFive:
-                                    if ((bool)obj)
+                                    if (AlarmFlag)
                                     {
                                         ListEcAlarmRecord objC335 = (ListEcAlarmRecord)obj;
                                         DataBase.UpdateAlarmRecord(objC335.ScaleNo, 0, AlarmNo, Alarm, objC335.AlarmName, "", objC335.MachineType, objC335.LineNO);
                                     }
                                     break;
                                 case SystemEnum.AlarmEnum.MachineAlarmSignalThirtySix:
-                                    if ((bool)obj)
+                                    if (AlarmFlag)
                                     {
                                         ListEcAlarmRecord objC336 = (ListEcAlarmRecord)obj;
                                         DataBase.UpdateAlarmRecord(objC336.ScaleNo, 0, AlarmNo, Alarm, objC336.AlarmName, "", objC336.MachineType, objC336.LineNO);
                                     }
                                     break;
                                 case SystemEnum.AlarmEnum.MachineAlarmSignalThirtySeven:
-                                    if ((bool)obj)
+                                    if (AlarmFlag)
                                     {
                                         ListEcAlarmRecord objC337 = (ListEcAlarmRecord)obj;
                                         DataBase.UpdateAlarmRecord(objC337.ScaleNo, 0, AlarmNo, Alarm, objC337.AlarmName, "", objC337.MachineType, objC337.LineNO);
                                     }
                                     break;
                                 case SystemEnum.AlarmEnum.MachineAlarmSignalThirtyEight:
-                                    if ((bool)obj)
+                                    if (AlarmFlag)
                                     {
                                         ListEcAlarmRecord objC338 = (ListEcAlarmRecord)obj;
                                         DataBase.UpdateAlarmRecord(objC338.ScaleNo, 0, AlarmNo, Alarm, objC338.AlarmName, "", objC338.MachineType, objC338.LineNO);
                                     }
                                     break;
                                 case SystemEnum.AlarmEnum.MachineAlarmSignalThirtyNine:
-                                    if ((bool)obj)
+                                    if (AlarmFlag)
                                     {
                                         ListEcAlarmRecord objC339 = (ListEcAlarmRecord)obj;
                                         DataBase.UpdateAlarmRecord(objC339.ScaleNo, 0, AlarmNo, Alarm, objC339.AlarmName, "", objC339.MachineType, objC339.LineNO);
                                     }
                                     break;
                                 case SystemEnum.AlarmEnum.MachineAlarmSignalForty:
-                                    if ((bool)obj)
+                                    if (AlarmFlag)
                                     {
                                         ListEcAlarmRecord objC340 = (ListEcAlarmRecord)obj;
                                         DataBase.UpdateAlarmRecord(objC340.ScaleNo, 0, AlarmNo, Alarm, objC340.AlarmName, "", objC340.MachineType, objC340.LineNO);
                                     }
                                     break;
                                 case SystemEnum.AlarmEnum.MachineAlarmSignalFortyOne:
-                                    if ((bool)obj)
+                                    if (AlarmFlag)
                                     {
                                         ListEcAlarmRecord objC341 = (ListEcAlarmRecord)obj;
                                         DataBase.UpdateAlarmRecord(objC341.ScaleNo, 0, AlarmNo, Alarm, objC341.AlarmName, "", objC341.MachineType, objC341.LineNO);
                                     }
                                     break;
                                 case SystemEnum.AlarmEnum.MachineAlarmSignalFortyTwo:
-                                    if ((bool)obj)
+                                    if (AlarmFlag)
                                     {
                                         ListEcAlarmRecord objC342 = (ListEcAlarmRecord)obj;
                                         DataBase.UpdateAlarmRecord(objC342.ScaleNo, 0, AlarmNo, Alarm, objC342.AlarmName, "", objC342.MachineType, objC342.LineNO);
                                     }
                                     break;
                                 case SystemEnum.AlarmEnum.MachineAlarmSignalFortyThree:
-                                    if ((bool)obj)
+                                    if (AlarmFlag)
                                     {
                                         ListEcAlarmRecord objC343 = (ListEcAlarmRecord)obj;
                                         DataBase.UpdateAlarmRecord(objC343.ScaleNo, 0, AlarmNo, Alarm, objC343.AlarmName, "", objC343.MachineType, objC343.LineNO);
                                     }
                                     break;
                                 case SystemEnum.AlarmEnum.MachineAlarmSignalFortyFour:
-                                    if ((bool)obj)
+                                    if (AlarmFlag)
                                     {
                                         ListEcAlarmRecord objC344 = (ListEcAlarmRecord)obj;
                                         DataBase.UpdateAlarmRecord(objC344.ScaleNo, 0, AlarmNo, Alarm, objC344.AlarmName, "", objC344.MachineType, objC344.LineNO);
                                     }
                                     break;
                                 case SystemEnum.AlarmEnum.MachineAlarmSignalFortyFive:
-                                    if ((bool)obj)
+                                    if (AlarmFlag)
                                     {
                                         ListEcAlarmRecord objC345 = (ListEcAlarmRecord)obj;
                                         DataBase.UpdateAlarmRecord(objC345.ScaleNo, 0, AlarmNo, Alarm, objC345.AlarmName, "", objC345.MachineType, objC345.LineNO);
                                     }
                                     break;
                                 case SystemEnum.AlarmEnum.MachineAlarmSignalFortySix:
-                                    if ((bool)obj)
+                                    if (AlarmFlag)
                                     {
                                         ListEcAlarmRecord objC346 = (ListEcAlarmRecord)obj;
                                         DataBase.UpdateAlarmRecord(objC346.ScaleNo, 0, AlarmNo, Alarm, objC346.AlarmName, "", objC346.MachineType, objC346.LineNO);
                                     }
                                     break;
                                 case SystemEnum.AlarmEnum.MachineAlarmSignalFortySeven:
-                                    if ((bool)obj)
+                                    if (AlarmFlag)
                                     {
                                         ListEcAlarmRecord objC347 = (ListEcAlarmRecord)obj;
                                         DataBase.UpdateAlarmRecord(objC347.ScaleNo, 0, AlarmNo, Alarm, objC347.AlarmName, "", objC347.MachineType, objC347.LineNO);
                                     }
                                     break;
                                 case SystemEnum.AlarmEnum.MachineAlarmSignalFortyEight:
-                                    if ((bool)obj)
+                                    if (AlarmFlag)
                                     {
                                         ListEcAlarmRecord objC348 = (ListEcAlarmRecord)obj;
                                         DataBase.UpdateAlarmRecord(objC348.ScaleNo, 0, AlarmNo, Alarm, objC348.AlarmName, "", objC348.MachineType, objC348.LineNO);
                                     }
                                     break;
                                 case SystemEnum.AlarmEnum.MachineAlarmSignalFortyNine:
-                                    if ((bool)obj)
+                                    if (AlarmFlag)
                                     {
                                         ListEcAlarmRecord objC349 = (ListEcAlarmRecord)obj;
                                         DataBase.UpdateAlarmRecord(objC349.ScaleNo, 0, AlarmNo, Alarm, objC349.AlarmName, "", objC349.MachineType, objC349.LineNO);
                                     }
                                     break;
                                 case SystemEnum.AlarmEnum.MachineAlarmSignalFifty:
-                                    if ((bool)obj)
+                                    if (AlarmFlag)
                                     {
                                         ListEcAlarmRecord objC350 = (ListEcAlarmRecord)obj;
                                         DataBase.UpdateAlarmRecord(objC350.ScaleNo, 0, AlarmNo, Alarm, objC350.AlarmName, "", objC350.MachineType, objC350.LineNO);
