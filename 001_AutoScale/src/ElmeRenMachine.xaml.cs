@@ -247,16 +247,19 @@ namespace AutoScale
 						else if (!Mtd.MSBucket && Mtd.MSScaleType == 1) manualScalePCMS = new ManualScalePCMS_Big( "MMicroScale01" );
 
 						// If neither scale-type branch above matches, manualScalePCMS stays null
-						// here. The subscription then throws, and the catch logs it, so the rest
-						// of this block is skipped.
-						ss.MSWeightParamsEvent+=manualScalePCMS.GetMSWeightParams;
-						ss.MSGetWorkOrderDetailEvent+=manualScalePCMS.GetWorkOrderDetail;
-						ss.MSStartWeighingEvent += manualScalePCMS.MeteringStart;
+						// here and only its own subscriptions are skipped.
+						if (manualScalePCMS != null) {
+							ss.MSWeightParamsEvent+=manualScalePCMS.GetMSWeightParams;
+							ss.MSGetWorkOrderDetailEvent+=manualScalePCMS.GetWorkOrderDetail;
+							ss.MSStartWeighingEvent += manualScalePCMS.MeteringStart;
+						}
 						ss.MSWorkOrderBatchChangeEvent+=MSWorkOrderBatchChange;
 						ss.MSResetEvent+=MSReset;
-						ss.WorkOrderBarcodePrintEvent+=manualScalePCMS.BarcodePrintInfo;
-						manualScalePCMS.BatchComppleteEvent += ss.doMSScaleBatchComplete;
-						manualScalePCMS.PrintCompleteBarcodeEvent+=ss.doPrintCompleteBarcode;
+						if (manualScalePCMS != null) {
+							ss.WorkOrderBarcodePrintEvent+=manualScalePCMS.BarcodePrintInfo;
+							manualScalePCMS.BatchComppleteEvent += ss.doMSScaleBatchComplete;
+							manualScalePCMS.PrintCompleteBarcodeEvent+=ss.doPrintCompleteBarcode;
+						}
 						ManualScalePCMS.QueueChange+=WorkOrderSechdule_Refresh;
 						// The info panel binds to the static CurrentWorkOrder.CurrentState.
 						// MSReset disposes that same object, so the panel follows whatever state
