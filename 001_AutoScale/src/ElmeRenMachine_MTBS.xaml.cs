@@ -275,14 +275,20 @@ namespace AutoScale
                             // ss asks the manual scale for weights, order details, a start and
                             // barcode printing. The manual scale reports finished batches and
                             // completion barcodes back to ss.
-                            ss.MSWeightParamsEvent += new SwitchScale.GetMSWeightParamsArgs(manualScalePCMS.GetMSWeightParams);
-                            ss.MSGetWorkOrderDetailEvent += new System.Action<AutoScale.Model.ManualPC.WorkOrderModel>(manualScalePCMS.GetWorkOrderDetail);
-                            ss.MSStartWeighingEvent += new System.Action(manualScalePCMS.MeteringStart);
+                            if (manualScalePCMS != null)
+                            {
+                                ss.MSWeightParamsEvent += new SwitchScale.GetMSWeightParamsArgs(manualScalePCMS.GetMSWeightParams);
+                                ss.MSGetWorkOrderDetailEvent += new System.Action<AutoScale.Model.ManualPC.WorkOrderModel>(manualScalePCMS.GetWorkOrderDetail);
+                                ss.MSStartWeighingEvent += new System.Action(manualScalePCMS.MeteringStart);
+                            }
                             ss.MSWorkOrderBatchChangeEvent += new SwitchScale.MSWorkOrderBatchChangeEventArgs(MSWorkOrderBatchChange);
                             ss.MSResetEvent += new SwitchScale.MSResetEventArgs(MSReset);
-                            ss.WorkOrderBarcodePrintEvent += new SwitchScale.WorkOrderBarcodePrintArgs(manualScalePCMS.BarcodePrintInfo);
-                            manualScalePCMS.BatchComppleteEvent += new System.Action<AutoScale.Model.ManualPC.WorkOrderModel>(ss.doMSScaleBatchComplete);
-                            manualScalePCMS.PrintCompleteBarcodeEvent += new ManualScalePCMS.PrintCompleteBarcodeEventArgs(ss.doPrintCompleteBarcode);
+                            if (manualScalePCMS != null)
+                            {
+                                ss.WorkOrderBarcodePrintEvent += new SwitchScale.WorkOrderBarcodePrintArgs(manualScalePCMS.BarcodePrintInfo);
+                                manualScalePCMS.BatchComppleteEvent += new System.Action<AutoScale.Model.ManualPC.WorkOrderModel>(ss.doMSScaleBatchComplete);
+                                manualScalePCMS.PrintCompleteBarcodeEvent += new ManualScalePCMS.PrintCompleteBarcodeEventArgs(ss.doPrintCompleteBarcode);
+                            }
                             // QueueChange is static, so the handler is attached to the class
                             // rather than to this instance.
                             ManualScalePCMS.QueueChange += new ManualScalePCMS.QueueChangeEventArgs(WorkOrderSechdule_Refresh);
@@ -1188,10 +1194,13 @@ namespace AutoScale
                     }
                 }
 
-                ss.TanksRealTime.TanksLevelNotify.ControlLevelShow = isVMonit;
-                ss.WoBatchsRealTime.WoBatchsLevelNotify.ControlLevelShow = isVMonit;
+                if (ss != null)
+                {
+                    ss.TanksRealTime.TanksLevelNotify.ControlLevelShow = isVMonit;
+                    ss.WoBatchsRealTime.WoBatchsLevelNotify.ControlLevelShow = isVMonit;
 
-                ss.TanksRealTime.TanksLevelNotify.FlowShow = isFMonit;
+                    ss.TanksRealTime.TanksLevelNotify.FlowShow = isFMonit;
+                }
 
                 #region 料桶管理，系统配置，工厂参数设置，停止运行的菜单控制
                 // In SysSecurityMode, menu M005 is visible only when the user number is
