@@ -1079,9 +1079,12 @@ namespace AutoScale
                         break;
                     }
                 }
-                ss.TanksRealTime.TanksLevelNotify.ControlLevelShow = WMonitor;
-                ss.WoBatchsRealTime.WoBatchsLevelNotify.ControlLevelShow = WMonitor;
-                ss.TanksRealTime.TanksLevelNotify.FlowShow = FMonitor;
+                if (ss != null)
+                {
+                    ss.TanksRealTime.TanksLevelNotify.ControlLevelShow = WMonitor;
+                    ss.WoBatchsRealTime.WoBatchsLevelNotify.ControlLevelShow = WMonitor;
+                    ss.TanksRealTime.TanksLevelNotify.FlowShow = FMonitor;
+                }
 
                 //二维码追溯查询 權限判斷
                 System.Windows.Controls.MenuItem mi = b_Api.GetMenu("M005");
