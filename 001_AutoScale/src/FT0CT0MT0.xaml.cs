@@ -378,8 +378,8 @@ namespace AutoScale
                     for (int i = 0; i < QueueGrid.Children.Count; i++)
                     {
                         // Cells are filled from the end of the queue backwards: cell 0 shows the
-                        // last element, cell 1 the one before it. Cells with no queue element keep
-                        // their previous contents.
+                        // last element, cell 1 the one before it. Cells with no queue element are
+                        // blanked.
                         var no = MicroScale.qScaleSchedulingModels.Count - 1 - i;
                         if (no >= 0)
                         {
@@ -412,7 +412,7 @@ namespace AutoScale
                                 // so cell 0 covers channels 1-2 and cell 1 covers channels 1-4.
                                 // SetValue is multiplied by 1000 before summing, so a SetValue of
                                 // 0.25 shows as 250.
-                                ub.R2Text = MicroScale.qScaleSchedulingModels.ElementAt(no).listFormulaModels.Where(cs => cs.ChannelNo_Sort <= 2 * i + 2).Sum(st => double.Parse((st.SetValue * 1000M).ToString())).ToString();
+                                ub.R2Text = MicroScale.qScaleSchedulingModels.ElementAt(no).listFormulaModels == null ? "0" : MicroScale.qScaleSchedulingModels.ElementAt(no).listFormulaModels.Where(cs => cs.ChannelNo_Sort <= 2 * i + 2).Sum(st => double.Parse((st.SetValue * 1000M).ToString())).ToString();
                                 // The weighed total uses the same channel range as the target
                                 // total above, without the 1000 factor.
                                 ub.R3Text = MicroScale.qScaleSchedulingModels.ElementAt(no).listFormulaModels != null ? MicroScale.qScaleSchedulingModels.ElementAt(no).listFormulaModels.Where(cs => cs.ChannelNo_Sort <= 2 * i + 2).Sum(wt => wt.WeighingValue).ToString() : "0";
@@ -423,6 +423,15 @@ namespace AutoScale
                                 ub.R3Text = "0";
                             }
 
+                            ub.bindData();
+                        }
+                        else
+                        {
+                            ucWorkingOrder ub = (ucWorkingOrder)QueueGrid.Children[i];
+                            ub.R0Text = string.Empty;
+                            ub.R1Text = string.Empty;
+                            ub.R2Text = string.Empty;
+                            ub.R3Text = string.Empty;
                             ub.bindData();
                         }
                     }
