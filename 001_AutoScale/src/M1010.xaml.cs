@@ -263,7 +263,7 @@ namespace AutoScale
                     {
                         // The queue is shown newest-last: column 0 takes the last model, column 1
                         // the one before it, and so on. With 3 queued models, columns 0..2 show
-                        // indexes 2, 1, 0 and the remaining columns keep their previous text.
+                        // indexes 2, 1, 0 and the remaining columns are blanked.
                         int qSchdulingIndex = SMicroScale.qScaleSchedulingModels.Count - 1 - i;
                         if (qSchdulingIndex >= 0)
                         {
@@ -304,6 +304,15 @@ namespace AutoScale
                                 ucw.R2Text = "0";
                                 ucw.R3Text = "0";
                             }
+                            ucw.bindData();
+                        }
+                        else
+                        {
+                            ucWorkingOrder ucw = ((ucWorkingOrder)QueueGrid.Children[i]);
+                            ucw.R0Text = string.Empty;
+                            ucw.R1Text = string.Empty;
+                            ucw.R2Text = string.Empty;
+                            ucw.R3Text = string.Empty;
                             ucw.bindData();
                         }
                     }
