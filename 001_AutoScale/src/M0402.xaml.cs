@@ -255,7 +255,7 @@ namespace AutoScale
                             // channels 1 to 2 and card 1 covers channels 1 to 4. SetValue is
                             // scaled by 1000 before summing. For example, set values of 0.5 and
                             // 0.25 give "750".
-                            ucWo.R2Text = MicroScale.qScaleSchedulingModels.ElementAt(Record_index).listFormulaModels.Where(cs => cs.ChannelNo_Sort <= 2 * i + 2).Sum(st => Double.Parse((st.SetValue * 1000).ToString())).ToString();
+                            ucWo.R2Text = MicroScale.qScaleSchedulingModels.ElementAt(Record_index).listFormulaModels == null ? "0" : MicroScale.qScaleSchedulingModels.ElementAt(Record_index).listFormulaModels.Where(cs => cs.ChannelNo_Sort <= 2 * i + 2).Sum(st => Double.Parse((st.SetValue * 1000).ToString())).ToString();
                             // The actual weight uses the same channel cutoff as the set value
                             // above, so the two figures on a card cover the same channels.
                             ucWo.R3Text = MicroScale.qScaleSchedulingModels.ElementAt(Record_index).listFormulaModels != null ? MicroScale.qScaleSchedulingModels.ElementAt(Record_index).listFormulaModels.Where(cs => cs.ChannelNo_Sort <= 2 * i + 2).Sum(wt => wt.WeighingValue).ToString() : "0";
