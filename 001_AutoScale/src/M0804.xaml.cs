@@ -327,7 +327,7 @@ namespace AutoScale
                             // ChannelNo_Sort is at most 2i+2. Slot 0 counts channels up to 2, slot
                             // 1 up to 4, slot 3 up to 8. For example, set values 0.5 and 0.25 on
                             // channels 1 and 2 give 750 for slot 0.
-                            _workOrder.R2Text = (MicroScale.qScaleSchedulingModels.ElementAt(index).listFormulaModels.Where(cs => cs.ChannelNo_Sort <= 2 * i + 2).Sum(st => double.Parse((st.SetValue * 1000).ToString()))).ToString();
+                            _workOrder.R2Text = MicroScale.qScaleSchedulingModels.ElementAt(index).listFormulaModels == null ? "0" : (MicroScale.qScaleSchedulingModels.ElementAt(index).listFormulaModels.Where(cs => cs.ChannelNo_Sort <= 2 * i + 2).Sum(st => double.Parse((st.SetValue * 1000).ToString()))).ToString();
                             // The actual total applies the same channel limit to WeighingValue,
                             // but without the ×1000 scaling. It yields "0" when the formula list
                             // is null.
