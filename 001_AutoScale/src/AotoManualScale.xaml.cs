@@ -425,11 +425,18 @@ namespace AutoScale
                     {
                         // Slots are filled from the back of the queue: slot 0 shows the last
                         // queued order, slot 1 the one before it. When the queue is shorter than
-                        // the grid, the extra slots are skipped and keep whatever text they showed
-                        // before.
+                        // the grid, the extra slots are blanked.
                         int index = MicroScalePCMS.qScaleSchedulingModels.Count - 1 - i;
-                        if (index < 0) continue;
                         ucWorkingOrder ut = (ucWorkingOrder)this.QueueGrid.Children[i];
+                        if (index < 0)
+                        {
+                            ut.R0Text = string.Empty;
+                            ut.R1Text = string.Empty;
+                            ut.R2Text = string.Empty;
+                            ut.R3Text = string.Empty;
+                            ut.bindData();
+                            continue;
+                        }
                         ut.R0Text = MicroScalePCMS.qScaleSchedulingModels.ElementAt(index).WorkOrderNo;
                         ut.R1Text = MicroScalePCMS.qScaleSchedulingModels.ElementAt(index).CurrentBatch.ToString();
 
@@ -458,12 +465,10 @@ namespace AutoScale
                             // ChannelNo_Sort is at most 2i+2, so slot 0 sums channels up to 2,
                             // slot 1 up to 4. SetValue is scaled by 1000 (0.25 becomes 250) while
                             // WeighingValue is summed as is.
-                            ut.R2Text = MicroScalePCMS.qScaleSchedulingModels.ElementAt(index).listFormulaModels.
+                            ut.R2Text = MicroScalePCMS.qScaleSchedulingModels.ElementAt(index).listFormulaModels == null ? "0" : MicroScalePCMS.qScaleSchedulingModels.ElementAt(index).listFormulaModels.
                                 Where(cs => cs.ChannelNo_Sort <= 2 * i + 2).
                                 Sum(st => double.Parse((st.SetValue * 1000).ToString())).ToString();
-                            // Only the actual total is guarded against a null formula list; the
-                            // target total above is computed first and uses the list without that
-                            // check.
+                            // A null formula list shows "0" here, as in the target total above.
                             ut.R3Text = MicroScalePCMS.qScaleSchedulingModels.ElementAt(index).listFormulaModels != null
                                 ? MicroScalePCMS.qScaleSchedulingModels.ElementAt(index).listFormulaModels.
                                 Where(cs => cs.ChannelNo_Sort <= 2 * i + 2).
