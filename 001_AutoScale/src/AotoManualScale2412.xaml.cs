@@ -326,8 +326,8 @@ namespace AutoScale
                     for (int i = 0; i < QueueGrid.Children.Count; i++)
                     {
                         // The queue is shown in reverse, so the newest model is in cell 0. With 3
-                        // models, cells 0..2 show models 2..0. Cells whose j is negative are not
-                        // written and keep their earlier text.
+                        // models, cells 0..2 show models 2..0. Cells whose j is negative are
+                        // blanked.
                         int j = MicroScale_2412PCMS.qScaleSchedulingModels.Count - 1 - i;
                         if (j >= 0)
                         {
@@ -361,7 +361,7 @@ namespace AutoScale
                                 // so the values are cumulative. Cell 0 covers channels 1–2 and
                                 // cell 1 covers channels 1–4. SetValue is multiplied by 1000
                                 // before summing, for example 0.25 becomes 250.
-                                uco.R2Text = MicroScale_2412PCMS.qScaleSchedulingModels.ElementAt(j).listFormulaModels
+                                uco.R2Text = MicroScale_2412PCMS.qScaleSchedulingModels.ElementAt(j).listFormulaModels == null ? "0" : MicroScale_2412PCMS.qScaleSchedulingModels.ElementAt(j).listFormulaModels
                                     .Where(cs => cs.ChannelNo_Sort <= 2 * i + 2)
                                     .Sum(st => Double.Parse((st.SetValue * 1000).ToString())).ToString();
 
@@ -383,6 +383,15 @@ namespace AutoScale
                                 uco.R3Text = "0";
                             }
 
+                            uco.bindData();
+                        }
+                        else
+                        {
+                            ucWorkingOrder uco = (ucWorkingOrder)QueueGrid.Children[i];
+                            uco.R0Text = string.Empty;
+                            uco.R1Text = string.Empty;
+                            uco.R2Text = string.Empty;
+                            uco.R3Text = string.Empty;
                             uco.bindData();
                         }
                     }
