@@ -38,9 +38,9 @@ namespace AutoScale.Business.StationUI
             try
             {
                 // Only the first table of the returned set is used; a null set or one without
-                // tables leaves the work-command list as it was and the method returns on its
-                // Count alone.
+                // tables or rows leaves the work-command list empty and the method returns false.
                 DataSet ds = b_WorkOrder.GetWorkOrder();
+                listWorkCommandModels.Clear();
                 if (ds != null && ds.Tables.Count > 0)
                 {
                     List<FormulaModel> lisFormulaModel = chFormulaModel.ConvertToList(ds.Tables[0]);
@@ -585,6 +585,8 @@ namespace AutoScale.Business.StationUI
                 {
                     while (true)
                     {
+                        try
+                        {
                         // The first pass waits for the initial sleepTime, and from then on every
                         // pass waits 5 seconds before the next probe.
                         Thread.Sleep(sleepTime);
@@ -619,6 +621,13 @@ namespace AutoScale.Business.StationUI
                         }
                         //PLC不再连线时就改变状态
                         isPLCStateChange(false);
+                        }
+                        catch (Exception ex)
+                        {
+                            Log.GetIns().WriteErrorLog(ex, Log.LogType.ERROR);
+                            sleepTime = 5 * 1000;
+                            isPLCStateChange(false);
+                        }
                     }
                 };
                 Task taTestPLCState = new Task(acTestPLCState);
