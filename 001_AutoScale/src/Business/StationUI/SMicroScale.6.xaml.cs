@@ -35,6 +35,7 @@ namespace AutoScale.Business.StationUI
             try
             {
                 DataSet ds = b_WorkOrder.GetWorkOrder();
+                listWorkCommandModels.Clear();
                 if (ds != null && ds.Tables.Count > 0)
                 {
                     List<FormulaModel> listTotalFormulaModel = chFormulaModel.ConvertToList(ds.Tables[0]);
@@ -547,6 +548,8 @@ namespace AutoScale.Business.StationUI
                     // TestPLCState starts another one.
                     while (true)
                     {
+                        try
+                        {
                         // The first pass waits for whatever sleepTime was set to. Every later pass
                         // waits 5000 ms.
                         Thread.Sleep(sleepTime);
@@ -569,6 +572,13 @@ namespace AutoScale.Business.StationUI
                         //因為讀取是錯誤的，所以會停在Address錯誤，所以只要先判斷讀到就好，讀到表示連線是正常的
                         if (!isState)
                         {
+                            isPLCStateChange(false);
+                        }
+                        }
+                        catch (Exception ex)
+                        {
+                            Log.GetIns().WriteErrorLog(ex, Log.LogType.Schedule);
+                            sleepTime = 5000;
                             isPLCStateChange(false);
                         }
                     }
