@@ -505,6 +505,10 @@ namespace AutoScale.Business.StationUI
                 };
                 backgroundWorker.RunWorkerCompleted += (o, args) =>
                 {
+                    if (args.Error != null)
+                    {
+                        Log.GetIns().WriteErrorLog(args.Error, LogType.errByApplicationProgram);
+                    }
                 };
 
                 backgroundWorker.RunWorkerAsync();
