@@ -454,7 +454,7 @@ namespace AutoScale.Business.StationUI.OnLineManual
                     // Results are matched by material number. Every outside material with that
                     // number receives the weighed value, and materials without a match keep their
                     // previous value.
-                    foreach (var om in msScaleStart.listOutsideFormulaModels)
+                    foreach (var om in msScaleStart.listOutsideFormulaModels ?? new List<FormulaModel>())
                     {
                         if (fd.MaterialNO == om.MaterialNo)
                         {
