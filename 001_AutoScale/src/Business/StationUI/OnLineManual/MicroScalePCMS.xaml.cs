@@ -391,8 +391,8 @@ namespace AutoScale.Business.StationUI.OnLineManual
         /// <summary>
         /// Marks the reset as pending, writes 0 to every SystemReset point, then waits up to 3000
         /// ms (30 polls of 100 ms) for the write-complete handler to set isSystemReset back to
-        /// true. If no reply arrives in that window, the whole sequence is started again on a
-        /// BackgroundWorker. It keeps repeating until the PLC answers.
+        /// true. If no reply arrives in that window, the timeout is logged and the reset is not
+        /// repeated here; the operator can trigger it again.
         /// </summary>
         private void SystemReset()
         {
@@ -434,22 +434,13 @@ namespace AutoScale.Business.StationUI.OnLineManual
                     t.Wait();
                 }
 
-                // Still false means the PLC did not confirm within 3000 ms, so the reset is
-                // re-sent instead of proceeding.
+                // Still false means the PLC did not confirm within 3000 ms, so the timeout is
+                // logged instead of proceeding.
                 if (!isSystemReset)
                 {
-                    using (BackgroundWorker bw = new BackgroundWorker())
-                    {
-                        bw.DoWork += delegate
-                        {
-                            SystemReset();
-                        };
-                        bw.RunWorkerCompleted += delegate
-                        {
-
-                        };
-                        bw.RunWorkerAsync();
-                    }
+                    arrLog = new ArrayList();
+                    arrLog.Add("系统复位 写入超时");
+                    Log.GetIns().WriteReadmeLog(arrLog);
                 }
             }
             catch (Exception ex)
