@@ -453,9 +453,8 @@ namespace AutoScale.Business.StationUI
         /// Clears isSystemReset, writes "0" to every register in the "SystemReset" group, then
         /// polls for up to 3 seconds (30 polls of 100 ms) until
         /// FpSystemReset_WriteMixedDataComplete sets the flag back to true. If no completion
-        /// arrives in that window, the whole method runs again on a BackgroundWorker, so it keeps
-        /// retrying until the PLC answers. Each retry rebuilds the value array from the group, so
-        /// changes to the group's device list take effect on the next attempt.
+        /// arrives in that window, the timeout is logged and the reset is not repeated here; the
+        /// operator can trigger it again.
         /// </summary>
         void SystemReset()
         {
@@ -496,22 +495,13 @@ namespace AutoScale.Business.StationUI
                     task.Wait();
                 }
 
-                // The retry is asynchronous and unbounded: with the PLC unreachable, SystemReset
-                // keeps rescheduling itself every 3 seconds.
+                // No completion within 3 seconds: the timeout is logged and the reset is not
+                // repeated here; the operator can trigger it again.
                 if (isSystemReset == false)
                 {
-                    using (BackgroundWorker bw = new BackgroundWorker())
-                    {
-                        bw.DoWork += (send, args) =>
-                        {
-                            SystemReset();
-                        };
-                        bw.RunWorkerCompleted += (send, args) =>
-                        {
-
-                        };
-                        bw.RunWorkerAsync();
-                    }
+                    arrLog = new ArrayList();
+                    arrLog.Add("系统复位 写入超时");
+                    Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.系统信息);
                 }
                 else
                 {
