@@ -450,7 +450,7 @@ namespace AutoScale.Business.StationUI
             try
             {
                 // Cleared before the write so that only this attempt's completion can set it
-                // again; the wait loop below and the retry decision both read this flag.
+                // again; the wait loop below and the timeout check both read this flag.
                 isSystemReset = false;
 
                 //PC 对PLC讯号 让料斗全关闭
@@ -493,24 +493,13 @@ namespace AutoScale.Business.StationUI
                 sleepTask.Wait();
                 sleepTask.Dispose();
 
-                // If no write completion arrived within 3 seconds, the whole reset is sent again
-                // on a background worker. This repeats with no retry limit for as long as the
-                // controller does not answer.
+                // If no write completion arrived within 3 seconds, the timeout is logged and the
+                // reset is not repeated here; the operator can trigger it again.
                 if (!isSystemReset)
                 {
-                    RunWorkerCompletedEventHandler fpReadCompleted = null;
-                    using (BackgroundWorker bgWorkerRetry = new BackgroundWorker())
-                    {
-                        bgWorkerRetry.DoWork += new DoWorkEventHandler(
-                            delegate(object send, DoWorkEventArgs args)
-                            {
-                                SystemReset();
-                            });
-                        bgWorkerRetry.RunWorkerCompleted += fpReadCompleted;
-                        bgWorkerRetry.RunWorkerAsync();
-                    }
-
-
+                    arrLog = new ArrayList();
+                    arrLog.Add("系统复位 写入超时");
+                    global::Common.Log.GetIns().WriteReadmeLog(arrLog, global::Common.Log.LogType.DEBUG);
                 }
                 else
                 {
