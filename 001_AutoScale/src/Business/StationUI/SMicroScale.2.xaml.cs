@@ -434,7 +434,7 @@ namespace AutoScale.Business.StationUI
             try
             {
                 // The flag is cleared before the write. Only FpSystemReset_WriteMixedDataComplete
-                // sets it back to true, which ends the wait and the retries below.
+                // sets it back to true, which ends the wait below.
                 isSystemReset = false;
 
                 #region 系统复归
@@ -476,22 +476,13 @@ namespace AutoScale.Business.StationUI
 
                 #region 递归处理
 
-                // If no confirmation came within 3 s, the whole reset is sent again on a
-                // background thread. This repeats every 3 s for as long as the controller does not
-                // answer.
+                // If no confirmation came within 3 s, the timeout is logged and the reset is not
+                // repeated here; the operator can trigger it again.
                 if (!isSystemReset)
                 {
-                    using (BackgroundWorker worker = new BackgroundWorker())
-                    {
-                        worker.DoWork += (send, args) =>
-                        {
-                            SystemReset();
-                        };
-                        worker.RunWorkerCompleted += (send, args) =>
-                        {
-                        };
-                        worker.RunWorkerAsync();
-                    }
+                    arrLog = new ArrayList();
+                    arrLog.Add("系统复位 写入超时");
+                    Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.LogManual);
                 }
                 else
                 {
