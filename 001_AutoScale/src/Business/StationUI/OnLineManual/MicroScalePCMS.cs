@@ -492,6 +492,8 @@ namespace AutoScale.Business.StationUI.OnLineManual
                 {
                     while (true)
                     {
+                        try
+                        {
                         // The first pass sleeps for whatever sleepTime was set to beforehand; from
                         // then on it is fixed at 5000 ms, so a check happens about every 5 to 10
                         // seconds.
@@ -519,6 +521,13 @@ namespace AutoScale.Business.StationUI.OnLineManual
                         }
                         if (!isState)//没有收到回复
                         {
+                            isPLCStateChange(false);
+                        }
+                        }
+                        catch (Exception ex)
+                        {
+                            Log.GetIns().WriteErrorLog(ex);
+                            sleepTime = 5000;
                             isPLCStateChange(false);
                         }
                     }
