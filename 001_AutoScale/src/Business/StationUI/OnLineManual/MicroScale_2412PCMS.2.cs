@@ -189,6 +189,8 @@ namespace AutoScale.Business.StationUI.OnLineManual
                 {
                     while (true)
                     {
+                        try
+                        {
                         Thread.Sleep(sleepTime);
                         // Cleared before each loopback so only a reply to this probe can set it.
                         isState = false;
@@ -211,6 +213,13 @@ namespace AutoScale.Business.StationUI.OnLineManual
                         if (!isState)
                         {
                             isPLCStateChange(false);//告知UI狀態
+                        }
+                        }
+                        catch (Exception ex)
+                        {
+                            global::Common.Log.GetIns().WriteErrorLog(ex, global::Common.Log.LogType.Record);
+                            sleepTime = 5000;
+                            isPLCStateChange(false);
                         }
 
                     }
