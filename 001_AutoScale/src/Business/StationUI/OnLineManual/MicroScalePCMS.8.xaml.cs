@@ -404,7 +404,10 @@ namespace AutoScale.Business.StationUI.OnLineManual
                 };
                 bgWorkerAdd.RunWorkerCompleted += (send, args) =>
                 {
-
+                    if (args.Error != null)
+                    {
+                        Log.GetIns().WriteErrorLog(args.Error, Log.LogType.System);
+                    }
                 };
                 bgWorkerAdd.RunWorkerAsync();
             }
