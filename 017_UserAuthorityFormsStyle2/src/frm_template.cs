@@ -84,7 +84,7 @@ namespace UserAuthority.FormsStyle2
             // The name is concatenated into the filter expression, so a name holding a single
             // quote breaks the Select syntax.
             DataRow[] _dr = dt.Select("ControlName='" + _Name + "'");
-            if (_dr.Length > 0) ctl.Text = _dr[0]["ControlText"].ToString();
+            if (_dr.Length > 0 && ctl.GetType() != typeof(Label) && ctl.GetType() != typeof(Button)) ctl.Text = _dr[0]["ControlText"].ToString();
             foreach (object control in ctl.Controls)
             {
                 // Exact type match: subclasses of Label or Button skip the line-break conversion
@@ -131,7 +131,7 @@ namespace UserAuthority.FormsStyle2
                     }
                 }
                 // Recursion also covers children of Label, Button and DataGridView, and re-applies
-                // Text to the child itself.
+                // Text to the child itself unless it is exactly a Label or Button.
                 ChgLang((Control)control, dt);
             }
         }
@@ -147,9 +147,9 @@ namespace UserAuthority.FormsStyle2
                 {
                     case "ContextMenuStrip":
                         ContextMenuStrip ms = ((ContextMenuStrip)(ff[i].GetValue(this)));
-                        // The foreach casts every item to ToolStripMenuItem, so a separator or
-                        // other item type in the menu throws.
-                        foreach (ToolStripMenuItem item in ms.Items)
+                        // The foreach takes every item as a ToolStripItem, the common base of
+                        // menu items and separators.
+                        foreach (ToolStripItem item in ms.Items)
                         {
                             DataRow[] _dr = dt.Select("ControlName='" + item.Name + "'");
                             if (_dr.Length > 0)
