@@ -99,7 +99,7 @@ namespace DogUpgradeTool
             controlName = ctl.Name;
             // The first matching row wins when the mapping lists a control twice.
             DataRow[] dr = dt.Select("ControlName='" + controlName + "'");
-            if (dr.Length > 0)
+            if (dr.Length > 0 && ctl.GetType() != typeof(Label) && ctl.GetType() != typeof(Button))
                 ctl.Text = dr[0]["ControlText"].ToString();
 
             foreach (Control sctl in ctl.Controls)
@@ -163,7 +163,7 @@ namespace DogUpgradeTool
                 {
                     case @"ContextMenuStrip":
                         ContextMenuStrip TMenu = (ContextMenuStrip)(finfo[i].GetValue(this));
-                        foreach (ToolStripMenuItem sctl in TMenu.Items)
+                        foreach (ToolStripItem sctl in TMenu.Items)
                         {
                             DataRow[] dr = dt.Select("ControlName='" + sctl.Name + "'");
                             if (dr.Length > 0)
