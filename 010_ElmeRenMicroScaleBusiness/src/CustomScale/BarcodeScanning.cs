@@ -254,8 +254,8 @@ namespace ElmeRen.MicroScale.Business.CustomScale
             }
             catch (Exception exp)
             {
-                // Failure is only logged; the caller still reports the scan as successful.
                 Log.GetIns().WriteErrorLog(exp, Log.LogType.Barcode);
+                throw;
             }
         }
 
