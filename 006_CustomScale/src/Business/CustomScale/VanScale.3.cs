@@ -514,7 +514,6 @@ namespace CustomScale.Business.CustomScale
                         ISubGroupPCControlReset.ResetDeviceGroupValue();
                         ISubGroupPCControlReset.DeviceGroup.ListItems.ForEach(v => v.Value = "0");
                         ISubGroupPCControlReset.AsyncWrite(ISubGroupPCControlReset.DeviceGroup.ListItems.ToArray(), ISubGroupPCControlReset.DeviceGroup.TransactionID);
-                        isPCControlReset = false;
 
                         #endregion
 
