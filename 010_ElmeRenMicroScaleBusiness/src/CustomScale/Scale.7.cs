@@ -639,7 +639,7 @@ namespace ElmeRen.MicroScale.Business.CustomScale
                                     // floor downward (-1.255 becomes -126). A scaled value outside
                                     // the int range makes int.Parse throw, and the whole batch is
                                     // then only logged.
-                                    WriteData.Add(device.IO_Address, Function.GetIns().Convert10To16(int.Parse(Math.Floor(dicValue[handle] * Math.Pow(10, device.DecimalDigit)).ToString()), device.Byte * 4));
+                                    WriteData.Add(device.IO_Address, Function.GetIns().Convert10To16(int.Parse(Math.Floor((decimal)dicValue[handle] * (decimal)Math.Pow(10, device.DecimalDigit)).ToString()), device.Byte * 4));
                                     break;
                                 }
                             }
@@ -662,7 +662,7 @@ namespace ElmeRen.MicroScale.Business.CustomScale
                             {
                                 if (handle == device.ClientHandle)
                                 {
-                                    WriteData.Add(device.IO_Address, Function.GetIns().Convert10To16(int.Parse(Math.Floor(dicValue[handle] * Math.Pow(10, device.DecimalDigit)).ToString()), device.Byte * 4));
+                                    WriteData.Add(device.IO_Address, Function.GetIns().Convert10To16(int.Parse(Math.Floor((decimal)dicValue[handle] * (decimal)Math.Pow(10, device.DecimalDigit)).ToString()), device.Byte * 4));
                                     break;
                                 }
                             }
@@ -685,7 +685,7 @@ namespace ElmeRen.MicroScale.Business.CustomScale
                             {
                                 if (handle == device.ClientHandle)
                                 {
-                                    WriteData.Add(device.IO_Address, Function.GetIns().Convert10To16(int.Parse(Math.Floor(dicValue[handle] * Math.Pow(10, device.DecimalDigit)).ToString()), device.Byte * 4));
+                                    WriteData.Add(device.IO_Address, Function.GetIns().Convert10To16(int.Parse(Math.Floor((decimal)dicValue[handle] * (decimal)Math.Pow(10, device.DecimalDigit)).ToString()), device.Byte * 4));
                                     break;
                                 }
                             }
@@ -708,7 +708,7 @@ namespace ElmeRen.MicroScale.Business.CustomScale
                             {
                                 if (handle == device.ClientHandle)
                                 {
-                                    WriteData.Add(device.IO_Address, Function.GetIns().Convert10To16(int.Parse(Math.Floor(dicValue[handle] * Math.Pow(10, device.DecimalDigit)).ToString()), device.Byte * 4));
+                                    WriteData.Add(device.IO_Address, Function.GetIns().Convert10To16(int.Parse(Math.Floor((decimal)dicValue[handle] * (decimal)Math.Pow(10, device.DecimalDigit)).ToString()), device.Byte * 4));
                                     break;
                                 }
                             }
