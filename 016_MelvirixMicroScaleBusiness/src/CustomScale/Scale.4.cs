@@ -376,7 +376,7 @@ namespace Melvirix.MicroScale.Business.CustomScale {
                                     // also gives 125. The floored text must parse as Int16, so a
                                     // scaled result above 32767 or below -32768 throws, is caught
                                     // by the outer handler, and nothing in this group is written.
-                                    itemItem.Value = Int16.Parse(Math.Floor(dicValue[ClientHandle] * (Math.Pow(10, itemItem.DecimalDigit))).ToString());
+                                    itemItem.Value = Int16.Parse(Math.Floor((decimal)dicValue[ClientHandle] * (decimal)(Math.Pow(10, itemItem.DecimalDigit))).ToString());
                                     break;
                                 }
                             }
@@ -397,7 +397,7 @@ namespace Melvirix.MicroScale.Business.CustomScale {
                             foreach (var itemTemp in ISubGroupVibrationClose.DeviceGroup.ListItems) {
                                 var itemItem = itemTemp;
                                 if (ClientHandle == itemItem.ClientHandle) {
-                                    itemItem.Value = Int16.Parse(Math.Floor(dicValue[ClientHandle] * (Math.Pow(10, itemItem.DecimalDigit))).ToString());
+                                    itemItem.Value = Int16.Parse(Math.Floor((decimal)dicValue[ClientHandle] * (decimal)(Math.Pow(10, itemItem.DecimalDigit))).ToString());
                                     break;
                                 }
                             }
@@ -418,7 +418,7 @@ namespace Melvirix.MicroScale.Business.CustomScale {
                             foreach (var itemTemp in ISubGroupMeasuringTimeout.DeviceGroup.ListItems) {
                                 var itemItem = itemTemp;
                                 if (ClientHandle == itemItem.ClientHandle) {
-                                    itemItem.Value = Int16.Parse(Math.Floor(dicValue[ClientHandle] * (Math.Pow(10, itemItem.DecimalDigit))).ToString());
+                                    itemItem.Value = Int16.Parse(Math.Floor((decimal)dicValue[ClientHandle] * (decimal)(Math.Pow(10, itemItem.DecimalDigit))).ToString());
                                     break;
                                 }
                             }
@@ -444,10 +444,10 @@ namespace Melvirix.MicroScale.Business.CustomScale {
                                     // when Byte is 2. For any other Byte the item keeps its
                                     // previous Value but is still sent in the write below.
                                     if (itemItem.Byte == 1) {
-                                        itemItem.Value = Int16.Parse(Math.Floor(dicValue[ClientHandle] * (Math.Pow(10, itemItem.DecimalDigit))).ToString());
+                                        itemItem.Value = Int16.Parse(Math.Floor((decimal)dicValue[ClientHandle] * (decimal)(Math.Pow(10, itemItem.DecimalDigit))).ToString());
                                     }
                                     else if (itemItem.Byte == 2) {
-                                        itemItem.Value = Int32.Parse(Math.Floor(dicValue[ClientHandle] * (Math.Pow(10, itemItem.DecimalDigit))).ToString());
+                                        itemItem.Value = Int32.Parse(Math.Floor((decimal)dicValue[ClientHandle] * (decimal)(Math.Pow(10, itemItem.DecimalDigit))).ToString());
                                     }
                                     break;
                                 }
