@@ -130,6 +130,7 @@ namespace CustomScale
                             bool boolUpdateFormula = UpdateFormulaDetail(CurrentWorkOrder.WorkOrderNo);
                             if (boolUpdateFormula)
                             {
+                                CurrentWorkOrder.isUpdateFormula = false;
                                 UpdateEndQueue(queueWorkBatch, false);
                                 CurrentMeasuringFlag = NextMeasuringEnum.DifferentFormulaIntoBarrel;
                             }
