@@ -404,6 +404,7 @@ namespace CustomScale.Business.SystemConfig
             catch (Exception ex)
             {
                 Log.GetIns().WriteErrorLog(ex, Log.LogType.UserInterface);
+                MessageBox.Show(ex.Message, this.Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
 
