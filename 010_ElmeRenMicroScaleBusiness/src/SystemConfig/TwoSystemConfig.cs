@@ -363,6 +363,7 @@ namespace ElmeRen.MicroScale.Business.SystemConfig
             catch (Exception ex)
             {
                 Log.GetIns().WriteErrorLog(ex, Log.LogType.UserInterface);
+                MessageBox.Show(ex.Message, this.Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
 
