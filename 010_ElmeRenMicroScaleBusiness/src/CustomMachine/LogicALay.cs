@@ -268,6 +268,7 @@ namespace ElmeRen.MicroScale.Business.CustomMachine
                             bool isIntoBarrel = UpdateFormulaDetail(CurrentWorkOrder.WorkOrderNo);
                             if (isIntoBarrel)
                             {
+                                CurrentWorkOrder.isUpdateFormula = false;
                                 // 更新工单
                                 CurrentInBarrelFlag = NextInBarrelEnum.IntoBarrel;
                                 CurrentMeasuringFlag = NextMeasuringEnum.DifferentFormulaIntoBarrel;
