@@ -275,6 +275,7 @@ namespace Melvirix.MicroScale.Business.CustomMachine
                             bool updateFormula = this.UpdateFormulaDetail(this.CurrentWorkOrder.WorkOrderNo);
                             if (updateFormula) //1.先更新配方，在确定是否有超投
                             {
+                                this.CurrentWorkOrder.isUpdateFormula = false;
                                 this.CurrentInBarrelFlag = NextInBarrelEnum.IntoBarrel;
                                 this.CurrentMeasuringFlag = NextMeasuringEnum.DifferentFormulaIntoBarrel;
                             }
