@@ -3619,14 +3619,13 @@ namespace AutoScale.Business.PropertyUI
                     // only once. If a matching entry is already in its list, nothing is added and
                     // no database row is written, so later rises of the same alarm against the
                     // same entry are not recorded. Every line-wide alarm uses queue position 0,
-                    // channel "" and type 0, so they all share one pair. Once any of them is
-                    // listed for that entry, the other line-wide alarms are not written to the
-                    // database for it.
+                    // channel "" and type 0, so they all share one pair; they are therefore never
+                    // listed, and each of them is written to the database.
                     var alarm = MicroScale_2412PCMS.qScaleSchedulingModels.ElementAt(indexScale).listAlarmInformationModels.Where(w => w.ChannelNo == strChannelNo && w.AlarmType == AlarmType).FirstOrDefault();
                     if (alarm == null)
                     {
                         //通道为一时，出现检重超差，不进行计数递增
-                        if (AlarmType == 3 && strChannelNo == "NO.01")
+                        if ((AlarmType == 3 && strChannelNo == "NO.01") || AlarmType == 0)
                         {
                             //不进行任何操作
                         }
