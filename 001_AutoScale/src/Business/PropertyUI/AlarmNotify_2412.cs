@@ -118,10 +118,9 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        // Clearing any one alarm empties the whole accumulated channel text, not
-                        // just this alarm's part. Important alarms are kept because they live in
-                        // ImportantAlarm.
-                        SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage = "";
+                        // Clearing removes only this alarm's part of the accumulated channel text.
+                        // Important alarms are kept because they live in ImportantAlarm.
+                        SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage = SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage.Replace(System.Windows.Application.Current.FindResource("A001").ToString(), "");
                         SystemClass.RealTimeValue_2412.RealTimeWeighing.Alarm_NO_1 = false;
                     }
                     // The field is stored only after the side effects. If FindResource throws, the
@@ -160,7 +159,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage = SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage.Replace(System.Windows.Application.Current.FindResource("A002").ToString(), "");
                         SystemClass.RealTimeValue_2412.RealTimeWeighing.Alarm_NO_1 = false;
                     }
                     _MeteringTimeout_NO_2 = value;
@@ -192,7 +191,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage = SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage.Replace(System.Windows.Application.Current.FindResource("A003").ToString(), "");
                         SystemClass.RealTimeValue_2412.RealTimeWeighing.Alarm_NO_2 = false;
 
                     }
@@ -226,7 +225,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage = SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage.Replace(System.Windows.Application.Current.FindResource("A004").ToString(), "");
                         SystemClass.RealTimeValue_2412.RealTimeWeighing.Alarm_NO_2 = false;
                     }
 
@@ -260,7 +259,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage = SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage.Replace(System.Windows.Application.Current.FindResource("A005").ToString(), "");
                         SystemClass.RealTimeValue_2412.RealTimeWeighing.Alarm_NO_3 = false;
                     }
                     _MeteringTimeout_NO_5 = value;
@@ -293,7 +292,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage = SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage.Replace(System.Windows.Application.Current.FindResource("A006").ToString(), "");
                         SystemClass.RealTimeValue_2412.RealTimeWeighing.Alarm_NO_3 = false;
                     }
                     _MeteringTimeout_NO_6 = value;
@@ -326,7 +325,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage = SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage.Replace(System.Windows.Application.Current.FindResource("A007").ToString(), "");
                         SystemClass.RealTimeValue_2412.RealTimeWeighing.Alarm_NO_4 = false;
                     }
                     _MeteringTimeout_NO_7 = value;
@@ -359,7 +358,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage = SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage.Replace(System.Windows.Application.Current.FindResource("A008").ToString(), "");
                         SystemClass.RealTimeValue_2412.RealTimeWeighing.Alarm_NO_4 = false;
                     }
                     _MeteringTimeout_NO_8 = value;
@@ -392,7 +391,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage = SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage.Replace(System.Windows.Application.Current.FindResource("A009").ToString(), "");
                         SystemClass.RealTimeValue_2412.RealTimeWeighing.Alarm_NO_5 = false;
                     }
                     _MeteringTimeout_NO_9 = value;
@@ -425,7 +424,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage = SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage.Replace(System.Windows.Application.Current.FindResource("A010").ToString(), "");
                         SystemClass.RealTimeValue_2412.RealTimeWeighing.Alarm_NO_5 = false;
                     }
                     _MeteringTimeout_NO_10 = value;
@@ -458,7 +457,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage = SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage.Replace(System.Windows.Application.Current.FindResource("A011").ToString(), "");
                         SystemClass.RealTimeValue_2412.RealTimeWeighing.Alarm_NO_6 = false;
                     }
                     _MeteringTimeout_NO_11 = value;
@@ -491,7 +490,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage = SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage.Replace(System.Windows.Application.Current.FindResource("A012").ToString(), "");
                         SystemClass.RealTimeValue_2412.RealTimeWeighing.Alarm_NO_6 = false;
                     }
                     _MeteringTimeout_NO_12 = value;
@@ -524,7 +523,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage = SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage.Replace(System.Windows.Application.Current.FindResource("A013").ToString(), "");
                         SystemClass.RealTimeValue_2412.RealTimeWeighing.Alarm_NO_7 = false;
                     }
                     _MeteringTimeout_NO_13 = value;
@@ -557,7 +556,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage = SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage.Replace(System.Windows.Application.Current.FindResource("A014").ToString(), "");
                         SystemClass.RealTimeValue_2412.RealTimeWeighing.Alarm_NO_7 = false;
                     }
                     _MeteringTimeout_NO_14 = value;
@@ -589,7 +588,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage = SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage.Replace(System.Windows.Application.Current.FindResource("A015").ToString(), "");
                         SystemClass.RealTimeValue_2412.RealTimeWeighing.Alarm_NO_8 = false;
                     }
                     _MeteringTimeout_NO_15 = value;
@@ -622,7 +621,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage = SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage.Replace(System.Windows.Application.Current.FindResource("A016").ToString(), "");
                         SystemClass.RealTimeValue_2412.RealTimeWeighing.Alarm_NO_8 = false;
                     }
                     _MeteringTimeout_NO_16 = value;
@@ -655,7 +654,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage = SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage.Replace(System.Windows.Application.Current.FindResource("A017").ToString(), "");
                         SystemClass.RealTimeValue_2412.RealTimeWeighing.Alarm_NO_9 = false;
                     }
                     _MeteringTimeout_NO_17 = value;
@@ -688,7 +687,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage = SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage.Replace(System.Windows.Application.Current.FindResource("A018").ToString(), "");
                         SystemClass.RealTimeValue_2412.RealTimeWeighing.Alarm_NO_9 = false;
                     }
                     _MeteringTimeout_NO_18 = value;
@@ -721,7 +720,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage = SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage.Replace(System.Windows.Application.Current.FindResource("A019").ToString(), "");
                         SystemClass.RealTimeValue_2412.RealTimeWeighing.Alarm_NO_10 = false;
                     }
                     _MeteringTimeout_NO_19 = value;
@@ -754,7 +753,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage = SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage.Replace(System.Windows.Application.Current.FindResource("A020").ToString(), "");
                         SystemClass.RealTimeValue_2412.RealTimeWeighing.Alarm_NO_10 = false;
                     }
                     _MeteringTimeout_NO_20 = value;
@@ -790,7 +789,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage = SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage.Replace(bwb.GetLanguageTextByWordCode("AA021"), "");
                         SystemClass.RealTimeValue_2412.RealTimeWeighing.Alarm_NO_11 = false;
                     }
                     _MeteringTimeout_NO_21 = value;
@@ -823,7 +822,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage = SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage.Replace(bwb.GetLanguageTextByWordCode("AA022"), "");
                         SystemClass.RealTimeValue_2412.RealTimeWeighing.Alarm_NO_11 = false;
                     }
                     _MeteringTimeout_NO_22 = value;
@@ -855,7 +854,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage = SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage.Replace(bwb.GetLanguageTextByWordCode("AA023"), "");
                         SystemClass.RealTimeValue_2412.RealTimeWeighing.Alarm_NO_12 = false;
                     }
                     _MeteringTimeout_NO_23 = value;
@@ -887,7 +886,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage = SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage.Replace(bwb.GetLanguageTextByWordCode("AA024"), "");
                         SystemClass.RealTimeValue_2412.RealTimeWeighing.Alarm_NO_12 = false;
                     }
                     _MeteringTimeout_NO_24 = value;
@@ -933,7 +932,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage = SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage.Replace(System.Windows.Application.Current.FindResource("A021").ToString(), "");
                     }
                     // Written after the branch, so the channel 1 flag mirrors this value in both
                     // directions.
@@ -967,7 +966,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage = SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage.Replace(System.Windows.Application.Current.FindResource("A022").ToString(), "");
                         SystemClass.RealTimeValue_2412.RealTimeWeighing.Alarm_NO_1 = false;
                     }
                     _MeteringOverproof_NO_2 = value;
@@ -1000,7 +999,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage = SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage.Replace(System.Windows.Application.Current.FindResource("A023").ToString(), "");
                         SystemClass.RealTimeValue_2412.RealTimeWeighing.Alarm_NO_2 = false;
                     }
                     _MeteringOverproof_NO_3 = value;
@@ -1033,7 +1032,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage = SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage.Replace(System.Windows.Application.Current.FindResource("A024").ToString(), "");
                         SystemClass.RealTimeValue_2412.RealTimeWeighing.Alarm_NO_2 = false;
                     }
                     _MeteringOverproof_NO_4 = value;
@@ -1066,7 +1065,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage = SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage.Replace(System.Windows.Application.Current.FindResource("A025").ToString(), "");
                         SystemClass.RealTimeValue_2412.RealTimeWeighing.Alarm_NO_3 = false;
                     }
                     _MeteringOverproof_NO_5 = value;
@@ -1099,7 +1098,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage = SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage.Replace(System.Windows.Application.Current.FindResource("A026").ToString(), "");
                         SystemClass.RealTimeValue_2412.RealTimeWeighing.Alarm_NO_3 = false;
                     }
                     _MeteringOverproof_NO_6 = value;
@@ -1132,7 +1131,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage = SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage.Replace(System.Windows.Application.Current.FindResource("A027").ToString(), "");
                         SystemClass.RealTimeValue_2412.RealTimeWeighing.Alarm_NO_4 = false;
                     }
                     _MeteringOverproof_NO_7 = value;
@@ -1165,7 +1164,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage = SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage.Replace(System.Windows.Application.Current.FindResource("A028").ToString(), "");
                         SystemClass.RealTimeValue_2412.RealTimeWeighing.Alarm_NO_4 = false;
                     }
 
@@ -1198,7 +1197,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage = SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage.Replace(System.Windows.Application.Current.FindResource("A029").ToString(), "");
                         SystemClass.RealTimeValue_2412.RealTimeWeighing.Alarm_NO_5 = false;
                     }
                     _MeteringOverproof_NO_9 = value;
@@ -1231,7 +1230,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage = SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage.Replace(System.Windows.Application.Current.FindResource("A030").ToString(), "");
                         SystemClass.RealTimeValue_2412.RealTimeWeighing.Alarm_NO_5 = false;
                     }
                     _MeteringOverproof_NO_10 = value;
@@ -1264,7 +1263,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage = SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage.Replace(System.Windows.Application.Current.FindResource("A031").ToString(), "");
                         SystemClass.RealTimeValue_2412.RealTimeWeighing.Alarm_NO_6 = false;
                     }
                     _MeteringOverproof_NO_11 = value;
@@ -1297,7 +1296,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage = SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage.Replace(System.Windows.Application.Current.FindResource("A032").ToString(), "");
                         SystemClass.RealTimeValue_2412.RealTimeWeighing.Alarm_NO_6 = false;
                     }
                     _MeteringOverproof_NO_12 = value;
@@ -1330,7 +1329,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage = SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage.Replace(System.Windows.Application.Current.FindResource("A033").ToString(), "");
                         SystemClass.RealTimeValue_2412.RealTimeWeighing.Alarm_NO_7 = false;
                     }
                     _MeteringOverproof_NO_13 = value;
@@ -1364,7 +1363,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage = SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage.Replace(System.Windows.Application.Current.FindResource("A034").ToString(), "");
                         SystemClass.RealTimeValue_2412.RealTimeWeighing.Alarm_NO_7 = false;
                     }
                     _MeteringOverproof_NO_14 = value;
@@ -1396,7 +1395,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage = SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage.Replace(System.Windows.Application.Current.FindResource("A035").ToString(), "");
                         SystemClass.RealTimeValue_2412.RealTimeWeighing.Alarm_NO_8 = false;
                     }
                     _MeteringOverproof_NO_15 = value;
@@ -1429,7 +1428,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage = SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage.Replace(System.Windows.Application.Current.FindResource("A036").ToString(), "");
                         SystemClass.RealTimeValue_2412.RealTimeWeighing.Alarm_NO_8 = false;
                     }
                     _MeteringOverproof_NO_16 = value;
@@ -1461,7 +1460,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage = SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage.Replace(System.Windows.Application.Current.FindResource("A037").ToString(), "");
                         SystemClass.RealTimeValue_2412.RealTimeWeighing.Alarm_NO_9 = false;
                     }
                     _MeteringOverproof_NO_17 = value;
@@ -1494,7 +1493,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage = SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage.Replace(System.Windows.Application.Current.FindResource("A038").ToString(), "");
                         SystemClass.RealTimeValue_2412.RealTimeWeighing.Alarm_NO_9 = false;
                     }
                     _MeteringOverproof_NO_18 = value;
@@ -1526,7 +1525,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage = SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage.Replace(System.Windows.Application.Current.FindResource("A039").ToString(), "");
                         SystemClass.RealTimeValue_2412.RealTimeWeighing.Alarm_NO_10 = false;
                     }
                     _MeteringOverproof_NO_19 = value;
@@ -1558,7 +1557,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage = SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage.Replace(System.Windows.Application.Current.FindResource("A040").ToString(), "");
                         SystemClass.RealTimeValue_2412.RealTimeWeighing.Alarm_NO_10 = false;
                     }
                     _MeteringOverproof_NO_20 = value;
@@ -1589,7 +1588,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage = SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage.Replace(bwb.GetLanguageTextByWordCode("AB021"), "");
                         SystemClass.RealTimeValue_2412.RealTimeWeighing.Alarm_NO_11 = false;
                     }
                     _MeteringOverproof_NO_21 = value;
@@ -1620,7 +1619,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage = SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage.Replace(bwb.GetLanguageTextByWordCode("AB022"), "");
                         SystemClass.RealTimeValue_2412.RealTimeWeighing.Alarm_NO_11 = false;
                     }
                     _MeteringOverproof_NO_22 = value;
@@ -1651,7 +1650,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage = SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage.Replace(bwb.GetLanguageTextByWordCode("AB023"), "");
                         SystemClass.RealTimeValue_2412.RealTimeWeighing.Alarm_NO_12 = false;
                     }
                     _MeteringOverproof_NO_23 = value;
@@ -1682,7 +1681,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage = SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage.Replace(bwb.GetLanguageTextByWordCode("AB024"), "");
                         SystemClass.RealTimeValue_2412.RealTimeWeighing.Alarm_NO_12 = false;
                     }
 
@@ -1724,7 +1723,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage = SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage.Replace(System.Windows.Application.Current.FindResource("A071").ToString(), "");
                     }
                     // The channel 1 flag follows this value in both directions, so clearing a
                     // failure barrel also clears an Alarm_NO_1 set by another alarm.
@@ -1765,7 +1764,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage = SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage.Replace(System.Windows.Application.Current.FindResource("A041").ToString(), "");
                     }
                     SystemClass.RealTimeValue_2412.RealTimeWeighing.Alarm_NO_1 = value;
                     _WeightCheckingOverproof_NO_1 = value;
@@ -1795,7 +1794,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage = SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage.Replace(System.Windows.Application.Current.FindResource("A042").ToString(), "");
                     }
                     SystemClass.RealTimeValue_2412.RealTimeWeighing.Alarm_NO_2 = value;
                     _WeightCheckingOverproof_NO_2 = value;
@@ -1825,7 +1824,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage = SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage.Replace(System.Windows.Application.Current.FindResource("A043").ToString(), "");
                     }
                     SystemClass.RealTimeValue_2412.RealTimeWeighing.Alarm_NO_3 = value;
                     _WeightCheckingOverproof_NO_3 = value;
@@ -1855,7 +1854,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage = SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage.Replace(System.Windows.Application.Current.FindResource("A044").ToString(), "");
                     }
                     SystemClass.RealTimeValue_2412.RealTimeWeighing.Alarm_NO_4 = value;
                     _WeightCheckingOverproof_NO_4 = value;
@@ -1885,7 +1884,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage = SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage.Replace(System.Windows.Application.Current.FindResource("A045").ToString(), "");
                     }
                     SystemClass.RealTimeValue_2412.RealTimeWeighing.Alarm_NO_5 = value;
                     _WeightCheckingOverproof_NO_5 = value;
@@ -1915,7 +1914,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage = SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage.Replace(System.Windows.Application.Current.FindResource("A046").ToString(), "");
                     }
                     SystemClass.RealTimeValue_2412.RealTimeWeighing.Alarm_NO_6 = value;
                     _WeightCheckingOverproof_NO_6 = value;
@@ -1945,7 +1944,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage = SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage.Replace(System.Windows.Application.Current.FindResource("A047").ToString(), "");
                     }
                     SystemClass.RealTimeValue_2412.RealTimeWeighing.Alarm_NO_7 = value;
                     _WeightCheckingOverproof_NO_7 = value;
@@ -1975,7 +1974,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage = SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage.Replace(System.Windows.Application.Current.FindResource("A048").ToString(), "");
                     }
                     SystemClass.RealTimeValue_2412.RealTimeWeighing.Alarm_NO_8 = value;
                     _WeightCheckingOverproof_NO_8 = value;
@@ -2005,7 +2004,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage = SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage.Replace(System.Windows.Application.Current.FindResource("A049").ToString(), "");
                     }
                     SystemClass.RealTimeValue_2412.RealTimeWeighing.Alarm_NO_9 = value;
                     _WeightCheckingOverproof_NO_9 = value;
@@ -2035,7 +2034,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage = SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage.Replace(System.Windows.Application.Current.FindResource("A050").ToString(), "");
                     }
                     SystemClass.RealTimeValue_2412.RealTimeWeighing.Alarm_NO_10 = value;
                     _WeightCheckingOverproof_NO_10 = value;
@@ -2065,7 +2064,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage = SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage.Replace(bwb.GetLanguageTextByWordCode("AD011"), "");
                     }
                     SystemClass.RealTimeValue_2412.RealTimeWeighing.Alarm_NO_11 = value;
                     _WeightCheckingOverproof_NO_11 = value;
@@ -2095,7 +2094,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage = SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage.Replace(bwb.GetLanguageTextByWordCode("AD012"), "");
                     }
                     SystemClass.RealTimeValue_2412.RealTimeWeighing.Alarm_NO_12 = value;
                     _WeightCheckingOverproof_NO_12 = value;
@@ -2131,7 +2130,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage = SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage.Replace(System.Windows.Application.Current.FindResource("A051").ToString(), "");
                     }
                     SystemClass.RealTimeValue_2412.RealTimeWeighing.Alarm_NO_1 = value;
                     _MotorOverload_NO_1 = value;
@@ -2161,7 +2160,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage = SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage.Replace(System.Windows.Application.Current.FindResource("A052").ToString(), "");
                     }
                     SystemClass.RealTimeValue_2412.RealTimeWeighing.Alarm_NO_2 = value;
                     _MotorOverload_NO_2 = value;
@@ -2191,7 +2190,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage = SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage.Replace(System.Windows.Application.Current.FindResource("A053").ToString(), "");
                     }
                     SystemClass.RealTimeValue_2412.RealTimeWeighing.Alarm_NO_3 = value;
                     _MotorOverload_NO_3 = value;
@@ -2221,7 +2220,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage = SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage.Replace(System.Windows.Application.Current.FindResource("A054").ToString(), "");
                     }
                     SystemClass.RealTimeValue_2412.RealTimeWeighing.Alarm_NO_4 = value;
                     _MotorOverload_NO_4 = value;
@@ -2251,7 +2250,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage = SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage.Replace(System.Windows.Application.Current.FindResource("A055").ToString(), "");
                     }
                     SystemClass.RealTimeValue_2412.RealTimeWeighing.Alarm_NO_5 = value;
                     _MotorOverload_NO_5 = value;
@@ -2281,7 +2280,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage = SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage.Replace(System.Windows.Application.Current.FindResource("A056").ToString(), "");
                     }
                     SystemClass.RealTimeValue_2412.RealTimeWeighing.Alarm_NO_6 = value;
                     _MotorOverload_NO_6 = value;
@@ -2311,7 +2310,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage = SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage.Replace(System.Windows.Application.Current.FindResource("A057").ToString(), "");
                     }
                     SystemClass.RealTimeValue_2412.RealTimeWeighing.Alarm_NO_7 = value;
                     _MotorOverload_NO_7 = value;
@@ -2341,7 +2340,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage = SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage.Replace(System.Windows.Application.Current.FindResource("A058").ToString(), "");
                     }
                     SystemClass.RealTimeValue_2412.RealTimeWeighing.Alarm_NO_8 = value;
                     _MotorOverload_NO_8 = value;
@@ -2371,7 +2370,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage = SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage.Replace(System.Windows.Application.Current.FindResource("A059").ToString(), "");
                     }
                     SystemClass.RealTimeValue_2412.RealTimeWeighing.Alarm_NO_9 = value;
                     _MotorOverload_NO_9 = value;
@@ -2401,7 +2400,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage = SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage.Replace(System.Windows.Application.Current.FindResource("A060").ToString(), "");
                     }
                     SystemClass.RealTimeValue_2412.RealTimeWeighing.Alarm_NO_10 = value;
                     _MotorOverload_NO_10 = value;
@@ -2431,7 +2430,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage = SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage.Replace(bwb.GetLanguageTextByWordCode("AC011"), "");
                     }
                     SystemClass.RealTimeValue_2412.RealTimeWeighing.Alarm_NO_11 = value;
                     _MotorOverload_NO_11 = value;
@@ -2461,7 +2460,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage = "";
+                        SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage = SystemClass.RealTimeValue_2412.MachineAlarm.ErrorMassage.Replace(bwb.GetLanguageTextByWordCode("AC012"), "");
                     }
                     SystemClass.RealTimeValue_2412.RealTimeWeighing.Alarm_NO_12 = value;
                     _MotorOverload_NO_12 = value;
@@ -3949,10 +3948,10 @@ namespace AutoScale.Business.PropertyUI
                     AlarmInformationModel = MicroScale_2412.qScaleSchedulingModels.ElementAt(indexScale).listAlarmInformationModels.Where(w => w.ChannelNo == strChannelNo && w.AlarmType == AlarmType).FirstOrDefault();
                     if (AlarmInformationModel == null)
                     {
-                        // Type 3 on "NO.01" is never added to the list. Because of that, the
-                        // lookup above never finds it, and every rising edge of that pair writes a
-                        // new alarm record.
-                        if (!(AlarmType == 3 && strChannelNo == "NO.01"))
+                        // Type 3 on "NO.01" and the line-wide type 0 alarms are never added to the
+                        // list. Because of that, the lookup above never finds them, and every rising
+                        // edge of those writes a new alarm record.
+                        if (!(AlarmType == 3 && strChannelNo == "NO.01") && AlarmType != 0)
                         {
                             MicroScale_2412.qScaleSchedulingModels.ElementAt(indexScale).listAlarmInformationModels.Add(new AlarmInformationModel { AlarmType = AlarmType, ChannelNo = strChannelNo, ChannelNo_Sort = ChannelNoSort });
                         }
