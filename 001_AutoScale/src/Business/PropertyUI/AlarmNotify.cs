@@ -3379,14 +3379,13 @@ namespace AutoScale.Business.PropertyUI
                     var list = MicroScale.qScaleSchedulingModels.ElementAt(indexScale).listAlarmInformationModels;
                     // The lookup matches on channel text plus alarm type, not on the alarm code,
                     // so each (ChannelNo, AlarmType) pair is recorded once for as long as it stays
-                    // in this model's list. Every line-wide alarm passes type 0 and channel "".
-                    // Once the first of them, say A072, is in model 0's list, later ones such as
-                    // A075 find that entry and write no record.
+                    // in this model's list. Every line-wide alarm passes type 0 and channel "",
+                    // so those are not listed below and each of them writes its record.
                     firstAlarmModel = list.Where(w => w.ChannelNo == strChannelNo && w.AlarmType == AlarmType).FirstOrDefault();
                     if (firstAlarmModel == null)
                     {
                         //空桶超重会频繁报空桶超重异常
-                        if (AlarmType == 3 && strChannelNo == "NO.01")
+                        if ((AlarmType == 3 && strChannelNo == "NO.01") || AlarmType == 0)
                         {
                             // 不参与排序组装
                         }
