@@ -3715,9 +3715,8 @@ namespace AutoScale.Business.PropertyUI
                     }
                     var listAlarmInformationModels = SMicroScale.qScaleSchedulingModels.ElementAt(indexScale).listAlarmInformationModels;
                     // The duplicate test matches on ChannelNo and AlarmType only; AlarmCode is not
-                    // compared. Every line-wide alarm passes ChannelNo "" and type 0. So once any
-                    // line-wide alarm is stored on model 0, later line-wide alarms with other
-                    // codes find that entry and are neither stored nor written to the database.
+                    // compared. Every line-wide alarm passes ChannelNo "" and type 0, so those
+                    // are not stored below and each of them is written to the database.
                     // Nothing in this class removes entries from this list, and clearing a flag
                     // does not touch it. A channel alarm that clears and rises again on the same
                     // model is therefore not recorded a second time.
@@ -3729,7 +3728,7 @@ namespace AutoScale.Business.PropertyUI
                         // passes the duplicate test above, so each rising edge of
                         // WeightCheckingOverproof_NO_1 writes a new database row. Every other
                         // channel and type is written once per model.
-                        if (AlarmType == 3 && strChannelNo == "NO.01")
+                        if ((AlarmType == 3 && strChannelNo == "NO.01") || AlarmType == 0)
                         {
                         }
                         else
