@@ -276,12 +276,9 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        // Metering stopped, so look up this channel's weight register. The
-                        // "GetWeighing" group must exist in the device configuration, because
-                        // FirstOrDefault on a missing group returns null and the next member
-                        // access throws. A missing "01" device only skips the read.
-                        var device = deviceService.listGroups.Where(g => g.Name == "GetWeighing").ToList()
-                            .FirstOrDefault().listDevices.Where(t => t.Title == "01").FirstOrDefault();
+                        // Metering stopped, so look up this channel's weight register. A missing
+                        // station service, "GetWeighing" group or "01" device only skips the read.
+                        var device = GetWeighingDevice("01");
                         if (device != null)
                         {
                             // Reads one value from the device's address over the station's
@@ -350,8 +347,7 @@ namespace AutoScale.Business.PropertyUI
                         // Metering stopped: request channel 2's weight from the "GetWeighing"
                         // device titled "02". The group must be configured for this lookup to
                         // succeed.
-                        var device = deviceService.listGroups.Where(g => g.Name == "GetWeighing").ToList()
-                            .FirstOrDefault().listDevices.Where(t => t.Title == "02").FirstOrDefault();
+                        var device = GetWeighingDevice("02");
                         if (device != null)
                         {
                             FpWeighing_2.ReadSeriesData(deviceService.IP, int.Parse(deviceService.Port), deviceService.StationNo, CommandCode.a2_LSR, device.IO_Address, 1);
@@ -413,8 +409,7 @@ namespace AutoScale.Business.PropertyUI
                     {
                         // Metering stopped on channel 3: request its weight through FpWeighing_3.
                         // The reply lands in the shared handler under register DD02304.
-                        var device = deviceService.listGroups.Where(g => g.Name == "GetWeighing").ToList()
-                            .FirstOrDefault().listDevices.Where(t => t.Title == "03").FirstOrDefault();
+                        var device = GetWeighingDevice("03");
                         if (device != null)
                         {
                             FpWeighing_3.ReadSeriesData(deviceService.IP, int.Parse(deviceService.Port), deviceService.StationNo, CommandCode.a2_LSR, device.IO_Address, 1);
@@ -468,8 +463,7 @@ namespace AutoScale.Business.PropertyUI
                     {
                         // Requests channel 4's final weight through FpWeighing_4. The set point of
                         // pair 2 is cleared afterwards whatever the lookup found.
-                        var device = deviceService.listGroups.Where(g => g.Name == "GetWeighing").ToList()
-                            .FirstOrDefault().listDevices.Where(t => t.Title == "04").FirstOrDefault();
+                        var device = GetWeighingDevice("04");
                         if (device != null)
                         {
                             FpWeighing_4.ReadSeriesData(deviceService.IP, int.Parse(deviceService.Port), deviceService.StationNo, CommandCode.a2_LSR, device.IO_Address, 1);
@@ -526,8 +520,7 @@ namespace AutoScale.Business.PropertyUI
                     {
                         // Requests channel 5's final weight through FpWeighing_5. The reply routes
                         // by register DD02308.
-                        var device = deviceService.listGroups.Where(g => g.Name == "GetWeighing").ToList()
-                            .FirstOrDefault().listDevices.Where(t => t.Title == "05").FirstOrDefault();
+                        var device = GetWeighingDevice("05");
                         if (device != null)
                         {
                             FpWeighing_5.ReadSeriesData(deviceService.IP, int.Parse(deviceService.Port), deviceService.StationNo, CommandCode.a2_LSR, device.IO_Address, 1);
@@ -579,8 +572,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        var device = deviceService.listGroups.Where(g => g.Name == "GetWeighing").ToList()
-                           .FirstOrDefault().listDevices.Where(t => t.Title == "06").FirstOrDefault();
+                        var device = GetWeighingDevice("06");
                         if (device != null)
                         {
                             FpWeighing_6.ReadSeriesData(deviceService.IP, int.Parse(deviceService.Port), deviceService.StationNo, CommandCode.a2_LSR, device.IO_Address, 1);
@@ -635,8 +627,7 @@ namespace AutoScale.Business.PropertyUI
                     else
                     {
                         // Requests channel 7's final weight through FpWeighing_7.
-                        var device = deviceService.listGroups.Where(g => g.Name == "GetWeighing").ToList()
-                            .FirstOrDefault().listDevices.Where(t => t.Title == "07").FirstOrDefault();
+                        var device = GetWeighingDevice("07");
                         if (device != null)
                         {
                             FpWeighing_7.ReadSeriesData(deviceService.IP, int.Parse(deviceService.Port), deviceService.StationNo, CommandCode.a2_LSR, device.IO_Address, 1);
@@ -688,8 +679,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        var device = deviceService.listGroups.Where(g => g.Name == "GetWeighing").ToList()
-                            .FirstOrDefault().listDevices.Where(t => t.Title == "08").FirstOrDefault();
+                        var device = GetWeighingDevice("08");
                         if (device != null)
                         {
                             FpWeighing_8.ReadSeriesData(deviceService.IP, int.Parse(deviceService.Port), deviceService.StationNo, CommandCode.a2_LSR, device.IO_Address, 1);
@@ -742,8 +732,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        var device = deviceService.listGroups.Where(g => g.Name == "GetWeighing").ToList()
-                            .FirstOrDefault().listDevices.Where(t => t.Title == "09").FirstOrDefault();
+                        var device = GetWeighingDevice("09");
                         if (device != null)
                         {
                             FpWeighing_9.ReadSeriesData(deviceService.IP, int.Parse(deviceService.Port), deviceService.StationNo, CommandCode.a2_LSR, device.IO_Address, 1);
@@ -795,8 +784,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        var device = deviceService.listGroups.Where(g => g.Name == "GetWeighing").ToList()
-                            .FirstOrDefault().listDevices.Where(t => t.Title == "10").FirstOrDefault();
+                        var device = GetWeighingDevice("10");
                         if (device != null)
                         {
                             FpWeighing_10.ReadSeriesData(deviceService.IP, int.Parse(deviceService.Port), deviceService.StationNo, CommandCode.a2_LSR, device.IO_Address, 1);
@@ -848,8 +836,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        var device = deviceService.listGroups.Where(g => g.Name == "GetWeighing").ToList()
-                            .FirstOrDefault().listDevices.Where(t => t.Title == "11").FirstOrDefault();
+                        var device = GetWeighingDevice("11");
                         if (device != null)
                         {
                             FpWeighing_11.ReadSeriesData(deviceService.IP, int.Parse(deviceService.Port), deviceService.StationNo, CommandCode.a2_LSR, device.IO_Address, 1);
@@ -901,8 +888,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        var device = deviceService.listGroups.Where(g => g.Name == "GetWeighing").ToList()
-                            .FirstOrDefault().listDevices.Where(t => t.Title == "12").FirstOrDefault();
+                        var device = GetWeighingDevice("12");
                         if (device != null)
                         {
                             FpWeighing_12.ReadSeriesData(deviceService.IP, int.Parse(deviceService.Port), deviceService.StationNo, CommandCode.a2_LSR, device.IO_Address, 1);
@@ -954,8 +940,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        var device = deviceService.listGroups.Where(g => g.Name == "GetWeighing").ToList()
-                            .FirstOrDefault().listDevices.Where(t => t.Title == "13").FirstOrDefault();
+                        var device = GetWeighingDevice("13");
                         if (device != null)
                         {
                             FpWeighing_13.ReadSeriesData(deviceService.IP, int.Parse(deviceService.Port), deviceService.StationNo, CommandCode.a2_LSR, device.IO_Address, 1);
@@ -1007,8 +992,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        var device = deviceService.listGroups.Where(g => g.Name == "GetWeighing").ToList()
-                            .FirstOrDefault().listDevices.Where(t => t.Title == "14").FirstOrDefault();
+                        var device = GetWeighingDevice("14");
                         if (device != null)
                         {
                             FpWeighing_14.ReadSeriesData(deviceService.IP, int.Parse(deviceService.Port), deviceService.StationNo, CommandCode.a2_LSR, device.IO_Address, 1);
@@ -1060,8 +1044,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        var device = deviceService.listGroups.Where(g => g.Name == "GetWeighing").ToList()
-                            .FirstOrDefault().listDevices.Where(t => t.Title == "15").FirstOrDefault();
+                        var device = GetWeighingDevice("15");
                         if (device != null)
                         {
                             FpWeighing_15.ReadSeriesData(deviceService.IP, int.Parse(deviceService.Port), deviceService.StationNo, CommandCode.a2_LSR, device.IO_Address, 1);
@@ -1113,8 +1096,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        var device = deviceService.listGroups.Where(g => g.Name == "GetWeighing").ToList()
-                            .FirstOrDefault().listDevices.Where(t => t.Title == "16").FirstOrDefault();
+                        var device = GetWeighingDevice("16");
                         if (device != null)
                         {
                             FpWeighing_16.ReadSeriesData(deviceService.IP, int.Parse(deviceService.Port), deviceService.StationNo, CommandCode.a2_LSR, device.IO_Address, 1);
@@ -1167,8 +1149,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        var device = deviceService.listGroups.Where(g => g.Name == "GetWeighing").ToList()
-                            .FirstOrDefault().listDevices.Where(t => t.Title == "17").FirstOrDefault();
+                        var device = GetWeighingDevice("17");
                         if (device != null)
                         {
                             FpWeighing_17.ReadSeriesData(deviceService.IP, int.Parse(deviceService.Port), deviceService.StationNo, CommandCode.a2_LSR, device.IO_Address, 1);
@@ -1220,8 +1201,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        var device = deviceService.listGroups.Where(g => g.Name == "GetWeighing").ToList()
-                            .FirstOrDefault().listDevices.Where(t => t.Title == "18").FirstOrDefault();
+                        var device = GetWeighingDevice("18");
                         if (device != null)
                         {
                             FpWeighing_18.ReadSeriesData(deviceService.IP, int.Parse(deviceService.Port), deviceService.StationNo, CommandCode.a2_LSR, device.IO_Address, 1);
@@ -1275,8 +1255,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        var device = deviceService.listGroups.Where(g => g.Name == "GetWeighing").ToList()
-                            .FirstOrDefault().listDevices.Where(t => t.Title == "19").FirstOrDefault();
+                        var device = GetWeighingDevice("19");
                         if (device != null)
                         {
                             FpWeighing_19.ReadSeriesData(deviceService.IP, int.Parse(deviceService.Port), deviceService.StationNo, CommandCode.a2_LSR, device.IO_Address, 1);
@@ -1328,8 +1307,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        var device = deviceService.listGroups.Where(g => g.Name == "GetWeighing").ToList()
-                            .FirstOrDefault().listDevices.Where(t => t.Title == "20").FirstOrDefault();
+                        var device = GetWeighingDevice("20");
                         if (device != null)
                         {
                             FpWeighing_20.ReadSeriesData(deviceService.IP, int.Parse(deviceService.Port), deviceService.StationNo, CommandCode.a2_LSR, device.IO_Address, 1);
@@ -2367,6 +2345,20 @@ namespace AutoScale.Business.PropertyUI
 
 
 
+        }
+
+        /// <summary>
+        /// Finds the device with the given title in the "GetWeighing" group, or null when the
+        /// service or the group is missing.
+        /// </summary>
+        private Business.Common.SystemClass.Device GetWeighingDevice(string title)
+        {
+            if (this.deviceService == null)
+                return null;
+            var group = this.deviceService.listGroups.Where(g => g.Name == "GetWeighing").FirstOrDefault();
+            if (group == null)
+                return null;
+            return group.listDevices.Where(t => t.Title == title).FirstOrDefault();
         }
 
         /// <summary>
