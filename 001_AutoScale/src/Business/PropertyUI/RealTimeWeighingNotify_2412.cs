@@ -131,6 +131,20 @@ namespace AutoScale.Business.PropertyUI
             FpWeighing.ReadSeriesDataComplete += new DeviceService.NetWork.ReceiveEvent.PLCRespondHandler(FpWeighing_ReadSeriesDataComplete);
         }
 
+        /// <summary>
+        /// Finds the device with the given title in the "GetWeighing" group, or null when the
+        /// service or the group is missing.
+        /// </summary>
+        private Device GetWeighingDevice(string title)
+        {
+            if (this.deviceService == null)
+                return null;
+            var group = this.deviceService.listGroups.Where(g => g.Name == "GetWeighing").FirstOrDefault();
+            if (group == null)
+                return null;
+            return group.listDevices.Where(t => t.Title == title).FirstOrDefault();
+        }
+
         public event PropertyChangedEventHandler PropertyChanged;
 
         /// <summary>
@@ -406,7 +420,7 @@ namespace AutoScale.Business.PropertyUI
                         // The device is picked by Title "01" inside the group named "GetWeighing".
                         // If no such device exists, no read is sent, but the target is still
                         // cleared.
-                        var device = deviceService.listGroups.Where(g => g.Name == "GetWeighing").ToList().FirstOrDefault().listDevices.Where(t => t.Title == "01").FirstOrDefault();
+                        var device = GetWeighingDevice("01");
                         if (device != null)
                         {
                             // Reads one item from the device's address with CommandCode.LD, and
@@ -473,7 +487,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        var device = deviceService.listGroups.Where(g => g.Name == "GetWeighing").ToList().FirstOrDefault().listDevices.Where(t => t.Title == "02").FirstOrDefault();
+                        var device = GetWeighingDevice("02");
                         if (device != null)
                         {
                             FpWeighing_2.ReadSeriesData(deviceService.IP, int.Parse(deviceService.Port), deviceService.StationNo, CommandCode.LD, device.IO_Address, 1);
@@ -535,7 +549,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        var device = deviceService.listGroups.Where(g => g.Name == "GetWeighing").ToList().FirstOrDefault().listDevices.Where(t => t.Title == "03").FirstOrDefault();
+                        var device = GetWeighingDevice("03");
                         if (device != null)
                         {
                             FpWeighing_3.ReadSeriesData(deviceService.IP, int.Parse(deviceService.Port), deviceService.StationNo, CommandCode.LD, device.IO_Address, 1);
@@ -595,7 +609,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        var device = deviceService.listGroups.Where(g => g.Name == "GetWeighing").ToList().FirstOrDefault().listDevices.Where(t => t.Title == "04").FirstOrDefault();
+                        var device = GetWeighingDevice("04");
                         if (device != null)
                         {
                             FpWeighing_4.ReadSeriesData(deviceService.IP, int.Parse(deviceService.Port), deviceService.StationNo, CommandCode.LD, device.IO_Address, 1);
@@ -657,7 +671,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        var device = deviceService.listGroups.Where(g => g.Name == "GetWeighing").ToList().FirstOrDefault().listDevices.Where(t => t.Title == "05").FirstOrDefault();
+                        var device = GetWeighingDevice("05");
                         if (device != null)
                         {
                             FpWeighing_5.ReadSeriesData(deviceService.IP, int.Parse(deviceService.Port), deviceService.StationNo, CommandCode.LD, device.IO_Address, 1);
@@ -716,7 +730,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        var device = deviceService.listGroups.Where(g => g.Name == "GetWeighing").ToList().FirstOrDefault().listDevices.Where(t => t.Title == "06").FirstOrDefault();
+                        var device = GetWeighingDevice("06");
                         if (device != null)
                         {
                             FpWeighing_6.ReadSeriesData(deviceService.IP, int.Parse(deviceService.Port), deviceService.StationNo, CommandCode.LD, device.IO_Address, 1);
@@ -777,7 +791,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        var device = deviceService.listGroups.Where(g => g.Name == "GetWeighing").ToList().FirstOrDefault().listDevices.Where(t => t.Title == "07").FirstOrDefault();
+                        var device = GetWeighingDevice("07");
                         if (device != null)
                         {
                             FpWeighing_7.ReadSeriesData(deviceService.IP, int.Parse(deviceService.Port), deviceService.StationNo, CommandCode.LD, device.IO_Address, 1);
@@ -837,7 +851,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        var device = deviceService.listGroups.Where(g => g.Name == "GetWeighing").ToList().FirstOrDefault().listDevices.Where(t => t.Title == "08").FirstOrDefault();
+                        var device = GetWeighingDevice("08");
                         if (device != null)
                         {
                             FpWeighing_8.ReadSeriesData(deviceService.IP, int.Parse(deviceService.Port), deviceService.StationNo, CommandCode.LD, device.IO_Address, 1);
@@ -899,7 +913,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        var device = deviceService.listGroups.Where(g => g.Name == "GetWeighing").ToList().FirstOrDefault().listDevices.Where(t => t.Title == "09").FirstOrDefault();
+                        var device = GetWeighingDevice("09");
                         if (device != null)
                         {
                             FpWeighing_9.ReadSeriesData(deviceService.IP, int.Parse(deviceService.Port), deviceService.StationNo, CommandCode.LD, device.IO_Address, 1);
@@ -958,7 +972,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        var device = deviceService.listGroups.Where(g => g.Name == "GetWeighing").ToList().FirstOrDefault().listDevices.Where(t => t.Title == "10").FirstOrDefault();
+                        var device = GetWeighingDevice("10");
                         if (device != null)
                         {
                             FpWeighing_10.ReadSeriesData(deviceService.IP, int.Parse(deviceService.Port), deviceService.StationNo, CommandCode.LD, device.IO_Address, 1);
@@ -1020,7 +1034,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        var device = deviceService.listGroups.Where(g => g.Name == "GetWeighing").ToList().FirstOrDefault().listDevices.Where(t => t.Title == "11").FirstOrDefault();
+                        var device = GetWeighingDevice("11");
                         if (device != null)
                         {
                             FpWeighing_11.ReadSeriesData(deviceService.IP, int.Parse(deviceService.Port), deviceService.StationNo, CommandCode.LD, device.IO_Address, 1);
@@ -1080,7 +1094,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        var device = deviceService.listGroups.Where(g => g.Name == "GetWeighing").ToList().FirstOrDefault().listDevices.Where(t => t.Title == "12").FirstOrDefault();
+                        var device = GetWeighingDevice("12");
                         if (device != null)
                         {
                             FpWeighing_12.ReadSeriesData(deviceService.IP, int.Parse(deviceService.Port), deviceService.StationNo, CommandCode.LD, device.IO_Address, 1);
@@ -1142,7 +1156,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        var device = deviceService.listGroups.Where(g => g.Name == "GetWeighing").ToList().FirstOrDefault().listDevices.Where(t => t.Title == "13").FirstOrDefault();
+                        var device = GetWeighingDevice("13");
                         if (device != null)
                         {
                             FpWeighing_13.ReadSeriesData(deviceService.IP, int.Parse(deviceService.Port), deviceService.StationNo, CommandCode.LD, device.IO_Address, 1);
@@ -1201,7 +1215,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        var device = deviceService.listGroups.Where(g => g.Name == "GetWeighing").ToList().FirstOrDefault().listDevices.Where(t => t.Title == "14").FirstOrDefault();
+                        var device = GetWeighingDevice("14");
                         if (device != null)
                         {
                             FpWeighing_14.ReadSeriesData(deviceService.IP, int.Parse(deviceService.Port), deviceService.StationNo, CommandCode.LD, device.IO_Address, 1);
@@ -1263,7 +1277,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        var device = deviceService.listGroups.Where(g => g.Name == "GetWeighing").ToList().FirstOrDefault().listDevices.Where(t => t.Title == "15").FirstOrDefault();
+                        var device = GetWeighingDevice("15");
                         if (device != null)
                         {
                             FpWeighing_15.ReadSeriesData(deviceService.IP, int.Parse(deviceService.Port), deviceService.StationNo, CommandCode.LD, device.IO_Address, 1);
@@ -1323,7 +1337,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        var device = deviceService.listGroups.Where(g => g.Name == "GetWeighing").ToList().FirstOrDefault().listDevices.Where(t => t.Title == "16").FirstOrDefault();
+                        var device = GetWeighingDevice("16");
                         if (device != null)
                         {
                             FpWeighing_16.ReadSeriesData(deviceService.IP, int.Parse(deviceService.Port), deviceService.StationNo, CommandCode.LD, device.IO_Address, 1);
@@ -1385,7 +1399,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        var device = deviceService.listGroups.Where(g => g.Name == "GetWeighing").ToList().FirstOrDefault().listDevices.Where(t => t.Title == "17").FirstOrDefault();
+                        var device = GetWeighingDevice("17");
                         if (device != null)
                         {
                             FpWeighing_17.ReadSeriesData(deviceService.IP, int.Parse(deviceService.Port), deviceService.StationNo, CommandCode.LD, device.IO_Address, 1);
@@ -1445,7 +1459,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        var device = deviceService.listGroups.Where(g => g.Name == "GetWeighing").ToList().FirstOrDefault().listDevices.Where(t => t.Title == "18").FirstOrDefault();
+                        var device = GetWeighingDevice("18");
                         if (device != null)
                         {
                             FpWeighing_18.ReadSeriesData(deviceService.IP, int.Parse(deviceService.Port), deviceService.StationNo, CommandCode.LD, device.IO_Address, 1);
@@ -1507,7 +1521,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        var device = deviceService.listGroups.Where(g => g.Name == "GetWeighing").ToList().FirstOrDefault().listDevices.Where(t => t.Title == "19").FirstOrDefault();
+                        var device = GetWeighingDevice("19");
                         if (device != null)
                         {
                             FpWeighing_19.ReadSeriesData(deviceService.IP, int.Parse(deviceService.Port), deviceService.StationNo, CommandCode.LD, device.IO_Address, 1);
@@ -1566,7 +1580,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        var device = deviceService.listGroups.Where(g => g.Name == "GetWeighing").ToList().FirstOrDefault().listDevices.Where(t => t.Title == "20").FirstOrDefault();
+                        var device = GetWeighingDevice("20");
                         if (device != null)
                         {
                             FpWeighing_20.ReadSeriesData(deviceService.IP, int.Parse(deviceService.Port), deviceService.StationNo, CommandCode.LD, device.IO_Address, 1);
@@ -1628,7 +1642,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        var device = deviceService.listGroups.Where(g => g.Name == "GetWeighing").ToList().FirstOrDefault().listDevices.Where(t => t.Title == "21").FirstOrDefault();
+                        var device = GetWeighingDevice("21");
                         if (device != null)
                         {
                             FpWeighing_21.ReadSeriesData(deviceService.IP, int.Parse(deviceService.Port), deviceService.StationNo, CommandCode.LD, device.IO_Address, 1);
@@ -1688,7 +1702,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        var device = deviceService.listGroups.Where(g => g.Name == "GetWeighing").ToList().FirstOrDefault().listDevices.Where(t => t.Title == "22").FirstOrDefault();
+                        var device = GetWeighingDevice("22");
                         if (device != null)
                         {
                             FpWeighing_22.ReadSeriesData(deviceService.IP, int.Parse(deviceService.Port), deviceService.StationNo, CommandCode.LD, device.IO_Address, 1);
@@ -1750,7 +1764,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        var device = deviceService.listGroups.Where(g => g.Name == "GetWeighing").ToList().FirstOrDefault().listDevices.Where(t => t.Title == "23").FirstOrDefault();
+                        var device = GetWeighingDevice("23");
                         if (device != null)
                         {
                             FpWeighing_23.ReadSeriesData(deviceService.IP, int.Parse(deviceService.Port), deviceService.StationNo, CommandCode.LD, device.IO_Address, 1);
@@ -1809,7 +1823,7 @@ namespace AutoScale.Business.PropertyUI
                     }
                     else
                     {
-                        var device = deviceService.listGroups.Where(g => g.Name == "GetWeighing").ToList().FirstOrDefault().listDevices.Where(t => t.Title == "24").FirstOrDefault();
+                        var device = GetWeighingDevice("24");
                         if (device != null)
                         {
                             FpWeighing_24.ReadSeriesData(deviceService.IP, int.Parse(deviceService.Port), deviceService.StationNo, CommandCode.LD, device.IO_Address, 1);
