@@ -508,15 +508,15 @@ namespace AutoScale.Business.PropertyUI
                     {
                         //读取称重信息
                         //获取指定名称的动作
-                        Group group = deviceService.listGroups.Where(g => g.Name == "GetWeighing").ToList().FirstOrDefault();
+                        Group group = deviceService == null ? null : deviceService.listGroups.Where(g => g.Name == "GetWeighing").ToList().FirstOrDefault();
                         //获取名称为XX的元素
-                        Device device = group.listDevices.Where(t => t.Title == "01").FirstOrDefault();
+                        Device device = group == null ? null : group.listDevices.Where(t => t.Title == "01").FirstOrDefault();
                         // Stopping sends one register read through FpWeighing_1. The weight
                         // arrives later in FpWeighing_ReadSeriesDataComplete, identified by
-                        // register key rather than by this channel. A missing GetWeighing group
-                        // throws in the lookup above, and int.Parse throws if Port is not a whole
-                        // number. Without a device titled "01", no read is sent and this setter
-                        // records no weight.
+                        // register key rather than by this channel. int.Parse throws if Port is
+                        // not a whole number. Without the station's service, its GetWeighing group
+                        // or a device titled "01", no read is sent and this setter records no
+                        // weight.
                         if (device != null)
                         {
                             // 读取存储区的数据
@@ -586,9 +586,9 @@ namespace AutoScale.Business.PropertyUI
                     {
                         //读取称重信息
                         //获取指定名称的动作
-                        Group group = deviceService.listGroups.Where(g => g.Name == "GetWeighing").ToList().FirstOrDefault();
+                        Group group = deviceService == null ? null : deviceService.listGroups.Where(g => g.Name == "GetWeighing").ToList().FirstOrDefault();
                         //获取名称为XX的元素
-                        Device device = group.listDevices.Where(t => t.Title == "02").FirstOrDefault();
+                        Device device = group == null ? null : group.listDevices.Where(t => t.Title == "02").FirstOrDefault();
                         if (device != null)
                         {
                             // 读取存储区的数据
@@ -659,9 +659,9 @@ namespace AutoScale.Business.PropertyUI
                     {
                         //读取称重信息
                         //获取指定名称的动作
-                        Group group = deviceService.listGroups.Where(g => g.Name == "GetWeighing").ToList().FirstOrDefault();
+                        Group group = deviceService == null ? null : deviceService.listGroups.Where(g => g.Name == "GetWeighing").ToList().FirstOrDefault();
                         //获取名称为XX的元素
-                        Device device = group.listDevices.Where(t => t.Title == "03").FirstOrDefault();
+                        Device device = group == null ? null : group.listDevices.Where(t => t.Title == "03").FirstOrDefault();
                         if (device != null)
                         {
                             // 读取存储区的数据
@@ -727,9 +727,9 @@ namespace AutoScale.Business.PropertyUI
                     {
                         //读取称重信息
                         //获取指定名称的动作
-                        Group group = deviceService.listGroups.Where(g => g.Name == "GetWeighing").ToList().FirstOrDefault();
+                        Group group = deviceService == null ? null : deviceService.listGroups.Where(g => g.Name == "GetWeighing").ToList().FirstOrDefault();
                         //获取名称为XX的元素
-                        Device device = group.listDevices.Where(t => t.Title == "04").FirstOrDefault();
+                        Device device = group == null ? null : group.listDevices.Where(t => t.Title == "04").FirstOrDefault();
                         if (device != null)
                         {
                             // 读取存储区的数据
@@ -794,9 +794,9 @@ namespace AutoScale.Business.PropertyUI
                     {
                         //读取称重信息
                         //获取指定名称的动作
-                        Group group = deviceService.listGroups.Where(g => g.Name == "GetWeighing").ToList().FirstOrDefault();
+                        Group group = deviceService == null ? null : deviceService.listGroups.Where(g => g.Name == "GetWeighing").ToList().FirstOrDefault();
                         //获取名称为XX的元素
-                        Device device = group.listDevices.Where(t => t.Title == "05").FirstOrDefault();
+                        Device device = group == null ? null : group.listDevices.Where(t => t.Title == "05").FirstOrDefault();
                         if (device != null)
                         {
                             // 读取存储区的数据
@@ -861,9 +861,9 @@ namespace AutoScale.Business.PropertyUI
                     {
                         //读取称重信息
                         //获取指定名称的动作
-                        Group group = deviceService.listGroups.Where(g => g.Name == "GetWeighing").ToList().FirstOrDefault();
+                        Group group = deviceService == null ? null : deviceService.listGroups.Where(g => g.Name == "GetWeighing").ToList().FirstOrDefault();
                         //获取名称为XX的元素
-                        Device device = group.listDevices.Where(t => t.Title == "06").FirstOrDefault();
+                        Device device = group == null ? null : group.listDevices.Where(t => t.Title == "06").FirstOrDefault();
                         if (device != null)
                         {
                             // 读取存储区的数据
@@ -929,9 +929,9 @@ namespace AutoScale.Business.PropertyUI
                     {
                         //读取称重信息
                         //获取指定名称的动作
-                        Group group = deviceService.listGroups.Where(g => g.Name == "GetWeighing").ToList().FirstOrDefault();
+                        Group group = deviceService == null ? null : deviceService.listGroups.Where(g => g.Name == "GetWeighing").ToList().FirstOrDefault();
                         //获取名称为XX的元素
-                        Device device = group.listDevices.Where(t => t.Title == "07").FirstOrDefault();
+                        Device device = group == null ? null : group.listDevices.Where(t => t.Title == "07").FirstOrDefault();
                         if (device != null)
                         {
                             // 读取存储区的数据
@@ -996,9 +996,9 @@ namespace AutoScale.Business.PropertyUI
                     {
                         //读取称重信息
                         //获取指定名称的动作
-                        Group group = deviceService.listGroups.Where(g => g.Name == "GetWeighing").ToList().FirstOrDefault();
+                        Group group = deviceService == null ? null : deviceService.listGroups.Where(g => g.Name == "GetWeighing").ToList().FirstOrDefault();
                         //获取名称为XX的元素
-                        Device device = group.listDevices.Where(t => t.Title == "08").FirstOrDefault();
+                        Device device = group == null ? null : group.listDevices.Where(t => t.Title == "08").FirstOrDefault();
                         if (device != null)
                         {
                             // 读取存储区的数据
@@ -1064,9 +1064,9 @@ namespace AutoScale.Business.PropertyUI
                     {
                         //读取称重信息
                         //获取指定名称的动作
-                        Group group = deviceService.listGroups.Where(g => g.Name == "GetWeighing").ToList().FirstOrDefault();
+                        Group group = deviceService == null ? null : deviceService.listGroups.Where(g => g.Name == "GetWeighing").ToList().FirstOrDefault();
                         //获取名称为XX的元素
-                        Device device = group.listDevices.Where(t => t.Title == "09").FirstOrDefault();
+                        Device device = group == null ? null : group.listDevices.Where(t => t.Title == "09").FirstOrDefault();
                         if (device != null)
                         {
                             // 读取存储区的数据
@@ -1131,9 +1131,9 @@ namespace AutoScale.Business.PropertyUI
                     {
                         //读取称重信息
                         //获取指定名称的动作
-                        Group group = deviceService.listGroups.Where(g => g.Name == "GetWeighing").ToList().FirstOrDefault();
+                        Group group = deviceService == null ? null : deviceService.listGroups.Where(g => g.Name == "GetWeighing").ToList().FirstOrDefault();
                         //获取名称为XX的元素
-                        Device device = group.listDevices.Where(t => t.Title == "10").FirstOrDefault();
+                        Device device = group == null ? null : group.listDevices.Where(t => t.Title == "10").FirstOrDefault();
                         if (device != null)
                         {
                             // 读取存储区的数据
@@ -1199,9 +1199,9 @@ namespace AutoScale.Business.PropertyUI
                     {
                         //读取称重信息
                         //获取指定名称的动作
-                        Group group = deviceService.listGroups.Where(g => g.Name == "GetWeighing").ToList().FirstOrDefault();
+                        Group group = deviceService == null ? null : deviceService.listGroups.Where(g => g.Name == "GetWeighing").ToList().FirstOrDefault();
                         //获取名称为XX的元素
-                        Device device = group.listDevices.Where(t => t.Title == "11").FirstOrDefault();
+                        Device device = group == null ? null : group.listDevices.Where(t => t.Title == "11").FirstOrDefault();
                         if (device != null)
                         {
                             // 读取存储区的数据
@@ -1266,9 +1266,9 @@ namespace AutoScale.Business.PropertyUI
                     {
                         //读取称重信息
                         //获取指定名称的动作
-                        Group group = deviceService.listGroups.Where(g => g.Name == "GetWeighing").ToList().FirstOrDefault();
+                        Group group = deviceService == null ? null : deviceService.listGroups.Where(g => g.Name == "GetWeighing").ToList().FirstOrDefault();
                         //获取名称为XX的元素
-                        Device device = group.listDevices.Where(t => t.Title == "12").FirstOrDefault();
+                        Device device = group == null ? null : group.listDevices.Where(t => t.Title == "12").FirstOrDefault();
                         if (device != null)
                         {
                             // 读取存储区的数据
@@ -1334,9 +1334,9 @@ namespace AutoScale.Business.PropertyUI
                     {
                         //读取称重信息
                         //获取指定名称的动作
-                        Group group = deviceService.listGroups.Where(g => g.Name == "GetWeighing").ToList().FirstOrDefault();
+                        Group group = deviceService == null ? null : deviceService.listGroups.Where(g => g.Name == "GetWeighing").ToList().FirstOrDefault();
                         //获取名称为XX的元素
-                        Device device = group.listDevices.Where(t => t.Title == "13").FirstOrDefault();
+                        Device device = group == null ? null : group.listDevices.Where(t => t.Title == "13").FirstOrDefault();
                         if (device != null)
                         {
                             // 读取存储区的数据
@@ -1401,9 +1401,9 @@ namespace AutoScale.Business.PropertyUI
                     {
                         //读取称重信息
                         //获取指定名称的动作
-                        Group group = deviceService.listGroups.Where(g => g.Name == "GetWeighing").ToList().FirstOrDefault();
+                        Group group = deviceService == null ? null : deviceService.listGroups.Where(g => g.Name == "GetWeighing").ToList().FirstOrDefault();
                         //获取名称为XX的元素
-                        Device device = group.listDevices.Where(t => t.Title == "14").FirstOrDefault();
+                        Device device = group == null ? null : group.listDevices.Where(t => t.Title == "14").FirstOrDefault();
                         if (device != null)
                         {
                             // 读取存储区的数据
@@ -1469,9 +1469,9 @@ namespace AutoScale.Business.PropertyUI
                     {
                         //读取称重信息
                         //获取指定名称的动作
-                        Group group = deviceService.listGroups.Where(g => g.Name == "GetWeighing").ToList().FirstOrDefault();
+                        Group group = deviceService == null ? null : deviceService.listGroups.Where(g => g.Name == "GetWeighing").ToList().FirstOrDefault();
                         //获取名称为XX的元素
-                        Device device = group.listDevices.Where(t => t.Title == "15").FirstOrDefault();
+                        Device device = group == null ? null : group.listDevices.Where(t => t.Title == "15").FirstOrDefault();
                         if (device != null)
                         {
                             // 读取存储区的数据
@@ -1536,9 +1536,9 @@ namespace AutoScale.Business.PropertyUI
                     {
                         //读取称重信息
                         //获取指定名称的动作
-                        Group group = deviceService.listGroups.Where(g => g.Name == "GetWeighing").ToList().FirstOrDefault();
+                        Group group = deviceService == null ? null : deviceService.listGroups.Where(g => g.Name == "GetWeighing").ToList().FirstOrDefault();
                         //获取名称为XX的元素
-                        Device device = group.listDevices.Where(t => t.Title == "16").FirstOrDefault();
+                        Device device = group == null ? null : group.listDevices.Where(t => t.Title == "16").FirstOrDefault();
                         if (device != null)
                         {
                             // 读取存储区的数据
@@ -1604,9 +1604,9 @@ namespace AutoScale.Business.PropertyUI
                     {
                         //读取称重信息
                         //获取指定名称的动作
-                        Group group = deviceService.listGroups.Where(g => g.Name == "GetWeighing").ToList().FirstOrDefault();
+                        Group group = deviceService == null ? null : deviceService.listGroups.Where(g => g.Name == "GetWeighing").ToList().FirstOrDefault();
                         //获取名称为XX的元素
-                        Device device = group.listDevices.Where(t => t.Title == "17").FirstOrDefault();
+                        Device device = group == null ? null : group.listDevices.Where(t => t.Title == "17").FirstOrDefault();
                         if (device != null)
                         {
                             // 读取存储区的数据
@@ -1671,9 +1671,9 @@ namespace AutoScale.Business.PropertyUI
                     {
                         //读取称重信息
                         //获取指定名称的动作
-                        Group group = deviceService.listGroups.Where(g => g.Name == "GetWeighing").ToList().FirstOrDefault();
+                        Group group = deviceService == null ? null : deviceService.listGroups.Where(g => g.Name == "GetWeighing").ToList().FirstOrDefault();
                         //获取名称为XX的元素
-                        Device device = group.listDevices.Where(t => t.Title == "18").FirstOrDefault();
+                        Device device = group == null ? null : group.listDevices.Where(t => t.Title == "18").FirstOrDefault();
                         if (device != null)
                         {
                             // 读取存储区的数据
@@ -1739,9 +1739,9 @@ namespace AutoScale.Business.PropertyUI
                     {
                         //读取称重信息
                         //获取指定名称的动作
-                        Group group = deviceService.listGroups.Where(g => g.Name == "GetWeighing").ToList().FirstOrDefault();
+                        Group group = deviceService == null ? null : deviceService.listGroups.Where(g => g.Name == "GetWeighing").ToList().FirstOrDefault();
                         //获取名称为XX的元素
-                        Device device = group.listDevices.Where(t => t.Title == "19").FirstOrDefault();
+                        Device device = group == null ? null : group.listDevices.Where(t => t.Title == "19").FirstOrDefault();
                         if (device != null)
                         {
                             // 读取存储区的数据
@@ -1806,9 +1806,9 @@ namespace AutoScale.Business.PropertyUI
                     {
                         //读取称重信息
                         //获取指定名称的动作
-                        Group group = deviceService.listGroups.Where(g => g.Name == "GetWeighing").ToList().FirstOrDefault();
+                        Group group = deviceService == null ? null : deviceService.listGroups.Where(g => g.Name == "GetWeighing").ToList().FirstOrDefault();
                         //获取名称为XX的元素
-                        Device device = group.listDevices.Where(t => t.Title == "20").FirstOrDefault();
+                        Device device = group == null ? null : group.listDevices.Where(t => t.Title == "20").FirstOrDefault();
                         if (device != null)
                         {
                             // 读取存储区的数据
@@ -1874,9 +1874,9 @@ namespace AutoScale.Business.PropertyUI
                     {
                         //读取称重信息
                         //获取指定名称的动作
-                        Group group = deviceService.listGroups.Where(g => g.Name == "GetWeighing").ToList().FirstOrDefault();
+                        Group group = deviceService == null ? null : deviceService.listGroups.Where(g => g.Name == "GetWeighing").ToList().FirstOrDefault();
                         //获取名称为XX的元素
-                        Device device = group.listDevices.Where(t => t.Title == "21").FirstOrDefault();
+                        Device device = group == null ? null : group.listDevices.Where(t => t.Title == "21").FirstOrDefault();
                         if (device != null)
                         {
                             // 读取存储区的数据
@@ -1941,9 +1941,9 @@ namespace AutoScale.Business.PropertyUI
                     {
                         //读取称重信息
                         //获取指定名称的动作
-                        Group group = deviceService.listGroups.Where(g => g.Name == "GetWeighing").ToList().FirstOrDefault();
+                        Group group = deviceService == null ? null : deviceService.listGroups.Where(g => g.Name == "GetWeighing").ToList().FirstOrDefault();
                         //获取名称为XX的元素
-                        Device device = group.listDevices.Where(t => t.Title == "22").FirstOrDefault();
+                        Device device = group == null ? null : group.listDevices.Where(t => t.Title == "22").FirstOrDefault();
                         if (device != null)
                         {
                             // 读取存储区的数据
@@ -2009,9 +2009,9 @@ namespace AutoScale.Business.PropertyUI
                     {
                         //读取称重信息
                         //获取指定名称的动作
-                        Group group = deviceService.listGroups.Where(g => g.Name == "GetWeighing").ToList().FirstOrDefault();
+                        Group group = deviceService == null ? null : deviceService.listGroups.Where(g => g.Name == "GetWeighing").ToList().FirstOrDefault();
                         //获取名称为XX的元素
-                        Device device = group.listDevices.Where(t => t.Title == "23").FirstOrDefault();
+                        Device device = group == null ? null : group.listDevices.Where(t => t.Title == "23").FirstOrDefault();
                         if (device != null)
                         {
                             // 读取存储区的数据
@@ -2079,9 +2079,9 @@ namespace AutoScale.Business.PropertyUI
                     {
                         //读取称重信息
                         //获取指定名称的动作
-                        Group group = deviceService.listGroups.Where(g => g.Name == "GetWeighing").ToList().FirstOrDefault();
+                        Group group = deviceService == null ? null : deviceService.listGroups.Where(g => g.Name == "GetWeighing").ToList().FirstOrDefault();
                         //获取名称为XX的元素
-                        Device device = group.listDevices.Where(t => t.Title == "24").FirstOrDefault();
+                        Device device = group == null ? null : group.listDevices.Where(t => t.Title == "24").FirstOrDefault();
                         if (device != null)
                         {
                             // 读取存储区的数据
