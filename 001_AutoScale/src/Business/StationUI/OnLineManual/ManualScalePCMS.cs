@@ -432,6 +432,8 @@ namespace AutoScale.Business.StationUI.OnLineManual
                         // batch is running but no material has been confirmed yet, and the reading
                         // is below the lower zero limit. Once the first material is complete, the
                         // scale is never re-zeroed in the middle of a batch.
+                        try
+                        {
                         if (!AutoScale.Business.Common.SystemClass.RealTimeValueMS.manualWeightingParameter.IsManualTare
                             &&
                             (
@@ -448,6 +450,11 @@ namespace AutoScale.Business.StationUI.OnLineManual
                             System.Threading.Thread.Sleep(200);
                             WriteT();
                             System.Threading.Thread.Sleep(200);
+                        }
+                        }
+                        catch (Exception ex)
+                        {
+                            Log.GetIns().WriteErrorLog(ex, Log.LogType.Manual);
                         }
                     }
 
