@@ -538,6 +538,8 @@ namespace AutoScale.Business.StationUI.Manual
                         // of the order is marked completed yet, metering is running, and the gross
                         // reading is below ZeroLowerlimit. This clears negative drift before the
                         // first material.
+                        try
+                        {
                         if (!Settings.Default.IsManualTare && CurrentWorkOrder.listFormulaDetails.Where(ms => ms.MaterialMeteringState == MaterialMeteringStateEnum.WeighingCompleted).Count() < 1 && CurrentWorkOrder.CurrentState.SystemMetering && stm.RealWeight < Settings.Default.ZeroLowerlimit)
                         {
                             // Z then T, with 200 ms after each command so the scale can process it
@@ -547,6 +549,11 @@ namespace AutoScale.Business.StationUI.Manual
 
                             WriteT();
                             System.Threading.Thread.Sleep(200);
+                        }
+                        }
+                        catch (Exception ex)
+                        {
+                            Log.GetIns().WriteErrorLog(ex, Log.LogType.FILE);
                         }
                     }
                 });
