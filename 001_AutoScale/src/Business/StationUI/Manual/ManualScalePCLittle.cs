@@ -58,9 +58,9 @@ namespace AutoScale.Business.StationUI.Manual
                     // with PreSumWeight 10 gives 2.5.
                     this.CurrentWorkOrder.CurrentState.RealWeightValue = weight - PreSumWeight;
                 }));
-                // This runs before the queued UI update, so it may still compare the previous
-                // RealWeight rather than the weight just read.
-                this.stWeighingTimes.stableTimesModel.StableTimesFlag = CurrentWorkOrder.CurrentState.RealWeight <= CurrentWorkOrder.CurrentState.WeightUpperLimit && CurrentWorkOrder.CurrentState.RealWeight >= CurrentWorkOrder.CurrentState.WeightLowerLimit;
+                // This runs before the queued UI update, so it compares the weight just read
+                // rather than RealWeight.
+                this.stWeighingTimes.stableTimesModel.StableTimesFlag = weight <= CurrentWorkOrder.CurrentState.WeightUpperLimit && weight >= CurrentWorkOrder.CurrentState.WeightLowerLimit;
             }
             catch (Exception ex)
             {
