@@ -38,7 +38,7 @@ namespace AutoScale.Business.StationUI.Manual
                     }));
                     // The reading counts as in range when the gross weight lies between the lower
                     // and upper limits, both ends included.
-                    stWeighingTimes.stableTimesModel.StableTimesFlag = (CurrentWorkOrder.CurrentState.RealWeight <= CurrentWorkOrder.CurrentState.WeightUpperLimit && CurrentWorkOrder.CurrentState.RealWeight >= CurrentWorkOrder.CurrentState.WeightLowerLimit);
+                    stWeighingTimes.stableTimesModel.StableTimesFlag = (weight <= CurrentWorkOrder.CurrentState.WeightUpperLimit && weight >= CurrentWorkOrder.CurrentState.WeightLowerLimit);
             }
             catch (Exception err)
             {
