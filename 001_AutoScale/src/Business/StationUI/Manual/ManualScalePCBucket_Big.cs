@@ -42,7 +42,7 @@ namespace AutoScale.Business.StationUI.Manual
                             this.CurrentWorkOrder.CurrentState.RealWeight = weight;
                             this.CurrentWorkOrder.CurrentState.RealWeightValue = weight - this.PreSumWeight;
                         }));
-                        stWeighingTimes.stableTimesModel.StableTimesFlag = (CurrentWorkOrder.CurrentState.RealWeight <= CurrentWorkOrder.CurrentState.WeightUpperLimit && CurrentWorkOrder.CurrentState.RealWeight >= CurrentWorkOrder.CurrentState.WeightLowerLimit);
+                        stWeighingTimes.stableTimesModel.StableTimesFlag = (weight <= CurrentWorkOrder.CurrentState.WeightUpperLimit && weight >= CurrentWorkOrder.CurrentState.WeightLowerLimit);
                     }
                 }
             }
