@@ -247,16 +247,19 @@ namespace AutoScale
 						else if (!Mtd.MSBucket && Mtd.MSScaleType == 1) manualScalePCMS = new ManualScalePCMS_Big( "MMicroScale01" );
 
 						// If neither scale-type branch above matches, manualScalePCMS stays null
-						// here. The subscription then throws, and the catch logs it, so the rest
-						// of this block is skipped.
-						ss.MSWeightParamsEvent+=manualScalePCMS.GetMSWeightParams;
-						ss.MSGetWorkOrderDetailEvent+=manualScalePCMS.GetWorkOrderDetail;
-						ss.MSStartWeighingEvent += manualScalePCMS.MeteringStart;
+						// here and only its own subscriptions are skipped.
+						if (manualScalePCMS != null) {
+							ss.MSWeightParamsEvent+=manualScalePCMS.GetMSWeightParams;
+							ss.MSGetWorkOrderDetailEvent+=manualScalePCMS.GetWorkOrderDetail;
+							ss.MSStartWeighingEvent += manualScalePCMS.MeteringStart;
+						}
 						ss.MSWorkOrderBatchChangeEvent+=MSWorkOrderBatchChange;
 						ss.MSResetEvent+=MSReset;
-						ss.WorkOrderBarcodePrintEvent+=manualScalePCMS.BarcodePrintInfo;
-						manualScalePCMS.BatchComppleteEvent += ss.doMSScaleBatchComplete;
-						manualScalePCMS.PrintCompleteBarcodeEvent+=ss.doPrintCompleteBarcode;
+						if (manualScalePCMS != null) {
+							ss.WorkOrderBarcodePrintEvent+=manualScalePCMS.BarcodePrintInfo;
+							manualScalePCMS.BatchComppleteEvent += ss.doMSScaleBatchComplete;
+							manualScalePCMS.PrintCompleteBarcodeEvent+=ss.doPrintCompleteBarcode;
+						}
 						ManualScalePCMS.QueueChange+=WorkOrderSechdule_Refresh;
 						// The info panel binds to the static CurrentWorkOrder.CurrentState.
 						// MSReset disposes that same object, so the panel follows whatever state
@@ -1170,14 +1173,17 @@ namespace AutoScale
                }
                // Level and flow display follow the monitor rights on every permission refresh. Any
                // exception here is swallowed, leaving the previous button states.
-               ss.TanksRealTime.TanksLevelNotify.ControlLevelShow = bIsWatereMonitorAuth;
-               ss.WoBatchsRealTime.WoBatchsLevelNotify.ControlLevelShow = bIsWatereMonitorAuth;
-               ss.TanksRealTime.TanksLevelNotify.FlowShow = bIsFlowRateMonitorAuth;
+               if (ss != null)
+               {
+                   ss.TanksRealTime.TanksLevelNotify.ControlLevelShow = bIsWatereMonitorAuth;
+                   ss.WoBatchsRealTime.WoBatchsLevelNotify.ControlLevelShow = bIsWatereMonitorAuth;
+                   ss.TanksRealTime.TanksLevelNotify.FlowShow = bIsFlowRateMonitorAuth;
+               }
                MenuItem menu = api.GetMenu("M005");
                if (menu != null) {
                	// In security mode, menu M005 is visible only to user "sysadmin01", compared
                	// case-insensitively. Otherwise it is always visible.
-               	menu.Visibility=Mtd.SysSecurityMode?(UserAuthority.Common.Mtd.UserNo.ToLower()!="sysadmin01"?Visibility.Collapsed:Visibility.Visible):Visibility.Visible;
+               	menu.Visibility=Mtd.SysSecurityMode?((UserAuthority.Common.Mtd.UserNo ?? string.Empty).ToLower()!="sysadmin01"?Visibility.Collapsed:Visibility.Visible):Visibility.Visible;
                }
            }
            catch

@@ -217,9 +217,18 @@ namespace AutoScale
                         // The queue is shown newest first: the last element of
                         // qScaleSchedulingModels goes to the first card. With a queue of 3, card 0
                         // shows index 2 and card 1 shows index 1. With fewer entries than cards,
-                        // the extra cards are skipped and keep what they showed before.
+                        // the extra cards are blanked.
                         int Record_index = MicroScale.qScaleSchedulingModels.Count - 1 - i;//正显示的索引
-                        if (Record_index < 0) continue;
+                        if (Record_index < 0)
+                        {
+                            UserControls.ucWorkingOrder ucEmpty = (UserControls.ucWorkingOrder)QueueGrid.Children[i];
+                            ucEmpty.R0Text = string.Empty;
+                            ucEmpty.R1Text = string.Empty;
+                            ucEmpty.R2Text = string.Empty;
+                            ucEmpty.R3Text = string.Empty;
+                            ucEmpty.bindData();
+                            continue;
+                        }
                         UserControls.ucWorkingOrder ucWo = (UserControls.ucWorkingOrder)QueueGrid.Children[i];
                         ucWo.R0Text = MicroScale.qScaleSchedulingModels.ElementAt(Record_index).WorkOrderNo;
                         ucWo.R1Text = MicroScale.qScaleSchedulingModels.ElementAt(Record_index).CurrentBatch.ToString();
@@ -246,7 +255,7 @@ namespace AutoScale
                             // channels 1 to 2 and card 1 covers channels 1 to 4. SetValue is
                             // scaled by 1000 before summing. For example, set values of 0.5 and
                             // 0.25 give "750".
-                            ucWo.R2Text = MicroScale.qScaleSchedulingModels.ElementAt(Record_index).listFormulaModels.Where(cs => cs.ChannelNo_Sort <= 2 * i + 2).Sum(st => Double.Parse((st.SetValue * 1000).ToString())).ToString();
+                            ucWo.R2Text = MicroScale.qScaleSchedulingModels.ElementAt(Record_index).listFormulaModels == null ? "0" : MicroScale.qScaleSchedulingModels.ElementAt(Record_index).listFormulaModels.Where(cs => cs.ChannelNo_Sort <= 2 * i + 2).Sum(st => Double.Parse((st.SetValue * 1000).ToString())).ToString();
                             // The actual weight uses the same channel cutoff as the set value
                             // above, so the two figures on a card cover the same channels.
                             ucWo.R3Text = MicroScale.qScaleSchedulingModels.ElementAt(Record_index).listFormulaModels != null ? MicroScale.qScaleSchedulingModels.ElementAt(Record_index).listFormulaModels.Where(cs => cs.ChannelNo_Sort <= 2 * i + 2).Sum(wt => wt.WeighingValue).ToString() : "0";
@@ -692,7 +701,10 @@ namespace AutoScale
                     {
                         e.Cancel = true;
                     }
-                    ms.UserControlUnloaded();
+                    else
+                    {
+                        ms.UserControlUnloaded();
+                    }
                 }
             }
         }

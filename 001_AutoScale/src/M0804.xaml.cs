@@ -279,12 +279,20 @@ namespace AutoScale
                 {
                     // Slots are filled from the end of the queue backwards: slot i shows element
                     // Count-1-i. With 3 queued jobs, slots 0, 1 and 2 show elements 2, 1 and 0.
-                    // Slot 3 gets index -1, is skipped, and keeps whatever it showed before.
+                    // Slot 3 gets index -1 and is cleared.
                     for (int i = 0; i < QueueGrid.Children.Count; i++)
                     {
                         int index = MicroScale.qScaleSchedulingModels.Count - 1 - i;
-                        if (index < 0) continue;
                         ucWorkingOrder _workOrder = (ucWorkingOrder)QueueGrid.Children[i];
+                        if (index < 0)
+                        {
+                            _workOrder.R0Text = "";
+                            _workOrder.R1Text = "";
+                            _workOrder.R2Text = "";
+                            _workOrder.R3Text = "";
+                            _workOrder.bindData();
+                            continue;
+                        }
 
                         _workOrder.R0Text = MicroScale.qScaleSchedulingModels.ElementAt(index).WorkOrderNo;
 
@@ -319,7 +327,7 @@ namespace AutoScale
                             // ChannelNo_Sort is at most 2i+2. Slot 0 counts channels up to 2, slot
                             // 1 up to 4, slot 3 up to 8. For example, set values 0.5 and 0.25 on
                             // channels 1 and 2 give 750 for slot 0.
-                            _workOrder.R2Text = (MicroScale.qScaleSchedulingModels.ElementAt(index).listFormulaModels.Where(cs => cs.ChannelNo_Sort <= 2 * i + 2).Sum(st => double.Parse((st.SetValue * 1000).ToString()))).ToString();
+                            _workOrder.R2Text = MicroScale.qScaleSchedulingModels.ElementAt(index).listFormulaModels == null ? "0" : (MicroScale.qScaleSchedulingModels.ElementAt(index).listFormulaModels.Where(cs => cs.ChannelNo_Sort <= 2 * i + 2).Sum(st => double.Parse((st.SetValue * 1000).ToString()))).ToString();
                             // The actual total applies the same channel limit to WeighingValue,
                             // but without the ×1000 scaling. It yields "0" when the formula list
                             // is null.
@@ -809,7 +817,10 @@ namespace AutoScale
                     {
                         e.Cancel = true;
                     }
-                    ms.UserControlUnloaded();
+                    else
+                    {
+                        ms.UserControlUnloaded();
+                    }
                 }
             }
         }

@@ -505,6 +505,10 @@ namespace AutoScale.Business.StationUI
                 };
                 backgroundWorker.RunWorkerCompleted += (o, args) =>
                 {
+                    if (args.Error != null)
+                    {
+                        Log.GetIns().WriteErrorLog(args.Error, LogType.errByApplicationProgram);
+                    }
                 };
 
                 backgroundWorker.RunWorkerAsync();
@@ -610,7 +614,12 @@ namespace AutoScale.Business.StationUI
                         backgroundWorker.RunWorkerCompleted += completed = (send, args) =>
                         {
                             backgroundWorker.RunWorkerCompleted -= completed;
-                            // Shown after the work finishes; the message text comes from
+                            if (args.Error != null)
+                            {
+                                Log.GetIns().WriteErrorLog(args.Error, LogType.errByApplicationProgram);
+                                return;
+                            }
+                            // Shown after the work finishes without error; the message text comes from
                             // application resource A0265.
                             System.Windows.MessageBox.Show(Application.Current.FindResource("A0265").ToString());
                         };

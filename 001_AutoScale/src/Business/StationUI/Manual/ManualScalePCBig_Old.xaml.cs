@@ -538,6 +538,8 @@ namespace AutoScale.Business.StationUI.Manual
                         // of the order is marked completed yet, metering is running, and the gross
                         // reading is below ZeroLowerlimit. This clears negative drift before the
                         // first material.
+                        try
+                        {
                         if (!Settings.Default.IsManualTare && CurrentWorkOrder.listFormulaDetails.Where(ms => ms.MaterialMeteringState == MaterialMeteringStateEnum.WeighingCompleted).Count() < 1 && CurrentWorkOrder.CurrentState.SystemMetering && stm.RealWeight < Settings.Default.ZeroLowerlimit)
                         {
                             // Z then T, with 200 ms after each command so the scale can process it
@@ -547,6 +549,11 @@ namespace AutoScale.Business.StationUI.Manual
 
                             WriteT();
                             System.Threading.Thread.Sleep(200);
+                        }
+                        }
+                        catch (Exception ex)
+                        {
+                            Log.GetIns().WriteErrorLog(ex, Log.LogType.FILE);
                         }
                     }
                 });
@@ -852,6 +859,7 @@ namespace AutoScale.Business.StationUI.Manual
                                 }
                                 catch (Exception exx)
                                 {
+                                    Log.GetIns().WriteErrorLog(exx, Log.LogType.RPC);
                                     reWorkOrderModel.Barcode = "Test0000001";
                                 }
                             }
@@ -1462,8 +1470,8 @@ namespace AutoScale.Business.StationUI.Manual
                             w.CurrentBatch
                         }).ToList();
 
-                        // Each group overwrites CurrentWorkOrder, so the last group in the result
-                        // is the one that gets weighed.
+                        // Only the first group in the result is loaded into CurrentWorkOrder and
+                        // weighed.
                         foreach (var work in GetWorkOrder)
                         {
                             CurrentWorkOrder.WorkOrderNo = work.Key.WorkOrderNo;
@@ -1501,6 +1509,7 @@ namespace AutoScale.Business.StationUI.Manual
                                 fp.Tolerance = fpm.Tolerance;
                                 CurrentWorkOrder.listFormulaDetails.Add(fp);
                             }
+                            break;
                         }
 
                         return true;

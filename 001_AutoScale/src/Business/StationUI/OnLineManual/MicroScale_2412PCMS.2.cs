@@ -189,6 +189,8 @@ namespace AutoScale.Business.StationUI.OnLineManual
                 {
                     while (true)
                     {
+                        try
+                        {
                         Thread.Sleep(sleepTime);
                         // Cleared before each loopback so only a reply to this probe can set it.
                         isState = false;
@@ -211,6 +213,13 @@ namespace AutoScale.Business.StationUI.OnLineManual
                         if (!isState)
                         {
                             isPLCStateChange(false);//告知UI狀態
+                        }
+                        }
+                        catch (Exception ex)
+                        {
+                            global::Common.Log.GetIns().WriteErrorLog(ex, global::Common.Log.LogType.Record);
+                            sleepTime = 5000;
+                            isPLCStateChange(false);
                         }
 
                     }
@@ -517,7 +526,9 @@ namespace AutoScale.Business.StationUI.OnLineManual
                     try
                     {
                         // Shows the buffered alarm set while isAlarm is true; otherwise falls back
-                        // to the real-time alarm button handler. Both run on a thread-pool task.
+                        // to the real-time alarm button handler. Both run on the UI thread.
+                        btnStart.Dispatcher.Invoke(new Action(() =>
+                        {
                         if (AutoScale.Business.Common.SystemClass.RealTimeValue_2412MS.isAlarm)
                         {
                             ScaleSupplementaryAlarmWindow ssaw = new ScaleSupplementaryAlarmWindow(AutoScale.Business.Common.SystemClass.RealTimeValue_2412MS.alarmHashSet.ToList(), "");
@@ -527,6 +538,7 @@ namespace AutoScale.Business.StationUI.OnLineManual
                         {
                             btnRealTimeAlarm_Click(null, null);
                         }
+                        }));
                     }
                     catch (Exception ex)
                     {
