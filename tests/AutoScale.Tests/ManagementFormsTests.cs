@@ -52,7 +52,7 @@ namespace AutoScale.Tests
             foreach (string sql in new[] { "delete from [t_FormulaEntry] where [MaterialNo] like 'U16%'", "delete from [t_Formula] where [FormulaCode] like 'U16%'",
                 "delete from [t_Parts] where [PartNo] like 'U16%'", "delete from [t_Bucket] where [BucketNo]='U.16'", "delete from [t_MachineParameter] where [pid]=9161",
                 "delete from [t_WorkOrder] where [WorkOrderNo] like 'U16%'", "delete from [t_WorkOrderParameter] where [WorkOrderNo] like 'U16%'",
-                "delete from [t_WeighingRecord] where [WorkOrderNo] like 'U16%'", "delete from [t_IO_Config] where [id]=9161", "delete from [t_MenuLevel] where [id]=9161" })
+                "delete from [t_WeighingRecord] where [WorkOrderNo] like 'U16%'", "delete from [t_IO_Config] where [id] in (9161,9162)", "delete from [t_MenuLevel] where [id]=9161" })
                 db.ExecuteNonQuery(sql);
             db.ExecuteNonQuery("insert into [t_Parts]([PartNo],[PartName],[Units]) values('U16-M1','Salt','kg'),('U16-M2','Water','kg')");
             db.ExecuteNonQuery("insert into [t_Bucket]([BucketNo],[Qty],[PartNo]) values('U.16',5,'U16-M1')");
@@ -207,6 +207,9 @@ namespace AutoScale.Tests
         public void FactoryConfigSavesAScrewConveyorAndWritesItToThePlc()
         {
             db.ExecuteNonQuery("insert into [t_IO_Config]([id],[MachineCode],[IOGroup],[IOName],[IOAddress],[IOValue]) values(9161,'1','SCREW_USE','U.16','M0516','False')");
+            // U.17 has no machine-parameter row (pid null): saving its conveyor must not fail the save.
+            db.ExecuteNonQuery("delete from [t_MachineParameter] where [ChannelNo]='U.17'");
+            db.ExecuteNonQuery("insert into [t_IO_Config]([id],[MachineCode],[IOGroup],[IOName],[IOAddress],[IOValue]) values(9162,'1','SCREW_USE','U.17','M0517','False')");
             global::AutoScale.Business.Common.SystemClass.DeviceService ds = LoadDeviceXml.listDeviceServices.First(d => d.Name == "MMicroScale01");
             string port = ds.Port;
             using (FatekPlc plc = new FatekPlc(0))
@@ -223,11 +226,16 @@ namespace AutoScale.Tests
                     row.Cells["IOValue"].Value = true;
                     row.Cells["Speed2"].Value = 60m;
                     ((DataRowView)row.DataBoundItem).EndEdit();
+                    DataGridViewRow bare = grid.Rows.Cast<DataGridViewRow>().Single(r => r.Cells["IOName"].Value.ToString() == "U.17");
+                    bare.Cells["IOValue"].Value = true;
+                    ((DataRowView)bare.DataBoundItem).EndEdit();
                     Click(f, "tsmiSave_Click");
                     Until(() => plc.Get("M0516") == "1");
                     Assert.Equal("1", plc.Get("M0516"));
                     Assert.Equal("True", db.ExecuteScalar("select [IOValue] from [t_IO_Config] where [id]=9161"));
                     Assert.Equal(0.06m, Convert.ToDecimal(db.ExecuteScalar("select [Speed2] from [t_MachineParameter] where [pid]=9161")));
+                    Until(() => plc.Get("M0517") == "1");
+                    Assert.Equal("True", db.ExecuteScalar("select [IOValue] from [t_IO_Config] where [id]=9162"));
 
                     db.ExecuteNonQuery("insert into [t_MenuLevel]([id],[MenuName],[MenuHeader],[LevelID]) values(9161,'U16','Formula',1)");
                     frm_FactoryConfigSub sub = Shown(new frm_FactoryConfigSub());
@@ -240,38 +248,6 @@ namespace AutoScale.Tests
                 finally
                 {
                     ds.Port = port;
-                }
-            }
-        }
-
-        [Fact]
-        public void FactoryConfigSavesTheConveyorOfABucketThatHasNoMachineParameters()
-        {
-            db.ExecuteNonQuery("delete from [t_IO_Config] where [id]=9162");
-            db.ExecuteNonQuery("delete from [t_MachineParameter] where [ChannelNo]='U.17'");
-            db.ExecuteNonQuery("insert into [t_IO_Config]([id],[MachineCode],[IOGroup],[IOName],[IOAddress],[IOValue]) values(9162,'1','SCREW_USE','U.17','M0517','False')");
-            global::AutoScale.Business.Common.SystemClass.DeviceService ds = LoadDeviceXml.listDeviceServices.First(d => d.Name == "MMicroScale01");
-            string port = ds.Port;
-            using (FatekPlc plc = new FatekPlc(0))
-            {
-                ds.Port = plc.Port.ToString();
-                try
-                {
-                    frm_FactoryConfig f = Shown(new frm_FactoryConfig());
-                    DataGridView grid = Field<DataGridView>(f, "dgvScrewUse");
-                    Until(() => grid.Rows.Count > 0);
-                    DataGridViewRow row = grid.Rows.Cast<DataGridViewRow>().Single(r => r.Cells["IOName"].Value.ToString() == "U.17");
-                    row.Cells["IOValue"].Value = true;
-                    ((DataRowView)row.DataBoundItem).EndEdit();
-                    Click(f, "tsmiSave_Click");
-                    Until(() => plc.Get("M0517") == "1");
-                    Assert.Equal("True", db.ExecuteScalar("select [IOValue] from [t_IO_Config] where [id]=9162"));
-                    Assert.Equal("1", plc.Get("M0517"));
-                }
-                finally
-                {
-                    ds.Port = port;
-                    db.ExecuteNonQuery("delete from [t_IO_Config] where [id]=9162");
                 }
             }
         }
