@@ -1132,7 +1132,7 @@ namespace CustomScale
                         case 1012: Alarm.MachineAlarm_NO_02.RollerConveyorOverload = dicValue[ClientHandle]; break;
                         case 1013: Alarm.MachineAlarm_NO_02.AbnormalRollerConveyorOverload = dicValue[ClientHandle]; break;
                         case 1014: Alarm.MachineAlarm_NO_02.TroubleshootingPushRodCylinder = dicValue[ClientHandle]; break;
-                        case 1015: Alarm.MachineAlarm_NO_01.StackingTimeout = dicValue[ClientHandle]; break;
+                        case 1015: Alarm.MachineAlarm_NO_02.StackingTimeout = dicValue[ClientHandle]; break;
                     }
                 }
 
