@@ -222,6 +222,7 @@ namespace CustomScale
                 catch (Exception ex)
                 {
                     Log.GetIns().WriteErrorLog(ex,LogType.DataContractLog);
+                    return;
                 }
                 #endregion
 
