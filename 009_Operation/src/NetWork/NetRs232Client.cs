@@ -109,6 +109,7 @@ namespace Operation.NetWork
                     {
                         // Short reply: keep the bytes and wait for the next event. With Length 8,
                         // chunks of 5 and then 3 bytes deliver one 8-byte array.
+                        sp.ReceivedBytesThreshold = netCallbackParm.Length - rsClient.data.Length;
                         return;
                     }
 
