@@ -18,6 +18,8 @@ namespace Operation.NetWork
         //定义委托事件
         public event NetRespondHandler NetComplete;
         private object lockTCPClient = new object();
+        private bool readPending = false;
+        private NetCallback currentCallback = null;
         public void Send(NetServer netServer, NetCallback netCallback, byte[] data)
         {
             try
@@ -28,10 +30,16 @@ namespace Operation.NetWork
                     {
                         tcpClient = new TCPClient();
                     }
+                    // A link the peer has closed is dropped once no read is pending on it, so it is
+                    // made anew below.
+                    if (!readPending && tcpClient.TcpClient != null && tcpClient.TcpClient.Connected && !IsOnline(tcpClient.TcpClient))
+                    {
+                        tcpClient.Close();
+                    }
                     if (tcpClient.TcpClient == null)
                     {
                         // Bound to a local endpoint built from RemoteIP and LocalPort before
-                        // connecting. The client is created only once.
+                        // connecting. The client is made again after a Close.
                         IPEndPoint ipLocalEndPoint = ValidationRules.GetIns().GetLocalIPEndPoint(netServer.RemoteIP, netServer.LocalPort);
                         tcpClient.TcpClient = new TcpClient(ipLocalEndPoint);
                     }
@@ -52,9 +60,22 @@ namespace Operation.NetWork
                     if (tcpClient.TcpClient.Connected && blIsOnline)
                     {
                         netCallback.TcpClient = tcpClient;
-                        // The read is posted before the write, so one read is pending per Send.
+                        currentCallback = netCallback;
+                        // The read is posted before the write; at most one read is pending at a time.
                         // ReceiveCallback does not post another.
-                        tcpClient.TcpClient.GetStream().BeginRead(tcpClient.buffer, 0, tcpClient.buffer.Length, ReceiveCallback, netCallback);
+                        if (!readPending)
+                        {
+                            readPending = true;
+                            try
+                            {
+                                tcpClient.TcpClient.GetStream().BeginRead(tcpClient.buffer, 0, tcpClient.buffer.Length, ReceiveCallback, netCallback);
+                            }
+                            catch
+                            {
+                                readPending = false;
+                                throw;
+                            }
+                        }
                         tcpClient.resultData = null;
                         tcpClient.data = null;
                         tcpClient.TcpClient.GetStream().Write(data, 0, data.Length);
@@ -74,18 +95,20 @@ namespace Operation.NetWork
                 //锁死
                 lock (lockTCPClient)
                 {
-                    NetCallback netCallback = (NetCallback)iAsyncResult.AsyncState;
+                    readPending = false;
+                    NetCallback netCallback = currentCallback ?? (NetCallback)iAsyncResult.AsyncState;
                     if (netCallback == null || netCallback.TcpClient == null)
                         return;
                     try
                     {
-                        if (netCallback.TcpClient.TcpClient.Connected && IsOnline(netCallback.TcpClient.TcpClient))
+                        //接收数据
+                        NetworkStream stream = netCallback.TcpClient.TcpClient.GetStream();
+                        int count = stream.EndRead(iAsyncResult);
+                        if (count > 0)
                         {
-                            //接收数据
-                            NetworkStream stream = netCallback.TcpClient.TcpClient.GetStream();
                             // Each completed read is handed on as is, with no length check, so one
                             // callback may carry part of a reply or several replies.
-                            Byte[] data = new Byte[stream.EndRead(iAsyncResult)];
+                            Byte[] data = new Byte[count];
                             Array.Copy(netCallback.TcpClient.buffer, data, data.Length); //底层缓存复制到临时缓存
                             Byte[] TempRecbytes = new Byte[data.Length + (tcpClient.data != null ? tcpClient.data.Length : 0)];
                             if (tcpClient.data != null)
