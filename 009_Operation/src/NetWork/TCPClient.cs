@@ -123,12 +123,13 @@ namespace Operation.NetWork
         {
             try
             {
-                // Runs only while Connected is true, so after the peer drops, TcpClient, Name and
-                // StartItem stay set.
-                if (TcpClient != null && TcpClient.Connected)
+                // Runs whenever a client is held, also after the peer drops; the stream is only
+                // fetched while Connected is true.
+                if (TcpClient != null)
                 {
                     // The network stream is closed before the client itself.
-                    TcpClient.GetStream().Close();
+                    if (TcpClient.Connected)
+                        TcpClient.GetStream().Close();
                     TcpClient.Close();
                     this.Name = "";
                     this.TcpClient = null;
