@@ -104,9 +104,9 @@ namespace Operation.NetWork
         {
             try
             {
-                // For UDP, Connected is true only after Connect has set a default remote. A socket
-                // that was bound but never connected is left open and keeps its fields.
-                if (UdpClient != null && UdpClient.Client != null && UdpClient.Client.Connected)
+                // For UDP, Connected is true only after Connect has set a default remote, so the
+                // socket is closed whether or not it was connected, and the fields are cleared.
+                if (UdpClient != null)
                 {
                     UdpClient.Close();
                     this.Name = "";
