@@ -54,7 +54,7 @@ namespace Operation
         public bool IsSameLanNet(System.Net.IPEndPoint ipA, System.Net.IPEndPoint ipB)
        {
            long x = 0x01000000;  
-           if ((inet_addr(ipA.Address.ToString()) % x) == (inet_addr(ipB.Address.ToString()) % x))
+           if (((inet_addr(ipA.Address.ToString()) & 0xFFFFFFFFL) % x) == ((inet_addr(ipB.Address.ToString()) & 0xFFFFFFFFL) % x))
            { 
                return true; 
            } 
