@@ -1293,10 +1293,10 @@ namespace ElmeRen.MicroScale.Business.CustomMachine
                                         }
                                         else
                                         {
-                                            item.Drop = item.SetValue - item.Drop > 0 ? item.SetValue - item.Drop : 0;
+                                            item.Drop = (item.SetValue - decimal.Parse(dr2["Drop"].ToString())) > 0 ? (item.SetValue - decimal.Parse(dr2["Drop"].ToString())) : 0;
                                         }
                                         item.Inch = (item.SetValue - decimal.Parse(dr2["Inch"].ToString())) > 0 ? (item.SetValue - decimal.Parse(dr2["Inch"].ToString())) : 0;
-                                        item.Tolerance = item.Tolerance;
+                                        item.Tolerance = decimal.Parse(dr2["Tolerance"].ToString());
                                         item.UpperLimit = item.SetValue + decimal.Parse(dr2["Tolerance"].ToString());
                                     }
                                 }
