@@ -806,8 +806,8 @@ namespace ElmeRen.MicroScale.Business.CustomScale
             {
                 // isBarcodeCodeScanning acts as a busy gate. While it is false a write is still
                 // outstanding, so this request is only logged and then dropped, not queued. It is
-                // set back to true by any of the three completion callbacks or by an exception
-                // here.
+                // set back to true by any of the three completion callbacks, by the scan timeout
+                // (a write the PLC never answers) or by an exception here.
                 if (!isBarcodeCodeScanning)
                 {
                     arrLog = new ArrayList();
@@ -839,6 +839,9 @@ namespace ElmeRen.MicroScale.Business.CustomScale
                                                }
                                                 );
                         }));
+                    isBarcodeCodeScanning = false;
+                    ScanTimeOutTimer.Stop();
+                    ScanTimeOutTimer.Start();
                     task.Start();
                 }
             }
