@@ -89,9 +89,9 @@ namespace ElmeRen.MicroScale.Business.SystemConfig
                 {
                     try
                     {
-                        // Only scale numbers from 1 to ScaleNum - 1 are recorded; other readings
+                        // Only scale numbers from 1 to the configured scale total are recorded; other readings
                         // are silently dropped and never count toward completion.
-                        if (ScaleNo < ScaleNum && ScaleNo >= 1)
+                        if (ScaleNo >= 1 && (this.systemSetting == null ? ScaleNo < ScaleNum : ScaleNo <= (this.systemSetting.MachineNum == 1 ? this.systemSetting.ScaleNum : this.systemSetting.ScaleNum + this.systemSetting.Scale2Num)))
                         {
                             // The reading is scaled by 1000 before comparison, so 0.25 becomes
                             // 250, and the set weight and tolerance must be entered in the same
