@@ -570,6 +570,7 @@ namespace VanFxView
                             item.OperationFlag = 0;
                             item.OperationLength = 0;
                         }
+                        isReadOrWrite = !isReadOrWrite;
                         this.bWork.RunWorkerAsync();
                     }
                 }
@@ -1250,7 +1251,7 @@ namespace VanFxView
                 b4.CopyTo(bRead, b1.Length + b2.Length + b33.Length);
                 // Word read replies carry two bytes per word after a 2-byte header, so 64 words
                 // expect 130 bytes; for CN the count is in 32-bit counters, each taking two words.
-                Length = StartItem.OperationLength * 2 + 2;
+                Length = StartItem.OperationLength * (StartItem.AddressType == "CN" ? 4 : 2) + 2;
                 return bRead;
             }
             catch (Exception ex)
@@ -1345,8 +1346,8 @@ namespace VanFxView
                 List<byte> b5 = new List<byte>();
                 foreach (SubItem item in netCallBack.ItemValues)
                 {
-                    //X Y需手动转换
-                    byte[] b3 = BitConverter.GetBytes((item.AddressType == "X" || item.AddressType == "Y") ? Convert.ToInt16(item.AddressNumber.ToString(), 8) : item.AddressNumber);
+                    //X Y已在加载时按八进制转换
+                    byte[] b3 = BitConverter.GetBytes(item.AddressNumber);
                     int b31 = (int)(FXSoftElementEnum)Enum.Parse(typeof(FXSoftElementEnum), item.AddressType);
                     byte[] b32 = BitConverter.GetBytes(short.Parse(b31.ToString()));
                     // Each point is sent as its own byte: one address, one device code and one
