@@ -135,6 +135,8 @@ namespace NorteFen.Handshake
         /// </summary>
         private bool isWriteComplete = true;
 
+        private bool startRequestONPending = false;
+
         #endregion
 
         #region PCRequestHandshake 构造函数
@@ -143,8 +145,8 @@ namespace NorteFen.Handshake
             try
             {
                 // The group is looked up by name, and the first match wins. If nothing matches,
-                // Group is null and the next access throws into the catch below. That catch also
-                // reads Group.Name, so the logging call itself throws.
+                // Group is null and the next access throws into the catch below, which logs under
+                // GroupName.
                 this.Group = Channel.ListItems.Where(n => n.Name == GroupName).FirstOrDefault();
 
                 //Start
@@ -228,7 +230,7 @@ namespace NorteFen.Handshake
             }
             catch (Exception e)
             {
-                NorteFen.Log.Log.GetIns().WriteErrorLog(e, NorteFen.Log.Log.LogType.Error, Group.Name);
+                NorteFen.Log.Log.GetIns().WriteErrorLog(e, NorteFen.Log.Log.LogType.Error, GroupName);
             }
         }
 
@@ -436,6 +438,7 @@ namespace NorteFen.Handshake
                 // whether to retry.
                 startRequestONdd.Stop();
                 this.isWriteComplete = true;
+                startRequestONPending = false;
                 // The write counts as successful only when no item carries a failed ResultID. An
                 // empty result array also counts as success.
                 if (ItemValues.Where(e => !e.ResultID).Count() == 0)
@@ -469,6 +472,11 @@ namespace NorteFen.Handshake
                 // Stopping startOFFdd here prevents a duplicate retry from the timeout handler.
                 startOFFdd.Stop();
                 this.isWriteComplete = true;
+                if (startRequestONPending)
+                {
+                    startRequestONPending = false;
+                    ItemWrite(WriteEnum.StartRequestON);
+                }
                 if (ItemValues.Where(e => !e.ResultID).Count() == 0)
                 {
                     arrLog = new ArrayList();
@@ -502,6 +510,11 @@ namespace NorteFen.Handshake
             {
                 RequestOFFdd.Stop();
                 this.isWriteComplete = true;
+                if (startRequestONPending)
+                {
+                    startRequestONPending = false;
+                    ItemWrite(WriteEnum.StartRequestON);
+                }
                 if (ItemValues.Where(e => !e.ResultID).Count() == 0)
                 {
                     arrLog = new ArrayList();
@@ -602,12 +615,17 @@ namespace NorteFen.Handshake
         {
             try
             {
-                // Single-flight gate: while a write is outstanding, any further ItemWrite request
-                // is dropped, not queued. The flag is cleared again by the async write callbacks,
-                // by the countdown timeout handlers, or by the catch inside the task. If none of
-                // these ever runs, every later write is ignored.
+                // Single-flight gate: while a write is outstanding, any further request is
+                // dropped, not queued, except an ON request behind an OFF write: that one is sent
+                // once the OFF write completes. The flag is cleared again by the async write
+                // callbacks, by the countdown timeout handlers, or by the catch inside the task.
+                // If none of these ever runs, every later write is ignored.
                 if (!isWriteComplete)
                 {
+                    if (writeEnum == WriteEnum.StartRequestON)
+                    {
+                        startRequestONPending = true;
+                    }
                     return;
                 }
 
@@ -809,6 +827,19 @@ namespace NorteFen.Handshake
             // Shutdown reopens the write gate, and setting Start to false goes through
             // PCStartPointChange. If a cycle is running, subscribers are therefore told "0" before
             // the countdowns are stopped. Setting Request to false only logs the change.
+            if (SubGroup != null)
+            {
+                SubGroup.AsyncWriteComplete -= new AsyncWriteCompleteEventHandler(OPCGroup_AsyncWriteComplete);
+                SubGroup.DataChanged -= new DataChangedEventHandler(SubGroup_DataChanged);
+            }
+            if (SubGroupStart != null)
+            {
+                SubGroupStart.AsyncWriteComplete -= new AsyncWriteCompleteEventHandler(OPCGroupStart_AsyncWriteComplete);
+            }
+            if (SubGroupRequest != null)
+            {
+                SubGroupRequest.AsyncWriteComplete -= new AsyncWriteCompleteEventHandler(OPCGroupRequest_AsyncWriteComplete);
+            }
             this.isWriteComplete = true;
             this.Start = false;
             this.Request = false;
