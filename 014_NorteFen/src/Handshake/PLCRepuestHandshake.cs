@@ -271,14 +271,15 @@ namespace NorteFen.Handshake
             if (requestHandle.ToString() == (Group.TransactionID + 1).ToString())
             {
               // On failure the countdown is stopped and the same write is reissued at once. The
-              // flag is still false here, so the ReceiveON guard returns early unless something
-              // else has already reset it.
+              // flag is reset first so the ReceiveON guard lets the retry through.
               ReceiveONdd.Stop();
+              isReceiveON = true;
               ReceiveON();
             }
             else
             {
               ReceiveOFFdd.Stop();
+              isReceiveOFF = true;
               ReceiveOFF();
             }
           }
@@ -629,10 +630,17 @@ namespace NorteFen.Handshake
     }
 
     /// <summary>
-    /// Dispose only resets the state flags. Event subscriptions and countdowns stay attached.
+    /// Dispose detaches the group's handlers, stops the countdowns and resets the state flags.
     /// </summary>
     public void Dispose()
     {
+      if (SubGroup != null)
+      {
+        SubGroup.AsyncWriteComplete -= OPCGroup_AsyncWriteComplete;
+        SubGroup.DataChanged -= SubGroup_DataChanged;
+      }
+      ReceiveONdd.Stop();
+      ReceiveOFFdd.Stop();
       _Start = false;
       _Request = false;
       _HandshakeChange = false;
