@@ -414,6 +414,7 @@ namespace NorteFen
             catch (Exception ex)
             {
                 Log.Log.GetIns().WriteErrorLog(ex, NorteFen.Log.Log.LogType.System);
+                throw;
             }
         }
         #endregion
