@@ -1289,7 +1289,7 @@ namespace Melvirix.MicroScale.Business.CustomMachine
                                     // new values.
                                     item1.Drop = decimal.Parse(item["Drop"].ToString());
                                     item1.Inch = item1.SetValue - decimal.Parse(item["Inch"].ToString()) > 0 ? item1.SetValue - decimal.Parse(item["Inch"].ToString()) : 0;
-                                    item1.Tolerance = item1.Tolerance;
+                                    item1.Tolerance = decimal.Parse(item["Tolerance"].ToString());
                                     // UpperLimit takes the tolerance from the returned row.
                                     item1.UpperLimit = item1.SetValue + decimal.Parse(item["Tolerance"].ToString());
                                 }
