@@ -471,11 +471,13 @@ namespace Melvirix.MicroScale.Business.CustomScale
                     Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.NormalData, TypeHelper.GetIns().GetDescription<SystemEnum.LogTypeEnum>(SystemEnum.LogTypeEnum.NextMeasurementFlag));
                     return;
                 }
+                isNextMeasuringFlag = false;
+                DountdownNextMeasuringFlag.Start((int)MeasuringFlag);
                 using (BackgroundWorker worker = new BackgroundWorker())
                 {
                     // The flag is written as a single item whose ClientHandle is the enum's
                     // integer value and whose value is "1".
-                    worker.DoWork += (send, args) => ISubGroupNextMeasuringFlag.AsyncWrite(new DriverServiceEx.Device.Item[] { new DriverServiceEx.Device.Item() { ClientHandle = (int)MeasuringFlag, Value = "1" } }, ISubGroupNextMeasuringFlag.DeviceGroup.TransactionID);
+                    worker.DoWork += (send, args) => ISubGroupNextMeasuringFlag.AsyncWrite(new DriverServiceEx.Device.Item[] { new DriverServiceEx.Device.Item() { ClientHandle = (int)MeasuringFlag, Value = "1" } }, ISubGroupNextMeasuringFlag.DeviceGroup.TransactionID + (int)MeasuringFlag);
                     worker.RunWorkerCompleted += (send, args) =>
                     {
 
