@@ -806,12 +806,21 @@ namespace Melvirix.MicroScale.Business.CustomScale
                                     lstVals.Add(new ValueItem("050X1520", mValue.Value));
                                     continue;
                                 }
-                                lstVals.Add(new ValueItem("050X1305", 1));//旗标
+                                lstVals.Add(new ValueItem("050X1305", mValue.Value));//旗标
                             }
-                            // The request handle is the group TransactionID plus 10. The
-                            // completion handler compares the returned handle against these
+                            // The request handle is the group TransactionID plus an offset: 2 for a
+                            // scan flag reset, 1 for a bucket number reset, 10 plus the bucket number
+                            // for a scan with the flag, and 100 plus it for a bucket number alone.
+                            // The completion handler compares the returned handle against these
                             // offsets to tell the kinds of write apart.
-                            ISubGroupBarcodeCodeScanning.AsyncWrite(lstVals.ToArray(), 10 + ISubGroupBarcodeCodeScanning.DeviceGroup.TransactionID);
+                            int mintOffset;
+                            if (!dicValue.ContainsKey("BucketNo"))
+                                mintOffset = 2;
+                            else if (!dicValue.ContainsKey("BarcodeScanningOK") && dicValue["BucketNo"] == 0)
+                                mintOffset = 1;
+                            else
+                                mintOffset = (dicValue.ContainsKey("BarcodeScanningOK") ? 10 : 100) + dicValue["BucketNo"];
+                            ISubGroupBarcodeCodeScanning.AsyncWrite(lstVals.ToArray(), mintOffset + ISubGroupBarcodeCodeScanning.DeviceGroup.TransactionID);
                         }
                         else
                         {
@@ -899,11 +908,16 @@ namespace Melvirix.MicroScale.Business.CustomScale
                     else
                     {
                         Dictionary<string, int> dicFlag = new Dictionary<string, int>();
-                        dicFlag.Add("BarcodeScanningOK", 1);
                         // On a retry of the combined write, the bucket number is recovered as the
                         // handle minus 10 minus TransactionID. For example, handle 125 with
-                        // TransactionID 100 gives bucket 15.
-                        dicFlag.Add("BucketNo", lngTransactionID - 10 - ISubGroupBarcodeCodeScanning.DeviceGroup.TransactionID);
+                        // TransactionID 100 gives bucket 15; 90 or more means a bucket number
+                        // written without the flag.
+                        int mintBucketNo = lngTransactionID - 10 - ISubGroupBarcodeCodeScanning.DeviceGroup.TransactionID;
+                        if (mintBucketNo >= 90)
+                            mintBucketNo -= 90;
+                        else
+                            dicFlag.Add("BarcodeScanningOK", 1);
+                        dicFlag.Add("BucketNo", mintBucketNo);
                         BarcodeCodeScanningWrite(dicFlag);
                     }
                 }
