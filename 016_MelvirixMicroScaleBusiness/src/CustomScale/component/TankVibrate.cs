@@ -40,6 +40,8 @@ namespace Melvirix.MicroScale.Business.CustomScale.component
 
         //IO点是否可用
         private bool isVibrateFlag = true;
+        //写入标记同步锁
+        private readonly object vibrateLock = new object();
         //相对于IO点的值
         private bool VibrateFlag = true;
         #endregion
@@ -103,12 +105,16 @@ namespace Melvirix.MicroScale.Business.CustomScale.component
             {
                 // isVibrateFlag is false only while a write is in flight. A call made during that
                 // time is logged and dropped, not queued.
-                if (!isVibrateFlag)
+                lock (vibrateLock)
                 {
-                    arrLog = new ArrayList();
-                    arrLog.Add(string.Format("写入振动标记{0}中.....", Flag));
-                    Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.DEVICEEXCEPTION, "Vibrate" + TankNo);
-                    return;
+                    if (!isVibrateFlag)
+                    {
+                        arrLog = new ArrayList();
+                        arrLog.Add(string.Format("写入振动标记{0}中.....", Flag));
+                        Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.DEVICEEXCEPTION, "Vibrate" + TankNo);
+                        return;
+                    }
+                    isVibrateFlag = false;
                 }
                 using (BackgroundWorker b = new BackgroundWorker())
                 {
