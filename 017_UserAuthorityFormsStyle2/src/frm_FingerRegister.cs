@@ -111,6 +111,8 @@ namespace UserAuthority.FormsStyle2
                 System.IntPtr hDC = graphics.GetHdc();
                 int hDCInt = hDC.ToInt32();
                 this.axZKFPEngX1.PrintImageAt(hDCInt, 0, 0, this.axZKFPEngX1.ImageWidth, this.axZKFPEngX1.ImageHeight);
+                graphics.ReleaseHdc(hDC);
+                graphics.Dispose();
             }
             catch (Exception ex)
             {
@@ -241,12 +243,12 @@ namespace UserAuthority.FormsStyle2
             {
                 bool isSensorConnect = false;
                 this.lblMsg.Text = "";
-                // The connect runs on a worker thread so the form stays responsive while the
-                // engine starts.
+                // The connect is started from a worker thread and run on the UI thread that owns
+                // the control.
                 var b = new System.ComponentModel.BackgroundWorker();
                 b.DoWork += (send, args) =>
                 {
-                    isSensorConnect = FingerSensorConnect();
+                    isSensorConnect = (bool)this.Invoke(new Func<bool>(FingerSensorConnect));
                 };
                 b.RunWorkerCompleted += (send, args) =>
                 {
@@ -280,8 +282,15 @@ namespace UserAuthority.FormsStyle2
 
                         // Runs on the completion handler; the engine cache must be filled before
                         // the first enroll so duplicate checks see every stored print.
-                        GetRegedFingerTemp();
-                        AddAllRegTemplateToFPCacheDB(dicRegedFingerTemp);
+                        try
+                        {
+                            GetRegedFingerTemp();
+                            AddAllRegTemplateToFPCacheDB(dicRegedFingerTemp);
+                        }
+                        catch (Exception ex)
+                        {
+                            MessageBox.Show(ex.Message);
+                        }
                     }
                     b.Dispose();
                 };
@@ -371,6 +380,7 @@ namespace UserAuthority.FormsStyle2
                 // Drops the old cache contents; loading stops at the first template that fails,
                 // and the result reports only that last add.
                 axZKFPEngX1.FreeFPCacheDB(fpcHandle);
+                fpcHandle = axZKFPEngX1.CreateFPCacheDB();
                 foreach (int fingerFPID in dicFingerTemp.Keys)
                 {
                     string strRegTemp = dicFingerTemp[fingerFPID];
