@@ -1303,7 +1303,7 @@ namespace CustomScale
                             Alarm.MachineAlarm_NO_02.TroubleshootingPushRodCylinder = dicValue[key];
                             break;
                         case 1015:
-                            Alarm.MachineAlarm_NO_01.StackingTimeout = dicValue[key];
+                            Alarm.MachineAlarm_NO_02.StackingTimeout = dicValue[key];
                             break;
                     }
                 }
