@@ -108,6 +108,36 @@ namespace AutoScale.Tests
             }
         }
 
+        /// <summary>
+        /// A loopback peer that serves each accepted link with <paramref name="serve"/>.
+        /// </summary>
+        private static NetServer TcpPeer(Action<TcpClient> serve)
+        {
+            TcpListener peer = new TcpListener(IPAddress.Loopback, 0);
+            peer.Start();
+            new Thread(() =>
+            {
+                try { while (true) { TcpClient c = peer.AcceptTcpClient(); serve(c); } } catch (Exception) { }
+            }) { IsBackground = true }.Start();
+            return new NetServer { RemoteIP = IPAddress.Loopback.ToString(), RemotePort = ((IPEndPoint)peer.LocalEndpoint).Port };
+        }
+
+        [Fact]
+        public void TcpClientHandsAReplyToTheRequestItAnswers()
+        {
+            // The device leaves the first request unanswered and answers the second.
+            NetServer server = TcpPeer(c => { byte[] b = new byte[1]; c.GetStream().Read(b, 0, 1); c.GetStream().Read(b, 0, 1); c.GetStream().Write(b, 0, 1); });
+            NetTCPClient tcp = new NetTCPClient();
+            NetCallback answered = null, first = new NetCallback(), second = new NetCallback();
+            tcp.NetComplete += (s, cb, data) => answered = cb;
+            tcp.Send(server, first, new byte[] { 1 });
+            Thread.Sleep(200);
+            tcp.Send(server, second, new byte[] { 2 });
+            Assert.True(Wait(() => answered != null));
+            Assert.Same(second, answered);
+            tcp.Dispose();
+        }
+
         [Fact]
         public void SaveFileReportsTheWrittenFile()
         {
