@@ -139,6 +139,21 @@ namespace AutoScale.Tests
         }
 
         [Fact]
+        public void TcpClientReadsEveryReplyOfADeviceThatClosesAfterEach()
+        {
+            NetServer server = TcpPeer(c => { using (c) { byte[] b = new byte[1]; c.GetStream().Read(b, 0, 1); c.GetStream().Write(b, 0, 1); } });
+            NetTCPClient tcp = new NetTCPClient();
+            int replies = 0;
+            tcp.NetComplete += (s, cb, data) => Interlocked.Increment(ref replies);
+            tcp.Send(server, new NetCallback(), new byte[] { 1 });
+            Assert.True(Wait(() => replies == 1));
+            Thread.Sleep(100);
+            tcp.Send(server, new NetCallback(), new byte[] { 2 });
+            Assert.True(Wait(() => replies == 2));
+            tcp.Dispose();
+        }
+
+        [Fact]
         public void SaveFileReportsTheWrittenFile()
         {
             string dir = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N")) + Path.DirectorySeparatorChar;
