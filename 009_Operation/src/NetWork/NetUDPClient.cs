@@ -19,6 +19,7 @@ namespace Operation.NetWork
         public event NetRespondHandler NetComplete;
         
         private UDPClient udpClient;
+        private NetCallback currentCallback = null;
         /// <summary>
         /// 同步方式发送
         /// </summary>
@@ -68,8 +69,10 @@ namespace Operation.NetWork
                          SendCount++;
                      }
                      // The callback state carries this UDPClient so the reply is read from the
-                     // same socket.
+                     // same socket. A reply goes with the latest request, even when it completes
+                     // the receive posted for an earlier, unanswered one.
                      netCallback.UdpClient = udpClient;
+                     currentCallback = netCallback;
                      udpClient.UdpClient.BeginReceive(new AsyncCallback(this.ReceiveCallback), netCallback);
                      udpClient.UdpClient.Send(data, data.Length);
                  }
@@ -92,7 +95,7 @@ namespace Operation.NetWork
                 {
                     // Any reply clears the miss count, even one whose receive then fails.
                     SendCount = 0;
-                    NetCallback netCallback = (NetCallback)iAsyncResult.AsyncState;
+                    NetCallback netCallback = currentCallback ?? (NetCallback)iAsyncResult.AsyncState;
                     try
                     {
                        if( netCallback == null ||  netCallback.UdpClient == null)
