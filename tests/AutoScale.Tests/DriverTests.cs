@@ -108,6 +108,30 @@ namespace AutoScale.Tests
             }
         }
 
+        [Fact]
+        public void UdpClientHandsAReplyToTheRequestItAnswers()
+        {
+            using (UdpClient peer = new UdpClient(new IPEndPoint(IPAddress.Loopback, 0)))
+            {
+                // The device leaves the first request unanswered and answers the second.
+                new Thread(() =>
+                {
+                    IPEndPoint from = null;
+                    try { peer.Receive(ref from); byte[] b = peer.Receive(ref from); peer.Send(b, b.Length, from); } catch (Exception) { }
+                }) { IsBackground = true }.Start();
+                NetUDPClient udp = new NetUDPClient();
+                NetCallback answered = null, first = new NetCallback(), second = new NetCallback();
+                udp.NetComplete += (s, cb, data) => answered = cb;
+                NetServer server = new NetServer { RemoteIP = IPAddress.Loopback.ToString(), RemotePort = ((IPEndPoint)peer.Client.LocalEndPoint).Port };
+                udp.Send(server, first, new byte[] { 1 });
+                Thread.Sleep(200);
+                udp.Send(server, second, new byte[] { 2 });
+                Assert.True(Wait(() => answered != null));
+                Assert.Same(second, answered);
+                udp.Dispose();
+            }
+        }
+
         /// <summary>
         /// A loopback peer that serves each accepted link with <paramref name="serve"/>.
         /// </summary>
