@@ -74,6 +74,32 @@ namespace AutoScale.Tests
         }
 
         [Fact]
+        public void Fx3uWritesWhenNoPointIsPolled()
+        {
+            using (Fx3uStandIn plc = new Fx3uStandIn(0))
+            {
+                Item w = Point("W", "D100", 1);
+                w.DefaultReadFlag = false;
+                OperationFx3u fx = new OperationFx3u(Fx3u(plc.Port, w));
+                // After its first read the driver has nothing to poll.
+                Thread.Sleep(1000);
+                fx.WriteRun(new List<SubItem> { new SubItem { Path = "T.W", Value = (short)1234 } });
+                Assert.True(Wait(() => plc.Get(D, 100) == 1234));
+            }
+        }
+
+        [Fact]
+        public void Fx3uWritesAnOutputAtItsOctalAddress()
+        {
+            using (Fx3uStandIn plc = new Fx3uStandIn(0))
+            {
+                OperationFx3u fx = new OperationFx3u(Fx3u(plc.Port, Point("Out", "Y20", 0)));
+                fx.WriteRun(new List<SubItem> { new SubItem { Path = "T.Out", Value = "1" } });
+                Assert.True(Wait(() => plc.Get((int)FXSoftElementEnum.Y, 16) == 1));
+            }
+        }
+
+        [Fact]
         public void Fx3uOnAClosedPortReportsTheLinkDown()
         {
             TcpListener closed = new TcpListener(IPAddress.Loopback, 0);
