@@ -282,6 +282,60 @@ namespace AutoScale.Tests
             Assert.True(DriverTests.Wait(() => done == 2 && f.Plc.Get(DriverTests.M, 100) == 0));
         }
 
+        /// <summary>
+        /// NorteFen's SubServer whose groups report what the test says, when it says.
+        /// </summary>
+        class ScriptedServer : NorteFen.SubServer, ISubServer
+        {
+            public List<ScriptedGroup> Groups = new List<ScriptedGroup>();
+
+            public new ISubGroup CreateGroup(DriverServiceEx.Device.Group<DItem> group)
+            {
+                ScriptedGroup g = new ScriptedGroup { DeviceGroup = group };
+                Groups.Add(g);
+                return g;
+            }
+        }
+
+        class ScriptedGroup : ISubGroup
+        {
+            public int Writes;
+            public event DriverServiceEx.ReceiveEvent.AsyncReadCompleteEventHandler AsyncReadComplete { add { } remove { } }
+            public event DriverServiceEx.ReceiveEvent.AsyncWriteCompleteEventHandler AsyncWriteComplete;
+            public event DriverServiceEx.ReceiveEvent.DataChangedEventHandler DataChanged;
+            public DriverServiceEx.Device.Group<DItem> DeviceGroup { get; set; }
+            public void AsyncRead(DItem[] items, object handle) { }
+            public void AsyncWrite(DItem[] items, object handle) { Interlocked.Increment(ref Writes); }
+            public void AsyncWrite(bool value, object handle) { }
+            public bool ResetDeviceGroupValue() { return true; }
+            public void Written() { AsyncWriteComplete(new[] { new DItem { ResultID = true } }, null); }
+            public void Read(int handle, bool value) { DataChanged(new[] { new DItem { ClientHandle = handle, BooleanValue = value, ResultID = true } }, null); }
+        }
+
+        [Fact]
+        public void PCRequestHandshakeStartsAgainBeforeItsStartOffIsConfirmed()
+        {
+            ScriptedServer s = new ScriptedServer();
+            NorteFen.Handshake.PCRequestHandshake h = new NorteFen.Handshake.PCRequestHandshake(s, Group("Handshake", "Start", "Request", "Receive", "Complete"));
+            ScriptedGroup start = s.Groups[0], request = s.Groups[1], main = s.Groups[2];
+            object done = null;
+            h.DeviceActionComplete += a => done = a;
+            h.DeviceAction();
+            Assert.True(DriverTests.Wait(() => main.Writes == 1));
+            main.Written();
+            for (int i = 1; i <= 4; i++) main.Read(i, true);
+            Assert.True(DriverTests.Wait(() => request.Writes == 1));
+            request.Written();
+            for (int i = 2; i <= 4; i++) main.Read(i, false);
+            Assert.True(DriverTests.Wait(() => start.Writes == 1));
+            // Start reads back off, ending the cycle, before the Start OFF write reports; the line is started again.
+            main.Read(1, false);
+            Assert.Equal("0", done);
+            h.DeviceAction();
+            start.Written();
+            Assert.True(DriverTests.Wait(() => main.Writes == 2));
+        }
+
         [Fact]
         public void PCRequestHandshakeCompletesAgainstThePlcFlags()
         {
