@@ -377,7 +377,7 @@ namespace ElmeRen.MicroScale.Business.CustomMachine
             {
                 ArrayList ot = new ArrayList();
                 ot.Add("机台1配方交握点ON 成功,开始写配方====================================================================");
-                ot.Add(string.Format("工单号{0},目标批次{1},当前批次{2}", CurrentWorkOrder.WorkOrderNo, CurrentWorkOrder.FinishBatch, CurrentWorkOrder.CurrentBatch));
+                if (CurrentWorkOrder != null) ot.Add(string.Format("工单号{0},目标批次{1},当前批次{2}", CurrentWorkOrder.WorkOrderNo, CurrentWorkOrder.FinishBatch, CurrentWorkOrder.CurrentBatch));
                 Common.Log.GetIns().WriteReadmeLog(ot, LogType.Info, TypeHelper.GetIns().GetDescription(LogTypeEnum.FormulaDownload));
                 //配方不为空继续执行
                 if (CurrentWorkOrder != null
