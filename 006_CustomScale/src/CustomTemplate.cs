@@ -941,7 +941,7 @@ namespace CustomScale
                                     item.Speed3 = item.SetValue - decimal.Parse(dr["Speed3"].ToString()) > 0 ? item.SetValue - decimal.Parse(dr["Speed3"].ToString()) : 0;
                                     item.Drop = item.SetValue - decimal.Parse(dr["Drop"].ToString()) > 0 ? item.SetValue - decimal.Parse(dr["Drop"].ToString()) : 0;
                                     item.Inch = item.SetValue - decimal.Parse(dr["Inch"].ToString()) > 0 ? item.SetValue - decimal.Parse(dr["Inch"].ToString()) : 0;
-                                    item.Tolerance = item.Tolerance;
+                                    item.Tolerance = decimal.Parse(dr["Tolerance"].ToString());
                                     // The upper limit uses the tolerance from the row, e.g.
                                     // SetValue 2.0 with Tolerance 0.02 gives 2.02.
                                     item.UpperLimit = item.SetValue + decimal.Parse(dr["Tolerance"].ToString());
