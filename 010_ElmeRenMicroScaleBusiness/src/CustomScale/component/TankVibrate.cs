@@ -24,6 +24,8 @@ namespace ElmeRen.MicroScale.Business.CustomScale.component
         private Dountdown DountdownVibrateFlag_F;
         private ArrayList arrLog;
         private bool isVibrateFlag;
+        //写入标记同步锁
+        private readonly object vibrateLock = new object();
         private bool VibrateFlag;
 
         // 罐编号
@@ -97,7 +99,13 @@ namespace ElmeRen.MicroScale.Business.CustomScale.component
             {
                 // While a write is pending, new requests are only logged and dropped. A request
                 // arriving mid-write is therefore lost rather than queued.
-                if (!isVibrateFlag)
+                bool isIdle;
+                lock (vibrateLock)
+                {
+                    isIdle = isVibrateFlag;
+                    isVibrateFlag = false;
+                }
+                if (!isIdle)
                 {
                     arrLog = new ArrayList();
                     arrLog.Add(string.Format("写入振动标记{0}中.....", Flag));
