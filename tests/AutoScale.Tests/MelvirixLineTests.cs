@@ -78,8 +78,12 @@ namespace AutoScale.Tests
             f.Plc.Set(M, 520, 1);
             Assert.True(alarmed.WaitOne(10000), "overproof alarm");
 
+            // a second flag while the first is still being written is dropped, not written beside it
             scale.MNextMeasuringFlagWrite(NextMeasuringEnum.DifferentFormulaIntoBarrel);
+            scale.MNextMeasuringFlagWrite(NextMeasuringEnum.MeasurementEnd);
             Assert.True(DriverTests.Wait(() => f.Plc.Get(M, 333) == 1), "next flag");
+            Thread.Sleep(500);
+            Assert.Equal(0, f.Plc.Get(M, 335));
             // reset as ASFAB runs it: the restart handshake (PC Start/Request, PLC Receive/Complete), then the PC's points cleared
             scale.MSystemRestart();
             Assert.True(DriverTests.Wait(() => f.Plc.Get(M, 340) == 1 && f.Plc.Get(M, 341) == 1), "restart asked");
