@@ -346,5 +346,27 @@ namespace AutoScale.Tests
                 Assert.Equal("1", plc.Get("M1202"));
             }
         }
+
+        [Fact]
+        public void ScanWhileAWriteIsOutIsDroppedUntilTheScanTimeout()
+        {
+            ThreadPool.SetMinThreads(100, 100);   // the earlier tests' lines hold pool threads in endless polls
+            using (FatekPlc plc = new FatekPlc(0))
+            {
+                // line 1's points on a link of its own, first to an address where no PLC answers
+                DeviceService.Device.DeviceService shipped = LoadDeviceXml.listDeviceServices.First(d => d.LineNo == "1");
+                DeviceService.Device.DeviceService line = new DeviceService.Device.DeviceService { IP = "127.0.0.2", Port = plc.Port, StationNo = shipped.StationNo, Name = shipped.Name, LineNo = "1", listGroups = shipped.listGroups };
+                Scale scale = new Scale(Counts(false), line, 1);
+                scale.InitLoad();
+                scale.MScanBarcodeComplete(3, false);   // never answered
+                Thread.Sleep(1000);
+                line.IP = "127.0.0.1";
+                scale.MScanBarcodeComplete(5, false);   // bucket 3's write is still out
+                Thread.Sleep(1500);   // past the 2 s scan timeout
+                Assert.Equal("0000", plc.Get("D00025"));
+                scale.MScanBarcodeComplete(7, false);
+                Assert.True(Until(() => plc.Get("D00025") == "0007"));
+            }
+        }
     }
 }
