@@ -74,6 +74,32 @@ namespace AutoScale.Tests
         }
 
         [Fact]
+        public void Fx3uWritesWhenNoPointIsPolled()
+        {
+            using (Fx3uStandIn plc = new Fx3uStandIn(0))
+            {
+                Item w = Point("W", "D100", 1);
+                w.DefaultReadFlag = false;
+                OperationFx3u fx = new OperationFx3u(Fx3u(plc.Port, w));
+                // After its first read the driver has nothing to poll.
+                Thread.Sleep(1000);
+                fx.WriteRun(new List<SubItem> { new SubItem { Path = "T.W", Value = (short)1234 } });
+                Assert.True(Wait(() => plc.Get(D, 100) == 1234));
+            }
+        }
+
+        [Fact]
+        public void Fx3uWritesAnOutputAtItsOctalAddress()
+        {
+            using (Fx3uStandIn plc = new Fx3uStandIn(0))
+            {
+                OperationFx3u fx = new OperationFx3u(Fx3u(plc.Port, Point("Out", "Y20", 0)));
+                fx.WriteRun(new List<SubItem> { new SubItem { Path = "T.Out", Value = "1" } });
+                Assert.True(Wait(() => plc.Get((int)FXSoftElementEnum.Y, 16) == 1));
+            }
+        }
+
+        [Fact]
         public void Fx3uOnAClosedPortReportsTheLinkDown()
         {
             TcpListener closed = new TcpListener(IPAddress.Loopback, 0);
@@ -106,6 +132,75 @@ namespace AutoScale.Tests
                 Assert.True(Wait(() => replies == 2));
                 udp.Dispose();
             }
+        }
+
+        [Fact]
+        public void UdpClientHandsAReplyToTheRequestItAnswers()
+        {
+            using (UdpClient peer = new UdpClient(new IPEndPoint(IPAddress.Loopback, 0)))
+            {
+                // The device leaves the first request unanswered and answers the second.
+                new Thread(() =>
+                {
+                    IPEndPoint from = null;
+                    try { peer.Receive(ref from); byte[] b = peer.Receive(ref from); peer.Send(b, b.Length, from); } catch (Exception) { }
+                }) { IsBackground = true }.Start();
+                NetUDPClient udp = new NetUDPClient();
+                NetCallback answered = null, first = new NetCallback(), second = new NetCallback();
+                udp.NetComplete += (s, cb, data) => answered = cb;
+                NetServer server = new NetServer { RemoteIP = IPAddress.Loopback.ToString(), RemotePort = ((IPEndPoint)peer.Client.LocalEndPoint).Port };
+                udp.Send(server, first, new byte[] { 1 });
+                Thread.Sleep(200);
+                udp.Send(server, second, new byte[] { 2 });
+                Assert.True(Wait(() => answered != null));
+                Assert.Same(second, answered);
+                udp.Dispose();
+            }
+        }
+
+        /// <summary>
+        /// A loopback peer that serves each accepted link with <paramref name="serve"/>.
+        /// </summary>
+        private static NetServer TcpPeer(Action<TcpClient> serve)
+        {
+            TcpListener peer = new TcpListener(IPAddress.Loopback, 0);
+            peer.Start();
+            new Thread(() =>
+            {
+                try { while (true) { TcpClient c = peer.AcceptTcpClient(); serve(c); } } catch (Exception) { }
+            }) { IsBackground = true }.Start();
+            return new NetServer { RemoteIP = IPAddress.Loopback.ToString(), RemotePort = ((IPEndPoint)peer.LocalEndpoint).Port };
+        }
+
+        [Fact]
+        public void TcpClientHandsAReplyToTheRequestItAnswers()
+        {
+            // The device leaves the first request unanswered and answers the second.
+            NetServer server = TcpPeer(c => { byte[] b = new byte[1]; c.GetStream().Read(b, 0, 1); c.GetStream().Read(b, 0, 1); c.GetStream().Write(b, 0, 1); });
+            NetTCPClient tcp = new NetTCPClient();
+            NetCallback answered = null, first = new NetCallback(), second = new NetCallback();
+            tcp.NetComplete += (s, cb, data) => answered = cb;
+            tcp.Send(server, first, new byte[] { 1 });
+            Thread.Sleep(200);
+            tcp.Send(server, second, new byte[] { 2 });
+            Assert.True(Wait(() => answered != null));
+            Assert.Same(second, answered);
+            tcp.Dispose();
+        }
+
+        [Fact]
+        public void TcpClientReadsEveryReplyOfADeviceThatClosesAfterEach()
+        {
+            NetServer server = TcpPeer(c => { using (c) { byte[] b = new byte[1]; c.GetStream().Read(b, 0, 1); c.GetStream().Write(b, 0, 1); } });
+            NetTCPClient tcp = new NetTCPClient();
+            int replies = 0;
+            tcp.NetComplete += (s, cb, data) => Interlocked.Increment(ref replies);
+            tcp.Send(server, new NetCallback(), new byte[] { 1 });
+            Assert.True(Wait(() => replies == 1));
+            Thread.Sleep(100);
+            tcp.Send(server, new NetCallback(), new byte[] { 2 });
+            Assert.True(Wait(() => replies == 2));
+            tcp.Dispose();
         }
 
         [Fact]
@@ -185,6 +280,60 @@ namespace AutoScale.Tests
             Assert.True(DriverTests.Wait(() => done == 1 && f.Plc.Get(DriverTests.M, 100) == 1));
             group.AsyncWrite(false, 1);
             Assert.True(DriverTests.Wait(() => done == 2 && f.Plc.Get(DriverTests.M, 100) == 0));
+        }
+
+        /// <summary>
+        /// NorteFen's SubServer whose groups report what the test says, when it says.
+        /// </summary>
+        class ScriptedServer : NorteFen.SubServer, ISubServer
+        {
+            public List<ScriptedGroup> Groups = new List<ScriptedGroup>();
+
+            public new ISubGroup CreateGroup(DriverServiceEx.Device.Group<DItem> group)
+            {
+                ScriptedGroup g = new ScriptedGroup { DeviceGroup = group };
+                Groups.Add(g);
+                return g;
+            }
+        }
+
+        class ScriptedGroup : ISubGroup
+        {
+            public int Writes;
+            public event DriverServiceEx.ReceiveEvent.AsyncReadCompleteEventHandler AsyncReadComplete { add { } remove { } }
+            public event DriverServiceEx.ReceiveEvent.AsyncWriteCompleteEventHandler AsyncWriteComplete;
+            public event DriverServiceEx.ReceiveEvent.DataChangedEventHandler DataChanged;
+            public DriverServiceEx.Device.Group<DItem> DeviceGroup { get; set; }
+            public void AsyncRead(DItem[] items, object handle) { }
+            public void AsyncWrite(DItem[] items, object handle) { Interlocked.Increment(ref Writes); }
+            public void AsyncWrite(bool value, object handle) { }
+            public bool ResetDeviceGroupValue() { return true; }
+            public void Written() { AsyncWriteComplete(new[] { new DItem { ResultID = true } }, null); }
+            public void Read(int handle, bool value) { DataChanged(new[] { new DItem { ClientHandle = handle, BooleanValue = value, ResultID = true } }, null); }
+        }
+
+        [Fact]
+        public void PCRequestHandshakeStartsAgainBeforeItsStartOffIsConfirmed()
+        {
+            ScriptedServer s = new ScriptedServer();
+            NorteFen.Handshake.PCRequestHandshake h = new NorteFen.Handshake.PCRequestHandshake(s, Group("Handshake", "Start", "Request", "Receive", "Complete"));
+            ScriptedGroup start = s.Groups[0], request = s.Groups[1], main = s.Groups[2];
+            object done = null;
+            h.DeviceActionComplete += a => done = a;
+            h.DeviceAction();
+            Assert.True(DriverTests.Wait(() => main.Writes == 1));
+            main.Written();
+            for (int i = 1; i <= 4; i++) main.Read(i, true);
+            Assert.True(DriverTests.Wait(() => request.Writes == 1));
+            request.Written();
+            for (int i = 2; i <= 4; i++) main.Read(i, false);
+            Assert.True(DriverTests.Wait(() => start.Writes == 1));
+            // Start reads back off, ending the cycle, before the Start OFF write reports; the line is started again.
+            main.Read(1, false);
+            Assert.Equal("0", done);
+            h.DeviceAction();
+            start.Written();
+            Assert.True(DriverTests.Wait(() => main.Writes == 2));
         }
 
         [Fact]
