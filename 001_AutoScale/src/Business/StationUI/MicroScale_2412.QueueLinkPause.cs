@@ -26,8 +26,8 @@ namespace AutoScale.Business.StationUI
 
         public static event QueueChangeEventArgs QueueChange
         {
-            add { bgv += value; }
-            remove { bgv -= value; }
+            add { queueChangeHandler += value; }
+            remove { queueChangeHandler -= value; }
         }
 
         /// <summary>
@@ -41,9 +41,9 @@ namespace AutoScale.Business.StationUI
             {
                 var t = new Task(() =>
                 {
-                    if (bgv != null)
+                    if (queueChangeHandler != null)
                     {
-                        bgv();
+                        queueChangeHandler();
                     }
                 });
                 t.Start();
@@ -56,8 +56,8 @@ namespace AutoScale.Business.StationUI
 
         public static event BatchCompleteEventArgs BatchComplete
         {
-            add { bgw += value; }
-            remove { bgw -= value; }
+            add { batchCompleteHandler += value; }
+            remove { batchCompleteHandler -= value; }
         }
 
         #endregion DataHandle

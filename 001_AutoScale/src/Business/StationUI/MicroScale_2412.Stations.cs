@@ -36,8 +36,8 @@ namespace AutoScale.Business.StationUI
         /// <summary>
         /// QueueChange 与 BatchComplete 的处理者
         /// </summary>
-        private static QueueChangeEventArgs bgv;
-        private static BatchCompleteEventArgs bgw;
+        private static QueueChangeEventArgs queueChangeHandler;
+        private static BatchCompleteEventArgs batchCompleteHandler;
 
         /// <summary>
         /// 工单状态(表 t_WorkOrder 的 OrderState)
