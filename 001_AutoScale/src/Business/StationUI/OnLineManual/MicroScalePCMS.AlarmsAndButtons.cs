@@ -462,8 +462,8 @@ namespace AutoScale.Business.StationUI.OnLineManual
         {
             try
             {
-                // Nothing is recorded when bsq has no subscriber.
-                if (bsq != null)
+                // Nothing is recorded when batchCompleteHandler has no subscriber.
+                if (batchCompleteHandler != null)
                 {
                     using (BackgroundWorker bgWorkerAdd = new BackgroundWorker())
                     {
@@ -689,9 +689,9 @@ namespace AutoScale.Business.StationUI.OnLineManual
         /// </summary>
         public event ManualRefresh manualRefresh
         {
-            // Subscribers are kept in bsr, which the manual dialog's refresh is forwarded to.
-            add { bsr += value; }
-            remove { bsr -= value; }
+            // The manual dialog's refresh is forwarded to these subscribers.
+            add { manualRefreshHandler += value; }
+            remove { manualRefreshHandler -= value; }
         }
 
         /// <summary>
@@ -713,9 +713,9 @@ namespace AutoScale.Business.StationUI.OnLineManual
                         try
                         {
                             // The refresh is dropped when no one has subscribed to manualRefresh.
-                            if (bsr != null)
+                            if (manualRefreshHandler != null)
                             {
-                                bsr(obj);
+                                manualRefreshHandler(obj);
                             }
                         }
                         catch (Exception er)
@@ -751,10 +751,9 @@ namespace AutoScale.Business.StationUI.OnLineManual
 
         public event WorkOrderBarcodePrintArgs WorkOrderBarcodePrintEvent
         {
-            // The handler kept in bss is the one WorkOrderStartCheck calls for a pending work
-            // order.
-            add { bss += value; }
-            remove { bss -= value; }
+            // WorkOrderStartCheck calls this handler for a pending work order.
+            add { workOrderBarcodePrintHandler += value; }
+            remove { workOrderBarcodePrintHandler -= value; }
         }
 
         /// <summary>
@@ -789,9 +788,9 @@ namespace AutoScale.Business.StationUI.OnLineManual
                         // Task.
                         App.Current.Dispatcher.Invoke(new System.Action(() =>
                         {
-                            // Called without a null check; if bss has no subscriber, the exception
+                            // Called without a null check; with no subscriber, the exception
                             // is caught, logged and shown, and the run is still allowed.
-                            this.bss(sWorkOrderNo);
+                            this.workOrderBarcodePrintHandler(sWorkOrderNo);
                             if (!string.IsNullOrWhiteSpace(msg))
                             {
                                 MessageBox.Show(msg);

@@ -127,12 +127,12 @@ namespace AutoScale.Business.StationUI.OnLineManual
         /// </summary>
         public static RunningType runningType = RunningType.AUTO;
 
-        private static QueueChangeEventArgs bsp;
-        private static BatchCompleteEventArgs bsq;
-        private Action<WorkOrderModel> bsn;
-        private Action bso;
-        private ManualRefresh bsr;
-        private WorkOrderBarcodePrintArgs bss;
+        private static QueueChangeEventArgs queueChangeHandler;
+        private static BatchCompleteEventArgs batchCompleteHandler;
+        private Action<WorkOrderModel> msGetWorkOrderDetailHandler;
+        private Action msStartWeighingHandler;
+        private ManualRefresh manualRefreshHandler;
+        private WorkOrderBarcodePrintArgs workOrderBarcodePrintHandler;
         private ManualMode mm;
 
         /// <summary>
@@ -140,8 +140,8 @@ namespace AutoScale.Business.StationUI.OnLineManual
         /// </summary>
         public event Action<WorkOrderModel> MSGetWorkOrderDetailEvent
         {
-            add { bsn += value; }
-            remove { bsn -= value; }
+            add { msGetWorkOrderDetailHandler += value; }
+            remove { msGetWorkOrderDetailHandler -= value; }
         }
 
         /// <summary>
@@ -149,8 +149,8 @@ namespace AutoScale.Business.StationUI.OnLineManual
         /// </summary>
         public event Action MSStartWeighingEvent
         {
-            add { bso += value; }
-            remove { bso -= value; }
+            add { msStartWeighingHandler += value; }
+            remove { msStartWeighingHandler -= value; }
         }
 
         /// <summary>

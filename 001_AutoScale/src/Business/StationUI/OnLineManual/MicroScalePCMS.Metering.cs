@@ -468,16 +468,16 @@ namespace AutoScale.Business.StationUI.OnLineManual
 
                         //通知手工磅开始计量
                         #region 通知参数加载显示
-                        if (bsn != null) bsn(wom);
+                        if (msGetWorkOrderDetailHandler != null) msGetWorkOrderDetailHandler(wom);
 
-                        // The start signal bso runs on a worker thread, so the caller does not
+                        // The start signal runs on a worker thread, so the caller does not
                         // wait for it. Disposing the worker at the end of the using block does not
                         // stop work that has already started.
                         using (BackgroundWorker bw = new BackgroundWorker())
                         {
                             bw.DoWork += (send, args) =>
                             {
-                                if (bso != null) bso();
+                                if (msStartWeighingHandler != null) msStartWeighingHandler();
                                 //通知可以开始计量了
 
                                 arrLog.Clear();

@@ -34,16 +34,16 @@ namespace AutoScale.Business.StationUI.OnLineManual
         /// </summary>
         public static event QueueChangeEventArgs QueueChange
         {
-            add { bsp += value; }
-            remove { bsp -= value; }
+            add { queueChangeHandler += value; }
+            remove { queueChangeHandler -= value; }
         }
         /// <summary>
         /// 完成的事件
         /// </summary>
         public static event BatchCompleteEventArgs BatchComplete
         {
-            add { bsq += value; }
-            remove { bsq -= value; }
+            add { batchCompleteHandler += value; }
+            remove { batchCompleteHandler -= value; }
         }
         /// <summary>
         /// 更新队列
@@ -56,9 +56,9 @@ namespace AutoScale.Business.StationUI.OnLineManual
                 // back to the dispatcher themselves.
                 Task tsk = new Task(() =>
                 {
-                    if (bsp != null)
+                    if (queueChangeHandler != null)
                     {
-                        bsp();
+                        queueChangeHandler();
                     }
                 });
                 tsk.Start();
