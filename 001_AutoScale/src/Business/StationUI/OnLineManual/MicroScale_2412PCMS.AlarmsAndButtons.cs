@@ -26,10 +26,9 @@ namespace AutoScale.Business.StationUI.OnLineManual
         //自定义事件
         public event ManualRefresh manualRefresh
         {
-            // The event is backed by the ccy field, which btnManual_Click invokes when the manual
-            // dialog refreshes.
-            add { ccy += value; }
-            remove { ccy -= value; }
+            // btnManual_Click invokes these subscribers when the manual dialog refreshes.
+            add { manualRefreshHandler += value; }
+            remove { manualRefreshHandler -= value; }
         }
         public static class OnLineManualScaleType
         {
@@ -581,7 +580,7 @@ namespace AutoScale.Business.StationUI.OnLineManual
             {
                 // The batch is handed on only when a handler is attached. The handler runs on a
                 // background worker thread, not the UI thread.
-                if (ccx != null)
+                if (workOrderBatchCompleteHandler != null)
                 {
                     var a = new
                     {
@@ -592,7 +591,7 @@ namespace AutoScale.Business.StationUI.OnLineManual
                     {
                         w.DoWork += (send, args) =>
                         {
-                            ccx(a.workOrderCompletionBarcodeModel);
+                            workOrderBatchCompleteHandler(a.workOrderCompletionBarcodeModel);
                         };
                         w.RunWorkerCompleted += hander = (send, args) =>
                         {
@@ -842,9 +841,9 @@ namespace AutoScale.Business.StationUI.OnLineManual
                         {
                             // Forwarding happens only when someone has subscribed. Handler
                             // exceptions are logged so they do not escape into the dialog.
-                            if (ccy != null)
+                            if (manualRefreshHandler != null)
                             {
-                                ccy(obj);
+                                manualRefreshHandler(obj);
                             }
                         }
                         catch (Exception ex)

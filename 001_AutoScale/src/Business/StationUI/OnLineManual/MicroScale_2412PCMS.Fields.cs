@@ -76,10 +76,10 @@ namespace AutoScale.Business.StationUI.OnLineManual
         /// </summary>
         public static int[] ScaleIndex;
 
-        private Action<WorkOrderModel> ccu;
-        private Action ccv;
-        private Action<WorkOrderCompletionBarcodeModel> ccx;
-        private ManualRefresh ccy;
+        private Action<WorkOrderModel> msGetWorkOrderDetailHandler;
+        private Action msStartWeighingHandler;
+        private Action<WorkOrderCompletionBarcodeModel> workOrderBatchCompleteHandler;
+        private ManualRefresh manualRefreshHandler;
         private ManualMode mm;
 
         private bool _contentLoaded;
@@ -93,8 +93,8 @@ namespace AutoScale.Business.StationUI.OnLineManual
         /// </summary>
         public event Action<WorkOrderModel> msGetWorkOrderDetail
         {
-            add { ccu += value; }
-            remove { ccu -= value; }
+            add { msGetWorkOrderDetailHandler += value; }
+            remove { msGetWorkOrderDetailHandler -= value; }
         }
 
         /// <summary>
@@ -102,8 +102,8 @@ namespace AutoScale.Business.StationUI.OnLineManual
         /// </summary>
         public event Action MSStartWeighing
         {
-            add { ccv += value; }
-            remove { ccv -= value; }
+            add { msStartWeighingHandler += value; }
+            remove { msStartWeighingHandler -= value; }
         }
 
         /// <summary>

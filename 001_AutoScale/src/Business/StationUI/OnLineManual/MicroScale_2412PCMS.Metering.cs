@@ -234,8 +234,8 @@ namespace AutoScale.Business.StationUI.OnLineManual
 
                         //计量指示(类似于工单信息工单号、批次、配方信息，配方明细---包括当前工单的配方配料数量）
                         //将计量指示发送给手工磅PC
-                        if (ccu != null)
-                            ccu(wom);
+                        if (msGetWorkOrderDetailHandler != null)
+                            msGetWorkOrderDetailHandler(wom);
 
                         //异步后执行(通知工单计量完成）
                         using (BackgroundWorker b = new BackgroundWorker())
@@ -244,8 +244,8 @@ namespace AutoScale.Business.StationUI.OnLineManual
                             // writes to the same arrLog used by the code above.
                             b.DoWork += (object send, DoWorkEventArgs args) =>
                             {
-                                if (ccv != null)
-                                    ccv();
+                                if (msStartWeighingHandler != null)
+                                    msStartWeighingHandler();
                                 //手工磅料斗开始允许进料
                                 arrLog.Clear();
                                 arrLog.Add("通知手工磅计量执行开始");
