@@ -156,7 +156,7 @@ namespace AutoScale.Business.StationUI.OnLineManual
     /// <summary>
     /// 工单分组键(工单号, 产品, 配方名, 批次, 工单状态, 插单, 排序, 排名, 当前批次)
     /// </summary>
-    public class hd<T1, T2, T3, T4, T5, T6, T7, T8, T9>
+    public class FormulaGroupKey<T1, T2, T3, T4, T5, T6, T7, T8, T9>
     {
         public T1 WorkOrderNo { get; private set; }
         public T2 ProductNo { get; private set; }
@@ -168,7 +168,7 @@ namespace AutoScale.Business.StationUI.OnLineManual
         public T8 DenseRank { get; private set; }
         public T9 CurrentBatch { get; private set; }
 
-        public hd(T1 workOrderNo, T2 productNo, T3 formulaName, T4 batch, T5 orderState, T6 isJump, T7 sort, T8 denseRank, T9 currentBatch)
+        public FormulaGroupKey(T1 workOrderNo, T2 productNo, T3 formulaName, T4 batch, T5 orderState, T6 isJump, T7 sort, T8 denseRank, T9 currentBatch)
         {
             WorkOrderNo = workOrderNo; ProductNo = productNo; FormulaName = formulaName; Batch = batch; OrderState = orderState;
             IsJump = isJump; Sort = sort; DenseRank = denseRank; CurrentBatch = currentBatch;
@@ -181,7 +181,7 @@ namespace AutoScale.Business.StationUI.OnLineManual
 
         public override bool Equals(object obj)
         {
-            hd<T1, T2, T3, T4, T5, T6, T7, T8, T9> other = obj as hd<T1, T2, T3, T4, T5, T6, T7, T8, T9>;
+            FormulaGroupKey<T1, T2, T3, T4, T5, T6, T7, T8, T9> other = obj as FormulaGroupKey<T1, T2, T3, T4, T5, T6, T7, T8, T9>;
             if (other == null) return false;
             object[] a = Keys(), b = other.Keys();
             for (int i = 0; i < a.Length; i++)

@@ -145,8 +145,8 @@ namespace AutoScale.Business.StationUI.OnLineManual
                     //配方信息为创建画面所使用的配方信息
                     List<FormulaModel> ListFormulaModel = chFormulaModel.ConvertToList(dsWorkOrder.Tables[0]);
                     // WorkOrderNo, ProductNo, FormulaName, Batch, OrderState, IsJump, Sort, DenseRank, CurrentBatch  
-                    List<IGrouping<hd<string, string, string, int, short, bool, long, long, int>, FormulaModel>> groupingsFormulaByPerfectProduct = ListFormulaModel.GroupBy(w => new hd<string, string, string, int, short, bool, long, long, int>(w.WorkOrderNo, w.ProductNo, w.FormulaName, w.Batch, w.OrderState, w.IsJump, w.Sort, w.DenseRank, w.CurrentBatch)).ToList();
-                    foreach (IGrouping<hd<string, string, string, int, short, bool, long, long, int>, FormulaModel> itemGroupFormulaByPP in groupingsFormulaByPerfectProduct)
+                    List<IGrouping<FormulaGroupKey<string, string, string, int, short, bool, long, long, int>, FormulaModel>> groupingsFormulaByPerfectProduct = ListFormulaModel.GroupBy(w => new FormulaGroupKey<string, string, string, int, short, bool, long, long, int>(w.WorkOrderNo, w.ProductNo, w.FormulaName, w.Batch, w.OrderState, w.IsJump, w.Sort, w.DenseRank, w.CurrentBatch)).ToList();
+                    foreach (IGrouping<FormulaGroupKey<string, string, string, int, short, bool, long, long, int>, FormulaModel> itemGroupFormulaByPP in groupingsFormulaByPerfectProduct)
                     {
                         WorkCommandModel itemWorkCommandModel = new WorkCommandModel();
                         itemWorkCommandModel.listFormulaModels = new List<FormulaModel>();
