@@ -347,8 +347,8 @@ namespace AutoScale
                             bool explorerState = new Common.Mtd().IsExistProcess("explorer");
                             if (explorerState)
                             {
-                                Forms.Classes.Class1.KeyboardSend.KeyDown(System.Windows.Forms.Keys.LWin);
-                                Forms.Classes.Class1.KeyboardSend.KeyUp(System.Windows.Forms.Keys.LWin);
+                                Forms.Classes.KeyboardSimulator.KeyboardSend.KeyDown(System.Windows.Forms.Keys.LWin);
+                                Forms.Classes.KeyboardSimulator.KeyboardSend.KeyUp(System.Windows.Forms.Keys.LWin);
                             }
                             else
                             {

@@ -127,8 +127,8 @@ namespace AutoScale.UserControls
 
         private void AppVer_MouseRightButtonUp(object sender, MouseButtonEventArgs e)
         {
-            AutoScale.Forms.Classes.Class1.KeyboardSend.KeyDown(System.Windows.Forms.Keys.LWin);
-            AutoScale.Forms.Classes.Class1.KeyboardSend.KeyUp(System.Windows.Forms.Keys.LWin);
+            AutoScale.Forms.Classes.KeyboardSimulator.KeyboardSend.KeyDown(System.Windows.Forms.Keys.LWin);
+            AutoScale.Forms.Classes.KeyboardSimulator.KeyboardSend.KeyUp(System.Windows.Forms.Keys.LWin);
         }
 
         public string CurrentUser

@@ -4,11 +4,11 @@ using System.Runtime.InteropServices;
 namespace AutoScale.Forms.Classes
 {
     /// <summary>
-    /// Class1 的摘要说明
+    /// KeyboardSimulator 的摘要说明
     /// </summary>
-    public class Class1
+    public class KeyboardSimulator
     {
-        public Class1()
+        public KeyboardSimulator()
         {
         }
 
