@@ -289,7 +289,7 @@ namespace AutoScale
                     MicroScalePCMS.BatchComplete += new MicroScalePCMS.BatchCompleteEventArgs(delegate (string WorkOrderNo, int Batch)
                     {
                         //上传完工队列
-                        new Forms.Class1().MicroScale_BatchComplete(WorkOrderNo, Batch);
+                        new Forms.BatchCompleteReporter().MicroScale_BatchComplete(WorkOrderNo, Batch);
                     });
                   
                     // With MES present, the schedule is also reloaded every 15 seconds on a

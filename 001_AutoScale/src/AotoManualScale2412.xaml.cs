@@ -245,7 +245,7 @@ namespace AutoScale
                 {
                     MicroScale_2412PCMS.BatchComplete += (string WorkOrderNo, int Batch) =>
                     {
-                        new AutoScale.Forms.Class1().MicroScale_BatchComplete(WorkOrderNo, Batch);
+                        new AutoScale.Forms.BatchCompleteReporter().MicroScale_BatchComplete(WorkOrderNo, Batch);
                     };
 
                     var task1 = new Task(() =>

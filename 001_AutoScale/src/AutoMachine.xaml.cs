@@ -439,7 +439,7 @@ namespace AutoScale
                 {
                     // With MES present the finished batch is reported before the current order and
                     // batch are recorded.
-                    Forms.Class1 fc = new Class1();
+                    Forms.BatchCompleteReporter fc = new BatchCompleteReporter();
                     fc.MicroScale_BatchComplete(workOrderNo, Batch);
                 }
                 RealTimeValue.CurrentWorkOrderNo = workOrderNo;

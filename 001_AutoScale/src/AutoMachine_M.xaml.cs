@@ -413,7 +413,7 @@ namespace AutoScale
             {
                 if (Common.Mtd.MESExist)
                 {
-                    AutoScale.Forms.Class1 cls1 = new Forms.Class1();
+                    AutoScale.Forms.BatchCompleteReporter cls1 = new Forms.BatchCompleteReporter();
                     cls1.MicroScale_BatchComplete(workOrderNo, Batch);
                 }
 

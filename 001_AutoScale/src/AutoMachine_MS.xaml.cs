@@ -484,7 +484,7 @@ namespace AutoScale
                 // batch are updated below.
                 if (Mtd.MESExist)
                 {
-                    Forms.Class1 class1 = new AutoScale.Forms.Class1();
+                    Forms.BatchCompleteReporter class1 = new AutoScale.Forms.BatchCompleteReporter();
                     class1.MicroScale_BatchComplete(workOrderNo, Batch);
                 }
                 #endregion

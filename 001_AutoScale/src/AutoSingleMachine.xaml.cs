@@ -542,7 +542,7 @@ namespace AutoScale
                 // order and batch are recorded either way.
                 if (Common.Mtd.MESExist)
                 {
-                    new AutoScale.Forms.Class1().MicroScale_BatchComplete(workOrderNo, Batch);
+                    new AutoScale.Forms.BatchCompleteReporter().MicroScale_BatchComplete(workOrderNo, Batch);
                 }
                 RealTimeValue.CurrentWorkOrderNo = workOrderNo;
                 RealTimeValue.CurrentBatch = Batch;

@@ -280,7 +280,7 @@ namespace AutoScale
                 {
                     MicroScale.BatchComplete += (string WorkOrderNo, int Batch) =>
                     {
-                        new Forms.Class1().MicroScale_BatchComplete(WorkOrderNo, Batch);
+                        new Forms.BatchCompleteReporter().MicroScale_BatchComplete(WorkOrderNo, Batch);
                     };
                     //开启一个线程每隔15s检查MES生产计划状态
                     Task tb = new Task(() =>

@@ -166,7 +166,7 @@ namespace AutoScale
 
                     Business.StationUI.MicroScale.BatchComplete += new MicroScale.BatchCompleteEventArgs((WorkOrderNo, Batch) =>
                     {
-                        new Forms.Class1().MicroScale_BatchComplete(WorkOrderNo, Batch);
+                        new Forms.BatchCompleteReporter().MicroScale_BatchComplete(WorkOrderNo, Batch);
                     });
 
                     // The schedule is polled every 15 seconds, but only when Mtd.MESExist is set.

@@ -215,7 +215,7 @@ namespace AutoScale
                         // recipe push, or on a queue change.
                         MicroScale.BatchComplete += (WorkOrderNo, Batch) =>
                         {
-                            Class1 c1 = new Class1();
+                            BatchCompleteReporter c1 = new BatchCompleteReporter();
                             c1.MicroScale_BatchComplete(WorkOrderNo, Batch);
                         };
 

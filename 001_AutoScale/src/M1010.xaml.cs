@@ -214,7 +214,7 @@ namespace AutoScale
                 {
                     AutoScale.Business.StationUI.SMicroScale.BatchComplete += new SMicroScale.BatchCompleteEventArgs((WorkOrderNo, Batch) =>
                     {
-                        Forms.Class1 cls = new Forms.Class1();
+                        Forms.BatchCompleteReporter cls = new Forms.BatchCompleteReporter();
                         cls.MicroScale_BatchComplete(WorkOrderNo, Batch);
                     });
                     // With MES present, the work order schedule is also reloaded every 15 seconds

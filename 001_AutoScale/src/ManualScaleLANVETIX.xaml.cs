@@ -341,42 +341,42 @@ namespace AutoScale
                 {
                     mas01.BatchComplete += (WorkOrderNo, Batch) =>
                     {
-                        new Forms.Class1().MicroScale_BatchComplete(WorkOrderNo, Batch);
+                        new Forms.BatchCompleteReporter().MicroScale_BatchComplete(WorkOrderNo, Batch);
 
                     };
                     mas02.BatchComplete += (WorkOrderNo, Batch) =>
                     {
-                        new Forms.Class1().MicroScale_BatchComplete(WorkOrderNo, Batch);
+                        new Forms.BatchCompleteReporter().MicroScale_BatchComplete(WorkOrderNo, Batch);
 
                     };
                     mas03.BatchComplete += (WorkOrderNo, Batch) =>
                     {
-                        new Forms.Class1().MicroScale_BatchComplete(WorkOrderNo, Batch);
+                        new Forms.BatchCompleteReporter().MicroScale_BatchComplete(WorkOrderNo, Batch);
 
                     };
                     mas04.BatchComplete += (WorkOrderNo, Batch) =>
                     {
-                        new Forms.Class1().MicroScale_BatchComplete(WorkOrderNo, Batch);
+                        new Forms.BatchCompleteReporter().MicroScale_BatchComplete(WorkOrderNo, Batch);
                     };
                     mas05.BatchComplete += (WorkOrderNo, Batch) =>
                     {
-                        new Forms.Class1().MicroScale_BatchComplete(WorkOrderNo, Batch);
+                        new Forms.BatchCompleteReporter().MicroScale_BatchComplete(WorkOrderNo, Batch);
                     };
                     mas06.BatchComplete += (WorkOrderNo, Batch) =>
                     {
-                        new Forms.Class1().MicroScale_BatchComplete(WorkOrderNo, Batch);
+                        new Forms.BatchCompleteReporter().MicroScale_BatchComplete(WorkOrderNo, Batch);
                     };
                     mas07.BatchComplete += (WorkOrderNo, Batch) =>
                     {
-                        new Forms.Class1().MicroScale_BatchComplete(WorkOrderNo, Batch);
+                        new Forms.BatchCompleteReporter().MicroScale_BatchComplete(WorkOrderNo, Batch);
                     };
                     mas08.BatchComplete += (WorkOrderNo, Batch) =>
                     {
-                        new Forms.Class1().MicroScale_BatchComplete(WorkOrderNo, Batch);
+                        new Forms.BatchCompleteReporter().MicroScale_BatchComplete(WorkOrderNo, Batch);
                     };
                     M1.BatchComplete += (WorkOrderNo, Batch) =>
                     {
-                        new Forms.Class1().MicroScale_BatchComplete(WorkOrderNo, Batch);
+                        new Forms.BatchCompleteReporter().MicroScale_BatchComplete(WorkOrderNo, Batch);
                     };
 
                     // With MES present, the manual scale schedule is refreshed every 15 seconds

@@ -135,17 +135,17 @@ namespace AutoScale
 
                 if (Common.Mtd.MESExist)
                 {
-                    // Each completed batch is reported through a new Class1 instance, so no state
+                    // Each completed batch is reported through a new BatchCompleteReporter instance, so no state
                     // is kept between reports.
-                    this.a1.BatchComplete += (WorkOrderNo, Batch) => { new Forms.Class1().MicroScale_BatchComplete(WorkOrderNo, Batch); };
-                    this.a2.BatchComplete += (WorkOrderNo, Batch) => { new Forms.Class1().MicroScale_BatchComplete(WorkOrderNo, Batch); };
-                    this.a3.BatchComplete += (WorkOrderNo, Batch) => { new Forms.Class1().MicroScale_BatchComplete(WorkOrderNo, Batch); };
-                    this.a4.BatchComplete += (WorkOrderNo, Batch) => { new Forms.Class1().MicroScale_BatchComplete(WorkOrderNo, Batch); };
-                    this.a5.BatchComplete += (WorkOrderNo, Batch) => { new Forms.Class1().MicroScale_BatchComplete(WorkOrderNo, Batch); };
-                    this.a6.BatchComplete += (WorkOrderNo, Batch) => { new Forms.Class1().MicroScale_BatchComplete(WorkOrderNo, Batch); };
-                    this.a7.BatchComplete += (WorkOrderNo, Batch) => { new Forms.Class1().MicroScale_BatchComplete(WorkOrderNo, Batch); };
-                    this.a8.BatchComplete += (WorkOrderNo, Batch) => { new Forms.Class1().MicroScale_BatchComplete(WorkOrderNo, Batch); };
-                    this.M1.BatchComplete += (WorkOrderNo, Batch) => { new Forms.Class1().MicroScale_BatchComplete(WorkOrderNo, Batch); };
+                    this.a1.BatchComplete += (WorkOrderNo, Batch) => { new Forms.BatchCompleteReporter().MicroScale_BatchComplete(WorkOrderNo, Batch); };
+                    this.a2.BatchComplete += (WorkOrderNo, Batch) => { new Forms.BatchCompleteReporter().MicroScale_BatchComplete(WorkOrderNo, Batch); };
+                    this.a3.BatchComplete += (WorkOrderNo, Batch) => { new Forms.BatchCompleteReporter().MicroScale_BatchComplete(WorkOrderNo, Batch); };
+                    this.a4.BatchComplete += (WorkOrderNo, Batch) => { new Forms.BatchCompleteReporter().MicroScale_BatchComplete(WorkOrderNo, Batch); };
+                    this.a5.BatchComplete += (WorkOrderNo, Batch) => { new Forms.BatchCompleteReporter().MicroScale_BatchComplete(WorkOrderNo, Batch); };
+                    this.a6.BatchComplete += (WorkOrderNo, Batch) => { new Forms.BatchCompleteReporter().MicroScale_BatchComplete(WorkOrderNo, Batch); };
+                    this.a7.BatchComplete += (WorkOrderNo, Batch) => { new Forms.BatchCompleteReporter().MicroScale_BatchComplete(WorkOrderNo, Batch); };
+                    this.a8.BatchComplete += (WorkOrderNo, Batch) => { new Forms.BatchCompleteReporter().MicroScale_BatchComplete(WorkOrderNo, Batch); };
+                    this.M1.BatchComplete += (WorkOrderNo, Batch) => { new Forms.BatchCompleteReporter().MicroScale_BatchComplete(WorkOrderNo, Batch); };
 
                     Task getRefreshingWorkOrders = new Task(() =>
                     {

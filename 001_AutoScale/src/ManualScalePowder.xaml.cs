@@ -161,40 +161,40 @@ namespace AutoScale
                 {
                     a1.BatchComplete += delegate(string WorkOrderNo, int Batch)
                     {
-                        new Forms.Class1().MicroScale_BatchComplete(WorkOrderNo, Batch);
+                        new Forms.BatchCompleteReporter().MicroScale_BatchComplete(WorkOrderNo, Batch);
                     };
                     a2.BatchComplete += delegate(string WorkOrderNo, int Batch)
                     {
-                        new Forms.Class1().MicroScale_BatchComplete(WorkOrderNo, Batch);
+                        new Forms.BatchCompleteReporter().MicroScale_BatchComplete(WorkOrderNo, Batch);
                     };
                     a3.BatchComplete += delegate(string WorkOrderNo, int Batch)
                     {
-                        new Forms.Class1().MicroScale_BatchComplete(WorkOrderNo, Batch);
+                        new Forms.BatchCompleteReporter().MicroScale_BatchComplete(WorkOrderNo, Batch);
                     };
                     a4.BatchComplete += delegate(string WorkOrderNo, int Batch)
                     {
-                        new Forms.Class1().MicroScale_BatchComplete(WorkOrderNo, Batch);
+                        new Forms.BatchCompleteReporter().MicroScale_BatchComplete(WorkOrderNo, Batch);
                     };
                     a5.BatchComplete += delegate(string WorkOrderNo, int Batch)
                     {
-                        new Forms.Class1().MicroScale_BatchComplete(WorkOrderNo, Batch);
+                        new Forms.BatchCompleteReporter().MicroScale_BatchComplete(WorkOrderNo, Batch);
                     };
                     a6.BatchComplete += delegate(string WorkOrderNo, int Batch)
                     {
-                        new Forms.Class1().MicroScale_BatchComplete(WorkOrderNo, Batch);
+                        new Forms.BatchCompleteReporter().MicroScale_BatchComplete(WorkOrderNo, Batch);
                     };
                     a7.BatchComplete += delegate(string WorkOrderNo, int Batch)
                     {
-                        new Forms.Class1().MicroScale_BatchComplete(WorkOrderNo, Batch);
+                        new Forms.BatchCompleteReporter().MicroScale_BatchComplete(WorkOrderNo, Batch);
                     };
                     a8.BatchComplete += delegate(string WorkOrderNo, int Batch)
                     {
-                        new Forms.Class1().MicroScale_BatchComplete(WorkOrderNo, Batch);
+                        new Forms.BatchCompleteReporter().MicroScale_BatchComplete(WorkOrderNo, Batch);
                     };
 
                     M1.BatchComplete += delegate(string WorkOrderNo, int Batch)
                     {
-                        new Forms.Class1().MicroScale_BatchComplete(WorkOrderNo, Batch);
+                        new Forms.BatchCompleteReporter().MicroScale_BatchComplete(WorkOrderNo, Batch);
                     };
 
                     Task task2 = new Task(() =>

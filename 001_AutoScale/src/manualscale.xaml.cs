@@ -218,17 +218,17 @@ namespace AutoScale
                 }
                 if (Common.Mtd.MESExist)
                 {
-                    // Each completed batch builds a new Class1 to report to MES; no state is kept
+                    // Each completed batch builds a new BatchCompleteReporter to report to MES; no state is kept
                     // between reports.
-                    a1.BatchComplete += new AutoScale.Business.StationUI.Manual.AutoScale.BatchCompleteEventArgs((string WorkOrderNo, int Batch) => { new Class1().MicroScale_BatchComplete(WorkOrderNo, Batch); });
-                    a2.BatchComplete += new AutoScale.Business.StationUI.Manual.AutoScale.BatchCompleteEventArgs((string WorkOrderNo, int Batch) => { new Class1().MicroScale_BatchComplete(WorkOrderNo, Batch); });
-                    a3.BatchComplete += new AutoScale.Business.StationUI.Manual.AutoScale.BatchCompleteEventArgs((string WorkOrderNo, int Batch) => { new Class1().MicroScale_BatchComplete(WorkOrderNo, Batch); });
-                    a4.BatchComplete += new AutoScale.Business.StationUI.Manual.AutoScale.BatchCompleteEventArgs((string WorkOrderNo, int Batch) => { new Class1().MicroScale_BatchComplete(WorkOrderNo, Batch); });
-                    a5.BatchComplete += new AutoScale.Business.StationUI.Manual.AutoScale.BatchCompleteEventArgs((string WorkOrderNo, int Batch) => { new Class1().MicroScale_BatchComplete(WorkOrderNo, Batch); });
-                    a6.BatchComplete += new AutoScale.Business.StationUI.Manual.AutoScale.BatchCompleteEventArgs((string WorkOrderNo, int Batch) => { new Class1().MicroScale_BatchComplete(WorkOrderNo, Batch); });
-                    a7.BatchComplete += new AutoScale.Business.StationUI.Manual.AutoScale.BatchCompleteEventArgs((string WorkOrderNo, int Batch) => { new Class1().MicroScale_BatchComplete(WorkOrderNo, Batch); });
-                    a8.BatchComplete += new AutoScale.Business.StationUI.Manual.AutoScale.BatchCompleteEventArgs((string WorkOrderNo, int Batch) => { new Class1().MicroScale_BatchComplete(WorkOrderNo, Batch); });
-                    M1.BatchComplete += new AutoScale.Business.StationUI.Manual.ManualScale.BatchCompleteEventArgs((string WorkOrderNo, int Batch) => { new Class1().MicroScale_BatchComplete(WorkOrderNo, Batch); });
+                    a1.BatchComplete += new AutoScale.Business.StationUI.Manual.AutoScale.BatchCompleteEventArgs((string WorkOrderNo, int Batch) => { new BatchCompleteReporter().MicroScale_BatchComplete(WorkOrderNo, Batch); });
+                    a2.BatchComplete += new AutoScale.Business.StationUI.Manual.AutoScale.BatchCompleteEventArgs((string WorkOrderNo, int Batch) => { new BatchCompleteReporter().MicroScale_BatchComplete(WorkOrderNo, Batch); });
+                    a3.BatchComplete += new AutoScale.Business.StationUI.Manual.AutoScale.BatchCompleteEventArgs((string WorkOrderNo, int Batch) => { new BatchCompleteReporter().MicroScale_BatchComplete(WorkOrderNo, Batch); });
+                    a4.BatchComplete += new AutoScale.Business.StationUI.Manual.AutoScale.BatchCompleteEventArgs((string WorkOrderNo, int Batch) => { new BatchCompleteReporter().MicroScale_BatchComplete(WorkOrderNo, Batch); });
+                    a5.BatchComplete += new AutoScale.Business.StationUI.Manual.AutoScale.BatchCompleteEventArgs((string WorkOrderNo, int Batch) => { new BatchCompleteReporter().MicroScale_BatchComplete(WorkOrderNo, Batch); });
+                    a6.BatchComplete += new AutoScale.Business.StationUI.Manual.AutoScale.BatchCompleteEventArgs((string WorkOrderNo, int Batch) => { new BatchCompleteReporter().MicroScale_BatchComplete(WorkOrderNo, Batch); });
+                    a7.BatchComplete += new AutoScale.Business.StationUI.Manual.AutoScale.BatchCompleteEventArgs((string WorkOrderNo, int Batch) => { new BatchCompleteReporter().MicroScale_BatchComplete(WorkOrderNo, Batch); });
+                    a8.BatchComplete += new AutoScale.Business.StationUI.Manual.AutoScale.BatchCompleteEventArgs((string WorkOrderNo, int Batch) => { new BatchCompleteReporter().MicroScale_BatchComplete(WorkOrderNo, Batch); });
+                    M1.BatchComplete += new AutoScale.Business.StationUI.Manual.ManualScale.BatchCompleteEventArgs((string WorkOrderNo, int Batch) => { new BatchCompleteReporter().MicroScale_BatchComplete(WorkOrderNo, Batch); });
 
                     // Along with the push refresh from RefreshWorkOrder, the schedule is polled
                     // every 15 s when MES is present, since MES can change work orders without

@@ -400,10 +400,10 @@ namespace AutoScale.Tests
             {
                 // a store the MES stand-in cannot read: the first upload fails
                 System.IO.File.WriteAllText(store, "no data set");
-                new Class1().MicroScale_BatchComplete("T-WO27", 1);
+                new BatchCompleteReporter().MicroScale_BatchComplete("T-WO27", 1);
                 Until(() => logged() == 1);
                 System.IO.File.Delete(store);
-                new Class1().MicroScale_BatchComplete("T-WO27", 1);
+                new BatchCompleteReporter().MicroScale_BatchComplete("T-WO27", 1);
                 Until(() => logged() == 2);
             }
             finally

@@ -284,7 +284,7 @@ namespace AutoScale.Tests
 
                 // a finished batch is reported to the MES (in the background)
                 WeighedOrder();
-                new Class1().MicroScale_BatchComplete("U16-WO1", 1);
+                new BatchCompleteReporter().MicroScale_BatchComplete("U16-WO1", 1);
                 Func<int> uploaded = () => { DataSet up = new DataSet(); up.ReadXml(store, XmlReadMode.ReadSchema); return up.Tables.Contains("Upload") ? up.Tables["Upload"].Rows.Count : 0; };
                 Until(() => uploaded() == 2);
                 Assert.Equal(2, uploaded());

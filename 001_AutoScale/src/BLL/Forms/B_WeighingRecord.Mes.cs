@@ -8,7 +8,7 @@ namespace AutoScale.BLL.Forms
     public partial class B_WeighingRecord
     {
         /// <summary>
-        /// 批次完工上报: 一工单一批次的称量记录送往 MES (Forms.Class1.MicroScale_BatchComplete); 每次上报记一笔
+        /// 批次完工上报: 一工单一批次的称量记录送往 MES (Forms.BatchCompleteReporter.MicroScale_BatchComplete); 每次上报记一笔
         /// t_MFG_InterfaceLog(请求: 工单/批次: 各料号=重量 kg; 失败时应答为错误信息, 错误照样抛出)
         /// </summary>
         public void UploadWeighingRecordToMES(string WorkOrderNo, int Batch)

@@ -7,7 +7,7 @@ using System.Windows.Forms;//引用了System.Windows.Forms
 
 namespace AutoScale.Forms
 {
-    public class Class1
+    public class BatchCompleteReporter
     {
         // 批次完成,工单上报
         public void MicroScale_BatchComplete(string WorkOrderNo, int Batch)
