@@ -62,8 +62,8 @@ namespace AutoScale.Forms
                     MessageBox.Show("配方中有重复料号");
                     return;
                 }
-                decimal ds = global::Common.Mtd.FunctionType == global::Common.Device.FunctionType.三合一 && global::Common.Mtd.MachineType == 99 ? 1 : 1000;
-                FormulaEntryParamModel fem = new FormulaEntryParamModel { MFormulaGUID = formula.GUID, MaterialNo = partNo, MaterialWeight = w / ds, BucketNo = string.Empty };
+                decimal divisor = global::Common.Mtd.FunctionType == global::Common.Device.FunctionType.三合一 && global::Common.Mtd.MachineType == 99 ? 1 : 1000;
+                FormulaEntryParamModel fem = new FormulaEntryParamModel { MFormulaGUID = formula.GUID, MaterialNo = partNo, MaterialWeight = w / divisor, BucketNo = string.Empty };
                 if (!manual)
                 {
                     fem.BucketNo = m["BucketNo"].ToString();
