@@ -179,7 +179,7 @@ namespace AutoScale.Business.StationUI
 
         /// <summary>
         /// The one place the state paints the start button: the property's change callback
-        /// (xStateMachine, SMicroScale.9.xaml.cs) calls this setter, so a state set through WPF paints it alike.
+        /// (xStateMachine, SMicroScale.Controls.cs) calls this setter, so a state set through WPF paints it alike.
         /// </summary>
         public StateMachine MState
         {
