@@ -31,19 +31,19 @@ namespace AutoScale.Business.StationUI
     public partial class MicroScale : UserControl
     {
         /// <summary>
-        /// The event is stored in avq, so btnManual_Click can raise it for refreshes coming from
+        /// The event is stored in manualRefreshHandlers, so btnManual_Click can raise it for refreshes coming from
         /// the manual dialog.
         /// </summary>
         public event ManualRefresh manualRefresh 
         {
             add
             {
-                avq += value;
+                manualRefreshHandlers += value;
             }
 
             remove
             {
-                avq -= value;
+                manualRefreshHandlers -= value;
             }
         }
 
@@ -720,9 +720,9 @@ namespace AutoScale.Business.StationUI
                     {
                         try
                         {
-                            if (avq != null)
+                            if (manualRefreshHandlers != null)
                             {
-                                avq(obj);
+                                manualRefreshHandlers(obj);
                             }
                         }
                         catch (Exception ex)
