@@ -483,7 +483,7 @@ namespace AutoScale.Business.StationUI
                 bw.DoWork += delegate(object send, DoWorkEventArgs args)
                 {
                     //批记录数据处理
-                    if (avp != null)
+                    if (batchRecordHandler != null)
                     {
                         // Batch records are handed over only for formula weighing. Other weighing
                         // types are dropped even when a handler is attached.
@@ -501,7 +501,7 @@ namespace AutoScale.Business.StationUI
                                 workOrderCompletionBarcodeModel.BatchNo = summaryBatchIdBLL.InsertSafeMaterial(workOrderCompletionBarcodeModel.ProductModelNo,
                                     sms, workOrderCompletionBarcodeModel.BatchNo);
                             }
-                            avp(workOrderCompletionBarcodeModel);
+                            batchRecordHandler(workOrderCompletionBarcodeModel);
                         }
                     }
                 };
@@ -531,7 +531,7 @@ namespace AutoScale.Business.StationUI
             try
             {
                 //进行数据更新处理
-                if (avp != null)
+                if (batchRecordHandler != null)
                 {
                     // The handler is checked on the calling thread, so a handler removed
                     // afterwards is still called once.
@@ -539,7 +539,7 @@ namespace AutoScale.Business.StationUI
                     {
                         bw.DoWork += delegate(object send, DoWorkEventArgs args)
                         {
-                            avp(workOrderCompletionBarcodeModel);
+                            batchRecordHandler(workOrderCompletionBarcodeModel);
                         };
                         bw.RunWorkerCompleted += delegate(object send, RunWorkerCompletedEventArgs args)
                         {                            

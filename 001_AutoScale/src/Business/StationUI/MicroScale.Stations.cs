@@ -24,7 +24,7 @@ namespace AutoScale.Business.StationUI
         /// <summary>
         /// 批记录处理: AddWeighingRecord 与 WorkOrderBatchComplete 把每批交来, 写入称重记录
         /// </summary>
-        private Action<WorkOrderCompletionBarcodeModel> avp
+        private Action<WorkOrderCompletionBarcodeModel> batchRecordHandler
         {
             get { return m => b_WeighingRecord.AddWeighingRecord(m); }
         }
