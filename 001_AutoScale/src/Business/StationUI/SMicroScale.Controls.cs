@@ -57,7 +57,7 @@ namespace AutoScale.Business.StationUI
         #region 调度
 
         /// <summary>
-        /// Custom add/remove accessors store handlers in cmn, the same field that btnManual_Click
+        /// Custom add/remove accessors store handlers in manualRefreshHandlers, the same field that btnManual_Click
         /// invokes when the manual dialog raises its own refresh.
         /// </summary>
         public event ManualRefresh manualRefresh
@@ -66,16 +66,16 @@ namespace AutoScale.Business.StationUI
             {
                 ManualRefresh mr;
                 ManualRefresh mro;
-                // Lock-free subscribe: the combined delegate is written only if cmn still holds
+                // Lock-free subscribe: the combined delegate is written only if manualRefreshHandlers still holds
                 // the value read at the start of the pass; if another thread changed it in
                 // between, the loop rereads and tries again, so no concurrent subscription is
                 // lost.
                 do
                 {
-                    mr = cmn;
+                    mr = manualRefreshHandlers;
                     mro = (ManualRefresh)Delegate.Combine(mr, value);
                 }
-                while (mr != Interlocked.CompareExchange(ref cmn, mro, mr));
+                while (mr != Interlocked.CompareExchange(ref manualRefreshHandlers, mro, mr));
             }
             remove
             {
@@ -85,10 +85,10 @@ namespace AutoScale.Business.StationUI
                 // overwritten by a stale copy.
                 do
                 {
-                    mr = cmn;
+                    mr = manualRefreshHandlers;
                     mro = (ManualRefresh)Delegate.Remove(mr, value);
                 }
-                while (mr != Interlocked.CompareExchange(ref cmn, mro, mr));
+                while (mr != Interlocked.CompareExchange(ref manualRefreshHandlers, mro, mr));
             }
         }
 
@@ -814,9 +814,9 @@ namespace AutoScale.Business.StationUI
                     {
                         try
                         {
-                            if (cmn != null)
+                            if (manualRefreshHandlers != null)
                             {
-                                cmn(obj);
+                                manualRefreshHandlers(obj);
                             }
                         }
                         catch (Exception ex)
