@@ -528,7 +528,7 @@ namespace AutoScale.Business.StationUI
             try
             {
                 //如果进度条不为空，调度器显示标志位改变
-                if (cmm != null)
+                if (pickComplete != null)
                 {
                     RunWorkerCompletedEventHandler completed = null;
 
@@ -563,7 +563,7 @@ namespace AutoScale.Business.StationUI
                             // Merges new pick results into the pipe-separated list without
                             // duplicating existing ones, e.g. "A|B" plus results B and C becomes
                             // "A|B|C".
-                            foreach (var str in cmm.returnPickResult)
+                            foreach (var str in pickComplete.returnPickResult)
                             {
                                 if (!resultStrs.Contains(str))
                                 {
@@ -584,17 +584,17 @@ namespace AutoScale.Business.StationUI
                             {
                                 // Collection items and controls are changed only through the
                                 // dispatcher, on the UI thread.
-                                listWorkOrderCommandsAndFormulaModels[idx].WorkOrderListModel.realTotal = cmm.RealTotal;
-                                listWorkOrderCommandsAndFormulaModels[idx].WorkOrderListModel.FaultToleranceValue = cmm.FaultToleranceValue;
+                                listWorkOrderCommandsAndFormulaModels[idx].WorkOrderListModel.realTotal = pickComplete.RealTotal;
+                                listWorkOrderCommandsAndFormulaModels[idx].WorkOrderListModel.FaultToleranceValue = pickComplete.FaultToleranceValue;
                                 // A CSV is exported only when there are weighing records. The file
                                 // name carries a timestamp to the second, e.g.
                                 // prefix_20240101120000.csv.
-                                if (cmm.anatomyWeighingRecordModels.Count > 0)
+                                if (pickComplete.anatomyWeighingRecordModels.Count > 0)
                                 {
 
                                     //新建一个数据表
                                     DataTable dt = new DataTable();
-                                    dt = cmm.anatomyWeighingRecordModels.ToDataTable();
+                                    dt = pickComplete.anatomyWeighingRecordModels.ToDataTable();
 
                                     string filename = PrintingDocumentType.printBarcode_zh + "_" + DateTime.Now.ToString(@"yyyyMMddHHmmss").ToString() + ".csv";
                                     listWorkOrderCommandsAndFormulaModels[idx].DetailExportPoint.SaveDir(ConfigJudge.GetOutputPrintCsvPath(Mtd.OutputPrintCsvPath), dt, filename);

@@ -27,7 +27,7 @@ namespace AutoScale.Business.StationUI
         /// <summary>
         /// 拣料完成的结果(为 null 时批次完成不更新称重单)
         /// </summary>
-        private PickCompleteModel cmm;
+        private PickCompleteModel pickComplete;
 
         /// <summary>
         /// 称重单与其配方, 及完成信息显示
