@@ -9,8 +9,8 @@ using DeviceServiceEx;
 namespace CustomScale.Business.CustomScale
 {
     /// <summary>
-    /// 事件的后备名称: OPCScale.2-.6 以这些名称触发事件(同 VanScale.8), OPCScale.4 以旧名触发的事件,
-    /// 以及 OPCScale.7 的组、旗标与工具
+    /// 事件的后备名称: OPCScale 的其它部分以这些名称触发事件(同 VanScale.8), OPCScale.Signals 以旧名触发的事件,
+    /// 以及 OPCScale.Actions 的组、旗标与工具
     /// </summary>
     public partial class OPCScale
     {
@@ -26,7 +26,7 @@ namespace CustomScale.Business.CustomScale
         private SaveParameterActionEventArgs aix { get { return SaveParameterComplete; } }
         private GetDoubleValueEventArgs aiy { get { return GetDoubleParameterComplete; } }
 
-        //OPCScale.2 中显式事件的后备字段
+        //OPCScale.FormulaUpload 中显式事件的后备字段
         private GetBoolenValueEventArgs aiz;
         private DeviceActionEventArgs aja;
         private DeviceActionEventArgs ajb;
@@ -34,7 +34,7 @@ namespace CustomScale.Business.CustomScale
         private ConnectionEventArgs ajd;
         private DeviceActionEventArgs aje;
 
-        //OPCScale.4 的旧名: PLC 连线状态, 秤实时重量, 各组信号(只有开关量的组交给 RealTimeValue), 下一次计量旗标, 手动计量信号
+        //OPCScale.Signals 的旧名: PLC 连线状态, 秤实时重量, 各组信号(只有开关量的组交给 RealTimeValue), 下一次计量旗标, 手动计量信号
         private ConnectionEventArgs PLCStateChange { get { return ajd; } }
         private DataUpLoadEventArgs ScaleRealValue { get { return ScaleRealTimeValue; } }
         private Action<string, object> OPCStateChange
@@ -54,7 +54,7 @@ namespace CustomScale.Business.CustomScale
         private DeviceActionEventArgs NextMeasuringFlagComplete { get { return NextMeasurementFlagComplete; } }
         private ManualMeasuringSignalWriteCompleteEventArgs WriteManualMeasurarySignal { get { return ManualMeasuringSignalWriteComplete; } }
 
-        //OPCScale.7 的组(破包、投料、清料、上传完成、写计量值、当前载重读取旗标)与旗标
+        //OPCScale.Actions 的组(破包、投料、清料、上传完成、写计量值、当前载重读取旗标)与旗标
         private IOPCGroup IOPCGroupPackageBroken;
         private IOPCGroup IOPCGroupDropBucket;
         private IOPCGroup IOPCGroupClearPackage;
@@ -69,7 +69,7 @@ namespace CustomScale.Business.CustomScale
         private bool isCurrentLoadReadFlag = true;
 
         /// <summary>
-        /// 计量值上传(OPCScale.7)
+        /// 计量值上传(OPCScale.Actions)
         /// </summary>
         public event DataUpLoadEventArgs DataUpLoad;
 
