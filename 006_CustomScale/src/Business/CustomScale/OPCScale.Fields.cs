@@ -9,7 +9,7 @@ using DeviceServiceEx;
 namespace CustomScale.Business.CustomScale
 {
     /// <summary>
-    /// 事件的后备名称: OPCScale 的其它部分以这些名称触发事件(同 VanScale.8), OPCScale.Signals 以旧名触发的事件,
+    /// 事件的后备名称: OPCScale 的其它部分以这些名称触发事件(同 VanScale.EventFields), OPCScale.Signals 以旧名触发的事件,
     /// 以及 OPCScale.Actions 的组、旗标与工具
     /// </summary>
     public partial class OPCScale

@@ -1,7 +1,7 @@
 namespace CustomScale.Business.CustomScale
 {
     /// <summary>
-    /// 事件的后备名称:VanScale.2-.6 以这些名称触发事件(名称按事件声明的次序排列,
+    /// 事件的后备名称:VanScale 的其它部分以这些名称触发事件(名称按事件声明的次序排列,
     /// kl=第一个事件 FormulaReceiveONComplete ... ll=SystemResetInitLoadComplete)
     /// </summary>
     public partial class VanScale
@@ -24,7 +24,7 @@ namespace CustomScale.Business.CustomScale
         private GetDoubleValueEventArgs le { get { return GetDoubleParameterComplete; } }
         private GetBoolenValueEventArgs lf { get { return GetBoolenParameterComplete; } }
 
-        //VanScale.2 中显式事件的后备字段
+        //VanScale.FormulaUpload 中显式事件的后备字段
         private DeviceActionEventArgs lg;
         private DeviceActionEventArgs lh;
         private DeviceActionEventArgs li;
@@ -33,7 +33,7 @@ namespace CustomScale.Business.CustomScale
         private DeviceActionEventArgs ll;
 
         /// <summary>
-        /// 自动/手动信号写入结束(VanScale.7)
+        /// 自动/手动信号写入结束(VanScale.SignalWrites)
         /// </summary>
         public event DeviceActionEventArgs DeviceActionEvent;
     }
