@@ -238,8 +238,8 @@ namespace CustomScale
         /// 原料操作变化的事件
         /// </summary>
         /// <summary>
-        /// This event and the three below use the delegates of CustomTemplateCopy.7.cs; the pieces
-        /// raise them (.5, .6, .7), and each is null when no handler is attached.
+        /// This event and the three below use the delegates of CustomTemplateCopy.ManualMode.cs; the pieces
+        /// raise them (WorkOrders, AlarmRecordsQueue, ManualMode), and each is null when no handler is attached.
         /// </summary>
         public event MaterialStockChangeEventArgs MaterialStockChange;
         /// <summary>
