@@ -9,33 +9,21 @@ using DeviceServiceEx;
 namespace CustomScale.Business.CustomScale
 {
     /// <summary>
-    /// 事件的后备名称: OPCScale 的其它部分以这些名称触发事件(同 VanScale.EventFields), OPCScale.Signals 以旧名触发的事件,
+    /// OPCScale.FormulaUpload 中显式事件的后备字段(同 VanScale.EventFields), OPCScale.Signals 以旧名触发的事件,
     /// 以及 OPCScale.Actions 的组、旗标与工具
     /// </summary>
     public partial class OPCScale
     {
-        private DeviceActionEventArgs aif { get { return FormulaReceiveONComplete; } }
-        private DeviceActionEventArgs aig { get { return FormulaAutoWriteComplete; } }
-        private DeviceActionEventArgs aij { get { return FormulaRequestComplete; } }
-        private DeviceActionEventArgs aik { get { return DataUpLoadReceiveONComplete; } }
-        private DeviceActionEventArgs ain { get { return DataUpLoadRequestComplete; } }
-        private DataUpLoadEventArgs aio { get { return DataUpLoadMeasureBucketComplete; } }
-        private DeviceActionEventArgs aip { get { return SystemRunComplete; } }
-        private DeviceActionEventArgs aiq { get { return SystemRestartComplete; } }
-        private DeviceActionEventArgs air { get { return SystemResetComplete; } }
-        private SaveParameterActionEventArgs aix { get { return SaveParameterComplete; } }
-        private GetDoubleValueEventArgs aiy { get { return GetDoubleParameterComplete; } }
-
         //OPCScale.FormulaUpload 中显式事件的后备字段
-        private GetBoolenValueEventArgs aiz;
-        private DeviceActionEventArgs aja;
-        private DeviceActionEventArgs ajb;
-        private DeviceActionEventArgs ajc;
-        private ConnectionEventArgs ajd;
-        private DeviceActionEventArgs aje;
+        private GetBoolenValueEventArgs getBoolenParameterComplete;
+        private DeviceActionEventArgs scanWriteComplete;
+        private DeviceActionEventArgs scanResetBucketNoComplete;
+        private DeviceActionEventArgs scanResetFlagComplete;
+        private ConnectionEventArgs connectionComplete;
+        private DeviceActionEventArgs systemResetInitLoadComplete;
 
         //OPCScale.Signals 的旧名: PLC 连线状态, 秤实时重量, 各组信号(只有开关量的组交给 RealTimeValue), 下一次计量旗标, 手动计量信号
-        private ConnectionEventArgs PLCStateChange { get { return ajd; } }
+        private ConnectionEventArgs PLCStateChange { get { return connectionComplete; } }
         private DataUpLoadEventArgs ScaleRealValue { get { return ScaleRealTimeValue; } }
         private Action<string, object> OPCStateChange
         {

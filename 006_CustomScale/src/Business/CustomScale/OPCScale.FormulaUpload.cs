@@ -27,11 +27,11 @@ namespace CustomScale.Business.CustomScale
         {
             add
             {
-                this.aja += value;
+                this.scanWriteComplete += value;
             }
             remove
             {
-                this.aja -= value;
+                this.scanWriteComplete -= value;
             }
         }
 
@@ -39,11 +39,11 @@ namespace CustomScale.Business.CustomScale
         {
             add
             {
-                this.ajb += value;
+                this.scanResetBucketNoComplete += value;
             }
             remove
             {
-                this.ajb -= value;
+                this.scanResetBucketNoComplete -= value;
             }
         }
 
@@ -51,11 +51,11 @@ namespace CustomScale.Business.CustomScale
         {
             add
             {
-                this.ajc += value;
+                this.scanResetFlagComplete += value;
             }
             remove
             {
-                this.ajc -= value;
+                this.scanResetFlagComplete -= value;
             }
         }
 
@@ -67,11 +67,11 @@ namespace CustomScale.Business.CustomScale
         {
             add
             {
-                this.aiz += value;
+                this.getBoolenParameterComplete += value;
             }
             remove
             {
-                this.aiz -= value;
+                this.getBoolenParameterComplete -= value;
             }
         }
 
@@ -83,11 +83,11 @@ namespace CustomScale.Business.CustomScale
         {
             add
             {
-                this.ajd += value;
+                this.connectionComplete += value;
             }
             remove
             {
-                this.ajd -= value;
+                this.connectionComplete -= value;
             }
         }
 
@@ -95,11 +95,11 @@ namespace CustomScale.Business.CustomScale
         {
             add
             {
-                this.aje += value;
+                this.systemResetInitLoadComplete += value;
             }
             remove
             {
-                this.aje -= value;
+                this.systemResetInitLoadComplete -= value;
             }
         }
 
@@ -314,12 +314,12 @@ namespace CustomScale.Business.CustomScale
                 arrLog.Add("PC 配方下载信号开始写入 True 成功");
                 Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.Main, IDeviceChannel.Name + IDeviceChannel.LineNo);
 
-                // Subscribers of the event behind aif are told that the PC handshake ON write
+                // Subscribers of FormulaReceiveONComplete are told that the PC handshake ON write
                 // finished.
-                if (this.aif!=null)
+                if (this.FormulaReceiveONComplete!=null)
                 {
                     
-                    aif();
+                    FormulaReceiveONComplete();
                 }
 
 
@@ -365,11 +365,11 @@ namespace CustomScale.Business.CustomScale
                 arrLog.Add("获取PLC 配方下载 Requst OFF Complete,开始写入PC 配方交握OFF");
                 Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.Main, IDeviceChannel.Name + IDeviceChannel.LineNo);
 
-                // Raising aij lets the listener continue the handshake, for example by writing the
+                // Raising FormulaRequestComplete lets the listener continue the handshake, for example by writing the
                 // PC point OFF.
-                if (this.aij != null)
+                if (this.FormulaRequestComplete != null)
                 {
-                    this.aij();
+                    this.FormulaRequestComplete();
                 }
             }
             catch (Exception ex)
@@ -502,9 +502,9 @@ namespace CustomScale.Business.CustomScale
                     arrLog.Add("配方写入成功,开始获取配方下载 PLC Request OFF");
                     Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.Main, IDeviceChannel.Name + IDeviceChannel.LineNo);
 
-                    if (this.aig != null)
+                    if (this.FormulaAutoWriteComplete != null)
                     {
-                        this.aig();
+                        this.FormulaAutoWriteComplete();
                     }
                 }
                 else
@@ -677,9 +677,9 @@ namespace CustomScale.Business.CustomScale
                 Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.Main, IDeviceChannel.Name + IDeviceChannel.LineNo);
 
                 //清楚PLC ->PC 故障代码寄存器
-                if (this.aik != null)
+                if (this.DataUpLoadReceiveONComplete != null)
                 {
-                    this.aik();
+                    this.DataUpLoadReceiveONComplete();
                 }
 
             }
@@ -776,11 +776,11 @@ namespace CustomScale.Business.CustomScale
                 arrLog.Add("获取PLC 数据上传 Requst OFF Complete,开始写入PC 配方交握OFF");
                 Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.Main, IDeviceChannel.Name + IDeviceChannel.LineNo);
 
-                // The PLC dropping its request means the bucket weights are in place; the event
-                // behind ain is where the reading is started.
-                if (this.ain != null)
+                // The PLC dropping its request means the bucket weights are in place;
+                // DataUpLoadRequestComplete is where the reading is started.
+                if (this.DataUpLoadRequestComplete != null)
                 {
-                    this.ain();
+                    this.DataUpLoadRequestComplete();
                 }
             }
             catch (Exception ex)

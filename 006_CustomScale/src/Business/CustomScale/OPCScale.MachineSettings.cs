@@ -50,11 +50,11 @@ namespace CustomScale.Business.CustomScale
                     }
 
                     //给参数赋值
-                    if (aiy != null)
+                    if (GetDoubleParameterComplete != null)
                     {
                         // Listeners get the scaled values keyed by client handle. The callback
                         // runs on whatever thread raised the completion.
-                        aiy(SystemEnum.SystemSettingTypeEnum.OtherSystemParameter, Params);
+                        GetDoubleParameterComplete(SystemEnum.SystemSettingTypeEnum.OtherSystemParameter, Params);
                     }
                 }
                 else
@@ -90,11 +90,11 @@ namespace CustomScale.Business.CustomScale
                     Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.INFO, IDeviceChannel.Name + IDeviceChannel.LineNo);
 
                     //调用 
-                    if (aix != null)
+                    if (SaveParameterComplete != null)
                     {
                         // On a successful write, only the setting type is reported, with no
                         // values.
-                        aix(SystemEnum.SystemSettingTypeEnum.OtherSystemParameter);
+                        SaveParameterComplete(SystemEnum.SystemSettingTypeEnum.OtherSystemParameter);
                     }
                 }
                 else
@@ -186,9 +186,9 @@ namespace CustomScale.Business.CustomScale
                     }
 
                     //给参数赋值
-                    if (aiz != null)
+                    if (getBoolenParameterComplete != null)
                     {
-                        aiz(SystemEnum.SystemSettingTypeEnum.MachineType, Params);
+                        getBoolenParameterComplete(SystemEnum.SystemSettingTypeEnum.MachineType, Params);
                     }
                 }
                 else
@@ -223,9 +223,9 @@ namespace CustomScale.Business.CustomScale
                     Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.INFO, IDeviceChannel.Name + IDeviceChannel.LineNo);
 
                     //调用 
-                    if (aix != null)
+                    if (SaveParameterComplete != null)
                     {
-                        aix(SystemEnum.SystemSettingTypeEnum.MachineType);
+                        SaveParameterComplete(SystemEnum.SystemSettingTypeEnum.MachineType);
                     }
                 }
                 else
@@ -309,11 +309,11 @@ namespace CustomScale.Business.CustomScale
                     }
 
                     //给参数赋值
-                    if (aiz != null)
+                    if (getBoolenParameterComplete != null)
                     {
                         // Discharge-mode values reach listeners tagged as BucketType, not as a
                         // type of their own.
-                        aiz(SystemEnum.SystemSettingTypeEnum.BucketType, Params);
+                        getBoolenParameterComplete(SystemEnum.SystemSettingTypeEnum.BucketType, Params);
                     }
                 }
                 else
@@ -346,9 +346,9 @@ namespace CustomScale.Business.CustomScale
                     Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.INFO, IDeviceChannel.Name + IDeviceChannel.LineNo);
 
                     //调用 
-                    if (aix != null)
+                    if (SaveParameterComplete != null)
                     {
-                        aix(SystemEnum.SystemSettingTypeEnum.BucketType);
+                        SaveParameterComplete(SystemEnum.SystemSettingTypeEnum.BucketType);
                     }
                 }
                 else
@@ -433,9 +433,9 @@ namespace CustomScale.Business.CustomScale
                     }
 
                     //给参数赋值
-                    if (aiz != null)
+                    if (getBoolenParameterComplete != null)
                     {
-                        aiz(SystemEnum.SystemSettingTypeEnum.EmptyMachine, Params);
+                        getBoolenParameterComplete(SystemEnum.SystemSettingTypeEnum.EmptyMachine, Params);
                     }
                 }
                 else
@@ -467,9 +467,9 @@ namespace CustomScale.Business.CustomScale
                     Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.INFO, IDeviceChannel.Name + IDeviceChannel.LineNo);
 
                     //调用 
-                    if (aix != null)
+                    if (SaveParameterComplete != null)
                     {
-                        aix(SystemEnum.SystemSettingTypeEnum.EmptyMachine);
+                        SaveParameterComplete(SystemEnum.SystemSettingTypeEnum.EmptyMachine);
                     }
                 }
                 else
@@ -595,10 +595,10 @@ namespace CustomScale.Business.CustomScale
                         Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.INFO, "Barcode");
 
                         //桶号复位成功后 
-                        if (ajb != null)
+                        if (scanResetBucketNoComplete != null)
                         {
                             // This is called after the bucket number has been reset to 0.
-                            ajb();
+                            scanResetBucketNoComplete();
                         }
                     }
                     else if (requestKey == (IOPCGroupBarcodeCodeScanning.DeviceGroup.TransactionID + 2))      //扫描完成旗标复位
@@ -608,10 +608,10 @@ namespace CustomScale.Business.CustomScale
                         Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.INFO, "Barcode");
 
                         //扫描完成旗标复位成功后
-                        if (ajc != null)
+                        if (scanResetFlagComplete != null)
                         {
                             // This is called after the scan-done flag has been reset to 0.
-                            ajc();
+                            scanResetFlagComplete();
                         }
                     }
                     else                                                                                      //写入桶号和扫描完成旗标
@@ -621,11 +621,11 @@ namespace CustomScale.Business.CustomScale
                         Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.INFO, "Barcode");
 
                         //写入桶号和扫描完成旗标成功后
-                        if (aja != null)
+                        if (scanWriteComplete != null)
                         {
                             // This is called after the bucket number and the scan-done flag have
                             // been written together.
-                            aja();
+                            scanWriteComplete();
                         }
                     }
                 }

@@ -237,7 +237,7 @@ namespace CustomScale.Business.CustomScale
 		/// <summary>
 		/// Requests a fresh read of the group selected by systemSettingType. Passing null as the
 		/// item list, rather than a specific subset, requests the group's whole item set. Results
-		/// come back through the group's AsyncReadComplete handler, which reports to aiy. Nothing
+		/// come back through the group's AsyncReadComplete handler, which reports to GetDoubleParameterComplete. Nothing
 		/// is returned from this method.
 		/// </summary>
 		public void GetParameter(global::CustomScale.Business.Common.SystemManage.SystemEnum.SystemSettingTypeEnum systemSettingType)
@@ -323,7 +323,7 @@ namespace CustomScale.Business.CustomScale
 
 		/// <summary>
 		/// Turns a completed read into engineering values keyed by ClientHandle and passes them to
-		/// aiy, together with the setting type.
+		/// GetDoubleParameterComplete, together with the setting type.
 		/// </summary>
 		private void IOPCGroupVibrationOpen_AsyncReadComplete(Item[] ItemValues, object requestHandle)
 		{
@@ -351,9 +351,9 @@ namespace CustomScale.Business.CustomScale
 							dicValue.Add(ivvValue.ClientHandle, ivvValue.DecimalValue / Math.Pow(10, ivvValue.DecimalDigit));
 						}
 					}
-					if (this.aiy != null)
+					if (this.GetDoubleParameterComplete != null)
 					{
-						this.aiy(SystemSettingTypeEnum.VibrationOpen, dicValue);
+						this.GetDoubleParameterComplete(SystemSettingTypeEnum.VibrationOpen, dicValue);
 					}
 				}
 				else
@@ -371,23 +371,23 @@ namespace CustomScale.Business.CustomScale
 
 		/// <summary>
 		/// Confirms a completed write. Success and failure are both logged, but only success is
-		/// reported to aix.
+		/// reported to SaveParameterComplete.
 		/// </summary>
 		private void IOPCGroupVibrationOpen_AsyncWriteComplete(Item[] ItemValues, object requestHandle)
 		{
 			try
 			{
 				// The write counts as successful only when no item reports ResultID false, and
-				// only then is the save reported back through aix. An empty array also counts as
+				// only then is the save reported back through SaveParameterComplete. An empty array also counts as
 				// success.
 				if (ItemValues != null && ItemValues.Where(v => v.ResultID == false).Count() == 0)
 				{
 					arrLog = new ArrayList();
 					arrLog.Add("保存气锤振动开时间 成功");
 					global::Common.Log.GetIns().WriteReadmeLog(arrLog, global::Common.Log.LogType.Intf, IDeviceChannel.Name + IDeviceChannel.LineNo);
-					if (this.aix != null)
+					if (this.SaveParameterComplete != null)
 					{
-						this.aix(SystemSettingTypeEnum.VibrationOpen);
+						this.SaveParameterComplete(SystemSettingTypeEnum.VibrationOpen);
 					}
 				}
 				else
@@ -456,9 +456,9 @@ namespace CustomScale.Business.CustomScale
 							dicValue.Add(ivvValue.ClientHandle, ivvValue.DecimalValue / Math.Pow(10, ivvValue.DecimalDigit));
 						}
 					}
-					if (this.aiy != null)
+					if (this.GetDoubleParameterComplete != null)
 					{
-						this.aiy(SystemSettingTypeEnum.VibrationClose, dicValue);
+						this.GetDoubleParameterComplete(SystemSettingTypeEnum.VibrationClose, dicValue);
 					}
 				}
 				else
@@ -483,9 +483,9 @@ namespace CustomScale.Business.CustomScale
 					arrLog = new ArrayList();
 					arrLog.Add("保存气锤振动关时间 成功");
 					global::Common.Log.GetIns().WriteReadmeLog(arrLog, global::Common.Log.LogType.Intf, IDeviceChannel.Name + IDeviceChannel.LineNo);
-					if (this.aix != null)
+					if (this.SaveParameterComplete != null)
 					{
-						this.aix(SystemSettingTypeEnum.VibrationClose);
+						this.SaveParameterComplete(SystemSettingTypeEnum.VibrationClose);
 					}
 				}
 				else
@@ -555,9 +555,9 @@ namespace CustomScale.Business.CustomScale
 
 						}
 					}
-					if (this.aiy != null)
+					if (this.GetDoubleParameterComplete != null)
 					{
-						this.aiy(SystemSettingTypeEnum.MeasuringTimeout, dicValue);
+						this.GetDoubleParameterComplete(SystemSettingTypeEnum.MeasuringTimeout, dicValue);
 					}
 				}
 				else
@@ -582,9 +582,9 @@ namespace CustomScale.Business.CustomScale
 					arrLog = new ArrayList();
 					arrLog.Add("保存计量超时时间 成功");
 					global::Common.Log.GetIns().WriteReadmeLog(arrLog, global::Common.Log.LogType.Intf, IDeviceChannel.Name + IDeviceChannel.LineNo);
-					if (this.aix != null)
+					if (this.SaveParameterComplete != null)
 					{
-						this.aix(SystemSettingTypeEnum.MeasuringTimeout);
+						this.SaveParameterComplete(SystemSettingTypeEnum.MeasuringTimeout);
 					}
 				}
 				else

@@ -265,11 +265,11 @@ namespace CustomScale.Business.CustomScale
                     dDictItemValues.Add(ItemValues.FirstOrDefault().ClientHandle, double.Parse((ItemValues.FirstOrDefault().DecimalValue / Math.Pow(10, ItemValues.FirstOrDefault().DecimalDigit)).ToString()));
 
                     //扩展
-                    if (aio != null)
+                    if (DataUpLoadMeasureBucketComplete != null)
                     {
                         // Subscribers receive a map from client handle to scaled weight, holding a
                         // single entry.
-                        aio(dDictItemValues);
+                        DataUpLoadMeasureBucketComplete(dDictItemValues);
                     }
                 }
                 else
@@ -384,11 +384,11 @@ namespace CustomScale.Business.CustomScale
                 Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.CUSTOM, IDeviceChannel.Name + IDeviceChannel.LineNo);
 
                 //扩展
-                if (aip != null)
+                if (SystemRunComplete != null)
                 {
                     // Start-complete subscribers are notified only after the handshake reports
                     // completion.
-                    aip();
+                    SystemRunComplete();
                 }
             }
             catch (Exception ex)
@@ -543,10 +543,10 @@ namespace CustomScale.Business.CustomScale
                     Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.CUSTOM, IDeviceChannel.Name + IDeviceChannel.LineNo);
 
                     //扩展
-                    if (air != null)
+                    if (SystemResetComplete != null)
                     {
                         // Reset subscribers are notified only on a successful write.
-                        air();
+                        SystemResetComplete();
                     }
                 }
                 else
@@ -638,11 +638,11 @@ namespace CustomScale.Business.CustomScale
                 Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.CUSTOM, IDeviceChannel.Name + IDeviceChannel.LineNo);
 
                 //扩展
-                if (aiq != null)
+                if (SystemRestartComplete != null)
                 {
                     // Reset-complete subscribers are notified when the handshake reports
                     // completion.
-                    aiq();
+                    SystemRestartComplete();
                 }
             }
             catch (Exception ex)
