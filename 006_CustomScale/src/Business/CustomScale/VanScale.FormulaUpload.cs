@@ -27,48 +27,48 @@ namespace CustomScale.Business.CustomScale
         /// </summary>
         public event DeviceActionEventArgs ScanWriteComplete
         {
-            add { lg += value; }
-            remove { lg -= value; }
+            add { scanWriteComplete += value; }
+            remove { scanWriteComplete -= value; }
         }
         /// <summary>
         /// 扫描写码清空桶号完成事件
         /// </summary>
         public event DeviceActionEventArgs ScanResetBucketNoComplete
         {
-            add { lh += value; }
-            remove { lh -= value; }
+            add { scanResetBucketNoComplete += value; }
+            remove { scanResetBucketNoComplete -= value; }
         }
         /// <summary>
         /// 扫描写码重置测量中标志位完成事件
         /// </summary>
         public event DeviceActionEventArgs ScanResetFlagComplete
         {
-            add { li += value; }
-            remove { li -= value; }
+            add { scanResetFlagComplete += value; }
+            remove { scanResetFlagComplete -= value; }
         }
         /// <summary>
         /// PLC连接状态完成事件
         /// </summary>
         public event ConnectionEventArgs ConnectionComplete
         {
-            add { lj += value; }
-            remove { lj -= value; }
+            add { connectionComplete += value; }
+            remove { connectionComplete -= value; }
         }
         /// <summary>
         /// 称重实时值存入数据库完成事件
         /// </summary>
         public event DeviceActionEventArgs ScaleCheckRecordData
         {
-            add { lk += value; }
-            remove { lk -= value; }
+            add { scaleCheckRecordData += value; }
+            remove { scaleCheckRecordData -= value; }
         }
         /// <summary>
         /// 系统重启开机加载数据完成事件
         /// </summary>
         public event DeviceActionEventArgs SystemResetInitLoadComplete
         {
-            add { ll += value; }
-            remove { ll -= value; }
+            add { systemResetInitLoadComplete += value; }
+            remove { systemResetInitLoadComplete -= value; }
         }
         /// <summary>
         /// 构造函数
@@ -207,9 +207,9 @@ namespace CustomScale.Business.CustomScale
         {
             try
             {
-                // lj is the backing delegate of ConnectionComplete, and a null check guards the
+                // connectionComplete is the backing delegate of ConnectionComplete, and a null check guards the
                 // case where nobody has subscribed.
-                if (lj != null) { lj(isConnection); }
+                if (connectionComplete != null) { connectionComplete(isConnection); }
             }
             catch (Exception err)
             {
@@ -324,11 +324,11 @@ namespace CustomScale.Business.CustomScale
                 arrLog = new ArrayList();
                 arrLog.Add("PC 配方下载信号开始写入 True 成功");
                 Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.PLC交互, IDeviceChannel.Name + IDeviceChannel.LineNo);
-                // Subscribers to kl are expected to start the formula write once the PC ON write
+                // Subscribers to FormulaReceiveONComplete are expected to start the formula write once the PC ON write
                 // has been confirmed.
-                if (kl != null)
+                if (FormulaReceiveONComplete != null)
                 {
-                    kl();
+                    FormulaReceiveONComplete();
                 }
             }
             catch (Exception err)
@@ -365,11 +365,11 @@ namespace CustomScale.Business.CustomScale
                 arrLog = new ArrayList();
                 arrLog.Add("获取PLC 配方下载 Requst OFF Complete,开始写入PC 配方交握OFF");
                 Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.PLC交互, IDeviceChannel.Name + IDeviceChannel.LineNo);
-                // kp is raised once the PLC request has dropped to OFF, which is the point where
+                // FormulaRequestComplete is raised once the PLC request has dropped to OFF, which is the point where
                 // the PC side is expected to write its own OFF.
-                if (kp != null)
+                if (FormulaRequestComplete != null)
                 {
-                    kp();
+                    FormulaRequestComplete();
                 }
             }
             catch (Exception err)
@@ -542,9 +542,9 @@ namespace CustomScale.Business.CustomScale
                     arrLog = new ArrayList();
                     arrLog.Add("配方写入成功,开始获取配方下载 PLC Request OFF");
                     Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.PLC交互, IDeviceChannel.Name + IDeviceChannel.LineNo);
-                    // On success the next step of the handshake is left to the km subscriber,
+                    // On success the next step of the handshake is left to the FormulaAutoWriteComplete subscriber,
                     // which is expected to request the PLC Request OFF.
-                    if (km != null) { km(); }
+                    if (FormulaAutoWriteComplete != null) { FormulaAutoWriteComplete(); }
                 }
                 else
                 {
@@ -709,9 +709,9 @@ namespace CustomScale.Business.CustomScale
                 arrLog = new ArrayList();
                 arrLog.Add("PC 数据上传信号开始写入 True 成功");
                 Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.PLC交互, IDeviceChannel.Name + IDeviceChannel.LineNo);
-                if (kq != null)
+                if (DataUpLoadReceiveONComplete != null)
                 {
-                    kq();
+                    DataUpLoadReceiveONComplete();
                 }
             }
             catch (Exception err)
@@ -760,13 +760,13 @@ namespace CustomScale.Business.CustomScale
             try
             {
                 arrLog = new ArrayList();
-                // kt is raised once the PLC data-upload request has dropped to OFF, which leaves
+                // DataUpLoadRequestComplete is raised once the PLC data-upload request has dropped to OFF, which leaves
                 // subscribers to write the PC OFF.
                 arrLog.Add("获取PLC 数据上传 Requst OFF Complete,开始写入PC 配方交握OFF");
                 Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.PLC交互, IDeviceChannel.Name + IDeviceChannel.LineNo);
-                if (kt != null)
+                if (DataUpLoadRequestComplete != null)
                 {
-                    kt();
+                    DataUpLoadRequestComplete();
                 }
             }
             catch (Exception err)

@@ -29,7 +29,7 @@ namespace CustomScale.Business.CustomScale
             try
             {
                 // Where(...).Count() == 0 is also true for an empty array. An empty read still
-                // counts as success and hands lf an empty dictionary.
+                // counts as success and hands GetBoolenParameterComplete an empty dictionary.
                 if (ItemValues != null && ItemValues.Where(v => !v.ResultID).Count() == 0)
                 {
                     arrLog = new ArrayList();
@@ -45,10 +45,10 @@ namespace CustomScale.Business.CustomScale
                             dicValue.Add(Item.ClientHandle, Item.BooleanValue);
                         }
                     }
-                    // lf is optional. With no subscriber, a successful read is only logged.
-                    if (lf != null)
+                    // GetBoolenParameterComplete is optional. With no subscriber, a successful read is only logged.
+                    if (GetBoolenParameterComplete != null)
                     {
-                        lf(SystemSettingTypeEnum.MachineType, dicValue);
+                        GetBoolenParameterComplete(SystemSettingTypeEnum.MachineType, dicValue);
                     }
                 }
                 else
@@ -65,7 +65,7 @@ namespace CustomScale.Business.CustomScale
         }
 
         /// <summary>
-        /// Handles the machine-type group's write result. ld is raised only when every item was
+        /// Handles the machine-type group's write result. SaveParameterComplete is raised only when every item was
         /// written without error, so a listener never sees a partial save as saved.
         /// </summary>
         void ISubGroupMachineType_AsyncWriteComplete(Item[] ItemValues, object requestHandle)
@@ -77,9 +77,9 @@ namespace CustomScale.Business.CustomScale
                     arrLog = new ArrayList();
                     arrLog.Add("保存机台类型 成功");
                     Log.GetIns().WriteReadmeLog(arrLog, LogType.Communication, IDeviceChannel.Name + IDeviceChannel.LineNo);
-                    if (ld != null)
+                    if (SaveParameterComplete != null)
                     {
-                        ld(SystemSettingTypeEnum.MachineType);
+                        SaveParameterComplete(SystemSettingTypeEnum.MachineType);
                     }
                 }
                 else
@@ -166,12 +166,12 @@ namespace CustomScale.Business.CustomScale
                             dicValue.Add(Item.ClientHandle, Item.BooleanValue);
                         }
                     }
-                    if (lf != null)
+                    if (GetBoolenParameterComplete != null)
                     {
                         // Blanking-way readings are reported under BucketType, and the
                         // write-complete handler below uses the same key. Listeners keyed on
                         // BlankingWay would not see them.
-                        lf(SystemSettingTypeEnum.BucketType, dicValue);
+                        GetBoolenParameterComplete(SystemSettingTypeEnum.BucketType, dicValue);
                     }
                 }
                 else
@@ -201,9 +201,9 @@ namespace CustomScale.Business.CustomScale
                     arrLog = new ArrayList();
                     arrLog.Add("保存下料方式 成功");
                     Log.GetIns().WriteReadmeLog(arrLog, LogType.Communication, IDeviceChannel.Name + IDeviceChannel.LineNo);
-                    if (ld != null)
+                    if (SaveParameterComplete != null)
                     {
-                        ld(SystemSettingTypeEnum.BucketType);
+                        SaveParameterComplete(SystemSettingTypeEnum.BucketType);
                     }
                 }
                 else
@@ -229,7 +229,7 @@ namespace CustomScale.Business.CustomScale
             try
             {
                 // Unlike the read handlers, change notifications are passed on item by item. Only
-                // items with a good ResultID are included, so kz can receive a partial or empty
+                // items with a good ResultID are included, so RealTimeValue can receive a partial or empty
                 // dictionary.
                 if (ItemValues != null)
                 {
@@ -245,11 +245,11 @@ namespace CustomScale.Business.CustomScale
                             dicValue.Add(Item.ClientHandle, Item.BooleanValue);
                         }
                     }
-                    if (kz != null)
+                    if (RealTimeValue != null)
                     {
                         // Changes are reported under the fixed key "Measurement", not a settings
                         // enum value.
-                        kz("Measurement", dicValue);
+                        RealTimeValue("Measurement", dicValue);
                     }
                 }
             }
@@ -323,9 +323,9 @@ namespace CustomScale.Business.CustomScale
                             dicValue.Add(Item.ClientHandle, Item.BooleanValue);
                         }
                     }
-                    if (lf != null)
+                    if (GetBoolenParameterComplete != null)
                     {
-                        lf(SystemSettingTypeEnum.EmptyMachine, dicValue);
+                        GetBoolenParameterComplete(SystemSettingTypeEnum.EmptyMachine, dicValue);
                     }
                 }
                 else
@@ -355,9 +355,9 @@ namespace CustomScale.Business.CustomScale
                     arrLog = new ArrayList();
                     arrLog.Add("保存空桶试机 成功");
                     Log.GetIns().WriteReadmeLog(arrLog, LogType.Communication, IDeviceChannel.Name + IDeviceChannel.LineNo);
-                    if (ld != null)
+                    if (SaveParameterComplete != null)
                     {
-                        ld(SystemSettingTypeEnum.EmptyMachine);
+                        SaveParameterComplete(SystemSettingTypeEnum.EmptyMachine);
                     }
                 }
                 else
@@ -513,9 +513,9 @@ namespace CustomScale.Business.CustomScale
                         arrLog = new ArrayList();
                         arrLog.Add("桶号复位成功  Bucket");
                         Log.GetIns().WriteReadmeLog(arrLog, LogType.Communication, "Barcode");
-                        if (lh != null)
+                        if (scanResetBucketNoComplete != null)
                         {
-                            lh();
+                            scanResetBucketNoComplete();
                         }
                     }
                     else if (handle == ISubGroupBarcodeCodeScanning.DeviceGroup.TransactionID + 2)
@@ -524,9 +524,9 @@ namespace CustomScale.Business.CustomScale
                         arrLog = new ArrayList();
                         arrLog.Add("扫描完成旗标复位成功 Scan");
                         Log.GetIns().WriteReadmeLog(arrLog, LogType.Communication, "Barcode");
-                        if (li != null)
+                        if (scanResetFlagComplete != null)
                         {
-                            li();
+                            scanResetFlagComplete();
                         }
                     }
                     else
@@ -535,9 +535,9 @@ namespace CustomScale.Business.CustomScale
                         arrLog = new ArrayList();
                         arrLog.Add("扫描成功，写入桶号和扫描完成旗标成功 Scan Bucket");
                         Log.GetIns().WriteReadmeLog(arrLog, LogType.Communication, "Barcode");
-                        if (lg != null)
+                        if (scanWriteComplete != null)
                         {
-                            lg();
+                            scanWriteComplete();
                         }
                     }
                 }

@@ -196,7 +196,7 @@ namespace CustomScale.Business.CustomScale
         public void GetParameter(SystemEnum.SystemSettingTypeEnum systemSettingType)
         {
             // Reads are only requested here. Results come back through the matching
-            // AsyncReadComplete handler, which raises le on success.
+            // AsyncReadComplete handler, which raises GetDoubleParameterComplete on success.
             try
             {
                 switch (systemSettingType)
@@ -298,7 +298,7 @@ namespace CustomScale.Business.CustomScale
 
         /// <summary>
         /// A read counts as successful only if ItemValues is non-null and no item has ResultID
-        /// false. An empty array therefore counts as success and raises le with an empty
+        /// false. An empty array therefore counts as success and raises GetDoubleParameterComplete with an empty
         /// dictionary.
         /// </summary>
         private void ISubGroupVibrationOpen_AsyncReadComplete(Item[] ItemValues, object requestHandle)
@@ -324,11 +324,11 @@ namespace CustomScale.Business.CustomScale
                         }
                     }
 
-                    // le is raised on the device callback's thread, not on the UI thread, so
+                    // GetDoubleParameterComplete is raised on the device callback's thread, not on the UI thread, so
                     // Windows Forms listeners must marshal back themselves.
-                    if (le != null)
+                    if (GetDoubleParameterComplete != null)
                     {
-                        le(SystemEnum.SystemSettingTypeEnum.VibrationOpen, dicValue);
+                        GetDoubleParameterComplete(SystemEnum.SystemSettingTypeEnum.VibrationOpen, dicValue);
                     }
                 }
                 //失败
@@ -346,7 +346,7 @@ namespace CustomScale.Business.CustomScale
         }
 
         /// <summary>
-        /// This uses the same all-or-nothing success rule as the read handler. ld carries only the
+        /// This uses the same all-or-nothing success rule as the read handler. SaveParameterComplete carries only the
         /// setting type, not which items were written. On failure listeners are not notified, and
         /// only the log records it.
         /// </summary>
@@ -360,9 +360,9 @@ namespace CustomScale.Business.CustomScale
                     arrLog.Add("保存气锤振动开时间 成功");
                     Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.SYSTEM, IDeviceChannel.Name + IDeviceChannel.LineNo);
 
-                    if (ld != null)
+                    if (SaveParameterComplete != null)
                     {
-                        ld(SystemEnum.SystemSettingTypeEnum.VibrationOpen);
+                        SaveParameterComplete(SystemEnum.SystemSettingTypeEnum.VibrationOpen);
                     }
                 }
                 //失败
@@ -442,9 +442,9 @@ namespace CustomScale.Business.CustomScale
                         }
                     }
 
-                    if (le != null)
+                    if (GetDoubleParameterComplete != null)
                     {
-                        le(SystemEnum.SystemSettingTypeEnum.VibrationClose, dicValue);
+                        GetDoubleParameterComplete(SystemEnum.SystemSettingTypeEnum.VibrationClose, dicValue);
                     }
                 }
                 //失败
@@ -462,7 +462,7 @@ namespace CustomScale.Business.CustomScale
         }
 
         /// <summary>
-        /// ld is raised only when every written item reports ResultID true.
+        /// SaveParameterComplete is raised only when every written item reports ResultID true.
         /// </summary>
         private void ISubGroupVibrationClose_AsyncWriteComplete(Item[] ItemValues, object requestHandle)
         {
@@ -474,9 +474,9 @@ namespace CustomScale.Business.CustomScale
                     arrLog.Add("保存气锤振动关时间 成功");
                     Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.SYSTEM, IDeviceChannel.Name + IDeviceChannel.LineNo);
 
-                    if (ld != null)
+                    if (SaveParameterComplete != null)
                     {
-                        ld(SystemEnum.SystemSettingTypeEnum.VibrationClose);
+                        SaveParameterComplete(SystemEnum.SystemSettingTypeEnum.VibrationClose);
                     }
                 }
                 //失败
@@ -561,9 +561,9 @@ namespace CustomScale.Business.CustomScale
                         }
                     }
 
-                    if (le != null)
+                    if (GetDoubleParameterComplete != null)
                     {
-                        le(SystemEnum.SystemSettingTypeEnum.MeasuringTimeout, dicValue);
+                        GetDoubleParameterComplete(SystemEnum.SystemSettingTypeEnum.MeasuringTimeout, dicValue);
                     }
                 }
                 //失败
@@ -593,9 +593,9 @@ namespace CustomScale.Business.CustomScale
                     arrLog.Add("保存计量超时时间 成功");
                     Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.SYSTEM, IDeviceChannel.Name + IDeviceChannel.LineNo);
 
-                    if (ld != null)
+                    if (SaveParameterComplete != null)
                     {
-                        ld(SystemEnum.SystemSettingTypeEnum.MeasuringTimeout);
+                        SaveParameterComplete(SystemEnum.SystemSettingTypeEnum.MeasuringTimeout);
                     }
                 }
                 //失败
@@ -677,9 +677,9 @@ namespace CustomScale.Business.CustomScale
                         }
                     }
 
-                    if (le != null)
+                    if (GetDoubleParameterComplete != null)
                     {
-                        le(SystemEnum.SystemSettingTypeEnum.OtherSystemParameter, dicValue);
+                        GetDoubleParameterComplete(SystemEnum.SystemSettingTypeEnum.OtherSystemParameter, dicValue);
                     }
                 }
                 //失败
@@ -710,9 +710,9 @@ namespace CustomScale.Business.CustomScale
                     arrLog.Add("保存其他参数 成功");
                     Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.SYSTEM, IDeviceChannel.Name + IDeviceChannel.LineNo);
 
-                    if (ld != null)
+                    if (SaveParameterComplete != null)
                     {
-                        ld(SystemEnum.SystemSettingTypeEnum.OtherSystemParameter);
+                        SaveParameterComplete(SystemEnum.SystemSettingTypeEnum.OtherSystemParameter);
                     }
                 }
                 //失败

@@ -81,9 +81,9 @@ namespace CustomScale.Business.CustomScale
 						}
 					}
 					
-                    if (kz != null)
+                    if (RealTimeValue != null)
                     {
-                        kz("Measurement", dicRealTimeValue);
+                        RealTimeValue("Measurement", dicRealTimeValue);
                     }
 				}
 				
@@ -154,9 +154,9 @@ namespace CustomScale.Business.CustomScale
                         }
                     }
 
-                    if (kz != null)
+                    if (RealTimeValue != null)
                     {
-                        kz("Alarm", dicRealTimeValue);
+                        RealTimeValue("Alarm", dicRealTimeValue);
                     }
                 }
 
@@ -226,9 +226,9 @@ namespace CustomScale.Business.CustomScale
                         }
                     }
 
-                    if (kz != null)
+                    if (RealTimeValue != null)
                     {
-                        kz("Handshake", dicRealTimeValue);
+                        RealTimeValue("Handshake", dicRealTimeValue);
                     }
                 }
 
@@ -363,9 +363,9 @@ namespace CustomScale.Business.CustomScale
                     arrLog = new ArrayList();
                     arrLog.Add("下一次计量旗标写入成功");
                     Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.NormalLog);
-                    if (ky != null)
+                    if (NextMeasurementFlagComplete != null)
                     {
-                        ky();
+                        NextMeasurementFlagComplete();
                     }
                 }
                 else
@@ -520,9 +520,9 @@ namespace CustomScale.Business.CustomScale
                         // empty array reports nothing.
                         if (ItemValues.Count() > 0)
                         {
-                            if (lc != null)
+                            if (ManualMeasuringSignalWriteComplete != null)
                             {
-                                lc(true, (SystemEnum.ManualMeasuringSignal)ItemValues[0].ClientHandle);
+                                ManualMeasuringSignalWriteComplete(true, (SystemEnum.ManualMeasuringSignal)ItemValues[0].ClientHandle);
                             }
                         }
                     }
@@ -533,9 +533,9 @@ namespace CustomScale.Business.CustomScale
                         Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.NormalLog);
                         if (ItemValues.Count() > 0)
                         {
-                            if (lc != null)
+                            if (ManualMeasuringSignalWriteComplete != null)
                             {
-                                lc(false, (SystemEnum.ManualMeasuringSignal)ItemValues[0].ClientHandle);
+                                ManualMeasuringSignalWriteComplete(false, (SystemEnum.ManualMeasuringSignal)ItemValues[0].ClientHandle);
                             }
                         }
                     }
@@ -671,9 +671,9 @@ namespace CustomScale.Business.CustomScale
                 arrLog = new ArrayList();
                 arrLog.Add("PC 空桶复秤数据上报交握信号开始写入 True 成功");
                 Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.NormalLog);
-               if (lk != null)
+               if (scaleCheckRecordData != null)
                 {
-                    lk();
+                    scaleCheckRecordData();
                 }
             }
             catch (System.Exception ex)

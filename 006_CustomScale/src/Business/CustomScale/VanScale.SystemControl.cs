@@ -109,7 +109,7 @@ namespace CustomScale.Business.CustomScale
         {
             try
             {
-                // Subscribers to ku are invoked on a background worker thread, not on the OPC
+                // Subscribers to DataUpLoadBucketComplete are invoked on a background worker thread, not on the OPC
                 // callback thread, so handlers must not touch UI controls directly and a slow
                 // handler does not block further OPC callbacks.
                 using (BackgroundWorker LoadBackgroundWorker = new BackgroundWorker())
@@ -119,7 +119,7 @@ namespace CustomScale.Business.CustomScale
                         // The delegate is copied to a local before the null check so that an
                         // unsubscribe on another thread between the check and the call cannot
                         // cause a null invocation.
-                        DataUpLoadEventArgs args = this.kr;
+                        DataUpLoadEventArgs args = this.DataUpLoadBucketComplete;
 
                         if (args != null)
                         {
@@ -257,9 +257,9 @@ namespace CustomScale.Business.CustomScale
                     dItemValues.Add(ItemValues.FirstOrDefault().ClientHandle, double.Parse((ItemValues.FirstOrDefault().DecimalValue / Math.Pow(10d, ItemValues.FirstOrDefault().DecimalDigit)).ToString()));
                     // Unlike the batch read, this event is raised on the OPC callback thread
                     // itself, so a slow subscriber delays that callback.
-                    if (ku != null)
+                    if (DataUpLoadMeasureBucketComplete != null)
                     {
-                        ku(dItemValues);
+                        DataUpLoadMeasureBucketComplete(dItemValues);
                     }
 
                     #endregion
@@ -382,10 +382,10 @@ namespace CustomScale.Business.CustomScale
 
                 #endregion
 
-                // kv is raised once the PLC reports the start handshake as complete.
-                if (kv != null)
+                // SystemRunComplete is raised once the PLC reports the start handshake as complete.
+                if (SystemRunComplete != null)
                 {
-                    kv();
+                    SystemRunComplete();
                 } 
             }
             catch (Exception ex)
@@ -576,10 +576,10 @@ namespace CustomScale.Business.CustomScale
 
                     #region 写入成功 发送事件
 
-                    // kx is raised only when every point was written successfully.
-                    if (kx != null)
+                    // SystemResetComplete is raised only when every point was written successfully.
+                    if (SystemResetComplete != null)
                     {
-                        kx();
+                        SystemResetComplete();
                     }
 
                     #endregion
@@ -700,10 +700,10 @@ namespace CustomScale.Business.CustomScale
 
                 #region 系统归初始化完成事件
 
-                // kw is raised when the PLC reports the restart handshake as complete.
-                if (kw != null)
+                // SystemRestartComplete is raised when the PLC reports the restart handshake as complete.
+                if (SystemRestartComplete != null)
                 {
-                    kw();
+                    SystemRestartComplete();
                 }
 
                 #endregion
@@ -1145,7 +1145,7 @@ namespace CustomScale.Business.CustomScale
                     foreach (Item item in ItemValues)
                     {
                         // Unlike the bucket reads, items are filtered one by one: failed items are
-                        // left out and la still fires, possibly with an empty dictionary. A
+                        // left out and ScaleRealTimeValue still fires, possibly with an empty dictionary. A
                         // duplicate ClientHandle here throws and the whole update is lost.
                         if (item.ResultID)
                         {
@@ -1153,9 +1153,9 @@ namespace CustomScale.Business.CustomScale
                         }
                     }
 
-                    if (la != null)
+                    if (ScaleRealTimeValue != null)
                     {
-                        la(dItemValues);
+                        ScaleRealTimeValue(dItemValues);
                     }
                 }
             }
