@@ -12,6 +12,7 @@ using ElmeRen.MicroScale.Business.PropertyUI;
 using ManualPC = AutoScale.Model.ManualPC;
 using SystemEnum = CustomScale.Business.Common.SystemManage.SystemEnum;
 using LogType = Common.Log.LogType;
+using OnLineManualScaleType = AutoScale.Business.StationUI.OnLineManual.MicroScale_2412PCMS.OnLineManualScaleType;
 
 namespace CustomScale
 {
@@ -59,7 +60,7 @@ namespace CustomScale
         {
             queueWorkBatch.listOutBucketFormulas = listOutBucketFormulas.Select(f => new ManualPC.FormulaDetail { MaterialNO = f.MaterialNO, MaterialName = f.MaterialName,
                 BucketNO = f.BucketNO, SetValue = f.SetValue, Tolerance = f.Tolerance, OverproofUp = f.OverproofUp, OverproofDown = f.OverproofDown }).ToList();
-            if (systemSetting.OnLineManualScaleType == 3 && queueWorkBatch.listOutBucketFormulas.Count > 0)
+            if (systemSetting.OnLineManualScaleType == OnLineManualScaleType.BatchStartMetering && queueWorkBatch.listOutBucketFormulas.Count > 0)
             {
                 QueueMSWorkBatchs.Enqueue(queueWorkBatch);
                 MSScaleMetering();
@@ -73,7 +74,7 @@ namespace CustomScale
         /// </summary>
         bool MSAutoScaleBatchComplete(WorkOrderCompletionBarcodeModel model, WorkBatch batch)
         {
-            if (systemSetting.OnLineManualScaleType < 2 || batch == null || batch.listOutBucketFormulas == null || batch.listOutBucketFormulas.Count == 0)
+            if (systemSetting.OnLineManualScaleType < OnLineManualScaleType.BatchCompleteMetering || batch == null || batch.listOutBucketFormulas == null || batch.listOutBucketFormulas.Count == 0)
                 return false;
             try
             {
@@ -93,7 +94,7 @@ namespace CustomScale
                     listWorkOrderCompletionBarcodeModels.Add(model);
                     listWorkOrderNotifys.Add(new MS_WorkOrderNotify { WorkOrderNo = model.WorkOrderNo, Batch = model.Batch });
                     // type 3 queued the batch when it entered the line
-                    if (systemSetting.OnLineManualScaleType == 2 && batch.isWeighing)
+                    if (systemSetting.OnLineManualScaleType == OnLineManualScaleType.BatchCompleteMetering && batch.isWeighing)
                     {
                         QueueMSWorkBatchs.Enqueue(batch);
                         doMSWorkOrderBatchChangeEvent();
@@ -209,7 +210,7 @@ namespace CustomScale
         /// </summary>
         bool MSWorkOrderStartCheck()
         {
-            if (systemSetting.OnLineManualScaleType < 2)
+            if (systemSetting.OnLineManualScaleType < OnLineManualScaleType.BatchCompleteMetering)
                 return true;
             bool isWOS = true;
             try
