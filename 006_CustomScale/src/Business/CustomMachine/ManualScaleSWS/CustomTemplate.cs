@@ -21,6 +21,7 @@ using LoadDeviceXml = AutoScale.Business.Common.SystemClass.LoadDeviceXml;
 using RealTimeValue = AutoScale.Business.Common.SystemClass.RealTimeValue;
 using WeighingRecordModel = AutoScale.Model.WeighingRecordModel;
 using WorkOrderCompletionBarcodeModel = AutoScale.Model.WorkOrderCompletionBarcodeModel;
+using E_OrderState = AutoScale.Model.Manual.E_OrderState;
 
 namespace CustomScale.Business.CustomMachine.ManualScaleSWS
 {
@@ -387,7 +388,7 @@ namespace CustomScale.Business.CustomMachine.ManualScaleSWS
             // stopped at its current batch or all batches done: complete; moved aside (insert) before its last
             // batch: back to waiting
             if (!string.IsNullOrEmpty(wo.WorkOrderNo))
-                UpdateWorkOrderState(wo.WorkOrderNo, wo.Batch > wo.CurrentBatch && !wo.isComplete ? 1 : 3);
+                UpdateWorkOrderState(wo.WorkOrderNo, wo.Batch > wo.CurrentBatch && !wo.isComplete ? 1 : (int)E_OrderState.计量完成);
             wo.Dispose();
             OnWorkOrderBatchChange();
             if (!(systemSetting != null && systemSetting.ContinuousProduction && runningState == RunningState.RUNNING && StartWorkOrder()))
@@ -440,7 +441,7 @@ namespace CustomScale.Business.CustomMachine.ManualScaleSWS
             if (!GetWorkOrder())
                 return false;
             MState = RunningState.RUNNING;
-            UpdateWorkOrderState(CurrentWorkOrder.WorkOrderNo, 2);
+            UpdateWorkOrderState(CurrentWorkOrder.WorkOrderNo, (int)E_OrderState.计量中);
             OnWorkOrderBatchChange();
             DownLoadFormula();
             return true;
