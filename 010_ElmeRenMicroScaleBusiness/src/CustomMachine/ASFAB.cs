@@ -2302,7 +2302,7 @@ namespace ElmeRen.MicroScale.Business.CustomMachine
                     case RealTimeFlagEnum.PCConnection:
                         break;
                     case RealTimeFlagEnum.PLCConnection:
-                        // The ElmeRen Scale sends true when the link is lost (Scale.7), as DSFAB reads it.
+                        // The ElmeRen Scale sends true when the link is lost (Scale.Commands), as DSFAB reads it.
                         MachineRealTime.PLCError = dicValue.FirstOrDefault().Value;
                         break;
                 }

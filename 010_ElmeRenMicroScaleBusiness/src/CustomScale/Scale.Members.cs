@@ -12,14 +12,14 @@ namespace ElmeRen.MicroScale.Business.CustomScale
 {
     /// <summary>
     /// Members the Scale pieces use and no piece declares: the inch-weighing signal injection
-    /// (Scale.5), the PC-alarm and scan-register numbers (Scale.8) and the tank vibrator of the
-    /// 客戶磅 variant (Scale.11). Addresses come from the device XML (ElmeRenDeviceSettings.xml).
+    /// (Scale.Weighing), the PC-alarm and scan-register numbers (Scale.Settings) and the tank vibrator of the
+    /// 客戶磅 variant (Scale.CustomerScale). Addresses come from the device XML (ElmeRenDeviceSettings.xml).
     /// </summary>
     internal partial class Scale
     {
         private Function function = Function.GetIns();
 
-        #region 寸动重量 (Scale.5 MInchWeighingRead)
+        #region 寸动重量 (Scale.Weighing MInchWeighingRead)
         /// <summary>寸动重量读取中为 false</summary>
         private bool IsBucketWeighingInch = true;
         /// <summary>读回的寸动重量(读前归零)</summary>
@@ -62,7 +62,7 @@ namespace ElmeRen.MicroScale.Business.CustomScale
         }
         #endregion
 
-        #region PC 报警与扫描寄存器 (Scale.8)
+        #region PC 报警与扫描寄存器 (Scale.Settings)
         /// <summary>
         /// PC 报警点的编号: the digits of the Interaction points "PCAlarm" (the D register handed to
         /// ConnectPLC), "PCAlarm_ON" and "PCAlarm_OFF" (the M relays set for ON / OFF).
@@ -96,7 +96,7 @@ namespace ElmeRen.MicroScale.Business.CustomScale
         }
         #endregion
 
-        #region 振动器 (Scale.11 TankVibrate)
+        #region 振动器 (Scale.CustomerScale TankVibrate)
         /// <summary>
         /// 一桶振动器的设定: from the device XML group "TankVibrate", one point per tank with
         /// ClientHandle = tank and Type = "SelectVibrator,SelectTank,SelectManualAssignRock,SelectTime".

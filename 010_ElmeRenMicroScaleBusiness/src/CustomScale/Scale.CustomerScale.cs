@@ -19,7 +19,7 @@ namespace ElmeRen.MicroScale.Business.CustomScale
     internal partial class Scale
     {
 
-#if SCALE11_REPEAT // not built: the same ten delegate types stand in Scale.cs/Scale.8.cs (one set is built)
+#if CUSTOMER_SCALE_REPEAT // not built: the same ten delegate types stand in Scale.cs/Scale.Settings.cs (one set is built)
         /// <summary>
         /// Signature of a parameterless device-action callback; nothing shown here raises it.
         /// </summary>
@@ -211,7 +211,7 @@ namespace ElmeRen.MicroScale.Business.CustomScale
                 // Failure flag for the manual flow write; the catch sets it back to true.
                 isManualMeasuringFlow = false;
 
-                // Scale.9's ManualFlowAddress gives a row per entry, or null after a caught failure;
+                // Scale.Manual's ManualFlowAddress gives a row per entry, or null after a caught failure;
                 // it is written regardless.
                 var flowAd = ManualFlowAddress(dicValue, tank);
 
@@ -228,7 +228,7 @@ namespace ElmeRen.MicroScale.Business.CustomScale
             }
         }
 
-#if SCALE11_REPEAT // a ManualFlowAddress of its own (one row: the point of handle 600 + key 4, value key 5); not built, Scale.9's (a row per entry) is
+#if CUSTOMER_SCALE_REPEAT // a ManualFlowAddress of its own (one row: the point of handle 600 + key 4, value key 5); not built, Scale.Manual's (a row per entry) is
         /// <summary>
         /// 組合flow信號旗標(4組)
         /// 磅編號1~16,flag schidule
@@ -285,7 +285,7 @@ namespace ElmeRen.MicroScale.Business.CustomScale
                 Log.GetIns().WriteErrorLog(ex, Log.LogType.Exception);
             }
         }
-#if SCALE11_REPEAT // a ManualCalibrationAddress of its own (rows of Interaction handles, values to one decimal); not built, Scale.9's (signal points' addresses) is
+#if CUSTOMER_SCALE_REPEAT // a ManualCalibrationAddress of its own (rows of Interaction handles, values to one decimal); not built, Scale.Manual's (signal points' addresses) is
         /// <summary>
         /// 组合较秤信号旗标(4组)
         /// 磅编号1~16,(电磅编号1_P,2_P,3_P,3_F);
