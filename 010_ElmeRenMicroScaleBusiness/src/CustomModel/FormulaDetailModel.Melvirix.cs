@@ -1,7 +1,7 @@
 namespace ElmeRen.MicroScale.Business.CustomModel
 {
     /// <summary>
-    /// What the Melvirix Scale (016 Scale.2 MFormulaWrite) reads of a formula row: the bucket to
+    /// What the Melvirix Scale (016 Scale.StartupFormula MFormulaWrite) reads of a formula row: the bucket to
     /// open (BucketNo "NO.01" is bucket 1) and the scale it is weighed on; a row with neither is not sent.
     /// </summary>
     public partial class FormulaDetailModel

@@ -11,7 +11,7 @@ namespace Melvirix.MicroScale.Business.CustomScale
     /// Members the Scale pieces use and no piece declares. The pieces raise their events through
     /// short names (mt, nb…, mAlarmEvent…) and a few older names (RealTimeFlagChange,
     /// ESystemRunComplete, ESetFormulaOn/OFFComplete); each one is the event declared in Scale.cs
-    /// or Scale.2.cs that the handler's step names (the subscribers are ASFAB's).
+    /// or Scale.StartupFormula.cs that the handler's step names (the subscribers are ASFAB's).
     /// </summary>
     internal partial class Scale
     {
@@ -199,7 +199,7 @@ namespace Melvirix.MicroScale.Business.CustomScale
     internal static class SubGroupExtensions
     {
         /// <summary>
-        /// Reads every item of the group under the given request handle (Scale.3 names it
+        /// Reads every item of the group under the given request handle (Scale.Weighing names it
         /// transactionID).
         /// </summary>
         public static void AsyncRead(this ISubGroup group, object transactionID)
