@@ -55,9 +55,9 @@ namespace ElmeRen.MicroScale.Business.CustomScale
                         // that path.
                         double CheckScaleWeight = double.Parse(Function.GetIns().Convert16To10(pointValue[CheckScaleWeightDevice.IO_Address]).ToString()) / Math.Pow(10, CheckScaleWeightDevice.DecimalDigit);
 
-                        if (tz != null)
+                        if (ePCCheckScaleComplete != null)
                         {
-                            tz(CheckScaleNo, CheckScaleWeight);
+                            ePCCheckScaleComplete(CheckScaleNo, CheckScaleWeight);
                         }
                         else
                         {
@@ -161,11 +161,11 @@ namespace ElmeRen.MicroScale.Business.CustomScale
                 arrLog = new ArrayList();
                 arrLog.Add("PC 空桶校准点信号开始写入 False 成功");
                 Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.Task, LogTypeName);
-                if (ua != null)
+                if (ePCCheckScaleHandShakeOffComplete != null)
                 {
                     // ua tells the rest of the program that the empty-bucket check handshake has
                     // finished.
-                    ua();
+                    ePCCheckScaleHandShakeOffComplete();
                 }
             }
             catch (Exception ex)
@@ -295,9 +295,9 @@ namespace ElmeRen.MicroScale.Business.CustomScale
                 arrLog.Add("磅秤较秤点 时间到");
                 Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.Task, LogTypeName);
 
-                if (ub != null)
+                if (ePCCalibrationScaleHandShakeOnComplete != null)
                 {
-                    ub();
+                    ePCCalibrationScaleHandShakeOnComplete();
                 }
             }
             catch (Exception ex)
@@ -386,9 +386,9 @@ namespace ElmeRen.MicroScale.Business.CustomScale
                         int CalibrationScaleNo = (int)(double.Parse(Function.GetIns().Convert16To10(pointValue[CalibrationScaleNoDevice.IO_Address]).ToString()) / Math.Pow(10, CalibrationScaleNoDevice.DecimalDigit));
                         double CalibrationScaleValue = double.Parse(Function.GetIns().Convert16To10(pointValue[CalibrationScaleValueDevice.IO_Address]).ToString()) / Math.Pow(10, CalibrationScaleValueDevice.DecimalDigit);
 
-                        if (uc != null)
+                        if (ePCCalibrationScaleComplete != null)
                         {
-                            uc(CalibrationScaleNo, CalibrationScaleValue);
+                            ePCCalibrationScaleComplete(CalibrationScaleNo, CalibrationScaleValue);
                         }
                     }
                 }
@@ -447,11 +447,11 @@ namespace ElmeRen.MicroScale.Business.CustomScale
                 arrLog = new ArrayList();
                 arrLog.Add("PC 较秤信号开始写入 False 成功");
                 Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.Task, LogTypeName);
-                if (ue != null)
+                if (ePCCalibrationScaleHandShakeOffComplete != null)
                 {
                     // ue is raised only after PC OFF has been written, which marks the end of a
                     // full handshake cycle.
-                    ue();
+                    ePCCalibrationScaleHandShakeOffComplete();
                 }
             }
             catch (Exception ex)

@@ -76,9 +76,9 @@ namespace ElmeRen.MicroScale.Business.CustomScale
                 // sends false on the same key for a link that is up.
                 Dictionary<int, bool> dicBool = new Dictionary<int, bool>();
                 dicBool.Add(1, true);
-                if (te != null)
+                if (eConnectionRealTime != null)
                 {
-                    te(SystemEnum.RealTimeFlagEnum.PLCConnection, dicBool);
+                    eConnectionRealTime(SystemEnum.RealTimeFlagEnum.PLCConnection, dicBool);
                 }
             }
             catch (Exception ex)
@@ -102,9 +102,9 @@ namespace ElmeRen.MicroScale.Business.CustomScale
                     isState = true;
                     Dictionary<int, bool> dicBool = new Dictionary<int, bool>();
                     dicBool.Add(1, false);
-                    if (te != null)
+                    if (eConnectionRealTime != null)
                     {
-                        te(SystemEnum.RealTimeFlagEnum.PLCConnection, dicBool);
+                        eConnectionRealTime(SystemEnum.RealTimeFlagEnum.PLCConnection, dicBool);
                     }
                 }
             }
@@ -136,9 +136,9 @@ namespace ElmeRen.MicroScale.Business.CustomScale
                 // This announces that the scale has finished initialising. It is raised at the end
                 // of the reset setup, so anything that needs FpSystemReset or H_SystemRestart can
                 // rely on them existing.
-                if (uf != null)
+                if (eResetInLoadComplete != null)
                 {
-                    uf();
+                    eResetInLoadComplete();
                 }
             }
             catch (Exception ex)
@@ -224,9 +224,9 @@ namespace ElmeRen.MicroScale.Business.CustomScale
                 arrLog = new ArrayList();
                 arrLog.Add("PC复归初始化所有点位 成功");
                 Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.ScaleReadme, LogTypeName);
-                if (tp != null)
+                if (eControlResetCompete != null)
                 {
-                    tp();
+                    eControlResetCompete();
                 }
             }
             catch (Exception ex)
@@ -287,9 +287,9 @@ namespace ElmeRen.MicroScale.Business.CustomScale
                 arrLog = new ArrayList();
                 arrLog.Add("PC 复归完成 Complete");
                 Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.ScaleReadme, LogTypeName);
-                if (tq != null)
+                if (eSystemRestartCompete != null)
                 {
-                    tq();
+                    eSystemRestartCompete();
                 }
             }
             catch (Exception ex)

@@ -146,11 +146,11 @@ namespace ElmeRen.MicroScale.Business.CustomScale
                 Log.GetIns().WriteReadmeLog
                  (arrLog, Log.LogType.ALL, LogTypeName);
 
-                if (ts != null)
+                if (ePCFormulaHandShakeOnComplete != null)
                 {
                     // ts runs only after the PC ON signal is confirmed written, so the formula
                     // values are sent while both handshake points are ON.
-                    ts();
+                    ePCFormulaHandShakeOnComplete();
                 }
 
             }
@@ -228,11 +228,11 @@ namespace ElmeRen.MicroScale.Business.CustomScale
                 Log.GetIns().WriteReadmeLog
                  (arrLog, Log.LogType.ALL, LogTypeName);
 
-                if (tu != null)
+                if (ePCFormulaHandShakeOffComplete != null)
                 {
                     // tu signals that the whole transfer has finished, and it runs only after the
                     // PC point is written back to OFF.
-                    tu();
+                    ePCFormulaHandShakeOffComplete();
                 }
             }
             catch (Exception ex)

@@ -285,9 +285,9 @@ namespace ElmeRen.MicroScale.Business.CustomScale
                     }
                 }
                 //恢复按钮状态
-                if (uj != null)
+                if (eManualSignalComplete != null)
                 {
-                    uj(false, new int[] { iValue });
+                    eManualSignalComplete(false, new int[] { iValue });
                 }
             }
             catch (Exception ex)
@@ -326,9 +326,9 @@ namespace ElmeRen.MicroScale.Business.CustomScale
                     }
                 }
                 //恢复按钮状态
-                if (uj != null)
+                if (eManualSignalComplete != null)
                 {
-                    uj(true, new int[] { iValue });
+                    eManualSignalComplete(true, new int[] { iValue });
                 }
             }
             catch (Exception ex)
@@ -621,9 +621,9 @@ namespace ElmeRen.MicroScale.Business.CustomScale
                 arrLog.Add("PC 写入手动较秤信号 False 成功");
                 Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.readme, TypeHelper.GetIns().GetDescription(std.LogTypeEnum.ManualMeasuring));
                 isManualCalibration = true;
-                if (ud != null)
+                if (ePCCalibrationRunComplete != null)
                 {
-                    ud(0, 0);
+                    ePCCalibrationRunComplete(0, 0);
                 }
             }
             catch (Exception ex)
@@ -738,9 +738,9 @@ namespace ElmeRen.MicroScale.Business.CustomScale
                 arrLog = new ArrayList();
                 arrLog.Add("空桶校准点 时间到");
                 Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.readme, LogTypeName);
-                if (ty != null)
+                if (ePCCheckScaleHandShakeOnComplete != null)
                 {
-                    ty();
+                    ePCCheckScaleHandShakeOnComplete();
                 }
 
             }

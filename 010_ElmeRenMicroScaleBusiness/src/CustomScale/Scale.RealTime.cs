@@ -82,9 +82,9 @@ namespace ElmeRen.MicroScale.Business.CustomScale
                 }
 
                 // The event is raised even when the dictionary is empty.
-                if (tg != null)
+                if (eAlarmRealTime != null)
                 {
-                    tg(RealTimeFlagEnum.Alarm, Data);
+                    eAlarmRealTime(RealTimeFlagEnum.Alarm, Data);
                 }
             }
             catch (Exception ex)
@@ -148,9 +148,9 @@ namespace ElmeRen.MicroScale.Business.CustomScale
                     }
                 }
 
-                if (tm != null)
+                if (eControlRealValue != null)
                 {
-                    tm(RealTimeFlagEnum.Control, Data);
+                    eControlRealValue(RealTimeFlagEnum.Control, Data);
                 }
             }
             catch (Exception ex)
@@ -278,9 +278,9 @@ namespace ElmeRen.MicroScale.Business.CustomScale
 
                                 }
 
-                                if (tj != null)
+                                if (eScaleRealValue != null)
                                 {
-                                    tj(DicDoubleFlagEnum.ScaleRealValue, dicScaleValue);
+                                    eScaleRealValue(DicDoubleFlagEnum.ScaleRealValue, dicScaleValue);
                                 }
                             }
                             catch (Exception ex)
@@ -313,9 +313,9 @@ namespace ElmeRen.MicroScale.Business.CustomScale
                                     // This event is raised inside the address loop, once per
                                     // returned address, each time with the partially filled
                                     // dictionary.
-                                    if (tf != null)
+                                    if (eMeasuringSignalsRealTime != null)
                                     {
-                                        tf(RealTimeFlagEnum.MeasuringSignals, dicMeasurement);
+                                        eMeasuringSignalsRealTime(RealTimeFlagEnum.MeasuringSignals, dicMeasurement);
                                     }
                                 }
                             }
@@ -348,9 +348,9 @@ namespace ElmeRen.MicroScale.Business.CustomScale
                                     }
                                     // Like the measuring event, this fires once per address with
                                     // the dictionary built so far.
-                                    if (tk != null)
+                                    if (eSpeedRealValue != null)
                                     {
-                                        tk(DicDoubleFlagEnum.Speed, dicSpeed);
+                                        eSpeedRealValue(DicDoubleFlagEnum.Speed, dicSpeed);
                                     }
                                 }
                             }
@@ -567,19 +567,19 @@ namespace ElmeRen.MicroScale.Business.CustomScale
                     }
                     // All three events fire on every reply, even when a dictionary is empty
                     // because no address matched.
-                    if (tj != null)
+                    if (eScaleRealValue != null)
                     {
-                        tj(DicDoubleFlagEnum.ScaleRealValue, data);
+                        eScaleRealValue(DicDoubleFlagEnum.ScaleRealValue, data);
 
                     }
                     //测定信号
-                    if (tf != null)
+                    if (eMeasuringSignalsRealTime != null)
                     {
-                        tf(RealTimeFlagEnum.MeasuringSignals, data3);
+                        eMeasuringSignalsRealTime(RealTimeFlagEnum.MeasuringSignals, data3);
                     }
-                    if (tk != null)
+                    if (eSpeedRealValue != null)
                     {
-                        tk(DicDoubleFlagEnum.Speed, data2);
+                        eSpeedRealValue(DicDoubleFlagEnum.Speed, data2);
                     }
 
                 }
@@ -759,9 +759,9 @@ namespace ElmeRen.MicroScale.Business.CustomScale
                         }
                     }
                 }
-                if (tj != null)
+                if (eScaleRealValue != null)
                 {
-                    tj(DicDoubleFlagEnum.ScaleRealValue, Data);
+                    eScaleRealValue(DicDoubleFlagEnum.ScaleRealValue, Data);
                 }
             }
             catch (Exception ex)
@@ -813,9 +813,9 @@ namespace ElmeRen.MicroScale.Business.CustomScale
                         }
                     }
                 }
-                if (tk != null)
+                if (eSpeedRealValue != null)
                 {
-                    tk(DicDoubleFlagEnum.Speed, Data);
+                    eSpeedRealValue(DicDoubleFlagEnum.Speed, Data);
                 }
             }
             catch (Exception ex)
@@ -869,11 +869,11 @@ namespace ElmeRen.MicroScale.Business.CustomScale
             arrLog = new ArrayList();
             arrLog.Add("触发获取桶的寸动重量成功事件");
             Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.FN, TypeHelper.GetIns().GetDescription<LogTypeEnum>(LogTypeEnum.FlagOfMeasurement));
-            if (ti != null)
+            if (eTankInchComplete != null)
             {
                 // The id passed out is taken from the last matched device, not one per value. With
                 // no match, it stays 0 and the dictionary is empty.
-                ti(dataInchPEID, dicValue);
+                eTankInchComplete(dataInchPEID, dicValue);
             }
         }
 
@@ -921,9 +921,9 @@ namespace ElmeRen.MicroScale.Business.CustomScale
                 arrLog.Add("触发获取桶的寸动重量成功事件");
                 Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.FN, TypeHelper.GetIns().GetDescription<LogTypeEnum>(LogTypeEnum.FlagOfMeasurement));
 
-                if (ti != null)
+                if (eTankInchComplete != null)
                 {
-                    ti(dataInchPEID, dicValue);
+                    eTankInchComplete(dataInchPEID, dicValue);
                 }
             }
             catch (Exception ex)

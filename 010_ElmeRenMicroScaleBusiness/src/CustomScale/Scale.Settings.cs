@@ -47,9 +47,9 @@ namespace ElmeRen.MicroScale.Business.CustomScale
                 arrLog.Add(string.Format("保存气锤振动开时间 成功"));
                 Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.OperateReadme, this.LogTypeName);
 
-                if (ug != null)
+                if (eSaveParameterComplete != null)
                 {
-                    ug(SystemSettingTypeEnum.VibrationOpen);
+                    eSaveParameterComplete(SystemSettingTypeEnum.VibrationOpen);
                 }
             }
             catch (Exception ex)
@@ -69,7 +69,7 @@ namespace ElmeRen.MicroScale.Business.CustomScale
             {
                 // Unlike the other read callbacks, this one checks the group for null and skips
                 // both the parse and the log when no listener or no group is present.
-                if (uh != null && VibrationOpenGroup != null)
+                if (eGetDoubleParameterComplete != null && VibrationOpenGroup != null)
                 {
                     Dictionary<int, double> vv = new Dictionary<int, double>();
                     foreach (string str in pointValue.Keys)
@@ -89,7 +89,7 @@ namespace ElmeRen.MicroScale.Business.CustomScale
                         }
                     }
 
-                    uh(SystemSettingTypeEnum.VibrationOpen, vv);
+                    eGetDoubleParameterComplete(SystemSettingTypeEnum.VibrationOpen, vv);
                 }
             }
             catch (Exception ex)
@@ -130,9 +130,9 @@ namespace ElmeRen.MicroScale.Business.CustomScale
                 arrLog.Add(string.Format("保存气锤振动关时间 成功"));
                 Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.OperateReadme, this.LogTypeName);
 
-                if (ug != null)
+                if (eSaveParameterComplete != null)
                 {
-                    ug(SystemSettingTypeEnum.VibrationClose);
+                    eSaveParameterComplete(SystemSettingTypeEnum.VibrationClose);
                 }
             }
             catch (Exception ex)
@@ -167,9 +167,9 @@ namespace ElmeRen.MicroScale.Business.CustomScale
                     }
                 }
 
-                if (uh != null)
+                if (eGetDoubleParameterComplete != null)
                 {
-                    uh(SystemSettingTypeEnum.VibrationClose, vv);
+                    eGetDoubleParameterComplete(SystemSettingTypeEnum.VibrationClose, vv);
                 }
             }
             catch (Exception ex)
@@ -212,9 +212,9 @@ namespace ElmeRen.MicroScale.Business.CustomScale
                 arrLog.Add(string.Format("保存计量超时时间 成功"));
                 Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.OperateReadme, this.LogTypeName);
 
-                if (ug != null)
+                if (eSaveParameterComplete != null)
                 {
-                    ug(SystemSettingTypeEnum.MeasuringTimeout);
+                    eSaveParameterComplete(SystemSettingTypeEnum.MeasuringTimeout);
                 }
             }
             catch (Exception ex)
@@ -245,9 +245,9 @@ namespace ElmeRen.MicroScale.Business.CustomScale
                     }
                 }
 
-                if (uh != null)
+                if (eGetDoubleParameterComplete != null)
                 {
-                    uh(SystemSettingTypeEnum.MeasuringTimeout, vv);
+                    eGetDoubleParameterComplete(SystemSettingTypeEnum.MeasuringTimeout, vv);
                 }
             }
             catch (Exception ex)
@@ -288,9 +288,9 @@ namespace ElmeRen.MicroScale.Business.CustomScale
                 arrLog.Add(string.Format("保存其他参数 成功"));
                 Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.OperateReadme, this.LogTypeName);
 
-                if (ug != null)
+                if (eSaveParameterComplete != null)
                 {
-                    ug(SystemSettingTypeEnum.OtherSystemParameter);
+                    eSaveParameterComplete(SystemSettingTypeEnum.OtherSystemParameter);
                 }
             }
             catch (Exception ex)
@@ -321,9 +321,9 @@ namespace ElmeRen.MicroScale.Business.CustomScale
                     }
                 }
 
-                if (uh != null)
+                if (eGetDoubleParameterComplete != null)
                 {
-                    uh(SystemSettingTypeEnum.OtherSystemParameter, vv);
+                    eGetDoubleParameterComplete(SystemSettingTypeEnum.OtherSystemParameter, vv);
                 }
             }
             catch (Exception ex)
@@ -365,9 +365,9 @@ namespace ElmeRen.MicroScale.Business.CustomScale
                 arrLog.Add(string.Format("保存机台类型 成功"));
                 Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.OperateReadme, this.LogTypeName);
 
-                if (ug != null)
+                if (eSaveParameterComplete != null)
                 {
-                    ug(SystemSettingTypeEnum.MachineType);
+                    eSaveParameterComplete(SystemSettingTypeEnum.MachineType);
                 }
             }
             catch (Exception ex)
@@ -398,9 +398,9 @@ namespace ElmeRen.MicroScale.Business.CustomScale
                     }
                 }
 
-                if (ui != null)
+                if (eGetBoolenParameterComplete != null)
                 {
-                    ui(SystemSettingTypeEnum.MachineType, vv);
+                    eGetBoolenParameterComplete(SystemSettingTypeEnum.MachineType, vv);
                 }
             }
             catch (Exception ex)
@@ -448,11 +448,11 @@ namespace ElmeRen.MicroScale.Business.CustomScale
                 arrLog.Add(string.Format("保存下料方式 成功"));
                 Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.OperateReadme, this.LogTypeName);
 
-                if (ug != null)
+                if (eSaveParameterComplete != null)
                 {
                     // The discharge mode is reported under BucketType, not a BlankingWay value,
                     // and listeners must subscribe to that enum member.
-                    ug(SystemSettingTypeEnum.BucketType);
+                    eSaveParameterComplete(SystemSettingTypeEnum.BucketType);
                 }
             }
             catch (Exception ex)
@@ -489,9 +489,9 @@ namespace ElmeRen.MicroScale.Business.CustomScale
                     }
                 }
 
-                if (ui != null)
+                if (eGetBoolenParameterComplete != null)
                 {
-                    ui(SystemSettingTypeEnum.BucketType, vv);
+                    eGetBoolenParameterComplete(SystemSettingTypeEnum.BucketType, vv);
                 }
             }
             catch (Exception ex)
@@ -596,9 +596,9 @@ namespace ElmeRen.MicroScale.Business.CustomScale
                     }
                 }
 
-                if (ui != null)
+                if (eGetBoolenParameterComplete != null)
                 {
-                    ui(SystemSettingTypeEnum.EmptyMachine, vv);
+                    eGetBoolenParameterComplete(SystemSettingTypeEnum.EmptyMachine, vv);
                 }
             }
             catch (Exception ex)
@@ -616,9 +616,9 @@ namespace ElmeRen.MicroScale.Business.CustomScale
                 arrLog.Add(string.Format("保存空桶试机 成功"));
                 Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.OperateReadme, this.LogTypeName);
 
-                if (ug != null)
+                if (eSaveParameterComplete != null)
                 {
-                    ug(SystemSettingTypeEnum.EmptyMachine);
+                    eSaveParameterComplete(SystemSettingTypeEnum.EmptyMachine);
                 }
             }
             catch (Exception ex)

@@ -17,45 +17,45 @@ namespace ElmeRen.MicroScale.Business.CustomScale
         /// <summary>
         /// 委托声明
         /// </summary>
-        public event DeviceActionEventArgs EControlResetCompete { add { tp += value; } remove { tp -= value; } }
+        public event DeviceActionEventArgs EControlResetCompete { add { eControlResetCompete += value; } remove { eControlResetCompete -= value; } }
         /// <summary>
         /// Each event forwards subscribe and unsubscribe straight to a backing delegate field, so
         /// only code inside this class can raise it, by invoking that field.
         /// </summary>
-        public event DeviceActionEventArgs ESystemRestartCompete { add { tq += value; } remove { tq -= value; } }
-        public event DeviceActionEventArgs EWriteNextFlagCompete { add { tr += value; } remove { tr -= value; } }
-        public event DeviceActionEventArgs EPCFormulaHandShakeOnComplete { add { ts += value; } remove { ts -= value; } }
-        public event DeviceActionParamEventArgs EPCFormulaWriteComplete { add { tt += value; } remove { tt -= value; } }
-        public event DeviceActionEventArgs EPCFormulaHandShakeOffComplete { add { tu += value; } remove { tu -= value; } }
-        public event DeviceActionEventArgs EPCDataUploadHandShakeOnComplete { add { tv += value; } remove { tv -= value; } }
-        public event DicDoubleEventArgs EPCDataUploadComplete { add { tw += value; } remove { tw -= value; } }
-        public event DeviceActionEventArgs EPCDataUploadHandShakeOffComplete { add { tx += value; } remove { tx -= value; } }
-        public event DeviceActionEventArgs EPCCheckScaleHandShakeOnComplete { add { ty += value; } remove { ty -= value; } }
-        public event CheckScaleEventArgs EPCCheckScaleComplete { add { tz += value; } remove { tz -= value; } }
-        public event DeviceActionEventArgs EPCCheckScaleHandShakeOffComplete { add { ua += value; } remove { ua -= value; } }
-        public event DeviceActionEventArgs EPCCalibrationScaleHandShakeOnComplete { add { ub += value; } remove { ub -= value; } }
-        public event CheckScaleEventArgs EPCCalibrationScaleComplete { add { uc += value; } remove { uc -= value; } }
-        public event CheckScaleEventArgs EPCCalibrationRunComplete { add { ud += value; } remove { ud -= value; } }
-        public event DeviceActionEventArgs EPCCalibrationScaleHandShakeOffComplete { add { ue += value; } remove { ue -= value; } }
-        public event DeviceActionEventArgs EResetInLoadComplete { add { uf += value; } remove { uf -= value; } }
-        public event SaveParameterActionEventArgs ESaveParameterComplete { add { ug += value; } remove { ug -= value; } }
-        public event GetDoubleValueEventArgs EGetDoubleParameterComplete { add { uh += value; } remove { uh -= value; } }
-        public event GetBoolenValueEventArgs EGetBoolenParameterComplete { add { ui += value; } remove { ui -= value; } }
-        public event ManualSignalEventArgs EManualSignalComplete { add { uj += value; } remove { uj -= value; } }
+        public event DeviceActionEventArgs ESystemRestartCompete { add { eSystemRestartCompete += value; } remove { eSystemRestartCompete -= value; } }
+        public event DeviceActionEventArgs EWriteNextFlagCompete { add { eWriteNextFlagCompete += value; } remove { eWriteNextFlagCompete -= value; } }
+        public event DeviceActionEventArgs EPCFormulaHandShakeOnComplete { add { ePCFormulaHandShakeOnComplete += value; } remove { ePCFormulaHandShakeOnComplete -= value; } }
+        public event DeviceActionParamEventArgs EPCFormulaWriteComplete { add { ePCFormulaWriteComplete += value; } remove { ePCFormulaWriteComplete -= value; } }
+        public event DeviceActionEventArgs EPCFormulaHandShakeOffComplete { add { ePCFormulaHandShakeOffComplete += value; } remove { ePCFormulaHandShakeOffComplete -= value; } }
+        public event DeviceActionEventArgs EPCDataUploadHandShakeOnComplete { add { ePCDataUploadHandShakeOnComplete += value; } remove { ePCDataUploadHandShakeOnComplete -= value; } }
+        public event DicDoubleEventArgs EPCDataUploadComplete { add { ePCDataUploadComplete += value; } remove { ePCDataUploadComplete -= value; } }
+        public event DeviceActionEventArgs EPCDataUploadHandShakeOffComplete { add { ePCDataUploadHandShakeOffComplete += value; } remove { ePCDataUploadHandShakeOffComplete -= value; } }
+        public event DeviceActionEventArgs EPCCheckScaleHandShakeOnComplete { add { ePCCheckScaleHandShakeOnComplete += value; } remove { ePCCheckScaleHandShakeOnComplete -= value; } }
+        public event CheckScaleEventArgs EPCCheckScaleComplete { add { ePCCheckScaleComplete += value; } remove { ePCCheckScaleComplete -= value; } }
+        public event DeviceActionEventArgs EPCCheckScaleHandShakeOffComplete { add { ePCCheckScaleHandShakeOffComplete += value; } remove { ePCCheckScaleHandShakeOffComplete -= value; } }
+        public event DeviceActionEventArgs EPCCalibrationScaleHandShakeOnComplete { add { ePCCalibrationScaleHandShakeOnComplete += value; } remove { ePCCalibrationScaleHandShakeOnComplete -= value; } }
+        public event CheckScaleEventArgs EPCCalibrationScaleComplete { add { ePCCalibrationScaleComplete += value; } remove { ePCCalibrationScaleComplete -= value; } }
+        public event CheckScaleEventArgs EPCCalibrationRunComplete { add { ePCCalibrationRunComplete += value; } remove { ePCCalibrationRunComplete -= value; } }
+        public event DeviceActionEventArgs EPCCalibrationScaleHandShakeOffComplete { add { ePCCalibrationScaleHandShakeOffComplete += value; } remove { ePCCalibrationScaleHandShakeOffComplete -= value; } }
+        public event DeviceActionEventArgs EResetInLoadComplete { add { eResetInLoadComplete += value; } remove { eResetInLoadComplete -= value; } }
+        public event SaveParameterActionEventArgs ESaveParameterComplete { add { eSaveParameterComplete += value; } remove { eSaveParameterComplete -= value; } }
+        public event GetDoubleValueEventArgs EGetDoubleParameterComplete { add { eGetDoubleParameterComplete += value; } remove { eGetDoubleParameterComplete -= value; } }
+        public event GetBoolenValueEventArgs EGetBoolenParameterComplete { add { eGetBoolenParameterComplete += value; } remove { eGetBoolenParameterComplete -= value; } }
+        public event ManualSignalEventArgs EManualSignalComplete { add { eManualSignalComplete += value; } remove { eManualSignalComplete -= value; } }
         #endregion
 
         #region 事件委托字段
         // Scale.cs 与本文件的事件都存放在以下字段,类内以字段名触发
-        private RealTimeValueEventArgs te, tf, tg, tm;
-        private DicDoubleEventArgs th, tj, tk, tw;
-        private DicBucketDoubleEventArgs ti;
-        private DeviceActionEventArgs to, tp, tq, tr, ts, tu, tv, tx, ty, ua, ub, ue, uf;
-        private DeviceActionParamEventArgs tt;
-        private CheckScaleEventArgs tz, uc, ud;
-        private SaveParameterActionEventArgs ug;
-        private GetDoubleValueEventArgs uh;
-        private GetBoolenValueEventArgs ui;
-        private ManualSignalEventArgs uj;
+        private RealTimeValueEventArgs eConnectionRealTime, eMeasuringSignalsRealTime, eAlarmRealTime, eControlRealValue;
+        private DicDoubleEventArgs eTankMeasuringComplete, eScaleRealValue, eSpeedRealValue, ePCDataUploadComplete;
+        private DicBucketDoubleEventArgs eTankInchComplete;
+        private DeviceActionEventArgs eSystemRunCompete, eControlResetCompete, eSystemRestartCompete, eWriteNextFlagCompete, ePCFormulaHandShakeOnComplete, ePCFormulaHandShakeOffComplete, ePCDataUploadHandShakeOnComplete, ePCDataUploadHandShakeOffComplete, ePCCheckScaleHandShakeOnComplete, ePCCheckScaleHandShakeOffComplete, ePCCalibrationScaleHandShakeOnComplete, ePCCalibrationScaleHandShakeOffComplete, eResetInLoadComplete;
+        private DeviceActionParamEventArgs ePCFormulaWriteComplete;
+        private CheckScaleEventArgs ePCCheckScaleComplete, ePCCalibrationScaleComplete, ePCCalibrationRunComplete;
+        private SaveParameterActionEventArgs eSaveParameterComplete;
+        private GetDoubleValueEventArgs eGetDoubleParameterComplete;
+        private GetBoolenValueEventArgs eGetBoolenParameterComplete;
+        private ManualSignalEventArgs eManualSignalComplete;
         #endregion
 
         #region 私有变量
@@ -315,7 +315,7 @@ namespace ElmeRen.MicroScale.Business.CustomScale
         }
         /// <summary>
         /// Runs when the start-up handshake reports completion; it logs the event and then raises
-        /// the completion event stored in 'to', if anyone has subscribed.
+        /// the completion event stored in 'eSystemRunCompete', if anyone has subscribed.
         /// </summary>
         private void H_SystemRun_DeviceActionComplete(object ActionEventArgs)
         {
@@ -327,9 +327,9 @@ namespace ElmeRen.MicroScale.Business.CustomScale
 
                 // With no subscriber the field is null, so the check stops a
                 // NullReferenceException; an exception thrown by a subscriber is only logged.
-                if (to != null)
+                if (eSystemRunCompete != null)
                 {
-                    to.Invoke();
+                    eSystemRunCompete.Invoke();
                 }
             }
             catch (Exception exp)

@@ -69,19 +69,19 @@ namespace ElmeRen.MicroScale.Business.CustomScale
                     arrLog = new ArrayList();
                     arrLog.Add("配方写入成功");
                     Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.Scale, LogTypeName);
-                    if (tt != null)
+                    if (ePCFormulaWriteComplete != null)
                     {
                         if (listSetFormula.Where(w => w.Title == "InFlag").Count() > 0)
                         {
                             // InFlag's DeviceValue must parse as an integer. Otherwise int.Parse
                             // throws, the exception is logged, and tt is not called.
                             int InFlag = int.Parse(listSetFormula.Where(wp => wp.Title == "InFlag").FirstOrDefault().DeviceValue);
-                            tt(InFlag);
+                            ePCFormulaWriteComplete(InFlag);
                         }
                         else
                         {
                             // When the formula has no InFlag entry, 3 is passed to tt instead.
-                            tt(3);
+                            ePCFormulaWriteComplete(3);
                         }
                     }
                 }
@@ -207,9 +207,9 @@ namespace ElmeRen.MicroScale.Business.CustomScale
                 arrLog = new ArrayList();
                 arrLog.Add("PC 数据上传信号写入 True 成功");
                 Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.Scale, LogTypeName);
-                if (this.tv != null)
+                if (this.ePCDataUploadHandShakeOnComplete != null)
                 {
-                    this.tv();
+                    this.ePCDataUploadHandShakeOnComplete();
                 }
             }
             catch (Exception ex)
@@ -229,9 +229,9 @@ namespace ElmeRen.MicroScale.Business.CustomScale
                 arrLog = new ArrayList();
                 arrLog.Add("PC 数据上传信号写入 False 成功  -----------------------------------------------");
                 Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.Scale, LogTypeName);
-                if (this.tx != null)
+                if (this.ePCDataUploadHandShakeOffComplete != null)
                 {
-                    this.tx();
+                    this.ePCDataUploadHandShakeOffComplete();
                 }
             }
             catch (Exception ex)
@@ -347,9 +347,9 @@ namespace ElmeRen.MicroScale.Business.CustomScale
                     }
                 }
 
-                if (tw != null)
+                if (ePCDataUploadComplete != null)
                 {
-                    tw(SystemEnum.DicDoubleFlagEnum.DataUpload, dicDoubleValue);
+                    ePCDataUploadComplete(SystemEnum.DicDoubleFlagEnum.DataUpload, dicDoubleValue);
                 }
             }
             catch (Exception ex)
@@ -521,9 +521,9 @@ namespace ElmeRen.MicroScale.Business.CustomScale
                 arrLog = new ArrayList();
                 arrLog.Add("下一次计量旗标写入成功");
                 Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.Scale, TypeHelper.GetIns().GetDescription<SystemEnum.LogTypeEnum>(SystemEnum.LogTypeEnum.NextMeasurementFlag));
-                if (this.tr != null)
+                if (this.eWriteNextFlagCompete != null)
                 {
-                    tr();
+                    eWriteNextFlagCompete();
                 }
             }
             catch (Exception ex)
@@ -612,9 +612,9 @@ namespace ElmeRen.MicroScale.Business.CustomScale
                     }
                 }
 
-                if (tf != null)
+                if (eMeasuringSignalsRealTime != null)
                 {
-                    tf(SystemEnum.RealTimeFlagEnum.MeasuringSignals, dicBoolValue);
+                    eMeasuringSignalsRealTime(SystemEnum.RealTimeFlagEnum.MeasuringSignals, dicBoolValue);
                 }
             }
             catch (Exception ex)
@@ -715,9 +715,9 @@ namespace ElmeRen.MicroScale.Business.CustomScale
                 arrLog = new ArrayList();
                 arrLog.Add("触发获取桶的称量纪录成功事件");
                 Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.Error, TypeHelper.GetIns().GetDescription<SystemEnum.LogTypeEnum>(SystemEnum.LogTypeEnum.FlagOfMeasurement));
-                if (th != null)
+                if (eTankMeasuringComplete != null)
                 {
-                    th(SystemEnum.DicDoubleFlagEnum.TankMeasuring, dicDoubleValue);
+                    eTankMeasuringComplete(SystemEnum.DicDoubleFlagEnum.TankMeasuring, dicDoubleValue);
                 }
             }
             catch (Exception ex)
@@ -754,9 +754,9 @@ namespace ElmeRen.MicroScale.Business.CustomScale
                     Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.Scale, LogTypeName);
                     Dictionary<int, double> dic = new Dictionary<int, double>();
                     dic.Add(ItemValues.FirstOrDefault().ClientHandle, double.Parse((ItemValues.FirstOrDefault().DecimalValue / Math.Pow(10.0, ItemValues.FirstOrDefault().DecimalDigit)).ToString()));
-                    if (th != null)
+                    if (eTankMeasuringComplete != null)
                     {
-                        th(SystemEnum.DicDoubleFlagEnum.TankMeasuring, dic);
+                        eTankMeasuringComplete(SystemEnum.DicDoubleFlagEnum.TankMeasuring, dic);
                     }
                 }
                 else

@@ -34,28 +34,28 @@ namespace ElmeRen.MicroScale.Business.CustomScale
         /// first. A handler may also be removed between the check and the call, so copy the event
         /// to a local variable before checking and invoking it.
         /// </summary>
-        public event RealTimeValueEventArgs EConnectionRealTime { add { te += value; } remove { te -= value; } }
+        public event RealTimeValueEventArgs EConnectionRealTime { add { eConnectionRealTime += value; } remove { eConnectionRealTime -= value; } }
 
-        public event RealTimeValueEventArgs EMeasuringSignalsRealTime { add { tf += value; } remove { tf -= value; } }
+        public event RealTimeValueEventArgs EMeasuringSignalsRealTime { add { eMeasuringSignalsRealTime += value; } remove { eMeasuringSignalsRealTime -= value; } }
 
 
-        public event RealTimeValueEventArgs EAlarmRealTime { add { tg += value; } remove { tg -= value; } }
+        public event RealTimeValueEventArgs EAlarmRealTime { add { eAlarmRealTime += value; } remove { eAlarmRealTime -= value; } }
 
         /// <summary>
         /// The tank and bucket completion events carry a dictionary of values rather than a single
         /// number, so one raise can report several items at once.
         /// </summary>
-        public event DicDoubleEventArgs ETankMeasuringComplete { add { th += value; } remove { th -= value; } }
+        public event DicDoubleEventArgs ETankMeasuringComplete { add { eTankMeasuringComplete += value; } remove { eTankMeasuringComplete -= value; } }
 
-        public event DicBucketDoubleEventArgs ETankInchComplete { add { ti += value; } remove { ti -= value; } }
+        public event DicBucketDoubleEventArgs ETankInchComplete { add { eTankInchComplete += value; } remove { eTankInchComplete -= value; } }
 
-        public event DicDoubleEventArgs EScaleRealValue { add { tj += value; } remove { tj -= value; } }
+        public event DicDoubleEventArgs EScaleRealValue { add { eScaleRealValue += value; } remove { eScaleRealValue -= value; } }
 
-        public event DicDoubleEventArgs ESpeedRealValue { add { tk += value; } remove { tk -= value; } }
+        public event DicDoubleEventArgs ESpeedRealValue { add { eSpeedRealValue += value; } remove { eSpeedRealValue -= value; } }
 
-        public event RealTimeValueEventArgs EControlRealValue { add { tm += value; } remove { tm -= value; } }
+        public event RealTimeValueEventArgs EControlRealValue { add { eControlRealValue += value; } remove { eControlRealValue -= value; } }
 
-        public event DeviceActionEventArgs ESystemRunCompete { add { to += value; } remove { to -= value; } }
+        public event DeviceActionEventArgs ESystemRunCompete { add { eSystemRunCompete += value; } remove { eSystemRunCompete -= value; } }
 
         SystemSetting systemSetting;
 
