@@ -79,9 +79,9 @@ namespace Melvirix.MicroScale.Business.CustomScale
                 arrLog = new ArrayList();
                 arrLog.Add("自动校秤点 时间到");
                 Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.Debug, LogTypeName);
-                if (nl != null)
+                if (EPCCalibrationScaleHandShakeOnComplete != null)
                 {
-                    nl();
+                    EPCCalibrationScaleHandShakeOnComplete();
                 }
             }
             catch (Exception ex)
@@ -231,9 +231,9 @@ namespace Melvirix.MicroScale.Business.CustomScale
                     // Item 2 is scaled the same way but kept as a double: DecimalValue 5000 with
                     // DecimalDigit 3 gives 5.0.
                     double lones = (double)ItemValues.Where(w => w.ClientHandle == 2).FirstOrDefault().DecimalValue / Math.Pow(10, ItemValues.Where(w => w.ClientHandle == 2).FirstOrDefault().DecimalDigit);
-                    if (nm != null)
+                    if (EPCCalibrationScaleComplete != null)
                     {
-                        nm(ScaleNo, lones);
+                        EPCCalibrationScaleComplete(ScaleNo, lones);
                     }
                 }
             }

@@ -28,10 +28,10 @@ namespace Melvirix.MicroScale.Business.CustomScale {
                     arrLog.Add("PC复归初始化所有点位 成功");
                     global::Common.Log.GetIns().WriteReadmeLog(arrLog, global::Common.Log.LogType.General, LogTypeName);
                     //回调
-                    if (mz != null) {
+                    if (EControlResetCompete != null) {
                         // mz runs only after every item has been confirmed. It runs on the thread
                         // that raised the write-complete event.
-                        mz();
+                        EControlResetCompete();
                     }
                 }
                 else {
@@ -100,8 +100,8 @@ namespace Melvirix.MicroScale.Business.CustomScale {
                 arrLog.Add("PC 复归完成 Complete");
                 global::Common.Log.GetIns().WriteReadmeLog(arrLog, global::Common.Log.LogType.General, LogTypeName);
                 // na is invoked on the thread that raised the handshake-complete event.
-                if (na != null) {
-                    na();
+                if (ESystemRestartCompete != null) {
+                    ESystemRestartCompete();
                 }
             } catch (Exception ex) { global::Common.Log.GetIns().WriteErrorLog(ex, global::Common.Log.LogType.Error); }
         }
@@ -552,8 +552,8 @@ namespace Melvirix.MicroScale.Business.CustomScale {
                     global::Common.Log.GetIns().WriteReadmeLog(arrLog, global::Common.Log.LogType.General, LogTypeName);
                     // np is told which setting was saved only when every item succeeded. A failed
                     // save is logged and np is not called.
-                    if (np != null) {
-                        np(SystemSettingTypeEnum.VibrationOpen);
+                    if (ESaveParameterComplete != null) {
+                        ESaveParameterComplete(SystemSettingTypeEnum.VibrationOpen);
                     }
                 }
                 else {
@@ -580,8 +580,8 @@ namespace Melvirix.MicroScale.Business.CustomScale {
                         if (!Values.ContainsKey(item.ClientHandle)) { Values.Add(item.ClientHandle, item.DecimalValue / Math.Pow(10, item.DecimalDigit)); }
                     }
                     // nq receives the scaled values only after a fully successful read.
-                    if (nq != null) {
-                        nq(SystemSettingTypeEnum.VibrationOpen, Values);
+                    if (EGetDoubleParameterComplete != null) {
+                        EGetDoubleParameterComplete(SystemSettingTypeEnum.VibrationOpen, Values);
                     }
                 }
                 else {
@@ -626,8 +626,8 @@ namespace Melvirix.MicroScale.Business.CustomScale {
                     arrLog = new ArrayList();
                     arrLog.Add("保存气锤振动关时间 成功");
                     global::Common.Log.GetIns().WriteReadmeLog(arrLog, global::Common.Log.LogType.General, LogTypeName);
-                    if (np != null) {
-                        np(SystemSettingTypeEnum.VibrationClose);
+                    if (ESaveParameterComplete != null) {
+                        ESaveParameterComplete(SystemSettingTypeEnum.VibrationClose);
                     }
                 }
                 else {

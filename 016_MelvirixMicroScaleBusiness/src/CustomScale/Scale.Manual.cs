@@ -159,9 +159,9 @@ namespace Melvirix.MicroScale.Business.CustomScale
 
                         if (ItemValues != null && ItemValues.Count() > 0)
                         {
-                            if (ns != null)
+                            if (EManualSignalComplete != null)
                             {
-                                ns(true, new int[] { ItemValues[0].ClientHandle });
+                                EManualSignalComplete(true, new int[] { ItemValues[0].ClientHandle });
                             }
                         }
                     }
@@ -174,9 +174,9 @@ namespace Melvirix.MicroScale.Business.CustomScale
 
                         if (ItemValues != null && ItemValues.Count() > 0)
                         {
-                            if (ns != null)
+                            if (EManualSignalComplete != null)
                             {
-                                ns(false, new int[] { ItemValues[0].ClientHandle });
+                                EManualSignalComplete(false, new int[] { ItemValues[0].ClientHandle });
                             }
                         }
                     }
@@ -416,9 +416,9 @@ namespace Melvirix.MicroScale.Business.CustomScale
                 arrLog = new ArrayList();
                 arrLog.Add("空桶校准点位 时间到");
                 Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.Melvirix_AutoScale_Log, LogTypeName);
-                if (ni != null)
+                if (EPCCheckScaleHandShakeOnComplete != null)
                 {
-                    ni();
+                    EPCCheckScaleHandShakeOnComplete();
                 }
             }
             catch (Exception ex)
@@ -476,9 +476,9 @@ namespace Melvirix.MicroScale.Business.CustomScale
                 arrLog = new ArrayList();
                 arrLog.Add("PC 空桶校准点位信号开始写入 False 成功");
                 Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.Melvirix_AutoScale_Log, LogTypeName);
-                if (nk != null)
+                if (EPCCheckScaleHandShakeOffComplete != null)
                 {
-                    nk();
+                    EPCCheckScaleHandShakeOffComplete();
                 }
             }
             catch (Exception ex)
@@ -563,9 +563,9 @@ namespace Melvirix.MicroScale.Business.CustomScale
                     // ScaleMin is always passed as 0 to the nj callback.
                     double ScaleMin = 0;
                     //处理校准
-                    if (nj != null)
+                    if (EPCCheckScaleComplete != null)
                     {
-                        nj(ScaleNo, ScaleMin);
+                        EPCCheckScaleComplete(ScaleNo, ScaleMin);
                     }
                 }
                 else
@@ -697,9 +697,9 @@ namespace Melvirix.MicroScale.Business.CustomScale
                     arrLog = new ArrayList();
                     arrLog.Add("PC 写入自动校秤信号成功");
                     Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.Melvirix_AutoScale_Log, TypeHelper.GetIns().GetDescription<SystemEnum.LogTypeEnum>(SystemEnum.LogTypeEnum.ManualMeasuring));
-                    if (nn != null)
+                    if (EPCCalibrationRunComplete != null)
                     {
-                        nn(0, 0);
+                        EPCCalibrationRunComplete(0, 0);
                     }
                     #endregion 写入成功
                 }

@@ -8,8 +8,8 @@ using SystemEnum = ElmeRen.MicroScale.Business.Common.SystemManage.SystemEnum;
 namespace Melvirix.MicroScale.Business.CustomScale
 {
     /// <summary>
-    /// Members the Scale pieces use and no piece declares. The pieces raise their events through
-    /// short names (mt, nb…, mAlarmEvent…) and a few older names (RealTimeFlagChange,
+    /// Members the Scale pieces use and no piece declares. The pieces raise a few of their events through
+    /// other names (mAlarmEvent…, RealTimeFlagChange,
     /// ESystemRunComplete, ESetFormulaOn/OFFComplete); each one is the event declared in Scale.cs
     /// or Scale.StartupFormula.cs that the handler's step names (the subscribers are ASFAB's).
     /// </summary>
@@ -20,34 +20,6 @@ namespace Melvirix.MicroScale.Business.CustomScale
         private DeviceActionEventArgs ESystemRunComplete { get { return ESystemRunCompete; } }
         private DeviceActionEventArgs ESetFormulaOnComplete { get { return EPCFormulaHandShakeOnComplete; } }
         private DeviceActionEventArgs ESetFormulaOFFComplete { get { return EPCFormulaHandShakeOffComplete; } }
-        /// <summary>配方写入完成(InFlag)</summary>
-        private DeviceActionParamEventArgs nd { get { return EPCFormulaWriteComplete; } }
-        /// <summary>数据上传交握 ON / OFF, 上传数据读取完成</summary>
-        private DeviceActionEventArgs nf { get { return EPCDataUploadHandShakeOnComplete; } }
-        private DeviceActionEventArgs ne { get { return EPCDataUploadHandShakeOffComplete; } }
-        private DicDoubleEventArgs ng { get { return EPCDataUploadComplete; } }
-        /// <summary>下一次计量旗标写入完成</summary>
-        private DeviceActionEventArgs nb { get { return EWriteNextFlagCompete; } }
-        /// <summary>料管计量重量</summary>
-        private DicDoubleEventArgs mt { get { return ETankMeasuringComplete; } }
-        /// <summary>本体复位载入 / 复位写入 / 系统重启交握完成</summary>
-        private DeviceActionEventArgs no { get { return EResetInLoadComplete; } }
-        private DeviceActionEventArgs mz { get { return EControlResetCompete; } }
-        private DeviceActionEventArgs na { get { return ESystemRestartCompete; } }
-        /// <summary>参数保存 / 读取(数值, 开关)</summary>
-        private SaveParameterActionEventArgs np { get { return ESaveParameterComplete; } }
-        private GetDoubleValueEventArgs nq { get { return EGetDoubleParameterComplete; } }
-        private GetBoolenValueEventArgs nr { get { return EGetBoolenParameterComplete; } }
-        /// <summary>手动信号</summary>
-        private ManualSignalEventArgs ns { get { return EManualSignalComplete; } }
-        /// <summary>空桶校验: 交握 ON, 工位重量, 交握 OFF</summary>
-        private DeviceActionEventArgs ni { get { return EPCCheckScaleHandShakeOnComplete; } }
-        private CheckScaleEventArgs nj { get { return EPCCheckScaleComplete; } }
-        private DeviceActionEventArgs nk { get { return EPCCheckScaleHandShakeOffComplete; } }
-        /// <summary>自动校秤: 交握 ON, 工位重量, 校秤写入完成</summary>
-        private DeviceActionEventArgs nl { get { return EPCCalibrationScaleHandShakeOnComplete; } }
-        private CheckScaleEventArgs nm { get { return EPCCalibrationScaleComplete; } }
-        private CheckScaleEventArgs nn { get { return EPCCalibrationRunComplete; } }
         /// <summary>实时值</summary>
         private RealTimeValueEventArgs mAlarmEvent { get { return EAlarmRealTime; } }
         private RealTimeValueEventArgs mControlEvent { get { return EControlRealValue; } }

@@ -44,11 +44,11 @@ namespace Melvirix.MicroScale.Business.CustomScale
                                   , v.DecimalValue / Math.Pow(10, v.DecimalDigit));
                         }
                     }
-                    if (nq != null)
+                    if (EGetDoubleParameterComplete != null)
                     {
                         // Listeners tell groups apart by the setting type, not by the group, so
                         // the type passed here must match the group that was read.
-                        nq(SystemSettingTypeEnum.VibrationClose, Result);
+                        EGetDoubleParameterComplete(SystemSettingTypeEnum.VibrationClose, Result);
                     }
                 }
                 else
@@ -141,9 +141,9 @@ namespace Melvirix.MicroScale.Business.CustomScale
                                   , v.DecimalValue / Math.Pow(10, v.DecimalDigit));
                         }
                     }
-                    if (nq != null)
+                    if (EGetDoubleParameterComplete != null)
                     {
-                        nq(SystemSettingTypeEnum.MeasuringTimeout, Result);
+                        EGetDoubleParameterComplete(SystemSettingTypeEnum.MeasuringTimeout, Result);
                     }
                 }
                 else
@@ -175,11 +175,11 @@ namespace Melvirix.MicroScale.Business.CustomScale
                     arrLog.Add("保存计量超时时间 成功");
                     global::Common.Log.GetIns().WriteReadmeLog(arrLog, global::Common.Log.LogType.Debugging, LogTypeName);
 
-                    if (np != null)
+                    if (ESaveParameterComplete != null)
                     {
                         // np carries only the setting type, so listeners must re-read if they need
                         // the values that were stored.
-                        np(SystemSettingTypeEnum.MeasuringTimeout);
+                        ESaveParameterComplete(SystemSettingTypeEnum.MeasuringTimeout);
                     }
                 }
                 else
@@ -262,9 +262,9 @@ namespace Melvirix.MicroScale.Business.CustomScale
                                   , v.DecimalValue / Math.Pow(10, v.DecimalDigit));
                         }
                     }
-                    if (nq != null)
+                    if (EGetDoubleParameterComplete != null)
                     {
-                        nq(SystemSettingTypeEnum.OtherSystemParameter, Result);
+                        EGetDoubleParameterComplete(SystemSettingTypeEnum.OtherSystemParameter, Result);
                     }
                 }
                 else
@@ -295,9 +295,9 @@ namespace Melvirix.MicroScale.Business.CustomScale
                     arrLog.Add("保存其他参数 成功");
                     global::Common.Log.GetIns().WriteReadmeLog(arrLog, global::Common.Log.LogType.Debugging, LogTypeName);
 
-                    if (np != null)
+                    if (ESaveParameterComplete != null)
                     {
-                        np(SystemSettingTypeEnum.OtherSystemParameter);
+                        ESaveParameterComplete(SystemSettingTypeEnum.OtherSystemParameter);
                     }
                 }
                 else
@@ -379,9 +379,9 @@ namespace Melvirix.MicroScale.Business.CustomScale
                             Result.Add(v.ClientHandle, v.BooleanValue);
                         }
                     }
-                    if (nr != null)
+                    if (EGetBoolenParameterComplete != null)
                     {
-                        nr(SystemSettingTypeEnum.MachineType, Result);
+                        EGetBoolenParameterComplete(SystemSettingTypeEnum.MachineType, Result);
                     }
                 }
                 else
@@ -412,9 +412,9 @@ namespace Melvirix.MicroScale.Business.CustomScale
                     arrLog.Add("保存机台类型 成功");
                     global::Common.Log.GetIns().WriteReadmeLog(arrLog, global::Common.Log.LogType.Debugging, LogTypeName);
 
-                    if (np != null)
+                    if (ESaveParameterComplete != null)
                     {
-                        np(SystemSettingTypeEnum.MachineType);
+                        ESaveParameterComplete(SystemSettingTypeEnum.MachineType);
                     }
                 }
                 else
@@ -510,11 +510,11 @@ namespace Melvirix.MicroScale.Business.CustomScale
                             Result.Add(v.ClientHandle, v.BooleanValue);
                         }
                     }
-                    if (nr != null)
+                    if (EGetBoolenParameterComplete != null)
                     {
                         // Discharge-mode values are reported under BucketType, both here and in
                         // DataChanged, so listeners see one stream from both sources.
-                        nr(SystemSettingTypeEnum.BucketType, Result);
+                        EGetBoolenParameterComplete(SystemSettingTypeEnum.BucketType, Result);
                     }
                 }
                 else
@@ -545,9 +545,9 @@ namespace Melvirix.MicroScale.Business.CustomScale
                     arrLog.Add("保存下料方式 成功");
                     global::Common.Log.GetIns().WriteReadmeLog(arrLog, global::Common.Log.LogType.Debugging, LogTypeName);
 
-                    if (np != null)
+                    if (ESaveParameterComplete != null)
                     {
-                        np(SystemSettingTypeEnum.BucketType);
+                        ESaveParameterComplete(SystemSettingTypeEnum.BucketType);
                     }
                 }
                 else
@@ -615,9 +615,9 @@ namespace Melvirix.MicroScale.Business.CustomScale
                         Result.Add(v.ClientHandle, v.BooleanValue);
                     }
                     // A batch where every item failed still reaches nr, with an empty dictionary.
-                    if (nr != null)
+                    if (EGetBoolenParameterComplete != null)
                     {
-                        nr(SystemSettingTypeEnum.BucketType, Result);
+                        EGetBoolenParameterComplete(SystemSettingTypeEnum.BucketType, Result);
                     }
                 }
             }
@@ -694,9 +694,9 @@ namespace Melvirix.MicroScale.Business.CustomScale
                             Result.Add(v.ClientHandle, v.BooleanValue);
                         }
                     }
-                    if (nr != null)
+                    if (EGetBoolenParameterComplete != null)
                     {
-                        nr(SystemSettingTypeEnum.EmptyMachine, Result);
+                        EGetBoolenParameterComplete(SystemSettingTypeEnum.EmptyMachine, Result);
                     }
                 }
                 else
@@ -727,9 +727,9 @@ namespace Melvirix.MicroScale.Business.CustomScale
                     arrLog.Add("保存空桶试机 成功");
                     global::Common.Log.GetIns().WriteReadmeLog(arrLog, global::Common.Log.LogType.Debugging, LogTypeName);
 
-                    if (np != null)
+                    if (ESaveParameterComplete != null)
                     {
-                        np(SystemSettingTypeEnum.EmptyMachine);
+                        ESaveParameterComplete(SystemSettingTypeEnum.EmptyMachine);
                     }
                 }
                 else

@@ -57,7 +57,7 @@ namespace Melvirix.MicroScale.Business.CustomScale
                     arrLog.Add("配方写入成功");
                     Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.NormalData, LogTypeName);
 
-                    if (nd != null)
+                    if (EPCFormulaWriteComplete != null)
                     {
                         // When the formula carries an "InFlag" entry its value is passed on;
                         // otherwise 3 is passed. int.Parse throws on a non-numeric DeviceValue,
@@ -65,11 +65,11 @@ namespace Melvirix.MicroScale.Business.CustomScale
                         if (listSetFormula.Where(ia => ia.Title == "InFlag").Count() > 0)
                         {
                             int InFlag = int.Parse(listSetFormula.Where(ia => ia.Title == "InFlag").FirstOrDefault().DeviceValue);
-                            nd(InFlag);
+                            EPCFormulaWriteComplete(InFlag);
                         }
                         else
                         {
-                            nd(3);
+                            EPCFormulaWriteComplete(3);
                         }
                     }
                 }
@@ -214,9 +214,9 @@ namespace Melvirix.MicroScale.Business.CustomScale
                 arrLog.Add("PC 数据上传信号开始写入 True 成功");
                 Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.NormalData, LogTypeName);
                 //开始读取计量通累积重量
-                if (nf != null)
+                if (EPCDataUploadHandShakeOnComplete != null)
                 {
-                    nf();
+                    EPCDataUploadHandShakeOnComplete();
                 }
             }
             catch (Exception ex)
@@ -275,9 +275,9 @@ namespace Melvirix.MicroScale.Business.CustomScale
                 arrLog = new ArrayList();
                 arrLog.Add("PC 数据上传信号开始写入 False 成功");
                 Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.NormalData, LogTypeName);
-                if (ne != null)
+                if (EPCDataUploadHandShakeOffComplete != null)
                 {
-                    ne();
+                    EPCDataUploadHandShakeOffComplete();
                 }
             }
             catch (Exception ex)
@@ -373,9 +373,9 @@ namespace Melvirix.MicroScale.Business.CustomScale
 
 
                     //更新队列
-                    if (ng != null)
+                    if (EPCDataUploadComplete != null)
                     {
-                        ng(SystemEnum.DicDoubleFlagEnum.DataUpload, Dic_Value);
+                        EPCDataUploadComplete(SystemEnum.DicDoubleFlagEnum.DataUpload, Dic_Value);
                     }
                 }
                 else
@@ -509,9 +509,9 @@ namespace Melvirix.MicroScale.Business.CustomScale
                     arrLog = new ArrayList();
                     arrLog.Add("下一次计量旗标写入成功");
                     Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.NormalData);
-                    if (nb != null)
+                    if (EWriteNextFlagCompete != null)
                     {
-                        nb();
+                        EWriteNextFlagCompete();
                     }
                 }
                 else
@@ -644,9 +644,9 @@ namespace Melvirix.MicroScale.Business.CustomScale
 
                     Dictionary<int, double> Dic_Value = new Dictionary<int, double>();
                     Dic_Value.Add(ClientHandle, Value);
-                    if (mt != null)
+                    if (ETankMeasuringComplete != null)
                     {
-                        mt(SystemEnum.DicDoubleFlagEnum.TankMeasuring, Dic_Value);
+                        ETankMeasuringComplete(SystemEnum.DicDoubleFlagEnum.TankMeasuring, Dic_Value);
                     }
                 }
                 else
@@ -689,9 +689,9 @@ namespace Melvirix.MicroScale.Business.CustomScale
                             DountdownPCControlReset.TimeElapsedComplete += DountdownPCControlReset_TimeElapsedComplete;
                             IPCRequestHandshakeSystemReset = ISubServer.CreatePCRequestHandshake(IDeviceChannel, "DeviceRestart");
                             IPCRequestHandshakeSystemReset.DeviceActionComplete += IPCRequestHandshakeSystemReset_DeviceActionComplete;
-                            if (no != null)
+                            if (EResetInLoadComplete != null)
                             {
-                                no();
+                                EResetInLoadComplete();
                             }
                         }
                         catch (Exception ex)
