@@ -4,7 +4,7 @@ namespace ElmeRen.MicroScale.Business.PropertyUI.DProperty
 {
     /// <summary>
     /// The tank's scale reading and the manual-feed record the Melvirix Scale writes to the PLC with a manual flow
-    /// (016 Scale.Manual ManualFlowAddress): tank type, completion time and date, scale and its weight.
+    /// (016 Scale.Manual MManualMeasuringWrite): tank type, completion time and date, scale and its weight.
     /// </summary>
     public partial class TankNotify
     {
