@@ -691,7 +691,7 @@ namespace ElmeRen.MicroScale.Business.CustomMachine
                                 {
                                     // The set value is shown multiplied by 1000, the same factor
                                     // used for the totals.
-                                    WoBatchRealTime.SetValue = (decimal)feddingFormula.SetValue * 1000;
+                                    WoBatchRealTime.SetValue = feddingFormula.SetValue * 1000;
                                 }
                             }
                             else
