@@ -31,19 +31,19 @@ namespace AutoScale.Business.StationUI
     public partial class MicroScale : UserControl
     {
         /// <summary>
-        /// The event is stored in manualRefreshHandlers, so btnManual_Click can raise it for refreshes coming from
+        /// The event is stored in manualRefreshHandler, so btnManual_Click can raise it for refreshes coming from
         /// the manual dialog.
         /// </summary>
         public event ManualRefresh manualRefresh 
         {
             add
             {
-                manualRefreshHandlers += value;
+                manualRefreshHandler += value;
             }
 
             remove
             {
-                manualRefreshHandlers -= value;
+                manualRefreshHandler -= value;
             }
         }
 
@@ -720,9 +720,9 @@ namespace AutoScale.Business.StationUI
                     {
                         try
                         {
-                            if (manualRefreshHandlers != null)
+                            if (manualRefreshHandler != null)
                             {
-                                manualRefreshHandlers(obj);
+                                manualRefreshHandler(obj);
                             }
                         }
                         catch (Exception ex)

@@ -121,7 +121,7 @@ namespace AutoScale.Business.StationUI
         /// </summary>
         private static MicroScale.QueueChangeEventArgs queueChangeArgs;
         private static MicroScale.BatchCompleteEventArgs batchCompleteArgs;
-        private MicroScale.ManualRefresh manualRefreshHandlers;
+        private MicroScale.ManualRefresh manualRefreshHandler;
         private ManualMode mm;
 
         internal Grid LayoutBody;

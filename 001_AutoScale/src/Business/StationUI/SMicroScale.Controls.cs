@@ -57,7 +57,7 @@ namespace AutoScale.Business.StationUI
         #region 调度
 
         /// <summary>
-        /// Custom add/remove accessors store handlers in manualRefreshHandlers, the same field that btnManual_Click
+        /// Custom add/remove accessors store handlers in manualRefreshHandler, the same field that btnManual_Click
         /// invokes when the manual dialog raises its own refresh.
         /// </summary>
         public event ManualRefresh manualRefresh
@@ -66,16 +66,16 @@ namespace AutoScale.Business.StationUI
             {
                 ManualRefresh mr;
                 ManualRefresh mro;
-                // Lock-free subscribe: the combined delegate is written only if manualRefreshHandlers still holds
+                // Lock-free subscribe: the combined delegate is written only if manualRefreshHandler still holds
                 // the value read at the start of the pass; if another thread changed it in
                 // between, the loop rereads and tries again, so no concurrent subscription is
                 // lost.
                 do
                 {
-                    mr = manualRefreshHandlers;
+                    mr = manualRefreshHandler;
                     mro = (ManualRefresh)Delegate.Combine(mr, value);
                 }
-                while (mr != Interlocked.CompareExchange(ref manualRefreshHandlers, mro, mr));
+                while (mr != Interlocked.CompareExchange(ref manualRefreshHandler, mro, mr));
             }
             remove
             {
@@ -85,10 +85,10 @@ namespace AutoScale.Business.StationUI
                 // overwritten by a stale copy.
                 do
                 {
-                    mr = manualRefreshHandlers;
+                    mr = manualRefreshHandler;
                     mro = (ManualRefresh)Delegate.Remove(mr, value);
                 }
-                while (mr != Interlocked.CompareExchange(ref manualRefreshHandlers, mro, mr));
+                while (mr != Interlocked.CompareExchange(ref manualRefreshHandler, mro, mr));
             }
         }
 
@@ -814,9 +814,9 @@ namespace AutoScale.Business.StationUI
                     {
                         try
                         {
-                            if (manualRefreshHandlers != null)
+                            if (manualRefreshHandler != null)
                             {
-                                manualRefreshHandlers(obj);
+                                manualRefreshHandler(obj);
                             }
                         }
                         catch (Exception ex)

@@ -169,7 +169,7 @@ namespace AutoScale.Business.StationUI
         /// </summary>
         private static QueueChangeEventArgs queueChangeArgs;
         private static BatchCompleteEventArgs batchCompleteArgs;
-        private ManualRefresh manualRefreshHandlers;
+        private ManualRefresh manualRefreshHandler;
         private ManualMode mm;
 
         #region 机台状态
