@@ -27,7 +27,7 @@ namespace AutoScale.Forms.frmTemplates
         /// <summary>
         /// Backing delegate for doDelegCommon; it stays null until a handler subscribes.
         /// </summary>
-        private DelegCommon cws;
+        private DelegCommon doDelegCommonHandler;
         /// <summary>
         /// 当前窗体的模块语言信息
         /// </summary>
@@ -58,8 +58,8 @@ namespace AutoScale.Forms.frmTemplates
         /// </summary>
         public event DelegCommon doDelegCommon
         {
-            add { cws += value; }
-            remove { cws -= value; }
+            add { doDelegCommonHandler += value; }
+            remove { doDelegCommonHandler -= value; }
         }
         /// <summary>
         /// 含有一个参数的方法
@@ -70,9 +70,9 @@ namespace AutoScale.Forms.frmTemplates
             try
             {
                 // With no subscribers the call does nothing.
-                if (cws != null)
+                if (doDelegCommonHandler != null)
                 {
-                    cws(p);
+                    doDelegCommonHandler(p);
                 }
             }
             catch
