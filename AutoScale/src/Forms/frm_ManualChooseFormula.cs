@@ -23,7 +23,7 @@ namespace AutoScale.Forms
         /// </summary>
         public delegate void PopEventArgs(FormulaEntryParamModel fe);
 
-        private PopEventArgs dcr;
+        private PopEventArgs formulaChoosedHandler;
 
         /// <summary>
         /// 配方
@@ -32,8 +32,8 @@ namespace AutoScale.Forms
         {
             // Handlers are chained with Delegate.Combine, so every subscriber receives the same
             // chosen entry in order of subscription.
-            add { dcr = (PopEventArgs)Delegate.Combine(dcr, value); }
-            remove { dcr = (PopEventArgs)Delegate.Remove(dcr, value); }
+            add { formulaChoosedHandler = (PopEventArgs)Delegate.Combine(formulaChoosedHandler, value); }
+            remove { formulaChoosedHandler = (PopEventArgs)Delegate.Remove(formulaChoosedHandler, value); }
         }
 
         /// <summary>
@@ -171,9 +171,9 @@ namespace AutoScale.Forms
                     fe.Tolerance = string.IsNullOrEmpty(dgvFormulaEntry.SelectedRows[0].Cells["Tolerance"].Value.ToString()) ? 0 : decimal.Parse(dgvFormulaEntry.SelectedRows[0].Cells["Tolerance"].Value.ToString());//超差
                     // The dialog closes with OK only when a handler is attached; without a
                     // subscriber the double-click does nothing.
-                    if (null != dcr)
+                    if (null != formulaChoosedHandler)
                     {
-                        dcr(fe);
+                        formulaChoosedHandler(fe);
                         this.DialogResult = DialogResult.OK;
                     }
                 }

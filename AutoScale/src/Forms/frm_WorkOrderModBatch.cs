@@ -25,7 +25,7 @@ namespace AutoScale.Forms
             InitializeComponent();
         }
         public delegate void PopEventArgs(string workOrderNo, int Batch);
-        private PopEventArgs del;
+        private PopEventArgs endModifyWorkOrderHandler;
         public event PopEventArgs EndModifyWorkOrder
         {
             // Handlers are added and removed with a compare-and-swap loop, so concurrent
@@ -34,24 +34,24 @@ namespace AutoScale.Forms
             add
             {
                 PopEventArgs handler2;
-                PopEventArgs handler = this.del;
+                PopEventArgs handler = this.endModifyWorkOrderHandler;
                 do
                 {
                     handler2 = handler;
                     PopEventArgs handler3 = (PopEventArgs)Delegate.Combine(handler2, value);
-                    handler = Interlocked.CompareExchange<PopEventArgs>(ref this.del, handler3, handler2);
+                    handler = Interlocked.CompareExchange<PopEventArgs>(ref this.endModifyWorkOrderHandler, handler3, handler2);
                 }
                 while (handler != handler2);
             }
             remove
             {
                 PopEventArgs handler2;
-                PopEventArgs handler = this.del;
+                PopEventArgs handler = this.endModifyWorkOrderHandler;
                 do
                 {
                     handler2 = handler;
                     PopEventArgs handler3 = (PopEventArgs)Delegate.Remove(handler2, value);
-                    handler = Interlocked.CompareExchange<PopEventArgs>(ref this.del, handler3, handler2);
+                    handler = Interlocked.CompareExchange<PopEventArgs>(ref this.endModifyWorkOrderHandler, handler3, handler2);
                 }
                 while (handler != handler2);
             }
@@ -357,8 +357,8 @@ namespace AutoScale.Forms
                 }
                 // The caller is notified and the dialog closes with OK for every result except 3,
                 // including results that matched no case and saved nothing.
-                if (del != null)
-                    del(this.txtWorkOrderNo.Text, Womod.TargetBatchNum.Value);
+                if (endModifyWorkOrderHandler != null)
+                    endModifyWorkOrderHandler(this.txtWorkOrderNo.Text, Womod.TargetBatchNum.Value);
                 this.DialogResult = DialogResult.OK;
             }
             catch (Exception me)
