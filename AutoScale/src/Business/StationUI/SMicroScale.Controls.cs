@@ -837,7 +837,7 @@ namespace AutoScale.Business.StationUI
         {
         }
 
-        private void cuh()
+        private void SetIdleState()
         {
             MState = StateMachine.IDLE;
         }
