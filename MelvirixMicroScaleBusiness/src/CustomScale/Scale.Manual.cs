@@ -687,7 +687,7 @@ namespace Melvirix.MicroScale.Business.CustomScale
             try
             {
                 // The gate reopens before the result is checked, so a failed write can be issued
-                // again by hand; only a full success raises nn(0, 0).
+                // again by hand; only a full success raises EPCCalibrationRunComplete(0, 0).
                 isManualCalibration = true;
                 int Resquest;
                 int.TryParse(requestHandle.ToString(), out Resquest);
