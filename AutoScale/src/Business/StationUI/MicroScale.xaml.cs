@@ -130,7 +130,7 @@ namespace AutoScale.Business.StationUI
         internal Button btnError;
 
         /// <summary>
-        /// Setter writes the dependency property first, then updates the start button on its
+        /// Setter writes the dependency property, then updates the start button, both on its
         /// dispatcher thread, so it can be called from PLC or worker threads. Dispatcher.Invoke is
         /// synchronous: a caller on another thread blocks until the UI thread has applied the
         /// change.
@@ -140,9 +140,9 @@ namespace AutoScale.Business.StationUI
             get { return (StateMachine)GetValue(xStateMachine); }
             set
             {
-                SetValue(xStateMachine, value);
                 btnStart.Dispatcher.Invoke(new Action(() =>
                 {
+                    SetValue(xStateMachine, value);
                     // Reads MState back through GetValue inside the dispatched action rather than
                     // using value. A state outside the four handled cases is still stored but
                     // leaves the button and both state mirrors unchanged.

@@ -189,12 +189,12 @@ namespace AutoScale.Business.StationUI
                 // SetValue with an unchanged value does not raise the property-changed callback,
                 // so the button refresh below also runs here to repaint even when the state is set
                 // again to the same value.
-                SetValue(xStateMachine, value);
-                // Invoke blocks the caller until the UI thread has updated the button, so this
-                // setter may be used from device or monitor threads. Called from the UI thread it
-                // runs inline.
+                // Invoke blocks the caller until the UI thread has set the state and updated the
+                // button, so this setter may be used from device or monitor threads. Called from
+                // the UI thread it runs inline.
                 btnStart.Dispatcher.Invoke(new Action(() =>
                 {
+                    SetValue(xStateMachine, value);
                     // Reads back through the getter, so the value switched on is the one the
                     // dependency property holds after SetValue.
                     switch (MState)
