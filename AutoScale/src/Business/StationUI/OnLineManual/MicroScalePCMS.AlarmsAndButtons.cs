@@ -426,23 +426,31 @@ namespace AutoScale.Business.StationUI.OnLineManual
             bool isWriteComplete = false;
             try
             {
+                var done = new System.Threading.ManualResetEventSlim(false);
                 BackgroundWorker bgWorkerAdd = new BackgroundWorker();
                 bgWorkerAdd.DoWork += (send, args) =>
                 {
-                    // This runs later on a worker thread, so the value returned below is the one
-                    // isWriteComplete holds at the moment of return.
+                    try
+                    {
+                    // This runs on a worker thread; the value returned below is read after it has
+                    // finished.
                     isWriteComplete = this.b_WeighingRecord.WriteWeighingRecord(workOrderCompletionBarcodeModel.listWeighingRecordModels[0]);
 
                     // State 4 marks the last weighing of a completed item and 1 any other
                     // weighing; the rest matches AddWeighingRecord.
                     AutoScale.BLL.StationCells.PushInBLL.UpdatePackingState(workOrderCompletionBarcodeModel.srName, isComplete ? 4 : 1,  workOrderCompletionBarcodeModel.WorkOrderId, "PCSweep");
-
+                    }
+                    finally
+                    {
+                        done.Set();
+                    }
                 };
                 bgWorkerAdd.RunWorkerCompleted += (send, args) =>
                 {
 
                 };
                 bgWorkerAdd.RunWorkerAsync();
+                done.Wait();
             }
             catch (Exception er)
             {
