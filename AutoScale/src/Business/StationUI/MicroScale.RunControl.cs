@@ -50,9 +50,6 @@ namespace AutoScale.Business.StationUI
                     var lisgrouping = lisFormulaModel.GroupBy(w => new { w.WorkOrderNo, w.ProductNo, w.Batch, w.OrderState, w.IsJump, w.Sort, w.DenseRank, w.CurrentBatch }).ToList();
                     foreach (var w in lisgrouping)
                     {
-                        // The list is cleared at the start of every group, so after the loop it
-                        // holds at most one entry: the one built from the last group.
-                        listWorkCommandModels.Clear();
                         WorkCommandModel workCommandModel = new WorkCommandModel();
                         workCommandModel.listFormulaModels = new List<FormulaModel>();
                         workCommandModel.listOutsideFormulaModels = new List<FormulaModel>();

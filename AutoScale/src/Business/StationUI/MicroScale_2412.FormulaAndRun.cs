@@ -40,10 +40,6 @@ namespace AutoScale.Business.StationUI
                     //一个工单，多个批次
                     foreach (var ff in formulaGroup)
                     {
-                        // The list is cleared on every pass of the group loop. Once the loop
-                        // finishes, listWorkCommandModels holds only the last group, and the rest
-                        // of the class reads only element [0].
-                        listWorkCommandModels.Clear();
                         //开始顺秤
                         WorkCommandModel workCommandModel = new WorkCommandModel();
                         workCommandModel.listFormulaModels = new List<FormulaModel>();

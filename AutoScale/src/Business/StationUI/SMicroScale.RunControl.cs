@@ -44,8 +44,6 @@ namespace AutoScale.Business.StationUI
                     var query = listTotalFormulaModel.GroupBy(w => new { w.WorkOrderNo, w.ProductNo, w.Batch, w.OrderState, w.IsJump, w.Sort, w.DenseRank, w.CurrentBatch }).ToList();
                     foreach (var q in query)
                     {
-                        listWorkCommandModels.Clear();
-
                         WorkCommandModel wcm = new WorkCommandModel();
                         wcm.listFormulaModels = new List<FormulaModel>();
                         wcm.listOutsideFormulaModels = new List<FormulaModel>();
