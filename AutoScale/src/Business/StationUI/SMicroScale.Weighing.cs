@@ -252,11 +252,11 @@ namespace AutoScale.Business.StationUI
                                                 case 1:
                                                 case 2:
                                                 case 3:
-                                                    // The word key is built from the column alone
-                                                    // ("ChannelNoError1" to "ChannelNoError4"). Each row
-                                                    // writes into the same four label words as the rows
-                                                    // before it.
-                                                    word = printErrorService.printWords.Where(name => name.Key == "ChannelNoError" + column)
+                                                    // The word key counts the cells row by row
+                                                    // ("ChannelNoError1" to "ChannelNoError4" on the first
+                                                    // row, "ChannelNoError5" to "ChannelNoError8" on the
+                                                    // second, up to "ChannelNoError20").
+                                                    word = printErrorService.printWords.Where(name => name.Key == "ChannelNoError" + (column + (row - 1) * 4))
                                                                                         .FirstOrDefault();
                                                     if (word != null)
                                                     {
@@ -270,7 +270,7 @@ namespace AutoScale.Business.StationUI
                                                     column += 1;
                                                     break;
                                                 case 4:
-                                                    word = printErrorService.printWords.Where(name => name.Key == "ChannelNoError" + column)
+                                                    word = printErrorService.printWords.Where(name => name.Key == "ChannelNoError" + (column + (row - 1) * 4))
                                                                                         .FirstOrDefault();
                                                     if (word != null)
                                                     {
