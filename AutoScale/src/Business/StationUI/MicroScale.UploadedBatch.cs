@@ -341,7 +341,7 @@ namespace AutoScale.Business.StationUI
                                     // In this branch the label weight adds outside set values to
                                     // the weighed total, as in the normal-print branch further
                                     // down.
-                                    printWeight = Convert.ToDouble((model.listWeighingRecordModels == null ? 0 : model.listWeighingRecordModels.Sum(w => w.WeighingValue) * 1000) + (model.listOutsideWeighingRecordModels.Count > 0 ? model.listOutsideWeighingRecordModels.Sum(st => st.SetValue) : 0));
+                                    printWeight = Convert.ToDouble((model.listWeighingRecordModels == null ? 0 : model.listWeighingRecordModels.Sum(w => w.WeighingValue) * 1000) + (model.listOutsideWeighingRecordModels.Count > 0 ? model.listOutsideWeighingRecordModels.Sum(st => st.SetValue) * 1000 : 0));
                                     if (barcodePrinter != null)
                                         barcodePrinter.PrintBarcode(model.WorkOrderNo, scaleSchedulingModel.CurrentBatch.ToString(), model.ProductNo, printWeight, model.Barcode, model);
                                 }
@@ -413,9 +413,8 @@ namespace AutoScale.Business.StationUI
                                             });
 
                                             // The error label weight uses set values, with scale
-                                            // values multiplied by 1000 and outside set values
-                                            // added as they are.
-                                            printWeight = Convert.ToDouble((model.listWeighingRecordModels == null ? 0 : model.listWeighingRecordModels.Sum(w => w.SetValue) * 1000) + (model.listOutsideWeighingRecordModels.Count > 0 ? model.listOutsideWeighingRecordModels.Sum(st => st.SetValue) : 0));
+                                            // values and outside set values multiplied by 1000.
+                                            printWeight = Convert.ToDouble((model.listWeighingRecordModels == null ? 0 : model.listWeighingRecordModels.Sum(w => w.SetValue) * 1000) + (model.listOutsideWeighingRecordModels.Count > 0 ? model.listOutsideWeighingRecordModels.Sum(st => st.SetValue) * 1000 : 0));
                                             // AlarmStation is assigned here. In the type 3 branch
                                             // it starts unset and is built by appending, and
                                             // appending to a null string in C# yields just the
@@ -506,7 +505,7 @@ namespace AutoScale.Business.StationUI
                                             {
                                                 ErrorBarcode = model.Barcode
                                             });
-                                            printWeight = Convert.ToDouble((model.listWeighingRecordModels == null ? 0 : model.listWeighingRecordModels.Sum(w => w.SetValue) * 1000) + (model.listOutsideWeighingRecordModels.Count > 0 ? model.listOutsideWeighingRecordModels.Sum(st => st.SetValue) : 0));
+                                            printWeight = Convert.ToDouble((model.listWeighingRecordModels == null ? 0 : model.listWeighingRecordModels.Sum(w => w.SetValue) * 1000) + (model.listOutsideWeighingRecordModels.Count > 0 ? model.listOutsideWeighingRecordModels.Sum(st => st.SetValue) * 1000 : 0));
 
                                             if (barcodePrinter != null)
                                             {
@@ -561,7 +560,7 @@ namespace AutoScale.Business.StationUI
                                             {
                                                 ErrorBarcode = model.Barcode
                                             });
-                                            printWeight = Convert.ToDouble((model.listWeighingRecordModels == null ? 0 : model.listWeighingRecordModels.Sum(w => w.SetValue) * 1000) + (model.listOutsideWeighingRecordModels.Count > 0 ? model.listOutsideWeighingRecordModels.Sum(st => st.SetValue) : 0));
+                                            printWeight = Convert.ToDouble((model.listWeighingRecordModels == null ? 0 : model.listWeighingRecordModels.Sum(w => w.SetValue) * 1000) + (model.listOutsideWeighingRecordModels.Count > 0 ? model.listOutsideWeighingRecordModels.Sum(st => st.SetValue) * 1000 : 0));
 
                                             if (barcodePrinter != null)
                                             {
@@ -595,9 +594,9 @@ namespace AutoScale.Business.StationUI
                                         }
 
                                         SystemClass.RealTimeValue.RealTimeWeighing.CorrectBarcode = model.Barcode;
-                                        // The normal label weight adds outside set values unscaled
-                                        // to the weighed total multiplied by 1000.
-                                        printWeight = Convert.ToDouble((model.listWeighingRecordModels == null ? 0 : model.listWeighingRecordModels.Sum(w => w.WeighingValue) * 1000) + (model.listOutsideWeighingRecordModels.Count > 0 ? model.listOutsideWeighingRecordModels.Sum(st => st.SetValue) : 0));
+                                        // The normal label weight adds outside set values to the
+                                        // weighed total, both multiplied by 1000.
+                                        printWeight = Convert.ToDouble((model.listWeighingRecordModels == null ? 0 : model.listWeighingRecordModels.Sum(w => w.WeighingValue) * 1000) + (model.listOutsideWeighingRecordModels.Count > 0 ? model.listOutsideWeighingRecordModels.Sum(st => st.SetValue) * 1000 : 0));
 
                                         if (barcodePrinter != null)
                                             barcodePrinter.PrintBarcode(model.WorkOrderNo, scaleSchedulingModel.CurrentBatch.ToString(), model.ProductNo, printWeight, model.Barcode, model);

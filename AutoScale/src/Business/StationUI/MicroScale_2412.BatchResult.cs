@@ -378,9 +378,9 @@ namespace AutoScale.Business.StationUI
                                     Common.SystemClass.RealTimeValue_2412.RealTimeWeighing.CorrectBarcode = barcodeModel.Barcode;
                                     // Without alarms, the printed total is the sum of the recorded
                                     // measured weights times 1000. The outside set values are added
-                                    // unscaled, as in the path further down that handles
+                                    // times 1000 as well, as in the path further down that handles
                                     // non-matching alarms.
-                                    num3 = (double)((barcodeModel.listWeighingRecordModels == null) ? 0M : (barcodeModel.listWeighingRecordModels.Sum<AutoScale.Model.WeighingRecordModel>(w => w.WeighingValue) * 1000M)) + (double)((barcodeModel.listOutsideWeighingRecordModels.Count > 0) ? barcodeModel.listOutsideWeighingRecordModels.Sum<AutoScale.Model.WeighingRecordModel>(st => st.SetValue) : 0M);
+                                    num3 = (double)((barcodeModel.listWeighingRecordModels == null) ? 0M : (barcodeModel.listWeighingRecordModels.Sum<AutoScale.Model.WeighingRecordModel>(w => w.WeighingValue) * 1000M)) + (double)((barcodeModel.listOutsideWeighingRecordModels.Count > 0) ? barcodeModel.listOutsideWeighingRecordModels.Sum<AutoScale.Model.WeighingRecordModel>(st => st.SetValue) * 1000M : 0M);
                                     if (this.barcodePrinter != null)
                                     {
                                         this.barcodePrinter.PrintBarcode(barcodeModel.WorkOrderNo, notify.CurrentBatch.ToString(), barcodeModel.ProductNo, num3, barcodeModel.Barcode, barcodeModel);
@@ -448,9 +448,9 @@ namespace AutoScale.Business.StationUI
                                         });
                                         // With alarms, the printed total is the set values of the
                                         // recorded channels times 1000, plus the outside set
-                                        // values unscaled. Outside records keep their SetValue as
+                                        // values times 1000. Outside records keep their SetValue as
                                         // is and never pass through the /1000 step.
-                                        num3 = (double)((barcodeModel.listWeighingRecordModels == null) ? 0M : (barcodeModel.listWeighingRecordModels.Sum<AutoScale.Model.WeighingRecordModel>(w => w.SetValue) * 1000M)) + (double)((barcodeModel.listOutsideWeighingRecordModels.Count > 0) ? barcodeModel.listOutsideWeighingRecordModels.Sum<AutoScale.Model.WeighingRecordModel>(st => st.SetValue) : 0M);
+                                        num3 = (double)((barcodeModel.listWeighingRecordModels == null) ? 0M : (barcodeModel.listWeighingRecordModels.Sum<AutoScale.Model.WeighingRecordModel>(w => w.SetValue) * 1000M)) + (double)((barcodeModel.listOutsideWeighingRecordModels.Count > 0) ? barcodeModel.listOutsideWeighingRecordModels.Sum<AutoScale.Model.WeighingRecordModel>(st => st.SetValue) * 1000M : 0M);
                                         // For type 2, AlarmStation holds only the alarmed sort,
                                         // for example "[5]".
                                         barcodeModel.AlarmStation = string.Format("[{0}]", num4);
@@ -526,7 +526,7 @@ namespace AutoScale.Business.StationUI
                                         Common.SystemClass.RealTimeValue_2412.listWeighingErrorNotifys.Add(new AutoScale.Business.PropertyUI.WeighingErrorNotify { 
                                             ErrorBarcode = barcodeModel.Barcode
                                         });
-                                        num3 = (double)((barcodeModel.listWeighingRecordModels == null) ? 0M : (barcodeModel.listWeighingRecordModels.Sum<AutoScale.Model.WeighingRecordModel>(w => w.SetValue) * 1000M)) + (double)((barcodeModel.listOutsideWeighingRecordModels.Count > 0) ? barcodeModel.listOutsideWeighingRecordModels.Sum<AutoScale.Model.WeighingRecordModel>(st => st.SetValue) : 0M);
+                                        num3 = (double)((barcodeModel.listWeighingRecordModels == null) ? 0M : (barcodeModel.listWeighingRecordModels.Sum<AutoScale.Model.WeighingRecordModel>(w => w.SetValue) * 1000M)) + (double)((barcodeModel.listOutsideWeighingRecordModels.Count > 0) ? barcodeModel.listOutsideWeighingRecordModels.Sum<AutoScale.Model.WeighingRecordModel>(st => st.SetValue) * 1000M : 0M);
                                         if (this.barcodePrinter != null)
                                         {
                                             this.barcodePrinter.PrintBarcode(barcodeModel.WorkOrderNo, notify.CurrentBatch.ToString(), barcodeModel.ProductNo, num3, barcodeModel.Barcode, barcodeModel);
@@ -579,7 +579,7 @@ namespace AutoScale.Business.StationUI
                                         Common.SystemClass.RealTimeValue_2412.listWeighingErrorNotifys.Add(new AutoScale.Business.PropertyUI.WeighingErrorNotify { 
                                             ErrorBarcode = barcodeModel.Barcode
                                         });
-                                        num3 = (double)((barcodeModel.listWeighingRecordModels == null) ? 0M : (barcodeModel.listWeighingRecordModels.Sum<AutoScale.Model.WeighingRecordModel>(w => w.SetValue) * 1000M)) + (double)((barcodeModel.listOutsideWeighingRecordModels.Count > 0) ? barcodeModel.listOutsideWeighingRecordModels.Sum<AutoScale.Model.WeighingRecordModel>(st => st.SetValue) : 0M);
+                                        num3 = (double)((barcodeModel.listWeighingRecordModels == null) ? 0M : (barcodeModel.listWeighingRecordModels.Sum<AutoScale.Model.WeighingRecordModel>(w => w.SetValue) * 1000M)) + (double)((barcodeModel.listOutsideWeighingRecordModels.Count > 0) ? barcodeModel.listOutsideWeighingRecordModels.Sum<AutoScale.Model.WeighingRecordModel>(st => st.SetValue) * 1000M : 0M);
                                         if (this.barcodePrinter != null)
                                         {
                                             this.barcodePrinter.PrintBarcode(barcodeModel.WorkOrderNo, notify.CurrentBatch.ToString(), barcodeModel.ProductNo, num3, barcodeModel.Barcode, barcodeModel);
@@ -615,8 +615,8 @@ namespace AutoScale.Business.StationUI
                                     }
                                     Common.SystemClass.RealTimeValue_2412.RealTimeWeighing.CorrectBarcode = barcodeModel.Barcode;
                                     // In this path the outside set values are added to the total
-                                    // as well, unscaled.
-                                    num3 = (double)((barcodeModel.listWeighingRecordModels == null) ? 0M : (barcodeModel.listWeighingRecordModels.Sum<AutoScale.Model.WeighingRecordModel>(w => w.WeighingValue) * 1000M)) + (double)((barcodeModel.listOutsideWeighingRecordModels.Count > 0) ? barcodeModel.listOutsideWeighingRecordModels.Sum<AutoScale.Model.WeighingRecordModel>(st => st.SetValue) : 0M);
+                                    // as well, times 1000.
+                                    num3 = (double)((barcodeModel.listWeighingRecordModels == null) ? 0M : (barcodeModel.listWeighingRecordModels.Sum<AutoScale.Model.WeighingRecordModel>(w => w.WeighingValue) * 1000M)) + (double)((barcodeModel.listOutsideWeighingRecordModels.Count > 0) ? barcodeModel.listOutsideWeighingRecordModels.Sum<AutoScale.Model.WeighingRecordModel>(st => st.SetValue) * 1000M : 0M);
                                     if (this.barcodePrinter != null)
                                     {
                                         this.barcodePrinter.PrintBarcode(barcodeModel.WorkOrderNo, notify.CurrentBatch.ToString(), barcodeModel.ProductNo, num3, barcodeModel.Barcode, barcodeModel);

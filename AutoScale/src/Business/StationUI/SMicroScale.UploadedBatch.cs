@@ -311,7 +311,7 @@ namespace AutoScale.Business.StationUI
                                     // the batch had no alarms.
                                     SRealTimeValue.RealTimeWeighing.CorrectBarcode = Model.Barcode;
 
-                                    weigh = (double)((Model.listWeighingRecordModels == null ? 0 : Model.listWeighingRecordModels.Sum(w => w.WeighingValue)) * 1000) + (double)((Model.listOutsideWeighingRecordModels.Count > 0 ? Model.listOutsideWeighingRecordModels.Sum(st => st.SetValue) : 0));
+                                    weigh = (double)((Model.listWeighingRecordModels == null ? 0 : Model.listWeighingRecordModels.Sum(w => w.WeighingValue)) * 1000) + (double)((Model.listOutsideWeighingRecordModels.Count > 0 ? Model.listOutsideWeighingRecordModels.Sum(st => st.SetValue) * 1000 : 0));
 
                                     if (barcodePrinter != null)
                                     {
@@ -383,9 +383,9 @@ namespace AutoScale.Business.StationUI
                                             // On an error label, the total is built from set
                                             // values, because channels after the failure carry set
                                             // values rather than weights. Outside material set
-                                            // values are added without the 1000 scaling that the
+                                            // values are added with the same 1000 scaling that the
                                             // recorded channels get.
-                                            weigh = (double)((Model.listWeighingRecordModels == null ? 0 : Model.listWeighingRecordModels.Sum(w => w.SetValue)) * 1000) + (double)((Model.listOutsideWeighingRecordModels.Count > 0 ? Model.listOutsideWeighingRecordModels.Sum(st => st.SetValue) : 0));
+                                            weigh = (double)((Model.listWeighingRecordModels == null ? 0 : Model.listWeighingRecordModels.Sum(w => w.SetValue)) * 1000) + (double)((Model.listOutsideWeighingRecordModels.Count > 0 ? Model.listOutsideWeighingRecordModels.Sum(st => st.SetValue) * 1000 : 0));
                                             // The alarmed channel is written in brackets, for
                                             // example "[4]".
                                             Model.AlarmStation = string.Format("[{0}]", WeighingID);
@@ -454,7 +454,7 @@ namespace AutoScale.Business.StationUI
 
                                             SRealTimeValue.listWeighingErrorNotifys.Add(new WeighingErrorNotify { ErrorBarcode = Model.Barcode });
 
-                                            weigh = (double)((Model.listWeighingRecordModels == null ? 0 : Model.listWeighingRecordModels.Sum(w => w.SetValue)) * 1000) + (double)((Model.listOutsideWeighingRecordModels.Count > 0 ? Model.listOutsideWeighingRecordModels.Sum(st => st.SetValue) : 0));
+                                            weigh = (double)((Model.listWeighingRecordModels == null ? 0 : Model.listWeighingRecordModels.Sum(w => w.SetValue)) * 1000) + (double)((Model.listOutsideWeighingRecordModels.Count > 0 ? Model.listOutsideWeighingRecordModels.Sum(st => st.SetValue) * 1000 : 0));
 
                                             if (barcodePrinter != null)
                                             {
@@ -506,7 +506,7 @@ namespace AutoScale.Business.StationUI
 
                                             SRealTimeValue.listWeighingErrorNotifys.Add(new WeighingErrorNotify { ErrorBarcode = Model.Barcode });
 
-                                            weigh = (double)((Model.listWeighingRecordModels == null ? 0 : Model.listWeighingRecordModels.Sum(w => w.SetValue)) * 1000) + (double)((Model.listOutsideWeighingRecordModels.Count > 0 ? Model.listOutsideWeighingRecordModels.Sum(st => st.SetValue) : 0));
+                                            weigh = (double)((Model.listWeighingRecordModels == null ? 0 : Model.listWeighingRecordModels.Sum(w => w.SetValue)) * 1000) + (double)((Model.listOutsideWeighingRecordModels.Count > 0 ? Model.listOutsideWeighingRecordModels.Sum(st => st.SetValue) * 1000 : 0));
 
                                             if (barcodePrinter != null)
                                             {
@@ -542,7 +542,7 @@ namespace AutoScale.Business.StationUI
 
                                         SRealTimeValue.RealTimeWeighing.CorrectBarcode = Model.Barcode;
 
-                                        weigh = (double)((Model.listWeighingRecordModels == null ? 0 : Model.listWeighingRecordModels.Sum(w => w.WeighingValue)) * 1000) + (double)((Model.listOutsideWeighingRecordModels.Count > 0 ? Model.listOutsideWeighingRecordModels.Sum(st => st.SetValue) : 0));
+                                        weigh = (double)((Model.listWeighingRecordModels == null ? 0 : Model.listWeighingRecordModels.Sum(w => w.WeighingValue)) * 1000) + (double)((Model.listOutsideWeighingRecordModels.Count > 0 ? Model.listOutsideWeighingRecordModels.Sum(st => st.SetValue) * 1000 : 0));
 
                                         if (barcodePrinter != null)
                                         {
