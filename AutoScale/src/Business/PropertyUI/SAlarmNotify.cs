@@ -2691,14 +2691,14 @@ namespace AutoScale.Business.PropertyUI
                 {
                     if (value)
                     {
-                        if (!ImportantMassageList.Contains(System.Windows.Application.Current.FindResource("A078").ToString()))
-                            ImportantMassageList.Add(System.Windows.Application.Current.FindResource("A078").ToString());
-                        AlarmMassage(0, "A078", 0, "", 1);
+                        if (!ImportantMassageList.Contains(System.Windows.Application.Current.FindResource("A079").ToString()))
+                            ImportantMassageList.Add(System.Windows.Application.Current.FindResource("A079").ToString());
+                        AlarmMassage(0, "A079", 0, "", 1);
                     }
                     else
                     {
-                        if (ImportantMassageList.Contains(System.Windows.Application.Current.FindResource("A078").ToString()))
-                            ImportantMassageList.Remove(System.Windows.Application.Current.FindResource("A078").ToString());
+                        if (ImportantMassageList.Contains(System.Windows.Application.Current.FindResource("A079").ToString()))
+                            ImportantMassageList.Remove(System.Windows.Application.Current.FindResource("A079").ToString());
                     }
                     Refresh_ShowErrorMassage();
 
