@@ -524,8 +524,6 @@ namespace AutoScale.Business.StationUI.Manual
                 // With manual tare the operator zeroes the scale between ingredients, so the
                 // running total stays 0. Otherwise this ingredient is added to the total, so the
                 // next one is measured from there. For example, 5.0 plus 2.5 gives 7.5.
-                PreSumWeight = Properties.Settings.Default.IsManualTare ? 0 : PreSumWeight + weight;
-
                 if (Mtd.MSCommunicationType == 0)
                 {
                     PreSumWeight = Properties.Settings.Default.IsManualTare ? 0 : PreSumWeight + weight;
