@@ -338,7 +338,7 @@ namespace AutoScale.Business
                 {
                     {
                         Common.SystemClass.Device dt = deviceService.listGroups.Where(g => g.Name == "Interaction").SelectMany(g => g.listDevices).Where(t => t.Title == "UpLoad").FirstOrDefault();
-                        FpDownLoad.WriteSeriesData(deviceService.IP, int.Parse(deviceService.Port), deviceService.StationNo, DeviceService.CommandCode.DiscreteWiteConinuously, dt.IO_Address, new string[] { "1" });
+                        FpUpload.WriteSeriesData(deviceService.IP, int.Parse(deviceService.Port), deviceService.StationNo, DeviceService.CommandCode.DiscreteWiteConinuously, dt.IO_Address, new string[] { "1" });
 
                         //---------------LOG
                         arrLog = new System.Collections.ArrayList();
@@ -426,7 +426,7 @@ namespace AutoScale.Business
                     // and Print together. The values read back are not stored or checked before
                     // the flags are set.
                     string[,] strWrite = new string[,] { { df.IO_Address, "1" }, { dt.IO_Address, "1" } };
-                    FpDownLoad.WriteMixedData(deviceService.IP, int.Parse(deviceService.Port), deviceService.StationNo, DeviceService.CommandCode.DataWiteMixed,
+                    FpUpload.WriteMixedData(deviceService.IP, int.Parse(deviceService.Port), deviceService.StationNo, DeviceService.CommandCode.DataWiteMixed,
                    strWrite
                    );
 
@@ -479,7 +479,7 @@ namespace AutoScale.Business
 
 
                     string[,] strWrite = new string[,] { { df.IO_Address, "0" }, { dt.IO_Address, "0" } };
-                    FpDownLoad.WriteMixedData(deviceService.IP, int.Parse(deviceService.Port), deviceService.StationNo, DeviceService.CommandCode.DataWiteMixed,
+                    FpUpload.WriteMixedData(deviceService.IP, int.Parse(deviceService.Port), deviceService.StationNo, DeviceService.CommandCode.DataWiteMixed,
                        strWrite
                    );
 
