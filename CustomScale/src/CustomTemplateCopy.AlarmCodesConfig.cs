@@ -39,7 +39,8 @@ namespace CustomScale
 
                     // Blocks: 1–24 metering timeout, 101–124 metering overproof, 201–212 weight
                     // checking overproof, 301–312 motor overload, 401–412 abnormal, 501–512 stable
-                    // timeout. Within a block, every code sets the same flag.
+                    // timeout. Within a block, the code less its hundreds is the bucket or scale
+                    // whose flag is set, e.g. code 105 sets BucketAlarm_NO_05's overproof flag.
                     switch (item)
                     {
                         case 1:
@@ -67,10 +68,10 @@ namespace CustomScale
                         case 23:
                         case 24:
                             {
-                                // The property is looked up by the name "A1Alarm". If no property
-                                // has that name, or its value is null, the key is skipped without
-                                // logging.
-                                PropertyInfo p = tp.GetProperties().FirstOrDefault(s => s.Name == "A1Alarm");
+                                // The property is looked up by the bucket's name, e.g.
+                                // "BucketAlarm_NO_05" for code 5. If no property has that name, or
+                                // its value is null, the key is skipped without logging.
+                                PropertyInfo p = tp.GetProperties().FirstOrDefault(s => s.Name == string.Format("BucketAlarm_NO_{0:00}", item));
                                 if (p != null)
                                 {
                                     object tp1 = p.GetValue(Alarm, null);
@@ -114,7 +115,7 @@ namespace CustomScale
                         case 123:
                         case 124:
                             {
-                                PropertyInfo p = tp.GetProperties().FirstOrDefault(s => s.Name == "A1Alarm");
+                                PropertyInfo p = tp.GetProperties().FirstOrDefault(s => s.Name == string.Format("BucketAlarm_NO_{0:00}", item - 100));
                                 if (p != null)
                                 {
                                     object tp1 = p.GetValue(Alarm, null);
@@ -140,7 +141,7 @@ namespace CustomScale
                         case 211:
                         case 212:
                             {
-                                PropertyInfo p = tp.GetProperties().FirstOrDefault(s => s.Name == "A1Alarm");
+                                PropertyInfo p = tp.GetProperties().FirstOrDefault(s => s.Name == string.Format("ScaleAlarm_NO_{0:00}", item - 200));
                                 if (p != null)
                                 {
                                     object tp1 = p.GetValue(Alarm, null);
@@ -169,7 +170,7 @@ namespace CustomScale
                         case 311:
                         case 312:
                             {
-                                PropertyInfo p = tp.GetProperties().FirstOrDefault(s => s.Name == "A1Alarm");
+                                PropertyInfo p = tp.GetProperties().FirstOrDefault(s => s.Name == string.Format("ScaleAlarm_NO_{0:00}", item - 300));
                                 if (p != null)
                                 {
                                     object tp1 = p.GetValue(Alarm, null);
@@ -195,7 +196,7 @@ namespace CustomScale
                         case 411:
                         case 412:
                             {
-                                PropertyInfo p = tp.GetProperties().FirstOrDefault(s => s.Name == "A1Alarm");
+                                PropertyInfo p = tp.GetProperties().FirstOrDefault(s => s.Name == string.Format("ScaleAlarm_NO_{0:00}", item - 400));
                                 if (p != null)
                                 {
                                     object tp1 = p.GetValue(Alarm, null);
@@ -221,7 +222,7 @@ namespace CustomScale
                         case 511:
                         case 512:
                             {
-                                PropertyInfo p = tp.GetProperties().FirstOrDefault(s => s.Name == "A1Alarm");
+                                PropertyInfo p = tp.GetProperties().FirstOrDefault(s => s.Name == string.Format("ScaleAlarm_NO_{0:00}", item - 500));
                                 if (p != null)
                                 {
                                     object tp1 = p.GetValue(Alarm, null);
