@@ -338,7 +338,7 @@ namespace ElmeRen.MicroScale.Business.CustomScale
 
             try
             {
-                // This flag is cleared here, but the catch sets isPCAlarm instead.
+                // This flag is cleared here, and the catch sets it back.
                 isTankVibrate = false;
                 arrLog = new ArrayList();
                 arrLog.Add(string.Format("PC 开始写入开启振动器信号"));
