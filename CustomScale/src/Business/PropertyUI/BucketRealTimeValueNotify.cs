@@ -226,13 +226,12 @@ namespace CustomScale.Business.PropertyUI
         /// </summary>
         public void Dispose()
         {
-            BucketNo = 0;
             MaterialNo = "";
             LowLevel = false;
-            // If the bucket was measuring, this raises MeasuringFlagChangeEvent with false.
-            // BucketNo was set to 0 on the line above, so listeners receive bucket number 0, not
-            // the original one.
+            // If the bucket was measuring, this raises MeasuringFlagChangeEvent with false and
+            // the bucket's own number, which is cleared only after it.
             MeasuringFlag = false;
+            BucketNo = 0;
             // The reset uses Collapsed, which differs from the Hidden start value, so a reset icon
             // also frees its layout space.
             showBucketLock = Visibility.Collapsed;
