@@ -115,8 +115,9 @@ namespace AutoScale.Tests
             public event DataChangedEventHandler DataChanged;
             public DriverServiceEx.Device.Group<SItem> DeviceGroup { get; set; }
             public SItem[] Written;
+            public object Handle;
             public void AsyncRead(SItem[] ItemValues, object requestHandle) { }
-            public void AsyncWrite(SItem[] ItemValues, object requestHandle) { Written = ItemValues; }
+            public void AsyncWrite(SItem[] ItemValues, object requestHandle) { Written = ItemValues; Handle = requestHandle; }
             public void AsyncWrite(bool Value, object requestHandle) { }
             public bool ResetDeviceGroupValue() { return true; }
         }
@@ -131,6 +132,24 @@ namespace AutoScale.Tests
             typeof(VanScale).GetField("IDeviceChannel", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(scale, new DriverServiceEx.Device.Channel<DriverServiceEx.Device.Group<SItem>> { Name = "FX3U", LineNo = "1" });
             scale.SaveDoubleParameter(SystemSettingTypeEnum.VibrationOpen, new Dictionary<int, double> { { 1, 0.29 } });
             Assert.Equal((short)29, group.Written[0].Value);
+        }
+
+        [Fact]
+        public void DeviceServiceLineTellsAScanOfBucketOneFromAFlagReset()
+        {
+            // The scan write (flag 1, bucket 1) must come back as a scan, not as the flag reset.
+            VanScale scale = (VanScale)FormatterServices.GetUninitializedObject(typeof(VanScale));
+            WrittenGroup group = new WrittenGroup { DeviceGroup = new DriverServiceEx.Device.Group<SItem> { TransactionID = 100, ListItems = new List<SItem> { new SItem { Name = "BarcodeScanningOK", Value = 0, ResultID = true }, new SItem { Name = "BucketNo", Value = 0, ResultID = true } } } };
+            typeof(VanScale).GetField("ISubGroupBarcodeCodeScanning", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(scale, group);
+            typeof(VanScale).GetField("barcodeWriteLock", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(scale, new object());
+            typeof(VanScale).GetField("isBarcodeCodeScanning", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(scale, true);
+            string done = null;
+            scale.ScanWriteComplete += () => done = "scan";
+            scale.ScanResetFlagComplete += () => done = "flag reset";
+            scale.WirteBarcodeCodeScanning(new Dictionary<string, int> { { "BarcodeScanningOK", 1 }, { "BucketNo", 1 } });
+            for (int i = 0; i < 50 && group.Handle == null; i++) System.Threading.Thread.Sleep(100);
+            typeof(VanScale).GetMethod("ISubGroupBarcodeCodeScanning_AsyncWriteComplete", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(scale, new object[] { group.Written, group.Handle });
+            Assert.Equal("scan", done);
         }
     }
 }

@@ -455,13 +455,14 @@ namespace CustomScale.Business.CustomScale
                                 BucketNo.Value = item.Value;
                             }
                         }
-                        // The request handle encodes the written values: TransactionID + flag +
-                        // bucket number. For example, TransactionID 100 with flag 1 and bucket 0
-                        // gives 101. The completion handler decodes it from this sum.
+                        // The request handle tells the writes apart as WriteBarcodeCodeScanningValue
+                        // does: TransactionID + 1 for the bucket reset, + 2 for the flag reset and
+                        // + 10 + the bucket number for the scan write. For example, TransactionID
+                        // 100 with bucket 1 gives 111. The completion handler decodes it.
                         ISubGroupBarcodeCodeScanning.AsyncWrite(
                             ISubGroupBarcodeCodeScanning.DeviceGroup.ListItems.ToArray(),
                             ISubGroupBarcodeCodeScanning.DeviceGroup.TransactionID +
-                            (int)BarcodeScanningOK.Value + (int)BucketNo.Value);
+                            (dicValue.Count > 1 ? dicValue["BucketNo"] + 10 : dicValue.ContainsKey("BucketNo") ? 1 : 2));
                     }
                 });
                 // Exceptions thrown inside the task are not caught by the surrounding try. Only
