@@ -369,13 +369,13 @@ namespace CustomScale
         {
             try
             {
-                // Buckets are located by a property named "Bucket" plus the number on the notify
-                // object. A number with no matching property is ignored.
+                // Buckets are located by a property named "BucketRealTimeValueNotify_NO_" plus the
+                // two-digit number on the notify object. A number with no matching property is ignored.
                 Type t = bucketRealValueNotify.GetType();
                 PropertyInfo[] ps = t.GetProperties();
                 if (ps != null && ps.Count() > 0)
                 {
-                    PropertyInfo p = ps.FirstOrDefault(x => x.Name == "Bucket" + BucketNO);
+                    PropertyInfo p = ps.FirstOrDefault(x => x.Name == string.Format("BucketRealTimeValueNotify_NO_{0:00}", BucketNO));
                     if (p != null)
                     {
 
@@ -468,12 +468,12 @@ namespace CustomScale
         {
             try
             {
-                // Each key N updates a property named "MeasurementScaleN". Keys with no matching
-                // property are skipped.
+                // Each key N updates a property named "MeasuringScaleRealValue_NO_" plus N in two
+                // digits. Keys with no matching property are skipped.
                 Type t = MeasuringRealValue.GetType();
                 foreach (int key in dicValue.Keys)
                 {
-                    PropertyInfo p = t.GetProperties().FirstOrDefault(x => x.Name == "MeasurementScale" + key);
+                    PropertyInfo p = t.GetProperties().FirstOrDefault(x => x.Name == string.Format("MeasuringScaleRealValue_NO_{0:00}", key));
                     if (p != null)
                     {
                         object value = p.GetValue(MeasuringRealValue, null);
@@ -747,7 +747,7 @@ namespace CustomScale
                         case 22:
                         case 23:
                         case 24:
-                            PropertyInfo _p = t.GetProperties().FirstOrDefault(x => x.Name == "Bucket" + key);
+                            PropertyInfo _p = t.GetProperties().FirstOrDefault(x => x.Name == string.Format("BucketRealTimeValueNotify_NO_{0:00}", key));
                             if (_p != null)
                             {
                                 object value = _p.GetValue(bucketRealValueNotify, null);
