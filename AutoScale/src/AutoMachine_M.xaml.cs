@@ -311,10 +311,10 @@ namespace AutoScale
                     ccb.BucketNO = i.ToString();
 
                     // The two protocols expose data in different shapes. Type 0 has one object per
-                    // hopper. Type 1 has shared objects with a suffixed property per hopper.
-                    // {0:00} pads the number, so hopper 3 becomes "NO_03". Any other CommType
-                    // leaves the cells unbound.
-                    if (CommType == 0)
+                    // hopper, as does the template built for type 2. Type 1 has shared objects with
+                    // a suffixed property per hopper. {0:00} pads the number, so hopper 3 becomes
+                    // "NO_03". Any other CommType leaves the cells unbound.
+                    if (CommType == 0 || CommType == 2)
                     {
                         ccb.SetBinding(ccBucket.xLowLevel, string.Format("BucketRealTimeValueNotify_NO_{0:00}.LowLevel",i));
                         ccb.SetBinding(ccBucket.xMaterialNO, string.Format("BucketRealTimeValueNotify_NO_{0:00}.MaterialNo",i));
