@@ -226,7 +226,8 @@ namespace AutoScale
                     #region 机台初始化
                     // Only a MachineNum of 1 creates ss here. That layout collapses rows 1, 2, 5
                     // and 6 of GridTWBody, which hold the second machine's bucket and batch grids
-                    // and the spacers above them.
+                    // and the spacers above them. With another MachineNum ss stays null, and the
+                    // window is built without a line: no wiring, DataContexts or manual scale.
                     if (AutoScale.Business.Common.SystemClass.SysteSetting.MachineNum == 1)
                     {
                         GridTWBody.RowDefinitions[1].Height = new GridLength(0, GridUnitType.Star);
@@ -235,27 +236,30 @@ namespace AutoScale
                         GridTWBody.RowDefinitions[6].Height = new GridLength(0, GridUnitType.Star);
                         ss = new ASFAB(opcSystemSetting);
                     }
-                    ss.WorkOrderBatchChange += new SwitchScale.WorkOrderBatchChangeEventArgs(ss_WorkOrderBatchChange);
-                    ss.WorkOrderChange += new SwitchScale.WorkOrderChangeEventArgs(ss_WorkOrderChange);
-                    ss.FormualToChoose += new SwitchScale.ActionEventArgs(ss_FormualToChoose);
-                    ss.LicenseEvent += new SwitchScale.CustomActionEventArgs(ss_LicenseExpiryDate);
+                    if (ss != null)
+                    {
+                        ss.WorkOrderBatchChange += new SwitchScale.WorkOrderBatchChangeEventArgs(ss_WorkOrderBatchChange);
+                        ss.WorkOrderChange += new SwitchScale.WorkOrderChangeEventArgs(ss_WorkOrderChange);
+                        ss.FormualToChoose += new SwitchScale.ActionEventArgs(ss_FormualToChoose);
+                        ss.LicenseEvent += new SwitchScale.CustomActionEventArgs(ss_LicenseExpiryDate);
 
                     #endregion
-                    // InitLoadBucket and InitLoadWoBatch bind relative paths such as
-                    // TankNotify_NO_01.LowLevel, which resolve against these DataContexts.
-                    btnRun.DataContext = ss.MachineRealTime;
-                    btnRun_2.DataContext = ss.MachineRealTime_02;
-                    Barcode.DataContext = ss.BarcodeNotify;
-                    ErrorBarcodeGrid.DataContext = ss.BarcodeNotify;
-                    GridABucketBody.DataContext = ss.TanksRealTime;
-                    // Both bucket grids share ss.TanksRealTime. The second machine's tiles are
-                    // told apart by bucket number, not by a separate source.
-                    GridTBucketBody.DataContext = ss.TanksRealTime;
-                    GridAWoBatchBody.DataContext = ss.WoBatchsRealTime;
-                    GridTWoBatchBody.DataContext = ss.WoBatchsRealTime;
+                        // InitLoadBucket and InitLoadWoBatch bind relative paths such as
+                        // TankNotify_NO_01.LowLevel, which resolve against these DataContexts.
+                        btnRun.DataContext = ss.MachineRealTime;
+                        btnRun_2.DataContext = ss.MachineRealTime_02;
+                        Barcode.DataContext = ss.BarcodeNotify;
+                        ErrorBarcodeGrid.DataContext = ss.BarcodeNotify;
+                        GridABucketBody.DataContext = ss.TanksRealTime;
+                        // Both bucket grids share ss.TanksRealTime. The second machine's tiles are
+                        // told apart by bucket number, not by a separate source.
+                        GridTBucketBody.DataContext = ss.TanksRealTime;
+                        GridAWoBatchBody.DataContext = ss.WoBatchsRealTime;
+                        GridTWoBatchBody.DataContext = ss.WoBatchsRealTime;
 
-                    FunBtn.DataContext = ss.MachineRealTime;
-                    ErrorMsg.DataContext = ss.Alarm;
+                        FunBtn.DataContext = ss.MachineRealTime;
+                        ErrorMsg.DataContext = ss.Alarm;
+                    }
 
                     InitLoadBucket();
                     InitLoadWoBatch();
@@ -266,7 +270,7 @@ namespace AutoScale
                         // station. The manual scale class is picked by MSBucket and MSScaleType,
                         // its events are wired to ss in both directions, and the right-hand panel
                         // is re-laid out.
-                        if (AutoScale.Business.Common.SystemClass.SysteSetting.OnLineManualScaleType >= 2)
+                        if (ss != null && AutoScale.Business.Common.SystemClass.SysteSetting.OnLineManualScaleType >= 2)
                         {
                             if (Common.Mtd.MSBucket == false && Common.Mtd.MSScaleType == 0 )
                                 manualScalePCMS = new ManualScalePCMS_Little("MMicroScale01");
