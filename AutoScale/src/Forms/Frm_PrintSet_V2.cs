@@ -136,12 +136,16 @@ namespace AutoScale.Forms
                 }
 
                 int Margin = 5;
-                // Always sized for 76 x 38 mm at 203 dpi, whatever is selected: 76 / 25.4 * 203 =
-                // 607.4 dots, halved to 303.7, truncated to 303. The height gives 151.
-                int PrintWidth = (int)GetPix(76, 203);
-                int PrintHeight = (int)GetPix(38, 203);
+                // A ticked custom size replaces the selection. The label sizes (76x38, 76x76 and a
+                // custom size) are in millimetres and go through GetPix at the chosen DPI: 76 mm at
+                // 203 dpi is 607.4 dots, halved to 303.7, truncated to 303. The other papers are
+                // already in hundredths of an inch.
+                if (chkBxCustom.Checked) { WidthPaperSize = int.Parse(txtPaperWidth.Text); HeightPaperSize = int.Parse(txtPaperHeight.Text); }
+                bool isLabel = chkBxCustom.Checked || iPaperSize >= 17;
+                int PrintWidth = isLabel ? (int)GetPix(WidthPaperSize, double.Parse(cbPrintDPI.Text)) : WidthPaperSize;
+                int PrintHeight = isLabel ? (int)GetPix(HeightPaperSize, double.Parse(cbPrintDPI.Text)) : HeightPaperSize;
 
-                PrintClass_V2 mp = new PrintClass_V2(dataGridView1, title, Margin, Margin, false, true, sPaperName, PrintWidth, PrintHeight);
+                PrintClass_V2 mp = new PrintClass_V2(dataGridView1, title, Margin, Margin, chkAspect.Checked, chkBxUseLabelPrinter.Checked, sPaperName, PrintWidth, PrintHeight);
                 // Set after construction and before print() so the preview carries the second and
                 // third title lines.
                 mp.title2 = title2;
