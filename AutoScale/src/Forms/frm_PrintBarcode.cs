@@ -52,14 +52,14 @@ namespace AutoScale.Forms
         private void btnQuery_Click(object sender, EventArgs e)
         {
             btnQuery.Enabled = false;
+            // Filter values are read here, on the UI thread before the task starts, so one query
+            // uses a single snapshot of the inputs.
+            string sWo = txtWorkOrderNo.Text.Trim();
+            DateTime? sDtf = dtpFrom.Value;
+            DateTime? sDtt = dtpTo.Value;
+            string sFc = txtFormulaCode.Text.Trim();
             Task myTask = new Task(delegate
             {
-                // Filter values are read here, from the task's thread, so one query uses a single
-                // snapshot of the inputs.
-                string sWo = txtWorkOrderNo.Text.Trim();
-                DateTime? sDtf = dtpFrom.Value;
-                DateTime? sDtt = dtpTo.Value;
-                string sFc = txtFormulaCode.Text.Trim();
                 try
                 {
                     frmWaitingBox wb = new frmWaitingBox((obj, args) =>
