@@ -494,12 +494,19 @@ namespace AutoScale
                 {
                     while (true)
                     {
+                        try
+                        {
                         // When a controller is marked offline, its open-lid count is zeroed so
                         // that stale lid state cannot pass or reject scans.
                         if (!SWS1OnLine) OpenedBucketQty1 = 0;
                         if (!SWS2OnLine) OpenedBucketQty2 = 0;
                         ((FatekProtocolYH)fpBarcodeRead1).ReadSeriesData(ds1.IP, int.Parse(ds1.Port), ds1.StationNo, CommandCode.ReadDiscreteStatus, dd1.IO_Address, dd1.Length);
                         ((FatekProtocolYH)fpBarcodeRead2).ReadSeriesData(ds2.IP, int.Parse(ds2.Port), ds2.StationNo, CommandCode.ReadDiscreteStatus, dd2.IO_Address, dd2.Length);
+                        }
+                        catch (Exception ex)
+                        {
+                            Common.Log.GetIns().WriteErrorLog(ex);
+                        }
                         // Lid state is polled about once per second, so a scan right after a lid
                         // opens may still see the previous state.
                         System.Threading.Thread.Sleep(1000);

@@ -574,6 +574,8 @@ namespace AutoScale
                 {
                     while (true)
                     {
+                        try
+                        {
                         // An offline station counts as having no open lids. This keeps a stale
                         // open lid from approving scans.
                         if (!this.SWS1OnLine) OpenedBucketQty1 = 0;
@@ -583,6 +585,11 @@ namespace AutoScale
                         // not from this call.
                         this.fpBarcodeRead1.ReadSeriesData(ds1.IP, int.Parse(ds1.Port), ds1.StationNo, DeviceService.CommandCode.ReadDR, dd1.IO_Address, dd1.Length);
                         this.fpBarcodeRead2.ReadSeriesData(ds2.IP, int.Parse(ds2.Port), ds2.StationNo, DeviceService.CommandCode.ReadDR, dd2.IO_Address, dd2.Length);
+                        }
+                        catch (Exception ex)
+                        {
+                            Common.Log.GetIns().WriteErrorLog(ex, Common.Log.LogType.微秤);
+                        }
                         System.Threading.Thread.Sleep(1000);
                     }
                 });

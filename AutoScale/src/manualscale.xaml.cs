@@ -749,10 +749,17 @@ namespace AutoScale
                         if (!SWS2OnLine) OpenedBucketQty2 = 0;
 
                         // The polling thread calls ds1 and dd1 without null checks. A missing
-                        // "SWS1" service or "IsBucketOpen" device throws here, ends the worker and
-                        // stops lid polling.
+                        // "SWS1" service or "IsBucketOpen" device throws here; the error is logged
+                        // and the next round runs a second later.
+                        try
+                        {
                         fpBarcodeRead1.ReadSeriesData(ds1.IP, int.Parse(ds1.Port), ds1.StationNo, CommandCode.X, dd1.IO_Address, dd1.Length);
                         fpBarcodeRead2.ReadSeriesData(ds2.IP, int.Parse(ds2.Port), ds2.StationNo, CommandCode.X, dd2.IO_Address, dd2.Length);
+                        }
+                        catch (Exception ex)
+                        {
+                            Common.Log.GetIns().WriteErrorLog(ex, Common.Log.LogType.Exception);
+                        }
                         System.Threading.Thread.Sleep(1000);
                     }
                 };
