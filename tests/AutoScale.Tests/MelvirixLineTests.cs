@@ -3,7 +3,9 @@ using System.Collections.Generic;
 using System.Configuration;
 using System.Data;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
+using System.Windows.Forms;
 using AutoScale.BLL.Forms;
 using AutoScale.Business.PropertyUI;
 using AutoScale.Model;
@@ -13,6 +15,7 @@ using ElmeRen.MicroScale.Business.Common.SystemManage.SystemEnum;
 using ElmeRen.MicroScale.Business.CustomModel;
 using Melvirix.MicroScale.Business.CustomScale;
 using Melvirix.MicroScale.Business.PropertyUI.DProperty;
+using Melvirix.MicroScale.Business.SystemConfig;
 using UserAuthority.dbHelper;
 using Xunit;
 using SubsystemSetting = CustomScale.Business.Common.SystemManage.SystemClass.SubsystemSetting;
@@ -104,6 +107,23 @@ namespace AutoScale.Tests
             new B_WorkOrder().UpdateWorkOrderState("MLT-1", 3);
             Assert.Equal(new[] { 1, 2 }, db.ExecuteDataTable("select distinct [Batch] from [t_WeighingRecord] where [WorkOrderNo]='MLT-1' order by [Batch]").Rows.Cast<DataRow>().Select(r => Convert.ToInt32(r[0])).ToArray());
             Assert.Equal(2, Convert.ToInt32(db.ExecuteScalar("select [FinishBatchNum] from [t_WorkOrder] where [WorkOrderNo]='MLT-1'")));
+        }
+
+        [Fact]
+        public void FactoryDialogShowsTheDefaultFeedParametersOfEveryBucket()
+        {
+            // ASFAB's factory dialog: one grid row per bucket that has a row in t_MachineParameter
+            DB db = new DB();
+            db.ExecuteNonQuery("delete from [t_MachineParameter]");
+            db.ExecuteNonQuery("insert into [t_MachineParameter]([pid],[ChannelNo],[Speed2],[Speed3],[Inching],[DropDiff],[Tolerance]) values(7,'NO.01',0.1,0.05,0.01,0.02,0.03),(8,'NO.02',0.2,0.06,0.01,0.02,0.03)");
+            List<SystemSettingItem> items = new List<SystemSettingItem> { new SystemSettingItem { ClientHandle = 1, Name = "B1" }, new SystemSettingItem { ClientHandle = 2, Name = "B2" } };
+            List<SystemSettingGroup> groups = new List<SystemSettingGroup> { new SystemSettingGroup { Name = "BlankingWay", LineNo = 1, ListItems = items } };
+            using (FactoryConfigBase dialog = new FactoryConfigBase(groups, "zh-CN", new SystemSetting { ScaleNum = 1, EachScaleBucketNum = 2 }, new List<AutoScale.Model.XML.WordCodeGroupModel>()))
+            {
+                dialog.Show();
+                DataGridView grid = (DataGridView)typeof(FactoryConfigBase).GetField("dgvBlankingWay", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dialog);
+                Assert.Equal(new[] { 0.1m, 0.2m }, grid.Rows.Cast<DataGridViewRow>().Select(r => Convert.ToDecimal(r.Cells["Speed2"].Value)).ToArray());
+            }
         }
 
         [Fact]

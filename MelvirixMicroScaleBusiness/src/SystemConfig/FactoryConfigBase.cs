@@ -188,8 +188,8 @@ namespace Melvirix.MicroScale.Business.SystemConfig
                                         }
                                     }
                                     // The grid source is set again for every database row, each
-                                    // time to the same list; the grid ends up bound to the last
-                                    // state of that list.
+                                    // time to the same list; SetDgvDataSource unbinds it first, so
+                                    // the grid shows the rows added so far.
                                     SetDgvDataSource(listBlankingWayConfig, itemGroup.Name);
                                 }
                             }
@@ -248,6 +248,7 @@ namespace Melvirix.MicroScale.Business.SystemConfig
                         else
                         {
                             dgvBlankingWay.AutoGenerateColumns = false;
+                            dgvBlankingWay.DataSource = null;
                             dgvBlankingWay.DataSource = listConfigItems;
                             dgvBlankingWay.Refresh();
                         }
