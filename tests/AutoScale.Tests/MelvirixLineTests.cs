@@ -97,6 +97,15 @@ namespace AutoScale.Tests
             f.Plc.Set(M, 343, 0);
             Assert.True(DriverTests.Wait(() => f.Plc.Get(M, 340) == 0 && f.Plc.Get(M, 333) == 0), "reset");
 
+            // a manual signal written on and then off, as ASFAB's countdown does: each reply names the value written
+            List<bool> signalled = new List<bool>();
+            scale.EManualSignalComplete += (on, handles) => { lock (signalled) signalled.Add(on); };
+            scale.MManualMeasuringSignalWrite(true, ManualMeasuringSignal.ManualStopWeighing);
+            Assert.True(DriverTests.Wait(() => signalled.Count == 1), "signal on");
+            scale.MManualMeasuringSignalWrite(false, ManualMeasuringSignal.ManualStopWeighing);
+            Assert.True(DriverTests.Wait(() => signalled.Count == 2), "signal off");
+            Assert.Equal(new[] { true, false }, signalled);
+
             // the batches the line records of the order it loaded (CurrentBatch up to Batch), through the calls it makes
             B_WeighingRecord records = new B_WeighingRecord();
             for (int batch = rows[0].CurrentBatch; batch <= rows[0].Batch; batch++)

@@ -120,9 +120,10 @@ namespace Melvirix.MicroScale.Business.CustomScale
                 {
                     // The value is sent as a single byte, 1 for true and 0 for false, and the enum
                     // value rides along as ClientHandle so the completion handler can tell which
-                    // signal was written.
+                    // signal was written. The request handle is TransactionID for true and
+                    // TransactionID + 1 for false, so the handler can tell which value was written.
                     ISubGroupManualMeasuringSignal.AsyncWrite(new Item[] { 
-                 new Item(1, 1, value ? (byte)1 : (byte)0) { ClientHandle = (int)ManualMeasuringSignal} }, ISubGroupManualMeasuringSignal.DeviceGroup.TransactionID);
+                 new Item(1, 1, value ? (byte)1 : (byte)0) { ClientHandle = (int)ManualMeasuringSignal} }, value ? ISubGroupManualMeasuringSignal.DeviceGroup.TransactionID : ISubGroupManualMeasuringSignal.DeviceGroup.TransactionID + 1);
                 });
                 task.Start();
             }
@@ -192,9 +193,9 @@ namespace Melvirix.MicroScale.Business.CustomScale
                             arrLog = new ArrayList();
                             arrLog.Add("PC 写入手动配方写入成功信号 True 失败");
                             Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.Melvirix_AutoScale_Log, IDeviceChannel.Name);
-                            // A failed write is retried with the same signal kind but with the
-                            // value chosen by the transaction match, not the value first
-                            // requested; the retry is unbounded while writes keep failing.
+                            // A failed write is retried with the same signal kind and, through
+                            // the request handle, the same value; the retry is unbounded while
+                            // writes keep failing.
                             MManualMeasuringSignalWrite(true, (SystemEnum.ManualMeasuringSignal)ItemValues[0].ClientHandle);
                         }
                         else
