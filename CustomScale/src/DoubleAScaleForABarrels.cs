@@ -145,9 +145,9 @@ namespace CustomScale
                     }
                     else if (LineNO==2)
                     {
-                        // The queue position passed here is key itself, with no +2. The measuring
-                        // path (UpdateQueueMeasuringBucketWeighing) uses key + 2 for line 2.
-                        UpdateQueueBucketWeighing(key, key + systemSetting.ScaleNum, dicValues[key]);
+                        // Line 2's queue position is key + 2, as on the measuring path
+                        // (UpdateQueueMeasuringBucketWeighing).
+                        UpdateQueueBucketWeighing(key + 2, key + systemSetting.ScaleNum, dicValues[key]);
                     }
                     
                 }
