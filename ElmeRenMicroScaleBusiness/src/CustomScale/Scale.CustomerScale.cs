@@ -285,7 +285,7 @@ namespace ElmeRen.MicroScale.Business.CustomScale
                 Log.GetIns().WriteErrorLog(ex, Log.LogType.Exception);
             }
         }
-#if CUSTOMER_SCALE_REPEAT // a ManualCalibrationAddress of its own (rows of Interaction handles, values to one decimal); not built, Scale.Manual's (signal points' addresses) is
+#if CUSTOMER_SCALE_REPEAT // a ManualCalibrationAddress of its own (rows of Interaction points' addresses, values to one decimal); not built, Scale.Manual's (signal points' addresses) is
         /// <summary>
         /// 组合较秤信号旗标(4组)
         /// 磅编号1~16,(电磅编号1_P,2_P,3_P,3_F);
@@ -315,8 +315,8 @@ namespace ElmeRen.MicroScale.Business.CustomScale
 
                     for (int i = 0; i < dic.Count; i++)
                     {
-                        // Column 0 holds the ClientHandle text itself, not an IO address.
-                        add[i, 0] = dic.ElementAt(i).Key.ToString();
+                        // Column 0 holds the IO address of the device with that ClientHandle.
+                        add[i, 0] = InteractionGroup.listDevices.Where(d => d.ClientHandle == dic.ElementAt(i).Key).FirstOrDefault().IO_Address;
                         // Rounded to one decimal, for example 12.345 becomes "12.3".
                         add[i, 1] = Math.Round(dic.ElementAt(i).Value, 1).ToString();
                     }
