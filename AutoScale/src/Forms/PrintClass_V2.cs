@@ -47,6 +47,12 @@ namespace AutoScale.Forms
             title = pTitle;
             titlesize = titleFontSize;
             this.contentFontSize = contentFontSize;
+            // The three title lines take the title size; the grid and its header take the content size.
+            titlefont = new System.Drawing.Font("arial", titlesize, FontStyle.Bold);
+            titlefont2 = new System.Drawing.Font("arial", titlesize, FontStyle.Bold);
+            titlefont3 = new System.Drawing.Font("arial", titlesize);
+            contentFont = new System.Drawing.Font("arial", contentFontSize);
+            headerfont = new System.Drawing.Font("arial", contentFontSize, FontStyle.Bold);
             this.datagrid = datagrid; //  記錄呼叫原
             printdocument = new PrintDocument();
             printpreviewdialog = new PrintPreviewDialog();
